@@ -1,0 +1,5 @@
+using LS;
+
+public partial class UserExchange : System.Web.UI.Page
+{
+}

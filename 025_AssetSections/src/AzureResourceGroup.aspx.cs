@@ -1,0 +1,3 @@
+public partial class Asset_SummarySections_AzureResourceGroup : System.Web.UI.Page
+{
+}

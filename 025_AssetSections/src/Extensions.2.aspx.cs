@@ -1,0 +1,3 @@
+public partial class Asset_Azure_Extensions : System.Web.UI.Page
+{
+}

@@ -1,0 +1,14 @@
+<table width="100%" border="0" cellspacing="8" cellpadding="2">
+  <tr>
+    <td><table border="0" cellspacing="0" cellpadding="0">
+      <tr>
+        <td width="34" valign="top"><img src="<%=LS.General.PathPrefix()%>images/premiumbig.png" width="32" height="32" /></td>
+        <td align="right" valign="middle"><strong><a href="http://www.vendor.example/purchase.aspx?s=t">This feature is NOT available in the Freeware version of Ralvorix.</a></strong> </td>
+      </tr>
+      <tr>
+        <td width="34" valign="top">&nbsp;</td>
+        <td align="right" valign="middle"><img src="<%=LS.General.PathPrefix()%>images/hand.png" align="absbottom" /> <a href="http://www.vendor.example/purchase.aspx?s=t" ><b>Learn more.</b></a></td>
+      </tr>
+    </table></td>
+  </tr>
+</table>

@@ -1,0 +1,636 @@
+#pragma warning disable 1591
+
+namespace ASP
+{
+    using System;
+    using System.Web;
+    using System.Web.SessionState;
+    using System.Web.UI;
+    using System.Web.UI.WebControls;
+    using System.Web.UI.WebControls.WebParts;
+    using System.Web.UI.HtmlControls;
+    
+    
+    public class helpdesk_ticketnotes_aspx : global::helpdesk_TicketNotes, System.Web.IHttpHandler
+    {
+        private static bool @__initialized;
+        
+        private static object @__fileDependencies;
+
+        [System.Diagnostics.DebuggerNonUserCode()]
+        public helpdesk_ticketnotes_aspx()
+        {
+            this.AppRelativeVirtualPath = "~/helpdesk/TicketNotes.aspx";
+            if ((global::ASP.helpdesk_ticketnotes_aspx.@__initialized == false))
+            {
+                string[] @__dependencies = new string[2];
+                @__dependencies[0] = "~/helpdesk/TicketNotes.aspx";
+                @__dependencies[1] = "~/helpdesk/TicketNotes.aspx.cs";
+                global::ASP.helpdesk_ticketnotes_aspx.@__fileDependencies = this.GetWrappedFileDependencies(@__dependencies);
+                global::ASP.helpdesk_ticketnotes_aspx.@__initialized = true;
+            }
+        }
+
+        [System.Diagnostics.DebuggerNonUserCode()]
+        private void @__BuildControlTree(global::ASP.helpdesk_ticketnotes_aspx @__ctrl)
+        {
+            @__ctrl.ResponseEncoding = "utf-8";
+            @__ctrl.EnableViewState = false;
+            @__ctrl.EnableEventValidation = false;
+            this.InitializeCulture();
+            @__ctrl.SetRenderMethodDelegate(new System.Web.UI.RenderMethod(this.@__Render__control1));
+        }
+
+        private void @__Render__control1(System.Web.UI.HtmlTextWriter @__w, System.Web.UI.Control parameterContainer)
+        {
+            int notecount = 0;
+            foreach (System.Data.DataRow notedata in Notes.Rows)
+            {
+                notecount++;
+                if (((int)(notedata["notetype"])) == 2)
+                {
+                    if ((this.ShowInternal == false))
+                    {
+                        if ((notedata["userid"].ToString() != LS.User.Current().UserId.ToString()))
+                        {
+                            continue;
+                        }
+                    }
+                    @__w.Write("\r\n            <div id=\"notenr");
+                    @__w.Write(notedata["noteid"]);
+                    @__w.Write("\" class=\'noteblock\' data-nid=\"");
+                    @__w.Write(notedata["noteid"]);
+                    @__w.Write("\">\r\n                <table>\r\n                    <tbody>\r\n                        <tr>\r\n                            <td width=\"45\" valign=\"top\" style=\"position: relative;" +
+                            "\">\r\n                                ");
+                    if (notedata["username"].ToString() != "" && notedata["userdomain"].ToString() != "")
+                    {
+                        @__w.Write("\r\n                                    <img class=\"avatar\" src=\"");
+                        @__w.Write(LS.General.PathPrefix());
+                        @__w.Write("thumbnail.aspx?user=");
+                        @__w.Write(HttpUtility.UrlEncode(notedata["username"].ToString()));
+                        @__w.Write("&domain=");
+                        @__w.Write(HttpUtility.UrlEncode(notedata["userdomain"].ToString()));
+                        @__w.Write("&size=32&name=");
+                        @__w.Write(HttpUtility.UrlEncode(notedata["name"].ToString()));
+
+                        @__w.Write(LS.WS.HelpdeskActions.GetUserImageVersion(notedata["userid"].ToString(), notedata["userdomain"].ToString(), notedata["username"].ToString()));
+                        @__w.Write("\" alt=\"\" width=\"32\" height=\"32\" style=\"float: left;\"/>\r\n                                ");
+                    }
+                    else
+                    {
+                        @__w.Write("\r\n                                    <img class=\"avatar\" src=\"");
+                        @__w.Write(LS.General.PathPrefix());
+                        @__w.Write("thumbnail.aspx?user=");
+                        @__w.Write(HttpUtility.UrlEncode(notedata["name"].ToString()));
+                        @__w.Write("&size=32&uid=");
+                        @__w.Write(HttpUtility.HtmlEncode(notedata["userid"]));
+                        @__w.Write("&name=");
+                        @__w.Write(HttpUtility.UrlEncode(notedata["name"].ToString()));
+
+                        @__w.Write(LS.WS.HelpdeskActions.GetUserImageVersion(notedata["userid"].ToString(), notedata["userdomain"].ToString(), notedata["username"].ToString()));
+                        @__w.Write("\" alt=\"\" width=\"32\" height=\"32\" style=\"float: left;\"/>\r\n                                ");
+                    }
+                    @__w.Write("\r\n                                <div class=\"notearrow ");
+                    @__w.Write(notedata["userid"].ToString() == "-1" ? " notearrowsystem" : " notearrowinternal");
+                    @__w.Write("\"></div>\r\n                                <div class=\"notearrow2 ");
+                    @__w.Write(notedata["userid"].ToString() == "-1" ? " notearrow2system" : " notearrow2internal");
+                    @__w.Write("\"></div>\r\n                                ");
+                    if (((System.Data.DataTable)(notedata["files"])).Rows.Count > 0)
+                    {
+                        @__w.Write("<img class=\"paperclip\" alt=\"\" src=\"");
+                        @__w.Write(LS.General.PathPrefix());
+                        @__w.Write("images/paper_clip_attachment.png\" width=\"25\" height=\"25\"/>");
+                    }
+                    @__w.Write("\r\n                                <img class=\"ticketispersonal\" alt=\"\" src=\"");
+                    @__w.Write(LS.General.PathPrefix());
+                    @__w.Write("images/imessage-32.png\" width=\"32\" height=\"32\" ");
+                    if ((bool)Ticketdata.Rows[0]["ispersonal"] != true)
+                    {
+                        @__w.Write("style=\"display: none;\"");
+                    }
+                    @__w.Write(" title=\"");
+                    @__w.Write(LS.Tr.Do(@"Ticket is personal", LS.Tr.TranslationEncoding.DoNotEncode));
+                    @__w.Write("\"/>\r\n                            </td>\r\n                            <td valign=\"top\" class=\"note");
+                    @__w.Write(notedata["userid"].ToString() == "-1" ? " systemnote" : " internalnote");
+                    @__w.Write("\">\r\n                                <div class=\"noteheader\">\r\n                                    <span sty" +
+                            "le=\"float: left; padding-left: 5px; word-break: break-all; word-wrap: normal; o" +
+                            "verflow: hidden; white-space: nowrap;\">\r\n                                        ");
+                    if (LS.User.Current().IsInRole(LS.Enums.Permission.HelpdeskViewUserDetails))
+                    {
+                        if (notedata["username"].ToString() != "" && notedata["userdomain"].ToString() != "")
+                        {
+                            @__w.Write("\r\n                                                <a style=\"font-weight: bold;\" href=\"");
+                            @__w.Write(LS.General.PathPrefix());
+                            @__w.Write("user.aspx?username=");
+                            @__w.Write(HttpUtility.HtmlEncode(notedata["username"].ToString()));
+                            @__w.Write("&userdomain=");
+                            @__w.Write(HttpUtility.HtmlEncode(notedata["userdomain"].ToString()));
+                            @__w.Write("\" class=\"popup\" rel=\"u||");
+                            @__w.Write(HttpUtility.HtmlEncode(notedata["userdomain"].ToString()));
+                            @__w.Write("||");
+                            @__w.Write(HttpUtility.HtmlEncode(notedata["username"].ToString()));
+                            @__w.Write("\">");
+                            @__w.Write(HttpUtility.HtmlEncode(notedata["name"]));
+                            @__w.Write("</a>\r\n                                            ");
+                        }
+                        else
+                        {
+                            @__w.Write("\r\n                                                <a href=\"");
+                            @__w.Write(LS.General.PathPrefix());
+                            @__w.Write("hduser.aspx?uid=");
+                            @__w.Write(HttpUtility.HtmlEncode(notedata["userid"]));
+                            @__w.Write("\" class=\"popup clientname\" href=\"#\" rel=\"hdu||");
+                            @__w.Write(HttpUtility.HtmlEncode(notedata["userid"]));
+                            @__w.Write("\"  style=\"font-weight: bold;\">");
+                            @__w.Write(HttpUtility.HtmlEncode(notedata["name"]));
+                            @__w.Write("</a>\r\n                                            ");
+                        }
+                    }
+                    else
+                    {
+                        @__w.Write("\r\n                                            <span class=\"popup\" href=\"#\" rel=\"hdu||");
+                        @__w.Write(HttpUtility.HtmlEncode(notedata["userid"]));
+                        @__w.Write("\" style=\"font-weight: bold; cursor: pointer; white-space: nowrap;\">");
+                        @__w.Write(HttpUtility.HtmlEncode(notedata["name"]));
+                        @__w.Write("</span>\r\n                                        ");
+                    }
+                    @__w.Write("\r\n                                    </span>\r\n                                    ");
+                    if (LS.User.Current().IsAgent() && Subtype < 3)
+                    {
+                        @__w.Write("\r\n                                        <a href=\"#\" class=\"settimeworked\" data-nid=\"");
+                        @__w.Write(notedata["noteid"]);
+                        @__w.Write("\" style=\"");
+                        if ((bool)Ticketdata.Rows[0]["timeworked"] != true)
+                        {
+                            @__w.Write("display: none;");
+                        }
+                        @__w.Write("\" title=\"");
+                        @__w.Write(LS.Tr.Do(@"Set time worked on", LS.Tr.TranslationEncoding.DoNotEncode));
+                        @__w.Write("\"><img alt=\"\" src=\"");
+                        @__w.Write(LS.General.PathPrefix());
+                        @__w.Write("images/hammer.png\"/></a>\r\n                                    ");
+                    }
+                    if (IsAgent || notedata["userid"].ToString() == LS.User.Current().UserId.ToString())
+                    {
+                        if (bool.Parse(notedata["edited"].ToString()) && Subtype < 3)
+                        {
+                            @__w.Write("<span  style=\"float: right; margin-right: 5px; margin-top: 5px; *margin-top: -20px;\">" +
+                            "<a href=\"#\" class=\"editnotehistory\" data-id=\"");
+                            @__w.Write(notedata["noteid"]);
+                            @__w.Write("\" title=\"");
+                            @__w.Write(LS.Tr.Do(@"Note editing history", LS.Tr.TranslationEncoding.DoNotEncode));
+                            @__w.Write("\"><img alt=\"\" src=\"");
+                            @__w.Write(LS.General.PathPrefix());
+                            @__w.Write("images/user_edit_info.gif\" width=\"16\" height=\"16\"/></a></span>");
+                        }
+                    }
+                    if ((IsAgent && notedata["agentid"].ToString() == "" && LS.User.Current().IsInRole(LS.Enums.Permission.HelpdeskEditNote)) || (IsAgent && notedata["agentid"].ToString() != "" && LS.User.Current().IsInRole(LS.Enums.Permission.HelpdeskEditOtherUsersNotes)) || ((IsAgent && notedata["agentid"].ToString() == LS.User.Current().AgentId.ToString() || notedata["userid"].ToString() == LS.User.Current().UserId.ToString()) && Subtype < 3))
+                    {
+                        @__w.Write("\r\n                                        <span style=\"float: right; margin-right: 5px;  margin-" +
+                                "top: 5px; margin-left: 5px; *margin-top: -20px;\"><a href=\"#\" class=\"editnote\"" +
+                                " title=\"");
+                        @__w.Write(LS.Tr.Do(@"Edit note", LS.Tr.TranslationEncoding.DoNotEncode));
+                        @__w.Write("\" data-id=\"");
+                        @__w.Write(notedata["noteid"]);
+                        @__w.Write("\"><img alt=\"\" src=\"");
+                        @__w.Write(LS.General.PathPrefix());
+                        @__w.Write("images/user_edit.gif\" width=\"16\" height=\"16\"/></a></span>\r\n                                    ");
+                    }
+                    @__w.Write("\r\n                                    <span  style=\"float: right; margin-right: 5px; margin" +
+                            "-left: 5px; *margin-top: -25px;\">");
+
+                    try
+                    {
+                        @__w.Write(HttpUtility.HtmlEncode(((System.DateTime)(notedata["date"])).ToString(LS.User.Current().DateFormat + " HH:mm")));
+                    }
+                    catch { }
+
+
+                    @__w.Write("</span>\r\n                                </div>\r\n                                ");
+                    if (LS.User.Current().IsAgent() && notedata["status"].ToString() == "2")
+                    {
+                        @__w.Write("\r\n                                    <a style=\"float: right; margin-right: 15px;\" href=\"" +
+                                "#\" class=\"tryresendingnote btn\" data-nid=\"");
+                        @__w.Write(notedata["noteid"]);
+                        @__w.Write("\">");
+                        @__w.Write(LS.Tr.Do(@"Try resending note", LS.Tr.TranslationEncoding.DoNotEncode));
+                        @__w.Write("</a>   \r\n                                ");
+                    }
+                    if (LS.User.Current().IsAgent())
+                    {
+                        @__w.Write("\r\n                                    <div class=\"notetimeworked\" data-nid=\"");
+                        @__w.Write(notedata["noteid"]);
+                        @__w.Write("\" style=\"float: right; margin-right: 10px; margin-top: 10px; ");
+                        if ((bool)Ticketdata.Rows[0]["timeworked"] != true || notedata["timeworked"].ToString() == "")
+                        {
+                            @__w.Write("display: none;");
+                        }
+                        @__w.Write("\">\r\n                                        ");
+                        if (notedata["timeworked"].ToString() != "")
+                        {
+                                                        double _val = int.Parse(notedata["timeworked"].ToString());
+                            int days = (int)(Math.Floor(_val / 24 / 60));
+                            int hours = (int)(Math.Floor(_val / 60) - (days * 24));
+                            _val = (int)((_val - (hours * 60)) - (days * 60 * 24));
+                            @__w.Write("\r\n                                            <b>&nbsp;");
+                            @__w.Write(LS.Tr.Do(@"Worked on", LS.Tr.TranslationEncoding.DoNotEncode));
+                            @__w.Write(":&nbsp;</b>\r\n                                            <span>\r\n                                                ");
+                            if (days != 0)
+                            {
+                                @__w.Write(days);
+                                @__w.Write("&nbsp;");
+                                @__w.Write(LS.Tr.Do(@"days", LS.Tr.TranslationEncoding.DoNotEncode));
+                                @__w.Write("&nbsp;");
+                            }
+                            if (hours != 0)
+                            {
+                                @__w.Write(hours);
+                                @__w.Write("&nbsp;");
+                                @__w.Write(LS.Tr.Do(@"hours", LS.Tr.TranslationEncoding.DoNotEncode));
+                                @__w.Write("&nbsp;");
+                            }
+                            if (_val != 0)
+                            {
+                                @__w.Write(_val);
+                                @__w.Write("&nbsp;");
+                                @__w.Write(LS.Tr.Do(@"minutes", LS.Tr.TranslationEncoding.DoNotEncode));
+                                @__w.Write("&nbsp;");
+                            }
+                            @__w.Write("\r\n                                            </span>\r\n                                            <span style=\"color: #888;\">(");
+                            @__w.Write(HttpUtility.HtmlEncode(notedata["timeworkedname"]));
+                            @__w.Write("&nbsp;-&nbsp;");
+                            @__w.Write(((System.DateTime)(notedata["timeworkeddate"])).ToString(LS.User.Current().DateTimeFormat));
+                            @__w.Write(")</span>\r\n                                        ");
+                        }
+                        @__w.Write("\r\n                                    </div>\r\n                                " +
+                            "");
+                    }
+                    @__w.Write("\r\n                                <div class=\"notetext\" data-noteid=\"");
+                    @__w.Write(notedata["noteid"]);
+                    @__w.Write("\">");
+                    @__w.Write(notedata["calendar"]);
+                    @__w.Write(notedata["note"].ToString());
+                    @__w.Write(notedata["appendage"].ToString());
+                    @__w.Write("</div>\r\n                                ");
+                    if (((System.Data.DataTable)(notedata["files"])).Rows.Count > 0)
+                    {
+                        @__w.Write("<hr class=\"notedatasplitter\"/>");
+                    }
+                    @__w.Write("\r\n                                <div class=\"notefiles\">\r\n                     " +
+                            "               ");
+                    foreach (System.Data.DataRow item in ((System.Data.DataTable)(notedata["files"])).Rows)
+                    {
+                        @__w.Write("\r\n                                        <div class=\"attach\">\r\n       " +
+                                "                                     <a data-fid=\"");
+                        @__w.Write(item["fileid"]);
+                        @__w.Write("\" href=\"");
+                        @__w.Write(LS.General.PathPrefix());
+                        @__w.Write("helpdesk/HelpdeskActions.aspx?action=getattachement&fileuid=");
+                        @__w.Write(HttpUtility.HtmlEncode(item["uid"]));
+                        @__w.Write("&nid=");
+                        @__w.Write(notedata["noteid"]);
+                        @__w.Write("\" ");
+                        if (LS.General.GetIcon(item["filename"].ToString()) == "picture.png")
+                        {
+                            @__w.Write("rel=\"lightbox\"");
+                        }
+                        @__w.Write(">\r\n                                            <img align=\"absbottom\" src=\"");
+                        @__w.Write(LS.General.PathPrefix());
+                        @__w.Write("images/");
+                        @__w.Write(HttpUtility.HtmlEncode(LS.General.GetIcon(item["filename"].ToString())));
+                        @__w.Write("\" alt=\"\" width=\"16\" height=\"16\" />\r\n                                       " +
+                                "     ");
+                        @__w.Write(HttpUtility.HtmlEncode(LS.Strings.Shorten(item["filename"].ToString(), 50, 4)));
+                        @__w.Write("</a>\r\n                                            ");
+                        if (LS.User.Current().IsInRole(LS.Enums.Permission.HelpdeskDeleteAttachment))
+                        {
+                            @__w.Write("\r\n                                                <a class=\"delAttachment" +
+                                    "\" href=\"#\" data-id=\"");
+                            @__w.Write(HttpUtility.HtmlEncode(item["attachmentid"]));
+                            @__w.Write("\"  data-fileid=\"");
+                            @__w.Write(HttpUtility.HtmlEncode(item["fileid"]));
+                            @__w.Write("\">\r\n                                                    <img align=\"absbottom" +
+                                    "\" src=\"");
+                            @__w.Write(LS.General.PathPrefix());
+                            @__w.Write("images/delete16.png\" alt=\"\" width=\"14\" height=\"14\" />\r\n            " +
+                                "                                    </a>\r\n                                  " +
+                                "          ");
+                        }
+                        @__w.Write("\r\n                                        </div>\r\n                " +
+                            "                    ");
+                    }
+                    @__w.Write("\r\n                                </div>\r\n                            </td>\r\n" +
+                            "                        </tr>\r\n                    </tbody>\r\n                </" +
+                            "table>\r\n            </div>\r\n        ");
+                }
+                else if (((int)(notedata["notetype"])) == 1)
+                {
+                    @__w.Write("\r\n            \r\n        <div id=\"notenr");
+                    @__w.Write(notedata["noteid"]);
+                    @__w.Write("\" class=\'noteblock\' data-nid=\"");
+                    @__w.Write(notedata["noteid"]);
+                    @__w.Write("\">\r\n            <table>\r\n                <tbody>\r\n                    <tr>\r\n   " +
+                            "                     <td width=\"45\" valign=\"top\" style=\"position: relative;\">\r\n   " +
+                            "                         ");
+                    if (notedata["username"].ToString() != "" && notedata["userdomain"].ToString() != "")
+                    {
+                        @__w.Write("\r\n                                <img class=\"avatar\" src=\"");
+                        @__w.Write(LS.General.PathPrefix());
+                        @__w.Write("thumbnail.aspx?user=");
+                        @__w.Write(HttpUtility.UrlEncode(notedata["username"].ToString()));
+                        @__w.Write("&domain=");
+                        @__w.Write(HttpUtility.UrlEncode(notedata["userdomain"].ToString()));
+                        @__w.Write("&size=32&name=");
+                        @__w.Write(HttpUtility.UrlEncode(notedata["name"].ToString()));
+
+                    @__w.Write(LS.WS.HelpdeskActions.GetUserImageVersion(notedata["userid"].ToString(), notedata["userdomain"].ToString(), notedata["username"].ToString()));
+                        @__w.Write("\" alt=\"\" width=\"32\" height=\"32\" style=\"float: left;\"/>\r\n                 " +
+                                "           ");
+                    }
+                    else
+                    {
+                        @__w.Write("\r\n                                <img class=\"avatar\" src=\"");
+                        @__w.Write(LS.General.PathPrefix());
+                        @__w.Write("thumbnail.aspx?user=");
+                        @__w.Write(HttpUtility.UrlEncode(notedata["name"].ToString()));
+                        @__w.Write("&size=32&uid=");
+                        @__w.Write(HttpUtility.HtmlEncode(notedata["userid"]));
+                        @__w.Write("&name=");
+                        @__w.Write(HttpUtility.UrlEncode(notedata["name"].ToString()));
+
+                    @__w.Write(LS.WS.HelpdeskActions.GetUserImageVersion(notedata["userid"].ToString(), notedata["userdomain"].ToString(), notedata["username"].ToString()));
+                        @__w.Write("\" alt=\"\" width=\"32\" height=\"32\" style=\"float: left;\"/>\r\n                 " +
+                                "           ");
+                    }
+                    @__w.Write("\r\n                            <div class=\"notearrow");
+                    if (notedata["dtype"].ToString() == "-2")
+                    {
+                        @__w.Write(" notearrowoutside");
+                    }
+                    @__w.Write("\"></div>\r\n                            <div class=\"notearrow2");
+                    if (notedata["dtype"].ToString() == "-2")
+                    {
+                        @__w.Write(" notearrow2outside");
+                    }
+                    @__w.Write("\"></div>\r\n                            ");
+                    if (((System.Data.DataTable)(notedata["files"])).Rows.Count > 0)
+                    {
+                        @__w.Write("<img class=\"paperclip\" alt=\"\" src=\"");
+                        @__w.Write(LS.General.PathPrefix());
+                        @__w.Write("images/paper_clip_attachment.png\" width=\"25\" height=\"25\"/>");
+                    }
+                    @__w.Write("\r\n                            <img class=\"ticketispersonal\" alt=\"\" src=\"");
+                    @__w.Write(LS.General.PathPrefix());
+                    @__w.Write("images/imessage-32.png\" width=\"32\" height=\"32\" ");
+                    if ((bool)Ticketdata.Rows[0]["ispersonal"] != true)
+                    {
+                        @__w.Write("style=\"display: none;\"");
+                    }
+                    @__w.Write(" title=\"");
+                    @__w.Write(LS.Tr.Do(@"Ticket is personal", LS.Tr.TranslationEncoding.DoNotEncode));
+                    @__w.Write("\"/>\r\n                        </td>\r\n                        <td valign" +
+                            "=\"top\" class=\"");
+                    @__w.Write(notedata["dtype"].ToString() == "-2" ? "outsidenote" : "publicnote");
+                    @__w.Write("\">\r\n                            <div class=\"noteheader\">\r\n                     " +
+                            "           ");
+                    if (LS.User.Current().IsInRole(LS.Enums.Permission.HelpdeskViewUserDetails))
+                    {
+                        if (notedata["username"].ToString() != "" && notedata["userdomain"].ToString() != "")
+                        {
+                            @__w.Write("\r\n                                                <a style=\"font-weight: bold\" hr" +
+                                    "ef=\"");
+                            @__w.Write(LS.General.PathPrefix());
+                            @__w.Write("user.aspx?username=");
+                            @__w.Write(HttpUtility.HtmlEncode(notedata["username"].ToString()));
+                            @__w.Write("&userdomain=");
+                            @__w.Write(HttpUtility.HtmlEncode(notedata["userdomain"].ToString()));
+                            @__w.Write("\" class=\"popup\" rel=\"u||");
+                            @__w.Write(HttpUtility.HtmlEncode(notedata["userdomain"].ToString()));
+                            @__w.Write("||");
+                            @__w.Write(HttpUtility.HtmlEncode(notedata["username"].ToString()));
+                            @__w.Write("\">");
+                            @__w.Write(HttpUtility.HtmlEncode(notedata["name"]));
+                            @__w.Write("</a>\r\n                                            ");
+                        }
+                        else
+                        {
+                            @__w.Write("\r\n                                                <a href=\"");
+                            @__w.Write(LS.General.PathPrefix());
+                            @__w.Write("hduser.aspx?uid=");
+                            @__w.Write(HttpUtility.HtmlEncode(notedata["userid"]));
+                            @__w.Write("\" class=\"popup clientname\" href=\"#\" rel=\"hdu||");
+                            @__w.Write(HttpUtility.HtmlEncode(notedata["userid"]));
+                            @__w.Write("\" style=\"font-weight: bold;\">");
+                            @__w.Write(HttpUtility.HtmlEncode(notedata["name"]));
+                            @__w.Write("</a>\r\n                                            ");
+                        }
+                    }
+                    else
+                    {
+                        @__w.Write("\r\n                                            <span class=\"popup\" href=\"#\" rel" +
+                                "=\"hdu||");
+                        @__w.Write(HttpUtility.HtmlEncode(notedata["userid"]));
+                        @__w.Write("\" style=\"font-weight: bold; cursor: pointer; white-space: nowrap;\">");
+                        @__w.Write(HttpUtility.HtmlEncode(notedata["name"]));
+                        @__w.Write("</span>\r\n                                        ");
+                    }
+                    if (LS.User.Current().IsAgent() && Subtype < 3)
+                    {
+                        @__w.Write("\r\n                                    <a href=\"#\" class=\"settimeworked" +
+                                "\" data-nid=\"");
+                        @__w.Write(notedata["noteid"]);
+                        @__w.Write("\" style=\"");
+                        if ((bool)Ticketdata.Rows[0]["timeworked"] != true)
+                        {
+                            @__w.Write("display: none;");
+                        }
+                        @__w.Write("\" title=\"");
+                        @__w.Write(LS.Tr.Do(@"Set time worked on", LS.Tr.TranslationEncoding.DoNotEncode));
+                        @__w.Write("\"><img alt=\"\" src=\"");
+                        @__w.Write(LS.General.PathPrefix());
+                        @__w.Write("images/hammer.png\"/></a>\r\n                                ");
+                    }
+                    if (IsAgent || notedata["userid"].ToString() == LS.User.Current().UserId.ToString())
+                    {
+                        if (bool.Parse(notedata["edited"].ToString()) && Subtype < 2)
+                        {
+                            @__w.Write("<span  style=\"float: right; margin-right: 5px; margin-top: 5px; margin-lef" +
+                            "t: 5px; *margin-top: -20px;\"><a href=\"#\" class=\"editnotehistory\" data-id=\"");
+                            @__w.Write(notedata["noteid"]);
+                            @__w.Write("\" title=\"");
+                            @__w.Write(LS.Tr.Do(@"Note editing history", LS.Tr.TranslationEncoding.DoNotEncode));
+                            @__w.Write("\"><img alt=\"\" src=\"");
+                            @__w.Write(LS.General.PathPrefix());
+                            @__w.Write("images/user_edit_info.gif\" width=\"16\" height=\"16\"/></a></span>");
+                        }
+                    }
+                    if ((IsAgent && notedata["agentid"].ToString() == "" && LS.User.Current().IsInRole(LS.Enums.Permission.HelpdeskEditNote)) || (IsAgent && notedata["agentid"].ToString() != "" && LS.User.Current().IsInRole(LS.Enums.Permission.HelpdeskEditOtherUsersNotes)) || ((IsAgent && notedata["agentid"].ToString() == LS.User.Current().AgentId.ToString() || notedata["userid"].ToString() == LS.User.Current().UserId.ToString())))
+                    {
+                        if (Subtype < 2)
+                        {
+                            @__w.Write("\r\n                                    <span  style=\"float: right; margin-" +
+                                    "right: 5px; margin-top: 5px; margin-left: 5px; *margin-top: -20px;\"><a href=" +
+                                    "\"#\" class=\"editnote\" title=\"");
+                            @__w.Write(LS.Tr.Do(@"Edit note", LS.Tr.TranslationEncoding.DoNotEncode));
+                            @__w.Write("\" data-id=\"");
+                            @__w.Write(notedata["noteid"]);
+                            @__w.Write("\"><img alt=\"\" src=\"");
+                            @__w.Write(LS.General.PathPrefix());
+                            @__w.Write("images/user_edit.gif\" width=\"16\" height=\"16\"/></a></span>\r\n                " +
+                                "                ");
+                        }
+                    }
+                    @__w.Write("\r\n                                <span style=\"float: right; margin-right: " +
+                            "5px; *margin-top: -25px;\">");
+
+                    try
+                    {
+                        @__w.Write(HttpUtility.HtmlEncode(((System.DateTime)(notedata["date"])).ToString(LS.User.Current().DateFormat + " HH:mm")));
+                    }
+                    catch { }
+
+
+                    @__w.Write("</span>\r\n                            </div>\r\n                            ");
+                    if (LS.User.Current().IsAgent() && notedata["status"].ToString() == "2")
+                    {
+                        @__w.Write("\r\n                                <a style=\"float: right; margin-right: 15px;\" h" +
+                                "ref=\"#\" class=\"tryresendingnote btn\" data-nid=\"");
+                        @__w.Write(notedata["noteid"]);
+                        @__w.Write("\">");
+                        @__w.Write(LS.Tr.Do(@"Try resending note", LS.Tr.TranslationEncoding.DoNotEncode));
+                        @__w.Write("</a>   \r\n                            ");
+                    }
+                    if (LS.User.Current().IsAgent())
+                    {
+                        @__w.Write("\r\n                                <div class=\"notetimeworked\" data-nid=\"");
+                        @__w.Write(notedata["noteid"]);
+                        @__w.Write("\" style=\"float: right; margin-right: 10px; margin-top: 10px; ");
+                        if ((bool)Ticketdata.Rows[0]["timeworked"] != true || notedata["timeworked"].ToString() == "")
+                        {
+                            @__w.Write("display: none;");
+                        }
+                        @__w.Write("\">\r\n                                    ");
+                        if (notedata["timeworked"].ToString() != "")
+                        {
+                                                        double _val = int.Parse(notedata["timeworked"].ToString());
+                            int days = (int)(Math.Floor(_val / 24 / 60));
+                            int hours = (int)(Math.Floor(_val / 60) - (days * 24));
+                            _val = (int)((_val - (hours * 60)) - (days * 60 * 24));
+                            @__w.Write("\r\n                                        <b>&nbsp;");
+                            @__w.Write(LS.Tr.Do(@"Worked on", LS.Tr.TranslationEncoding.DoNotEncode));
+                            @__w.Write(":&nbsp;</b>\r\n                                        <span>\r\n         " +
+                                "                                   ");
+                            if (days != 0)
+                            {
+                                @__w.Write(days);
+                                @__w.Write("&nbsp;");
+                                @__w.Write(LS.Tr.Do(@"days", LS.Tr.TranslationEncoding.DoNotEncode));
+                                @__w.Write("&nbsp;");
+                            }
+                            if (hours != 0)
+                            {
+                                @__w.Write(hours);
+                                @__w.Write("&nbsp;");
+                                @__w.Write(LS.Tr.Do(@"hours", LS.Tr.TranslationEncoding.DoNotEncode));
+                                @__w.Write("&nbsp;");
+                            }
+                            if (_val != 0)
+                            {
+                                @__w.Write(_val);
+                                @__w.Write("&nbsp;");
+                                @__w.Write(LS.Tr.Do(@"minutes", LS.Tr.TranslationEncoding.DoNotEncode));
+                                @__w.Write("&nbsp;");
+                            }
+                            @__w.Write("\r\n                                        </span>\r\n                 " +
+                                "                       <span style=\"color: #888;\">(");
+                            @__w.Write(HttpUtility.HtmlEncode(notedata["timeworkedname"]));
+                            @__w.Write("&nbsp;-&nbsp;");
+                            @__w.Write(((System.DateTime)(notedata["timeworkeddate"])).ToString(LS.User.Current().DateTimeFormat));
+                            @__w.Write(")</span>\r\n                                    ");
+                        }
+                        @__w.Write("\r\n                                </div>\r\n                            ");
+                    }
+                    @__w.Write("\r\n                            <div class=\"notetext\" data-noteid=\"");
+                    @__w.Write(notedata["noteid"]);
+                    @__w.Write("\">");
+                    @__w.Write(notedata["calendar"]);
+                    @__w.Write(notedata["note"].ToString());
+                    @__w.Write(notedata["appendage"].ToString());
+                    @__w.Write("</div>\r\n                            ");
+                    if (((System.Data.DataTable)(notedata["files"])).Rows.Count > 0)
+                    {
+                        @__w.Write("<hr class=\"notedatasplitter\"/>");
+                    }
+                    @__w.Write("\r\n                            <div class=\"notefiles\">\r\n                       " +
+                            "         ");
+                    foreach (System.Data.DataRow item in ((System.Data.DataTable)(notedata["files"])).Rows)
+                    {
+                        @__w.Write("\r\n                                    <div class=\"attach\">\r\n                   " +
+                                "                     <a data-fid=\"");
+                        @__w.Write(item["fileid"]);
+                        @__w.Write("\" href=\"");
+                        @__w.Write(LS.General.PathPrefix());
+                        @__w.Write("helpdesk/HelpdeskActions.aspx?action=getattachement&fileuid=");
+                        @__w.Write(HttpUtility.HtmlEncode(item["uid"]));
+                        @__w.Write("&nid=");
+                        @__w.Write(notedata["noteid"]);
+                        @__w.Write("\" ");
+                        if (LS.General.GetIcon(item["filename"].ToString()) == "picture.png")
+                        {
+                            @__w.Write("rel=\"lightbox\"");
+                        }
+                        @__w.Write(">\r\n                                        <img align=\"absbottom\" src=\"");
+                        @__w.Write(LS.General.PathPrefix());
+                        @__w.Write("images/");
+                        @__w.Write(HttpUtility.HtmlEncode(LS.General.GetIcon(item["filename"].ToString())));
+                        @__w.Write("\" alt=\"\" width=\"16\" height=\"16\"/>\r\n                                     " +
+                                "   ");
+                        @__w.Write(HttpUtility.HtmlEncode(LS.Strings.Shorten(item["filename"].ToString(), 50, 4)));
+                        @__w.Write("</a>\r\n                                        ");
+                        if (LS.User.Current().IsInRole(LS.Enums.Permission.HelpdeskDeleteAttachment))
+                        {
+                            @__w.Write("\r\n                                            <a class=\"delAttachment\" hr" +
+                                    "ef=\"#\" data-id=\"");
+                            @__w.Write(HttpUtility.HtmlEncode(item["attachmentid"]));
+                            @__w.Write("\"  data-fileid=\"");
+                            @__w.Write(HttpUtility.HtmlEncode(item["fileid"]));
+                            @__w.Write("\">\r\n                                                <img align=\"absbotto" +
+                                    "m\" src=\"");
+                            @__w.Write(LS.General.PathPrefix());
+                            @__w.Write("images/delete16.png\" alt=\"\" width=\"14\" height=\"14\" />\r\n               " +
+                                "                             </a>\r\n                                       " +
+                                " ");
+                        }
+                        @__w.Write("\r\n                                    </div>\r\n                         " +
+                            "       ");
+                    }
+                    @__w.Write("\r\n                            </div>\r\n                        </td>\r\n     " +
+                            "               </tr>\r\n                </tbody>\r\n            </table>\r\n     " +
+                            "   </div>\r\n    ");
+                }
+            }
+        }
+
+        [System.Diagnostics.DebuggerNonUserCode()]
+        protected override void FrameworkInitialize()
+        {
+            base.FrameworkInitialize();
+            this.@__BuildControlTree(this);
+            this.AddWrappedFileDependencies(global::ASP.helpdesk_ticketnotes_aspx.@__fileDependencies);
+            this.Request.ValidateInput();
+        }
+        
+        [System.Diagnostics.DebuggerNonUserCode()]
+        public override int GetTypeHashCode()
+        {
+            return -1770398530;
+        }
+        
+        [System.Diagnostics.DebuggerNonUserCode()]
+        public override void ProcessRequest(global::System.Web.HttpContext context)
+        {
+            base.ProcessRequest(context);
+        }
+    }
+}
+#pragma warning restore 1591

@@ -1,0 +1,3 @@
+public partial class Scanning_Echo_Default : System.Web.UI.Page
+{
+}

@@ -1,0 +1,5 @@
+using LS;
+
+public partial class Widgets_CompModel : BaseControl
+{
+}

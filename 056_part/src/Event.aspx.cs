@@ -1,0 +1,20 @@
+using System;
+using System.Web;
+using System.Web.Security;
+using System.Web.UI;
+using System.Web.UI.WebControls;
+using System.Web.UI.WebControls.WebParts;
+using System.Web.UI.HtmlControls;
+using LS.Models.Helpdesk;
+using LS.Controllers.Helpdesk;
+
+public partial class Cache_Event : System.Web.UI.Page
+{
+    /// <summary>
+    /// Empty; the markup lists every event unless a nonzero "id" is given.
+    /// </summary>
+    protected void Page_Load(object sender, EventArgs e)
+    {
+
+    }
+}

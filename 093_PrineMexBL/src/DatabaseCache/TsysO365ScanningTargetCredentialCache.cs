@@ -1,0 +1,17 @@
+using System.Data;
+using PrineMex.Utilities.Caching;
+
+namespace PrineMex.BL.DatabaseCache
+{
+    /// <summary>
+    /// Links between scanning targets and credentials, loaded as integer pairs.
+    /// </summary>
+    public class TsysO365ScanningTargetCredentialCache : RelationsCache<int, int>
+    {
+        protected override DataTable LoadData(IDbConnection conn)
+        {
+            const string Procedure = "cgetTsysO365ScanningTargetCredential";
+            return DL.Infrastructure.DB.Instance.ExecuteDataset(conn, Procedure);
+        }
+    }
+}

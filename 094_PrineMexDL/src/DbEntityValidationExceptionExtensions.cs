@@ -1,0 +1,36 @@
+using System;
+using System.Data.Entity.Validation;
+using System.Data.Entity.Infrastructure;
+using System.Text;
+/// <summary>
+/// Turns the validation failures EF collects on save into plain text, one block per failing entity.
+/// </summary>
+internal static class DbEntityValidationExceptionExtensions
+{
+    internal static string GetValidationErrorDetails(this DbEntityValidationException exception)
+	{
+		StringBuilder stringBuilder = new StringBuilder();
+		foreach (DbEntityValidationResult entityValidationError in exception.EntityValidationErrors)
+		{
+			stringBuilder.AppendLine(string.Format((IFormatProvider)null, Strings.yx(544674583), new object[2]
+			{
+				(object) ((object) entityValidationError.Entry.Entity).GetType().Name,
+				(object) entityValidationError.Entry.State
+			}));
+			foreach (DbValidationError validationError in entityValidationError.ValidationErrors)
+			{
+				// Reads the offending value from the entry's current values, so the text shows
+				// what was rejected, not what was stored.
+				stringBuilder.AppendLine(string.Format((IFormatProvider)null, Strings.yx(544674660), new object[3]
+				{
+					(object) validationError.PropertyName,
+					entityValidationError.Entry.CurrentValues.GetValue<object>(validationError.PropertyName),
+					(object) validationError.ErrorMessage
+				}));
+			}
+			// A blank line separates each entity's block from the next.
+			stringBuilder.AppendLine();
+		}
+		return stringBuilder.ToString();
+	}
+}

@@ -1,0 +1,19 @@
+using PrineMex.DL.Repositories.Base;
+using PrineMex.Domain.ScanningTargetCredentials;
+using PrineMex.IDL.ScanningTargetCredentials;
+using PrineMex.IDL.Toolkit;
+
+namespace PrineMex.DL.Repositories.ScanningTargetCredentials
+{
+    /// <summary>
+    /// Adds no queries of its own; per-Windows-host credentials are stored only through the base
+    /// repository.
+    /// </summary>
+    public class UniqueWindowsCredentialRepository : RepositoryBase<UniqueWindowsCredential>,
+        IUniqueWindowsCredentialRepository
+    {
+        public UniqueWindowsCredentialRepository(IDbContextFactory dbContextFactory) : base(dbContextFactory)
+        {
+        }
+    }
+}

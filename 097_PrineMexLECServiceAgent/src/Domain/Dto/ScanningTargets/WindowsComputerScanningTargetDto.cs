@@ -1,0 +1,13 @@
+using PrineMex.Domain.Credential;
+using PrineMex.Domain.VisualEntities;
+using PrineMex.Domain.ScanSchedules;
+
+namespace PrineMex.LECServiceAgent.Domain.Dto.ScanningTargets
+{
+    /// <summary>
+    ///     Implements WindowsComputerBaseScanningTarget from Domain
+    /// </summary>
+    public class WindowsComputerScanningTargetDto : PrineMex.Domain.ScanningTargets.WindowsComputerBaseScanningTarget
+    {
+    }
+}

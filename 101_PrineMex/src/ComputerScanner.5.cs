@@ -1,0 +1,721 @@
+using System;
+using System.Collections.Generic;
+using System.Data;
+using System.Data.Common;
+using System.DirectoryServices;
+using System.Linq;
+using System.Management;
+using System.Net;
+using System.Net.Sockets;
+using PrineMex.BL;
+using PrineMex.DL;
+using PrineMex.DL.Infrastructure;
+using PrineMex.Utilities.BaseClasses;
+using PrineMex.Utilities.Credentials;
+using PrineMex.Utilities.Data;
+using PrineMex.Utilities.Logging;
+using PrineMex.Utilities.Strings;
+using PrineMex.Utilities.Wmi;
+using PrineMex.BaseClasses;
+using PrineMex.Interfaces;
+
+internal sealed partial class ComputerScanner : IComputerScanning
+{
+	/// <summary>
+	/// Tries every WMI credential against every target and returns true on the first pair where
+	/// checkAccess succeeds; that credential is then remembered for the asset. Any refusal stops
+	/// the whole check at once.
+	/// </summary>
+	public bool CheckWMI(string scanServer, Asset asset, IDbConnection connection, Func<Asset, bool> checkAccess)
+	{
+		Logging.LogSection(LogSection._43_ComputerScanningCheckWMISection, LogLevel._7_TraceAll, asset, "Starting WMI connection");
+		try
+		{
+			// With no current, IPv6 or previous address there is nothing to reach, so the asset is
+			// logged as unresolvable before any credential is tried.
+			if (string.IsNullOrWhiteSpace(asset.IpAddress) && string.IsNullOrWhiteSpace(asset.IpAddressV6) && string.IsNullOrWhiteSpace(asset.OldIpAddress))
+			{
+				Logging.LogSection(LogSection._43_ComputerScanningCheckWMISection, LogLevel._7_TraceAll, asset, "IP Unresolvable");
+				DbLogging.LogAssetError(AssetErrorType._3_IP_Unresolvable, asset.AssetIdNumeric, asset.AssetName, connection);
+				return false;
+			}
+			List<string> list = new List<string>();
+			// Target order matters: the IP comes first, then the FQDN or the short name is added
+			// only if it resolves back to that same IP, so a stale DNS entry is never tried.
+			if (asset.ScanOnIP)
+			{
+				Logging.LogSection(LogSection._43_ComputerScanningCheckWMISection, LogLevel._7_TraceAll, asset, "Scanning on IP");
+				list.Add(asset.IpAddress);
+				if (NameResolvesToCorrectIP(asset.FQDN, asset.IpAddress))
+				{
+					list.Add(asset.FQDN);
+				}
+				else if (NameResolvesToCorrectIP(asset.AssetName, asset.IpAddress))
+				{
+					list.Add(asset.AssetName);
+				}
+			}
+			else if (asset.FQDN != string.Empty)
+			{
+				Logging.LogSection(LogSection._43_ComputerScanningCheckWMISection, LogLevel._7_TraceAll, asset, "Regular scan");
+				list.Add(asset.FQDN);
+				// The short name is added only when it does not resolve to the same address as the
+				// FQDN; if both resolve alike, trying it again would repeat the same host.
+				if (!CompareIpAddressFromFQDNAndName(asset.FQDN, asset.AssetName))
+				{
+					list.Add(asset.AssetName);
+				}
+				// The previous address is a last resort, used only when no current IPv4 address is
+				// known.
+				if (string.IsNullOrWhiteSpace(asset.IpAddress) && !string.IsNullOrWhiteSpace(asset.OldIpAddress))
+				{
+					list.Add(asset.OldIpAddress);
+				}
+			}
+			else
+			{
+				Logging.LogSection(LogSection._43_ComputerScanningCheckWMISection, LogLevel._7_TraceAll, asset, "Regular scan, no FQDN");
+				list.Add(asset.AssetName);
+				if (string.IsNullOrWhiteSpace(asset.IpAddress) && !string.IsNullOrWhiteSpace(asset.OldIpAddress))
+				{
+					list.Add(asset.OldIpAddress);
+				}
+			}
+			Logging.LogSection(LogSection._43_ComputerScanningCheckWMISection, LogLevel._7_TraceAll, asset, "Targets: " + string.Join(", ", list));
+			List<ICredential> list2 = asset.Credentials.Get(CredentialFamily._1_Wmi);
+			// An empty credential list is logged as a WMI error and nothing is tried.
+			if (list2.Count == 0)
+			{
+				DbLogging.LogAssetError(AssetErrorType._21_WMIError, asset.AssetIdNumeric, "No valid credentials found. Check encryption file", connection);
+				return false;
+			}
+			Logging.LogSection(LogSection._43_ComputerScanningCheckWMISection, LogLevel._7_TraceAll, asset, "Credentials: " + string.Join(", ", list2));
+			database.OpenConn(connection);
+			bool flag2 = false;
+			foreach (ICredential credential in list2)
+			{
+				Logging.LogSection(LogSection._43_ComputerScanningCheckWMISection, LogLevel._7_TraceAll, asset, "Trying credential: " + credential);
+				// The credential is copied onto the asset's connection options and login fields,
+				// because cqx and checkAccess read it from the asset rather than taking it as an
+				// argument.
+				asset.Options.Username = credential.Username;
+				asset.Options.SecurePassword = credential.Password;
+				asset.Login = credential.Username;
+				asset.Password = credential.Password;
+				foreach (string item in list)
+				{
+					Logging.LogSection(LogSection._43_ComputerScanningCheckWMISection, LogLevel._7_TraceAll, asset, "Trying target: " + item);
+					bool refused;
+					bool flag = cqx(asset, item, scanServer, out refused, out var rpcError, connection, credential.Password);
+					Logging.LogSection(LogSection._43_ComputerScanningCheckWMISection, LogLevel._7_TraceAll, asset, "Test done");
+					// flag2 records that at least one attempt got past RPC. It decides later
+					// whether failure is reported as bad credentials or as an RPC failure.
+					flag2 |= !rpcError;
+					// A refused attempt ends the whole check, including the remaining credentials
+					// and targets.
+					if (refused)
+					{
+						Logging.LogSection(LogSection._43_ComputerScanningCheckWMISection, LogLevel._7_TraceAll, asset, "General error");
+						return false;
+					}
+					if (!flag)
+					{
+						Logging.LogSection(LogSection._43_ComputerScanningCheckWMISection, LogLevel._7_TraceAll, asset, "Wrong credentials");
+						continue;
+					}
+					if (rpcError)
+					{
+						Logging.LogSection(LogSection._43_ComputerScanningCheckWMISection, LogLevel._7_TraceAll, asset, "RPC error");
+						continue;
+					}
+					try
+					{
+						flag = checkAccess(asset);
+						Logging.LogSection(LogSection._43_ComputerScanningCheckWMISection, LogLevel._7_TraceAll, asset, (flag ? string.Empty : "not ") + "working");
+					}
+					catch (Exception ex)
+					{
+						string text = ex.Message + " " + asset.AssetName + " (" + asset.ScanDestination + ") \\root\\cimv2";
+						Logging.LogSection(LogSection._43_ComputerScanningCheckWMISection, LogLevel._7_TraceAll, asset, "Not working: " + text);
+						DbLogging.LogAssetError(AssetErrorType._0_Unknown, asset.AssetIdNumeric, Logging.UnQuote(text), connection, "WMIERROR");
+						flag = false;
+					}
+					if (!flag)
+					{
+						continue;
+					}
+					Logging.LogSection(LogSection._43_ComputerScanningCheckWMISection, LogLevel._7_TraceAll, asset, "Found working host");
+					scanConfig.CredentialManager.SetCorrectCredentialForAssetUnique(asset.AssetUnique, CredentialFamily._1_Wmi, credential.ID);
+					return true;
+				}
+			}
+			// An ID of -1 on a sole credential is reported as an invalid service credential
+			// instead of a generic connect failure.
+			if (list2.Count == 1 && list2[0].ID == -1)
+			{
+				DbLogging.LogAssetError(AssetErrorType._21_WMIError, asset.AssetIdNumeric, "No valid credentials found, service credential invalid. Check encryption file", connection);
+				return false;
+			}
+			if (list.Count <= 0 || list2.Count <= 0)
+			{
+				return false;
+			}
+			// Some target answered over RPC but no credential worked, so the failure is recorded
+			// as a WMI connect failure listing the credentials tried.
+			if (flag2)
+			{
+				try
+				{
+					// The connection is opened again here, and a failure is only logged, so the
+					// method still returns false.
+					database.OpenConn(connection);
+					DbLogging.LogAssetError(AssetErrorType._1_FailedToConnectWithWMI, asset.AssetIdNumeric, string.Join(", ", from cred in list2
+						select cred.ToString()), connection);
+				}
+				catch (Exception ex2)
+				{
+					Logging.DBG(ex2, "Error opening sql connection during check WMI");
+				}
+				return false;
+			}
+			// No attempt ever got past RPC. A second probe of each target then decides whether the
+			// missing-port-135 error is logged too.
+			DbLogging.LogAssetError(AssetErrorType._2_RPC_Connection_Failed, asset.AssetIdNumeric, string.Join(", ", list), connection);
+			bool ipOpen = false;
+			foreach (string item2 in list)
+			{
+				// The loop stops at the first target that answers the probe.
+				ipOpen |= DeviceHelpers.dhx(item2, 10, out var _);
+				if (ipOpen)
+				{
+					break;
+				}
+			}
+			if (!ipOpen)
+			{
+				DbLogging.LogAssetError(AssetErrorType._4_NoPort135, asset.AssetIdNumeric, string.Join(", ", list), connection);
+			}
+			// The asset keeps the target list so a fallback scan can try the same names and
+			// addresses.
+			asset.IsRPCUnavailable = true;
+			asset.FallBackTargets = list;
+			return false;
+		}
+		catch (Exception ex3)
+		{
+			Logging.Info(ex3, "Error checking WMI");
+			return false;
+		}
+	}
+
+	/// <summary>
+	/// Throws when the responding machine's name differs from AssetName, so a DNS entry pointing at
+	/// another computer is not scanned as this asset. Only the first Win32_ComputerSystem row is
+	/// read.
+	/// </summary>
+	private bool VerifyComputerNameViaWmi(Asset asset)
+	{
+		using ManagementObjectCollection forwardOnlyObjectCollection = WmiUtils.GetForwardOnlyObjectCollection("Select name,domain,domainrole from Win32_ComputerSystem", asset.OmsWMI, addRoot: false, 15);
+		foreach (ManagementObject item in forwardOnlyObjectCollection)
+		{
+			if (asset.AssetName.ToLower() != item["name"].ToString().Trim().ToLowerInvariant())
+			{
+				throw new Exception(string.Format("CheckWMIAccessEventLogOnly - DNS redirected to {0} but expected computer {1} (EventlogOnly)", item["name"], asset.AssetName));
+			}
+			// An existing domain on the asset takes precedence; the WMI domain fills it in only
+			// when the asset has none.
+			string text2 = ((asset.Domain == string.Empty) ? item["domain"].ToString().Trim() : asset.Domain);
+			asset.AssetUnique = text2 + "\\" + asset.AssetName + "\\" + scanConfig.SiteId;
+			// Domain roles 0 and 2 are treated as not part of a domain.
+			if (item["domainrole"].ToString() == "0" || item["domainrole"].ToString() == "2")
+			{
+				asset.PartOfDomain = false;
+			}
+			return true;
+		}
+		return false;
+	}
+
+	/// <summary>
+	/// Registry method parameters are prepared first. Any failure there is only logged, so the
+	/// cimv2 connection below still runs and decides the result. A cimv2 connect failure or a name
+	/// mismatch throws to the caller.
+	/// </summary>
+	public bool CheckWMIInitialAccessOK(Asset asset)
+	{
+		try
+		{
+			Logging.LogSection(LogSection._43_ComputerScanningCheckWMISection, LogLevel._7_TraceAll, asset, "Checking access");
+			asset.OmsRegistry = new ManagementScope("\\\\" + asset.ScanDestination + "\\root\\default", asset.Options);
+			asset.OmsRegistry.Connect();
+			// StdRegProv calls get a two-minute timeout.
+			asset.Objregistry = new ManagementClass(asset.OmsRegistry, new ManagementPath("StdRegProv"), null)
+			{
+				Options = 
+				{
+					Timeout = new TimeSpan(0, 2, 0)
+				}
+			};
+			// Each parameter block is fetched separately, so one missing method leaves only its
+			// own field unset.
+			try
+			{
+				asset.MboParamsString = asset.Objregistry.GetMethodParameters("GetStringValue");
+			}
+			catch
+			{
+				Logging.DBG(asset.AssetUnique + " GetMethodParameters(GetStringValue)");
+			}
+			try
+			{
+				asset.MboParamsDword = asset.Objregistry.GetMethodParameters("GetDWORDValue");
+			}
+			catch
+			{
+				Logging.DBG(asset.AssetUnique + " GetMethodParameters(GetDWORDValue)");
+			}
+			try
+			{
+				asset.MboParamsQword = asset.Objregistry.GetMethodParameters("GetQWORDValue");
+			}
+			catch
+			{
+				Logging.DBG(asset.AssetUnique + " GetMethodParameters(GetQWORDValue)");
+			}
+			try
+			{
+				asset.MboParamsEnumValues = asset.Objregistry.GetMethodParameters("EnumValues");
+			}
+			catch
+			{
+				Logging.DBG(asset.AssetUnique + " GetMethodParameters(EnumValues)");
+			}
+			try
+			{
+				asset.MboParamsEnumKey = asset.Objregistry.GetMethodParameters("EnumKey");
+			}
+			catch
+			{
+				Logging.DBG(asset.AssetUnique + " GetMethodParameters(EnumKey)");
+			}
+			try
+			{
+				asset.MboParamsMulti = asset.Objregistry.GetMethodParameters("GetMultiStringValue");
+			}
+			catch
+			{
+				Logging.DBG(asset.AssetUnique + " GetMethodParameters(GetMultiStringValue)");
+			}
+			try
+			{
+				asset.MboParamsBIN = asset.Objregistry.GetMethodParameters("GetBinaryValue");
+			}
+			catch
+			{
+				Logging.DBG(asset.AssetUnique + " GetMethodParameters(GetBinaryValue)");
+			}
+			try
+			{
+				asset.MboParamsExpanded = asset.Objregistry.GetMethodParameters("GetExpandedStringValue");
+			}
+			catch
+			{
+				Logging.DBG(asset.AssetUnique + " GetMethodParameters(GetExpandedStringValue)");
+			}
+		}
+		catch (Exception cause)
+		{
+			Logging.Info(asset, cause, "Error during check wmi initial access ok");
+		}
+		Logging.LogSection(LogSection._43_ComputerScanningCheckWMISection, LogLevel._7_TraceAll, asset, "Connecting check wmi initial access ok");
+		asset.OmsWMI = new ManagementScope("\\\\" + asset.ScanDestination + "\\root\\cimv2", asset.Options);
+		asset.OmsWMI.Connect();
+		Logging.LogSection(LogSection._43_ComputerScanningCheckWMISection, LogLevel._7_TraceAll, asset, "Connected check wmi initial access ok");
+		using (ManagementObjectCollection managementObjectCollection = WmiUtils.GetForwardOnlyObjectCollection("Select name, domain, domainrole, systemtype, workgroup from Win32_ComputerSystem", asset.OmsWMI, addRoot: false, 15))
+		{
+			foreach (ManagementBaseObject item in managementObjectCollection)
+			{
+				string text = MyStrings.Trim(item["name"]);
+				string text2 = MyStrings.Trim(item["domain"]);
+				string text3 = MyStrings.Trim(item["workgroup"]);
+				string text4 = MyStrings.Trim(item["domainrole"]);
+				// A machine counts as domain joined only when its role is not 0 or 2 and it
+				// reports no workgroup.
+				bool flag = text4 != "0" && text4 != "2" && string.IsNullOrEmpty(text3);
+				string text5 = MyStrings.Trim(item["systemtype"]);
+				Logging.LogSection(LogSection._43_ComputerScanningCheckWMISection, LogLevel._7_TraceAll, asset, "Asset details after WMI check: WMIName: " + text + ", WMIDomain: " + text2 + ", domainRole: " + text4 + ", systemType: " + text5 + ", workgroup: " + text3);
+				// Identity is applied before the name check, so an empty AssetName is filled from
+				// WMI and then matches itself.
+				ApplyWmiIdentity(asset, text, text2, flag);
+				// Only the first 15 characters are compared, case-insensitively. For example,
+				// "ACCOUNTINGSERVER01" and "accountingserver" match, because both start with
+				// "ACCOUNTINGSERVE".
+				if (!string.Equals(MyStrings.Left(asset.AssetName, 15), MyStrings.Left(text, 15), StringComparison.InvariantCultureIgnoreCase))
+				{
+					throw new Exception(string.Format("CheckWMIInitAccessOK - DNS redirected to {0} but expected computer {1}", item["name"], asset.AssetName));
+				}
+				if (!flag)
+				{
+					asset.PartOfDomain = false;
+				}
+				// A system type starting with "x64" marks the asset as 64-bit. Any other value
+				// leaves the flag unchanged rather than clearing it.
+				if (string.Equals(MyStrings.Left(text5, 3), "x64", StringComparison.InvariantCultureIgnoreCase))
+				{
+					asset.Is64Bit = true;
+				}
+				return true;
+			}
+		}
+		return false;
+	}
+
+	private static void ApplyWmiIdentity(Ralvorix.Scanning.IAsset asset, string wmiName, string wmiDomain, bool isDomainJoined)
+	{
+		bool num = false;
+		// Non-short-circuit | makes both helpers run even when the first one changes something.
+		// Hostname and AssetUnique are rebuilt only if the name or the domain changed.
+		if (num | ApplyWmiAssetName(asset, wmiName) | ApplyWmiDomain(asset, wmiDomain, isDomainJoined))
+		{
+			asset.Hostname = asset.Domain + "\\" + asset.AssetName;
+			asset.AssetUnique = asset.Domain + "\\" + asset.AssetName + "\\" + ServiceStarter.ScanConfig.SiteId;
+		}
+	}
+
+	/// <summary>
+	/// The WMI name replaces AssetName in three cases: AssetName is empty, AssetName equals the
+	/// FQDN, or the name came from DNS and differs from WMI. An empty WMI name never replaces
+	/// anything.
+	/// </summary>
+	private static bool ApplyWmiAssetName(Ralvorix.Scanning.IAsset asset, string wmiName)
+	{
+		bool result = false;
+		if (string.IsNullOrEmpty(asset.AssetName) && !string.IsNullOrEmpty(wmiName))
+		{
+			Logging.LogSection(LogSection._43_ComputerScanningCheckWMISection, LogLevel._7_TraceAll, asset, "AssetName was empty, using name retrieved from wmi");
+			asset.AssetName = wmiName;
+			result = true;
+		}
+		else if (!string.IsNullOrEmpty(asset.AssetName) && !string.IsNullOrEmpty(asset.FQDN) && string.Equals(asset.AssetName, asset.FQDN, StringComparison.InvariantCultureIgnoreCase) && !string.IsNullOrEmpty(wmiName))
+		{
+			Logging.LogSection(LogSection._43_ComputerScanningCheckWMISection, LogLevel._7_TraceAll, asset, "AssetName was same as FQDN, using name retrieved from wmi");
+			asset.AssetName = wmiName;
+			result = true;
+		}
+		else if (asset.IsAssetNameDerivedFromDns && !string.IsNullOrEmpty(asset.AssetName) && !string.IsNullOrEmpty(wmiName) && !string.Equals(asset.AssetName, wmiName, StringComparison.InvariantCultureIgnoreCase))
+		{
+			Logging.LogSection(LogSection._43_ComputerScanningCheckWMISection, LogLevel._7_TraceAll, asset, "AssetName was derived from DNS, using name retrieved from wmi");
+			asset.AssetName = wmiName;
+			result = true;
+		}
+		return result;
+	}
+
+	private static bool ApplyWmiDomain(Ralvorix.Scanning.IAsset asset, string wmiDomain, bool isDomainJoined)
+	{
+		bool result = false;
+		// For a domain-joined asset with no domain, the WMI domain is looked up against the NT
+		// domain list first. The same empty-domain check then applies whichever name results.
+		if (isDomainJoined && string.IsNullOrEmpty(asset.Domain))
+		{
+			wmiDomain = FindWmiDomainName(asset, wmiDomain);
+		}
+		if (string.IsNullOrEmpty(asset.Domain) && !string.IsNullOrEmpty(wmiDomain))
+		{
+			Logging.LogSection(LogSection._43_ComputerScanningCheckWMISection, LogLevel._7_TraceAll, asset, "Domain was empty, using domain retrieved from wmi");
+			asset.Domain = wmiDomain;
+			result = true;
+		}
+		return result;
+	}
+
+	/// <summary>
+	/// Returns the NT domain name whose DNS forest name matches wmiDomain, or wmiDomain itself when
+	/// no row matches or the query fails. The first match wins.
+	/// </summary>
+	private static string FindWmiDomainName(Ralvorix.Scanning.IAsset asset, string wmiDomain)
+	{
+		string result = wmiDomain;
+		Logging.LogSection(LogSection._43_ComputerScanningCheckWMISection, LogLevel._7_TraceAll, asset, "Domain joined asset: Getting WMI data...");
+		try
+		{
+			using ManagementObjectCollection managementObjectCollection = WmiUtils.GetForwardOnlyObjectCollection("Select domainname, dnsforestname, domaincontrollername from Win32_NTDomain where domainname is not null", asset.OmsWMI, addRoot: false, 60);
+			foreach (ManagementBaseObject item in managementObjectCollection)
+			{
+				Logging.LogSection(LogSection._43_ComputerScanningCheckWMISection, LogLevel._7_TraceAll, asset, "Domain joined asset: Getting WMI data record...");
+				string text = MyStrings.Trim(item["domainname"]);
+				string text2 = MyStrings.Trim(item["dnsforestname"]);
+				string text3 = MyStrings.Trim(item["domaincontrollername"]);
+				Logging.LogSection(LogSection._43_ComputerScanningCheckWMISection, LogLevel._7_TraceAll, asset, "Domain joined asset: WMIDomain: " + text);
+				Logging.LogSection(LogSection._43_ComputerScanningCheckWMISection, LogLevel._7_TraceAll, asset, "Domain joined asset: DNSForestName: " + text2);
+				Logging.LogSection(LogSection._43_ComputerScanningCheckWMISection, LogLevel._7_TraceAll, asset, "Domain joined asset: DomainControllerName: " + text3);
+				if (!string.IsNullOrEmpty(text) && string.Compare(wmiDomain, text2, StringComparison.InvariantCultureIgnoreCase) == 0)
+				{
+					result = text;
+					break;
+				}
+			}
+		}
+		catch (Exception cause)
+		{
+			Logging.LogSection(LogSection._43_ComputerScanningCheckWMISection, LogLevel._7_TraceAll, asset, cause, "Error during check wmi initial access ok - domain joined asset");
+		}
+		return result;
+	}
+
+	public void DeleteOldScanErrors(Ralvorix.Scanning.IAsset asset, IDbConnection connection)
+	{
+		database.ExecuteNonQuery(connection, "DELETE FROM tblErrors WHERE AssetID = @AssetId", database.NewDBParameter("@AssetId", asset.AssetIdNumeric));
+	}
+
+	public void DeleteLastScanned(Ralvorix.Scanning.IAsset asset, IDbConnection connection)
+	{
+		database.ExecuteNonQuery(connection, "DELETE FROM TsysLastscan WHERE AssetID = @AssetId", database.NewDBParameter("@AssetId", asset.AssetIdNumeric));
+	}
+
+	/// <summary>
+	/// True when both names resolve to the same first IPv4 address, or else to the same first IPv6
+	/// address. Any lookup failure, or no address in common, gives false.
+	/// </summary>
+	public bool CompareIpAddressFromFQDNAndName(string fqdn, string name)
+	{
+		string text = string.Empty;
+		string text2 = string.Empty;
+		string text3 = string.Empty;
+		string text4 = string.Empty;
+		IPAddress[] hostAddresses;
+		try
+		{
+			hostAddresses = Dns.GetHostAddresses(fqdn);
+			if (hostAddresses.Length != 0)
+			{
+				IPAddress[] array = hostAddresses;
+				foreach (IPAddress iPAddress in array)
+				{
+					// The link-local test is redundant next to the family check. The net effect is
+					// that this loop takes the first IPv4 address.
+					if (!iPAddress.IsIPv6LinkLocal && iPAddress.AddressFamily != AddressFamily.InterNetworkV6)
+					{
+						text = iPAddress.ToString();
+						break;
+					}
+				}
+				array = hostAddresses;
+				foreach (IPAddress iPAddress2 in array)
+				{
+					if (iPAddress2.AddressFamily == AddressFamily.InterNetworkV6)
+					{
+						text3 = iPAddress2.ToString();
+						break;
+					}
+				}
+			}
+		}
+		catch
+		{
+			return false;
+		}
+		try
+		{
+			hostAddresses = Dns.GetHostAddresses(name);
+			if (hostAddresses.Length != 0)
+			{
+				IPAddress[] array = hostAddresses;
+				foreach (IPAddress iPAddress3 in array)
+				{
+					if (!iPAddress3.IsIPv6LinkLocal && iPAddress3.AddressFamily != AddressFamily.InterNetworkV6)
+					{
+						text2 = iPAddress3.ToString();
+						break;
+					}
+				}
+				array = hostAddresses;
+				foreach (IPAddress iPAddress4 in array)
+				{
+					if (iPAddress4.AddressFamily == AddressFamily.InterNetworkV6)
+					{
+						text4 = iPAddress4.ToString();
+						break;
+					}
+				}
+			}
+		}
+		catch
+		{
+			return false;
+		}
+		if (text2.Equals(text) && text2 != string.Empty)
+		{
+			return true;
+		}
+		return text4.Equals(text3) && text4 != string.Empty;
+	}
+
+	public void GetIpAddress(Asset asset)
+	{
+		// The FQDN is tried first. The short name is looked up only when both addresses came out
+		// empty, so an existing IPv4 or IPv6 address is never overwritten from the name.
+		if (asset.FQDN != string.Empty)
+		{
+			try
+			{
+				IPAddress[] hostAddresses = Dns.GetHostAddresses(asset.FQDN);
+				if (hostAddresses.Length != 0)
+				{
+					IPAddress[] array = hostAddresses;
+					foreach (IPAddress iPAddress in array)
+					{
+						if (!iPAddress.IsIPv6LinkLocal && iPAddress.AddressFamily != AddressFamily.InterNetworkV6)
+						{
+							asset.IpAddress = iPAddress.ToString();
+							break;
+						}
+					}
+					array = hostAddresses;
+					foreach (IPAddress iPAddress2 in array)
+					{
+						if (iPAddress2.AddressFamily == AddressFamily.InterNetworkV6)
+						{
+							asset.IpAddressV6 = iPAddress2.ToString();
+							break;
+						}
+					}
+				}
+				else
+				{
+					asset.IpAddress = string.Empty;
+					asset.IpAddressV6 = string.Empty;
+				}
+			}
+			catch
+			{
+				asset.IpAddress = string.Empty;
+				asset.IpAddressV6 = string.Empty;
+			}
+		}
+		// Addresses that were never set by the FQDN branch are compared as they were before the
+		// call, so a previous value also skips the name lookup.
+		if (!(asset.IpAddress == string.Empty) || !(asset.IpAddressV6 == string.Empty))
+		{
+			return;
+		}
+		try
+		{
+			IPAddress[] hostAddresses2 = Dns.GetHostAddresses(asset.AssetName);
+			if (hostAddresses2.Length != 0)
+			{
+				IPAddress[] array = hostAddresses2;
+				foreach (IPAddress iPAddress3 in array)
+				{
+					if (!iPAddress3.IsIPv6LinkLocal && iPAddress3.AddressFamily != AddressFamily.InterNetworkV6)
+					{
+						asset.IpAddress = iPAddress3.ToString();
+						break;
+					}
+				}
+				array = hostAddresses2;
+				foreach (IPAddress iPAddress4 in array)
+				{
+					if (iPAddress4.AddressFamily == AddressFamily.InterNetworkV6)
+					{
+						asset.IpAddressV6 = iPAddress4.ToString();
+						break;
+					}
+				}
+			}
+			else
+			{
+				asset.IpAddress = string.Empty;
+				asset.IpAddressV6 = string.Empty;
+			}
+		}
+		catch
+		{
+			asset.IpAddress = string.Empty;
+			asset.IpAddressV6 = string.Empty;
+		}
+	}
+
+	/// <summary>
+	/// Returns the first IPv4 address from the FQDN, otherwise from AssetName, otherwise an empty
+	/// string. Unlike GetIpAddress, it never changes the asset.
+	/// </summary>
+	public string RefreshIpAddress(Asset asset)
+	{
+		string text = string.Empty;
+		if (asset.FQDN != string.Empty)
+		{
+			try
+			{
+				IPAddress[] hostAddresses = Dns.GetHostAddresses(asset.FQDN);
+				if (hostAddresses.Length != 0)
+				{
+					IPAddress[] array = hostAddresses;
+					foreach (IPAddress iPAddress in array)
+					{
+						IPAddress iPAddress2 = iPAddress;
+						if (!iPAddress2.IsIPv6LinkLocal && iPAddress2.AddressFamily != AddressFamily.InterNetworkV6)
+						{
+							text = iPAddress2.ToString();
+							return text;
+						}
+					}
+				}
+				else
+				{
+					text = string.Empty;
+				}
+			}
+			catch
+			{
+				text = string.Empty;
+			}
+		}
+		if (text == string.Empty)
+		{
+			IPAddress[] hostAddresses2;
+			try
+			{
+				hostAddresses2 = Dns.GetHostAddresses(asset.AssetName);
+				if (hostAddresses2.Length != 0)
+				{
+					IPAddress[] array = hostAddresses2;
+					foreach (IPAddress iPAddress3 in array)
+					{
+						IPAddress iPAddress4 = iPAddress3;
+						if (!iPAddress4.IsIPv6LinkLocal && iPAddress4.AddressFamily != AddressFamily.InterNetworkV6)
+						{
+							text = iPAddress4.ToString();
+							return text;
+						}
+					}
+				}
+				else
+				{
+					return text;
+				}
+			}
+			catch
+			{
+				return text;
+			}
+		}
+		return text;
+	}
+
+	public void WritePremiumOnly(Ralvorix.Scanning.IAsset asset, IDbConnection connection)
+	{
+		database.OpenConn(connection);
+		try
+		{
+			using DbCommand dbCommand = database.NewDbCommand("INSERT INTO tblerrors (AssetID, CFGname, Errortext) SELECT @AssetId, '', '" + Logging.UnQuote("Scanning multiple domains requires the premium version") + "'", connection);
+			dbCommand.CommandType = CommandType.Text;
+			dbCommand.Parameters.Add(database.NewDBParameter("@AssetId", asset.AssetID));
+			dbCommand.ExecuteNonQuery();
+		}
+		catch (Exception e2)
+		{
+			Logging.DBG(e2, "Error writing premium only");
+		}
+	}
+}

@@ -1,0 +1,46 @@
+internal sealed class Pkcs7Padding : IStreamReader
+{
+	public Pkcs7Padding()
+	{
+	}
+
+	public void Open()
+	{
+	}
+
+	[System.Runtime.CompilerServices.SpecialName]
+	public string GetSourceName()
+	{
+		return "PKCS7";
+	}
+
+	public int AddPadding(byte[] data, int offset)
+	{
+		// Each pad byte holds the pad length: 16 bytes from offset 13 become three 3s.
+		byte b = (byte)(data.Length - offset);
+		while (offset < data.Length)
+		{
+			data[offset] = b;
+			offset++;
+		}
+		return b;
+	}
+
+	public int ReadAllBytes(byte[] data)
+	{
+		int num = data[data.Length - 1];
+		if (num < 1 || num > data.Length)
+		{
+			throw new PaddingException("pad block corrupted");
+		}
+		// All counted trailing bytes must equal the count.
+		for (int num2 = 1; num2 <= num; num2++)
+		{
+			if (data[data.Length - num2] != num)
+			{
+				throw new PaddingException("pad block corrupted");
+			}
+		}
+		return num;
+	}
+}

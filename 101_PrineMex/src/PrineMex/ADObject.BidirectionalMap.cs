@@ -1,0 +1,90 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+
+namespace PrineMex
+{
+    public abstract partial class ADObject
+    {
+        /// <summary>
+        /// Keeps each link indexed both ways: _childParent is keyed on the first id of a pair,
+        /// _parentChild on the second. Adding or removing a link updates both so lookups from
+        /// either end agree.
+        /// </summary>
+        private sealed class BidirectionalMap<T0> where T0: IComparable
+        {
+            private readonly SortedList<T0, SortedList<T0, T0>> _childParent = new SortedList<T0, SortedList<T0, T0>>();
+            private readonly SortedList<T0, SortedList<T0, T0>> _parentChild = new SortedList<T0, SortedList<T0, T0>>();
+
+            /// <summary>
+            /// Returns every pair in which the id appears on either side, keeping the pair's
+            /// original order.
+            /// </summary>
+            public IEnumerable<IdPair<T0>> GetRelated(T0 parent)
+            {
+                var tmp = new List<IdPair<T0>>();
+                if (_childParent.ContainsKey(parent))
+                {
+                    tmp.AddRange(_childParent[parent].Select(a => new IdPair<T0>(parent, a.Key)));
+                }
+                if (_parentChild.ContainsKey(parent))
+                {
+                    tmp.AddRange(_parentChild[parent].Select(a => new IdPair<T0>(a.Key, parent)));
+                }
+                return tmp;
+            }
+            public void Add2(IdPair<T0> adObjects)
+            {
+                Add3(adObjects.GetFirst(), adObjects.GetSecond());
+            }
+            public void Add3(T0 parent, T0 child)
+            {
+                if (!_childParent.ContainsKey(parent))
+                {
+                    _childParent.Add(parent, new SortedList<T0, T0>(){{child ,child }});
+                }
+                else if (!_childParent[parent].ContainsKey(child))
+                {
+                    _childParent[parent].Add(child, child);
+                }
+                if (!_parentChild.ContainsKey(child))
+                {
+                    _parentChild.Add(child, new SortedList<T0, T0>() {{parent, parent}});
+                }
+                else
+                {
+                    if (!_parentChild[child].ContainsKey(parent))
+                        _parentChild[child].Add(parent, parent);
+                }
+            }
+            public void Remove2(IdPair<T0> adObjects)
+            {
+                Remove3(adObjects.GetFirst(), adObjects.GetSecond());
+            }
+            /// <summary>
+            /// Inner lists may end up empty; the outer keys stay.
+            /// </summary>
+            public void Remove3(T0 parent, T0 child)
+            {
+                if (_childParent.ContainsKey(parent) && _childParent[parent].ContainsKey(child))
+                {
+                    _childParent[parent].Remove(child);
+                }
+                if (_parentChild.ContainsKey(child) && _parentChild[child].ContainsKey(parent))
+                {
+                    _parentChild[child].Remove(parent);
+                }
+            }
+
+            public bool Contains(IdPair<T0> adObject)
+            {
+                return Contains(adObject.GetFirst(), adObject.GetSecond());
+            }
+
+            public bool Contains(T0 parent, T0 child)
+            {
+                return _childParent.ContainsKey(parent) && _childParent[parent].ContainsKey(child);
+            }
+        }
+    }
+}

@@ -1,0 +1,10 @@
+namespace PrineMex.Interfaces
+{
+    /// <summary>
+    /// Entry point for scheduled user scanning.
+    /// </summary>
+    public interface IUserScanning
+    {
+        void UserSchedule();
+    }
+}

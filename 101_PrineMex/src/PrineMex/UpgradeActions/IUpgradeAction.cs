@@ -1,0 +1,10 @@
+namespace PrineMex.UpgradeActions
+{
+    /// <summary>
+    /// One upgrade step, run with a version string.
+    /// </summary>
+    public interface IUpgradeAction
+    {
+        void Execute(string version);
+    }
+}
