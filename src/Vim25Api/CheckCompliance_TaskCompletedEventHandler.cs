@@ -1,0 +1,6 @@
+namespace Vim25Api {
+    
+    
+    /// <remarks/>
+    public delegate void CheckCompliance_TaskCompletedEventHandler(object sender, CheckCompliance_TaskCompletedEventArgs e);
+}

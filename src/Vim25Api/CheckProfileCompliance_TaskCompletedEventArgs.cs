@@ -1,0 +1,24 @@
+namespace Vim25Api {
+    
+    
+    /// <remarks/>
+    [System.Diagnostics.DebuggerStepThroughAttribute()]
+    [System.ComponentModel.DesignerCategoryAttribute("code")]
+    public partial class CheckProfileCompliance_TaskCompletedEventArgs : System.ComponentModel.AsyncCompletedEventArgs {
+        
+        private object[] results;
+        
+        internal CheckProfileCompliance_TaskCompletedEventArgs(object[] results, System.Exception exception, bool cancelled, object userState) : 
+                base(exception, cancelled, userState) {
+            this.results = results;
+        }
+        
+        /// <remarks/>
+        public ManagedObjectReference Result {
+            get {
+                this.RaiseExceptionIfNecessary();
+                return ((ManagedObjectReference)(this.results[0]));
+            }
+        }
+    }
+}
