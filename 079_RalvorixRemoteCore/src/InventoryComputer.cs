@@ -576,9 +576,9 @@ namespace Ralvorix.Remote.Core
             {
                 thetime = thetime + "+";
             }
-            else if (tzua.Substring(0, 1) != "-")
+            else
             {
-                // Zero, including the empty case, gets "-", giving "-000".
+                // Zero, including the empty case, and negative offsets get "-", giving "-000" or "-300".
                 thetime = thetime + "-";
             }
             // Any sign already in the text is removed here so it is not written twice.

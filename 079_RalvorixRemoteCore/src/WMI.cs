@@ -778,7 +778,7 @@ namespace Ralvorix.Remote.Core
         /// Reports whether the query can be run against the given scope. Any exception, including a
         /// connection failure within the one minute connect timeout, counts as invalid.
         /// </summary>
-        public static bool WMIQueryValid(string querystr, string scopestring)
+        public static bool WMIQueryValid(string querystr, string scopestring = "root\\cimv2")
         {
             ManagementScope WMIscope = null;
             ManagementObjectSearcher searcher = null;
@@ -808,7 +808,7 @@ namespace Ralvorix.Remote.Core
         /// with one child per property. The connect timeout is one minute and the query timeout is
         /// thirty minutes.
         /// </summary>
-        public static string GetWMI(IConfig Config, string querystr, string section, string scopestring)
+        public static string GetWMI(IConfig Config, string querystr, string section, string scopestring = "root\\cimv2")
         {
 
             var ret = "";
