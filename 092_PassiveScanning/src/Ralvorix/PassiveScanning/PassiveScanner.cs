@@ -294,7 +294,7 @@ namespace Ralvorix.PassiveScanning
             // The handler is attached before Open and StartCapture, so no early packet arrives
             // without a handler. The 1000 in Open is the read timeout in milliseconds.
             device.OnPacketArrival += new PacketArrivalEventHandler(PacketHandler);
-            device.Open(DeviceMode.Promiscuous, 1000);
+            device.Open(DeviceModes.Promiscuous, 1000);
             // This is the BPF filter applied by libpcap. Anything it excludes never reaches
             // PacketHandler.
             device.Filter = @"tcp or arp or udp port (68 or 69 or 67) or icmp";
@@ -328,7 +328,7 @@ namespace Ralvorix.PassiveScanning
             CreateListeningDevices(networkInterfaces);
         }
 
-        private void PacketHandler(object sender, CaptureEventArgs e)
+        private void PacketHandler(object sender, PacketCapture e)
         {
             // Runs on the capture thread. Marking it background keeps it from holding the process
             // open at exit.
@@ -339,7 +339,7 @@ namespace Ralvorix.PassiveScanning
                 var device = (LibPcapLiveDevice)sender;
                 if (device != null)
                 {
-                    ProcessPacket(device, e.Packet);
+                    ProcessPacket(device, e.GetPacket());
                 }
             }
             catch (Exception ex)
@@ -926,7 +926,7 @@ namespace Ralvorix.PassiveScanning
 
         private static CaptureDetailsData FindProtocolData(CaptureDetails device, CaptureProtocol protocol, int hashCode)
         {
-            return device.DetailsData.FirstOrDefault(x => x.CaptureProtocol == protocol && x.HashCode == hashCode);
+            return device.DetailsData.FirstOrDefault(x => x.Protocol == protocol && x.MessageType == hashCode);
         }
 
         /// <summary>
