@@ -1,0 +1,9 @@
+namespace EntityFramework.Toolkit
+{
+    /// <summary>
+    /// Marks a repository of the data layer.
+    /// </summary>
+    public interface ILsRepository
+    {
+    }
+}

@@ -1,0 +1,20 @@
+using System;
+
+namespace PrineMex.Domain.AWS.EC2
+{
+    /// <summary>
+    /// Entity mapped by AwsRegionMap.
+    /// </summary>
+    public class AwsRegion
+    {
+        public decimal Id { get; set; }
+
+        public string Code { get; set; }
+
+        public string Name { get; set; }
+
+        public string Icon { get; set; }
+
+        public DateTime LastChanged { get; set; }
+    }
+}

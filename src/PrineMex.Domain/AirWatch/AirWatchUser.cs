@@ -1,0 +1,65 @@
+using System;
+using System.Collections.Generic;
+
+namespace PrineMex.Domain.AirWatch
+{
+    /// <summary>
+    /// Entity mapped by AirWatchUserMap.
+    /// </summary>
+    public class AirWatchUser
+    {
+        public int Id { get; set; }
+
+        public int AirWatchOrganizationGroupId { get; set; }
+
+        public string UserName { get; set; }
+
+        public string FirstName { get; set; }
+
+        public string LastName { get; set; }
+
+        public bool? Status { get; set; }
+
+        public string Email { get; set; }
+
+        public string SecurityType { get; set; }
+
+        public string ContactNumber { get; set; }
+
+        public string MobileNumber { get; set; }
+
+        public string EmailUserName { get; set; }
+
+        public string Group { get; set; }
+
+        public string CustomAttribute1 { get; set; }
+
+        public string CustomAttribute2 { get; set; }
+
+        public string CustomAttribute3 { get; set; }
+
+        public string CustomAttribute4 { get; set; }
+
+        public string CustomAttribute5 { get; set; }
+
+        public string ExternalId { get; set; }
+
+        public int? StagingMode { get; set; }
+
+        public bool? DeviceStagingEnabled { get; set; }
+
+        public string Uuid { get; set; }
+
+        public int? MessageType { get; set; }
+
+        public int? EnrolledDevicesCount { get; set; }
+
+        public DateTime LastChanged { get; set; }
+
+        public int? OrganizationGroupId { get; set; }
+
+        public int? UserId { get; set; }
+
+        public virtual ICollection<AirWatchDevice> AirWatchDevices { get; set; } = new List<AirWatchDevice>();
+    }
+}

@@ -1,0 +1,24 @@
+namespace PrineMex.Domain.AutoUpdater
+{
+    /// <summary>
+    /// Entity mapped by AutoUpdateMap.
+    /// </summary>
+    public class AutoUpdate
+    {
+        public int Id { get; set; }
+
+        public string VersionInternal { get; set; }
+
+        public int Severity { get; set; }
+
+        public byte[] ZipFile { get; set; }
+
+        public bool IsValid { get; set; }
+
+        public int SpaceRequiredMb { get; set; }
+
+        public string Description { get; set; }
+
+        public bool IsManualInstallationRequired { get; set; }
+    }
+}

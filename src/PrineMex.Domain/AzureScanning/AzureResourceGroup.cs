@@ -1,0 +1,28 @@
+namespace PrineMex.Domain.AzureScanning
+{
+    /// <summary>
+    /// Entity mapped by AzureResourceGroupMap.
+    /// </summary>
+    public class AzureResourceGroup
+    {
+        public int Id { get; set; }
+
+        public string AzureId { get; set; }
+
+        public string Name { get; set; }
+
+        public int SubscriptionId { get; set; }
+
+        public string Region { get; set; }
+
+        public string TagsInternal { get; set; }
+
+        public string ProvisioningState { get; set; }
+
+        public bool? Deleted { get; set; }
+
+        public string Zones { get; set; }
+
+        public string Tags { get; set; }
+    }
+}

@@ -1,0 +1,124 @@
+using System;
+using System.Collections.Generic;
+using PrineMex.Domain;
+
+namespace PrineMex.Domain.AzureScanning
+{
+    /// <summary>
+    /// Entity mapped by AzureVirtualMachineMap.2, AzureVirtualMachineMap.
+    /// </summary>
+    public class AzureVirtualMachine : IHasResourceGroup
+    {
+        public int Id { get; set; }
+
+        public string AzureId { get; set; }
+
+        public int ResourceGroupId { get; set; }
+
+        public string Name { get; set; }
+
+        public string Region { get; set; }
+
+        public string TagsInternal { get; set; }
+
+        public string ProvisioningState { get; set; }
+
+        public string Plan { get; set; }
+
+        public string VmId { get; set; }
+
+        public string VmSize { get; set; }
+
+        public string LicenseType { get; set; }
+
+        public string AvailabilityZone { get; set; }
+
+        public string VirtualMachineAgentVersion { get; set; }
+
+        public string OsType { get; set; }
+
+        public string StorageAccountType { get; set; }
+
+        public string CreationSourceType { get; set; }
+
+        public string Made { get; set; }
+
+        public string Model { get; set; }
+
+        public string Version { get; set; }
+
+        public string Sku { get; set; }
+
+        public DateTime? TimeCreated { get; set; }
+
+        public string ComputerName { get; set; }
+
+        public long? OsSerialNumber { get; set; }
+
+        public string PowerState { get; set; }
+
+        public string DiskControllerType { get; set; }
+
+        public bool? EncryptionAtHost { get; set; }
+
+        public string OsBoxState { get; set; }
+
+        public string DisplayName { get; set; }
+
+        public string VmPrivateIpAddress { get; set; }
+
+        public string VmPublicIpAddress { get; set; }
+
+        public int? AzureVirtualMachineTypeId { get; set; }
+
+        public int AzureOperatingSystemId { get; set; }
+
+        public int AzureCloudConnectorId { get; set; }
+
+        public DateTime? LastDiscoveryDateTime { get; set; }
+
+        public bool? Deleted { get; set; }
+
+        public bool? Used { get; set; }
+
+        public int AssetId { get; set; }
+
+        public string BootDiagnosticsStorageUri { get; set; }
+
+        public bool IsBootDiagnosticsEnabled { get; set; }
+
+        public bool IsManagedDiskEnabled { get; set; }
+
+        public bool IsManagedServiceIdentityEnabled { get; set; }
+
+        public string Size { get; set; }
+
+        public int MaxDataDiskCount { get; set; }
+
+        public int MemoryInMb { get; set; }
+
+        public int NumberOfCores { get; set; }
+
+        public int OsDiskSizeInMb { get; set; }
+
+        public int ResourceDiskSizeInMb { get; set; }
+
+        public string ManagedServiceIdentityType { get; set; }
+
+        public string OsName { get; set; }
+
+        public string OsVersion { get; set; }
+
+        public string Zones { get; set; }
+
+        public string Tags { get; set; }
+
+        public virtual ICollection<DataDisk> DataDisks { get; set; } = new List<DataDisk>();
+
+        public virtual ICollection<NetworkInterface> NetworkInterfaces { get; set; } = new List<NetworkInterface>();
+
+        public virtual Asset Asset { get; set; }
+
+        public virtual ICollection<VirtualMachineExtension> Extensions { get; set; } = new List<VirtualMachineExtension>();
+    }
+}

@@ -1,0 +1,28 @@
+using System.Collections.Generic;
+
+namespace PrineMex.Domain.AzureScanning
+{
+    /// <summary>
+    /// Entity mapped by NetworkSecurityGroupMap.
+    /// </summary>
+    public class NetworkSecurityGroup
+    {
+        public int Id { get; set; }
+
+        public string AzureId { get; set; }
+
+        public int ResourceGroupId { get; set; }
+
+        public string Name { get; set; }
+
+        public string Region { get; set; }
+
+        public string TagsInternal { get; set; }
+
+        public string ProvisioningState { get; set; }
+
+        public string Tags { get; set; }
+
+        public virtual ICollection<SecurityRule> SecurityRules { get; set; } = new List<SecurityRule>();
+    }
+}

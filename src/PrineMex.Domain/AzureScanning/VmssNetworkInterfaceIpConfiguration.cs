@@ -1,0 +1,48 @@
+namespace PrineMex.Domain.AzureScanning
+{
+    /// <summary>
+    /// Entity mapped by VmssNetworkInterfaceIpConfigurationMap.
+    /// </summary>
+    public class VmssNetworkInterfaceIpConfiguration
+    {
+        public int Id { get; set; }
+
+        public string AzureId { get; set; }
+
+        public int VmssNetworkInterfaceId { get; set; }
+
+        public string Name { get; set; }
+
+        public string ProvisioningState { get; set; }
+
+        public string PrivateIpAddress { get; set; }
+
+        public string PrivateIpAddressVersion { get; set; }
+
+        public string PrivateIpAllocationMethod { get; set; }
+
+        public bool IsPrimary { get; set; }
+
+        public string PublicIpAddress { get; set; }
+
+        public string PublicIpAddressVersion { get; set; }
+
+        public string PublicIpAllocationMethod { get; set; }
+
+        public string Fqdn { get; set; }
+
+        public string ReverseFqdn { get; set; }
+
+        public string LeafDomainLabel { get; set; }
+
+        public int IdleTimeoutInMinutes { get; set; }
+
+        public bool HasAssignedLoadBalancer { get; set; }
+
+        public string Tags { get; set; }
+
+        public string Region { get; set; }
+
+        public string TagsInternal { get; set; }
+    }
+}

@@ -1,0 +1,24 @@
+using System;
+
+namespace PrineMex.Domain.Configuration
+{
+    /// <summary>
+    /// Entity mapped by RemoteConfigurationMap.
+    /// </summary>
+    public class RemoteConfiguration
+    {
+        public int Id { get; set; }
+
+        public int Category { get; set; }
+
+        public int Environment { get; set; }
+
+        public string ConfigurationKey { get; set; }
+
+        public string ConfigurationValueInternal { get; set; }
+
+        public DateTime? LastChanged { get; set; }
+
+        public string ConfigurationValue { get; set; }
+    }
+}

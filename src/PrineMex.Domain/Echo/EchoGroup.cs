@@ -1,0 +1,32 @@
+using System;
+using System.Collections.Generic;
+using PrineMex.Domain.ScanSchedules;
+
+namespace PrineMex.Domain.Echo
+{
+    /// <summary>
+    /// Entity mapped by EchoGroupMap.
+    /// </summary>
+    public class EchoGroup
+    {
+        public Guid Id { get; set; }
+
+        public bool Default { get; set; }
+
+        public string Name { get; set; }
+
+        public DateTime? Created { get; set; }
+
+        public DateTime? LastChanged { get; set; }
+
+        public int? ScheduleId { get; set; }
+
+        public int Status { get; set; }
+
+        public virtual ScanSchedule Schedule { get; set; }
+
+        public virtual ICollection<EchoAsset> EchoAssets { get; set; } = new List<EchoAsset>();
+
+        public virtual ICollection<EchoGroupUrl> EchoGroupUrls { get; set; } = new List<EchoGroupUrl>();
+    }
+}

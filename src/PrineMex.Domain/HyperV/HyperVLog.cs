@@ -1,0 +1,33 @@
+using System;
+using PrineMex.Domain;
+
+namespace PrineMex.Domain.HyperV
+{
+    /// <summary>
+    /// Entity mapped by HyperVLogMap.
+    /// </summary>
+    public class HyperVLog
+    {
+        public int Id { get; set; }
+
+        public int? Action { get; set; }
+
+        public DateTime EventTimeCreated { get; set; }
+
+        public int EventId { get; set; }
+
+        public int EventLevelId { get; set; }
+
+        public DateTime LastChanged { get; set; }
+
+        public virtual NtlogMessage NtlogMessage { get; set; }
+
+        public virtual Asset HyperVHostScanned { get; set; }
+
+        public virtual Asset HyperVHostSource { get; set; }
+
+        public virtual Asset HyperVHostDestination { get; set; }
+
+        public virtual HyperVGuest HyperVGuest { get; set; }
+    }
+}

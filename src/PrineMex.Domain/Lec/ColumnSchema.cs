@@ -1,0 +1,20 @@
+namespace PrineMex.Domain.Lec
+{
+    /// <summary>
+    /// A column of a table as the catalog describes it.
+    /// </summary>
+    public class ColumnSchema
+    {
+        public string ColumnName { get; set; }
+
+        public string ColumnType { get; set; }
+
+        public bool IsNullable { get; set; }
+
+        public bool IsIdentity { get; set; }
+
+        public bool IsCaseSensitive { get; set; }
+
+        public string DefaultValue { get; set; }
+    }
+}

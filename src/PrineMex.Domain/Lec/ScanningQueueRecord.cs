@@ -1,0 +1,20 @@
+namespace PrineMex.Domain.Lec
+{
+    /// <summary>
+    /// Entity mapped by ScanningQueueRecordMap.
+    /// </summary>
+    public class ScanningQueueRecord
+    {
+        public long Id { get; set; }
+
+        public string Target { get; set; }
+
+        public string ScanServer { get; set; }
+
+        public bool Priority { get; set; }
+
+        public int ScanType { get; set; }
+
+        public string IpAddress { get; set; }
+    }
+}

@@ -1,0 +1,18 @@
+using System;
+
+namespace PrineMex.Domain.Notifications
+{
+    /// <summary>
+    /// Entity mapped by NotificationUserMap.
+    /// </summary>
+    public class NotificationUser
+    {
+        public int Id { get; set; }
+
+        public Guid NotificationId { get; set; }
+
+        public int UserId { get; set; }
+
+        public virtual Notification Notification { get; set; }
+    }
+}

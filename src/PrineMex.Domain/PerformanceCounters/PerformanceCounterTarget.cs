@@ -1,0 +1,38 @@
+using System;
+using System.Collections.Generic;
+using PrineMex.Domain;
+
+namespace PrineMex.Domain.PerformanceCounters
+{
+    /// <summary>
+    /// Entity mapped by PerformanceCounterTargetMap.
+    /// </summary>
+    public class PerformanceCounterTarget
+    {
+        public int Id { get; set; }
+
+        public string Name { get; set; }
+
+        public int IntervalInMinutes { get; set; }
+
+        public int TargetGroupType { get; set; }
+
+        public string ReportQuery { get; set; }
+
+        public int? AssetGroupId { get; set; }
+
+        public bool Enabled { get; set; }
+
+        public long? Metrics { get; set; }
+
+        public DateTime? LastUpdate { get; set; }
+
+        public virtual ICollection<PerformanceCounterTargetAsset> PerformanceCounterTargetAssets { get; set; } = new List<PerformanceCounterTargetAsset>();
+
+        public virtual AssetGroup AssetGroup { get; set; }
+
+        public virtual SystemReport Report { get; set; }
+
+        public virtual ICollection<PerformanceCounterTargetScan> PerformanceCounterTargetScans { get; set; } = new List<PerformanceCounterTargetScan>();
+    }
+}

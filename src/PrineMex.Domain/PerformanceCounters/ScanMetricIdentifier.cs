@@ -1,0 +1,9 @@
+namespace PrineMex.Domain.PerformanceCounters
+{
+    /// <summary>
+    /// Entity mapped by PerformanceCountersScanMetricIdentifierMap.
+    /// </summary>
+    public class ScanMetricIdentifier
+    {
+    }
+}

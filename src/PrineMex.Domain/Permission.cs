@@ -1,0 +1,12 @@
+using System.Collections.Generic;
+
+namespace PrineMex.Domain
+{
+    /// <summary>
+    /// Entity mapped by PermissionMap.
+    /// </summary>
+    public class Permission
+    {
+        public virtual ICollection<Role> Roles { get; set; } = new List<Role>();
+    }
+}

@@ -1,0 +1,14 @@
+namespace PrineMex.Domain
+{
+    /// <summary>
+    /// Entity mapped by ScannedItemIntervalMap.
+    /// </summary>
+    public class ScannedItemInterval
+    {
+        public int ScannedItemIntervalType { get; set; }
+
+        public decimal WaitDays { get; set; }
+
+        public bool? Trackchanges { get; set; }
+    }
+}

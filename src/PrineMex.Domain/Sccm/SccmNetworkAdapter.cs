@@ -1,0 +1,24 @@
+namespace PrineMex.Domain.Sccm
+{
+    /// <summary>
+    /// Entity mapped by SccmNetworkAdapterMap.
+    /// </summary>
+    public class SccmNetworkAdapter
+    {
+        public int Id { get; set; }
+
+        public int SccmAssetId { get; set; }
+
+        public string IpAddress { get; set; }
+
+        public string IpSubnet { get; set; }
+
+        public string MacAddress { get; set; }
+
+        public string ServiceName { get; set; }
+
+        public int Index { get; set; }
+
+        public virtual SccmAsset SccmAsset { get; set; }
+    }
+}

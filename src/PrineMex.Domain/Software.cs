@@ -1,0 +1,28 @@
+using System;
+
+namespace PrineMex.Domain
+{
+    /// <summary>
+    /// Entity mapped by SoftwareMap.
+    /// </summary>
+    public class Software
+    {
+        public int SoftwareID { get; set; }
+
+        public int AssetID { get; set; }
+
+        public int SoftID { get; set; }
+
+        public string SoftwareVersion { get; set; }
+
+        public DateTime? Installdate { get; set; }
+
+        public DateTime Lastchanged { get; set; }
+
+        public bool? CurrentUser { get; set; }
+
+        public bool? MSI { get; set; }
+
+        public virtual SoftwareUni SoftwareUni { get; set; }
+    }
+}

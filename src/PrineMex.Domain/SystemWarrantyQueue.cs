@@ -1,0 +1,16 @@
+using System;
+
+namespace PrineMex.Domain
+{
+    /// <summary>
+    /// Entity mapped by SystemWarrantyQueueMap.
+    /// </summary>
+    public class SystemWarrantyQueue
+    {
+        public int AssetId { get; set; }
+
+        public DateTime TimeStamp { get; set; }
+
+        public string CloudId { get; set; }
+    }
+}

@@ -1,0 +1,36 @@
+using System;
+using PrineMex.Domain;
+using PrineMex.Domain.HyperV;
+
+namespace PrineMex.Domain.WindowsCluster
+{
+    /// <summary>
+    /// Entity mapped by WindowsClusterLogMap.
+    /// </summary>
+    public class WindowsClusterLog
+    {
+        public int Id { get; set; }
+
+        public int? Action { get; set; }
+
+        public DateTime EventTimeCreated { get; set; }
+
+        public int EventId { get; set; }
+
+        public int EventLevelId { get; set; }
+
+        public DateTime LastChanged { get; set; }
+
+        public virtual WindowsCluster WindowsCluster { get; set; }
+
+        public virtual NtlogMessage NtlogMessage { get; set; }
+
+        public virtual WindowsClusterNode WindowsClusterNode { get; set; }
+
+        public virtual WindowsClusterNode WindowsClusterNodeSource { get; set; }
+
+        public virtual WindowsClusterNode WindowsClusterNodeDestination { get; set; }
+
+        public virtual HyperVGuest HyperVGuest { get; set; }
+    }
+}

@@ -1,0 +1,13 @@
+using EntityFramework.Toolkit;
+using PrineMex.Domain;
+using PrineMex.IDL.Toolkit;
+
+namespace PrineMex.IDL
+{
+    /// <summary>
+    /// Repository of ScannedItemInterval rows; implemented by ScannedItemIntervalRepository in the data layer.
+    /// </summary>
+    public interface IScannedItemIntervalRepository : IRepositoryBase<ScannedItemInterval>, ILsGenericRepository<ScannedItemInterval>
+    {
+    }
+}

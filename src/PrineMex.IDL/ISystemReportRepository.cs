@@ -1,0 +1,13 @@
+using EntityFramework.Toolkit;
+using PrineMex.Domain;
+using PrineMex.IDL.Toolkit;
+
+namespace PrineMex.IDL
+{
+    /// <summary>
+    /// Repository of SystemReport rows; implemented by SystemReportRepository in the data layer.
+    /// </summary>
+    public interface ISystemReportRepository : IRepositoryBase<SystemReport>, ILsGenericRepository<SystemReport>
+    {
+    }
+}

@@ -1,0 +1,14 @@
+using EntityFramework.Toolkit;
+using PrineMex.Domain;
+using PrineMex.IDL;
+using PrineMex.IDL.Toolkit;
+
+namespace PrineMex.IDL.Lec
+{
+    /// <summary>
+    /// Repository of NewFeature rows; implemented by NewFeatureRepository in the data layer.
+    /// </summary>
+    public interface INewFeatureRepository : IRepositoryBase<NewFeature>, ILsGenericRepository<NewFeature>
+    {
+    }
+}

@@ -1,0 +1,14 @@
+using EntityFramework.Toolkit;
+using PrineMex.Domain;
+using PrineMex.IDL;
+using PrineMex.IDL.Toolkit;
+
+namespace PrineMex.IDL.Lec
+{
+    /// <summary>
+    /// Repository of SystemLastCloudSyncDates rows; implemented by SystemLastCloudSyncDatesRepository in the data layer.
+    /// </summary>
+    public interface ISystemLastCloudSyncDatesRepository : IRepositoryBase<SystemLastCloudSyncDates>, ILsGenericRepository<SystemLastCloudSyncDates>
+    {
+    }
+}

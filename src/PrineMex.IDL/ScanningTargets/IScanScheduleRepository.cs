@@ -1,0 +1,16 @@
+using System.Linq;
+using EntityFramework.Toolkit;
+using PrineMex.Domain.ScanSchedules;
+using PrineMex.IDL;
+using PrineMex.IDL.Toolkit;
+
+namespace PrineMex.IDL.ScanningTargets
+{
+    /// <summary>
+    /// Repository of ScanSchedule rows; implemented by ScanScheduleRepository in the data layer.
+    /// </summary>
+    public interface IScanScheduleRepository : IRepositoryBase<ScanSchedule>, ILsGenericRepository<ScanSchedule>
+    {
+        ScanSchedule GetSchedule(int scheduleId, IDbContext context);
+    }
+}
