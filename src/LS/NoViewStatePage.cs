@@ -1,0 +1,20 @@
+using System.Web.UI;
+
+namespace LS
+{
+    /// <summary>
+    /// A page that keeps no view state: nothing is written to the page and nothing read back on
+    /// a postback (control values come from the posted form).
+    /// </summary>
+    public class NoViewStatePage : Page
+    {
+        protected override void SavePageStateToPersistenceMedium(object state)
+        {
+        }
+
+        protected override object LoadPageStateFromPersistenceMedium()
+        {
+            return null;
+        }
+    }
+}

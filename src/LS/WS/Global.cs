@@ -1,0 +1,128 @@
+using System;
+using System.Collections.Generic;
+using System.Data;
+using System.Data.SqlClient;
+using System.Globalization;
+using System.Threading;
+using System.Web;
+using System.Web.SessionState;
+using LS.Controllers;
+using LS.Enums;
+
+namespace LS.WS
+{
+    /// <summary>
+    /// The web console's application and session events, called from global.asax once the
+    /// database schema is current.
+    /// </summary>
+    public static class Global
+    {
+        /// <summary>
+        /// Reads the database connection of web.config and logs which server and database the
+        /// console works on.
+        /// </summary>
+        public static void SetDatabaseInfo()
+        {
+            try
+            {
+                var builder = new SqlConnectionStringBuilder(DataHandler.ConnectionString);
+                ErrorLogging.Info("Database server: " + builder.DataSource + ", database: " + builder.InitialCatalog);
+                HttpContext context = HttpContext.Current;
+                if (context != null)
+                {
+                    context.Application["IsSqlServer"] = true;
+                }
+            }
+            catch (Exception ex)
+            {
+                ErrorLogging.LogToFile(ex, "SetDatabaseInfo");
+                HttpContext context = HttpContext.Current;
+                if (context != null)
+                {
+                    context.Application["error"] = ex;
+                }
+            }
+        }
+
+        /// <summary>
+        /// Start-up work that needs the database: the licence, and the login settings
+        /// (weblogin) in application state.
+        /// </summary>
+        public static void Application_Start(object sender, EventArgs e)
+        {
+            HttpContext context = HttpContext.Current;
+            CacheController.SetCacheItem(CacheItem.License, License.Load());
+            DataTable login = DB.ExecuteDataset("Select id,showbanner,adminlogin,banner, ForceHttps from weblogin");
+            context.Application.Lock();
+            try
+            {
+                bool hasLogin = login.Rows.Count > 0;
+                context.Application["banner"] = hasLogin && IsTrue(login.Rows[0]["showbanner"]) ? Convert.ToString(login.Rows[0]["banner"], CultureInfo.InvariantCulture) : "";
+                context.Application["forceHttps"] = hasLogin && IsTrue(login.Rows[0]["ForceHttps"]);
+            }
+            finally
+            {
+                context.Application.UnLock();
+            }
+        }
+
+        public static void Application_BeginRequest(object sender, EventArgs e)
+        {
+            Thread.CurrentThread.CurrentCulture = CultureInfo.InvariantCulture;
+        }
+
+        /// <summary>
+        /// Loads the session's user.
+        /// </summary>
+        public static void Session_Start(object sender, EventArgs e)
+        {
+            User.Create();
+        }
+
+        /// <summary>
+        /// Takes an ended session off the session count.
+        /// </summary>
+        public static void Session_End(object sender, EventArgs e, HttpSessionState session, HttpApplicationState application, bool timedOut)
+        {
+            object pollerQueue = CacheController.GetFromCache(CacheItem.PollerQueue);
+            var sessions = CacheController.GetFromCache(CacheItem.SessionCount) as Dictionary<string, int>;
+            if (pollerQueue == null || sessions == null || session == null)
+            {
+                return;
+            }
+            lock (pollerQueue)
+            {
+                int count;
+                if (sessions.TryGetValue(session.SessionID, out count))
+                {
+                    if (count > 1)
+                    {
+                        sessions[session.SessionID] = count - 1;
+                    }
+                    else
+                    {
+                        sessions.Remove(session.SessionID);
+                    }
+                }
+            }
+        }
+
+        /// <summary>
+        /// Logs an unhandled error of a request.
+        /// </summary>
+        public static void Application_Error(object sender, EventArgs e)
+        {
+            HttpContext context = HttpContext.Current;
+            Exception ex = context == null ? null : context.Server.GetLastError();
+            if (ex != null)
+            {
+                ErrorLogging.LogToFile(ex.GetBaseException(), context.Request.RawUrl);
+            }
+        }
+
+        private static bool IsTrue(object value)
+        {
+            return value != null && value != DBNull.Value && Convert.ToBoolean(value, CultureInfo.InvariantCulture);
+        }
+    }
+}
