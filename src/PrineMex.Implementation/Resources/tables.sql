@@ -1,0 +1,7990 @@
+-- Tables of the service's database (resource "tables", run by SchemaUpgrader on an empty database).
+-- Every table and column here is one the code reads or writes: the EF maps of PrineMex.DL, the
+-- [Table] records of PrineMex.Status, the SQL text of the service and the web console, the WMI
+-- tables that WmiScanningManager.GetWMI fills and the history tables that CleanupService trims.
+-- Names the code hides behind its string decoder are the decoder's markers ("#" + id).
+
+CREATE SCHEMA [#544606364]
+GO
+
+CREATE SCHEMA [98iZj1MyWU5wSk50WU18UU0=]
+GO
+
+CREATE SCHEMA [Asset]
+GO
+
+CREATE SCHEMA [assetbasicinfo]
+GO
+
+CREATE SCHEMA [assets]
+GO
+
+CREATE SCHEMA [ast]
+GO
+
+CREATE SCHEMA [aws]
+GO
+
+CREATE SCHEMA [Azure]
+GO
+
+CREATE SCHEMA [ChromeOs]
+GO
+
+CREATE SCHEMA [citrix]
+GO
+
+CREATE SCHEMA [dataanalysis]
+GO
+
+CREATE SCHEMA [ec2]
+GO
+
+CREATE SCHEMA [EZC3]
+GO
+
+CREATE SCHEMA [jlo]
+GO
+
+CREATE SCHEMA [ls]
+GO
+
+CREATE SCHEMA [LsInv2]
+GO
+
+CREATE SCHEMA [machine]
+GO
+
+CREATE SCHEMA [o365]
+GO
+
+CREATE SCHEMA [passive]
+GO
+
+CREATE SCHEMA [passivenetworkscanning]
+GO
+
+CREATE SCHEMA [qtpluginLc_d]
+GO
+
+CREATE SCHEMA [Ralvorix]
+GO
+
+CREATE SCHEMA [ralvorix_dash]
+GO
+
+CREATE SCHEMA [Rest]
+GO
+
+CREATE SCHEMA [Scanning]
+GO
+
+CREATE SCHEMA [Sccm]
+GO
+
+CREATE SCHEMA [tecit]
+GO
+
+CREATE TABLE [#544606364].[#544614979] (
+    [#544606867] int IDENTITY(1,1) NOT NULL,
+    [#544614995] nvarchar(max) NULL,
+    [#544615013] nvarchar(max) NULL,
+    [#544605596] nvarchar(max) NULL,
+    [#544605613] nvarchar(max) NULL,
+    [#544615024] nvarchar(max) NULL,
+    [#544615037] nvarchar(max) NULL,
+    [#544615821] nvarchar(max) NULL,
+    [#544615837] nvarchar(max) NULL,
+    [#544615848] nvarchar(max) NULL,
+    [#544615867] nvarchar(max) NULL,
+    [#544615878] nvarchar(max) NULL,
+    [#544606211] nvarchar(max) NULL,
+    [#544615889] nvarchar(max) NULL,
+    [#544615911] nvarchar(max) NOT NULL,
+    [#544615927] nvarchar(max) NULL,
+    [#544615691] nvarchar(max) NOT NULL,
+    [#544615707] nvarchar(max) NULL,
+    [#544614969] nvarchar(max) NULL,
+    [#544615727] nvarchar(max) NULL,
+    [#544615743] nvarchar(max) NULL,
+    [#544615756] nvarchar(max) NULL,
+    [#544615772] nvarchar(max) NULL,
+    [#544615792] nvarchar(max) NULL,
+    [#544608649] nvarchar(max) NULL,
+    [#544615556] nvarchar(max) NULL,
+    [#544615575] nvarchar(max) NULL,
+    [#544615590] nvarchar(max) NULL,
+    [#544615606] nvarchar(max) NULL,
+    [#544615632] nvarchar(max) NULL,
+    [#544615647] nvarchar(max) NULL,
+    [#544615658] nvarchar(max) NULL,
+    [#544615679] nvarchar(max) NULL,
+    [#544615439] nvarchar(max) NULL,
+    [#544615458] nvarchar(max) NULL,
+    [#544615478] nvarchar(max) NULL,
+    [#544615502] nvarchar(max) NOT NULL,
+    [#544615521] nvarchar(max) NOT NULL,
+    [#544607060] nvarchar(max) NOT NULL,
+    [#544615537] nvarchar(max) NULL,
+    [#544616324] nvarchar(max) NULL,
+    [#544605520] nvarchar(max) NULL,
+    [#544616342] nvarchar(max) NULL,
+    [#544616365] nvarchar(max) NULL,
+    [#544616383] nvarchar(max) NULL,
+    [#544616400] nvarchar(max) NULL,
+    [#544616427] nvarchar(max) NULL,
+    [#544616442] nvarchar(max) NOT NULL,
+    [#544610391] nvarchar(max) NULL,
+    PRIMARY KEY ([#544606867])
+)
+GO
+
+CREATE TABLE [#544606364].[#544615171] (
+    [#544615195] int IDENTITY(1,1) NOT NULL,
+    [#544615217] nvarchar(200) NOT NULL,
+    [#544614459] nvarchar(60) NOT NULL,
+    [#544609644] nvarchar(150) NULL,
+    [#544614585] nvarchar(max) NULL,
+    [#544610391] nvarchar(128) NULL,
+    PRIMARY KEY ([#544615195])
+)
+GO
+
+CREATE TABLE [#544606364].[#544615232] (
+    [#544615261] nvarchar(max) NOT NULL,
+    [#544615275] nvarchar(max) NOT NULL,
+    [#544615288] nvarchar(2000) NULL,
+    [#544615053] nvarchar(200) NOT NULL,
+    [FilterId] nvarchar(450) NOT NULL,
+    PRIMARY KEY ([FilterId])
+)
+GO
+
+CREATE TABLE [#544606364].[#544615296] (
+    [#544615316] int IDENTITY(1,1) NOT NULL,
+    [#544615341] nvarchar(150) NOT NULL,
+    [#544609644] nvarchar(150) NULL,
+    [#544614459] nvarchar(60) NULL,
+    [#544614585] nvarchar(max) NULL,
+    [#544610391] nvarchar(128) NULL,
+    PRIMARY KEY ([#544615316])
+)
+GO
+
+CREATE TABLE [#544606364].[#544615357] (
+    [#544615379] int IDENTITY(1,1) NOT NULL,
+    [#544615392] nvarchar(100) NOT NULL,
+    [#544615411] nvarchar(max) NULL,
+    [#544609644] nvarchar(150) NULL,
+    [#544610391] nvarchar(128) NULL,
+    PRIMARY KEY ([#544615379])
+)
+GO
+
+CREATE TABLE [#544606364].[#544619021] (
+    [#544612679] nvarchar(450) NOT NULL,
+    [#544613876] nvarchar(max) NOT NULL,
+    [#544606302] nvarchar(255) NULL,
+    [#544606881] nvarchar(255) NULL,
+    [#544619059] nvarchar(255) NULL,
+    PRIMARY KEY ([#544612679])
+)
+GO
+
+CREATE TABLE [#544606364].[#544619082] (
+    [#544612679] int IDENTITY(1,1) NOT NULL,
+    [#544607417] nvarchar(max) NOT NULL,
+    [#544613347] nvarchar(max) NOT NULL,
+    [#544613372] nvarchar(500) NOT NULL,
+    [#544606302] nvarchar(255) NOT NULL,
+    [#544606918] nvarchar(50) NULL,
+    [#544613799] nvarchar(100) NULL,
+    [#544613130] nvarchar(2000) NULL,
+    [#544613143] nvarchar(50) NULL,
+    [#544619131] nvarchar(50) NULL,
+    [#544612959] nvarchar(50) NULL,
+    [#544619922] nvarchar(50) NULL,
+    [#544613167] nvarchar(100) NULL,
+    [#544613412] nvarchar(100) NULL,
+    [#544612985] nvarchar(100) NULL,
+    [#544613772] nvarchar(100) NULL,
+    [#544613816] nvarchar(25) NULL,
+    [#544619943] nvarchar(max) NOT NULL,
+    [#544613228] nvarchar(max) NOT NULL,
+    [#544619956] nvarchar(max) NOT NULL,
+    [#544613001] nvarchar(max) NOT NULL,
+    [#544614075] nvarchar(max) NOT NULL,
+    [#544613199] nvarchar(max) NOT NULL,
+    [#544614110] nvarchar(max) NOT NULL,
+    [#544619985] nvarchar(max) NOT NULL,
+    PRIMARY KEY ([#544612679])
+)
+GO
+
+CREATE TABLE [#544606364].[#544619159] (
+    [#544612679] int IDENTITY(1,1) NOT NULL,
+    [#544613372] nvarchar(500) NOT NULL,
+    [#544619195] nvarchar(max) NOT NULL,
+    [#544606302] nvarchar(255) NOT NULL,
+    [#544613143] nvarchar(50) NULL,
+    [#544608207] nvarchar(20) NULL,
+    [#544613484] nvarchar(5) NULL,
+    [#544614282] nvarchar(10) NULL,
+    [#544614314] nvarchar(max) NOT NULL,
+    [#544614330] nvarchar(20) NULL,
+    [#544614352] nvarchar(5) NULL,
+    [#544614383] nvarchar(10) NULL,
+    [#544614156] nvarchar(100) NULL,
+    [#544614169] nvarchar(100) NULL,
+    [#544614187] nvarchar(100) NULL,
+    [#544614209] nvarchar(max) NOT NULL,
+    [#544614234] nvarchar(max) NOT NULL,
+    PRIMARY KEY ([#544612679])
+)
+GO
+
+CREATE TABLE [#544606364].[#544619215] (
+    [#544612679] nvarchar(max) NOT NULL,
+    [#544619234] nvarchar(max) NOT NULL,
+    [ int>>)(t => t.Id)] nvarchar(450) NOT NULL,
+    PRIMARY KEY ([ int>>)(t => t.Id)])
+)
+GO
+
+CREATE TABLE [#544606364].[#544619880] (
+    [#544612679] int IDENTITY(1,1) NOT NULL,
+    [#544619808] nvarchar(max) NOT NULL,
+    [#544606302] nvarchar(255) NOT NULL,
+    [#544606881] nvarchar(255) NOT NULL,
+    [#544619059] nvarchar(255) NOT NULL,
+    [#544619670] nvarchar(max) NOT NULL,
+    [#544619711] nvarchar(100) NULL,
+    [#544613143] nvarchar(50) NULL,
+    PRIMARY KEY ([#544612679])
+)
+GO
+
+CREATE TABLE [#544606364].[#544620021] (
+    [#544612679] int IDENTITY(1,1) NOT NULL,
+    [#544619808] nvarchar(max) NOT NULL,
+    [#544613666] nvarchar(50) NOT NULL,
+    [#544606302] nvarchar(100) NULL,
+    [#544619844] nvarchar(50) NULL,
+    [#544619865] nvarchar(max) NULL,
+    [#544613683] nvarchar(max) NULL,
+    [#544613704] nvarchar(100) NULL,
+    [#544613721] nvarchar(max) NOT NULL,
+    [#544613527] nvarchar(20) NOT NULL,
+    PRIMARY KEY ([#544612679])
+)
+GO
+
+CREATE TABLE [#544606364].[#544638118] (
+    [#544638143] int IDENTITY(1,1) NOT NULL,
+    [#544610357] int NOT NULL,
+    [#544638162] nvarchar(50) NOT NULL,
+    [#544606211] nvarchar(1000) NULL,
+    [#544610327] nvarchar(max) NOT NULL,
+    [#544616933] nvarchar(max) NULL,
+    [#544610551] nvarchar(max) NOT NULL,
+    [#544610341] nvarchar(250) NULL,
+    [#544610391] nvarchar(128) NULL,
+    PRIMARY KEY ([#544638143])
+)
+GO
+
+CREATE TABLE [#544606364].[#544638178] (
+    [#544638199] int IDENTITY(1,1) NOT NULL,
+    [#544637961] int NOT NULL,
+    [#544607417] nvarchar(max) NULL,
+    [#544637976] nvarchar(max) NOT NULL,
+    [#544606302] nvarchar(25) NOT NULL,
+    [#544637995] nvarchar(100) NULL,
+    [#544638031] nvarchar(100) NULL,
+    [#544638063] nvarchar(100) NULL,
+    [#544638850] nvarchar(100) NULL,
+    [#544638873] nvarchar(100) NULL,
+    [#544638887] nvarchar(max) NULL,
+    [#544610760] nvarchar(max) NULL,
+    [#544638910] nvarchar(100) NULL,
+    [#544638935] nvarchar(100) NULL,
+    [#544612970] nvarchar(100) NULL,
+    [#544638951] nvarchar(100) NULL,
+    [#544638966] nvarchar(100) NULL,
+    [#544638733] nvarchar(100) NULL,
+    [#544606144] nvarchar(100) NULL,
+    [#544638752] nvarchar(max) NULL,
+    [#544613112] nvarchar(max) NULL,
+    [#544638768] nvarchar(100) NULL,
+    [#544638790] nvarchar(max) NOT NULL,
+    [#544607891] nvarchar(100) NULL,
+    [#544638811] nvarchar(max) NULL,
+    [#544614443] nvarchar(max) NOT NULL,
+    [#544638827] nvarchar(max) NOT NULL,
+    [#544638843] nvarchar(max) NULL,
+    [#544638607] nvarchar(100) NULL,
+    [#544606446] nvarchar(max) NULL,
+    [#544638627] nvarchar(100) NULL,
+    PRIMARY KEY ([#544638199])
+)
+GO
+
+CREATE TABLE [#544606364].[#544638994] (
+    [#544612679] int IDENTITY(1,1) NOT NULL,
+    [#544639035] nvarchar(max) NOT NULL,
+    [#544639067] nvarchar(max) NOT NULL,
+    [#544605140] nvarchar(max) NOT NULL,
+    [#544639078] int NULL,
+    PRIMARY KEY ([#544612679])
+)
+GO
+
+CREATE TABLE [#544606364].[#544639203] (
+    [#544612679] int IDENTITY(1,1) NOT NULL,
+    [#544606302] nvarchar(max) NOT NULL,
+    PRIMARY KEY ([#544612679])
+)
+GO
+
+CREATE TABLE [#544606364].[#544639894] (
+    [#544639916] int IDENTITY(1,1) NOT NULL,
+    [#544606302] nvarchar(max) NULL,
+    [#544607051] nvarchar(max) NULL,
+    PRIMARY KEY ([#544639916])
+)
+GO
+
+CREATE TABLE [#544606364].[#544639937] (
+    [#544639965] int IDENTITY(1,1) NOT NULL,
+    [#544606302] nvarchar(max) NOT NULL,
+    [#544607051] nvarchar(max) NULL,
+    PRIMARY KEY ([#544639965])
+)
+GO
+
+CREATE TABLE [#544606364].[#544639980] (
+    [#544639760] int IDENTITY(1,1) NOT NULL,
+    [#544639797] nvarchar(max) NOT NULL,
+    [#544606302] nvarchar(max) NOT NULL,
+    [#544606881] nvarchar(max) NULL,
+    PRIMARY KEY ([#544639760])
+)
+GO
+
+CREATE TABLE [#544606364].[#544656551] (
+    [#544656573] int IDENTITY(1,1) NOT NULL,
+    [#544617617] nvarchar(max) NOT NULL,
+    [#544606302] nvarchar(150) NOT NULL,
+    [#544656584] nvarchar(150) NOT NULL,
+    PRIMARY KEY ([#544656573])
+)
+GO
+
+CREATE TABLE [#544606364].[#544656764] (
+    [#544656532] int IDENTITY(1,1) NOT NULL,
+    [#544617617] nvarchar(max) NULL,
+    [#544606302] nvarchar(150) NOT NULL,
+    PRIMARY KEY ([#544656532])
+)
+GO
+
+CREATE TABLE [#544606364].[#544656845] (
+    [#544655812] int IDENTITY(1,1) NOT NULL,
+    [#544607637] nvarchar(max) NOT NULL,
+    [#544606302] nvarchar(150) NOT NULL,
+    [#544606211] nvarchar(150) NULL,
+    [#544656866] nvarchar(max) NULL,
+    [#544656887] nvarchar(max) NULL,
+    [#544606881] nvarchar(15) NULL,
+    [#544656657] nvarchar(15) NULL,
+    [#544656675] nvarchar(max) NULL,
+    [#544656691] nvarchar(max) NULL,
+    [#544656710] nvarchar(max) NULL,
+    [#544656729] nvarchar(max) NULL,
+    [#544613130] nvarchar(300) NULL,
+    [#544656740] nvarchar(max) NULL,
+    PRIMARY KEY ([#544655812])
+)
+GO
+
+CREATE TABLE [98iZj1MyWU5wSk50WU18UU0=].[AssetComments] (
+    [CommentId] int IDENTITY(1,1) NOT NULL,
+    [AssetId] int NULL,
+    [Comment] nvarchar(4000) NULL,
+    [AddedBy] nvarchar(150) NULL,
+    PRIMARY KEY ([CommentId])
+)
+GO
+
+CREATE TABLE [Asset].[SoftwareUni] (
+    [SoftID] int IDENTITY(1,1) NOT NULL,
+    [SoftwareName] nvarchar(300) NULL,
+    [SoftwarePublisher] nvarchar(100) NULL,
+    [Approved] int NOT NULL,
+    [OSType] int NOT NULL,
+    [Added] datetime2 NOT NULL,
+    PRIMARY KEY ([SoftID])
+)
+GO
+
+CREATE TABLE [Asset].[SysAntivirus] (
+    [Id] int IDENTITY(1,1) NOT NULL,
+    [Software] nvarchar(300) NOT NULL,
+    PRIMARY KEY ([Id])
+)
+GO
+
+CREATE TABLE [assetbasicinfo].[CitrixGuests] (
+    [GuestInstanceId] int IDENTITY(1,1) NOT NULL,
+    [HostInstanceId] int NULL,
+    [AssetId] int NOT NULL,
+    [ApplianceId] int NULL,
+    [Name] nvarchar(150) NOT NULL,
+    [Description] nvarchar(150) NULL,
+    [Memory] bigint NULL,
+    [CpuCount] bigint NULL,
+    [State] nvarchar(50) NULL,
+    [LastUpdated] datetime NULL,
+    [Live] bit NULL,
+    [HvmBootPolicy] nvarchar(100) NULL,
+    [HvmShadowMultiplier] float NULL,
+    [PciBus] nvarchar(100) NULL,
+    [PvArguments] nvarchar(100) NULL,
+    [PvBootloader] nvarchar(100) NULL,
+    [PvBootloaderArguments] nvarchar(100) NULL,
+    [PvKernel] nvarchar(100) NULL,
+    [PvLegacyArguments] nvarchar(100) NULL,
+    [PvRamdisk] nvarchar(100) NULL,
+    [ActionsAfterCrash] nvarchar(100) NULL,
+    [ActionsAfterReboot] nvarchar(100) NULL,
+    [ActionsAfterShutdown] nvarchar(100) NULL,
+    [HaAlwaysRun] bit NULL,
+    [HaRestartPriority] nvarchar(100) NULL,
+    [HardwarePlatformVersion] bigint NULL,
+    [LastBootedRecord] nvarchar(100) NULL,
+    [MemoryDynamicMax] bigint NULL,
+    [MemoryDynamicMin] bigint NULL,
+    [MemoryOverhead] bigint NULL,
+    [MemoryStaticMax] bigint NULL,
+    [MemoryStaticMin] bigint NULL,
+    [MemoryTarget] bigint NULL,
+    [Order] bigint NULL,
+    [PowerState] nvarchar(100) NULL,
+    [ShutdownDelay] bigint NULL,
+    [StartDelay] bigint NULL,
+    [Tags] nvarchar(300) NULL,
+    [UserVersion] bigint NULL,
+    [Version] bigint NULL,
+    [InstallTime] datetime NULL,
+    [StartTime] datetime NULL,
+    PRIMARY KEY ([GuestInstanceId])
+)
+GO
+
+CREATE TABLE [assetbasicinfo].[CitrixVirtualInterfaceGuests] (
+    [GuestInstanceId] int NOT NULL,
+    [VirtualInterfaceInstanceId] int NOT NULL,
+    PRIMARY KEY ([GuestInstanceId], [VirtualInterfaceInstanceId])
+)
+GO
+
+CREATE TABLE [assets].[windowscluster_node] (
+    [windowscluster_nodeid] int IDENTITY(1,1) NOT NULL,
+    [windowsclusterid] int NOT NULL,
+    [assetid] int NOT NULL,
+    [lastchanged] datetime NOT NULL,
+    [assetname] nvarchar(200) NULL,
+    PRIMARY KEY ([windowscluster_nodeid])
+)
+GO
+
+CREATE TABLE [ast].[awsContainers] (
+    [awsContainerId] int IDENTITY(1,1) NOT NULL,
+    [assetId] int NOT NULL,
+    [type] nvarchar(50) NULL,
+    [isDefault] bit NULL,
+    [containerState] nvarchar(50) NULL,
+    [vpcId] nvarchar(50) NULL,
+    [regionName] nvarchar(50) NULL,
+    [regionCode] nvarchar(50) NULL,
+    [instanceTenancy] nvarchar(50) NULL,
+    [lastChanged] datetimeoffset NOT NULL,
+    PRIMARY KEY ([awsContainerId])
+)
+GO
+
+CREATE TABLE [ast].[awsElasticGpus] (
+    [awsElasticGpuId] int IDENTITY(1,1) NOT NULL,
+    [awsInstanceId] int NOT NULL,
+    [availabilityZone] nvarchar(50) NULL,
+    [elasticGpuId] nvarchar(50) NOT NULL,
+    [health] nvarchar(50) NULL,
+    [state] nvarchar(50) NOT NULL,
+    [type] nvarchar(50) NOT NULL,
+    [lastChanged] datetimeoffset NOT NULL,
+    PRIMARY KEY ([awsElasticGpuId])
+)
+GO
+
+CREATE TABLE [aws].[EC2Instance] (
+    [Id] int IDENTITY(1,1) NOT NULL,
+    [AwsContainerId] int NOT NULL,
+    [AwsSubnetId] int NULL,
+    [AmiId] int NULL,
+    [HostId] int NULL,
+    [AssetId] int NOT NULL,
+    [Architecture] nvarchar(50) NULL,
+    [Environment] nvarchar(50) NULL,
+    [Hypervisor] nvarchar(50) NULL,
+    [InstanceId] nvarchar(50) NOT NULL,
+    [InstanceProfileArn] nvarchar(255) NULL,
+    [InstanceProfileId] nvarchar(50) NULL,
+    [ImageId] nvarchar(50) NOT NULL,
+    [Kernel] nvarchar(50) NULL,
+    [KeyName] nvarchar(255) NULL,
+    [PublicDnsName] nvarchar(255) NULL,
+    [PublicIpAddress] nvarchar(50) NULL,
+    [RootDeviceName] nvarchar(50) NULL,
+    [RootDeviceType] nvarchar(50) NULL,
+    [Platform] nvarchar(50) NULL,
+    [VirtualizationType] nvarchar(50) NULL,
+    [State] nvarchar(50) NULL,
+    [Name] nvarchar(255) NULL,
+    [CpuCredits] nvarchar(50) NULL,
+    [Region] nvarchar(50) NOT NULL,
+    [RegionCode] nvarchar(50) NOT NULL,
+    [AvailabilityZone] nvarchar(50) NULL,
+    [GroupName] nvarchar(50) NULL,
+    [LifeCycle] nvarchar(50) NULL,
+    [CoreCount] int NULL,
+    [ThreadsPerCore] int NOT NULL,
+    [InstanceType] nvarchar(50) NULL,
+    [PrivateDnsName] nvarchar(255) NULL,
+    [PrivateIpAddress] nvarchar(50) NULL,
+    [RamdiskId] nvarchar(50) NULL,
+    [SourceDestCheck] bit NULL,
+    [SriovNetSupport] nvarchar(50) NULL,
+    [StateTransitionReason] nvarchar(50) NULL,
+    [StateReason] nvarchar(500) NULL,
+    [EnaSupport] bit NULL,
+    [LaunchTime] datetime NULL,
+    [LastChanged] datetime NOT NULL,
+    PRIMARY KEY ([Id])
+)
+GO
+
+CREATE TABLE [Azure].[VmssNetworkInterface] (
+    [VmssNetworkInterfaceId] int IDENTITY(1,1) NOT NULL,
+    [VmssId] int NOT NULL,
+    [NetworkSecurityGroupId] int NULL,
+    [AzureId] nvarchar(500) NOT NULL,
+    [Name] nvarchar(255) NOT NULL,
+    [Region] nvarchar(50) NULL,
+    [Tags] nvarchar(2000) NULL,
+    [ProvisioningState] nvarchar(50) NULL,
+    [MacAddress] nvarchar(20) NULL,
+    [IsAcceleratedNetworkingEnabled] bit NOT NULL,
+    [IsIpForwardingEnabled] bit NOT NULL,
+    [IsPrimaryNetworkInterface] bit NOT NULL,
+    [InternalDnsNameLabel] nvarchar(100) NULL,
+    [InternalDomainNameSuffix] nvarchar(100) NULL,
+    [InternalFqdn] nvarchar(100) NULL,
+    [DnsServers] nvarchar(500) NULL,
+    [AppliedDnsServers] nvarchar(500) NULL,
+    PRIMARY KEY ([VmssNetworkInterfaceId])
+)
+GO
+
+CREATE TABLE [ChromeOs].[ChromeOsActiveTimeRange] (
+    [ChromeOsActiveTimeRangeId] int IDENTITY(1,1) NOT NULL,
+    [ChromeOsId] int NOT NULL,
+    [ActiveTime] int NULL,
+    [Date] datetime NULL,
+    [LastChanged] datetime NOT NULL,
+    PRIMARY KEY ([ChromeOsActiveTimeRangeId])
+)
+GO
+
+CREATE TABLE [citrix].[Pool] (
+    [PoolID] int IDENTITY(1,1) NOT NULL,
+    [AssetID] int NOT NULL,
+    [Name] nvarchar(150) NOT NULL,
+    [Description] nvarchar(150) NULL,
+    [CpuCount] int NULL,
+    [SocketCount] int NULL,
+    [CpuVendor] nvarchar(150) NULL,
+    [DefaultStorageID] int NULL,
+    [CrashDumpStorageID] int NULL,
+    [LivePatching] bit NULL,
+    [PolicyNoVendorDevice] bit NULL,
+    [RedoLog] bit NULL,
+    [SuspendImageStorageID] int NULL,
+    [TagsString] nvarchar(300) NULL,
+    [VSwitchController] nvarchar(150) NULL,
+    [HighAvailability] bit NULL,
+    [HighAvailabilityAllowOvercommit] bit NULL,
+    [HighAvailabilityOvercommitted] bit NULL,
+    [HighAvailabilityHostFailuresToTolerate] bigint NULL,
+    [HighAvailabilityPlanExistsFor] bigint NULL,
+    [HighAvailabilityClusterStack] nvarchar(150) NULL,
+    [WorkloadBalancing] bit NULL,
+    [WorkloadBalancingURL] nvarchar(150) NULL,
+    [WorkloadBalancingUsername] nvarchar(150) NULL,
+    [WorkloadBalancingVerifyCert] bit NULL,
+    PRIMARY KEY ([PoolID])
+)
+GO
+
+CREATE TABLE [dataanalysis].[DeploymentLog] (
+    [assetid] int NULL,
+    [packageid] nvarchar(max) NULL,
+    [success] nvarchar(max) NULL,
+    [errorcode] nvarchar(max) NULL,
+    [errormessage] nvarchar(max) NULL,
+    [packagesteplogid] int NULL,
+    [typeid] int NULL,
+    [createdatetime] datetime NULL,
+    [servername] nvarchar(max) NULL,
+    [ipaddress] nvarchar(max) NULL,
+    [version] nvarchar(max) NULL,
+    [executor] nvarchar(max) NULL,
+    [packagescheduleid] int NULL,
+    [destination] nvarchar(max) NULL,
+    [runmode] int NULL,
+    [guid] uniqueidentifier NULL
+)
+GO
+
+CREATE TABLE [dbo].[_CitrixHosts] (
+    [HostId] int IDENTITY(1,1) NOT NULL,
+    [PoolId] int NULL,
+    [AssetId] int NOT NULL,
+    [Hostname] nvarchar(150) NOT NULL,
+    [Name] nvarchar(150) NOT NULL,
+    [Description] nvarchar(150) NULL,
+    [IsMaster] bit NOT NULL,
+    [Address] nvarchar(150) NULL,
+    [CrashDumpStorageId] int NULL,
+    [Edition] nvarchar(150) NULL,
+    [Enabled] bit NULL,
+    [ExternalAuthenticationServiceName] nvarchar(50) NULL,
+    [ExternalAuthenticationType] nvarchar(50) NULL,
+    [LocalCacheStorageId] int NULL,
+    [MemoryOverhead] bigint NULL,
+    [PowerOnMode] nvarchar(50) NULL,
+    [SchedulerPolicy] nvarchar(150) NULL,
+    [SslLegacy] bit NULL,
+    [SuspendImageStorageId] int NULL,
+    [Tags] nvarchar(300) NULL,
+    [Display] nvarchar(100) NULL,
+    [LastUpdated] datetime2 NULL,
+    [Live] bit NULL,
+    [MemoryFree] bigint NULL,
+    [MemoryTotal] bigint NULL,
+    PRIMARY KEY ([HostId])
+)
+GO
+
+CREATE TABLE [dbo].[AD_PROPERTIES] (
+    [Id] int IDENTITY(1,1) NOT NULL,
+    [TypeID] int NOT NULL,
+    [AdObjectID] int NOT NULL,
+    [Value] nvarchar(1024) NOT NULL,
+    PRIMARY KEY ([Id])
+)
+GO
+
+CREATE TABLE [dbo].[AD_USERS] (
+    [Id] int IDENTITY(1,1) NOT NULL,
+    [AdObjectID] int NULL,
+    [Username] nvarchar(150) NOT NULL,
+    [Userdomain] nvarchar(150) NOT NULL,
+    PRIMARY KEY ([Id])
+)
+GO
+
+CREATE TABLE [dbo].[AdDomainSite] (
+    [AdDomainSiteId] int IDENTITY(1,1) NOT NULL,
+    [AdDomainId] int NOT NULL,
+    [SiteName] nvarchar(300) NOT NULL,
+    PRIMARY KEY ([AdDomainSiteId])
+)
+GO
+
+CREATE TABLE [dbo].[adminEmail] (
+    [user_id] int NULL,
+    [Address] nvarchar(max) NULL,
+    [emailreplytoid] int NULL,
+    [aliasOfAgent] int NULL
+)
+GO
+
+CREATE TABLE [dbo].[adminEmailAccounts] (
+    [id] int NULL,
+    [lastIncomingTry] nvarchar(max) NULL,
+    [lastIncomingError] nvarchar(max) NULL,
+    [lastOutgoingTry] nvarchar(max) NULL,
+    [lastOutgoingError] nvarchar(max) NULL,
+    [lastChanged] datetime NULL DEFAULT GETDATE()
+)
+GO
+
+CREATE TABLE [dbo].[adminSettings] (
+    [optionsClientRepliesId] int NULL,
+    [optionsCurrentAgent] int NULL,
+    [optionsCurrentUser] int NULL,
+    [id] int NULL
+)
+GO
+
+CREATE TABLE [dbo].[AdObject] (
+    [AdObjectId] int IDENTITY(1,1) NOT NULL,
+    [SamAccountName] nvarchar(150) NOT NULL,
+    PRIMARY KEY ([AdObjectId])
+)
+GO
+
+CREATE TABLE [dbo].[agentconfiguration] (
+    [emailoncreation] nvarchar(max) NULL,
+    [emailonassigned] nvarchar(max) NULL,
+    [emailonstatechange] nvarchar(max) NULL,
+    [emailonteamchange] nvarchar(max) NULL,
+    [emailonmyupdate] nvarchar(max) NULL,
+    [emailonagentupdate] nvarchar(max) NULL,
+    [emailonclientupdate] nvarchar(max) NULL,
+    [shortcuts] nvarchar(max) NULL
+)
+GO
+
+CREATE TABLE [dbo].[AgentData] (
+    [AssetID] int NULL,
+    [FirstScanned] nvarchar(max) NULL,
+    [Deleted] bit NULL DEFAULT 0,
+    [Online] nvarchar(max) NULL
+)
+GO
+
+CREATE TABLE [dbo].[agents_teams] (
+    [agent_id] int NULL,
+    [team_id] int NULL
+)
+GO
+
+CREATE TABLE [dbo].[AirWatchApplication] (
+    [AirWatchApplicationID] int IDENTITY(1,1) NOT NULL,
+    [AirWatchDeviceID] int NOT NULL,
+    [Name] nvarchar(200) NOT NULL,
+    [Version] nvarchar(200) NULL,
+    [BuildVersion] nvarchar(200) NULL,
+    [Status] nvarchar(200) NULL,
+    [Size] int NULL,
+    [ApplicationIdentifier] nvarchar(200) NOT NULL,
+    [Type] nvarchar(200) NULL,
+    [IsManaged] bit NULL,
+    [LastChanged] datetime NOT NULL,
+    PRIMARY KEY ([AirWatchApplicationID])
+)
+GO
+
+CREATE TABLE [dbo].[alvcenters] (
+    [BackupFromAssetID] int NULL,
+    [vcenterid] int NULL,
+    [siteid] int NULL
+)
+GO
+
+CREATE TABLE [dbo].[alvdatacenters] (
+    [datacentername] nvarchar(max) NULL,
+    [datacenterid] int NULL,
+    [vcenterid] int NULL,
+    [siteid] int NULL
+)
+GO
+
+CREATE TABLE [dbo].[alvdatastoreclusterdatastores] (
+    [datastoreclusterid] int NULL,
+    [logicalid] int NULL
+)
+GO
+
+CREATE TABLE [dbo].[alvdatastoreclusters] (
+    [datastoreclustername] nvarchar(max) NULL,
+    [datastoreclusterid] int NULL,
+    [vcenterid] int NULL,
+    [datacenterid] int NULL,
+    [siteid] int NULL
+)
+GO
+
+CREATE TABLE [dbo].[alvdatastores] (
+    [backupfromassetid] int NULL,
+    [logicalid] int NULL,
+    [datastorename] nvarchar(max) NULL,
+    [datacenterid] int NULL,
+    [siteid] int NULL
+)
+GO
+
+CREATE TABLE [dbo].[alvdcclusters] (
+    [datacenterid] int NULL,
+    [siteid] int NULL,
+    [dcclustername] nvarchar(max) NULL,
+    [dcclusterid] int NULL
+)
+GO
+
+CREATE TABLE [dbo].[alvdvs] (
+    [backupfromassetid] int NULL,
+    [dvname] nvarchar(max) NULL,
+    [DvType] nvarchar(max) NULL,
+    [siteid] int NULL
+)
+GO
+
+CREATE TABLE [dbo].[alvesxiclusters] (
+    [esxiclustername] nvarchar(max) NULL,
+    [esxiclusterid] int NULL,
+    [dcclusterid] int NULL,
+    [siteid] int NULL
+)
+GO
+
+CREATE TABLE [dbo].[alvesxihosts] (
+    [backupfromassetid] int NULL
+)
+GO
+
+CREATE TABLE [dbo].[alvesxihostvms] (
+    [esxiid] int NULL,
+    [backupfromassetid] int NULL
+)
+GO
+
+CREATE TABLE [dbo].[alvesxistorages] (
+    [backupfromassetid] int NULL,
+    [esxiid] int NULL,
+    [logicalid] int NULL
+)
+GO
+
+CREATE TABLE [dbo].[alvvms] (
+    [backupfromassetid] int NULL,
+    [vmname] nvarchar(max) NULL
+)
+GO
+
+CREATE TABLE [dbo].[Ami] (
+    [ID] int IDENTITY(1,1) NOT NULL,
+    [ImageID] nvarchar(max) NOT NULL,
+    [Architecture] nvarchar(max) NULL,
+    [CreationDate] date NULL,
+    [Description] nvarchar(max) NULL,
+    [EnaSupport] bit NULL,
+    [ImageLocation] nvarchar(max) NULL,
+    [ImageOwnerAlias] nvarchar(max) NULL,
+    [ImageType] nvarchar(max) NULL,
+    [Name] nvarchar(max) NULL,
+    [OwnerId] nvarchar(max) NULL,
+    [Public] bit NULL,
+    [State] nvarchar(max) NULL,
+    [StateReason] nvarchar(max) NULL,
+    [Platform] nvarchar(max) NULL,
+    [Hypervisor] nvarchar(max) NULL,
+    [RootDeviceName] nvarchar(max) NULL,
+    [RootDeviceType] nvarchar(max) NULL,
+    [SriovNetSupport] nvarchar(max) NULL,
+    [VirtualizationType] nvarchar(max) NULL,
+    PRIMARY KEY ([ID])
+)
+GO
+
+CREATE TABLE [dbo].[AMQDefinitions] (
+    [id] uniqueidentifier NOT NULL,
+    [description] nvarchar(1000) NULL,
+    [prerequisitesql] nvarchar(4000) NULL,
+    [sql] nvarchar(4000) NOT NULL,
+    [title] nvarchar(255) NULL,
+    [lastupdatedate] datetime NOT NULL,
+    [data] nvarchar(max) NULL,
+    PRIMARY KEY ([id])
+)
+GO
+
+CREATE TABLE [dbo].[ARC_PerformanceCounterTargets] (
+    [ID] int NULL,
+    [AssetID] int NULL
+)
+GO
+
+CREATE TABLE [dbo].[ARReportQuery] (
+    [QueryAssembledSQL] nvarchar(max) NULL,
+    [QueryName] nvarchar(max) NULL
+)
+GO
+
+CREATE TABLE [dbo].[AsServers] (
+    [Servername] nvarchar(60) NOT NULL,
+    [ActiveScanning] bit NOT NULL,
+    [Listenport] int NOT NULL,
+    [ConcurrentThreads] int NOT NULL,
+    [IpScanThreads] int NOT NULL,
+    [RmadComp] bit NOT NULL,
+    [NaadComp] bit NOT NULL,
+    [RmadUser] bit NOT NULL,
+    [Makeactive] bit NOT NULL,
+    [DelHist] bit NOT NULL,
+    [DelHistDays] int NOT NULL,
+    [DelComp] bit NOT NULL,
+    [DelCompDays] int NOT NULL,
+    [NaComp] bit NOT NULL,
+    [NaCompDays] int NOT NULL,
+    [DelEventDays] int NOT NULL,
+    [DelSysLogDays] int NOT NULL,
+    [RefRadComp] bit NOT NULL,
+    [RefRadUsers] bit NOT NULL,
+    [SendAlertreports] bit NOT NULL,
+    [SendEventAlerts] bit NOT NULL,
+    [Mailnow] bit NOT NULL,
+    [IpScannow] bit NOT NULL,
+    [Day1rep] bit NOT NULL,
+    [Day2rep] bit NOT NULL,
+    [Day3rep] bit NOT NULL,
+    [Day4rep] bit NOT NULL,
+    [Day5rep] bit NOT NULL,
+    [Day6rep] bit NOT NULL,
+    [Day7rep] bit NOT NULL,
+    [Day1timerep] datetime NOT NULL,
+    [Day2timerep] datetime NOT NULL,
+    [Day3timerep] datetime NOT NULL,
+    [Day4timerep] datetime NOT NULL,
+    [Day5timerep] datetime NOT NULL,
+    [Day6timerep] datetime NOT NULL,
+    [Day7timerep] datetime NOT NULL,
+    [RmdiUser] bit NOT NULL,
+    [RmdiComp] bit NOT NULL,
+    [NadiComp] bit NOT NULL,
+    [EvInfo] bit NOT NULL,
+    [EvSuccess] bit NOT NULL,
+    [EvUptime] bit NOT NULL,
+    [DelUptimeDays] smallint NOT NULL,
+    [EvWarning] bit NOT NULL,
+    [EvFailure] bit NOT NULL,
+    [DelLogonInfo] smallint NOT NULL,
+    [IsDomain] bit NOT NULL,
+    [DNSName] nvarchar(300) NULL,
+    [SmtpUseSsl] bit NOT NULL,
+    [EnableProxy] bit NOT NULL,
+    [ProxyName] nvarchar(100) NULL,
+    [ProxyPort] smallint NULL,
+    [EnableProxyAuth] bit NOT NULL,
+    [EnableWarrantyScanning] bit NOT NULL,
+    [ProxyLogin] nvarchar(255) NULL,
+    [ProxyPassword] nvarchar(1000) NULL,
+    [ProxyDomain] nvarchar(255) NULL,
+    [ProxyPasswordKeyHash] smallint NULL,
+    [CurrentUser] nvarchar(500) NOT NULL,
+    [RenamedComputerDetection] bit NOT NULL,
+    [LastActiveScan] datetime NOT NULL,
+    [DelDeploymentLogDays] int NOT NULL,
+    [ScanHistoryDays] smallint NOT NULL,
+    [DelWindowsClusterLogsDays] smallint NOT NULL,
+    [DelHyperVLogsDays] smallint NOT NULL,
+    [ActiveScanningMaxRescanTime] smallint NOT NULL,
+    [ActiveScanningMinRescanTime] smallint NOT NULL,
+    [ActiveScanningInterval] smallint NOT NULL,
+    [ClearQueue] bit NOT NULL,
+    [Mailserver] bit NOT NULL,
+    [Delconfigurationlogdays] smallint NOT NULL,
+    [Delloginlogdays] smallint NOT NULL,
+    [ProxyTimeout] smallint NOT NULL,
+    [DoFallbackScanning] bit NOT NULL,
+    [IsPerformanceCounterTargetCreated] bit NOT NULL,
+    [IsAssetRadarCompatible] bit NOT NULL,
+    [IsAssetRadarEnabled] smallint NOT NULL,
+    [AssetRadarCompatibleLastScanned] datetime NULL,
+    [InstallAssetRadarDriverNow] bit NOT NULL,
+    [CheckAssetRadarCompatibilityNow] bit NOT NULL,
+    [DelAssetRadarComp] bit NOT NULL,
+    [DelAssetRadarCompUnknownOnly] bit NOT NULL,
+    [DelAssetRadarLogDays] smallint NOT NULL,
+    [DelAssetRadarDays] smallint NOT NULL,
+    [EnableAssetRecognition] bit NULL,
+    [SaddComp] bit NOT NULL,
+    [SaddUser] bit NOT NULL,
+    [ScanLastLogon] bit NOT NULL,
+    [DelSccmComp] bit NOT NULL,
+    [DelSccmDataDays] smallint NOT NULL,
+    [DelPerformanceCounterDays] smallint NOT NULL,
+    [MaxDeploymentThreads] smallint NULL,
+    [CloudId] nvarchar(128) NULL,
+    [Version] varchar(50) NULL,
+    [AvailableUpdateInstallationTimeFrameStart] datetime NULL,
+    [AvailableUpdateInstallationTimeFrameEnd] datetime NULL,
+    [IsAutoUpdateFetcher] bit NOT NULL,
+    [AutoUpdateType] smallint NOT NULL,
+    [IsAutoUpdateTriggeredByUser] bit NOT NULL,
+    [IsCheckForUpdatesTriggeredByUser] bit NOT NULL,
+    [IsAutoUpdateInstalling] bit NOT NULL,
+    [LastTimeCheckedForUpdates] datetime NULL,
+    [TriggerAutoUpdateJobs] bit NOT NULL,
+    [IsFetcherCheckingForUpdates] bit NOT NULL,
+    [AutoUpdateFeedbackMessage] nvarchar(500) NULL,
+    PRIMARY KEY ([Servername])
+)
+GO
+
+CREATE TABLE [dbo].[Asset] (
+    [Assettypelock] nvarchar(max) NULL,
+    [id] int NULL
+)
+GO
+
+CREATE TABLE [dbo].[AssetGroupLink] (
+    [AssetID] int NULL,
+    [AssetGroupID] int NULL,
+    [ID] int NULL
+)
+GO
+
+CREATE TABLE [dbo].[AssetGroups] (
+    [Name] nvarchar(max) NULL,
+    [AssetGroupID] int NULL
+)
+GO
+
+CREATE TABLE [dbo].[AssetRelation] (
+    [ID] int IDENTITY(1,1) NOT NULL,
+    [ParentAssetID] int NULL,
+    [ChildAssetID] int NULL,
+    [Type] int NULL,
+    [Comments] varchar(150) NULL,
+    [lastchanged] datetime2 NOT NULL,
+    [posX] int NULL,
+    [posY] int NULL,
+    [StartDate] datetime2 NULL,
+    [EndDate] datetime2 NULL,
+    PRIMARY KEY ([ID])
+)
+GO
+
+CREATE TABLE [dbo].[AssetsComputer/WindowsComputer] (
+    [AssetID] int IDENTITY(1,1) NOT NULL,
+    [ServerName] nvarchar(60) NOT NULL,
+    [scantype] int NOT NULL,
+    [scantarget] nvarchar(1024) NOT NULL,
+    [netbiosdomain] nvarchar(150) NOT NULL,
+    [enabled] bit NOT NULL,
+    [scannow] bit NOT NULL,
+    [snday1] bit NOT NULL,
+    [snday2] bit NOT NULL,
+    [snday3] bit NOT NULL,
+    [snday4] bit NOT NULL,
+    [snday5] bit NOT NULL,
+    [snday6] bit NOT NULL,
+    [snday7] bit NOT NULL,
+    [sntime1] datetime NOT NULL,
+    [sntime2] datetime NOT NULL,
+    [sntime3] datetime NOT NULL,
+    [sntime4] datetime NOT NULL,
+    [sntime5] datetime NOT NULL,
+    [sntime6] datetime NOT NULL,
+    [sntime7] datetime NOT NULL,
+    [lastscanned] datetime NULL,
+    [Description] nvarchar(1000) NULL,
+    [errorText] nvarchar(250) NULL,
+    [CloudId] nvarchar(128) NULL,
+    PRIMARY KEY ([AssetID])
+)
+GO
+
+CREATE TABLE [dbo].[AssetServices] (
+    [ServiceId] int IDENTITY(1,1) NOT NULL,
+    [AssetID] int NULL,
+    [UniID] int NULL,
+    [AcceptPause] tinyint NOT NULL,
+    [AcceptStop] tinyint NOT NULL,
+    [DesktopInteract] tinyint NOT NULL,
+    [Started] tinyint NULL,
+    [StartID] int NOT NULL,
+    [StateID] int NOT NULL,
+    [lastchanged] datetime2 NOT NULL,
+    PRIMARY KEY ([ServiceId])
+)
+GO
+
+CREATE TABLE [dbo].[assettypeselection] (
+    [name] nvarchar(max) NULL,
+    [query] nvarchar(max) NULL
+)
+GO
+
+CREATE TABLE [dbo].[autoreplytemplates] (
+    [templetext] nvarchar(max) NULL,
+    [subject] nvarchar(max) NULL,
+    [frommailbox] nvarchar(max) NULL,
+    [ttypeid] nvarchar(max) NULL,
+    [ticketstateid] nvarchar(max) NULL,
+    [helpticketpriorityid] nvarchar(max) NULL,
+    [id] int NULL
+)
+GO
+
+CREATE TABLE [dbo].[AwsRegion] (
+    [ID] int IDENTITY(1,1) NOT NULL,
+    [Code] nvarchar(max) NOT NULL,
+    [Name] nvarchar(max) NOT NULL,
+    [Icon] nvarchar(max) NOT NULL,
+    [LastChanged] date NOT NULL,
+    PRIMARY KEY ([ID])
+)
+GO
+
+CREATE TABLE [dbo].[AWSScanningRegions] (
+    [Id] int IDENTITY(1,1) NOT NULL,
+    [Enabled] bit NOT NULL,
+    [LastScan] datetime NULL,
+    [ScanNow] bit NOT NULL,
+    [ErrorText] nvarchar(500) NULL,
+    [ServerName] nvarchar(60) NOT NULL,
+    [ScheduleID] int NOT NULL,
+    [Description] nvarchar(1000) NULL,
+    [CloudId] nvarchar(128) NULL,
+    PRIMARY KEY ([Id])
+)
+GO
+
+CREATE TABLE [dbo].[AzureDequeueLogEntries] (
+    [Id] int IDENTITY(1,1) NOT NULL,
+    [AssetName] nvarchar(255) NOT NULL,
+    [Timestamp] datetime2 NOT NULL,
+    [ResourceId] nvarchar(400) NOT NULL,
+    [ResourceType] nvarchar(400) NOT NULL,
+    [OperationName] nvarchar(1000) NOT NULL,
+    [Status] nvarchar(255) NOT NULL,
+    [SubStatus] nvarchar(255) NULL,
+    [ObtainedDate] datetime2 NOT NULL,
+    [StatusCheckTime] datetime2 NULL,
+    [RetryCount] int NOT NULL,
+    [ResourceGroupId] nvarchar(100) NOT NULL,
+    [TenantId] nvarchar(100) NOT NULL,
+    [Location] nvarchar(150) NOT NULL,
+    [SubscriptionId] nvarchar(400) NOT NULL,
+    [DiscoveryMethod] nvarchar(200) NOT NULL,
+    [AzureIdentityKey] int NULL,
+    PRIMARY KEY ([Id])
+)
+GO
+
+CREATE TABLE [dbo].[AzureNetwork] (
+    [Id] int IDENTITY(1,1) NOT NULL,
+    [AzureId] nvarchar(500) NOT NULL,
+    [ResourceGroupId] int NOT NULL,
+    [Name] nvarchar(255) NOT NULL,
+    [Region] nvarchar(50) NULL,
+    [Tags] nvarchar(2000) NULL,
+    [ProvisioningState] nvarchar(50) NULL,
+    [IsDDoSProtectionEnabled] bit NOT NULL,
+    [IsVmProtectionEnabled] bit NOT NULL,
+    PRIMARY KEY ([Id])
+)
+GO
+
+CREATE TABLE [dbo].[AzureNetworkSecurityGroup] (
+    [Id] int IDENTITY(1,1) NOT NULL,
+    [AzureId] nvarchar(500) NOT NULL,
+    [ResourceGroupId] int NOT NULL,
+    [Name] nvarchar(255) NOT NULL,
+    [Region] nvarchar(50) NULL,
+    [Tags] nvarchar(2000) NULL,
+    [ProvisioningState] nvarchar(50) NULL,
+    PRIMARY KEY ([Id])
+)
+GO
+
+CREATE TABLE [dbo].[AzureResourceGroups] (
+    [Id] int IDENTITY(1,1) NOT NULL,
+    [AzureId] varchar(500) NOT NULL,
+    [Name] nvarchar(255) NOT NULL,
+    [SubscriptionId] int NOT NULL,
+    [Region] nvarchar(50) NULL,
+    [TagsInternal] nvarchar(2000) NULL,
+    [ProvisioningState] nvarchar(50) NULL,
+    [Deleted] bit NULL,
+    PRIMARY KEY ([Id])
+)
+GO
+
+CREATE TABLE [dbo].[AzureScanningTargets] (
+    [Id] int IDENTITY(1,1) NOT NULL,
+    [Enabled] bit NOT NULL,
+    [LastScan] datetime NULL,
+    [ScanNow] bit NOT NULL,
+    [ErrorText] nvarchar(500) NULL,
+    [ServerName] nvarchar(60) NOT NULL,
+    [Name] nvarchar(100) NOT NULL,
+    [ScheduleID] int NOT NULL,
+    [Description] nvarchar(1000) NULL,
+    [CloudId] nvarchar(128) NULL,
+    PRIMARY KEY ([Id])
+)
+GO
+
+CREATE TABLE [dbo].[AzureSubscriptions] (
+    [Id] int IDENTITY(1,1) NOT NULL,
+    [AzureId] varchar(500) NOT NULL,
+    [Name] nvarchar(100) NOT NULL,
+    [Region] nvarchar(50) NULL,
+    [TagsInternal] nvarchar(2000) NULL,
+    [State] nvarchar(50) NULL,
+    [Deleted] bit NULL,
+    PRIMARY KEY ([Id])
+)
+GO
+
+CREATE TABLE [dbo].[AzureVirtualMachine] (
+    [Id] int IDENTITY(1,1) NOT NULL,
+    [AssetId] int NOT NULL,
+    [ResourceGroupId] int NOT NULL,
+    [AzureId] nvarchar(500) NOT NULL,
+    [Name] nvarchar(255) NOT NULL,
+    [Region] nvarchar(50) NULL,
+    [Tags] nvarchar(2000) NULL,
+    [ProvisioningState] nvarchar(50) NULL,
+    [BootDiagnosticsStorageUri] nvarchar(255) NULL,
+    [IsBootDiagnosticsEnabled] bit NOT NULL,
+    [IsManagedDiskEnabled] bit NOT NULL,
+    [IsManagedServiceIdentityEnabled] bit NOT NULL,
+    [LicenseType] nvarchar(50) NULL,
+    [PowerState] nvarchar(50) NULL,
+    [Size] nvarchar(50) NULL,
+    [MaxDataDiskCount] int NOT NULL,
+    [MemoryInMb] int NOT NULL,
+    [NumberOfCores] int NOT NULL,
+    [OsDiskSizeInMb] int NOT NULL,
+    [ResourceDiskSizeInMb] int NOT NULL,
+    [ManagedServiceIdentityType] nvarchar(50) NULL,
+    [OsType] nvarchar(20) NULL,
+    [OsName] nvarchar(50) NULL,
+    [OsVersion] nvarchar(50) NULL,
+    [Offer] nvarchar(100) NULL,
+    [Publisher] nvarchar(100) NULL,
+    [Sku] nvarchar(100) NULL,
+    [Version] nvarchar(25) NULL,
+    PRIMARY KEY ([Id])
+)
+GO
+
+CREATE TABLE [dbo].[AzureVirtualMachines] (
+    [Id] int IDENTITY(1,1) NOT NULL,
+    [AzureId] varchar(500) NOT NULL,
+    [ResourceGroupId] int NOT NULL,
+    [Name] nvarchar(255) NOT NULL,
+    [Region] nvarchar(50) NULL,
+    [TagsInternal] nvarchar(2000) NULL,
+    [ProvisioningState] nvarchar(50) NULL,
+    [Plan] nvarchar(250) NULL,
+    [VmId] varchar(40) NULL,
+    [VmSize] nvarchar(25) NULL,
+    [LicenseType] nvarchar(20) NULL,
+    [AvailabilityZone] nvarchar(20) NULL,
+    [VirtualMachineAgentVersion] nvarchar(50) NULL,
+    [OsType] nvarchar(25) NULL,
+    [StorageAccountType] nvarchar(25) NULL,
+    [CreationSourceType] nvarchar(25) NULL,
+    [Made] nvarchar(100) NULL,
+    [Model] nvarchar(100) NULL,
+    [Version] nvarchar(100) NULL,
+    [Sku] nvarchar(100) NULL,
+    [TimeCreated] datetime2 NULL,
+    [ComputerName] nvarchar(255) NULL,
+    [OsSerialNumber] bigint NULL,
+    [PowerState] nvarchar(15) NULL,
+    [DiskControllerType] nvarchar(10) NULL,
+    [EncryptionAtHost] bit NULL,
+    [OsBoxState] nvarchar(50) NULL,
+    [DisplayName] nvarchar(255) NULL,
+    [VmPrivateIpAddress] nvarchar(20) NULL,
+    [VmPublicIpAddress] nvarchar(20) NULL,
+    [AzureVirtualMachineTypeId] int NULL,
+    [AzureOperatingSystemId] int NOT NULL,
+    [AzureCloudConnectorId] int NOT NULL,
+    [LastDiscoveryDateTime] datetime2 NULL,
+    [Deleted] bit NULL,
+    [Used] bit NULL,
+    PRIMARY KEY ([Id])
+)
+GO
+
+CREATE TABLE [dbo].[BaseEventLogScanningTarget] (
+    [ID] int IDENTITY(1,1) NOT NULL,
+    [ServerName] nvarchar(60) NOT NULL,
+    [Scantype] decimal(18,2) NOT NULL,
+    [Scantarget] nvarchar(1024) NOT NULL,
+    [Netbiosdomain] nvarchar(150) NOT NULL,
+    [Schedule] decimal(18,2) NOT NULL,
+    [Every] nchar(1) NOT NULL,
+    [Enabled] bit NOT NULL,
+    [Lastscanned] datetime NULL,
+    [Description] nvarchar(1000) NULL,
+    [ScanNow] bit NOT NULL,
+    [cloudId] nvarchar(128) NULL,
+    [Errortext] nvarchar(250) NULL,
+    PRIMARY KEY ([ID])
+)
+GO
+
+CREATE TABLE [dbo].[BitLockerRecoveryKey] (
+    [BitLockerRecoveryKeyId] int IDENTITY(1,1) NOT NULL,
+    [AdObjectId] int NOT NULL,
+    [RecoveryKey] nvarchar(256) NOT NULL,
+    PRIMARY KEY ([BitLockerRecoveryKeyId])
+)
+GO
+
+CREATE TABLE [dbo].[ChromeOs] (
+    [ChO_ID] int IDENTITY(1,1) NOT NULL,
+    [ast_AssetRID] int NOT NULL,
+    [ChO_AnnotatedAssetID] nvarchar(200) NULL,
+    [ChO_AnnotatedLocation] nvarchar(200) NULL,
+    [ChO_AnnotatedUser] nvarchar(100) NULL,
+    [ChO_BootMode] nvarchar(50) NULL,
+    [ChO_DeviceID] nvarchar(100) NOT NULL,
+    [ChO_EthernetMacAddress] nvarchar(20) NULL,
+    [ChO_FirmwareVersion] nvarchar(50) NULL,
+    [ChO_LastEnrollmentTime] datetime NULL,
+    [ChO_LastSync] datetime NULL,
+    [ChO_MacAddress] nvarchar(20) NULL,
+    [ChO_Meid] nvarchar(15) NULL,
+    [ChO_Model] nvarchar(100) NULL,
+    [ChO_Notes] nvarchar(500) NULL,
+    [ChO_OrderNumber] nvarchar(200) NULL,
+    [ChO_OrgUnitPath] nvarchar(500) NULL,
+    [ChO_OsVersion] nvarchar(50) NULL,
+    [ChO_PlatformVersion] nvarchar(100) NULL,
+    [ChO_SerialNumber] nvarchar(50) NULL,
+    [ChO_Status] nvarchar(50) NULL,
+    [ChO_SupportEndDate] datetime NULL,
+    [ChO_SystemRamTotal] bigint NULL,
+    [ChO_WillAutoRenew] bit NOT NULL,
+    [uid_DateChange] datetime NOT NULL,
+    PRIMARY KEY ([ChO_ID])
+)
+GO
+
+CREATE TABLE [dbo].[Citrix_ExtraInfo] (
+    [Info_id] int IDENTITY(1,1) NOT NULL,
+    [Host_id] int NOT NULL,
+    [Info_type_id] int NOT NULL,
+    [Key] nvarchar(150) NULL,
+    [Value] nvarchar(300) NULL
+)
+GO
+
+CREATE TABLE [dbo].[Citrix_HostCrashDump] (
+    [Dump_id] int IDENTITY(1,1) NOT NULL,
+    [Host_id] int NOT NULL,
+    [Size] bigint NOT NULL,
+    [Timestamp] datetime2 NOT NULL
+)
+GO
+
+CREATE TABLE [dbo].[citrix_networks] (
+    [network_id] int IDENTITY(1,1) NOT NULL,
+    [name] nvarchar(150) NOT NULL,
+    [description] nvarchar(150) NULL,
+    [bridge] nvarchar(100) NULL,
+    [mtu] bigint NULL,
+    [tags] nvarchar(300) NULL,
+    PRIMARY KEY ([network_id])
+)
+GO
+
+CREATE TABLE [dbo].[citrix_pcis] (
+    [pci_id] int IDENTITY(1,1) NOT NULL,
+    [host_id] int NOT NULL,
+    [class_name] nvarchar(150) NOT NULL,
+    [device_name] nvarchar(150) NULL,
+    [subsystem_device_name] nvarchar(150) NULL,
+    [subsystem_vendor_name] nvarchar(150) NULL,
+    [vendor_name] nvarchar(150) NULL,
+    PRIMARY KEY ([pci_id])
+)
+GO
+
+CREATE TABLE [dbo].[citrix_physical_block_devices] (
+    [device_id] int IDENTITY(1,1) NOT NULL,
+    [storage_id] int NOT NULL,
+    [currently_attached] bit NOT NULL,
+    [location] nvarchar(150) NULL,
+    [username] nvarchar(150) NULL,
+    [type] nvarchar(50) NULL,
+    [version] nvarchar(30) NULL,
+    PRIMARY KEY ([device_id])
+)
+GO
+
+CREATE TABLE [dbo].[CitrixHostPatch] (
+    [PatchId] int IDENTITY(1,1) NOT NULL,
+    [HostId] int NOT NULL,
+    [Name] varchar(150) NOT NULL,
+    [Description] varchar(150) NOT NULL,
+    [Size] bigint NOT NULL,
+    [Version] varchar(30) NULL,
+    [Applied] datetime NULL,
+    PRIMARY KEY ([PatchId])
+)
+GO
+
+CREATE TABLE [dbo].[CitrixHostPhysicalCpu] (
+    [CpuId] int IDENTITY(1,1) NOT NULL,
+    [HostId] int NOT NULL,
+    [Family] bigint NOT NULL,
+    [Features] varchar(300) NULL,
+    [Flags] varchar(300) NULL,
+    [Model] bigint NOT NULL,
+    [ModelName] varchar(150) NULL,
+    [NumberOfCpus] bigint NOT NULL,
+    [Speed] bigint NOT NULL,
+    [Stepping] varchar(150) NULL,
+    [Vendor] varchar(150) NULL,
+    PRIMARY KEY ([CpuId])
+)
+GO
+
+CREATE TABLE [dbo].[CitrixPhysicalInterface] (
+    [InterfaceId] int IDENTITY(1,1) NOT NULL,
+    [PoolId] int NOT NULL,
+    [DeviceName] nvarchar(150) NOT NULL,
+    [Mac] nvarchar(50) NOT NULL,
+    [Mtu] bigint NULL,
+    [Speed] bigint NULL,
+    [Ip] nvarchar(50) NULL,
+    [Dns] nvarchar(50) NULL,
+    [Gateway] nvarchar(50) NULL,
+    [Netmask] nvarchar(50) NULL,
+    [Vendor] nvarchar(50) NULL,
+    [LastUpdated] datetime NULL,
+    [CurrentlyAttached] bit NULL,
+    [DisallowUnplug] bit NULL,
+    [IpV6] nvarchar(50) NULL,
+    [Device] nvarchar(50) NULL,
+    [IpConfigurationMode] nvarchar(100) NULL,
+    [IpV6ConfigurationMode] nvarchar(100) NULL,
+    [IpV6Gateway] nvarchar(50) NULL,
+    [Managed] bit NULL,
+    [Management] bit NULL,
+    [Physical] bit NULL,
+    [PrimaryAddressType] nvarchar(50) NULL,
+    [Carrier] bit NULL,
+    [Duplex] bit NULL,
+    [DeviceID] nvarchar(50) NULL,
+    [PciBusPath] nvarchar(50) NULL,
+    [VendorID] nvarchar(50) NULL,
+    [VendorName] nvarchar(150) NULL,
+    PRIMARY KEY ([InterfaceId])
+)
+GO
+
+CREATE TABLE [dbo].[config] (
+    [max_invalid_logins] nvarchar(max) NULL
+)
+GO
+
+CREATE TABLE [dbo].[config_email] (
+    [ticketLanguage] nvarchar(max) NULL,
+    [config_email_userid] int NULL,
+    [config_email_agentid] int NULL
+)
+GO
+
+CREATE TABLE [dbo].[config_linked_fields] (
+    [looselinkedfieldid] nvarchar(max) NULL,
+    [ticket_linked_a_tabletype] nvarchar(max) NULL,
+    [ticket_linked_b_tabletype] nvarchar(max) NULL,
+    [ticket_linked_b_id] nvarchar(max) NULL
+)
+GO
+
+CREATE TABLE [dbo].[config_tasktype_agents] (
+    [config_tasktype_id] int NULL,
+    [config_email_userid] int NULL
+)
+GO
+
+CREATE TABLE [dbo].[config_tasktype_teams] (
+    [config_tasktype_id] int NULL,
+    [config_email_userid] int NULL
+)
+GO
+
+CREATE TABLE [dbo].[config_ticketTypes] (
+    [config_ticketType_teamid] int NULL,
+    [config_ticketTypes_id] int NULL,
+    [ticket_type_default_agentid] int NULL,
+    [ticket_type_default_agent_active] int NULL
+)
+GO
+
+CREATE TABLE [dbo].[config_user_exclude] (
+    [exclude_type_id] int NULL,
+    [target_id] int NULL
+)
+GO
+
+CREATE TABLE [dbo].[configurations] (
+    [configurationname] nvarchar(max) NULL
+)
+GO
+
+CREATE TABLE [dbo].[core_productcode] (
+    [id] int NOT NULL,
+    [awsid] int NOT NULL,
+    [productcodeid] nvarchar(50) NOT NULL,
+    [type] nvarchar(50) NULL,
+    [lastchanged] datetime2 NOT NULL,
+    PRIMARY KEY ([id])
+)
+GO
+
+CREATE TABLE [dbo].[core_securitygroup] (
+    [id] int IDENTITY(1,1) NOT NULL,
+    [awscontainerid] int NOT NULL,
+    [groupid] nvarchar(50) NOT NULL,
+    [name] nvarchar(255) NULL,
+    [ownerid] nvarchar(50) NULL,
+    [description] nvarchar(255) NULL,
+    [lastchanged] datetime2 NOT NULL,
+    PRIMARY KEY ([id])
+)
+GO
+
+CREATE TABLE [dbo].[core_securitygrouppermissionipranges] (
+    [id] int IDENTITY(1,1) NOT NULL,
+    [awssecuritygrouppermissionid] int NOT NULL,
+    [cidrip] nvarchar(50) NOT NULL,
+    [description] nvarchar(255) NOT NULL,
+    [lastchanged] datetime2 NOT NULL,
+    PRIMARY KEY ([id])
+)
+GO
+
+CREATE TABLE [dbo].[CUST_AZURE_USERS] (
+    [Id] int IDENTITY(1,1) NOT NULL,
+    [ObjectId] uniqueidentifier NOT NULL,
+    [OrganizationId] int NOT NULL,
+    [UserPrincipalName] nvarchar(256) NOT NULL,
+    [DisplayName] nvarchar(256) NULL,
+    [Mail] nvarchar(256) NULL,
+    [AccountEnabled] bit NULL,
+    [AgeGroup] nvarchar(50) NULL,
+    [City] nvarchar(500) NULL,
+    [Company] nvarchar(500) NULL,
+    [ConsentProvidedForMinor] nvarchar(50) NULL,
+    [CreationType] nvarchar(150) NULL,
+    [Department] nvarchar(500) NULL,
+    [DirSyncEnabled] bit NULL,
+    [FacsimileTelephoneNumber] nvarchar(256) NULL,
+    [GivenName] nvarchar(500) NULL,
+    [IsCompromised] bit NULL,
+    [ImmutableId] nvarchar(250) NULL,
+    [IsGlobalAdministrator] bit NULL,
+    [IsLicensed] bit NULL,
+    [JobTitle] nvarchar(500) NULL,
+    [LastDirSyncTime] datetime NULL,
+    [LegalAgeGroupClassification] nvarchar(256) NULL,
+    [MailNickName] nvarchar(256) NULL,
+    [Mobile] nvarchar(50) NULL,
+    [OnPremisesSecurityIdentifier] nvarchar(256) NULL,
+    [OtherMails] nvarchar(500) NULL,
+    [PasswordPolicies] nvarchar(256) NULL,
+    [PasswordProfile] nvarchar(256) NULL,
+    [PhysicalDeliveryOfficeName] nvarchar(500) NULL,
+    [PostalCode] nvarchar(16) NULL,
+    [PreferredLanguage] nvarchar(150) NULL,
+    [RefreshTokensValidFromDateTime] datetime NULL,
+    [State] nvarchar(300) NULL,
+    [Street] nvarchar(500) NULL,
+    [Surname] nvarchar(256) NULL,
+    [TelephoneNumber] nvarchar(50) NULL,
+    [UsageLocation] nvarchar(256) NULL,
+    [UserType] nvarchar(150) NULL,
+    [ManagerUpn] nvarchar(256) NULL,
+    [DistinguishedName] nvarchar(500) NULL,
+    [ResetPasswordOnNextLogon] bit NULL,
+    [Name] nvarchar(500) NULL,
+    PRIMARY KEY ([Id])
+)
+GO
+
+CREATE TABLE [dbo].[Databases] (
+    [DatabaseId] int IDENTITY(1,1) NOT NULL,
+    [SqlServerId] int NOT NULL,
+    [AzureId] nvarchar(500) NOT NULL,
+    [Name] nvarchar(255) NOT NULL,
+    [Region] nvarchar(50) NULL,
+    [Tags] nvarchar(2000) NULL,
+    [State] nvarchar(20) NULL,
+    [Collation] nvarchar(50) NULL,
+    [ElasticPoolName] nvarchar(100) NULL,
+    [Edition] nvarchar(50) NULL,
+    [CreationDate] datetime NULL,
+    [MaxSizeBytes] bigint NOT NULL,
+    [DatabaseSizeBytes] bigint NOT NULL,
+    [IsDataWarehouse] bit NOT NULL,
+    [EarliestRestoreDate] datetime NULL,
+    [LastRestoreDate] datetime NULL,
+    PRIMARY KEY ([DatabaseId])
+)
+GO
+
+CREATE TABLE [dbo].[DataDisks] (
+    [Id] int IDENTITY(1,1) NOT NULL,
+    [AzureVirtualMachineId] int NOT NULL,
+    [DiskId] int NULL,
+    [DiskType] varchar(50) NOT NULL,
+    [Lun] int NULL,
+    [VhdUri] varchar(100) NULL,
+    [ImageUri] varchar(100) NULL,
+    [IsWriteAcceleratorEnabled] bit NOT NULL,
+    [IsDiskEncryptionEnabled] bit NOT NULL,
+    [CachingType] varchar(20) NOT NULL,
+    PRIMARY KEY ([Id])
+)
+GO
+
+CREATE TABLE [dbo].[dbobjects] (
+    [a_DbObjName] nvarchar(max) NOT NULL,
+    [a_query] nvarchar(max) NULL,
+    [a_comment] nvarchar(max) NULL,
+    [a_DisplayName] nvarchar(max) NULL,
+    [a_HDOverseerOnly] bit NULL,
+    PRIMARY KEY ([a_DbObjName])
+)
+GO
+
+CREATE TABLE [dbo].[device_fingerprint] (
+    [id] int IDENTITY(1,1) NOT NULL,
+    [mac] nchar(20) NOT NULL,
+    [protocol] int NOT NULL,
+    [message_type] int NOT NULL,
+    [data] nvarchar(max) NOT NULL,
+    [isdirty] bit NOT NULL,
+    [lastchanged] datetime NOT NULL,
+    PRIMARY KEY ([id])
+)
+GO
+
+CREATE TABLE [dbo].[DeviceRecognition] (
+    [id] int IDENTITY(1,1) NOT NULL,
+    [macAddress] nvarchar(20) NOT NULL,
+    [recognitionDate] datetime NOT NULL,
+    [rank] int NULL,
+    [recogType] nvarchar(64) NULL,
+    [macVendor] nvarchar(64) NULL,
+    [model] nvarchar(64) NULL,
+    [osName] nvarchar(64) NULL,
+    [osBuild] nvarchar(64) NULL,
+    [osVersion] nvarchar(64) NULL,
+    [brand] nvarchar(64) NULL,
+    [type] int NOT NULL,
+    [typeName] nvarchar(64) NULL,
+    [typeGroupName] nvarchar(64) NULL,
+    PRIMARY KEY ([id])
+)
+GO
+
+CREATE TABLE [dbo].[Disks] (
+    [Id] int IDENTITY(1,1) NOT NULL,
+    [AzureId] varchar(500) NOT NULL,
+    [ResourceGroupId] int NOT NULL,
+    [Name] nvarchar(255) NOT NULL,
+    [Region] nvarchar(50) NULL,
+    [TagsInternal] nvarchar(2000) NULL,
+    [ProvisioningState] nvarchar(50) NULL,
+    [CreationMethod] nvarchar(25) NULL,
+    [OsType] nvarchar(25) NULL,
+    [DiskSizeGb] int NULL,
+    [StorageAccountType] nvarchar(25) NULL,
+    [CreationSourceType] nvarchar(25) NULL,
+    [TimeCreated] datetime2 NULL,
+    [ZonesInternal] nvarchar(100) NULL,
+    PRIMARY KEY ([Id])
+)
+GO
+
+CREATE TABLE [dbo].[DomainCredentialsView] (
+    [ScanTargetId] bigint IDENTITY(1,1) NOT NULL,
+    [DomainName] varchar(150) NOT NULL,
+    [CredentialId] int NOT NULL,
+    [IsWorkgroup] bit NOT NULL,
+    [Priority] int NULL,
+    PRIMARY KEY ([ScanTargetId])
+)
+GO
+
+CREATE TABLE [dbo].[EchoAssets] (
+    [ID] uniqueidentifier NOT NULL,
+    [Status] int NOT NULL,
+    [ComputerUnique] nvarchar(max) NULL,
+    [Created] datetime NOT NULL,
+    [LastChanged] datetime NOT NULL,
+    [Deleted] datetime NULL,
+    [GroupID] uniqueidentifier NOT NULL,
+    [AssetID] int NULL,
+    PRIMARY KEY ([ID])
+)
+GO
+
+CREATE TABLE [dbo].[EchoGroups] (
+    [GroupID] uniqueidentifier NOT NULL,
+    [Default] bit NOT NULL,
+    [Name] nvarchar(max) NOT NULL,
+    [Created] datetime NULL,
+    [LastChanged] datetime NULL,
+    [ScheduleId] int NULL,
+    [Status] int NOT NULL,
+    PRIMARY KEY ([GroupID])
+)
+GO
+
+CREATE TABLE [dbo].[email_template] (
+    [email_from_sign] nvarchar(max) NULL,
+    [user_or_client] nvarchar(max) NULL,
+    [email_template_id] int NULL
+)
+GO
+
+CREATE TABLE [dbo].[emailhandling] (
+    [lgaid] nvarchar(max) NULL,
+    [id] int NULL
+)
+GO
+
+CREATE TABLE [dbo].[emailhandlingconditions] (
+    [id] int NULL,
+    [conditiontype] nvarchar(max) NULL,
+    [condition] nvarchar(max) NULL,
+    [conditiontext] nvarchar(max) NULL,
+    [caseInsensitive] nvarchar(max) NULL,
+    [emailhandlingid] int NULL
+)
+GO
+
+CREATE TABLE [dbo].[emailninetynine] (
+    [name] nvarchar(max) NULL,
+    [id] int NULL
+)
+GO
+
+CREATE TABLE [dbo].[EntAwsIpAddresses] (
+    [Id] int IDENTITY(1,1) NOT NULL,
+    [RelAwsNetworkInterfaceId] int NOT NULL,
+    [IpAddress] nvarchar(50) NULL,
+    [Type] nvarchar(50) NULL,
+    [LastChanged] datetime2 NOT NULL,
+    PRIMARY KEY ([Id])
+)
+GO
+
+CREATE TABLE [dbo].[EntAwsNetworkInterfaces] (
+    [RelAwsNetworkInterfaceId] int IDENTITY(1,1) NOT NULL,
+    [RelAwsInstanceId] int NOT NULL,
+    [NetworkInterfaceId] nvarchar(50) NOT NULL,
+    [MacAddress] nvarchar(50) NULL,
+    [PrivateDnsName] nvarchar(255) NULL,
+    [PrivateIpAddress] nvarchar(50) NULL,
+    [OwnerId] nvarchar(50) NULL,
+    [SubnetId] nvarchar(50) NULL,
+    [IsSourceDestChecked] bit NULL,
+    [Status] nvarchar(50) NULL,
+    [AttachTime] datetime2 NULL,
+    [IsDeleteOnTermination] bit NULL,
+    [Description] nvarchar(255) NULL,
+    [InterfaceType] nvarchar(50) NULL,
+    [RequesterId] nvarchar(50) NULL,
+    [IsRequesterManaged] bit NULL,
+    [AvailabilityZone] nvarchar(50) NULL,
+    [LastChanged] datetime2 NOT NULL,
+    PRIMARY KEY ([RelAwsNetworkInterfaceId])
+)
+GO
+
+CREATE TABLE [dbo].[Esxi] (
+    [EsxiId] int IDENTITY(1,1) NOT NULL,
+    [AssetId] int NULL,
+    [DataceterId] int NULL,
+    [EsxiClusterId] int NULL,
+    [Hostname] nvarchar(255) NULL,
+    [InternalKey] nvarchar(256) NULL,
+    [AdminDisabled] bit NULL,
+    [DnsAddresses] nvarchar(1024) NULL,
+    [DefaultGateway] nvarchar(50) NULL,
+    [DomainName] nvarchar(255) NULL,
+    [Dhcp] bit NULL,
+    [ConnectionState] nvarchar(50) NULL,
+    [PowerState] nvarchar(50) NULL,
+    [BootTime] datetime2 NULL,
+    [UpTime] bigint NULL,
+    [HostMaxVirtualDiskCapacity] bigint NULL,
+    [IpAddress] nvarchar(50) NULL,
+    [Port] int NULL,
+    [SslThumbprint] nvarchar(255) NULL,
+    [ManagementServerIp] nvarchar(50) NULL,
+    [Vendor] nvarchar(255) NULL,
+    [Model] nvarchar(255) NULL,
+    [Uuid] nvarchar(36) NULL,
+    [MemorySize] bigint NULL,
+    [CpuModel] nvarchar(255) NULL,
+    [CpuMhz] int NULL,
+    [CpuPackagesDescriptions] nvarchar(1024) NULL,
+    [NumNics] int NULL,
+    [NumHbas] int NULL,
+    [Serial] nvarchar(50) NULL,
+    [BiosVersion] nvarchar(255) NULL,
+    [BiosDate] datetime2 NULL,
+    [NumCpuThreads] int NULL,
+    [NumCpuPackages] int NULL,
+    [NumCpuCores] int NULL,
+    [Version] nvarchar(400) NULL,
+    PRIMARY KEY ([EsxiId])
+)
+GO
+
+CREATE TABLE [dbo].[exchangegroupmembers] (
+    [id] int IDENTITY(1,1) NOT NULL,
+    [groupid] int NOT NULL,
+    [userid] int NULL,
+    [childgroupid] int NULL,
+    PRIMARY KEY ([id])
+)
+GO
+
+CREATE TABLE [dbo].[exchangelicense] (
+    [id] int IDENTITY(1,1) NOT NULL,
+    [serverid] int NOT NULL,
+    [productname] varchar(256) NOT NULL,
+    [unitlabel] varchar(50) NOT NULL,
+    [licensename] varchar(256) NOT NULL,
+    PRIMARY KEY ([id])
+)
+GO
+
+CREATE TABLE [dbo].[ExchangeMailbox] (
+    [IDExchangeMailbox] int IDENTITY(1,1) NOT NULL,
+    [IDExchangeServer] int NOT NULL,
+    [DisplayName] nvarchar(max) NOT NULL,
+    [Identity] nvarchar(max) NULL,
+    [Database] nvarchar(max) NULL,
+    [MessageCopyForSentAsEnabled] bit NULL,
+    [MessageCopyForSendOnBehalfEnabled] bit NULL,
+    [MailboxProvisioningPreferences] nvarchar(max) NULL,
+    [UseDatabaseRetentionDefaults] bit NULL,
+    [RetainDeletedItemsUntilBackup] bit NULL,
+    [DeliverToMailboxAndForward] bit NULL,
+    [IsExcludedFromServingHierarchy] bit NULL,
+    [IsHierarchyReady] bit NULL,
+    [IsHierarchySyncEnabled] bit NULL,
+    [LitigationHoldEnabled] bit NULL,
+    [SingleItemRecoveryEnabled] bit NULL,
+    [RetentionHoldEnabled] bit NULL,
+    [EndDateForRetentionHold] smalldatetime NULL,
+    [StartDateForRetentionHold] smalldatetime NULL,
+    [RetentionComment] nvarchar(max) NULL,
+    [RetentionUrl] nvarchar(max) NULL,
+    [LitigationHoldDate] smalldatetime NULL,
+    [LitigationHoldOwner] nvarchar(max) NULL,
+    [LitigationHoldDuration] nvarchar(max) NULL,
+    [ManagedFolderMailboxPolicy] nvarchar(max) NULL,
+    [RetentionPolicy] nvarchar(max) NULL,
+    [AddressBookPolicy] nvarchar(max) NULL,
+    [CalendarRepairDisabled] bit NULL,
+    [ExchangeSecurityDescriptor] nvarchar(max) NULL,
+    [ExchangeUserAccountControl] nvarchar(max) NULL,
+    [MessageTrackingReadStatusEnabled] bit NULL,
+    [ExternalOofOptions] nvarchar(max) NULL,
+    [ForwardingAddress] nvarchar(max) NULL,
+    [RetainDeletedItemsFor] nvarchar(max) NULL,
+    [IsMailboxEnabled] bit NULL,
+    [Languages] nvarchar(max) NULL,
+    [OfflineAddressBook] nvarchar(max) NULL,
+    [ProhibitSendQuota] nvarchar(max) NULL,
+    [ProhibitSendReceiveQuota] nvarchar(max) NULL,
+    [RecoverableItemsQuota] nvarchar(max) NULL,
+    [RecoverableItemsWarningQuota] nvarchar(max) NULL,
+    [DowngradeHighPriorityMessagesEnabled] bit NULL,
+    [ProtocolSettings] nvarchar(max) NULL,
+    [RecipientLimits] nvarchar(max) NULL,
+    [IsResource] bit NULL,
+    [IsLinked] bit NULL,
+    [IsShared] bit NULL,
+    [LinkedMasterAccount] nvarchar(max) NULL,
+    [ResetPasswordOnNextLogon] bit NULL,
+    [ResourceCapacity] int NULL,
+    [ResourceCustom] nvarchar(max) NULL,
+    [ResourceType] nvarchar(max) NULL,
+    [SCLDeleteThreshold] int NULL,
+    [SCLDeleteEnabled] bit NULL,
+    [SCLRejectThreshold] int NULL,
+    [SCLRejectEnabled] bit NULL,
+    [SCLQuarantineThreshold] int NULL,
+    [SCLQuarantineEnabled] bit NULL,
+    [SCLJunkThreshold] int NULL,
+    [SCLJunkEnabled] bit NULL,
+    [AntispamBypassEnabled] bit NULL,
+    [UseDatabaseQuotaDefaults] bit NULL,
+    [IssueWarningQuota] nvarchar(max) NULL,
+    [RulesQuota] nvarchar(max) NULL,
+    [Office] nvarchar(max) NULL,
+    [UMEnabled] bit NULL,
+    [MaxSafeSenders] int NULL,
+    [MaxBlockedSenders] int NULL,
+    [ThrottlingPolicy] nvarchar(max) NULL,
+    [RoleAssignmentPolicy] nvarchar(max) NULL,
+    [SharingPolicy] nvarchar(max) NULL,
+    [MailboxPlan] nvarchar(max) NULL,
+    [ArchiveGuid] uniqueidentifier NULL,
+    [ArchiveName] nvarchar(max) NULL,
+    [ArchiveQuota] nvarchar(max) NULL,
+    [ArchiveWarningQuota] nvarchar(max) NULL,
+    [IsPersonToPersonTextMessagingEnabled] bit NULL,
+    [IsMachineToPersonTextMessagingEnabled] bit NULL,
+    [UserSMimeCertificate] nvarchar(max) NULL,
+    [CalendarVersionStoreDisabled] bit NULL,
+    [ImmutableId] nvarchar(max) NULL,
+    [WhenMailboxCreated] smalldatetime NULL,
+    [IsSoftDeletedByRemove] bit NULL,
+    [IsSoftDeletedByDisable] bit NULL,
+    [IsInactiveMailbox] bit NULL,
+    [WhenSoftDeleted] smalldatetime NULL,
+    [Alias] nvarchar(max) NULL,
+    [LegacyExchangeDN] nvarchar(max) NULL,
+    [MaxSendSize] nvarchar(max) NULL,
+    [MaxReceiveSize] nvarchar(max) NULL,
+    [PoliciesIncluded] nvarchar(max) NULL,
+    [PoliciesExcluded] nvarchar(max) NULL,
+    [EmailAddressPolicyEnabled] bit NULL,
+    [PrimarySmtpAddress] nvarchar(max) NULL,
+    [RecipientType] nvarchar(max) NULL,
+    [RecipientTypeDetails] nvarchar(max) NULL,
+    [OWAEnabled] bit NULL,
+    [JournalRecipient] nvarchar(max) NULL,
+    [ActiveSyncEnabled] bit NULL,
+    PRIMARY KEY ([IDExchangeMailbox])
+)
+GO
+
+CREATE TABLE [dbo].[exchangemailboxaddress] (
+    [id] int IDENTITY(1,1) NOT NULL,
+    [mailboxid] int NOT NULL,
+    [address] varchar(256) NULL,
+    PRIMARY KEY ([id])
+)
+GO
+
+CREATE TABLE [dbo].[ExchangeServer] (
+    [AssetID] int NULL
+)
+GO
+
+CREATE TABLE [dbo].[ExchangeServers] (
+    [ID] tinyint IDENTITY(1,1) NOT NULL,
+    [assetID] tinyint NOT NULL,
+    [Name] varchar(256) NOT NULL,
+    [dataPath] varchar(1024) NULL,
+    [Edition] varchar(256) NULL,
+    [exchangeLegacyDN] varchar(1024) NULL,
+    [exchangeLegacyServerRole] tinyint NULL,
+    [customerFeedbackEnabled] bit NULL,
+    [InternetWebProxy] varchar(1024) NULL,
+    [IsHubTransportServer] bit NULL,
+    [IsClientAccessServer] bit NULL,
+    [IsExchange2007OrLater] bit NULL,
+    [IsEdgeServer] bit NULL,
+    [IsMailboxServer] bit NULL,
+    [IsE14OrLater] bit NULL,
+    [IsE15OrLater] bit NULL,
+    [IsProvisionedServer] bit NULL,
+    [IsUnifiedMessagingServer] bit NULL,
+    [IsFrontendTransportServer] bit NULL,
+    [NetworkAddress] varchar(1024) NULL,
+    [OrganizationalUnit] varchar(300) NULL,
+    [AdminDisplayVersion] varchar(256) NULL,
+    [Site] varchar(300) NULL,
+    [serverRole] varchar(100) NULL,
+    [ErrorReportingEnabled] bit NULL,
+    [StaticDomainControllers] varchar(1024) NULL,
+    [StaticGlobalCatalogs] varchar(1024) NULL,
+    [StaticConfigDomainController] varchar(256) NULL,
+    [StaticExcludedDomainControllers] varchar(1024) NULL,
+    [MonitoringGroup] varchar(256) NULL,
+    [CurrentDomainControllers] varchar(1024) NULL,
+    [CurrentGlobalCatalogs] varchar(1024) NULL,
+    [CurrentConfigDomainController] varchar(256) NULL,
+    [ProductId] varchar(50) NULL,
+    [IsExchangeTrialEdition] bit NULL,
+    [IsExpiredExchangeTrialEdition] bit NULL,
+    [MailboxProvisioningAttributes] varchar(300) NULL,
+    [RemainingTrialPeriod] varchar(50) NULL,
+    [Identity] varchar(256) NULL,
+    [IsValid] bit NULL,
+    [ExchangeVersion] varchar(256) NULL,
+    [ExchangeserverDistinguishedName] varchar(1024) NULL,
+    [Guid] varbinary(max) NULL,
+    [WhenChangedUTC] datetimeoffset NULL,
+    [WhenCreatedUTC] datetimeoffset NULL,
+    [OrganizationId] varchar(256) NULL,
+    [OriginatingServer] varchar(256) NULL,
+    [LastScanned] datetimeoffset NULL,
+    PRIMARY KEY ([ID])
+)
+GO
+
+CREATE TABLE [dbo].[filescanshare] (
+    [sharename] nvarchar(max) NULL,
+    [credUsername] nvarchar(max) NULL,
+    [credPassword] nvarchar(max) NULL,
+    [EncryptionHashVersion] nvarchar(max) NULL,
+    [enabled] bit NULL DEFAULT 0,
+    [removed] nvarchar(max) NULL
+)
+GO
+
+CREATE TABLE [dbo].[handling] (
+    [handling_id] int NULL
+)
+GO
+
+CREATE TABLE [dbo].[HD_Queries] (
+    [ReportName] nvarchar(max) NULL,
+    [Id] int NULL,
+    [hd] nvarchar(max) NULL
+)
+GO
+
+CREATE TABLE [dbo].[HelpdeskEmail] (
+    [SMTPserver] nvarchar(max) NULL,
+    [port] int NULL,
+    [ssl] nvarchar(max) NULL,
+    [SMTPauthentication] nvarchar(max) NULL,
+    [emailfrom] nvarchar(max) NULL,
+    [SMTPusername] nvarchar(max) NULL,
+    [password] nvarchar(max) NULL,
+    [displayname] nvarchar(max) NULL,
+    [qmail] nvarchar(max) NULL,
+    [replyto] nvarchar(max) NULL,
+    [id] int NULL
+)
+GO
+
+CREATE TABLE [dbo].[helpdeskemailaccounts] (
+    [SMTPserver] nvarchar(max) NULL,
+    [username] nvarchar(max) NULL,
+    [port] int NULL,
+    [ssl] nvarchar(max) NULL,
+    [SMTPauthentication] nvarchar(max) NULL,
+    [password] nvarchar(max) NULL,
+    [emailfrom] nvarchar(max) NULL,
+    [displayname] nvarchar(max) NULL,
+    [replyto] nvarchar(max) NULL,
+    [qmail] nvarchar(max) NULL,
+    [id] int NULL,
+    [hackaccountid] int NULL,
+    [helpdeskemailid] int NULL
+)
+GO
+
+CREATE TABLE [dbo].[HelpdeskMailAccounts] (
+    [username] nvarchar(max) NULL,
+    [id] int NULL,
+    [hackaccountid] int NULL
+)
+GO
+
+CREATE TABLE [dbo].[HelpdeskMarkReadRule] (
+    [markreadrank] nvarchar(max) NULL,
+    [markreadrule] nvarchar(max) NULL,
+    [lgaid] nvarchar(max) NULL
+)
+GO
+
+CREATE TABLE [dbo].[HelpTicket_Status] (
+    [ind] nvarchar(max) NULL,
+    [id] int NULL,
+    [name] nvarchar(max) NULL,
+    [autoclosestates] nvarchar(max) NULL
+)
+GO
+
+CREATE TABLE [dbo].[helpticketpriorities] (
+    [id] int NULL,
+    [name] nvarchar(max) NULL,
+    [colour] nvarchar(max) NULL,
+    [rank] int NULL
+)
+GO
+
+CREATE TABLE [dbo].[helpticketstates] (
+    [name] nvarchar(max) NULL,
+    [id] int NULL
+)
+GO
+
+CREATE TABLE [dbo].[htblagentconfig] (
+    [emailonassigned] nvarchar(max) NULL,
+    [emailonagentupdate] nvarchar(max) NULL,
+    [emailonclientupdate] nvarchar(max) NULL,
+    [emailonstatechange] nvarchar(max) NULL,
+    [agentid] nvarchar(max) NULL
+)
+GO
+
+CREATE TABLE [dbo].[htblagents] (
+    [active] bit NULL DEFAULT 0,
+    [agentid] nvarchar(max) NULL,
+    [userid] int NULL,
+    [footer] nvarchar(max) NULL,
+    [PK_Agents] int NULL,
+    [fs_Users] int NULL
+)
+GO
+
+CREATE TABLE [dbo].[htblagentteam] (
+    [agentid] nvarchar(max) NULL,
+    [teamid] int NULL,
+    [webroleid] nvarchar(max) NULL
+)
+GO
+
+CREATE TABLE [dbo].[htblassignexclusions] (
+    [type] nvarchar(max) NULL,
+    [typeid] int NULL
+)
+GO
+
+CREATE TABLE [dbo].[htblattachements] (
+    [noteid] int NULL,
+    [fileid] nvarchar(max) NULL,
+    [contentid] nvarchar(max) NULL,
+    [filename] nvarchar(max) NULL,
+    [attachmentid] int NULL
+)
+GO
+
+CREATE TABLE [dbo].[htblautomaticcloseticketstates] (
+    [ticketstateid] nvarchar(max) NULL,
+    [autocloseid] int NULL
+)
+GO
+
+CREATE TABLE [dbo].[htblautomaticclosetickettypes] (
+    [tickettypeid] nvarchar(max) NULL,
+    [autocloseid] int NULL
+)
+GO
+
+CREATE TABLE [dbo].[htblcustomfields] (
+    [fieldid] int NULL,
+    [name] nvarchar(max) NULL,
+    [type] nvarchar(max) NULL,
+    [labeltext] nvarchar(max) NULL,
+    [orderindex] tinyint NULL
+)
+GO
+
+CREATE TABLE [dbo].[htblcustomfieldvaluelinks] (
+    [fieldid] int NULL
+)
+GO
+
+CREATE TABLE [dbo].[htblcustomfieldvalues] (
+    [visible] bit NULL DEFAULT 0,
+    [fieldvalueid] int NULL,
+    [fieldid] int NULL,
+    [value] nvarchar(max) NULL
+)
+GO
+
+CREATE TABLE [dbo].[htblcustomticketfilters] (
+    [title] nvarchar(max) NULL,
+    [filterid] nvarchar(max) NULL
+)
+GO
+
+CREATE TABLE [dbo].[htblemailaccountaliases] (
+    [displayname] nvarchar(max) NULL,
+    [email] nvarchar(max) NULL,
+    [accountid] int NULL
+)
+GO
+
+CREATE TABLE [dbo].[htblemailaccounts] (
+    [accountid] int NULL,
+    [Enabled] bit NULL DEFAULT 0,
+    [sLastError] nvarchar(max) NULL,
+    [sLastErrorDate] datetime NULL,
+    [ID] int NULL,
+    [aliases] nvarchar(max) NULL,
+    [displayname] nvarchar(max) NULL,
+    [passwordoutgoing] nvarchar(max) NULL,
+    [PasswordKeyHash] nvarchar(max) NULL,
+    [passwordincoming] nvarchar(max) NULL,
+    [address] nvarchar(max) NULL
+)
+GO
+
+CREATE TABLE [dbo].[htblemailtemplates] (
+    [templateid] nvarchar(max) NULL,
+    [name] nvarchar(max) NULL,
+    [text] nvarchar(max) NULL,
+    [replytype] int NULL,
+    [addnotehistory] nvarchar(max) NULL,
+    [enabled] bit NULL DEFAULT 0,
+    [subject] nvarchar(max) NULL
+)
+GO
+
+CREATE TABLE [dbo].[htblemailtemplatesattachements] (
+    [fileid] nvarchar(max) NULL,
+    [contentid] nvarchar(max) NULL,
+    [templateid] int NULL
+)
+GO
+
+CREATE TABLE [dbo].[htblemailtemplatespriorities] (
+    [priority] int NULL,
+    [templateid] nvarchar(max) NULL
+)
+GO
+
+CREATE TABLE [dbo].[htblemailtemplatesticketstates] (
+    [ticketstateid] nvarchar(max) NULL,
+    [templateid] nvarchar(max) NULL
+)
+GO
+
+CREATE TABLE [dbo].[htblemailtemplatestickettypes] (
+    [templateid] int NULL,
+    [tickettypeid] nvarchar(max) NULL
+)
+GO
+
+CREATE TABLE [dbo].[htbleventinfochecks] (
+    [EventCheckID] int NOT NULL,
+    [InfoID] int NULL,
+    PRIMARY KEY ([EventCheckID])
+)
+GO
+
+CREATE TABLE [dbo].[htblfiles] (
+    [fileid] nvarchar(max) NULL,
+    [uid] nvarchar(max) NULL,
+    [bithash] nvarchar(max) NULL
+)
+GO
+
+CREATE TABLE [dbo].[htblfooterattachements] (
+    [fileid] nvarchar(max) NULL,
+    [contentid] nvarchar(max) NULL,
+    [userid] int NULL
+)
+GO
+
+CREATE TABLE [dbo].[htblHistory] (
+    [fk_Users] int NULL,
+    [fk_Tickets] nvarchar(max) NULL,
+    [fk_Agents] nvarchar(max) NULL,
+    [emailstatus] nvarchar(max) NULL,
+    [pk_history] int NULL,
+    [histid] int NULL
+)
+GO
+
+CREATE TABLE [dbo].[htblHistory_Attachments] (
+    [fk_ticketAttachments] nvarchar(max) NULL,
+    [fs_Tickets] int NULL,
+    [fk_History] nvarchar(max) NULL
+)
+GO
+
+CREATE TABLE [dbo].[htblknowledgebase] (
+    [name] nvarchar(max) NULL,
+    [message] nvarchar(max) NULL,
+    [kbid] nvarchar(max) NULL
+)
+GO
+
+CREATE TABLE [dbo].[htblknowledgebaseattachments] (
+    [filename] nvarchar(max) NULL,
+    [contentid] nvarchar(max) NULL,
+    [fileid] nvarchar(max) NULL,
+    [kbid] int NULL
+)
+GO
+
+CREATE TABLE [dbo].[htblknowledgebaseLang] (
+    [language] int NULL,
+    [name] nvarchar(max) NULL,
+    [message] nvarchar(max) NULL,
+    [kbid] nvarchar(max) NULL
+)
+GO
+
+CREATE TABLE [dbo].[htblnotehistory] (
+    [date] datetime NULL,
+    [note] nvarchar(max) NULL,
+    [noteid] nvarchar(max) NULL,
+    [userid] int NULL
+)
+GO
+
+CREATE TABLE [dbo].[htblnotes] (
+    [date] datetime NULL,
+    [noteid] nvarchar(max) NULL,
+    [note] nvarchar(max) NULL,
+    [ticketid] nvarchar(max) NULL,
+    [notetype] int NULL,
+    [userid] int NULL,
+    [timeworked] nvarchar(max) NULL
+)
+GO
+
+CREATE TABLE [dbo].[htblnotificationschecked] (
+    [checkid] int NOT NULL,
+    [histid] int NULL,
+    PRIMARY KEY ([checkid])
+)
+GO
+
+CREATE TABLE [dbo].[htbloldticketdata] (
+    [changed] datetime NULL,
+    [subject] nvarchar(max) NULL,
+    [description] nvarchar(max) NULL,
+    [userid] int NULL,
+    [ticketid] nvarchar(max) NULL
+)
+GO
+
+CREATE TABLE [dbo].[htbloldticketsubjects] (
+    [changed] datetime NULL,
+    [subject] nvarchar(max) NULL,
+    [userid] int NULL,
+    [ticketid] int NULL
+)
+GO
+
+CREATE TABLE [dbo].[htblpriorities] (
+    [name] nvarchar(max) NULL,
+    [priority] int NULL,
+    [sortorder] int NULL,
+    [color] nvarchar(max) NULL
+)
+GO
+
+CREATE TABLE [dbo].[htblscheduleinfo] (
+    [InfoID] int NULL
+)
+GO
+
+CREATE TABLE [dbo].[htblshownclientrelations] (
+    [RelationTypeID] int NULL
+)
+GO
+
+CREATE TABLE [dbo].[htblslacompanies] (
+    [company] nvarchar(max) NULL,
+    [slaid] int NULL
+)
+GO
+
+CREATE TABLE [dbo].[htblsladepartments] (
+    [department] nvarchar(max) NULL,
+    [slaid] int NULL
+)
+GO
+
+CREATE TABLE [dbo].[htblslapriorities] (
+    [priority] int NULL,
+    [slaid] int NULL
+)
+GO
+
+CREATE TABLE [dbo].[htblslasource] (
+    [sourceid] int NULL,
+    [slaid] int NULL
+)
+GO
+
+CREATE TABLE [dbo].[htblslatickettypes] (
+    [tickettypeid] nvarchar(max) NULL,
+    [slaid] int NULL
+)
+GO
+
+CREATE TABLE [dbo].[htblslausers] (
+    [userid] int NULL,
+    [slaid] int NULL
+)
+GO
+
+CREATE TABLE [dbo].[htblsource] (
+    [name] nvarchar(max) NULL,
+    [sourceid] int IDENTITY(1,1) NOT NULL,
+    [icon] nvarchar(max) NULL,
+    PRIMARY KEY ([sourceid])
+)
+GO
+
+CREATE TABLE [dbo].[htblspecialrules] (
+    [name] nvarchar(max) NULL,
+    [description] nvarchar(max) NULL,
+    [stopdispatching] bit NULL DEFAULT 0,
+    [ruleid] int NULL
+)
+GO
+
+CREATE TABLE [dbo].[htblspecialrulesactions] (
+    [type] nvarchar(max) NULL,
+    [typeid] int NULL,
+    [ruleid] int NULL
+)
+GO
+
+CREATE TABLE [dbo].[htblspecialrulesconditions] (
+    [type] nvarchar(max) NULL,
+    [condition] nvarchar(max) NULL,
+    [text] nvarchar(max) NULL,
+    [ruleid] int NULL
+)
+GO
+
+CREATE TABLE [dbo].[htblspecialrulestaskagents] (
+    [agentid] nvarchar(max) NULL,
+    [editAllowed] bit NULL DEFAULT 0,
+    [ruletaskid] int NULL
+)
+GO
+
+CREATE TABLE [dbo].[htblspecialrulestasks] (
+    [typeid] int NULL,
+    [taskid] int NULL,
+    [minutesdelay] nvarchar(max) NULL,
+    [minutesrequired] nvarchar(max) NULL,
+    [title] nvarchar(max) NULL,
+    [description] nvarchar(max) NULL,
+    [allday] bit NULL DEFAULT 0,
+    [showtoteam] bit NULL DEFAULT 0,
+    [ruleid] int NULL
+)
+GO
+
+CREATE TABLE [dbo].[htblspecialrulestaskteams] (
+    [TeamID] int NULL,
+    [editAllowed] bit NULL DEFAULT 0,
+    [ruletaskid] int NULL
+)
+GO
+
+CREATE TABLE [dbo].[htblSystemSettings] (
+    [Fk_Status] nvarchar(max) NULL,
+    [ReplyTicketStatusID] int NULL
+)
+GO
+
+CREATE TABLE [dbo].[htblteams] (
+    [teamname] nvarchar(max) NULL,
+    [color] nvarchar(max) NULL,
+    [teamid] int NULL
+)
+GO
+
+CREATE TABLE [dbo].[htblTeams_Data] (
+    [fk_team] nvarchar(max) NULL,
+    [dataitemid] int NULL,
+    [fk_agents] nvarchar(max) NULL,
+    [fk_Teams] int NULL,
+    [Footer] nvarchar(max) NULL,
+    [fs_agents] nvarchar(max) NULL
+)
+GO
+
+CREATE TABLE [dbo].[htbltemplates] (
+    [name] nvarchar(max) NULL,
+    [text] nvarchar(max) NULL,
+    [categoryid] int NULL,
+    [templateid] int NULL
+)
+GO
+
+CREATE TABLE [dbo].[htblticket] (
+    [date] datetime NULL,
+    [fromuserid] nvarchar(max) NULL,
+    [ticketid] int IDENTITY(1,1) NOT NULL,
+    [spam] nvarchar(max) NULL,
+    [subject] nvarchar(max) NULL,
+    [tickettypeid] nvarchar(max) NULL,
+    [priority] int NULL,
+    [resolvecalc] nvarchar(max) NULL,
+    [slainitial] nvarchar(max) NULL,
+    [slaresolved] nvarchar(max) NULL,
+    [ticketstateid] nvarchar(max) NULL,
+    [agentid] nvarchar(max) NULL,
+    [sourceid] int NULL,
+    [slaname] nvarchar(max) NULL,
+    PRIMARY KEY ([ticketid])
+)
+GO
+
+CREATE TABLE [dbo].[htblticketasset] (
+    [assetid] int NULL,
+    [ticketid] int NULL
+)
+GO
+
+CREATE TABLE [dbo].[htblTicketAttachments] (
+    [type] nvarchar(max) NULL,
+    [data] nvarchar(max) NULL,
+    [extension] nvarchar(max) NULL,
+    [PK_ticketAttachments] nvarchar(max) NULL,
+    [fs_Tickets] int NULL
+)
+GO
+
+CREATE TABLE [dbo].[htblticketcustomfield] (
+    [fieldid] int NULL,
+    [ticketid] int NULL
+)
+GO
+
+CREATE TABLE [dbo].[htblTicketNotes_Attachments] (
+    [fk_noteAttachment] nvarchar(max) NULL,
+    [fs_Tickets] int NULL,
+    [fk_ticketnote] nvarchar(max) NULL
+)
+GO
+
+CREATE TABLE [dbo].[htblTickets] (
+    [fs_EmailType] int NULL,
+    [PK_Tickets] int NULL,
+    [emailretries] nvarchar(max) NULL,
+    [fk_ticketsstates] int NULL
+)
+GO
+
+CREATE TABLE [dbo].[htblticketstates] (
+    [statename] nvarchar(max) NULL,
+    [ticketstateid] nvarchar(max) NULL
+)
+GO
+
+CREATE TABLE [dbo].[htblticketsubscribers] (
+    [type] nvarchar(max) NULL,
+    [agentid] nvarchar(max) NULL,
+    [ticketid] int NULL,
+    [subscriberid] int NULL
+)
+GO
+
+CREATE TABLE [dbo].[htblticketteam] (
+    [teamid] int NULL,
+    [ticketid] int NULL
+)
+GO
+
+CREATE TABLE [dbo].[htbltickettypecustomfield] (
+    [fieldid] int NULL,
+    [tickettypeid] nvarchar(max) NULL,
+    [tickettypecustomfieldid] int IDENTITY(1,1) NOT NULL,
+    [fieldvalueid] int NULL,
+    PRIMARY KEY ([tickettypecustomfieldid])
+)
+GO
+
+CREATE TABLE [dbo].[htbltickettypes] (
+    [tickettypeid] nvarchar(max) NULL,
+    [typename] nvarchar(max) NULL,
+    [icon] nvarchar(max) NULL,
+    [agentid] nvarchar(max) NULL,
+    [initialdescription] nvarchar(max) NULL,
+    [enabled] bit NULL DEFAULT 0
+)
+GO
+
+CREATE TABLE [dbo].[htbltickettypeteams] (
+    [tickettypeid] nvarchar(max) NULL,
+    [teamid] int NULL
+)
+GO
+
+CREATE TABLE [dbo].[htblticketuserrelation] (
+    [ticketid] int NULL,
+    [userid] int NULL
+)
+GO
+
+CREATE TABLE [dbo].[htblusers] (
+    [userid] int NULL,
+    [username] nvarchar(max) NULL,
+    [userdomain] nvarchar(max) NULL,
+    [email] nvarchar(max) NULL,
+    [name] nvarchar(max) NULL,
+    [img] nvarchar(max) NULL,
+    [metrocolor] nvarchar(max) NULL,
+    [description] nvarchar(max) NULL,
+    [address] nvarchar(max) NULL,
+    [telephone] nvarchar(max) NULL,
+    [mobile] nvarchar(max) NULL,
+    [fax] nvarchar(max) NULL,
+    [company] nvarchar(max) NULL,
+    [Roleid] int NULL,
+    [department] nvarchar(max) NULL,
+    [upn] nvarchar(max) NULL,
+    [info] nvarchar(max) NULL,
+    [SystemLanguageID] int NULL,
+    [PK_Users] int NULL,
+    [DisplayName] nvarchar(max) NULL,
+    [userflag] nvarchar(max) NULL
+)
+GO
+
+CREATE TABLE [dbo].[IntuneApplications] (
+    [Id] int IDENTITY(1,1) NOT NULL,
+    [IntuneId] varchar(100) NOT NULL,
+    [IntuneContainerId] int NOT NULL,
+    [DisplayName] varchar(255) NOT NULL,
+    [Version] varchar(50) NULL,
+    [SizeInByte] bigint NULL,
+    [DeviceCount] int NULL,
+    PRIMARY KEY ([Id])
+)
+GO
+
+CREATE TABLE [dbo].[IntuneContainers] (
+    [Id] int IDENTITY(1,1) NOT NULL,
+    [IntuneAccount] varchar(255) NOT NULL,
+    [AppId] varchar(50) NOT NULL,
+    PRIMARY KEY ([Id])
+)
+GO
+
+CREATE TABLE [dbo].[IntuneDevice] (
+    [IntuneDeviceId] int IDENTITY(1,1) NOT NULL,
+    [IntuneContainerId] int NOT NULL,
+    [AssetId] int NOT NULL,
+    [IntuneId] int NOT NULL,
+    [RemoteAssistanceSessionErrorDetails] int NOT NULL,
+    [IsEncrypted] int NULL,
+    [UserPrincipalName] int NULL,
+    [Model] int NULL,
+    [Manufacturer] int NULL,
+    [Imei] int NULL,
+    [ComplianceGracePeriodExpirationDateTime] datetime NULL,
+    [SerialNumber] int NULL,
+    [PhoneNumber] int NULL,
+    [AndroidSecurityPatchLevel] int NULL,
+    [UserDisplayName] int NULL,
+    [WiFiMacAddress] int NULL,
+    [SubscriberCarrier] int NULL,
+    [Meid] int NULL,
+    [TotalStorageSpaceInBytes] tinyint NULL,
+    [FreeStorageSpaceInBytes] tinyint NULL,
+    [ManagedDeviceName] int NULL,
+    [PartnerReportedThreatState] int NULL,
+    [RemoteAssistanceSessionUrl] int NULL,
+    [ExchangeAccessState] int NULL,
+    [ExchangeAccessStateReason] int NULL,
+    [ExchangeLastSuccessfulSyncDateTime] datetime NULL,
+    [UserId] int NULL,
+    [DeviceName] int NULL,
+    [ManagedDeviceOwnerType] int NULL,
+    [EnrolledDateTime] datetime NULL,
+    [LastSyncDateTime] datetime NULL,
+    [OperatingSystem] int NULL,
+    [ComplianceState] int NULL,
+    [JailBroken] int NULL,
+    [ManagementAgent] int NULL,
+    [OsVersion] int NULL,
+    [EasDeviceId] int NULL,
+    [EasActivationDateTime] datetime NULL,
+    [IsAzureADRegistered] int NULL,
+    [DeviceEnrollmentType] int NULL,
+    [ActivationLockBypassCode] int NULL,
+    [EmailAddress] int NULL,
+    [AzureADDeviceId] int NULL,
+    [DeviceRegistrationState] int NULL,
+    [IsSupervised] int NULL,
+    [IsEasActivated] int NULL,
+    [HasFeatureInventory] int NULL,
+    [HasFeatureModernApps] int NULL,
+    [HasFeatureResourceAccess] int NULL,
+    [HasFeatureDeviceConfiguration] int NULL,
+    [HasFeatureCompliancePolicy] int NULL,
+    [HasFeatureWindowsUpdateForBusiness] int NULL,
+    [HealthStatusMismatchInfo] int NOT NULL,
+    [OperatingSystemKernelDebugging] int NOT NULL,
+    [CodeIntegrity] int NOT NULL,
+    [TestSigning] int NOT NULL,
+    [SafeMode] int NOT NULL,
+    [WindowsPE] int NOT NULL,
+    [EarlyLaunchAntiMalwareDriverProtection] int NOT NULL,
+    [VirtualSecureMode] int NOT NULL,
+    [PcrHashAlgorithm] int NOT NULL,
+    [BootAppSecurityVersion] int NOT NULL,
+    [BootManagerSecurityVersion] int NOT NULL,
+    [TpmVersion] int NOT NULL,
+    [Pcr0] int NOT NULL,
+    [SecureBootConfigurationPolicyFingerPrint] int NOT NULL,
+    [CodeIntegrityPolicy] int NOT NULL,
+    [BootRevisionListInfo] int NOT NULL,
+    [OperatingSystemRevListInfo] int NOT NULL,
+    [LastUpdateDateTime] datetime NOT NULL,
+    [ContentNamespaceUrl] int NOT NULL,
+    [DeviceHealthAttestationStatus] int NOT NULL,
+    [ContentVersion] int NOT NULL,
+    [IssuedDateTime] datetime NULL,
+    [AttestationIdentityKey] int NOT NULL,
+    [HealthAttestationSupportedStatus] int NOT NULL,
+    [ResetCount] int NULL,
+    [RestartCount] int NULL,
+    [DataExcutionPolicy] int NOT NULL,
+    [BitLockerStatus] bit NOT NULL,
+    [BootManagerVersion] int NOT NULL,
+    [CodeIntegrityCheckVersion] int NOT NULL,
+    [SecureBoot] int NOT NULL,
+    [BootDebugging] int NOT NULL,
+    [DeviceCategoryId] int NOT NULL,
+    [DeviceCategoryDisplayName] int NOT NULL,
+    [DeviceCategoryDescription] int NOT NULL,
+    PRIMARY KEY ([IntuneDeviceId])
+)
+GO
+
+CREATE TABLE [dbo].[IntuneDeviceActionResults] (
+    [Id] int IDENTITY(1,1) NOT NULL,
+    [IntuneDeviceId] int NOT NULL,
+    [ActionName] varchar(50) NOT NULL,
+    [ActionState] varchar(20) NULL,
+    [StartDateTime] datetime2 NULL,
+    [LastUpdatedDateTime] datetime2 NULL,
+    PRIMARY KEY ([Id])
+)
+GO
+
+CREATE TABLE [dbo].[IntuneScanningTarget] (
+    [ID] int IDENTITY(1,1) NOT NULL,
+    [Enabled] bit NOT NULL,
+    [Lastscanned] datetime NULL,
+    [ScanNow] bit NOT NULL,
+    [Errortext] nvarchar(500) NULL,
+    [ServerName] nvarchar(60) NOT NULL,
+    [scheduleId] int NOT NULL,
+    [Description] nvarchar(1000) NULL,
+    [cloudId] nvarchar(128) NULL,
+    PRIMARY KEY ([ID])
+)
+GO
+
+CREATE TABLE [dbo].[IPLocations] (
+    [Id] int IDENTITY(1,1) NOT NULL,
+    [StartIP] decimal(18,0) NOT NULL,
+    [EndIP] decimal(18,0) NOT NULL,
+    [IPLocation] varchar(200) NOT NULL,
+    [realstart] nchar(20) NOT NULL,
+    [realend] nchar(20) NOT NULL,
+    [PackageShare] varchar(2000) NULL,
+    [ShareUsername] varchar(100) NULL,
+    [SharePassword] varchar(1000) NULL,
+    [ShareKeyHash] int NULL,
+    PRIMARY KEY ([Id])
+)
+GO
+
+CREATE TABLE [dbo].[IpRangeScanningTargetCredential] (
+    [Id] bigint IDENTITY(1,1) NOT NULL,
+    [Priority] int NOT NULL,
+    [ScanningTargetId] int NOT NULL,
+    [CredId] int NOT NULL,
+    PRIMARY KEY ([Id])
+)
+GO
+
+CREATE TABLE [dbo].[Lastscan] (
+    [AssetID] int NOT NULL,
+    [CFGcode] int NOT NULL,
+    [LASTtime] datetime NOT NULL,
+    [scantime] decimal(18,2) NOT NULL,
+    PRIMARY KEY ([AssetID], [CFGcode])
+)
+GO
+
+CREATE TABLE [dbo].[LecOnPremOutboundMessageLog] (
+    [Id] bigint IDENTITY(1,1) NOT NULL,
+    [CreatedOn] datetime NOT NULL,
+    [MessageType] int NOT NULL,
+    [RelatedEntityId] varchar(128) NULL,
+    [RelatedEntityTable] varchar(128) NULL,
+    [PartitionKey] varchar(50) NULL,
+    [ChangedBy] varchar(128) NOT NULL,
+    [Object] varchar(max) NULL,
+    PRIMARY KEY ([Id])
+)
+GO
+
+CREATE TABLE [dbo].[look] (
+    [lookid] int IDENTITY(1,1) NOT NULL,
+    PRIMARY KEY ([lookid])
+)
+GO
+
+CREATE TABLE [dbo].[MachineDetails] (
+    [LocalMachineName] nvarchar(max) NULL
+)
+GO
+
+CREATE TABLE [dbo].[mailfilter_action] (
+    [rule_id] int NULL,
+    [stop_dispatching] nvarchar(max) NULL
+)
+GO
+
+CREATE TABLE [dbo].[mailfilter_action_restrictedtotarget] (
+    [rule_id] int NULL,
+    [action_type_id] int NULL,
+    [action_target_id] int NULL
+)
+GO
+
+CREATE TABLE [dbo].[mailfilter_action_task] (
+    [rule_id] int NULL,
+    [config_tasktype_id] int NULL
+)
+GO
+
+CREATE TABLE [dbo].[mailfilter_conditions] (
+    [rule_id] int NULL,
+    [condition_type_id] int NULL,
+    [condition] nvarchar(max) NULL,
+    [pattern] nvarchar(max) NULL,
+    [is_regex] nvarchar(max) NULL
+)
+GO
+
+CREATE TABLE [dbo].[mailfilter_ticket_closing] (
+    [email_template_id] int NULL,
+    [subject] nvarchar(max) NULL,
+    [ticket_id] int NULL
+)
+GO
+
+CREATE TABLE [dbo].[mailQeue] (
+    [active] int NULL,
+    [ticket_id] int NULL
+)
+GO
+
+CREATE TABLE [dbo].[MyInfo] (
+    [License] datetime NULL,
+    [ID] int NULL
+)
+GO
+
+CREATE TABLE [dbo].[NetworkInterfaces] (
+    [Id] int IDENTITY(1,1) NOT NULL,
+    [ResourceGroupId] int NOT NULL,
+    [AzureVirtualMachineId] int NULL,
+    [NetworkSecurityGroupId] int NULL,
+    [AzureId] nvarchar(500) NOT NULL,
+    [Name] nvarchar(255) NOT NULL,
+    [Region] nvarchar(50) NULL,
+    [Tags] nvarchar(2000) NULL,
+    [ProvisioningState] nvarchar(50) NULL,
+    [MacAddress] nvarchar(20) NULL,
+    [IsAcceleratedNetworkingEnabled] bit NOT NULL,
+    [IsIpForwardingEnabled] bit NOT NULL,
+    [IsPrimaryNetworkInterface] bit NOT NULL,
+    [InternalDnsNameLabel] nvarchar(100) NULL,
+    [InternalDomainNameSuffix] nvarchar(100) NULL,
+    [InternalFqdn] nvarchar(100) NULL,
+    [DnsServersInternal] nvarchar(500) NULL,
+    [AppliedDnsServersInternal] nvarchar(500) NULL,
+    PRIMARY KEY ([Id])
+)
+GO
+
+CREATE TABLE [dbo].[Notifications] (
+    [NotificationId] uniqueidentifier NOT NULL,
+    [NotificationCategoryId] int NOT NULL,
+    [Content] nvarchar(4000) NOT NULL,
+    PRIMARY KEY ([NotificationId])
+)
+GO
+
+CREATE TABLE [dbo].[NotificationUsers] (
+    [NotificationUserId] int IDENTITY(1,1) NOT NULL,
+    [NotificationId] uniqueidentifier NOT NULL,
+    [UserId] int NOT NULL,
+    PRIMARY KEY ([NotificationUserId])
+)
+GO
+
+CREATE TABLE [dbo].[nt_agents_events] (
+    [eventid] int NULL,
+    [agentid] nvarchar(max) NULL,
+    [status] nvarchar(max) NULL
+)
+GO
+
+CREATE TABLE [dbo].[nt_attachments] (
+    [storedfile] nvarchar(max) NULL,
+    [HASH] nvarchar(max) NULL,
+    [DateModified] datetime NULL,
+    [attachid] int NULL
+)
+GO
+
+CREATE TABLE [dbo].[nt_clients] (
+    [clientuserid] int NULL,
+    [email1] nvarchar(max) NULL,
+    [email2] nvarchar(max) NULL
+)
+GO
+
+CREATE TABLE [dbo].[nt_notes] (
+    [ticketid] int NULL,
+    [userid] int NULL,
+    [messageid] nvarchar(max) NULL,
+    [note] nvarchar(max) NULL,
+    [type] nvarchar(max) NULL,
+    [datemodified] datetime NULL,
+    [noteid] int NULL
+)
+GO
+
+CREATE TABLE [dbo].[nt_teams_events] (
+    [eventid] int NULL,
+    [teamId] int NULL,
+    [status] nvarchar(max) NULL
+)
+GO
+
+CREATE TABLE [dbo].[nt_ticket_users] (
+    [ticketid] int NULL,
+    [userid] int NULL
+)
+GO
+
+CREATE TABLE [dbo].[nt_tickets] (
+    [teamid] int NULL,
+    [statusid] int NULL,
+    [tickettypeid] nvarchar(max) NULL,
+    [Priority] int NULL,
+    [agentid] nvarchar(max) NULL,
+    [ticketid] int NULL,
+    [IsPiggyBacker] bit NULL DEFAULT 0,
+    [lastmodified] int NULL,
+    [userid_modified] int NULL,
+    [subject] nvarchar(max) NULL,
+    [Body] nvarchar(max) NULL,
+    [fromUserId] int NULL,
+    [SourceId] int NULL,
+    [Flagged] nvarchar(max) NULL,
+    [AccountId] int NULL,
+    [ReplyAddress] nvarchar(max) NULL,
+    [ServiceChange] nvarchar(max) NULL,
+    [WebsiteChange] nvarchar(max) NULL,
+    [FlaggedDate] datetime NULL,
+    [IsPersonal] bit NULL DEFAULT 0,
+    [DateSubmitted] int NULL,
+    [IpAddress] nvarchar(max) NULL,
+    [AliasEmail] nvarchar(max) NULL
+)
+GO
+
+CREATE TABLE [dbo].[nt_tickets_attachment] (
+    [TicketID] int NULL,
+    [AttachID] int NULL,
+    [MIME] nvarchar(max) NULL,
+    [FileName] nvarchar(max) NULL
+)
+GO
+
+CREATE TABLE [dbo].[nt_tickets_events] (
+    [Date] datetime NULL,
+    [EndDate] datetime2 NULL,
+    [Title] nvarchar(max) NULL,
+    [Description] nvarchar(max) NULL,
+    [TicketId] int NULL,
+    [TypeId] int NULL,
+    [AllDay] bit NULL DEFAULT 0,
+    [ShowToTeam] bit NULL DEFAULT 0
+)
+GO
+
+CREATE TABLE [dbo].[nt_users] (
+    [FullName] nvarchar(max) NULL,
+    [UserState] nvarchar(max) NULL,
+    [UserId] int NULL,
+    [email1] nvarchar(max) NULL,
+    [email2] nvarchar(max) NULL,
+    [ClientUserId] int NULL,
+    [ContactName] nvarchar(max) NULL,
+    [created] datetime NULL,
+    [agentid] int NULL,
+    [usergroupid] int NULL
+)
+GO
+
+CREATE TABLE [dbo].[nt_users_agentgroups] (
+    [usergroupid] int NULL
+)
+GO
+
+CREATE TABLE [dbo].[ntlog_messages] (
+    [id] int IDENTITY(1,1) NOT NULL,
+    [hash] nvarchar(40) NOT NULL,
+    [message] nvarchar(3900) NOT NULL,
+    PRIMARY KEY ([id])
+)
+GO
+
+CREATE TABLE [dbo].[OFFICE365_SERVICEPLAN] (
+    [ITEMID] int IDENTITY(1,1) NOT NULL,
+    [LICENSEID] int NOT NULL,
+    [SERVICEPLANID] uniqueidentifier NOT NULL,
+    [SERVICEPLANNAME] varchar(50) NULL,
+    [PROVISIONINGSTATUS] varchar(50) NULL,
+    [APPLIESTO] varchar(32) NULL,
+    PRIMARY KEY ([ITEMID])
+)
+GO
+
+CREATE TABLE [dbo].[Office365AssignedPlans] (
+    [OrganizationUserTableId] int IDENTITY(1,1) NOT NULL,
+    [OrganizationId] int NOT NULL,
+    [UserId] int NULL,
+    [ServicePlanId] uniqueidentifier NOT NULL,
+    [Service] nvarchar(256) NOT NULL,
+    [CapabilityStatus] nvarchar(32) NOT NULL,
+    [AssignedTimestamp] datetime NOT NULL,
+    PRIMARY KEY ([OrganizationUserTableId])
+)
+GO
+
+CREATE TABLE [dbo].[Office365Contacts] (
+    [UserTableId] int IDENTITY(1,1) NOT NULL,
+    [OrganizationId] int NOT NULL,
+    [DisplayName] nvarchar(256) NOT NULL,
+    [Mail] nvarchar(256) NULL,
+    PRIMARY KEY ([UserTableId])
+)
+GO
+
+CREATE TABLE [dbo].[Office365Domains] (
+    [CustomerVerifiedDomainSk] int IDENTITY(1,1) NOT NULL,
+    [OrganizationId] int NOT NULL,
+    [DomainName] nvarchar(256) NOT NULL,
+    [AuthenticationageType] nvarchar(32) NULL,
+    [IsAdminManaged] bit NULL,
+    [IsDefault] bit NULL,
+    [IsInitial] bit NULL,
+    [IsRoot] bit NULL,
+    [IsVerified] bit NULL,
+    [SupportedServices] nvarchar(512) NULL,
+    [State] nvarchar(256) NULL,
+    [AvailabilityStatus] nvarchar(150) NULL,
+    PRIMARY KEY ([CustomerVerifiedDomainSk])
+)
+GO
+
+CREATE TABLE [dbo].[Office365Group] (
+    [ID] int IDENTITY(1,1) NOT NULL,
+    [Office365GroupObjectId] uniqueidentifier NOT NULL,
+    [OrganizationID] int NOT NULL,
+    [Name] nvarchar(256) NULL,
+    [Description] nvarchar(4000) NULL,
+    [MailEnabled] bit NOT NULL,
+    [SecurityEnabled] bit NOT NULL,
+    [Mail] nvarchar(256) NULL,
+    [MailNickname] nvarchar(256) NULL,
+    [ProxyAddresses] nvarchar(4000) NULL,
+    PRIMARY KEY ([ID])
+)
+GO
+
+CREATE TABLE [dbo].[Office365GroupUser] (
+    [Office365GroupObjectId] int NOT NULL,
+    [Office365UserObjectId] int NOT NULL,
+    PRIMARY KEY ([Office365GroupObjectId], [Office365UserObjectId])
+)
+GO
+
+CREATE TABLE [dbo].[Office365License] (
+    [ID] int IDENTITY(1,1) NOT NULL,
+    [OrganizationID] int NOT NULL,
+    [SkuID] uniqueidentifier NOT NULL,
+    [ConsumedUnits] int NOT NULL,
+    [PrepaidUnitsEnabled] int NOT NULL,
+    [PrepaidUnitsSuspended] int NOT NULL,
+    [PrepaidUnitsWarning] int NOT NULL,
+    [SkuPartNumber] nvarchar(150) NOT NULL,
+    [AppliesTo] nvarchar(32) NULL,
+    [CapabilityStatus] nvarchar(128) NOT NULL,
+    PRIMARY KEY ([ID])
+)
+GO
+
+CREATE TABLE [dbo].[Office365licenseUser] (
+    [OfflineLicenseID] int NOT NULL,
+    [OfflineUserID] int NOT NULL,
+    PRIMARY KEY ([OfflineLicenseID], [OfflineUserID])
+)
+GO
+
+CREATE TABLE [dbo].[Office365Organizations] (
+    [Id] int IDENTITY(1,1) NOT NULL,
+    [TenantId] uniqueidentifier NOT NULL,
+    [Displayname] nvarchar(256) NULL,
+    [Country] nvarchar(16) NULL,
+    [City] nvarchar(500) NULL,
+    [CountryName] nvarchar(500) NULL,
+    [PostalCode] nvarchar(16) NULL,
+    [State] nvarchar(256) NULL,
+    [Street] nvarchar(256) NULL,
+    [TelephoneNumber] nvarchar(50) NULL,
+    [CompanyLastDirSyncTime] datetime2 NULL,
+    [DirSyncEnabled] bit NULL,
+    PRIMARY KEY ([Id])
+)
+GO
+
+CREATE TABLE [dbo].[OidData] (
+    [OidDataId] int NOT NULL,
+    [AssetId] int NOT NULL,
+    [TargetId] int NOT NULL,
+    [Label] nvarchar(150) NULL,
+    [Key] nvarchar(300) NOT NULL,
+    [Data] nvarchar(max) NULL,
+    [LastChanged] datetime NOT NULL,
+    PRIMARY KEY ([OidDataId])
+)
+GO
+
+CREATE TABLE [dbo].[OidKey] (
+    [OidKeyId] int NOT NULL,
+    [TargetId] int NOT NULL,
+    [Label] nvarchar(150) NULL,
+    [Key] nvarchar(300) NOT NULL,
+    PRIMARY KEY ([OidKeyId])
+)
+GO
+
+CREATE TABLE [dbo].[OidTarget] (
+    [TargetId] int NOT NULL,
+    [TargetType] int NOT NULL,
+    [Manufacturer] nvarchar(150) NULL,
+    [Model] nvarchar(150) NULL,
+    [Enabled] bit NOT NULL,
+    [Description] nvarchar(250) NULL,
+    [DeleteOnRescan] bit NOT NULL,
+    [AssetId] int NULL,
+    [AssetType] int NULL,
+    [AssetGroupId] int NULL,
+    [IprangeId] int NULL,
+    [Reportquery] nvarchar(200) NULL,
+    PRIMARY KEY ([TargetId])
+)
+GO
+
+CREATE TABLE [dbo].[packagelog] (
+    [assetid] int NULL,
+    [packageid] int NULL,
+    [success] bit NULL DEFAULT 0,
+    [errorcode] int NULL,
+    [errormessage] nvarchar(max) NULL,
+    [packagesteplogid] int NULL,
+    [typeid] int NULL,
+    [servername] nvarchar(max) NULL,
+    [ipaddress] nvarchar(max) NULL,
+    [guid] nvarchar(max) NULL,
+    [version] nvarchar(max) NULL,
+    [executor] nvarchar(max) NULL,
+    [packagescheduleid] int NULL,
+    [destination] nvarchar(max) NULL,
+    [runmode] int NULL
+)
+GO
+
+CREATE TABLE [dbo].[packageschedule] (
+    [packagescheduleid] int IDENTITY(1,1) NOT NULL,
+    [currentserver] nvarchar(max) NULL,
+    [activated] nvarchar(max) NULL,
+    [countrunchecked] int NULL,
+    [runnow] bit NULL DEFAULT 0,
+    [nextrun] nvarchar(max) NULL,
+    PRIMARY KEY ([packagescheduleid])
+)
+GO
+
+CREATE TABLE [dbo].[PackageScheduleExecution] (
+    [PackageScheduleID] int NULL,
+    [LastRun] nvarchar(max) NULL,
+    [Executed] int NULL,
+    [ErrorCount] nvarchar(max) NULL,
+    [NextRun] nvarchar(max) NULL,
+    [server] nvarchar(max) NULL
+)
+GO
+
+CREATE TABLE [dbo].[PerformanceCountersScan] (
+    [Id] int IDENTITY(1,1) NOT NULL,
+    [AssetId] int NOT NULL,
+    [ScanDateTime] datetime2 NOT NULL,
+    PRIMARY KEY ([Id])
+)
+GO
+
+CREATE TABLE [dbo].[PerformanceCounterTarget] (
+    [Id] int IDENTITY(1,1) NOT NULL,
+    [Name] varchar(200) NOT NULL,
+    [IntervalInMinutes] int NOT NULL,
+    [TargetGroupType] int NOT NULL,
+    [ReportQuery] varchar(200) NULL,
+    [AssetGroupId] int NULL,
+    [Enabled] bit NOT NULL,
+    [Metrics] bigint NULL,
+    PRIMARY KEY ([Id])
+)
+GO
+
+CREATE TABLE [dbo].[PerformanceCounterTargetAsset] (
+    [Id] int IDENTITY(1,1) NOT NULL,
+    [PerformanceCounterTargetId] int NOT NULL,
+    [AssetId] int NOT NULL,
+    PRIMARY KEY ([Id])
+)
+GO
+
+CREATE TABLE [dbo].[PerformanceCounterTargetScan] (
+    [Id] int IDENTITY(1,1) NOT NULL,
+    [PerformanceCounterTargetId] int NOT NULL,
+    [ScanServer] nvarchar(150) NOT NULL,
+    [Lastscanned] datetime2 NULL,
+    [ErrorText] nvarchar(500) NULL,
+    PRIMARY KEY ([Id])
+)
+GO
+
+CREATE TABLE [dbo].[Permission] (
+    [PermissionId] int IDENTITY(1,1) NOT NULL,
+    [ReadMode] nvarchar(max) NULL,
+    PRIMARY KEY ([PermissionId])
+)
+GO
+
+CREATE TABLE [dbo].[PermissionGroup] (
+    [PermissionGroupId] int IDENTITY(1,1) NOT NULL,
+    PRIMARY KEY ([PermissionGroupId])
+)
+GO
+
+CREATE TABLE [dbo].[PermissionGroupLevelPermission] (
+    [PermissionGroupId] int NULL,
+    [PermissionId] int NULL
+)
+GO
+
+CREATE TABLE [dbo].[PowershellDefinition] (
+    [PowershellDefintionID] int IDENTITY(1,1) NOT NULL,
+    [AssetTypeID] int NOT NULL,
+    [CategoryID] int NOT NULL,
+    [Name] nvarchar(150) NULL,
+    [Content] nvarchar(4000) NULL,
+    [Enabled] bit NOT NULL,
+    [SystemDefault] bit NOT NULL,
+    PRIMARY KEY ([PowershellDefintionID])
+)
+GO
+
+CREATE TABLE [dbo].[PowershellResult] (
+    [PowershellResultID] int IDENTITY(1,1) NOT NULL,
+    [PowershellColumnDefintionID] int NOT NULL,
+    [AssetID] int NOT NULL,
+    [RowIndex] int NOT NULL,
+    [Value] nvarchar(4000) NULL,
+    PRIMARY KEY ([PowershellResultID])
+)
+GO
+
+CREATE TABLE [dbo].[PowershellResultLastscan] (
+    [LastscanID] int IDENTITY(1,1) NOT NULL,
+    [PowershellDefintionID] int NOT NULL,
+    [AssetID] int NOT NULL,
+    [Scantime] float NOT NULL,
+    [Lasttime] smalldatetime NOT NULL,
+    PRIMARY KEY ([LastscanID])
+)
+GO
+
+CREATE TABLE [dbo].[PrivacyConfigurations] (
+    [id] int IDENTITY(1,1) NOT NULL,
+    [servername] nvarchar(60) NULL,
+    [allowmetrics] nvarchar(max) NOT NULL,
+    [webserver] nvarchar(max) NOT NULL,
+    [lasterror] nvarchar(max) NULL,
+    [lastsentdate] datetime NULL,
+    PRIMARY KEY ([id])
+)
+GO
+
+CREATE TABLE [dbo].[radar_device] (
+    [assetid] int IDENTITY(1,1) NOT NULL,
+    [mac] nchar(20) NOT NULL,
+    [subscriptid] nchar(150) NULL,
+    [description] nchar(150) NULL,
+    [addrhosts] nchar(30) NULL,
+    [stackname] nchar(50) NULL,
+    [assettype] nchar(200) NULL,
+    [username] nchar(150) NULL,
+    [creationdate] datetime NULL,
+    [modifieddate] datetime NULL,
+    [serial] bigint NULL,
+    [marked] int NULL,
+    [ipsubnet] nchar(30) NULL,
+    [dgateway] nchar(50) NULL,
+    [ttl] nchar(10) NULL,
+    [rtt] nchar(10) NULL,
+    PRIMARY KEY ([assetid])
+)
+GO
+
+CREATE TABLE [dbo].[RalvorixGatewayAccounts] (
+    [id] int NULL,
+    [serveraddress] nvarchar(max) NULL,
+    [username] nvarchar(max) NULL,
+    [mailinprotocol] nvarchar(max) NULL,
+    [spamThreshold] nvarchar(max) NULL,
+    [port] int NULL,
+    [ssl] nvarchar(max) NULL,
+    [incomingmail] bit NULL DEFAULT 0,
+    [outgoingmail] bit NULL DEFAULT 0,
+    [useinsteadhelpdeskemail] bit NULL DEFAULT 0,
+    [password] nvarchar(max) NULL,
+    [runaction] bit NULL DEFAULT 0,
+    [deleteaftersetting] int NULL,
+    [ccagent] nvarchar(max) NULL,
+    [ccsender] nvarchar(max) NULL,
+    [defaultteamid] int NULL,
+    [markreadrule] nvarchar(max) NULL,
+    [incomingAllMail] bit NULL DEFAULT 0,
+    [incomingCcMail] bit NULL DEFAULT 0,
+    [incomingBccMail] bit NULL DEFAULT 0,
+    [incomingUnknown] bit NULL DEFAULT 0,
+    [helpdeskemailid] int NULL,
+    [helpdeskid] int NULL,
+    [emailfrom] nvarchar(max) NULL,
+    [emailsubjectfrom] nvarchar(max) NULL,
+    [emailtextfrom] nvarchar(max) NULL,
+    [emailsubjectfromprepend] nvarchar(max) NULL,
+    [emailsubjectfromappend] nvarchar(max) NULL,
+    [emailsubjectto] nvarchar(max) NULL,
+    [emailtextto] nvarchar(max) NULL,
+    [emailsubjecttoprepend] nvarchar(max) NULL,
+    [emailsubjecttoappend] nvarchar(max) NULL
+)
+GO
+
+CREATE TABLE [dbo].[RalvorixGatewayAccountsAliases] (
+    [id] int NULL,
+    [accountid] int NULL,
+    [displayname] nvarchar(max) NULL,
+    [emailaddress] int NULL
+)
+GO
+
+CREATE TABLE [dbo].[RalvorixGatewayAccountsDeletion] (
+    [username] nvarchar(max) NULL,
+    [lgaid] nvarchar(max) NULL
+)
+GO
+
+CREATE TABLE [dbo].[RecognitionPrerequisites] (
+    [Id] int IDENTITY(1,1) NOT NULL,
+    [ServerName] nvarchar(60) NOT NULL,
+    [ServiceResult] int NOT NULL,
+    [InternetAccessResult] int NOT NULL,
+    [LicenseResult] int NOT NULL,
+    [CheckStarted] datetime NOT NULL,
+    PRIMARY KEY ([Id])
+)
+GO
+
+CREATE TABLE [dbo].[RemoteConfiguration] (
+    [Id] int IDENTITY(1,1) NOT NULL,
+    [Category] int NOT NULL,
+    [Environment] int NOT NULL,
+    [ConfigurationKey] nvarchar(50) NOT NULL,
+    [ConfigurationValue] nvarchar(4000) NOT NULL,
+    [LastChanged] datetime NULL,
+    PRIMARY KEY ([Id])
+)
+GO
+
+CREATE TABLE [dbo].[reports] (
+    [Reportname] nvarchar(max) NULL,
+    [ViewExport] nvarchar(max) NULL
+)
+GO
+
+CREATE TABLE [dbo].[resources_users] (
+    [email] nvarchar(max) NULL,
+    [displayName] nvarchar(max) NULL,
+    [user_id] int NULL
+)
+GO
+
+CREATE TABLE [dbo].[Role] (
+    [id] int IDENTITY(1,1) NOT NULL,
+    [name] nvarchar(300) NOT NULL,
+    PRIMARY KEY ([id])
+)
+GO
+
+CREATE TABLE [dbo].[ROLE_PERMISSION_REL] (
+    [PERMISSION_ID] int NULL,
+    [ROLE_ID] int NULL
+)
+GO
+
+CREATE TABLE [dbo].[ROLE_USR_REL] (
+    [USR_ID] int NULL,
+    [ROLE_ID] int NULL
+)
+GO
+
+CREATE TABLE [dbo].[scanconfiguration] (
+    [enabled] bit NULL DEFAULT 0,
+    [scantype] int NULL
+)
+GO
+
+CREATE TABLE [dbo].[ScanexchangeDevice] (
+    [iScanExchangeDeviceID] int IDENTITY(1,1) NOT NULL,
+    [iExchangeServerID] int NOT NULL,
+    [sClientType] nvarchar(150) NULL,
+    [sDeviceAccessControlRule] nvarchar(150) NULL,
+    [sDeviceAccessState] nvarchar(150) NULL,
+    [sDeviceAccessStateReason] nvarchar(256) NULL,
+    [sDeviceActiveSyncVersion] nvarchar(150) NULL,
+    [sDeviceFriendlyName] nvarchar(256) NULL,
+    [sDeviceID] nvarchar(256) NULL,
+    [sDeviceModel] nvarchar(256) NULL,
+    [sDeviceOS] nvarchar(256) NULL,
+    [sDevicePolicyApplicationStatus] nvarchar(150) NULL,
+    [sDeviceType] nvarchar(256) NULL,
+    [sDeviceUserAgent] nvarchar(500) NULL,
+    [sDeviceWipeRequestTime] datetime NULL,
+    [sDeviceWipeSentTime] datetime NULL,
+    [sDeviceWipeAckTime] datetime NULL,
+    [sFirstSyncTime] datetime NULL,
+    [sGuid] uniqueidentifier NULL,
+    [sIdentity] nvarchar(256) NULL,
+    [sLastPolicyUpdateTime] datetime NULL,
+    [sLastSyncAttemptTime] datetime NULL,
+    [sLastSuccessSync] datetime NULL,
+    [sLastDeviceWipeRequestor] nvarchar(256) NULL,
+    [sMailbox] nvarchar(256) NULL,
+    [sDeviceIMEI] nvarchar(20) NULL,
+    [sDeviceOSLanguage] nvarchar(50) NULL,
+    [sDevicePhoneNumber] nvarchar(50) NULL,
+    [sDeviceMobileOperator] nvarchar(100) NULL,
+    [iNumberOfFoldersSynced] int NULL,
+    PRIMARY KEY ([iScanExchangeDeviceID])
+)
+GO
+
+CREATE TABLE [dbo].[ScannedItemIntervals] (
+    [ScannedItemIntervalType] int NOT NULL,
+    [IntervalLengthDays] decimal(18,2) NOT NULL,
+    [TrackChanges] bit NULL,
+    PRIMARY KEY ([ScannedItemIntervalType])
+)
+GO
+
+CREATE TABLE [dbo].[ScanSchedules] (
+    [ScanScheduleId] int IDENTITY(1,1) NOT NULL,
+    [ScheduledDay1] bit NOT NULL,
+    [ScheduledDay2] bit NOT NULL,
+    [ScheduledDay3] bit NOT NULL,
+    [ScheduledDay4] bit NOT NULL,
+    [ScheduledDay5] bit NOT NULL,
+    [ScheduledDay6] bit NOT NULL,
+    [ScheduledDay7] bit NOT NULL,
+    [ScheduledDay1Time] datetime NOT NULL,
+    [ScheduledDay2Time] datetime NOT NULL,
+    [ScheduledDay3Time] datetime NOT NULL,
+    [ScheduledDay4Time] datetime NOT NULL,
+    [ScheduledDay5Time] datetime NOT NULL,
+    [ScheduledDay6Time] datetime NOT NULL,
+    [ScheduledDay7Time] datetime NOT NULL,
+    [Scheduled] bit NOT NULL,
+    [ScheduledTimer] bit NOT NULL,
+    [MinimalWaitTime] int NOT NULL,
+    PRIMARY KEY ([ScanScheduleId])
+)
+GO
+
+CREATE TABLE [dbo].[SccmSite] (
+    [Id] int IDENTITY(1,1) NOT NULL,
+    [SccmServerID] int NOT NULL,
+    [SiteCode] nvarchar(25) NOT NULL,
+    [SiteName] nvarchar(100) NOT NULL,
+    [CurrentVersion] nvarchar(25) NULL,
+    [BuildNumber] int NULL,
+    [InstallationStatus] nvarchar(20) NOT NULL,
+    PRIMARY KEY ([Id])
+)
+GO
+
+CREATE TABLE [dbo].[SccmSoftware] (
+    [Id] int IDENTITY(1,1) NOT NULL,
+    [SccmAssetID] int NOT NULL,
+    [DisplayName] nvarchar(500) NOT NULL,
+    [CurrentVersion] nvarchar(25) NULL,
+    [Publisher] nvarchar(100) NULL,
+    [InstallDate] datetime NULL,
+    [Is64Bit] bit NOT NULL,
+    PRIMARY KEY ([Id])
+)
+GO
+
+CREATE TABLE [dbo].[SecurityGroupPermission] (
+    [SecurityGroupPermissionId] int IDENTITY(1,1) NOT NULL,
+    [SecurityGroupId] int NOT NULL,
+    [FromPort] nvarchar(max) NULL,
+    [ToPort] nvarchar(max) NULL,
+    [IpProtocol] varchar(255) NULL,
+    [IsInbound] bit NULL,
+    [LastChanged] datetime NULL,
+    PRIMARY KEY ([SecurityGroupPermissionId])
+)
+GO
+
+CREATE TABLE [dbo].[SecurityPermissionGroup] (
+    [LoginId] int NULL,
+    [PermissionGroupId] int NULL
+)
+GO
+
+CREATE TABLE [dbo].[ServicesUni] (
+    [UniID] int IDENTITY(1,1) NOT NULL,
+    [Caption] varchar(450) NOT NULL,
+    [Name] varchar(450) NOT NULL,
+    [PathName] varchar(1000) NOT NULL,
+    [StartName] varchar(450) NOT NULL,
+    [Hash] varchar(40) NOT NULL,
+    PRIMARY KEY ([UniID])
+)
+GO
+
+CREATE TABLE [dbo].[sql_server] (
+    [SqlServerId] bigint IDENTITY(1,1) NOT NULL,
+    [AssetId] int NOT NULL,
+    [DataPath] nvarchar(1024) NULL,
+    [FileVersion] nvarchar(100) NULL,
+    [InstallPath] nvarchar(1024) NULL,
+    [IsWow64] int NULL,
+    [Language] int NULL,
+    [SkuName] nvarchar(255) NULL,
+    [SpLevel] int NULL,
+    [Version] nvarchar(255) NULL,
+    [DisplayVersion] nvarchar(255) NULL,
+    [LastChanged] datetime2 NULL,
+    [ServiceName] nvarchar(255) NOT NULL,
+    [SqlAuthenticationMode] int NOT NULL,
+    [IsClustered] bit NOT NULL,
+    [ClusterId] int NULL,
+    [InstanceId] nvarchar(255) NULL,
+    [InstanceName] nvarchar(255) NULL,
+    PRIMARY KEY ([SqlServerId])
+)
+GO
+
+CREATE TABLE [dbo].[SQL_SERVER_CLUSTER_NODES] (
+    [Id] int IDENTITY(1,1) NOT NULL,
+    [Name] nvarchar(255) NOT NULL,
+    [ClusterId] int NOT NULL,
+    PRIMARY KEY ([Id])
+)
+GO
+
+CREATE TABLE [dbo].[sql_server_service] (
+    [Id] int IDENTITY(1,1) NOT NULL,
+    [SqlServerId] bigint NOT NULL,
+    [State] int NULL,
+    [StartupType] int NULL,
+    [Name] nvarchar(255) NULL,
+    PRIMARY KEY ([Id])
+)
+GO
+
+CREATE TABLE [dbo].[SQL_ServerDatabases] (
+    [SQL_ServerDatabaseId] bigint IDENTITY(1,1) NOT NULL,
+    [DataFilesSizeKb] int NULL,
+    [LogFilesSizeKb] int NULL,
+    [LogFilesUsedSizeKb] int NULL,
+    [Name] nvarchar(255) NULL,
+    [Lastchanged] datetime NULL,
+    [SqlServerId] bigint NOT NULL,
+    PRIMARY KEY ([SQL_ServerDatabaseId], [SQL_ServerDatabaseId])
+)
+GO
+
+CREATE TABLE [dbo].[SqlService] (
+    [servicename] nvarchar(max) NULL,
+    [sqlservicetype] nvarchar(max) NULL
+)
+GO
+
+CREATE TABLE [dbo].[SqlServiceAdvancedProperty] (
+    [servicename] nvarchar(max) NULL
+)
+GO
+
+CREATE TABLE [dbo].[Staff] (
+    [username] nvarchar(max) NULL,
+    [name] nvarchar(max) NULL,
+    [disabled] nvarchar(max) NULL,
+    [isadmin] nvarchar(max) NULL
+)
+GO
+
+CREATE TABLE [dbo].[Subnet] (
+    [SubnetId] int IDENTITY(1,1) NOT NULL,
+    [AwsContainerId] int NOT NULL,
+    [AwsId] varchar(50) NOT NULL,
+    [AvailabilityZone] varchar(50) NOT NULL,
+    [AvailableIpAddressCount] nvarchar(max) NOT NULL,
+    [CidrBlock] varchar(50) NOT NULL,
+    [IsDefaultForAz] bit NOT NULL,
+    [IsMapPublicIpOnLaunch] bit NOT NULL,
+    [State] varchar(50) NOT NULL,
+    [VpcId] varchar(50) NOT NULL,
+    [LastChanged] datetime NOT NULL,
+    PRIMARY KEY ([SubnetId])
+)
+GO
+
+CREATE TABLE [dbo].[SubnetIpv6Cidr] (
+    [SubnetIpv6CidrId] int IDENTITY(1,1) NOT NULL,
+    [SubnetId] nvarchar(max) NOT NULL,
+    [Ipv6CidrBlock] varchar(50) NULL,
+    [LastChanged] datetime NOT NULL,
+    PRIMARY KEY ([SubnetIpv6CidrId])
+)
+GO
+
+CREATE TABLE [dbo].[sys_translations] (
+    [val1] nvarchar(max) NULL,
+    [text] nvarchar(max) NULL,
+    [language_id] int NULL
+)
+GO
+
+CREATE TABLE [dbo].[sysFiles] (
+    [iVersionId] int IDENTITY(1,1) NOT NULL,
+    [cSearchfile] nvarchar(1000) NOT NULL,
+    [bEnabled] bit NOT NULL,
+    [Name] nvarchar(max) NULL,
+    PRIMARY KEY ([iVersionId])
+)
+GO
+
+CREATE TABLE [dbo].[sysinfo_mailbox] (
+    [assetid] int NULL,
+    [userid] int NULL
+)
+GO
+
+CREATE TABLE [dbo].[system_initial_network_interface] (
+    [initial_network_interface_id] int NULL,
+    [scan_server] nvarchar(max) NULL
+)
+GO
+
+CREATE TABLE [dbo].[System_Report] (
+    [ReportQuery] nvarchar(max) NOT NULL,
+    [ReportTitle] nvarchar(max) NOT NULL,
+    [ChangedBy] nvarchar(max) NULL,
+    [LastChanged] date NULL,
+    [Created] date NULL,
+    [CreatedBy] nvarchar(max) NULL,
+    PRIMARY KEY ([ReportQuery])
+)
+GO
+
+CREATE TABLE [dbo].[System_Schedule] (
+    [ScheduleID] int IDENTITY(1,1) NOT NULL,
+    [ScheduleName] nvarchar(max) NOT NULL,
+    [StartTime] date NOT NULL,
+    [Interval] bigint NULL,
+    [WeekDays] tinyint NULL,
+    [MonthDays] int NULL,
+    [ExecutionMode] nvarchar(max) NOT NULL,
+    PRIMARY KEY ([ScheduleID])
+)
+GO
+
+CREATE TABLE [dbo].[System_Serial] (
+    [Product] nvarchar(max) NOT NULL,
+    [Regkey] nvarchar(max) NOT NULL,
+    [Enabled] bit NOT NULL,
+    [SerialID] int NOT NULL,
+    [Value] nvarchar(max) NOT NULL,
+    [Variations] bit NOT NULL,
+    PRIMARY KEY ([Product])
+)
+GO
+
+CREATE TABLE [dbo].[SystemInitialNetworkInterface] (
+    [SystemInitialNetworkInterfaceId] int IDENTITY(1,1) NOT NULL,
+    [Name] nvarchar(300) NULL,
+    [Description] nvarchar(450) NULL,
+    [IpFrom] nvarchar(50) NULL,
+    [IpTo] nvarchar(50) NULL,
+    [Subnet] nvarchar(50) NULL,
+    [Machine] nvarchar(50) NULL,
+    [SystemInterfaceId] nvarchar(50) NULL,
+    [Mac] nvarchar(20) NULL,
+    [enabledForAssetRadar] bit NOT NULL,
+    [dateLastChanged] datetime2 NOT NULL,
+    [ScanServer] nvarchar(150) NULL,
+    [CloudId] nvarchar(128) NULL,
+    PRIMARY KEY ([SystemInitialNetworkInterfaceId])
+)
+GO
+
+CREATE TABLE [dbo].[SystemLastCloudSyncDates] (
+    [SystemId] int NOT NULL,
+    [LastScanSyncDate] datetime2 NULL,
+    PRIMARY KEY ([SystemId])
+)
+GO
+
+CREATE TABLE [dbo].[SystemPackageSchedule] (
+    [PackageScheduleId] int IDENTITY(1,1) NOT NULL,
+    [LinkType] int NULL,
+    [ScheduleId] int NULL,
+    [CreationDate] datetime NULL,
+    [ModificationDate] datetime NULL,
+    [Executor] nvarchar(100) NULL,
+    [Creator] nvarchar(100) NULL,
+    [Modifier] nvarchar(100) NULL,
+    [RunNow] bit NULL,
+    [FK_PackageID] int NULL,
+    [Reportquery] nvarchar(200) NULL,
+    [FK_AssetGroupID] int NULL,
+    [Enabled] bit NOT NULL,
+    [Visible] bit NOT NULL,
+    [Wol] bit NULL,
+    [WolTime] int NULL,
+    [ReportParams] nvarchar(200) NULL,
+    [RetryDate] datetime NULL,
+    [RetryTime] int NULL,
+    [DeployAfterScan] bit NULL,
+    [RunMode] int NULL,
+    [PackageScheduleReference] int NULL,
+    [Filters] nvarchar(2000) NULL,
+    [HasChanged] bit NOT NULL,
+    PRIMARY KEY ([PackageScheduleId])
+)
+GO
+
+CREATE TABLE [dbo].[SystemRecognitionQueue] (
+    [id] bigint IDENTITY(1,1) NOT NULL,
+    [macAddress] nvarchar(20) NOT NULL,
+    [dateAdded] datetime NOT NULL,
+    [priority] int NOT NULL,
+    PRIMARY KEY ([id])
+)
+GO
+
+CREATE TABLE [dbo].[SystemRegistry] (
+    [ID_SystemRegistry] int IDENTITY(1,1) NOT NULL,
+    [ROOTKEY] nvarchar(50) NULL,
+    [RegPath] nvarchar(1000) NULL,
+    [Regvalue] nvarchar(200) NULL,
+    [Enabled] bit NOT NULL,
+    PRIMARY KEY ([ID_SystemRegistry])
+)
+GO
+
+CREATE TABLE [dbo].[SystemWarrantyQueue] (
+    [assetid] int NOT NULL,
+    [timestamp] datetime NOT NULL,
+    [cloudid] nvarchar(128) NULL,
+    PRIMARY KEY ([assetid])
+)
+GO
+
+CREATE TABLE [dbo].[T_SCANNINGTARGET] (
+    [T_SCANNINGTARGET_ID] int IDENTITY(1,1) NOT NULL,
+    [T_SCANNINGTARGET_TYPE_ID] int NULL,
+    [T_SCANNINGTARGET_TYPEOFASSET] int NULL,
+    [T_SCANNINGTARGET_ISENABLED] bit NULL,
+    [T_SCANNINGTARGET_ISDAY1] bit NOT NULL,
+    [T_SCANNINGTARGET_ISDAY2] bit NOT NULL,
+    [T_SCANNINGTARGET_ISDAY3] bit NOT NULL,
+    [T_SCANNINGTARGET_ISDAY4] bit NOT NULL,
+    [T_SCANNINGTARGET_ISDAY5] bit NOT NULL,
+    [T_SCANNINGTARGET_ISDAY6] bit NOT NULL,
+    [T_SCANNINGTARGET_ISDAY7] bit NOT NULL,
+    [T_SCANNINGTARGET_TIME1] datetime NOT NULL,
+    [T_SCANNINGTARGET_TIME2] datetime NOT NULL,
+    [T_SCANNINGTARGET_TIME3] datetime NOT NULL,
+    [T_SCANNINGTARGET_TIME4] datetime NOT NULL,
+    [T_SCANNINGTARGET_TIME5] datetime NOT NULL,
+    [T_SCANNINGTARGET_TIME6] datetime NOT NULL,
+    [T_SCANNINGTARGET_TIME7] datetime NOT NULL,
+    [T_SCANNINGTARGET_LASTRAN] datetime NULL,
+    [T_SCANNINGTARGET_DNS] bit NULL,
+    [T_SCANNINGTARGET_IS_RECURRING] bit NOT NULL,
+    [T_SCANNINGTARGET_RECURRING_MINUTES] bit NOT NULL,
+    [T_SCANNINGTARGET_RECURRING_WAITTIME] int NOT NULL,
+    [T_SCANNINGTARGET_SCANOVERRIDE] bit NOT NULL,
+    [T_SCANNINGTARGET_DESCRIPTION] nvarchar(1000) NULL,
+    [T_SCANNINGTARGET_CLOUDID] nvarchar(128) NULL,
+    [ServerName] int NOT NULL,
+    [Report] int NULL,
+    [AssetGroupId] int NULL,
+    PRIMARY KEY ([T_SCANNINGTARGET_ID])
+)
+GO
+
+CREATE TABLE [dbo].[Tagents] (
+    [server] nvarchar(max) NULL
+)
+GO
+
+CREATE TABLE [dbo].[tAssetCustom] (
+    [AssetID] int IDENTITY(1,1) NOT NULL,
+    [State] int NOT NULL,
+    [PurchaseDate] datetime NULL,
+    [Warrantydate] datetime NULL,
+    [LastPatched] datetime NULL,
+    [LastFullbackup] datetime NULL,
+    [LastFullimage] datetime NULL,
+    [OrderNumber] nvarchar(50) NULL,
+    [Comments] nvarchar(max) NULL,
+    [Location] nvarchar(300) NULL,
+    [LocationLock] bit NULL,
+    [Building] nvarchar(300) NULL,
+    [Department] nvarchar(300) NULL,
+    [Branchoffice] nvarchar(50) NULL,
+    [BarCode] nvarchar(100) NULL,
+    [Manufacturer] nvarchar(200) NULL,
+    [ManufacturerLock] bit NULL,
+    [Contact] nvarchar(300) NULL,
+    [ContactLock] bit NULL,
+    [Model] nvarchar(200) NULL,
+    [ModelLock] bit NULL,
+    [HttpTitle] nvarchar(1000) NULL,
+    [HttpServer] nvarchar(500) NULL,
+    [HttpsServer] nvarchar(500) NULL,
+    [SnmpOid] nvarchar(150) NULL,
+    [SMTPheader] nvarchar(500) NULL,
+    [FTPheader] nvarchar(500) NULL,
+    [Lastchanged] datetime NOT NULL,
+    [SerialNumber] nvarchar(100) NULL,
+    [SerialNumberLock] bit NULL,
+    [Printedpages] decimal(18,0) NULL,
+    [Printerstatus] nvarchar(100) NULL,
+    [Custom1] nvarchar(255) NULL,
+    [Custom2] nvarchar(255) NULL,
+    [Custom3] nvarchar(255) NULL,
+    [Custom4] nvarchar(255) NULL,
+    [Custom5] nvarchar(255) NULL,
+    [Custom6] nvarchar(255) NULL,
+    [Custom7] nvarchar(255) NULL,
+    [Custom8] nvarchar(255) NULL,
+    [Custom9] nvarchar(255) NULL,
+    [Custom10] nvarchar(255) NULL,
+    [Custom11] nvarchar(255) NULL,
+    [Custom12] nvarchar(255) NULL,
+    [Custom13] nvarchar(255) NULL,
+    [Custom14] nvarchar(255) NULL,
+    [Custom15] nvarchar(255) NULL,
+    [Custom16] nvarchar(255) NULL,
+    [Custom17] nvarchar(255) NULL,
+    [Custom18] nvarchar(255) NULL,
+    [Custom19] nvarchar(255) NULL,
+    [Custom20] nvarchar(255) NULL,
+    [DnsName] nvarchar(500) NULL,
+    [SSHServer] nvarchar(255) NULL,
+    [PurchaseDateLock] bit NULL,
+    [WarrantyDateLock] bit NULL,
+    [SystemSku] nvarchar(200) NULL,
+    [PreventCleanup] bit NULL,
+    [LockSystemSku] bit NULL,
+    [DmidecodeError] bit NOT NULL,
+    PRIMARY KEY ([AssetID])
+)
+GO
+
+CREATE TABLE [dbo].[Tassets] (
+    [ID] int NULL,
+    [AssetUnique] nvarchar(max) NULL,
+    [firstSeen] nvarchar(max) NULL,
+    [adObjectId] int NULL
+)
+GO
+
+CREATE TABLE [dbo].[tassetsADComputer] (
+    [assetId] int NULL,
+    [adObjectId] int NULL
+)
+GO
+
+CREATE TABLE [dbo].[tbl_Datastore] (
+    [Datastore_Id] int IDENTITY(1,1) NOT NULL,
+    [Datastore_HostId] int NULL,
+    [Datastore_InternalKey] nvarchar(256) NULL,
+    [Datastore_DatacenterId] int NULL,
+    [Datastore_DatastoreClusterId] int NULL,
+    [Datastore_Uncommitted] bigint NULL,
+    [Datastore_Accessible] bit NULL,
+    [Datastore_MultipleHostAccess] bit NULL,
+    [Datastore_Type] nvarchar(50) NULL,
+    [Datastore_MaintenanceMode] nvarchar(50) NULL,
+    [Datastore_MaxPhysicalRdmFileSize] bigint NULL,
+    [Datastore_MaxVirtualRdmFileSize] bigint NULL,
+    [Datastore_MaxFileSize] bigint NULL,
+    [Datastore_MaxVirtualDiskCapacity] bigint NULL,
+    [Datastore_MaxMemoryFileSize] bigint NULL,
+    [Datastore_Timestamp] datetime NULL,
+    PRIMARY KEY ([Datastore_Id])
+)
+GO
+
+CREATE TABLE [dbo].[tbl_EsxiCluster] (
+    [Cluster_Id] int IDENTITY(1,1) NOT NULL,
+    [Cluster_Name] nvarchar(255) NOT NULL,
+    [Cluster_DatacenterId] int NOT NULL,
+    [Cluster_TotalCpu] int NULL,
+    [Cluster_TotalMemory] bigint NULL,
+    [Cluster_NumCpuCores] int NULL,
+    [Cluster_NumCpuThreads] int NULL,
+    [Cluster_EffectiveCpu] int NULL,
+    [Cluster_EffectiveMemoryGB] bigint NULL,
+    [Cluster_NumHosts] int NULL,
+    [Cluster_NumEffectiveHosts] int NULL,
+    [Cluster_OverallStatus] nvarchar(50) NULL,
+    PRIMARY KEY ([Cluster_Id])
+)
+GO
+
+CREATE TABLE [dbo].[tblADComputers] (
+    [AssetID] int NULL,
+    [Description] nvarchar(max) NULL,
+    [ManagerADObjectId] int NULL,
+    [ADObjectId] int NULL
+)
+GO
+
+CREATE TABLE [dbo].[tblADGroups] (
+    [ManagerADObjectId] int NULL,
+    [ADObjectId] int NULL
+)
+GO
+
+CREATE TABLE [dbo].[tblADObjects] (
+    [ADObjectID] int NULL,
+    [sAMAccountName] nvarchar(max) NULL,
+    [Domain] nvarchar(max) NULL
+)
+GO
+
+CREATE TABLE [dbo].[tblADusers] (
+    [Username] nvarchar(max) NULL,
+    [Userdomain] nvarchar(max) NULL,
+    [Email] nvarchar(max) NULL,
+    [Displayname] nvarchar(max) NULL,
+    [OU] nvarchar(max) NULL,
+    [ManagerADObjectId] int NULL,
+    [ADObjectId] int NULL
+)
+GO
+
+CREATE TABLE [dbo].[tblAirWatchDevice] (
+    [AirWatchDeviceId] int NOT NULL,
+    [AssetID] int NULL,
+    [AirWatchUserId] int NULL,
+    [AirWatchOrganizationGroupId] int NULL,
+    PRIMARY KEY ([AirWatchDeviceId])
+)
+GO
+
+CREATE TABLE [dbo].[tblAirWatchOrganizationGroup] (
+    [AirWatchOrganizationGroupId] int NOT NULL,
+    PRIMARY KEY ([AirWatchOrganizationGroupId])
+)
+GO
+
+CREATE TABLE [dbo].[tblAirWatchUser] (
+    [AirWatchUserId] int NOT NULL,
+    [AirWatchOrganizationGroupId] int NULL,
+    PRIMARY KEY ([AirWatchUserId])
+)
+GO
+
+CREATE TABLE [dbo].[tblantivirus] (
+    [AssetID] int NOT NULL,
+    [lastchanged] datetime NULL DEFAULT GETDATE(),
+    [displayname] nvarchar(max) NULL,
+    [productstate] int NULL,
+    [productUpToDate] bit NULL DEFAULT 0,
+    [onAccessScanningEnabled] bit NULL DEFAULT 0,
+    [antivirusID] int IDENTITY(1,1) NOT NULL,
+    PRIMARY KEY ([antivirusID])
+)
+GO
+
+CREATE TABLE [dbo].[tblAssetComments] (
+    [commentid] int NULL,
+    [assetid] int NULL,
+    [Comment] nvarchar(max) NULL,
+    [DateEntered] datetime NULL,
+    [UserID] int NULL,
+    [AddedBy] nvarchar(max) NULL
+)
+GO
+
+CREATE TABLE [dbo].[tblAssetCustom] (
+    [AssetID] int NULL,
+    [State] nvarchar(max) NULL,
+    [dmidecodeerror] bit NULL DEFAULT 0,
+    [sadUser] nvarchar(max) NULL,
+    [Lastchanged] datetime NULL DEFAULT GETDATE(),
+    [Manufacturer] nvarchar(max) NULL,
+    [Serialnumber] nvarchar(max) NULL,
+    [Model] nvarchar(max) NULL,
+    [SystemSKU] nvarchar(max) NULL,
+    [PreventCleanup] bit NULL DEFAULT 0,
+    [ManufacturerLock] bit NULL DEFAULT 0,
+    [Location] nvarchar(max) NULL,
+    [custid] int NULL,
+    [serialnumberlock] bit NULL DEFAULT 0,
+    [modellock] bit NULL DEFAULT 0,
+    [LockSystemSKU] bit NULL DEFAULT 0
+)
+GO
+
+CREATE TABLE [dbo].[tblAssetCustomStrings] (
+    [value] nvarchar(max) NULL,
+    [customstringid] int NULL
+)
+GO
+
+CREATE TABLE [dbo].[tblAssetDocs] (
+    [AssetId] int NULL
+)
+GO
+
+CREATE TABLE [dbo].[tblassetgrouplink] (
+    [AssetID] int NULL,
+    [AssetGroupID] nvarchar(max) NULL
+)
+GO
+
+CREATE TABLE [dbo].[tblAssetGroups] (
+    [AssetGroup] int NULL,
+    [AssetGroupID] int NULL,
+    [Dynamic] bit NULL DEFAULT 0,
+    [Builtin] bit NULL DEFAULT 0
+)
+GO
+
+CREATE TABLE [dbo].[tblAssetJournal] (
+    [CreatedOn] datetime NULL,
+    [Action] int NULL,
+    [EntityId] int NULL,
+    [EntityTable] nvarchar(max) NULL,
+    [ChangedBy] nvarchar(max) NULL,
+    [Object] varchar(max) NULL,
+    [PartitionKey] varchar(max) NULL
+)
+GO
+
+CREATE TABLE [dbo].[tblAssetMacAddress] (
+    [Mac] nvarchar(max) NULL,
+    [AssetID] int NULL
+)
+GO
+
+CREATE TABLE [dbo].[tblAssetRadarDevice] (
+    [MacAddress] nvarchar(max) NULL
+)
+GO
+
+CREATE TABLE [dbo].[tblAssetRelations] (
+    [Assetid] int NULL,
+    [relationtype] nvarchar(max) NULL,
+    [ParentAssetId] int NULL,
+    [ChildAssetId] int NULL,
+    [RelationID] int NULL,
+    [Type] nvarchar(max) NULL,
+    [Comments] varchar(max) NULL
+)
+GO
+
+CREATE TABLE [dbo].[tblAssets] (
+    [AssetName] nvarchar(max) NULL,
+    [Description] nvarchar(max) NULL,
+    [Assettype] nvarchar(max) NULL,
+    [AssetID] int NOT NULL,
+    [Lastseen] datetime NULL,
+    [LocationID] nvarchar(max) NULL,
+    [IPAddress] nvarchar(max) NULL,
+    [Domain] nvarchar(max) NULL,
+    [LastknownUser] nvarchar(max) NULL,
+    [OScode] nvarchar(max) NULL,
+    [SP] nvarchar(max) NULL,
+    [Version] nvarchar(max) NULL,
+    [Scanserver] nvarchar(max) NULL,
+    [Firstseen] nvarchar(max) NULL,
+    [IPNumeric] nvarchar(max) NULL,
+    [AssetUnique] nvarchar(max) NULL,
+    [fqdn] nvarchar(max) NULL,
+    [mac] nvarchar(max) NULL,
+    [HostTypeId] int NULL,
+    [ScannedBy] int NULL,
+    [LastPerformanceScan] nvarchar(max) NULL,
+    [Username] nvarchar(max) NULL,
+    [Userdomain] nvarchar(max) NULL,
+    [Lasttried] datetime NULL,
+    [Lasttriggered] nvarchar(max) NULL,
+    [LastScheduled] nvarchar(max) NULL,
+    [LastActiveScan] datetime NULL,
+    [LastIPScan] datetime NULL,
+    [LastLsPush] nvarchar(max) NULL,
+    [lastWorkgroupScan] nvarchar(max) NULL,
+    [lastchanged] datetime NULL DEFAULT GETDATE(),
+    [buildnumber] int NULL,
+    [uptime] float NULL,
+    [Descriptionlock] bit NULL DEFAULT 0,
+    [NrProcessors] int NULL,
+    [Processor] nvarchar(max) NULL,
+    [memory] float NULL,
+    [esxiid] int NULL,
+    [esxihostname] nvarchar(max) NULL,
+    [esxiclusterid] int NULL,
+    [siteid] int NULL,
+    PRIMARY KEY ([AssetID])
+)
+GO
+
+CREATE TABLE [dbo].[tblAssetUserRelations] (
+    [Type] int NULL,
+    [AssetID] int NULL,
+    [Username] nvarchar(150) NULL,
+    [Userdomain] nvarchar(150) NULL,
+    [Id] int IDENTITY(1,1) NOT NULL,
+    [Comments] nvarchar(150) NULL,
+    [Lastchanged] datetime NOT NULL DEFAULT GETDATE(),
+    [StartDate] datetime NULL,
+    [EndDate] datetime NULL,
+    [Ou] nvarchar(500) NULL,
+    [AdObjectId] int NULL,
+    [IsLocalUser] bit NOT NULL DEFAULT 0
+)
+GO
+
+CREATE TABLE [dbo].[tblAutorunhist] (
+    [AssetID] int NULL,
+    [Lastchanged] datetime NULL DEFAULT GETDATE(),
+    [Action] int NULL,
+    [AutorunUNI] nvarchar(max) NULL,
+    [Trackercode] int IDENTITY(1,1) NOT NULL,
+    PRIMARY KEY ([Trackercode])
+)
+GO
+
+CREATE TABLE [dbo].[tblautorunloc] (
+    [LocationID] nvarchar(max) NULL,
+    [Location] nvarchar(max) NULL
+)
+GO
+
+CREATE TABLE [dbo].[tblAutorunUni] (
+    [Caption] nvarchar(max) NULL,
+    [Command] nvarchar(max) NULL,
+    [AutorunUNI] nvarchar(max) NULL
+)
+GO
+
+CREATE TABLE [dbo].[tblAWSContainer] (
+    [AWSContainerId] int IDENTITY(1,1) NOT NULL,
+    [AssetID] int NULL,
+    PRIMARY KEY ([AWSContainerId])
+)
+GO
+
+CREATE TABLE [dbo].[tblAWSInstance] (
+    [AWSInstanceId] int IDENTITY(1,1) NOT NULL,
+    [AssetID] int NULL,
+    [instanceId] nvarchar(max) NULL,
+    PRIMARY KEY ([AWSInstanceId])
+)
+GO
+
+CREATE TABLE [dbo].[tblAzureResourceGroup] (
+    [AzureObjectID] int IDENTITY(1,1) NOT NULL,
+    [AssetId] int NOT NULL,
+    [AzureResourceGroupId] nvarchar(500) NOT NULL,
+    [AzureResourceGroupName] nvarchar(255) NOT NULL,
+    [Region] nvarchar(50) NULL,
+    [Tags] nvarchar(2000) NULL,
+    [ProvisioningState] nvarchar(50) NULL,
+    [AzureSubscriptionId] nvarchar(36) NOT NULL,
+    [Id] int NULL,
+    PRIMARY KEY ([AzureObjectID])
+)
+GO
+
+CREATE TABLE [dbo].[tblAzureSqlServer] (
+    [id] int IDENTITY(1,1) NOT NULL,
+    [resourceGroupId] int NOT NULL,
+    [assetId] int NOT NULL,
+    [azureId] nvarchar(500) NOT NULL,
+    [name] nvarchar(255) NOT NULL,
+    [region] nvarchar(50) NULL,
+    [tags] nvarchar(2000) NULL,
+    [status] nvarchar(20) NULL,
+    [fqdn] nvarchar(100) NULL,
+    [version] nvarchar(20) NULL,
+    [administratorLogin] nvarchar(50) NULL,
+    PRIMARY KEY ([id])
+)
+GO
+
+CREATE TABLE [dbo].[tblAzureVirtualMachine] (
+    [Id] int NULL,
+    [AssetID] int NULL,
+    [AzureResourceGroupId] nvarchar(max) NULL
+)
+GO
+
+CREATE TABLE [dbo].[tblBaseboard] (
+    [AssetID] int NOT NULL,
+    [lastchanged] datetime NULL DEFAULT GETDATE(),
+    [HostingBoard] nvarchar(max) NULL,
+    [Manufacturer] nvarchar(max) NULL,
+    [Product] nvarchar(max) NULL,
+    [SerialNumber] nvarchar(max) NULL,
+    [Version] nvarchar(max) NULL,
+    [BaseboardID] int IDENTITY(1,1) NOT NULL,
+    PRIMARY KEY ([BaseboardID])
+)
+GO
+
+CREATE TABLE [dbo].[tblBaseBoardhist] (
+    [Trackercode] int IDENTITY(1,1) NOT NULL,
+    [lastchanged] datetime NULL DEFAULT GETDATE(),
+    PRIMARY KEY ([Trackercode])
+)
+GO
+
+CREATE TABLE [dbo].[tblBattery] (
+    [AssetID] int NOT NULL,
+    [lastchanged] datetime NULL DEFAULT GETDATE(),
+    [Availability] nvarchar(max) NULL,
+    [BatteryStatus] nvarchar(max) NULL,
+    [Chemistry] nvarchar(max) NULL,
+    [DesignCapacity] nvarchar(max) NULL,
+    [DeviceID] nvarchar(max) NULL,
+    [Name] nvarchar(max) NULL,
+    [PowerManagementCapabilities] nvarchar(max) NULL,
+    [PowerManagementSupported] nvarchar(max) NULL,
+    [SmartBatteryVersion] nvarchar(max) NULL,
+    [BatteryID] int IDENTITY(1,1) NOT NULL,
+    PRIMARY KEY ([BatteryID])
+)
+GO
+
+CREATE TABLE [dbo].[tblBatteryhist] (
+    [Trackercode] int IDENTITY(1,1) NOT NULL,
+    [lastchanged] datetime NULL DEFAULT GETDATE(),
+    PRIMARY KEY ([Trackercode])
+)
+GO
+
+CREATE TABLE [dbo].[tblbios] (
+    [AssetID] int NOT NULL,
+    [lastchanged] datetime NULL DEFAULT GETDATE(),
+    [BiosCharacteristics] nvarchar(max) NULL,
+    [Caption] nvarchar(max) NULL,
+    [CurrentLanguage] nvarchar(max) NULL,
+    [InstallableLanguages] nvarchar(max) NULL,
+    [Manufacturer] nvarchar(max) NULL,
+    [PrimaryBIOS] nvarchar(max) NULL,
+    [ReleaseDate] datetime NULL,
+    [SerialNumber] nvarchar(max) NULL,
+    [SMBIOSBIOSVersion] nvarchar(max) NULL,
+    [SMBIOSMajorVersion] nvarchar(max) NULL,
+    [SMBIOSMinorVersion] nvarchar(max) NULL,
+    [SMBIOSPresent] nvarchar(max) NULL,
+    [Version] nvarchar(max) NULL,
+    [biosID] int IDENTITY(1,1) NOT NULL,
+    PRIMARY KEY ([biosID])
+)
+GO
+
+CREATE TABLE [dbo].[tblBIOShist] (
+    [Trackercode] int IDENTITY(1,1) NOT NULL,
+    [lastchanged] datetime NULL DEFAULT GETDATE(),
+    PRIMARY KEY ([Trackercode])
+)
+GO
+
+CREATE TABLE [dbo].[tblBootConfigurationhist] (
+    [Trackercode] int IDENTITY(1,1) NOT NULL,
+    [lastchanged] datetime NULL DEFAULT GETDATE(),
+    PRIMARY KEY ([Trackercode])
+)
+GO
+
+CREATE TABLE [dbo].[tblbootconfigurationuni] (
+    [bootconfigurationuniID] int IDENTITY(1,1) NOT NULL,
+    [hash] nvarchar(max) NULL,
+    [BootDirectory] nvarchar(max) NULL,
+    [Caption] nvarchar(max) NULL,
+    [ConfigurationPath] nvarchar(max) NULL,
+    [ScratchDirectory] nvarchar(max) NULL,
+    [TempDirectory] nvarchar(max) NULL,
+    PRIMARY KEY ([bootconfigurationuniID])
+)
+GO
+
+CREATE TABLE [dbo].[tblbus] (
+    [AssetID] int NOT NULL,
+    [lastchanged] datetime NULL DEFAULT GETDATE(),
+    [BusNum] nvarchar(max) NULL,
+    [BusType] nvarchar(max) NULL,
+    [DeviceID] nvarchar(max) NULL,
+    [busID] int IDENTITY(1,1) NOT NULL,
+    PRIMARY KEY ([busID])
+)
+GO
+
+CREATE TABLE [dbo].[tblBushist] (
+    [Trackercode] int IDENTITY(1,1) NOT NULL,
+    [lastchanged] datetime NULL DEFAULT GETDATE(),
+    PRIMARY KEY ([Trackercode])
+)
+GO
+
+CREATE TABLE [dbo].[tblCDROMdrive] (
+    [AssetID] int NOT NULL,
+    [lastchanged] datetime NULL DEFAULT GETDATE(),
+    [Capabilities] nvarchar(max) NULL,
+    [Caption] nvarchar(max) NULL,
+    [Drive] nvarchar(max) NULL,
+    [Manufacturer] nvarchar(max) NULL,
+    [SCSIBus] nvarchar(max) NULL,
+    [SCSILogicalUnit] nvarchar(max) NULL,
+    [SCSIPort] nvarchar(max) NULL,
+    [SCSITargetId] int NULL,
+    [CDROMdriveID] int IDENTITY(1,1) NOT NULL,
+    PRIMARY KEY ([CDROMdriveID])
+)
+GO
+
+CREATE TABLE [dbo].[tblCDROMDrivehist] (
+    [Trackercode] int IDENTITY(1,1) NOT NULL,
+    [lastchanged] datetime NULL DEFAULT GETDATE(),
+    PRIMARY KEY ([Trackercode])
+)
+GO
+
+CREATE TABLE [dbo].[tblChromeOs] (
+    [AssetId] int NULL,
+    [ChromeOsId] int IDENTITY(1,1) NOT NULL,
+    PRIMARY KEY ([ChromeOsId])
+)
+GO
+
+CREATE TABLE [dbo].[tblCodecFile] (
+    [AssetID] int NOT NULL,
+    [lastchanged] datetime NULL DEFAULT GETDATE(),
+    [Archive] nvarchar(max) NULL,
+    [Caption] nvarchar(max) NULL,
+    [Compressed] nvarchar(max) NULL,
+    [CompressionMethod] nvarchar(max) NULL,
+    [Description] nvarchar(max) NULL,
+    [Drive] nvarchar(max) NULL,
+    [Encrypted] nvarchar(max) NULL,
+    [EncryptionMethod] nvarchar(max) NULL,
+    [Extension] nvarchar(max) NULL,
+    [FileName] nvarchar(max) NULL,
+    [FileSize] nvarchar(max) NULL,
+    [FileType] nvarchar(max) NULL,
+    [FSName] nvarchar(max) NULL,
+    [Group] nvarchar(max) NULL,
+    [Hidden] nvarchar(max) NULL,
+    [InstallDate] datetime NULL,
+    [Manufacturer] nvarchar(max) NULL,
+    [Status] nvarchar(max) NULL,
+    [System] nvarchar(max) NULL,
+    [Version] nvarchar(max) NULL,
+    [CodecFileID] int IDENTITY(1,1) NOT NULL,
+    PRIMARY KEY ([CodecFileID])
+)
+GO
+
+CREATE TABLE [dbo].[tblCodecFilehist] (
+    [Trackercode] int IDENTITY(1,1) NOT NULL,
+    [lastchanged] datetime NULL DEFAULT GETDATE(),
+    PRIMARY KEY ([Trackercode])
+)
+GO
+
+CREATE TABLE [dbo].[tblCOMApplication] (
+    [AssetID] int NOT NULL,
+    [lastchanged] datetime NULL DEFAULT GETDATE(),
+    [Caption] nvarchar(max) NULL,
+    [COMApplicationID] int IDENTITY(1,1) NOT NULL,
+    PRIMARY KEY ([COMApplicationID])
+)
+GO
+
+CREATE TABLE [dbo].[tblCOMApplicationhist] (
+    [Trackercode] int IDENTITY(1,1) NOT NULL,
+    [lastchanged] datetime NULL DEFAULT GETDATE(),
+    PRIMARY KEY ([Trackercode])
+)
+GO
+
+CREATE TABLE [dbo].[tblComponentCategory] (
+    [AssetID] int NOT NULL,
+    [lastchanged] datetime NULL DEFAULT GETDATE(),
+    [caption] nvarchar(max) NULL,
+    [categoryID] int NULL,
+    [ComponentCategoryID] int IDENTITY(1,1) NOT NULL,
+    PRIMARY KEY ([ComponentCategoryID])
+)
+GO
+
+CREATE TABLE [dbo].[tblComponentCategoryhist] (
+    [Trackercode] int IDENTITY(1,1) NOT NULL,
+    [lastchanged] datetime NULL DEFAULT GETDATE(),
+    PRIMARY KEY ([Trackercode])
+)
+GO
+
+CREATE TABLE [dbo].[tblComputersystem] (
+    [Model] nvarchar(max) NULL,
+    [assetid] int NULL,
+    [Domainrole] nvarchar(max) NULL
+)
+GO
+
+CREATE TABLE [dbo].[tblComputersystemhist] (
+    [Trackercode] int IDENTITY(1,1) NOT NULL,
+    [lastchanged] datetime NULL DEFAULT GETDATE(),
+    PRIMARY KEY ([Trackercode])
+)
+GO
+
+CREATE TABLE [dbo].[tblComputerSystemProducthist] (
+    [Trackercode] int IDENTITY(1,1) NOT NULL,
+    [lastchanged] datetime NULL DEFAULT GETDATE(),
+    PRIMARY KEY ([Trackercode])
+)
+GO
+
+CREATE TABLE [dbo].[tblconfig] (
+    [ConfigValue] nvarchar(max) NULL,
+    [ConfigKey] nvarchar(max) NULL
+)
+GO
+
+CREATE TABLE [dbo].[tblConfigLog] (
+    [LogID] int NOT NULL,
+    PRIMARY KEY ([LogID])
+)
+GO
+
+CREATE TABLE [dbo].[tblCPlogoninfo] (
+    [AssetID] int NULL,
+    [Domain] nvarchar(max) NULL,
+    [Username] nvarchar(max) NULL,
+    [ID] int NOT NULL,
+    PRIMARY KEY ([ID])
+)
+GO
+
+CREATE TABLE [dbo].[tblcustdevHD] (
+    [Assetid] int NULL
+)
+GO
+
+CREATE TABLE [dbo].[tblcustdevPrinter] (
+    [AssetID] int NULL
+)
+GO
+
+CREATE TABLE [dbo].[tblDCOMapplication] (
+    [AssetID] int NOT NULL,
+    [lastchanged] datetime NULL DEFAULT GETDATE(),
+    [AppID] varchar(max) NULL,
+    [Caption] nvarchar(max) NULL,
+    [DCOMapplicationID] int IDENTITY(1,1) NOT NULL,
+    PRIMARY KEY ([DCOMapplicationID])
+)
+GO
+
+CREATE TABLE [dbo].[tblDCOMApplicationhist] (
+    [Trackercode] int IDENTITY(1,1) NOT NULL,
+    [lastchanged] datetime NULL DEFAULT GETDATE(),
+    PRIMARY KEY ([Trackercode])
+)
+GO
+
+CREATE TABLE [dbo].[tblDesktop] (
+    [AssetID] int NOT NULL,
+    [lastchanged] datetime NULL DEFAULT GETDATE(),
+    [BorderWidth] nvarchar(max) NULL,
+    [CoolSwitch] nvarchar(max) NULL,
+    [CursorBlinkRate] nvarchar(max) NULL,
+    [DragFullWindows] nvarchar(max) NULL,
+    [GridGranularity] nvarchar(max) NULL,
+    [IconSpacing] nvarchar(max) NULL,
+    [IconTitleFaceName] nvarchar(max) NULL,
+    [IconTitleSize] nvarchar(max) NULL,
+    [IconTitleWrap] nvarchar(max) NULL,
+    [Name] nvarchar(max) NULL,
+    [Pattern] nvarchar(max) NULL,
+    [ScreenSaverActive] nvarchar(max) NULL,
+    [ScreenSaverExecutable] nvarchar(max) NULL,
+    [ScreenSaverSecure] nvarchar(max) NULL,
+    [ScreenSaverTimeout] nvarchar(max) NULL,
+    [Wallpaper] nvarchar(max) NULL,
+    [WallpaperStretched] nvarchar(max) NULL,
+    [WallpaperTiled] nvarchar(max) NULL,
+    [DesktopID] int IDENTITY(1,1) NOT NULL,
+    PRIMARY KEY ([DesktopID])
+)
+GO
+
+CREATE TABLE [dbo].[tblDesktopMonitor] (
+    [AssetID] int NOT NULL,
+    [lastchanged] datetime NULL DEFAULT GETDATE(),
+    [Availability] nvarchar(max) NULL,
+    [Caption] nvarchar(max) NULL,
+    [DeviceID] nvarchar(max) NULL,
+    [MonitorManufacturer] nvarchar(max) NULL,
+    [PixelsPerXLogicalInch] nvarchar(max) NULL,
+    [PixelsPerYLogicalInch] nvarchar(max) NULL,
+    [ScreenHeight] nvarchar(max) NULL,
+    [ScreenWidth] nvarchar(max) NULL,
+    [PNPDeviceID] int NULL,
+    [DesktopMonitorID] int IDENTITY(1,1) NOT NULL,
+    PRIMARY KEY ([DesktopMonitorID])
+)
+GO
+
+CREATE TABLE [dbo].[tblDesktopMonitorhist] (
+    [Trackercode] int IDENTITY(1,1) NOT NULL,
+    [lastchanged] datetime NULL DEFAULT GETDATE(),
+    PRIMARY KEY ([Trackercode])
+)
+GO
+
+CREATE TABLE [dbo].[tblDeviceFingerPrint] (
+    [MacAddress] nvarchar(max) NULL
+)
+GO
+
+CREATE TABLE [dbo].[tblDiskdrives] (
+    [AssetID] int NOT NULL,
+    [lastchanged] datetime NULL DEFAULT GETDATE(),
+    [Caption] nvarchar(max) NULL,
+    [Compressed] nvarchar(max) NULL,
+    [Description] nvarchar(max) NULL,
+    [DriveType] nvarchar(max) NULL,
+    [FileSystem] nvarchar(max) NULL,
+    [Freespace] bigint NULL,
+    [Size] bigint NULL,
+    [Volumename] nvarchar(max) NULL,
+    [Volumeserialnumber] nvarchar(max) NULL,
+    [DiskdrivesID] int IDENTITY(1,1) NOT NULL,
+    PRIMARY KEY ([DiskdrivesID])
+)
+GO
+
+CREATE TABLE [dbo].[tblDiskPartition] (
+    [AssetID] int NOT NULL,
+    [lastchanged] datetime NULL DEFAULT GETDATE(),
+    [BlockSize] nvarchar(max) NULL,
+    [Bootable] nvarchar(max) NULL,
+    [BootPartition] nvarchar(max) NULL,
+    [DiskIndex] nvarchar(max) NULL,
+    [Index] int NULL,
+    [NumberOfBlocks] nvarchar(max) NULL,
+    [PrimaryPartition] nvarchar(max) NULL,
+    [Size] bigint NULL,
+    [StartingOffset] nvarchar(max) NULL,
+    [Type] nvarchar(max) NULL,
+    [DiskPartitionID] int IDENTITY(1,1) NOT NULL,
+    PRIMARY KEY ([DiskPartitionID])
+)
+GO
+
+CREATE TABLE [dbo].[tblDiskPartitionhist] (
+    [Trackercode] int IDENTITY(1,1) NOT NULL,
+    [lastchanged] datetime NULL DEFAULT GETDATE(),
+    PRIMARY KEY ([Trackercode])
+)
+GO
+
+CREATE TABLE [dbo].[tblDisplayConfiguration] (
+    [AssetID] int NOT NULL,
+    [lastchanged] datetime NULL DEFAULT GETDATE(),
+    [BitsPerPel] nvarchar(max) NULL,
+    [Caption] nvarchar(max) NULL,
+    [DisplayFlags] nvarchar(max) NULL,
+    [DisplayFrequency] nvarchar(max) NULL,
+    [DriverVersion] nvarchar(max) NULL,
+    [LogPixels] nvarchar(max) NULL,
+    [PelsHeight] nvarchar(max) NULL,
+    [PelsWidth] nvarchar(max) NULL,
+    [SpecificationVersion] nvarchar(max) NULL,
+    [DisplayConfigurationID] int IDENTITY(1,1) NOT NULL,
+    PRIMARY KEY ([DisplayConfigurationID])
+)
+GO
+
+CREATE TABLE [dbo].[tblDisplayConfigurationhist] (
+    [Trackercode] int IDENTITY(1,1) NOT NULL,
+    [lastchanged] datetime NULL DEFAULT GETDATE(),
+    PRIMARY KEY ([Trackercode])
+)
+GO
+
+CREATE TABLE [dbo].[tblDisplayControllerConfiguration] (
+    [AssetID] int NOT NULL,
+    [lastchanged] datetime NULL DEFAULT GETDATE(),
+    [BitsPerPixel] nvarchar(max) NULL,
+    [Caption] nvarchar(max) NULL,
+    [ColorPlanes] nvarchar(max) NULL,
+    [DeviceEntriesInAColorTable] nvarchar(max) NULL,
+    [DeviceSpecificPens] nvarchar(max) NULL,
+    [HorizontalResolution] nvarchar(max) NULL,
+    [RefreshRate] nvarchar(max) NULL,
+    [VerticalResolution] nvarchar(max) NULL,
+    [VideoMode] nvarchar(max) NULL,
+    [DisplayControllerConfigurationID] int IDENTITY(1,1) NOT NULL,
+    PRIMARY KEY ([DisplayControllerConfigurationID])
+)
+GO
+
+CREATE TABLE [dbo].[tblDisplayControllerConfigurationhist] (
+    [Trackercode] int IDENTITY(1,1) NOT NULL,
+    [lastchanged] datetime NULL DEFAULT GETDATE(),
+    PRIMARY KEY ([Trackercode])
+)
+GO
+
+CREATE TABLE [dbo].[tblEncryptableVolume] (
+    [AssetID] int NOT NULL,
+    [lastchanged] datetime NULL DEFAULT GETDATE(),
+    [DriveLetter] nvarchar(max) NULL,
+    [ProtectionStatus] nvarchar(max) NULL,
+    [EncryptableVolumeID] int IDENTITY(1,1) NOT NULL,
+    PRIMARY KEY ([EncryptableVolumeID])
+)
+GO
+
+CREATE TABLE [dbo].[tblEnvironment] (
+    [AssetID] int NOT NULL,
+    [lastchanged] datetime NULL DEFAULT GETDATE(),
+    [Caption] nvarchar(max) NULL,
+    [Name] nvarchar(max) NULL,
+    [SystemVariable] nvarchar(max) NULL,
+    [UserName] nvarchar(max) NULL,
+    [VariableValue] nvarchar(max) NULL,
+    [EnvironmentID] int IDENTITY(1,1) NOT NULL,
+    PRIMARY KEY ([EnvironmentID])
+)
+GO
+
+CREATE TABLE [dbo].[tblErrors] (
+    [AssetId] int NOT NULL,
+    [CFGname] nvarchar(max) NULL,
+    [Errortext] nvarchar(max) NULL,
+    [Teller] int IDENTITY(1,1) NOT NULL,
+    [Errortype] int NOT NULL
+)
+GO
+
+CREATE TABLE [dbo].[TBLEXCHANGEMAILBOXSTATISTICS] (
+    [SCANMAILBOXSTATISTICSID] int IDENTITY(1,1) NOT NULL,
+    [SCANMAILBOXID] int NOT NULL,
+    [ITEMCOUNT] int NULL,
+    [ASSOCIATEDITEMCOUNT] int NULL,
+    [DELETEDITEMCOUNT] int NULL,
+    [TOTALDELETEDITEMSIZE] nvarchar(50) NULL,
+    [TOTALITEMSIZE] nvarchar(50) NULL,
+    [MESSAGETABLETOTALSIZE] nvarchar(50) NULL,
+    [MESSAGETABLEAVAILABLESIZE] nvarchar(50) NULL,
+    [ATTACHMENTTABLETOTALSIZE] nvarchar(50) NULL,
+    [ATTACHMENTTABLEAVAILABLESIZE] nvarchar(50) NULL,
+    [OTHERTABLESTOTALSIZE] nvarchar(50) NULL,
+    [OTHERTABLESAVAILABLESIZE] nvarchar(50) NULL,
+    [ISENCRYPTED] bit NULL,
+    [DISCONNECTDATE] datetime NULL,
+    [DISCONNECTREASON] nvarchar(256) NULL,
+    [LASTLOGGEDONUSERACCOUNT] nvarchar(256) NULL,
+    [LASTLOGOFFTIME] datetime NULL,
+    [LASTLOGONTIME] datetime NULL,
+    [ISDATABASECOPYACTIVE] bit NULL,
+    [ISCLUTTERENABLED] bit NULL,
+    [ISQUARANTINED] bit NULL,
+    [TOTALBYTES] bigint NULL,
+    PRIMARY KEY ([SCANMAILBOXSTATISTICSID])
+)
+GO
+
+CREATE TABLE [dbo].[tblFeature] (
+    [AssetID] int NULL
+)
+GO
+
+CREATE TABLE [dbo].[tblfeatureUni] (
+    [featuniid] int NULL,
+    [featureName] nvarchar(max) NULL,
+    [featureCaption] nvarchar(max) NULL
+)
+GO
+
+CREATE TABLE [dbo].[tblFloppy] (
+    [AssetID] int NOT NULL,
+    [lastchanged] datetime NULL DEFAULT GETDATE(),
+    [bytespersector] nvarchar(max) NULL,
+    [InterfaceType] nvarchar(max) NULL,
+    [Manufacturer] nvarchar(max) NULL,
+    [Model] nvarchar(max) NULL,
+    [Name] nvarchar(max) NULL,
+    [Partitions] nvarchar(max) NULL,
+    [Sectorspertrack] nvarchar(max) NULL,
+    [Size] bigint NULL,
+    [Status] nvarchar(max) NULL,
+    [Totalcylinders] nvarchar(max) NULL,
+    [Totalheads] nvarchar(max) NULL,
+    [Totalsectors] nvarchar(max) NULL,
+    [Totaltracks] nvarchar(max) NULL,
+    [TracksperCylinder] nvarchar(max) NULL,
+    [FirmwareRevision] nvarchar(max) NULL,
+    [SerialNumber] nvarchar(max) NULL,
+    [FloppyID] int IDENTITY(1,1) NOT NULL,
+    PRIMARY KEY ([FloppyID])
+)
+GO
+
+CREATE TABLE [dbo].[tblFloppyhist] (
+    [Trackercode] int IDENTITY(1,1) NOT NULL,
+    [lastchanged] datetime NULL DEFAULT GETDATE(),
+    PRIMARY KEY ([Trackercode])
+)
+GO
+
+CREATE TABLE [dbo].[tblGroupsHist] (
+    [Lastchanged] datetime NULL DEFAULT GETDATE(),
+    [Action] int NULL,
+    [GroupID] uniqueidentifier NULL,
+    [Trackercode] int IDENTITY(1,1) NOT NULL,
+    PRIMARY KEY ([Trackercode])
+)
+GO
+
+CREATE TABLE [dbo].[tblGroupUni] (
+    [Name] nvarchar(max) NULL,
+    [GroupID] uniqueidentifier NULL,
+    [sid] nvarchar(max) NULL
+)
+GO
+
+CREATE TABLE [dbo].[tblhardware] (
+    [assetid] int NULL
+)
+GO
+
+CREATE TABLE [dbo].[tblHyperVGuest] (
+    [AssetID] int NULL,
+    [hypervguestid] int IDENTITY(1,1) NOT NULL,
+    [InstanceID] int NULL,
+    PRIMARY KEY ([hypervguestid])
+)
+GO
+
+CREATE TABLE [dbo].[tblHyperVGuestNetwork] (
+    [hypervguestid] int NULL
+)
+GO
+
+CREATE TABLE [dbo].[tblHyperVLog] (
+    [EventMessageId] int NULL
+)
+GO
+
+CREATE TABLE [dbo].[tblIDEController] (
+    [AssetID] int NOT NULL,
+    [lastchanged] datetime NULL DEFAULT GETDATE(),
+    [Caption] nvarchar(max) NULL,
+    [Manufacturer] nvarchar(max) NULL,
+    [ProtocolSupported] nvarchar(max) NULL,
+    [IDEControllerID] int IDENTITY(1,1) NOT NULL,
+    PRIMARY KEY ([IDEControllerID])
+)
+GO
+
+CREATE TABLE [dbo].[tblidecontrollerhist] (
+    [trackercode] int IDENTITY(1,1) NOT NULL,
+    [lastchanged] datetime NULL DEFAULT GETDATE(),
+    PRIMARY KEY ([trackercode])
+)
+GO
+
+CREATE TABLE [dbo].[tblIEActiveX] (
+    [AssetID] int NULL
+)
+GO
+
+CREATE TABLE [dbo].[tblieactivexhist] (
+    [trackercode] int IDENTITY(1,1) NOT NULL,
+    [lastchanged] datetime NULL DEFAULT GETDATE(),
+    PRIMARY KEY ([trackercode])
+)
+GO
+
+CREATE TABLE [dbo].[tblIEBars] (
+    [AssetID] int NULL
+)
+GO
+
+CREATE TABLE [dbo].[tblIEbarshist] (
+    [trackercode] int IDENTITY(1,1) NOT NULL,
+    [lastchanged] datetime NULL DEFAULT GETDATE(),
+    PRIMARY KEY ([trackercode])
+)
+GO
+
+CREATE TABLE [dbo].[tblIEBHO] (
+    [AssetID] int NULL
+)
+GO
+
+CREATE TABLE [dbo].[tblIEbhohist] (
+    [trackercode] int IDENTITY(1,1) NOT NULL,
+    [lastchanged] datetime NULL DEFAULT GETDATE(),
+    PRIMARY KEY ([trackercode])
+)
+GO
+
+CREATE TABLE [dbo].[tblIEExtensions] (
+    [AssetID] int NULL
+)
+GO
+
+CREATE TABLE [dbo].[tblIEExtensionshist] (
+    [trackercode] int IDENTITY(1,1) NOT NULL,
+    [lastchanged] datetime NULL DEFAULT GETDATE(),
+    PRIMARY KEY ([trackercode])
+)
+GO
+
+CREATE TABLE [dbo].[tblInfraredDevice] (
+    [AssetID] int NOT NULL,
+    [lastchanged] datetime NULL DEFAULT GETDATE(),
+    [Availability] nvarchar(max) NULL,
+    [Caption] nvarchar(max) NULL,
+    [ConfigManagerErrorCode] nvarchar(max) NULL,
+    [ConfigManagerUserConfig] nvarchar(max) NULL,
+    [DeviceID] nvarchar(max) NULL,
+    [Manufacturer] nvarchar(max) NULL,
+    [ProtocolSupported] nvarchar(max) NULL,
+    [InfraredDeviceID] int IDENTITY(1,1) NOT NULL,
+    PRIMARY KEY ([InfraredDeviceID])
+)
+GO
+
+CREATE TABLE [dbo].[tblInfraredDevicehist] (
+    [Trackercode] int IDENTITY(1,1) NOT NULL,
+    [lastchanged] datetime NULL DEFAULT GETDATE(),
+    PRIMARY KEY ([Trackercode])
+)
+GO
+
+CREATE TABLE [dbo].[tblIntuneContainer] (
+    [Id] int NULL
+)
+GO
+
+CREATE TABLE [dbo].[tblIntuneDevice] (
+    [Id] int NULL,
+    [AssetID] int NULL,
+    [IntuneContainerId] int NULL
+)
+GO
+
+CREATE TABLE [dbo].[tblKeyboard] (
+    [AssetID] int NOT NULL,
+    [lastchanged] datetime NULL DEFAULT GETDATE(),
+    [ConfigManagerErrorCode] nvarchar(max) NULL,
+    [ConfigManagerUserConfig] nvarchar(max) NULL,
+    [Layout] nvarchar(max) NULL,
+    [NumberOfFunctionKeys] nvarchar(max) NULL,
+    [KeyboardID] int IDENTITY(1,1) NOT NULL,
+    PRIMARY KEY ([KeyboardID])
+)
+GO
+
+CREATE TABLE [dbo].[tblKeyboardhist] (
+    [Trackercode] int IDENTITY(1,1) NOT NULL,
+    [lastchanged] datetime NULL DEFAULT GETDATE(),
+    PRIMARY KEY ([Trackercode])
+)
+GO
+
+CREATE TABLE [dbo].[tblLinuxGraphicsCards] (
+    [AssetID] int NULL
+)
+GO
+
+CREATE TABLE [dbo].[tblLinuxHardDisks] (
+    [AssetID] int NULL
+)
+GO
+
+CREATE TABLE [dbo].[tblLinuxNetworkDetection] (
+    [AssetID] int NULL,
+    [Ipv4] nvarchar(max) NULL,
+    [Subnetmask] nvarchar(max) NULL,
+    [Mac] nvarchar(max) NULL
+)
+GO
+
+CREATE TABLE [dbo].[tblLinuxOpticalDrives] (
+    [AssetID] int NULL
+)
+GO
+
+CREATE TABLE [dbo].[tblLinuxPciCards] (
+    [AssetID] int NULL
+)
+GO
+
+CREATE TABLE [dbo].[tblLinuxSoftware] (
+    [AssetID] int NULL
+)
+GO
+
+CREATE TABLE [dbo].[tblLinuxSoundCards] (
+    [AssetID] int NULL
+)
+GO
+
+CREATE TABLE [dbo].[tblLinuxSystem] (
+    [AssetID] int NULL
+)
+GO
+
+CREATE TABLE [dbo].[tblLinuxVolumes] (
+    [AssetID] int NULL
+)
+GO
+
+CREATE TABLE [dbo].[tblLoginLog] (
+    [LogID] int NOT NULL,
+    PRIMARY KEY ([LogID])
+)
+GO
+
+CREATE TABLE [dbo].[tblMacApplications] (
+    [AssetID] int NULL
+)
+GO
+
+CREATE TABLE [dbo].[tblMacDiscBurning] (
+    [AssetID] int NULL
+)
+GO
+
+CREATE TABLE [dbo].[tblMacDisplays] (
+    [AssetID] int NULL
+)
+GO
+
+CREATE TABLE [dbo].[tblMacFireWires] (
+    [AssetID] int NULL
+)
+GO
+
+CREATE TABLE [dbo].[tblMacHwOverview] (
+    [AssetID] int NULL
+)
+GO
+
+CREATE TABLE [dbo].[tblMacMemory] (
+    [AssetID] int NULL
+)
+GO
+
+CREATE TABLE [dbo].[tblMacModems] (
+    [AssetID] int NULL
+)
+GO
+
+CREATE TABLE [dbo].[tblMacNetwork] (
+    [AssetID] int NULL,
+    [Ipv4] nvarchar(max) NULL,
+    [Ipv4Mask] nvarchar(max) NULL,
+    [Mac] nvarchar(max) NULL,
+    [Ipv6] nvarchar(max) NULL,
+    [Ipv6Prefix] nvarchar(max) NULL
+)
+GO
+
+CREATE TABLE [dbo].[tblMacNetworkVolumes] (
+    [AssetID] int NULL
+)
+GO
+
+CREATE TABLE [dbo].[tblMacOSInfo] (
+    [AssetID] int NULL
+)
+GO
+
+CREATE TABLE [dbo].[tblmacpartitions] (
+    [AssetID] int NULL
+)
+GO
+
+CREATE TABLE [dbo].[tblmappeddrives] (
+    [AssetID] int NULL
+)
+GO
+
+CREATE TABLE [dbo].[tblmonitorhist] (
+    [trackercode] int IDENTITY(1,1) NOT NULL,
+    [lastchanged] datetime NULL DEFAULT GETDATE(),
+    PRIMARY KEY ([trackercode])
+)
+GO
+
+CREATE TABLE [dbo].[tblNetwork] (
+    [AssetId] int NOT NULL,
+    [IPAddress] nvarchar(max) NULL,
+    [IPSubnet] nvarchar(max) NULL,
+    [MACaddress] nvarchar(max) NULL,
+    [lastchanged] datetime NULL DEFAULT GETDATE(),
+    [Databasepath] nvarchar(max) NULL,
+    [DefaultIPGateway] nvarchar(max) NULL,
+    [Description] nvarchar(max) NULL,
+    [DHCPenabled] nvarchar(max) NULL,
+    [DHCPserver] nvarchar(max) NULL,
+    [DNSDomain] nvarchar(max) NULL,
+    [DNSDomainSuffixSearchOrder] nvarchar(max) NULL,
+    [DNSEnabledForWinsResolution] nvarchar(max) NULL,
+    [DNSHostname] nvarchar(max) NULL,
+    [DNSServerSearchOrder] nvarchar(max) NULL,
+    [GatewayCostMetric] nvarchar(max) NULL,
+    [IPEnabled] nvarchar(max) NULL,
+    [IPFiltersecurityEnabled] nvarchar(max) NULL,
+    [IPPortSecurityEnabled] nvarchar(max) NULL,
+    [IPSecPermitIPProtocols] nvarchar(max) NULL,
+    [IPSecPermitTCPPorts] nvarchar(max) NULL,
+    [ServiceName] nvarchar(max) NULL,
+    [WINSEnableLMHostsLookup] nvarchar(max) NULL,
+    [WINSPrimaryserver] nvarchar(max) NULL,
+    [WINSScopeID] int NULL,
+    [WINSSecondaryserver] nvarchar(max) NULL,
+    [DomainDNSRegistrationEnabled] nvarchar(max) NULL,
+    [FullDNSRegistrationEnabled] nvarchar(max) NULL,
+    [IPConnectionMetric] nvarchar(max) NULL,
+    [TcpipNetbiosOptions] nvarchar(max) NULL,
+    [NetworkID] int IDENTITY(1,1) NOT NULL,
+    PRIMARY KEY ([NetworkID])
+)
+GO
+
+CREATE TABLE [dbo].[tblNetworkAdapter] (
+    [AssetID] int NOT NULL,
+    [lastchanged] datetime NULL DEFAULT GETDATE(),
+    [MACAddress] nvarchar(max) NULL,
+    [Manufacturer] nvarchar(max) NULL,
+    [Name] nvarchar(max) NULL,
+    [NetConnectionID] int NULL,
+    [NetEnabled] nvarchar(max) NULL,
+    [Speed] bigint NULL,
+    [NetworkAdapterID] int IDENTITY(1,1) NOT NULL,
+    PRIMARY KEY ([NetworkAdapterID])
+)
+GO
+
+CREATE TABLE [dbo].[tblNetworkClient] (
+    [AssetID] int NOT NULL,
+    [lastchanged] datetime NULL DEFAULT GETDATE(),
+    [Caption] nvarchar(max) NULL,
+    [Manufacturer] nvarchar(max) NULL,
+    [Name] nvarchar(max) NULL,
+    [NetworkClientID] int IDENTITY(1,1) NOT NULL,
+    PRIMARY KEY ([NetworkClientID])
+)
+GO
+
+CREATE TABLE [dbo].[tblNetworkClienthist] (
+    [Trackercode] int IDENTITY(1,1) NOT NULL,
+    [lastchanged] datetime NULL DEFAULT GETDATE(),
+    PRIMARY KEY ([Trackercode])
+)
+GO
+
+CREATE TABLE [dbo].[tblNetworkhist] (
+    [Trackercode] int IDENTITY(1,1) NOT NULL,
+    [lastchanged] datetime NULL DEFAULT GETDATE(),
+    PRIMARY KEY ([Trackercode])
+)
+GO
+
+CREATE TABLE [dbo].[tblNotification] (
+    [ExpirationDate] datetime NULL
+)
+GO
+
+CREATE TABLE [dbo].[tblNtlog] (
+    [Eventcode] int NULL,
+    [Eventtype] nvarchar(max) NULL,
+    [EventlogID] int NOT NULL,
+    [SourcenameID] int NULL,
+    [MessageID] int NULL,
+    [TimeGenerated] datetime NULL,
+    [AssetID] int NULL,
+    PRIMARY KEY ([EventlogID])
+)
+GO
+
+CREATE TABLE [dbo].[tblntlogfile] (
+    [logfileid] int NULL,
+    [logfile] nvarchar(max) NULL
+)
+GO
+
+CREATE TABLE [dbo].[tblNtlogMessage] (
+    [MessageID] int NULL,
+    [hash] nvarchar(max) NULL,
+    [message] nvarchar(max) NULL
+)
+GO
+
+CREATE TABLE [dbo].[tblntlogsource] (
+    [SourcenameID] int NULL,
+    [Sourcename] nvarchar(max) NULL
+)
+GO
+
+CREATE TABLE [dbo].[tblntloguser] (
+    [loguserid] int NULL,
+    [loguser] nvarchar(max) NULL
+)
+GO
+
+CREATE TABLE [dbo].[tblOnBoardDevice] (
+    [AssetID] int NOT NULL,
+    [lastchanged] datetime NULL DEFAULT GETDATE(),
+    [Description] nvarchar(max) NULL,
+    [DeviceType] nvarchar(max) NULL,
+    [Enabled] bit NULL DEFAULT 0,
+    [Tag] nvarchar(max) NULL,
+    [OnBoardDeviceID] int IDENTITY(1,1) NOT NULL,
+    PRIMARY KEY ([OnBoardDeviceID])
+)
+GO
+
+CREATE TABLE [dbo].[tblOnBoardDevicehist] (
+    [Trackercode] int IDENTITY(1,1) NOT NULL,
+    [lastchanged] datetime NULL DEFAULT GETDATE(),
+    PRIMARY KEY ([Trackercode])
+)
+GO
+
+CREATE TABLE [dbo].[tblOperatingsystem] (
+    [AssetID] int NOT NULL,
+    [lastchanged] datetime NULL DEFAULT GETDATE(),
+    [BuildType] nvarchar(max) NULL,
+    [Caption] nvarchar(max) NULL,
+    [Codeset] nvarchar(max) NULL,
+    [Countrycode] nvarchar(max) NULL,
+    [Currenttimezone] decimal(18,2) NULL,
+    [Debug] bit NULL DEFAULT 0,
+    [ForegroundApplicationBoost] int NULL,
+    [InstallDate] datetime NULL,
+    [MaxProcessMemorySize] decimal(18,2) NULL,
+    [NumberOfLicensedUsers] decimal(18,2) NULL,
+    [Organization] nvarchar(max) NULL,
+    [OSLanguage] nvarchar(max) NULL,
+    [OSProductSuite] nvarchar(max) NULL,
+    [OSType] nvarchar(max) NULL,
+    [PlusProductID] int NULL,
+    [PlusVersionNumber] nvarchar(max) NULL,
+    [RegisteredUser] nvarchar(max) NULL,
+    [SerialNumber] nvarchar(max) NULL,
+    [ServicePackMajorVersion] decimal(18,2) NULL,
+    [ServicePackMinorVersion] decimal(18,2) NULL,
+    [SizeStoredInPagingFiles] decimal(18,2) NULL,
+    [SystemDevice] nvarchar(max) NULL,
+    [TotalVirtualMemorysize] decimal(18,2) NULL,
+    [TotalVisibleMemorySize] decimal(18,2) NULL,
+    [Version] nvarchar(max) NULL,
+    [WindowsDirectory] nvarchar(max) NULL,
+    [EncryptionLevel] decimal(18,2) NULL,
+    [LargeSystemCache] bit NULL DEFAULT 0,
+    [OtherTypeDescription] nvarchar(max) NULL,
+    [ProductType] decimal(18,2) NULL,
+    [Suitemask] decimal(18,2) NULL,
+    [SystemDrive] nvarchar(max) NULL,
+    [DataExecutionPrevention_32BitApplications] bit NULL DEFAULT 0,
+    [DataExecutionPrevention_Available] nvarchar(max) NULL,
+    [DataExecutionPrevention_Drivers] bit NULL DEFAULT 0,
+    [DataExecutionPrevention_Supportpolicy] decimal(18,2) NULL,
+    [OperatingsystemID] int IDENTITY(1,1) NOT NULL,
+    PRIMARY KEY ([OperatingsystemID])
+)
+GO
+
+CREATE TABLE [dbo].[tblOperatingsystemhist] (
+    [Trackercode] int IDENTITY(1,1) NOT NULL,
+    [lastchanged] datetime NULL DEFAULT GETDATE(),
+    PRIMARY KEY ([Trackercode])
+)
+GO
+
+CREATE TABLE [dbo].[tblOSRecoveryConfiguration] (
+    [AssetID] int NOT NULL,
+    [lastchanged] datetime NULL DEFAULT GETDATE(),
+    [AutoReboot] nvarchar(max) NULL,
+    [DebugFilePath] nvarchar(max) NULL,
+    [KernelDumpOnly] nvarchar(max) NULL,
+    [OverwriteExistingDebugFile] nvarchar(max) NULL,
+    [SendAdminAlert] nvarchar(max) NULL,
+    [WriteDebugInfo] nvarchar(max) NULL,
+    [WriteToSystemLog] nvarchar(max) NULL,
+    [DebugInfoType] nvarchar(max) NULL,
+    [MiniDumpDirectory] nvarchar(max) NULL,
+    [OSRecoveryConfigurationID] int IDENTITY(1,1) NOT NULL,
+    PRIMARY KEY ([OSRecoveryConfigurationID])
+)
+GO
+
+CREATE TABLE [dbo].[tblOSRecoveryConfigurationhist] (
+    [Trackercode] int IDENTITY(1,1) NOT NULL,
+    [lastchanged] datetime NULL DEFAULT GETDATE(),
+    PRIMARY KEY ([Trackercode])
+)
+GO
+
+CREATE TABLE [dbo].[tblPageFile] (
+    [AssetID] int NOT NULL,
+    [lastchanged] datetime NULL DEFAULT GETDATE(),
+    [Archive] nvarchar(max) NULL,
+    [Caption] nvarchar(max) NULL,
+    [CreationDate] datetime NULL,
+    [FileSize] nvarchar(max) NULL,
+    [Hidden] nvarchar(max) NULL,
+    [InitialSize] nvarchar(max) NULL,
+    [InstallDate] datetime NULL,
+    [MaximumSize] nvarchar(max) NULL,
+    [Path] nvarchar(max) NULL,
+    [Readable] nvarchar(max) NULL,
+    [System] nvarchar(max) NULL,
+    [Writeable] nvarchar(max) NULL,
+    [PageFileID] int IDENTITY(1,1) NOT NULL,
+    PRIMARY KEY ([PageFileID])
+)
+GO
+
+CREATE TABLE [dbo].[tblPageFilehist] (
+    [Trackercode] int IDENTITY(1,1) NOT NULL,
+    [lastchanged] datetime NULL DEFAULT GETDATE(),
+    PRIMARY KEY ([Trackercode])
+)
+GO
+
+CREATE TABLE [dbo].[tblParallelPort] (
+    [AssetID] int NOT NULL,
+    [lastchanged] datetime NULL DEFAULT GETDATE(),
+    [Availability] nvarchar(max) NULL,
+    [ConfigManagerErrorCode] nvarchar(max) NULL,
+    [ConfigManagerUserConfig] nvarchar(max) NULL,
+    [OSAutoDiscovered] nvarchar(max) NULL,
+    [PowerManagementSupported] nvarchar(max) NULL,
+    [ProtocolSupported] nvarchar(max) NULL,
+    [ParallelPortID] int IDENTITY(1,1) NOT NULL,
+    PRIMARY KEY ([ParallelPortID])
+)
+GO
+
+CREATE TABLE [dbo].[tblParallelPorthist] (
+    [Trackercode] int IDENTITY(1,1) NOT NULL,
+    [lastchanged] datetime NULL DEFAULT GETDATE(),
+    PRIMARY KEY ([Trackercode])
+)
+GO
+
+CREATE TABLE [dbo].[tblPCMCIAController] (
+    [AssetID] int NOT NULL,
+    [lastchanged] datetime NULL DEFAULT GETDATE(),
+    [Caption] nvarchar(max) NULL,
+    [ConfigManagerErrorCode] nvarchar(max) NULL,
+    [ConfigManagerUserConfig] nvarchar(max) NULL,
+    [Manufacturer] nvarchar(max) NULL,
+    [ProtocolSupported] nvarchar(max) NULL,
+    [PCMCIAControllerID] int IDENTITY(1,1) NOT NULL,
+    PRIMARY KEY ([PCMCIAControllerID])
+)
+GO
+
+CREATE TABLE [dbo].[tblPCMCIAControllerhist] (
+    [Trackercode] int IDENTITY(1,1) NOT NULL,
+    [lastchanged] datetime NULL DEFAULT GETDATE(),
+    PRIMARY KEY ([Trackercode])
+)
+GO
+
+CREATE TABLE [dbo].[tblPerformanceCountersScan] (
+    [AssetId] int NULL,
+    [Id] int NOT NULL,
+    [ScanDateTime] datetime2 NULL,
+    PRIMARY KEY ([Id])
+)
+GO
+
+CREATE TABLE [dbo].[tblPhysicalMemoryArray] (
+    [AssetID] int NOT NULL,
+    [lastchanged] datetime NULL DEFAULT GETDATE(),
+    [Location] nvarchar(max) NULL,
+    [MaxCapacity] decimal(18,2) NULL,
+    [MemoryDevices] nvarchar(max) NULL,
+    [MemoryErrorCorrection] nvarchar(max) NULL,
+    [Tag] nvarchar(max) NULL,
+    [Use] nvarchar(max) NULL,
+    [PhysicalMemoryArrayID] int IDENTITY(1,1) NOT NULL,
+    PRIMARY KEY ([PhysicalMemoryArrayID])
+)
+GO
+
+CREATE TABLE [dbo].[tblphysicalmemoryarrayhist] (
+    [trackercode] int IDENTITY(1,1) NOT NULL,
+    [lastchanged] datetime NULL DEFAULT GETDATE(),
+    PRIMARY KEY ([trackercode])
+)
+GO
+
+CREATE TABLE [dbo].[tblphysicalmemoryhist] (
+    [trackercode] int IDENTITY(1,1) NOT NULL,
+    [lastchanged] datetime NULL DEFAULT GETDATE(),
+    PRIMARY KEY ([trackercode])
+)
+GO
+
+CREATE TABLE [dbo].[tblPointingDevice] (
+    [AssetID] int NOT NULL,
+    [lastchanged] datetime NULL DEFAULT GETDATE(),
+    [Caption] nvarchar(max) NULL,
+    [DeviceInterface] nvarchar(max) NULL,
+    [DoubleSpeedThreshold] nvarchar(max) NULL,
+    [Handedness] nvarchar(max) NULL,
+    [Manufacturer] nvarchar(max) NULL,
+    [NumberOfButtons] nvarchar(max) NULL,
+    [PointingType] nvarchar(max) NULL,
+    [QuadSpeedThreshold] nvarchar(max) NULL,
+    [PointingDeviceID] int IDENTITY(1,1) NOT NULL,
+    PRIMARY KEY ([PointingDeviceID])
+)
+GO
+
+CREATE TABLE [dbo].[tblPointingDevicehist] (
+    [Trackercode] int IDENTITY(1,1) NOT NULL,
+    [lastchanged] datetime NULL DEFAULT GETDATE(),
+    PRIMARY KEY ([Trackercode])
+)
+GO
+
+CREATE TABLE [dbo].[tblPortableBattery] (
+    [AssetID] int NOT NULL,
+    [lastchanged] datetime NULL DEFAULT GETDATE(),
+    [CapacityMultiplier] nvarchar(max) NULL,
+    [Chemistry] nvarchar(max) NULL,
+    [DesignCapacity] nvarchar(max) NULL,
+    [DesignVoltage] nvarchar(max) NULL,
+    [DeviceID] nvarchar(max) NULL,
+    [Location] nvarchar(max) NULL,
+    [ManufactureDate] datetime NULL,
+    [Manufacturer] nvarchar(max) NULL,
+    [MaxBatteryError] nvarchar(max) NULL,
+    [Name] nvarchar(max) NULL,
+    [SmartBatteryVersion] nvarchar(max) NULL,
+    [PortableBatteryID] int IDENTITY(1,1) NOT NULL,
+    PRIMARY KEY ([PortableBatteryID])
+)
+GO
+
+CREATE TABLE [dbo].[tblPortableBatteryhist] (
+    [Trackercode] int IDENTITY(1,1) NOT NULL,
+    [lastchanged] datetime NULL DEFAULT GETDATE(),
+    PRIMARY KEY ([Trackercode])
+)
+GO
+
+CREATE TABLE [dbo].[tblPortConnector] (
+    [AssetID] int NOT NULL,
+    [lastchanged] datetime NULL DEFAULT GETDATE(),
+    [ConnectorType] nvarchar(max) NULL,
+    [ExternalReferenceDesignator] nvarchar(max) NULL,
+    [InternalReferenceDesignator] nvarchar(max) NULL,
+    [PortType] nvarchar(max) NULL,
+    [PortConnectorID] int IDENTITY(1,1) NOT NULL,
+    PRIMARY KEY ([PortConnectorID])
+)
+GO
+
+CREATE TABLE [dbo].[tblPortConnectorhist] (
+    [Trackercode] int IDENTITY(1,1) NOT NULL,
+    [lastchanged] datetime NULL DEFAULT GETDATE(),
+    PRIMARY KEY ([Trackercode])
+)
+GO
+
+CREATE TABLE [dbo].[tblPOTSModem] (
+    [AssetID] int NOT NULL,
+    [lastchanged] datetime NULL DEFAULT GETDATE(),
+    [AttachedTo] nvarchar(max) NULL,
+    [Caption] nvarchar(max) NULL,
+    [CountrySelected] nvarchar(max) NULL,
+    [DeviceType] nvarchar(max) NULL,
+    [MaxBaudRateToPhone] nvarchar(max) NULL,
+    [MaxBaudRateToSerialPort] nvarchar(max) NULL,
+    [ProviderName] nvarchar(max) NULL,
+    [POTSModemID] int IDENTITY(1,1) NOT NULL,
+    PRIMARY KEY ([POTSModemID])
+)
+GO
+
+CREATE TABLE [dbo].[tblPOTSModemhist] (
+    [Trackercode] int IDENTITY(1,1) NOT NULL,
+    [lastchanged] datetime NULL DEFAULT GETDATE(),
+    PRIMARY KEY ([Trackercode])
+)
+GO
+
+CREATE TABLE [dbo].[tblPowershellResultLastscan] (
+    [Lasttime] datetime NULL,
+    [Scantime] decimal(18,2) NULL,
+    [PowershellDefinitionId] int NULL,
+    [AssetId] int NULL
+)
+GO
+
+CREATE TABLE [dbo].[tblPrinters] (
+    [AssetID] int NOT NULL,
+    [lastchanged] datetime NULL DEFAULT GETDATE(),
+    [Capabilitydescriptions] nvarchar(max) NULL,
+    [Caption] nvarchar(max) NULL,
+    [Horizontalresolution] nvarchar(max) NULL,
+    [Location] nvarchar(max) NULL,
+    [Portname] nvarchar(max) NULL,
+    [Printjobdatatype] nvarchar(max) NULL,
+    [Printprocessor] nvarchar(max) NULL,
+    [Sharename] nvarchar(max) NULL,
+    [Status] nvarchar(max) NULL,
+    [verticalresolution] nvarchar(max) NULL,
+    [Comment] nvarchar(max) NULL,
+    [EnableBIDI] nvarchar(max) NULL,
+    [Local] nvarchar(max) NULL,
+    [Network] nvarchar(max) NULL,
+    [PrintersID] int IDENTITY(1,1) NOT NULL,
+    PRIMARY KEY ([PrintersID])
+)
+GO
+
+CREATE TABLE [dbo].[tblPrintershist] (
+    [Trackercode] int IDENTITY(1,1) NOT NULL,
+    [lastchanged] datetime NULL DEFAULT GETDATE(),
+    PRIMARY KEY ([Trackercode])
+)
+GO
+
+CREATE TABLE [dbo].[tblProcesses] (
+    [AssetID] int NOT NULL,
+    [lastchanged] datetime NULL DEFAULT GETDATE(),
+    [Caption] nvarchar(max) NULL,
+    [ExecutablePath] nvarchar(max) NULL,
+    [Threadcount] nvarchar(max) NULL,
+    [Priority] int NULL,
+    [ProcessesID] int IDENTITY(1,1) NOT NULL,
+    PRIMARY KEY ([ProcessesID])
+)
+GO
+
+CREATE TABLE [dbo].[tblPROCESSORhist] (
+    [Trackercode] int IDENTITY(1,1) NOT NULL,
+    [lastchanged] datetime NULL DEFAULT GETDATE(),
+    PRIMARY KEY ([Trackercode])
+)
+GO
+
+CREATE TABLE [dbo].[tblProxy] (
+    [AssetID] int NOT NULL,
+    [lastchanged] datetime NULL DEFAULT GETDATE(),
+    [Proxyportnumber] nvarchar(max) NULL,
+    [Proxyserver] nvarchar(max) NULL,
+    [ProxyID] int IDENTITY(1,1) NOT NULL,
+    PRIMARY KEY ([ProxyID])
+)
+GO
+
+CREATE TABLE [dbo].[tblQuickFixEngineeringhist] (
+    [AssetID] int NULL,
+    [Action] int NULL,
+    [QFEID] int NULL,
+    [Trackercode] int IDENTITY(1,1) NOT NULL,
+    [lastchanged] datetime NULL DEFAULT GETDATE(),
+    PRIMARY KEY ([Trackercode])
+)
+GO
+
+CREATE TABLE [dbo].[tblQuickFixEngineeringInstalledBy] (
+    [installedbyID] int NULL,
+    [installedby] nvarchar(max) NULL
+)
+GO
+
+CREATE TABLE [dbo].[tblQuickFixEngineeringuni] (
+    [Description] nvarchar(max) NULL,
+    [HotFixID] nvarchar(max) NULL,
+    [QFEID] int NULL,
+    [hash] nvarchar(max) NULL,
+    [FixComments] nvarchar(max) NULL,
+    [ServicePackInEffect] nvarchar(max) NULL
+)
+GO
+
+CREATE TABLE [dbo].[tblregistry] (
+    [AssetID] int NULL
+)
+GO
+
+CREATE TABLE [dbo].[tblScanHistory] (
+    [AssetId] int NULL,
+    [LsServerNo] nvarchar(max) NULL,
+    [ScanType] int NULL,
+    [ScanTypeDescription] nvarchar(max) NULL,
+    [ScanDate] datetime NULL,
+    [ScanHistoryId] int NOT NULL,
+    PRIMARY KEY ([ScanHistoryId])
+)
+GO
+
+CREATE TABLE [dbo].[tblScanningTargets] (
+    [IPTargetId] int IDENTITY(1,1) NOT NULL,
+    [IPStart] varchar(50) NOT NULL,
+    [IPEnd] varchar(50) NOT NULL,
+    [Enabled] bit NOT NULL,
+    [PingTimeout] int NOT NULL,
+    [IPiWindows] bit NOT NULL,
+    [DontPingTarget] bit NOT NULL,
+    [Day1] bit NOT NULL,
+    [Day2] bit NOT NULL,
+    [Day3] bit NOT NULL,
+    [Day4] bit NOT NULL,
+    [Day5] bit NOT NULL,
+    [Day6] bit NOT NULL,
+    [Day7] bit NOT NULL,
+    [Time1] datetime NOT NULL,
+    [Time2] datetime NOT NULL,
+    [Time3] datetime NOT NULL,
+    [Time4] datetime NOT NULL,
+    [Time5] datetime NOT NULL,
+    [Time6] datetime NOT NULL,
+    [Time7] datetime NOT NULL,
+    [LastIPScan] datetime NULL,
+    [NoSsh] bit NOT NULL,
+    [Recurring] bit NOT NULL,
+    [Minutes] bit NOT NULL,
+    [WaitTime] int NOT NULL,
+    [SSHPort] int NULL,
+    [SavePingedIP] bit NOT NULL,
+    [IPIgnoreKnownWindows] bit NOT NULL,
+    [Description] nvarchar(1000) NULL,
+    [SipPort] int NOT NULL,
+    [ScanNow] bit NOT NULL,
+    [CloudAgentId] nvarchar(128) NULL,
+    [ServerName] int NOT NULL,
+    PRIMARY KEY ([IPTargetId])
+)
+GO
+
+CREATE TABLE [dbo].[tblSccmAsset] (
+    [LastScanDate] datetime NULL,
+    [AssetID] int NULL,
+    [SccmAssetId] int IDENTITY(1,1) NOT NULL,
+    PRIMARY KEY ([SccmAssetId])
+)
+GO
+
+CREATE TABLE [dbo].[tblSCSIController] (
+    [AssetID] int NOT NULL,
+    [lastchanged] datetime NULL DEFAULT GETDATE(),
+    [Availability] nvarchar(max) NULL,
+    [Caption] nvarchar(max) NULL,
+    [Manufacturer] nvarchar(max) NULL,
+    [ProtocolSupported] nvarchar(max) NULL,
+    [SCSIControllerID] int IDENTITY(1,1) NOT NULL,
+    PRIMARY KEY ([SCSIControllerID])
+)
+GO
+
+CREATE TABLE [dbo].[tblScsicontrollerhist] (
+    [Trackercode] int IDENTITY(1,1) NOT NULL,
+    [lastchanged] datetime NULL DEFAULT GETDATE(),
+    PRIMARY KEY ([Trackercode])
+)
+GO
+
+CREATE TABLE [dbo].[tblSerialPort] (
+    [AssetID] int NOT NULL,
+    [lastchanged] datetime NULL DEFAULT GETDATE(),
+    [Availability] nvarchar(max) NULL,
+    [Binary] nvarchar(max) NULL,
+    [DeviceID] nvarchar(max) NULL,
+    [MaxBaudRate] nvarchar(max) NULL,
+    [MaximumInputBufferSize] nvarchar(max) NULL,
+    [MaximumOutputBufferSize] nvarchar(max) NULL,
+    [OSAutoDiscovered] nvarchar(max) NULL,
+    [ProviderType] nvarchar(max) NULL,
+    [SerialPortID] int IDENTITY(1,1) NOT NULL,
+    PRIMARY KEY ([SerialPortID])
+)
+GO
+
+CREATE TABLE [dbo].[tblSerialPorthist] (
+    [Trackercode] int IDENTITY(1,1) NOT NULL,
+    [lastchanged] datetime NULL DEFAULT GETDATE(),
+    PRIMARY KEY ([Trackercode])
+)
+GO
+
+CREATE TABLE [dbo].[tblservicesuni] (
+    [ServiceuniqueID] int NULL,
+    [hash] nvarchar(max) NULL,
+    [Caption] nvarchar(max) NULL,
+    [Name] nvarchar(max) NULL,
+    [Pathname] varchar(max) NULL,
+    [startname] nvarchar(max) NULL
+)
+GO
+
+CREATE TABLE [dbo].[tblShares] (
+    [ShareUniqueID] int NULL,
+    [AssetId] int NULL
+)
+GO
+
+CREATE TABLE [dbo].[tblSharesHist] (
+    [AssetID] int NULL,
+    [Lastchanged] datetime NULL DEFAULT GETDATE(),
+    [Action] int NULL,
+    [ShareUniqueID] int NULL,
+    [Trackercode] int IDENTITY(1,1) NOT NULL,
+    PRIMARY KEY ([Trackercode])
+)
+GO
+
+CREATE TABLE [dbo].[tblSharesUni] (
+    [Caption] nvarchar(max) NULL,
+    [Name] nvarchar(max) NULL,
+    [Path] nvarchar(max) NULL,
+    [Type] nvarchar(max) NULL,
+    [ShareUniqueID] int NULL,
+    [hash] nvarchar(max) NULL
+)
+GO
+
+CREATE TABLE [dbo].[tblSnapshot] (
+    [snapshotId] int IDENTITY(1,1) NOT NULL,
+    [InternalKey] nvarchar(256) NULL,
+    [name] nvarchar(255) NOT NULL,
+    [createTime] datetime NOT NULL,
+    PRIMARY KEY ([snapshotId])
+)
+GO
+
+CREATE TABLE [dbo].[tblSNMPAssetMac] (
+    [Assetid] int NULL
+)
+GO
+
+CREATE TABLE [dbo].[tblSNMPInfo] (
+    [Assetid] int NULL,
+    [IfIPAddress] nvarchar(max) NULL,
+    [IfMask] nvarchar(max) NULL,
+    [IfMacaddress] nvarchar(max) NULL
+)
+GO
+
+CREATE TABLE [dbo].[tblSoftwareHist] (
+    [AssetID] int NULL,
+    [softwareVersion] nvarchar(max) NULL,
+    [Installdate] datetime NULL,
+    [Action] int NULL,
+    [softid] int NULL,
+    [Trackercode] int IDENTITY(1,1) NOT NULL,
+    [lastchanged] datetime NULL DEFAULT GETDATE(),
+    PRIMARY KEY ([Trackercode])
+)
+GO
+
+CREATE TABLE [dbo].[tblsoftwareuni] (
+    [softwarename] nvarchar(max) NULL,
+    [SoftwarePublisher] nvarchar(max) NULL,
+    [SoftID] int NULL,
+    [approved] int NULL,
+    [ostype] nvarchar(max) NULL
+)
+GO
+
+CREATE TABLE [dbo].[tblSoundDevice] (
+    [AssetID] int NOT NULL,
+    [lastchanged] datetime NULL DEFAULT GETDATE(),
+    [Caption] nvarchar(max) NULL,
+    [Manufacturer] nvarchar(max) NULL,
+    [SoundDeviceID] int IDENTITY(1,1) NOT NULL,
+    PRIMARY KEY ([SoundDeviceID])
+)
+GO
+
+CREATE TABLE [dbo].[tblSoundDevicehist] (
+    [Trackercode] int IDENTITY(1,1) NOT NULL,
+    [lastchanged] datetime NULL DEFAULT GETDATE(),
+    PRIMARY KEY ([Trackercode])
+)
+GO
+
+CREATE TABLE [dbo].[tblSQLClusters] (
+    [id] int IDENTITY(1,1) NOT NULL,
+    [name] nvarchar(255) NOT NULL,
+    PRIMARY KEY ([id])
+)
+GO
+
+CREATE TABLE [dbo].[tblstate] (
+    [Statename] nvarchar(max) NULL,
+    [State] nvarchar(max) NULL
+)
+GO
+
+CREATE TABLE [dbo].[tblstorage] (
+    [name] nvarchar(max) NULL,
+    [storageid] int IDENTITY(1,1) NOT NULL,
+    [siteid] int NULL,
+    PRIMARY KEY ([storageid])
+)
+GO
+
+CREATE TABLE [dbo].[tblSystemEnclosure] (
+    [AssetID] int NOT NULL,
+    [lastchanged] datetime NULL DEFAULT GETDATE(),
+    [ChassisTypes] nvarchar(max) NULL,
+    [LockPresent] nvarchar(max) NULL,
+    [Manufacturer] nvarchar(max) NULL,
+    [SecurityStatus] nvarchar(max) NULL,
+    [SerialNumber] nvarchar(max) NULL,
+    [SMBIOSAssetTag] nvarchar(max) NULL,
+    [Version] nvarchar(max) NULL,
+    [SystemEnclosureID] int IDENTITY(1,1) NOT NULL,
+    PRIMARY KEY ([SystemEnclosureID])
+)
+GO
+
+CREATE TABLE [dbo].[tblSystemEnclosurehist] (
+    [Trackercode] int IDENTITY(1,1) NOT NULL,
+    [lastchanged] datetime NULL DEFAULT GETDATE(),
+    PRIMARY KEY ([Trackercode])
+)
+GO
+
+CREATE TABLE [dbo].[tblSystemUpdate] (
+    [Config] int NOT NULL,
+    [Credentials] datetime NULL,
+    [License] datetime NULL,
+    [WaitTime] datetime NULL,
+    [Files] datetime NULL,
+    [Registry] datetime NULL,
+    [ProductKeys] datetime NULL,
+    [EventsIgnore] datetime NULL,
+    [EventAlert] datetime NULL,
+    [Mail] datetime NULL,
+    [EventScan] datetime NULL,
+    [Proxy] datetime NOT NULL,
+    [MacBlacklist] datetime NULL,
+    [ManufacturerTranslation] datetime NULL,
+    [IpExclusions] datetime NOT NULL,
+    [RenamedComputerDetection] datetime NOT NULL,
+    [Deployment] datetime NOT NULL,
+    [AssetTypeExclusions] datetime NOT NULL,
+    [DomainExclusions] datetime NULL,
+    [ScanHistory] datetime NOT NULL,
+    [DomainUserScanning] datetime NOT NULL,
+    [ScheduledComputerScanning] datetime NOT NULL,
+    [AssetGroups] datetime NULL,
+    [AsDomains] datetime NULL,
+    [AsOu] datetime NULL,
+    [AssetGroupScan] datetime NULL,
+    [AsWorkgroups] datetime NULL,
+    [DoNotScan] datetime NULL,
+    [IpScanRanges] datetime NULL,
+    [LogSchedule] datetime NULL,
+    [MacVendor] datetime NULL,
+    [OidLookup] datetime NULL,
+    [VendorOid] datetime NULL,
+    [AsServers] datetime NULL,
+    [TsysConfig] datetime NULL,
+    [DomainControllers] datetime NULL,
+    [AsSites] datetime NULL,
+    [ModelTranslation] datetime NULL,
+    [SerialTranslation] datetime NULL,
+    [SystemSkuTranslation] datetime NULL,
+    [HelpDeskMailConfig] datetime NOT NULL,
+    [IpLocations] datetime NULL,
+    [OutgoingEmailTemplates] datetime NULL,
+    [AgentOptions] datetime NULL,
+    [HelpdeskConfig] datetime NULL,
+    [HelpDeskMailFilterConfig] datetime NOT NULL,
+    [HelpDeskFooterAttachmentsConfig] datetime NOT NULL,
+    [LsAgentAsset] datetime NULL,
+    [LsAgentGroup] datetime NULL,
+    [LsAgentUrl] datetime NULL,
+    [LsAgentScanOption] datetime NULL,
+    [LsAgentServerConfig] datetime NULL,
+    [LsAgentConfiguration] datetime NULL,
+    [OidTargets] datetime NULL,
+    [PowerShellDefinition] datetime NULL,
+    [AwsScanningRegions] datetime NULL,
+    [Office365ScanningTargets] datetime NULL,
+    [AzureScanningTargets] datetime NULL,
+    [IntuneScanningTargets] datetime NULL,
+    [PerformanceCounterScanningTargets] datetime NULL,
+    [CloudConfig] datetime NULL,
+    [ChromeOsScanningTargets] datetime NULL,
+    [AirWatchScanningTargets] datetime NULL,
+    [SccmScanningTargets] datetime NULL,
+    [AssetRadarInterfaces] datetime NULL,
+    PRIMARY KEY ([Config])
+)
+GO
+
+CREATE TABLE [dbo].[tblTapeDrive] (
+    [AssetID] int NOT NULL,
+    [lastchanged] datetime NULL DEFAULT GETDATE(),
+    [Availability] nvarchar(max) NULL,
+    [Capabilities] nvarchar(max) NULL,
+    [Caption] nvarchar(max) NULL,
+    [Compression] nvarchar(max) NULL,
+    [DefaultBlockSize] nvarchar(max) NULL,
+    [DeviceID] nvarchar(max) NULL,
+    [Manufacturer] nvarchar(max) NULL,
+    [MaxBlockSize] nvarchar(max) NULL,
+    [MaxMediaSize] nvarchar(max) NULL,
+    [MaxPartitionCount] nvarchar(max) NULL,
+    [MediaType] nvarchar(max) NULL,
+    [MinBlockSize] nvarchar(max) NULL,
+    [NeedsCleaning] nvarchar(max) NULL,
+    [NumberOfMediaSupported] nvarchar(max) NULL,
+    [Padding] nvarchar(max) NULL,
+    [TapeDriveID] int IDENTITY(1,1) NOT NULL,
+    PRIMARY KEY ([TapeDriveID])
+)
+GO
+
+CREATE TABLE [dbo].[tblTapeDrivehist] (
+    [Trackercode] int IDENTITY(1,1) NOT NULL,
+    [lastchanged] datetime NULL DEFAULT GETDATE(),
+    PRIMARY KEY ([Trackercode])
+)
+GO
+
+CREATE TABLE [dbo].[tblTpm] (
+    [AssetID] int NOT NULL,
+    [lastchanged] datetime NULL DEFAULT GETDATE(),
+    [TpmID] int IDENTITY(1,1) NOT NULL,
+    PRIMARY KEY ([TpmID])
+)
+GO
+
+CREATE TABLE [dbo].[tblUps] (
+    [AssetID] int NULL
+)
+GO
+
+CREATE TABLE [dbo].[tblUptime] (
+    [EventTime] datetime NULL,
+    [AssetID] int NOT NULL,
+    [lastchanged] datetime NULL DEFAULT GETDATE(),
+    [EventType] nvarchar(max) NULL,
+    [UptimeID] int NOT NULL,
+    PRIMARY KEY ([UptimeID])
+)
+GO
+
+CREATE TABLE [dbo].[tblUSBController] (
+    [AssetID] int NOT NULL,
+    [lastchanged] datetime NULL DEFAULT GETDATE(),
+    [Caption] nvarchar(max) NULL,
+    [Manufacturer] nvarchar(max) NULL,
+    [ProtocolSupported] nvarchar(max) NULL,
+    [USBControllerID] int IDENTITY(1,1) NOT NULL,
+    PRIMARY KEY ([USBControllerID])
+)
+GO
+
+CREATE TABLE [dbo].[tblUSBControllerhist] (
+    [Trackercode] int IDENTITY(1,1) NOT NULL,
+    [lastchanged] datetime NULL DEFAULT GETDATE(),
+    PRIMARY KEY ([Trackercode])
+)
+GO
+
+CREATE TABLE [dbo].[tblUSBDevices] (
+    [AssetID] int NULL
+)
+GO
+
+CREATE TABLE [dbo].[tblUsers] (
+    [AssetID] int NOT NULL,
+    [lastchanged] datetime NULL DEFAULT GETDATE(),
+    [Accounttype] nvarchar(max) NULL,
+    [Disabled] nvarchar(max) NULL,
+    [Fullname] nvarchar(max) NULL,
+    [Lockout] nvarchar(max) NULL,
+    [Name] nvarchar(max) NULL,
+    [PasswordChangeable] nvarchar(max) NULL,
+    [PasswordExpires] nvarchar(max) NULL,
+    [PasswordRequired] nvarchar(max) NULL,
+    [SID] nvarchar(max) NULL,
+    [Status] nvarchar(max) NULL,
+    [UsersID] int IDENTITY(1,1) NOT NULL,
+    PRIMARY KEY ([UsersID])
+)
+GO
+
+CREATE TABLE [dbo].[tblUsersInGroup] (
+    [AssetID] int NULL
+)
+GO
+
+CREATE TABLE [dbo].[tblusersingrouphist] (
+    [trackercode] int IDENTITY(1,1) NOT NULL,
+    [lastchanged] datetime NULL DEFAULT GETDATE(),
+    PRIMARY KEY ([trackercode])
+)
+GO
+
+CREATE TABLE [dbo].[tblVcenter] (
+    [VCenterId] int IDENTITY(1,1) NOT NULL,
+    [assetId] int NOT NULL,
+    PRIMARY KEY ([VCenterId])
+)
+GO
+
+CREATE TABLE [dbo].[tblVideoController] (
+    [AssetID] int NOT NULL,
+    [lastchanged] datetime NULL DEFAULT GETDATE(),
+    [AdapterCompatibility] nvarchar(max) NULL,
+    [AdapterRAM] nvarchar(max) NULL,
+    [Availability] nvarchar(max) NULL,
+    [Caption] nvarchar(max) NULL,
+    [CurrentBitsPerPixel] nvarchar(max) NULL,
+    [CurrentHorizontalResolution] nvarchar(max) NULL,
+    [CurrentNumberOfColors] nvarchar(max) NULL,
+    [CurrentRefreshRate] nvarchar(max) NULL,
+    [CurrentScanMode] nvarchar(max) NULL,
+    [CurrentVerticalResolution] nvarchar(max) NULL,
+    [DeviceID] nvarchar(max) NULL,
+    [DeviceSpecificPens] nvarchar(max) NULL,
+    [DriverVersion] nvarchar(max) NULL,
+    [MaxRefreshRate] nvarchar(max) NULL,
+    [MinRefreshRate] nvarchar(max) NULL,
+    [Monochrome] nvarchar(max) NULL,
+    [NumberOfColorPlanes] nvarchar(max) NULL,
+    [VideoArchitecture] nvarchar(max) NULL,
+    [VideoMemoryType] nvarchar(max) NULL,
+    [VideoModeDescription] nvarchar(max) NULL,
+    [VideoControllerID] int IDENTITY(1,1) NOT NULL,
+    PRIMARY KEY ([VideoControllerID])
+)
+GO
+
+CREATE TABLE [dbo].[tblVideoControllerhist] (
+    [Trackercode] int IDENTITY(1,1) NOT NULL,
+    [lastchanged] datetime NULL DEFAULT GETDATE(),
+    PRIMARY KEY ([Trackercode])
+)
+GO
+
+CREATE TABLE [dbo].[tblVmwareDatacenters] (
+    [DatacenterID] int NULL,
+    [VcenterID] int NULL
+)
+GO
+
+CREATE TABLE [dbo].[tblVmwareDatastoreClusters] (
+    [DatastoreClusterID] int NULL
+)
+GO
+
+CREATE TABLE [dbo].[tblVmwareDatastores] (
+    [DatastoreID] int NULL,
+    [HostID] int NULL,
+    [Accessible] nvarchar(max) NULL
+)
+GO
+
+CREATE TABLE [dbo].[tblVmwareDisk] (
+    [vmwareDiskId] bigint IDENTITY(1,1) NOT NULL,
+    [assetId] int NULL,
+    [DatastoreId] int NOT NULL,
+    [name] nvarchar(255) NULL,
+    [url] nvarchar(1024) NULL,
+    [totalSpace] bigint NULL,
+    [freeSpace] bigint NULL,
+    [DiskID] int NOT NULL,
+    PRIMARY KEY ([vmwareDiskId])
+)
+GO
+
+CREATE TABLE [dbo].[tblVmwareGuest] (
+    [GuestID] int NULL,
+    [AssetID] int NULL,
+    [Name] nvarchar(max) NULL,
+    [lastchanged] datetime NULL DEFAULT GETDATE(),
+    [Memory] int NULL,
+    [HostID] int NULL,
+    [MacAddress] nvarchar(max) NULL,
+    [AssetType] int NULL
+)
+GO
+
+CREATE TABLE [dbo].[tblVmwareGuestNetwork] (
+    [GuestId] int NULL,
+    [GuestNetworkID] int NULL,
+    [MacAddress] nvarchar(max) NULL
+)
+GO
+
+CREATE TABLE [dbo].[tblVmwareGuestSnapShots] (
+    [GuestId] int NULL
+)
+GO
+
+CREATE TABLE [dbo].[tblVmwareInfo] (
+    [VmwareID] int NULL,
+    [AssetID] int NULL,
+    [Version] nvarchar(max) NULL,
+    [AssetType] int NULL
+)
+GO
+
+CREATE TABLE [dbo].[tblVmwareNetwork] (
+    [AssetId] int NULL,
+    [HostID] int NULL,
+    [NetworkType] int NULL,
+    [IPAddress] nvarchar(max) NULL,
+    [Subnet] nvarchar(max) NULL,
+    [MAC] nvarchar(max) NULL,
+    [NetworkId] int NOT NULL,
+    PRIMARY KEY ([NetworkId])
+)
+GO
+
+CREATE TABLE [dbo].[tblVmwareProductInfo] (
+    [HostID] int NULL,
+    [VcenterID] int NULL
+)
+GO
+
+CREATE TABLE [dbo].[tblVmwareVcenters] (
+    [VcenterID] int NULL,
+    [AssetID] int NULL
+)
+GO
+
+CREATE TABLE [dbo].[tblVolume] (
+    [AssetID] int NOT NULL,
+    [lastchanged] datetime NULL DEFAULT GETDATE(),
+    [Automount] nvarchar(max) NULL,
+    [BlockSize] nvarchar(max) NULL,
+    [Capacity] float NULL,
+    [Compressed] nvarchar(max) NULL,
+    [DeviceID] nvarchar(max) NULL,
+    [DirtyBitSet] nvarchar(max) NULL,
+    [DriveLetter] nvarchar(max) NULL,
+    [DriveType] nvarchar(max) NULL,
+    [ErrorCleared] nvarchar(max) NULL,
+    [ErrorDescription] nvarchar(max) NULL,
+    [ErrorMethodology] nvarchar(max) NULL,
+    [FileSystem] nvarchar(max) NULL,
+    [FreeSpace] bigint NULL,
+    [IndexingEnabled] nvarchar(max) NULL,
+    [Label] nvarchar(max) NULL,
+    [Name] nvarchar(max) NULL,
+    [PageFilePresent] nvarchar(max) NULL,
+    [SupportsDiskQuotas] nvarchar(max) NULL,
+    [SupportsFileBasedCompression] nvarchar(max) NULL,
+    [VolumeID] int IDENTITY(1,1) NOT NULL,
+    PRIMARY KEY ([VolumeID])
+)
+GO
+
+CREATE TABLE [dbo].[tblWarranty] (
+    [AssetID] int NULL,
+    [LastWarrantyTry] datetime NULL,
+    [Error] nvarchar(max) NULL,
+    [WarrantyId] int IDENTITY(1,1) NOT NULL,
+    [LastWarrantySuccess] datetime NULL,
+    [ForceUpdate] bit NULL DEFAULT 0,
+    PRIMARY KEY ([WarrantyId])
+)
+GO
+
+CREATE TABLE [dbo].[tblWarrantyDetails] (
+    [WarrantyId] int NULL
+)
+GO
+
+CREATE TABLE [dbo].[tblWindowsClusterLog] (
+    [EventMessageId] int NULL
+)
+GO
+
+CREATE TABLE [dbo].[tblWindowsClusterNode] (
+    [AssetId] int NULL,
+    [WindowsClusterId] int NULL
+)
+GO
+
+CREATE TABLE [dbo].[tblWinSAT] (
+    [AssetID] int NOT NULL,
+    [lastchanged] datetime NULL DEFAULT GETDATE(),
+    [WinSATID] int IDENTITY(1,1) NOT NULL,
+    PRIMARY KEY ([WinSATID])
+)
+GO
+
+CREATE TABLE [dbo].[Team] (
+    [id] int NULL
+)
+GO
+
+CREATE TABLE [dbo].[TeamMembers] (
+    [teamid] int NULL,
+    [username] nvarchar(max) NULL
+)
+GO
+
+CREATE TABLE [dbo].[Teams] (
+    [id] int NULL,
+    [name] nvarchar(max) NULL
+)
+GO
+
+CREATE TABLE [dbo].[TgrpMenuitems] (
+    [ID] int NULL,
+    [groupname] nvarchar(max) NULL,
+    [menuitem] nvarchar(max) NULL,
+    [orderno] nvarchar(max) NULL
+)
+GO
+
+CREATE TABLE [dbo].[ticket] (
+    [ticket_id] int NULL,
+    [subject] nvarchar(max) NULL,
+    [ticket_type_id] int NULL,
+    [ticket_state_id] int NULL,
+    [ticket_date_modified] datetime NULL
+)
+GO
+
+CREATE TABLE [dbo].[ticket_notes] (
+    [ticket_note_ticket_id] int NULL,
+    [ticket_note_agent_id] int NULL,
+    [ticket_note_date] datetime NULL,
+    [ticket_note] nvarchar(max) NULL,
+    [ticket_note_source] nvarchar(max) NULL,
+    [ticket_notes_type] int NULL,
+    [ticket_note_date_utc] datetime NULL,
+    [ticket_note_type_id] int NULL,
+    [ticket_note_type] int NULL,
+    [htmlnote] nvarchar(max) NULL,
+    [ticket_note_message_id] int NULL
+)
+GO
+
+CREATE TABLE [dbo].[ticket_resources] (
+    [looselinkedfieldid] int NULL,
+    [ticket_id] int NULL,
+    [linkedfieldid] int NULL,
+    [ticket_linked_a_ticketstate_id] int NULL
+)
+GO
+
+CREATE TABLE [dbo].[Tickets] (
+    [StateId] int NULL,
+    [TypeId] int NULL,
+    [Priority] int NULL,
+    [TeamId] int NULL,
+    [AgentId] nvarchar(max) NULL,
+    [AgentId2] nvarchar(max) NULL,
+    [TicketId] int NULL,
+    [Changed] datetime NULL,
+    [DateUnread] datetime NULL
+)
+GO
+
+CREATE TABLE [dbo].[TicketState] (
+    [ind] nvarchar(max) NULL,
+    [id] int NULL,
+    [name] nvarchar(max) NULL,
+    [autoclosestates] nvarchar(max) NULL,
+    [builtin] bit NULL DEFAULT 0,
+    [autoreplystates] nvarchar(max) NULL
+)
+GO
+
+CREATE TABLE [dbo].[tickettype] (
+    [type] nvarchar(max) NULL,
+    [id] int NULL,
+    [name] nvarchar(max) NULL,
+    [autoclosetypes] nvarchar(max) NULL,
+    [builtin] bit NULL DEFAULT 0,
+    [autoreplytypes] nvarchar(max) NULL,
+    [colour] nvarchar(max) NULL
+)
+GO
+
+CREATE TABLE [dbo].[TipLocation] (
+    [IPstartNum] nvarchar(max) NULL,
+    [IPendNum] nvarchar(max) NULL,
+    [location] nvarchar(max) NULL,
+    [rangeName] nvarchar(max) NULL,
+    [rangeDescription] nvarchar(max) NULL,
+    [allowDhcpAssetCreation] nvarchar(max) NULL,
+    [enabled] bit NULL DEFAULT 0
+)
+GO
+
+CREATE TABLE [dbo].[tLecCloudPrerequisitesCheck] (
+    [LecCloudPrerequisitesCheckId] int IDENTITY(1,1) NOT NULL,
+    [ServerName] nvarchar(60) NOT NULL,
+    [HasServiceTls1Dot2] int NOT NULL,
+    [HasServiceInternetAccess] int NOT NULL,
+    PRIMARY KEY ([LecCloudPrerequisitesCheckId])
+)
+GO
+
+CREATE TABLE [dbo].[tLecScanningQueue] (
+    [LecScanningQueueId] bigint IDENTITY(1,1) NOT NULL,
+    [Target] nvarchar(150) NOT NULL,
+    [ScanServer] nvarchar(60) NOT NULL,
+    [Priority] bit NOT NULL,
+    [ScanType] int NOT NULL,
+    [IpAddress] nvarchar(50) NULL,
+    PRIMARY KEY ([LecScanningQueueId])
+)
+GO
+
+CREATE TABLE [dbo].[tLinux] (
+    [LinuxId] int IDENTITY(1,1) NOT NULL,
+    [AssetId] int NOT NULL,
+    [OsRelease] nvarchar(150) NULL,
+    [LastChanged] datetime NOT NULL,
+    PRIMARY KEY ([LinuxId])
+)
+GO
+
+CREATE TABLE [dbo].[tLinuxSw] (
+    [LinuxSwId] int IDENTITY(1,1) NOT NULL,
+    [AssetId] int NOT NULL,
+    [SoftwareUniId] int NOT NULL,
+    [Version] nvarchar(50) NULL,
+    [ReleaseV] nvarchar(50) NULL,
+    [Architecture] nvarchar(255) NULL,
+    [Desired] nvarchar(20) NULL,
+    [Status] nvarchar(20) NULL,
+    [Error] nvarchar(20) NULL,
+    [InstallDate] nvarchar(100) NULL,
+    [LastChanged] datetime NOT NULL,
+    PRIMARY KEY ([LinuxSwId])
+)
+GO
+
+CREATE TABLE [dbo].[TpackageExecution] (
+    [ID] int NULL,
+    [status] bit NULL DEFAULT 0,
+    [deployServer] nvarchar(max) NULL,
+    [startDate] datetime2 NULL,
+    [packageScheduleId] int NULL,
+    [endDate] datetime2 NULL
+)
+GO
+
+CREATE TABLE [dbo].[TpackageSchedule] (
+    [ID] int NULL,
+    [status] int NULL,
+    [deployServer] nvarchar(max) NULL,
+    [startDate] datetime2 NULL
+)
+GO
+
+CREATE TABLE [dbo].[ts_global_asset] (
+    [ASSETID] int NULL,
+    [accountid] int NULL,
+    [INTERNETMAILADDRESS] nvarchar(max) NULL
+)
+GO
+
+CREATE TABLE [dbo].[TscanConfig] (
+    [installationMode] int NULL,
+    [cloudConfigurationCount] nvarchar(max) NULL,
+    [value] nvarchar(max) NULL,
+    [key] nvarchar(max) NULL
+)
+GO
+
+CREATE TABLE [dbo].[TscanCurrentList] (
+    [scanServer] nvarchar(max) NULL
+)
+GO
+
+CREATE TABLE [dbo].[TscanningErrorsService] (
+    [errorType] int NOT NULL,
+    [message] nvarchar(max) NULL,
+    [scanServer] nvarchar(300) NULL,
+    [ErrorId] int NOT NULL,
+    [Errormsg] nvarchar(4000) NULL
+)
+GO
+
+CREATE TABLE [dbo].[TscanQueue] (
+    [scanServer] nvarchar(max) NULL,
+    [ralvoRix] nvarchar(max) NULL
+)
+GO
+
+CREATE TABLE [dbo].[TscanQueueADComputer] (
+    [scanServer] nvarchar(max) NULL,
+    [ralvoRix] nvarchar(max) NULL
+)
+GO
+
+CREATE TABLE [dbo].[Tstates] (
+    [State] nvarchar(max) NULL,
+    [Statename] nvarchar(max) NULL
+)
+GO
+
+CREATE TABLE [dbo].[tsys_AsServer] (
+    [LastRun] nvarchar(max) NULL,
+    [servername] nvarchar(max) NULL
+)
+GO
+
+CREATE TABLE [dbo].[Tsysactions] (
+    [Sortorder] int NULL
+)
+GO
+
+CREATE TABLE [dbo].[TsysADobject] (
+    [ID] int NULL,
+    [sAMAccountName] nvarchar(max) NULL,
+    [domain] nvarchar(max) NULL,
+    [type] nvarchar(max) NULL,
+    [emailAddress] int NULL,
+    [lastScanned] datetime NULL
+)
+GO
+
+CREATE TABLE [dbo].[TsysADrelation] (
+    [parentId] int NULL,
+    [childId] int NULL
+)
+GO
+
+CREATE TABLE [dbo].[tsysADSI] (
+    [ID] int NULL
+)
+GO
+
+CREATE TABLE [dbo].[tsysAdsischedule] (
+    [ADSIID] int NULL,
+    [LastScanned] datetime NULL,
+    [scantype] int NULL,
+    [Servername] nvarchar(max) NULL,
+    [ScanNow] bit NULL DEFAULT 0,
+    [ErrorText] nvarchar(max) NULL,
+    [scheduleid] int NULL
+)
+GO
+
+CREATE TABLE [dbo].[tsysAirWatch] (
+    [ID] int NULL
+)
+GO
+
+CREATE TABLE [dbo].[tsysAirWatchScanningTarget] (
+    [Lastscanned] datetime NULL,
+    [Servername] nvarchar(max) NULL
+)
+GO
+
+CREATE TABLE [dbo].[tsysAirWatchScanningTargetCredential] (
+    [scanningTargetID] int NOT NULL,
+    [CredentialScanningTargetId] int IDENTITY(1,1) NOT NULL,
+    [Credid] int NOT NULL,
+    [Priority] int NOT NULL,
+    PRIMARY KEY ([CredentialScanningTargetId])
+)
+GO
+
+CREATE TABLE [dbo].[tsysAlertSchedule] (
+    [LastRun] nvarchar(max) NULL,
+    [AlertScheduleId] int IDENTITY(1,1) NOT NULL,
+    [ScheduleId] int NULL,
+    PRIMARY KEY ([AlertScheduleId])
+)
+GO
+
+CREATE TABLE [dbo].[TsysAllowedAdmin] (
+    [IdDom] decimal(18,2) NULL,
+    [Domain] nvarchar(max) NULL,
+    [SamAccountName] nvarchar(max) NULL
+)
+GO
+
+CREATE TABLE [dbo].[TsysASassets] (
+    [adObjectId] int NULL,
+    [assetid] int NULL
+)
+GO
+
+CREATE TABLE [dbo].[tsysASDomains] (
+    [server] nvarchar(max) NULL,
+    [LastScanned] datetime NULL,
+    [Servername] nvarchar(max) NULL,
+    [ScanNow] bit NULL DEFAULT 0,
+    [ErrorText] nvarchar(max) NULL,
+    [DomainName] nvarchar(max) NULL
+)
+GO
+
+CREATE TABLE [dbo].[tsysASOU] (
+    [server] nvarchar(max) NULL
+)
+GO
+
+CREATE TABLE [dbo].[TsysasServer] (
+    [server] nvarchar(max) NULL,
+    [id] int NULL,
+    [isMailServer] bit NULL DEFAULT 0,
+    [serviceRunning] nvarchar(max) NULL,
+    [lastStart] nvarchar(max) NULL,
+    [lastResponse] nvarchar(max) NULL,
+    [isDomain] bit NULL DEFAULT 0,
+    [IPstart] nvarchar(max) NULL,
+    [IPend] nvarchar(max) NULL,
+    [currentUser] nvarchar(max) NULL,
+    [currentDomain] nvarchar(max) NULL,
+    [currentDnsDomain] nvarchar(max) NULL,
+    [serviceVersion] nvarchar(max) NULL,
+    [maxInstance] nvarchar(max) NULL,
+    [scheduledAdUsername] nvarchar(max) NULL,
+    [is64BitOs] nvarchar(max) NULL,
+    [enabled] bit NULL DEFAULT 0,
+    [concurrentThreads] int NULL,
+    [ipScanThreads] int NULL,
+    [maxDeploymentThreads] int NULL,
+    [assetRadarMode] int NULL,
+    [enableAssetRecognition] bit NULL DEFAULT 0,
+    [totalScans] float NULL
+)
+GO
+
+CREATE TABLE [dbo].[tsysAsServerAutoUpdate] (
+    [ScanServer] nvarchar(max) NULL
+)
+GO
+
+CREATE TABLE [dbo].[tsysASServers] (
+    [Servername] nvarchar(max) NULL,
+    [ConcurrentThreads] int NULL,
+    [Version] nvarchar(max) NULL,
+    [Servicelastpolled] nvarchar(max) NULL,
+    [IPscannow] bit NULL DEFAULT 0,
+    [EncryptionKeyHash] nvarchar(max) NULL,
+    [ProxyPassword] nvarchar(max) NULL,
+    [ProxyPasswordKeyHash] smallint NULL,
+    [proxyName] nvarchar(max) NULL
+)
+GO
+
+CREATE TABLE [dbo].[TsysAsServersUpdate] (
+    [lastUpdate] datetime NULL
+)
+GO
+
+CREATE TABLE [dbo].[tsysAssetGroupScan] (
+    [report] int NULL,
+    [server] nvarchar(max) NULL,
+    [LastAssetTypescan] nvarchar(max) NULL,
+    [Type] nvarchar(max) NULL,
+    [Servername] nvarchar(max) NULL,
+    [ScanNow] bit NULL DEFAULT 0,
+    [AssetGroupScanID] int IDENTITY(1,1) NOT NULL,
+    PRIMARY KEY ([AssetGroupScanID])
+)
+GO
+
+CREATE TABLE [dbo].[tsysAssetRelationTypes] (
+    [ReverseName] nvarchar(max) NULL,
+    [RelationTypeIcon10] nvarchar(max) NULL,
+    [RelationTypeID] int NULL,
+    [RelationTypeIcon16] nvarchar(max) NULL,
+    [Name] nvarchar(max) NULL
+)
+GO
+
+CREATE TABLE [dbo].[tsysAssetTypeExclude] (
+    [ServerName] nvarchar(max) NOT NULL,
+    [AssetExclusionReasonId] int NULL,
+    [Comment] nvarchar(max) NULL,
+    [AssetType] nvarchar(max) NULL,
+    [Id] int IDENTITY(1,1) NOT NULL,
+    [AssetTypeId] int NOT NULL,
+    [CloudId] nvarchar(max) NULL
+)
+GO
+
+CREATE TABLE [dbo].[tsysAssetTypes] (
+    [AssetTypeIcon48] nvarchar(250) NULL,
+    [AssetType] int NULL,
+    [AssetTypeIcon16] nvarchar(250) NULL,
+    [AssetTypename] nvarchar(100) NOT NULL,
+    [AssetTypeIcon10] nvarchar(250) NULL,
+    [Id] int NOT NULL,
+    [LastChanged] datetime NOT NULL DEFAULT GETDATE()
+)
+GO
+
+CREATE TABLE [dbo].[tsysAssetTypesExclude] (
+    [server] nvarchar(max) NULL
+)
+GO
+
+CREATE TABLE [dbo].[tsysASSites] (
+    [server] nvarchar(max) NULL
+)
+GO
+
+CREATE TABLE [dbo].[tsysASWorkgroups] (
+    [server] nvarchar(max) NULL,
+    [LastScanned] datetime NULL,
+    [Servername] nvarchar(max) NULL
+)
+GO
+
+CREATE TABLE [dbo].[tsysAutoUpdate] (
+    [Version] nvarchar(max) NULL
+)
+GO
+
+CREATE TABLE [dbo].[tsysAutoUpdateHistory] (
+    [Id] int NULL,
+    [ScanServer] nvarchar(max) NULL
+)
+GO
+
+CREATE TABLE [dbo].[tsysAwsScanningRegion] (
+    [ID] int NULL,
+    [Lastscanned] datetime NULL,
+    [Servername] nvarchar(max) NULL
+)
+GO
+
+CREATE TABLE [dbo].[tsysAwsScanningRegionCredential] (
+    [awsScannigRegionID] int NULL,
+    [credentialID] int NULL,
+    [CredentialScanningTargetId] int IDENTITY(1,1) NOT NULL,
+    [Credid] int NOT NULL,
+    [ScanningTargetId] int NOT NULL,
+    [Priority] int NOT NULL,
+    PRIMARY KEY ([CredentialScanningTargetId])
+)
+GO
+
+CREATE TABLE [dbo].[tsysAzureScanningTarget] (
+    [ID] int NULL,
+    [Lastscanned] datetime NULL,
+    [Servername] nvarchar(max) NULL
+)
+GO
+
+CREATE TABLE [dbo].[tsysAzureScanningTargetCredential] (
+    [azureScanningTargetID] int NULL,
+    [credentialID] int NULL,
+    [CredentialScanningTargetId] int IDENTITY(1,1) NOT NULL,
+    [Credid] int NOT NULL,
+    [ScanningTargetId] int NOT NULL,
+    [Priority] int NOT NULL,
+    PRIMARY KEY ([CredentialScanningTargetId])
+)
+GO
+
+CREATE TABLE [dbo].[tsysChromeOSScanningTarget] (
+    [LastScanned] datetime NULL,
+    [ServerName] nvarchar(max) NULL
+)
+GO
+
+CREATE TABLE [dbo].[tsysChromeOSScanningTargetCredential] (
+    [ID] int NULL,
+    [chromeOsScanningTargetID] int NULL,
+    [credentialID] int NULL,
+    [CredentialScanningTargetId] int IDENTITY(1,1) NOT NULL,
+    [Credid] int NOT NULL,
+    [ScanningTargetId] int NOT NULL,
+    [Priority] int NOT NULL,
+    PRIMARY KEY ([CredentialScanningTargetId])
+)
+GO
+
+CREATE TABLE [dbo].[tsysChromeOsVolume] (
+    [id] int IDENTITY(1,1) NOT NULL,
+    [chromeOsId] int NOT NULL,
+    [volumeId] nvarchar(100) NOT NULL,
+    [storageFree] bigint NULL,
+    [storageTotal] bigint NULL,
+    [lastChange] datetime NOT NULL,
+    PRIMARY KEY ([id])
+)
+GO
+
+CREATE TABLE [dbo].[tsysCitrixAppliance] (
+    [applianceId] int IDENTITY(1,1) NOT NULL,
+    [name] nvarchar(150) NOT NULL,
+    [description] nvarchar(150) NULL,
+    PRIMARY KEY ([applianceId])
+)
+GO
+
+CREATE TABLE [dbo].[tsysCitrixGuestExtra] (
+    [infoId] int IDENTITY(1,1) NOT NULL,
+    [guestId] int NOT NULL,
+    [infoTypeId] int NOT NULL,
+    [infoKey] nvarchar(150) NOT NULL,
+    [infoValue] nvarchar(150) NULL,
+    PRIMARY KEY ([infoId])
+)
+GO
+
+CREATE TABLE [dbo].[tsyscloudconfiguration] (
+    [ScanningServerName] nvarchar(max) NULL,
+    [CloudConfigurationId] int IDENTITY(1,1) NOT NULL,
+    [InstallKey] nvarchar(max) NULL,
+    [ClientKey] nvarchar(max) NULL,
+    PRIMARY KEY ([CloudConfigurationId])
+)
+GO
+
+CREATE TABLE [dbo].[tsysconfig] (
+    [showrolechanges] bit NOT NULL DEFAULT 0,
+    [LatestLspushVersion] nvarchar(max) NULL,
+    [LatestLsAgentClientVersion] nvarchar(max) NULL,
+    [LastUpdateCheck] datetime NOT NULL,
+    [WebsiteAccess] nvarchar(max) NULL,
+    [schemaversion] int NULL,
+    [ServerCurrentlyUpdating] nvarchar(max) NULL,
+    [Qrcodehostname] nvarchar(300) NULL,
+    [Config] nvarchar(50) NOT NULL,
+    [licensekey] nvarchar(2000) NULL,
+    [MultipleServersUseDefaultEncryptionKey] nvarchar(max) NULL,
+    [UseFileEncryption] nvarchar(max) NULL,
+    [DefaultSharePassword] nvarchar(max) NULL,
+    [DefaultShareKeyHash] nvarchar(max) NULL,
+    [assetstate] nvarchar(max) NULL,
+    [datefrom] nvarchar(8) NULL,
+    [dateto] nvarchar(8) NULL,
+    [wolcommand] nvarchar(500) NULL,
+    [wolremovepoint] bit NULL DEFAULT 0,
+    [actionpath] nvarchar(400) NULL,
+    [trialdateto] nvarchar(8) NULL,
+    [trialmode] bit NULL DEFAULT 0,
+    [firstrun] bit NOT NULL DEFAULT 0,
+    [reportrefresh] int NOT NULL,
+    [assetdashboard] bit NOT NULL DEFAULT 0,
+    [updatecheck] bit NOT NULL DEFAULT 0,
+    [mass_edit_info] bit NOT NULL DEFAULT 0,
+    [rename_workgroup_credential] bit NOT NULL DEFAULT 0,
+    [wolport] int NOT NULL,
+    [default_package_share] nvarchar(4000) NULL,
+    [latest_lspush_version] nvarchar(20) NULL,
+    [default_share_username] nvarchar(100) NULL,
+    [default_share_password] nvarchar(1000) NULL,
+    [asset_state] nvarchar(200) NULL,
+    [deployment_run_mode] int NULL,
+    [do_not_shrink_log_files] bit NOT NULL DEFAULT 0,
+    [force_https] bit NULL DEFAULT 0,
+    [showbanner] bit NULL DEFAULT 0,
+    [banner] nvarchar(100) NULL,
+    [adminlogin] bit NULL DEFAULT 0,
+    [agentstrialmode] int NULL,
+    [agentstrialdateto] nvarchar(8) NULL,
+    [website_access] nvarchar(4000) NULL,
+    [default_share_key_hash] int NULL,
+    [default_language] int NOT NULL,
+    [language_update] int NULL,
+    [server_currently_updating] nvarchar(60) NULL,
+    [rebuild_ticket_index] bit NULL DEFAULT 0,
+    [rebuild_kb_index] bit NULL DEFAULT 0,
+    [use_file_encryption] bit NOT NULL DEFAULT 0,
+    [latest_lsagent_client_version] nvarchar(20) NULL,
+    [negotiated_terms] int NULL
+)
+GO
+
+CREATE TABLE [dbo].[TsysConfigUpdate] (
+    [lastUpdate] datetime NULL
+)
+GO
+
+CREATE TABLE [dbo].[tsysCredentials] (
+    [KeyHash] int NULL,
+    [Password] nvarchar(max) NULL,
+    [Password2] nvarchar(max) NULL,
+    [CredID] int NULL,
+    [Credtype] nvarchar(max) NULL,
+    [SSHKey] nvarchar(max) NULL,
+    [Credname] nvarchar(max) NULL,
+    [KeyHashValid] int NULL,
+    [ApiKey] nvarchar(max) NULL,
+    [JsonKey] nvarchar(max) NULL
+)
+GO
+
+CREATE TABLE [dbo].[tsysCredentialSettings] (
+    [CredentialID] int NULL,
+    [IPRangeID] int NULL,
+    [ScanningTargetID] int NULL
+)
+GO
+
+CREATE TABLE [dbo].[tsysCurrentScans] (
+    [ScanID] bigint IDENTITY(1,1) NOT NULL,
+    [Scanserver] nvarchar(60) NOT NULL,
+    [target] nvarchar(150) NOT NULL,
+    [priority] bit NOT NULL DEFAULT 0,
+    [scantype] int NOT NULL,
+    [IPAddress] nvarchar(max) NULL,
+    PRIMARY KEY ([ScanID])
+)
+GO
+
+CREATE TABLE [dbo].[tsysCustomStrings] (
+    [CustomStringID] int NULL,
+    [Category] int NULL
+)
+GO
+
+CREATE TABLE [dbo].[tsysDBobjects] (
+    [DBobjName] nvarchar(max) NULL,
+    [Query] nvarchar(max) NULL
+)
+GO
+
+CREATE TABLE [dbo].[TsysDomain] (
+    [IdDomain] nvarchar(max) NULL,
+    [ldapAdmin] nvarchar(max) NULL
+)
+GO
+
+CREATE TABLE [dbo].[tsysDomainControllers] (
+    [server] nvarchar(max) NULL
+)
+GO
+
+CREATE TABLE [dbo].[tsysDomainExclude] (
+    [ServerName] nvarchar(max) NULL,
+    [AssetExclusionReasonId] int NULL,
+    [Comment] nvarchar(max) NULL,
+    [DomainName] nvarchar(max) NULL,
+    [domain] nvarchar(max) NULL,
+    [includeServer] nvarchar(max) NULL
+)
+GO
+
+CREATE TABLE [dbo].[TsysDonotscan] (
+    [ServerName] nvarchar(max) NULL,
+    [AssetExclusionReasonId] int NULL,
+    [Comment] nvarchar(max) NULL,
+    [AssetName] nvarchar(max) NULL,
+    [server] nvarchar(max) NULL
+)
+GO
+
+CREATE TABLE [dbo].[TsysEmailConfig] (
+    [server] nvarchar(max) NULL,
+    [username] nvarchar(max) NULL,
+    [port] int NULL,
+    [fromAddress] nvarchar(max) NULL,
+    [fromName] nvarchar(max) NULL,
+    [authOutgoing] int NULL,
+    [password] nvarchar(max) NULL,
+    [scanServer] nvarchar(max) NULL,
+    [alertCritical] int NULL,
+    [alertHigh] int NULL,
+    [alertMedium] nvarchar(max) NULL
+)
+GO
+
+CREATE TABLE [dbo].[tsyserrors] (
+    [Errorid] int NOT NULL,
+    PRIMARY KEY ([Errorid])
+)
+GO
+
+CREATE TABLE [dbo].[tsysEventAlerts] (
+    [id] int NULL,
+    [alertName] nvarchar(max) NULL,
+    [recipients] nvarchar(max) NULL
+)
+GO
+
+CREATE TABLE [dbo].[tsysEventFilter] (
+    [id] int NULL,
+    [alertId] nvarchar(max) NULL,
+    [compare] nvarchar(max) NULL,
+    [operator] nvarchar(max) NULL,
+    [compareValue] nvarchar(max) NULL
+)
+GO
+
+CREATE TABLE [dbo].[tsyseventignore] (
+    [id] int NULL,
+    [sourceName] nvarchar(max) NULL,
+    [eventCode] int NULL
+)
+GO
+
+CREATE TABLE [dbo].[tsysExchangeUsers] (
+    [assetid] int IDENTITY(1,1) NOT NULL,
+    [serverid] int NOT NULL,
+    [Name] nvarchar(256) NOT NULL,
+    [SamAccountName] nvarchar(256) NULL,
+    [is_security_principal] bit NULL,
+    [Sid] nvarchar(256) NULL,
+    [Sid_history] nvarchar(256) NULL,
+    [UserPrincipalName] nvarchar(1024) NULL,
+    [ResetPasswordOnNextLogon] bit NULL,
+    [CertificateSubject] nvarchar(1024) NULL,
+    [RemotePowerShellEnabled] bit NULL,
+    [MicrosoftOnlineServicesID] nvarchar(256) NULL,
+    [userAccountControl] nvarchar(1024) NULL,
+    [OrganizationalUnit] nvarchar(300) NULL,
+    [IsLinked] bit NULL,
+    [LinkedMasterAccount] nvarchar(256) NULL,
+    [IsSoftDeletedByRemove] bit NULL,
+    [IsSoftDeletedByDisable] bit NULL,
+    [WhenSoftDeleted] datetimeoffset NULL,
+    [LegacyExchangeDN] nvarchar(256) NULL,
+    [AccountDisabled] bit NULL,
+    [AuthenticationPolicy] nvarchar(256) NULL,
+    [MailboxLocations] nvarchar(1024) NULL,
+    [AdministrativeUnits] nvarchar(1024) NULL,
+    [AssistantName] nvarchar(256) NULL,
+    [City] nvarchar(256) NULL,
+    [Company] nvarchar(256) NULL,
+    [CountryOrRegion] nvarchar(256) NULL,
+    [Department] nvarchar(256) NULL,
+    [DirectReports] nvarchar(max) NULL,
+    [DisplayName] nvarchar(1024) NULL,
+    [Fax] nvarchar(256) NULL,
+    [FirstName] nvarchar(256) NULL,
+    [LastName] nvarchar(256) NULL,
+    [GeoCoordinates] nvarchar(50) NULL,
+    [HomePhone] nvarchar(256) NULL,
+    [Initials] nvarchar(50) NULL,
+    [IsDirSynced] bit NULL,
+    [Manager] nvarchar(256) NULL,
+    [MobilePhone] nvarchar(256) NULL,
+    [Notes] nvarchar(4000) NULL,
+    [Office] nvarchar(256) NULL,
+    [OtherFax] nvarchar(256) NULL,
+    [OtherHomePhone] nvarchar(256) NULL,
+    [OtherTelephone] nvarchar(256) NULL,
+    [Pager] nvarchar(256) NULL,
+    [Phone] nvarchar(256) NULL,
+    [PhoneticDisplayName] nvarchar(256) NULL,
+    [PostalCode] nvarchar(40) NULL,
+    [PostOfficeBox] nvarchar(256) NULL,
+    [RecipientType] nvarchar(50) NULL,
+    [RecipientTypeDetails] nvarchar(256) NULL,
+    [SimpleDisplayName] nvarchar(256) NULL,
+    [StateOrProvince] nvarchar(256) NULL,
+    [StreetAddress] nvarchar(1024) NULL,
+    [Title] nvarchar(256) NULL,
+    [UMDialPlan] nvarchar(256) NULL,
+    [UMDtmfMap] nvarchar(1024) NULL,
+    [AllowUMCallsFromNonUsers] nvarchar(256) NULL,
+    [WebPage] nvarchar(500) NULL,
+    [TelephoneAssistant] nvarchar(256) NULL,
+    [WindowsEmailAddress] nvarchar(256) NULL,
+    [UMCallingLineIds] nvarchar(256) NULL,
+    [SeniorityIndex] nvarchar(16) NULL,
+    [VoiceMailSettings] nvarchar(1024) NULL,
+    [Identity] nvarchar(256) NULL,
+    [IsValid] bit NULL,
+    [ExchangeVersion] nvarchar(256) NULL,
+    [DistinguishedName] nvarchar(1024) NULL,
+    [Guid] uniqueidentifier NULL,
+    [WhenChangedUTC] datetimeoffset NULL,
+    [WhenCreatedUTC] datetimeoffset NULL,
+    PRIMARY KEY ([assetid])
+)
+GO
+
+CREATE TABLE [dbo].[tsysFiles] (
+    [id] int NULL,
+    [path] nvarchar(max) NULL
+)
+GO
+
+CREATE TABLE [dbo].[TsysInitialNetworkInterfaces] (
+    [subnetName] nvarchar(max) NULL,
+    [description] nvarchar(max) NULL,
+    [IPstart] varchar(max) NULL,
+    [IPend] varchar(max) NULL,
+    [subnetMask] nvarchar(max) NULL,
+    [machineIP] nvarchar(max) NULL,
+    [systemInterfaceId] nvarchar(max) NULL,
+    [macAddress] nvarchar(max) NULL,
+    [enabled] bit NULL DEFAULT 0,
+    [scanServer] nvarchar(max) NULL
+)
+GO
+
+CREATE TABLE [dbo].[tsysIntuneScanningTarget] (
+    [Lastscanned] datetime NULL,
+    [Servername] nvarchar(max) NULL
+)
+GO
+
+CREATE TABLE [dbo].[tsysIPExclude] (
+    [ServerName] nvarchar(max) NOT NULL,
+    [AssetExclusionReasonId] int NULL,
+    [Comment] nvarchar(max) NULL,
+    [IPAddress] nvarchar(50) NOT NULL,
+    [iprange] nvarchar(max) NULL,
+    [includeServer] nvarchar(max) NULL,
+    [Id] int IDENTITY(1,1) NOT NULL,
+    [CloudId] nvarchar(max) NULL
+)
+GO
+
+CREATE TABLE [dbo].[tsysIPLocations] (
+    [IPLocation] varchar(max) NULL,
+    [LocationID] nvarchar(max) NULL,
+    [startIP] decimal(18,2) NULL,
+    [endIP] decimal(18,2) NULL,
+    [ShareKeyHash] int NULL,
+    [SharePassword] nvarchar(max) NULL
+)
+GO
+
+CREATE TABLE [dbo].[tsysIPScanRanges] (
+    [Ipstart] varchar(max) NULL,
+    [Servername] nvarchar(max) NULL,
+    [Ipend] varchar(max) NULL,
+    [IprangeID] int NULL,
+    [Target] nvarchar(max) NULL,
+    [startIP] decimal(18,2) NULL,
+    [endIP] decimal(18,2) NULL,
+    [scanTime] decimal(18,2) NULL,
+    [scanEnabled] nvarchar(max) NULL,
+    [zenPingTimeout] int NULL,
+    [ignoreKnownWindows] nvarchar(max) NULL,
+    [ignoreWindows] nvarchar(max) NULL,
+    [savePingedIps] nvarchar(max) NULL,
+    [recurring] bit NULL DEFAULT 0,
+    [dontping] bit NULL DEFAULT 0,
+    [noSSH] bit NULL DEFAULT 0,
+    [sshport] int NULL,
+    [scannow] bit NULL DEFAULT 0,
+    [includeServer] nvarchar(max) NULL,
+    [LastIPscan] datetime NULL
+)
+GO
+
+CREATE TABLE [dbo].[Tsysky] (
+    [warranty] nvarchar(max) NULL
+)
+GO
+
+CREATE TABLE [dbo].[tsysLabelDocs] (
+    [type] nvarchar(max) NULL
+)
+GO
+
+CREATE TABLE [dbo].[TsysLastscan] (
+    [Lasttime] datetime NULL,
+    [Scantime] decimal(18,2) NULL,
+    [AssetID] nvarchar(max) NULL,
+    [CFGcode] int NULL
+)
+GO
+
+CREATE TABLE [dbo].[tsyslogschedule] (
+    [id] int NULL,
+    [scanType] int NULL,
+    [scanTarget] nvarchar(max) NULL,
+    [netBIOSDomain] nvarchar(max) NULL,
+    [interval_Value] nvarchar(max) NULL,
+    [interval_Combo] nvarchar(max) NULL,
+    [lastScanned] datetime NULL,
+    [scanNow] bit NULL DEFAULT 0,
+    [includeServer] nvarchar(max) NULL,
+    [Servername] nvarchar(max) NULL,
+    [ErrorText] nvarchar(max) NULL,
+    [ScheduleID] int NULL
+)
+GO
+
+CREATE TABLE [dbo].[tsysMailConfig] (
+    [ServerName] nvarchar(max) NULL,
+    [SMTPserver] nvarchar(max) NULL,
+    [SMTPport] nvarchar(max) NULL,
+    [SMTPFrom] nvarchar(max) NULL,
+    [SMTPFromDisplay] nvarchar(max) NULL,
+    [SMTPAuthenticate] nvarchar(max) NULL,
+    [SMTPUsername] nvarchar(max) NULL,
+    [SMTPPassword] nvarchar(max) NULL,
+    [SendAlertReports] bit NULL DEFAULT 0,
+    [SendEventAlerts] bit NULL DEFAULT 0,
+    [SMTPUseSSL] bit NULL DEFAULT 0,
+    [Error] nvarchar(max) NULL,
+    [ErrorText] nvarchar(max) NULL,
+    [LastTried] nvarchar(max) NULL,
+    [mailnow] bit NULL DEFAULT 0,
+    [ConfigID] int NULL,
+    [SMTPPasswordKeyHash] nvarchar(max) NULL
+)
+GO
+
+CREATE TABLE [dbo].[tsysMailgroups] (
+    [Members] nvarchar(max) NULL,
+    [Mailgroup] nvarchar(max) NULL
+)
+GO
+
+CREATE TABLE [dbo].[tsysO365ScanningTarget] (
+    [Lastscanned] datetime NULL,
+    [Servername] nvarchar(max) NULL
+)
+GO
+
+CREATE TABLE [dbo].[tsysOS] (
+    [OScode] nvarchar(max) NULL,
+    [Sortorder] int NULL,
+    [OSname] nvarchar(max) NULL,
+    [Image] nvarchar(max) NULL,
+    [OSCodeNumeric] nvarchar(max) NULL
+)
+GO
+
+CREATE TABLE [dbo].[tsysPackageLogs] (
+    [AssetID] int NULL,
+    [PackageID] nvarchar(max) NULL,
+    [Success] bit NULL DEFAULT 0,
+    [Errorcode] nvarchar(max) NULL,
+    [Errormessage] nvarchar(max) NULL,
+    [LastStepID] int NULL,
+    [TypeID] int NULL,
+    [ServerName] nvarchar(max) NULL,
+    [Ipaddress] nvarchar(max) NULL,
+    [Guid] nvarchar(max) NULL,
+    [Version] nvarchar(max) NULL,
+    [Executor] nvarchar(max) NULL,
+    [PackageScheduleID] int NULL,
+    [Destination] nvarchar(max) NULL,
+    [PackageLogID] int NOT NULL,
+    PRIMARY KEY ([PackageLogID])
+)
+GO
+
+CREATE TABLE [dbo].[tsysPackages] (
+    [PackageName] nvarchar(max) NULL,
+    [PackageID] nvarchar(max) NULL
+)
+GO
+
+CREATE TABLE [dbo].[TsysPackageSchedule] (
+    [visible] int NULL,
+    [HasChanged] int NULL,
+    [PackageScheduleID] int IDENTITY(1,1) NOT NULL,
+    PRIMARY KEY ([PackageScheduleID])
+)
+GO
+
+CREATE TABLE [dbo].[tsysPackageScheduleAsset] (
+    [AssetID] int NULL,
+    [ScheduleID] int NULL
+)
+GO
+
+CREATE TABLE [dbo].[tsysPerformanceCounterTargetAsset] (
+    [AssetId] int NULL
+)
+GO
+
+CREATE TABLE [dbo].[tsysreports] (
+    [Reporttitle] nvarchar(max) NULL,
+    [Reportquery] nvarchar(max) NULL,
+    [total] nvarchar(max) NULL,
+    [AlertType] nvarchar(max) NULL,
+    [ExportType] nvarchar(max) NULL,
+    [Overwrite] bit NULL DEFAULT 0,
+    [LastAlert] nvarchar(max) NULL,
+    [Mailgroup] nvarchar(max) NULL,
+    [SendNow] nvarchar(max) NULL,
+    [ExportError] nvarchar(max) NULL,
+    [Sendmail] nvarchar(max) NULL,
+    [ErrorDate] nvarchar(max) NULL
+)
+GO
+
+CREATE TABLE [dbo].[tsysRoleMembers] (
+    [RoleID] int NULL,
+    [Member] nvarchar(max) NULL
+)
+GO
+
+CREATE TABLE [dbo].[tsysRolePermissions] (
+    [RoleID] int NULL,
+    [PermissionID] int NULL
+)
+GO
+
+CREATE TABLE [dbo].[tsysRoles] (
+    [roleid] nvarchar(max) NULL,
+    [Name] nvarchar(max) NULL
+)
+GO
+
+CREATE TABLE [dbo].[tsysscanqueue] (
+    [servername] nvarchar(max) NULL,
+    [Type] int NULL,
+    [Scantarget] nvarchar(max) NULL
+)
+GO
+
+CREATE TABLE [dbo].[tsysSccmScanningTarget] (
+    [LastScanned] datetime NULL,
+    [ServerName] nvarchar(max) NULL
+)
+GO
+
+CREATE TABLE [dbo].[tsysSchedule] (
+    [StartTime] date NULL,
+    [Interval] bigint NULL,
+    [WeekDays] tinyint NULL,
+    [MonthDays] int NULL,
+    [ExecutionMode] nvarchar(max) NULL,
+    [ScheduleId] int IDENTITY(1,1) NOT NULL,
+    [AlertId] nvarchar(max) NULL,
+    PRIMARY KEY ([ScheduleId])
+)
+GO
+
+CREATE TABLE [dbo].[tSystemCredential] (
+    [uSysCredId] int IDENTITY(1,1) NOT NULL,
+    [cKeyname] nvarchar(100) NOT NULL,
+    [cUsername] nvarchar(510) NULL,
+    [cPassword] nvarchar(1000) NOT NULL,
+    [uAzureApplicationId] uniqueidentifier NULL,
+    [uIntuneApplicationId] uniqueidentifier NULL,
+    [iCredtype] int NOT NULL,
+    [bBlank] bit NOT NULL,
+    [iFlags] tinyint NOT NULL,
+    [cPassword2] nvarchar(1000) NULL,
+    [bIsGlobalKey] bit NOT NULL,
+    [textSshKey] nvarchar(max) NULL,
+    [iKeyHash] int NULL,
+    [cApiURL] nvarchar(150) NULL,
+    [cApiKey] nvarchar(200) NULL,
+    [textJsonKey] nvarchar(max) NULL,
+    [cSccmServer] nvarchar(max) NULL,
+    [cContext] nvarchar(100) NULL,
+    [cCloudId] nvarchar(128) NULL,
+    [bKeyHashValid] bit NOT NULL,
+    PRIMARY KEY ([uSysCredId])
+)
+GO
+
+CREATE TABLE [dbo].[tsysupdate] (
+    [installationMode] nvarchar(max) NULL,
+    [ScheduledComputerScanning] datetime NULL,
+    [AsServers] datetime NULL,
+    [IpScanRanges] datetime NULL,
+    [AssetGroupScan] datetime NULL,
+    [Waittime] datetime NULL,
+    [proxy] datetime NULL,
+    [DomainUserScanning] datetime NULL,
+    [AsDomains] datetime NULL,
+    [mail] nvarchar(max) NULL,
+    [LogSchedule] datetime NULL
+)
+GO
+
+CREATE TABLE [dbo].[Tsysuseractions] (
+    [sortorder] int NULL
+)
+GO
+
+CREATE TABLE [dbo].[tsysUserSchedule] (
+    [LastScanned] datetime NULL,
+    [Servername] nvarchar(max) NULL,
+    [scannow] bit NULL DEFAULT 0,
+    [ErrorText] nvarchar(max) NULL,
+    [scheduleid] int NULL
+)
+GO
+
+CREATE TABLE [dbo].[TsysWaittime] (
+    [Waitdays] int NULL,
+    [CFGname] nvarchar(max) NULL,
+    [CFGCode] int NULL,
+    [Trackchanges] bit NULL DEFAULT 0
+)
+GO
+
+CREATE TABLE [dbo].[TsysWarrantyQueue] (
+    [AssetId] nvarchar(max) NULL
+)
+GO
+
+CREATE TABLE [dbo].[tsysWebRoles] (
+    [AuthID] nvarchar(max) NULL,
+    [AuthMembers] nvarchar(max) NULL,
+    [AuthDescription] nvarchar(max) NULL
+)
+GO
+
+CREATE TABLE [dbo].[tsysWebUsers] (
+    [Username] nvarchar(max) NULL
+)
+GO
+
+CREATE TABLE [dbo].[Ttickets] (
+    [startDate] datetime2 NULL,
+    [longDescr] nvarchar(max) NULL,
+    [id] int NULL
+)
+GO
+
+CREATE TABLE [dbo].[TticketsHistory] (
+    [histid] int NULL,
+    [ticketId] int NULL
+)
+GO
+
+CREATE TABLE [dbo].[TticketsNotes] (
+    [ID] int NULL,
+    [ticketId] int NULL
+)
+GO
+
+CREATE TABLE [dbo].[TticketsRelation] (
+    [ticketTo] int NULL
+)
+GO
+
+CREATE TABLE [dbo].[Tusers] (
+    [email] nvarchar(max) NULL,
+    [userid] int NULL
+)
+GO
+
+CREATE TABLE [dbo].[UniqueIPCredential] (
+    [Id] int IDENTITY(1,1) NOT NULL,
+    [Priority] int NOT NULL,
+    [IpAddress] varchar(15) NOT NULL,
+    [CredId] int NOT NULL,
+    PRIMARY KEY ([Id])
+)
+GO
+
+CREATE TABLE [dbo].[UniqueWindowsCredential] (
+    [Id] int IDENTITY(1,1) NOT NULL,
+    [AssetUnique] varchar(300) NOT NULL,
+    [CredId] int NOT NULL,
+    PRIMARY KEY ([Id])
+)
+GO
+
+CREATE TABLE [dbo].[user_config] (
+    [config_clientsetup] nvarchar(max) NULL,
+    [config_typeid] int NULL
+)
+GO
+
+CREATE TABLE [dbo].[UserSignInInfo] (
+    [LoginId] int NULL,
+    [IsRootAdmin] nvarchar(max) NULL
+)
+GO
+
+CREATE TABLE [dbo].[USR] (
+    [ID] int NULL,
+    [DeActivated] nvarchar(max) NULL
+)
+GO
+
+CREATE TABLE [dbo].[USR_ROLE_REL] (
+    [PERMISSIONID] int NULL,
+    [USRID] int NULL
+)
+GO
+
+CREATE TABLE [dbo].[VirtualMachine] (
+    [Id] int IDENTITY(1,1) NOT NULL,
+    [AssetId] int NULL,
+    [ConfigName] nvarchar(255) NOT NULL,
+    [NumCpu] int NULL,
+    [IsRunning] nvarchar(50) NULL,
+    [ToolsRunningStatus] tinyint NULL,
+    [ToolsVersion] nvarchar(50) NULL,
+    [ToolsVersionStatus] tinyint NULL,
+    [ToolsStatus] tinyint NULL,
+    [HostId] int NULL,
+    [MacAddress] nvarchar(50) NULL,
+    [InternalKey] nvarchar(256) NULL,
+    [EsxiKey] nvarchar(50) NULL,
+    [BootTime] datetime NULL,
+    [GuestId] nvarchar(255) NULL,
+    [GuestFullName] nvarchar(255) NULL,
+    [HostName] nvarchar(255) NULL,
+    [Version] nvarchar(50) NULL,
+    [Ipv4Address] nvarchar(50) NULL,
+    [MemorySizeMb] decimal(18,0) NULL,
+    [NumEthernetCards] int NULL,
+    [NumVirtualDisks] int NULL,
+    [Uuid] nvarchar(36) NULL,
+    [InstanceUuid] nvarchar(36) NULL,
+    [UnsharedStorage] bigint NULL,
+    [DatastoreClusterDrsVmOverrideId] int NULL,
+    [AssetType] int NULL,
+    PRIMARY KEY ([Id])
+)
+GO
+
+CREATE TABLE [dbo].[VMGuestNetworks] (
+    [Id] int NOT NULL,
+    [MAC] nvarchar(max) NULL,
+    [VMHostId] int NOT NULL,
+    [Name] nvarchar(max) NULL,
+    [DnsAddresses] nvarchar(max) NULL,
+    [DomainName] nvarchar(max) NULL,
+    [IPAddress] nvarchar(max) NULL,
+    [SubnetMask] nvarchar(max) NULL,
+    [Ipv4DhcpEnabled] bit NULL,
+    [Ipv6DhcpEnabled] bit NULL,
+    [Ipv6Addresses] nvarchar(max) NULL,
+    [IsConnected] bit NULL,
+    PRIMARY KEY ([Id])
+)
+GO
+
+CREATE TABLE [dbo].[VMNetworks] (
+    [Id] int NOT NULL,
+    [AssetID] int NULL,
+    [Name] nvarchar(max) NULL,
+    [MAC] nvarchar(max) NULL,
+    [IPAddress] nvarchar(max) NULL,
+    [SubnetMask] nvarchar(max) NULL,
+    [VMHostId] int NULL,
+    [InternalKey] nvarchar(max) NULL,
+    [NetworkType] int NULL,
+    [Ipv6Addresses] nvarchar(max) NULL,
+    [Speed] int NULL,
+    [Mtu] int NULL,
+    PRIMARY KEY ([Id])
+)
+GO
+
+CREATE TABLE [dbo].[vmware_datacenter] (
+    [id] int IDENTITY(1,1) NOT NULL,
+    [internalkey] nvarchar(256) NULL,
+    [vcenterid] int NULL,
+    [name] nvarchar(255) NOT NULL,
+    PRIMARY KEY ([id])
+)
+GO
+
+CREATE TABLE [dbo].[vmware_drsconfiguration_override] (
+    [id] int IDENTITY(1,1) NOT NULL,
+    [datastoreclusterid] int NOT NULL,
+    [enabled] bit NULL,
+    [behaviour] nvarchar(100) NULL,
+    [intravmaffinity] bit NULL,
+    [intravmantiaffinity] nvarchar(100) NULL,
+    PRIMARY KEY ([id])
+)
+GO
+
+CREATE TABLE [dbo].[vmware_drsconfiguration_rule] (
+    [id] int IDENTITY(1,1) NOT NULL,
+    [datastoreclusterid] int NOT NULL,
+    [name] nvarchar(255) NOT NULL,
+    [type] int NULL,
+    [enabled] bit NULL,
+    PRIMARY KEY ([id])
+)
+GO
+
+CREATE TABLE [dbo].[VmwareProductInfo] (
+    [Id] int IDENTITY(1,1) NOT NULL,
+    [Name] nvarchar(255) NOT NULL,
+    [ApiType] nvarchar(255) NULL,
+    [ApiVersion] nvarchar(50) NULL,
+    [Build] nvarchar(50) NOT NULL,
+    [FullName] nvarchar(255) NOT NULL,
+    [InstanceUuid] nvarchar(36) NULL,
+    [LicenseProductName] nvarchar(255) NULL,
+    [LicenseProductVersion] nvarchar(50) NULL,
+    [LocaleBuild] nvarchar(50) NULL,
+    [LocaleVersion] nvarchar(50) NULL,
+    [OsType] nvarchar(50) NOT NULL,
+    [ProductLineId] nvarchar(50) NULL,
+    [Vendor] nvarchar(255) NOT NULL,
+    [Version] nvarchar(50) NULL,
+    [VCenterId] int NULL,
+    [EsxiId] int NULL,
+    PRIMARY KEY ([Id])
+)
+GO
+
+CREATE TABLE [dbo].[Warrantys] (
+    [Id] int IDENTITY(1,1) NOT NULL,
+    [AssetId] int NOT NULL,
+    [LastWarrantyTry] datetime NOT NULL,
+    [LastWarrantySuccess] datetime NULL,
+    [PurchaseCountry] nvarchar(255) NULL,
+    [ShipDate] datetime NULL,
+    [ForceUpdate] bit NOT NULL,
+    [Error] nvarchar(1024) NULL,
+    PRIMARY KEY ([Id])
+)
+GO
+
+CREATE TABLE [dbo].[weblogin] (
+    [id] int NULL,
+    [showbanner] nvarchar(max) NULL,
+    [adminlogin] nvarchar(max) NULL,
+    [banner] nvarchar(max) NULL,
+    [ForceHttps] nvarchar(max) NULL,
+    [logo] nvarchar(max) NULL,
+    [loginheaderheight] int NULL,
+    [loginheaderimg] nvarchar(max) NULL,
+    [loginheadercolor] nvarchar(max) NULL,
+    [loginfootertext] nvarchar(max) NULL,
+    [loginfootertextcolor] nvarchar(max) NULL,
+    [loginfooterheight] int NULL,
+    [loginfooterimg] nvarchar(max) NULL,
+    [loginfootercolor] nvarchar(max) NULL,
+    [loginmessage] nvarchar(max) NULL,
+    [loginmessagecolor] nvarchar(max) NULL,
+    [loginCustomMessageVisible] nvarchar(max) NULL,
+    [showloginheader] bit NULL DEFAULT 0,
+    [showloginfooter] bit NULL DEFAULT 0,
+    [showloginmessage] bit NULL DEFAULT 0,
+    [loginmessageposition] nvarchar(max) NULL,
+    [OverrideLoginPage] nvarchar(max) NULL
+)
+GO
+
+CREATE TABLE [ec2].[Host] (
+    [Id] int IDENTITY(1,1) NOT NULL,
+    [HostID] nvarchar(50) NOT NULL,
+    [AutoPlacement] bit NULL,
+    [AvailabilityZone] nvarchar(50) NULL,
+    [AvailableVCpus] int NULL,
+    [Cores] int NULL,
+    [InstanceType] nvarchar(50) NULL,
+    [Sockets] int NULL,
+    [TotalVCpus] int NULL,
+    [ReleaseTime] datetime NULL,
+    [AvailableCapacity] int NULL,
+    [TotalCapacity] int NULL,
+    [State] nvarchar(50) NULL,
+    [LastChanged] datetime NOT NULL,
+    PRIMARY KEY ([Id])
+)
+GO
+
+CREATE TABLE [EZC3].[lscs_AirWatchOrganizationGroups] (
+    [ID_19b1f59c] int IDENTITY(1,1) NOT NULL,
+    [DES_23146337] nvarchar(500) NOT NULL,
+    [DES_57d35d1d] nvarchar(max) NOT NULL,
+    [DES_57dbf3bc] nvarchar(200) NULL,
+    [HRF_482ef5] nvarchar(200) NULL,
+    [LAG_3251e3] nvarchar(200) NULL,
+    [LAST_5e4eb8ae] nvarchar(50) NOT NULL,
+    [QNT_1399437] nvarchar(max) NOT NULL,
+    [QNT_4280d73e] nvarchar(max) NOT NULL,
+    [QNT_2a157b7c] nvarchar(max) NOT NULL,
+    [QNT_631221d5] nvarchar(max) NOT NULL,
+    [SVL_29019505] nvarchar(200) NULL,
+    [TME_380ccf3c] nvarchar(max) NOT NULL,
+    PRIMARY KEY ([ID_19b1f59c])
+)
+GO
+
+CREATE TABLE [EZC3].[lscs_ScanningTargetAirWatch] (
+    [ID_32164e6d] int IDENTITY(1,1) NOT NULL,
+    [OPT_5a80d6e8] nvarchar(max) NOT NULL,
+    [DTE_3a44a0aa] nvarchar(max) NULL,
+    [FLA_2e57e595] nvarchar(max) NULL,
+    [DES_29af021d] nvarchar(500) NULL,
+    [PTR_342afb8c] nvarchar(60) NOT NULL,
+    [PTR_4340a317] int NOT NULL,
+    [CDT_240fa8ba] nvarchar(1000) NULL,
+    [CDT_380819a6] nvarchar(128) NULL,
+    PRIMARY KEY ([ID_32164e6d])
+)
+GO
+
+CREATE TABLE [jlo].[SnmpInfo] (
+    [SnmpInfoID] int IDENTITY(1,1) NOT NULL,
+    [AssetID] int NOT NULL,
+    [IfIndex] int NULL,
+    [IfDescription] nvarchar(255) NULL,
+    [IfType] nvarchar(max) NULL,
+    [IfMtu] nvarchar(max) NULL,
+    [IfSpeed] nvarchar(max) NULL,
+    [IfIpAddress] nvarchar(50) NULL,
+    [IfMask] nvarchar(50) NULL,
+    [IfMacaddress] nvarchar(50) NULL,
+    [IfAdminstatus] nvarchar(max) NULL,
+    [IfOperstatus] nvarchar(max) NULL,
+    [Lastchanged] date NOT NULL,
+    [Uplink] bit NOT NULL,
+    [Portname] nvarchar(50) NULL,
+    [Vlan] nvarchar(2048) NULL,
+    [IfName] nvarchar(255) NULL,
+    [IfAlias] nvarchar(255) NULL,
+    [DefaultGateway] nvarchar(50) NULL,
+    PRIMARY KEY ([SnmpInfoID])
+)
+GO
+
+CREATE TABLE [jlo].[Software] (
+    [SoftwareID] int IDENTITY(1,1) NOT NULL,
+    [AssetID] int NOT NULL,
+    [SoftID] int NOT NULL,
+    [SoftwareVersion] nvarchar(100) NULL,
+    [Installdate] date NULL,
+    [Lastchanged] date NOT NULL,
+    [CurrentUser] bit NULL,
+    [MSI] bit NULL,
+    PRIMARY KEY ([SoftwareID])
+)
+GO
+
+CREATE TABLE [ls].[AntiVirus] (
+    [assetid] int IDENTITY(1,1) NOT NULL,
+    [displayname] nvarchar(300) NULL,
+    [onaccessscanningenabled] bit NULL,
+    [productuptodate] bit NULL,
+    [lastchanged] datetime2 NOT NULL,
+    [productstate] int NULL,
+    [id] int NOT NULL,
+    PRIMARY KEY ([assetid])
+)
+GO
+
+CREATE TABLE [LsInv2].[AssetGroupAsset] (
+    [AssetGroupAssetID] int NOT NULL,
+    [AssetID] int NOT NULL,
+    PRIMARY KEY ([AssetGroupAssetID], [AssetID])
+)
+GO
+
+CREATE TABLE [LsInv2].[AssetMacAddress] (
+    [MacID] bigint IDENTITY(1,1) NOT NULL,
+    [AssetID] int NOT NULL,
+    [Mac] nvarchar(50) NOT NULL,
+    [LastChanged] datetime NOT NULL,
+    PRIMARY KEY ([MacID])
+)
+GO
+
+CREATE TABLE [LsInv2].[View_AssetGroupHierarchy_CodeFirst] (
+    [AssetGroup] int NOT NULL,
+    [groupname] nvarchar(150) NOT NULL,
+    [builtin] bit NOT NULL,
+    [dynamic] bit NULL,
+    PRIMARY KEY ([AssetGroup])
+)
+GO
+
+CREATE TABLE [machine].[tblOperatingSystem] (
+    [AssetID] int NOT NULL,
+    [Build_Type] nvarchar(450) NULL,
+    [Caption] nvarchar(450) NULL,
+    [Codeset] nvarchar(50) NULL,
+    [Countrycode] nvarchar(50) NULL,
+    [Currenttimezone] decimal(18,0) NULL,
+    [DataExecutionPrevention_32BitApplications] bit NULL,
+    [DataExecutionPreventionAvailable] bit NULL,
+    [DataExecutionPrevention_Drivers] bit NULL,
+    [DataExecutionPrevention_SupportPolicy] decimal(18,0) NULL,
+    [Debug] bit NULL,
+    [EncryptionLevel] decimal(18,0) NULL,
+    [ForegroundApplicationBoost] int NULL,
+    [InstallDate] datetime NULL,
+    [LargeSystemCache] bit NULL,
+    [MaxProcessMemorySize] decimal(18,0) NULL,
+    [NumberOfLicensedUsers] decimal(18,0) NULL,
+    [Organization] nvarchar(450) NULL,
+    [OS_Language] decimal(18,0) NULL,
+    [OS_ProductSuite] decimal(18,0) NULL,
+    [OS_Type] decimal(18,0) NULL,
+    [OtherTypeDescription] nvarchar(50) NULL,
+    [Plus_ProductID] nvarchar(50) NULL,
+    [Plus_VersionNumber] nvarchar(50) NULL,
+    [ProductType] decimal(18,0) NULL,
+    [RegisteredUser] nvarchar(450) NULL,
+    [SerialNumber] nvarchar(50) NULL,
+    [ServicePackMajorVersion] decimal(18,0) NULL,
+    [ServicePackMinorVersion] decimal(18,0) NULL,
+    [SizeStoredInPagingFiles] decimal(18,0) NULL,
+    [Suitemask] decimal(18,0) NULL,
+    [SystemDevice] nvarchar(450) NULL,
+    [SystemDrive] nvarchar(50) NULL,
+    [TotalVirtualMemorysize] decimal(18,0) NULL,
+    [TotalVisibleMemorySize] decimal(18,0) NULL,
+    [Version] nvarchar(50) NULL,
+    [WindowsDirectory] nvarchar(300) NULL,
+    [lastchanged] datetime NOT NULL,
+    [Osid] int NOT NULL,
+    PRIMARY KEY ([Osid])
+)
+GO
+
+CREATE TABLE [o365].[Office365ActiveSyncDeviceData] (
+    [AASDevDataId] int IDENTITY(1,1) NOT NULL,
+    [AASDevDataOrganizationId] int NOT NULL,
+    [AASDevDataClientType] nvarchar(150) NULL,
+    [AASDevDataDeviceAccessControlRule] nvarchar(150) NULL,
+    [AASDevDataDeviceAccessState] nvarchar(150) NULL,
+    [AASDevDataDeviceAccessStateReason] nvarchar(256) NULL,
+    [AASDevDataDeviceActiveSyncVersion] nvarchar(150) NULL,
+    [AASDevDataDeviceFriendlyName] nvarchar(256) NULL,
+    [AASDevDataName] nvarchar(256) NULL,
+    [AASDevDataDeviceId] nvarchar(100) NULL,
+    [AASDevDataDeviceModel] nvarchar(256) NULL,
+    [AASDevDataDeviceOs] nvarchar(256) NULL,
+    [AASDevDataDevicePolicyApplicationStatus] nvarchar(150) NULL,
+    [AASDevDataDeviceType] nvarchar(256) NULL,
+    [AASDevDataDeviceUserAgent] nvarchar(500) NULL,
+    [AASDevDataDeviceWipeRequestTime] datetime NULL,
+    [AASDevDataDeviceWipeSentTime] datetime NULL,
+    [AASDevDataDeviceWipeAckTime] datetime NULL,
+    [AASDevDataFirstSyncTime] datetime NULL,
+    [AASDevDataGuid] uniqueidentifier NULL,
+    [AASDevDataIdentity] nvarchar(256) NULL,
+    [AASDevDataLastPolicyUpdateTime] datetime NULL,
+    [AASDevDataLastSyncAttemptTime] datetime NULL,
+    [AASDevDataLastSuccessSync] datetime NULL,
+    [AASDevDataLastDeviceWipeRequestor] nvarchar(256) NULL,
+    [AASDevDataMailbox] nvarchar(256) NULL,
+    [AASDevDataDeviceImei] nvarchar(20) NULL,
+    [AASDevDataDeviceOSLanguage] nvarchar(50) NULL,
+    [AASDevDataDevicePhoneNumber] nvarchar(50) NULL,
+    [AASDevDataDeviceMobileOperator] nvarchar(100) NULL,
+    [AASDevDataNumberOfFoldersSynced] int NULL,
+    PRIMARY KEY ([AASDevDataId])
+)
+GO
+
+CREATE TABLE [passive].[adDomains] (
+    [adDomainId] int IDENTITY(1,1) NOT NULL,
+    [serverName] nvarchar(60) NOT NULL,
+    [domainname] nvarchar(380) NOT NULL,
+    [netbiosName] nvarchar(50) NOT NULL,
+    [description] nvarchar(1000) NULL,
+    [scanNow] tinyint NOT NULL,
+    [dateLastScanned] datetime NULL,
+    [enabled] tinyint NOT NULL,
+    [errorText] nvarchar(250) NULL,
+    [cloudId] nvarchar(128) NULL,
+    PRIMARY KEY ([adDomainId])
+)
+GO
+
+CREATE TABLE [passivenetworkscanning].[Office365Mailboxes] (
+    [ID] int IDENTITY(1,1) NOT NULL,
+    [OrganizationID] int NOT NULL,
+    [DisplayName] nvarchar(256) NULL,
+    [PrimaryEmail] nvarchar(256) NULL,
+    [EmailAddresses] nvarchar(4000) NULL,
+    [Alias] nvarchar(256) NULL,
+    [RecipientType] nvarchar(100) NULL,
+    [RecipientTypeDetails] nvarchar(100) NULL,
+    [UserPrincipalName] nvarchar(256) NULL,
+    [Identity] nvarchar(256) NULL,
+    PRIMARY KEY ([ID])
+)
+GO
+
+CREATE TABLE [qtpluginLc_d].[[Dk] (
+    [Id] int IDENTITY(1,1) NOT NULL,
+    [ChromeOsId] int NOT NULL,
+    [Email] nvarchar(100) NULL,
+    [Type] nvarchar(100) NULL,
+    [LastChanged] datetime NOT NULL,
+    PRIMARY KEY ([Id])
+)
+GO
+
+CREATE TABLE [qtpluginLc_d].[_k] (
+    [Id] int IDENTITY(1,1) NOT NULL,
+    [ChromeOsId] int NOT NULL,
+    [Family] nvarchar(100) NULL,
+    [FirmwareVersion] nvarchar(100) NULL,
+    [ManufacturerCode] nvarchar(100) NULL,
+    [SpecLevel] nvarchar(100) NULL,
+    [ModelNumber] nvarchar(100) NULL,
+    [VendorSpecific] nvarchar(100) NULL,
+    [LastChanged] datetime NOT NULL,
+    PRIMARY KEY ([Id])
+)
+GO
+
+CREATE TABLE [qtpluginLc_d].[Yk] (
+    [Id] int IDENTITY(1,1) NOT NULL,
+    [Enabled] bit NOT NULL,
+    [LastScanned] datetime NULL,
+    [ScanNow] bit NULL,
+    [ErrorText] nvarchar(500) NULL,
+    [ServerName] nvarchar(60) NOT NULL,
+    [ScheduleId] int NOT NULL,
+    [Description] nvarchar(1000) NULL,
+    [CloudId] nvarchar(128) NULL,
+    PRIMARY KEY ([Id])
+)
+GO
+
+CREATE TABLE [Ralvorix].[HyperVGuests] (
+    [Id] int IDENTITY(1,1) NOT NULL,
+    [AssetId] int NOT NULL,
+    [Name] nvarchar(255) NULL,
+    [EnabledState] int NULL,
+    [HealthState] int NULL,
+    [LastChanged] datetime NOT NULL,
+    [Memory] int NULL,
+    [InstanceId] nvarchar(50) NULL,
+    [GuestAssetId] int NULL,
+    PRIMARY KEY ([Id])
+)
+GO
+
+CREATE TABLE [Ralvorix].[HyperVLogs] (
+    [Id] int IDENTITY(1,1) NOT NULL,
+    [Action] int NULL,
+    [EventTimeCreated] datetime NOT NULL,
+    [EventId] int NOT NULL,
+    [EventLevelId] int NOT NULL,
+    [LastChanged] datetime NOT NULL,
+    [EventMessageId] int NOT NULL,
+    [HyperVHostScannedId] int NULL,
+    [HyperVHostSourceId] int NULL,
+    [HyperVHostDestinationId] int NULL,
+    [HyperVGuestId] int NULL,
+    PRIMARY KEY ([Id])
+)
+GO
+
+CREATE TABLE [ralvorix_dash].[pages] (
+    [pageid] nvarchar(max) NULL
+)
+GO
+
+CREATE TABLE [ralvorix_dash].[pages_reports] (
+    [sortorder] int NULL
+)
+GO
+
+CREATE TABLE [Rest].[AutoUpdate] (
+    [AUH_ID] int IDENTITY(1,1) NOT NULL,
+    [AUH_Version] nvarchar(20) NOT NULL,
+    [AU_Severity] int NOT NULL,
+    [AU_ZipFile] varbinary(max) NULL,
+    [AU_IsValid] bit NOT NULL,
+    [AU_SpaceRequiredMb] int NOT NULL,
+    [AU_Description] nvarchar(max) NOT NULL,
+    [AU_IsManualInstallationRequired] bit NOT NULL,
+    PRIMARY KEY ([AUH_ID])
+)
+GO
+
+CREATE TABLE [Rest].[AutoUpdateHistory] (
+    [AUH_ID] int IDENTITY(1,1) NOT NULL,
+    [AUH_InstallationDate] datetime NOT NULL,
+    [AUH_Status] int NOT NULL,
+    [AUH_ScanServerName] nvarchar(60) NOT NULL,
+    [AUH_Description] nvarchar(max) NOT NULL,
+    [AUH_Version] nvarchar(20) NOT NULL,
+    [AUH_IsSentToApi] bit NOT NULL,
+    [AUH_PreviousVersion] nvarchar(20) NULL,
+    [AUH_OsBuildNumber] nvarchar(200) NULL,
+    [AUH_InstallationFeedbackMessage] varbinary(max) NULL,
+    PRIMARY KEY ([AUH_ID])
+)
+GO
+
+CREATE TABLE [Rest].[AzureScanningFilter] (
+    [AI_ID] int IDENTITY(1,1) NOT NULL,
+    [AI_AST_ID] int NOT NULL,
+    [AI_Filter] nvarchar(255) NOT NULL,
+    [AI_Type] int NOT NULL,
+    PRIMARY KEY ([AI_ID])
+)
+GO
+
+CREATE TABLE [Scanning].[AdUserPathScanningTarget] (
+    [id] int IDENTITY(1,1) NOT NULL,
+    [servername] nvarchar(60) NOT NULL,
+    [scantarget] nvarchar(1024) NOT NULL,
+    [netbiosdomain] nvarchar(150) NOT NULL,
+    [enabled] bit NOT NULL,
+    [run] bit NOT NULL,
+    [day1] bit NOT NULL,
+    [day2] bit NOT NULL,
+    [day3] bit NOT NULL,
+    [day4] bit NOT NULL,
+    [day5] bit NOT NULL,
+    [day6] bit NOT NULL,
+    [day7] bit NOT NULL,
+    [time1] datetime2 NOT NULL,
+    [time2] datetime2 NOT NULL,
+    [time3] datetime2 NOT NULL,
+    [time4] datetime2 NOT NULL,
+    [time5] datetime2 NOT NULL,
+    [time6] datetime2 NOT NULL,
+    [time7] datetime2 NOT NULL,
+    [lastscanned] datetime2 NULL,
+    [description] nvarchar(max) NULL,
+    [errortext] nvarchar(250) NULL,
+    [cloudid] nvarchar(128) NULL,
+    PRIMARY KEY ([id])
+)
+GO
+
+CREATE TABLE [scanning].[CitrixVirtualDiskImage] (
+    [id] int IDENTITY(1,1) NOT NULL,
+    [storageId] int NOT NULL,
+    [name] nvarchar(150) NOT NULL,
+    [description] nvarchar(150) NULL,
+    [allowCaching] bit NULL,
+    [isSnapshot] bit NULL,
+    [location] nvarchar(150) NULL,
+    [managed] bit NULL,
+    [metadata] bit NULL,
+    [missing] bit NULL,
+    [onBoot] nvarchar(50) NULL,
+    [physicalUtilisation] bigint NULL,
+    [readOnly] bit NULL,
+    [sharable] bit NULL,
+    [storageLock] bit NULL,
+    [tags] nvarchar(300) NULL,
+    [type] nvarchar(50) NULL,
+    [virtualSize] bigint NULL,
+    PRIMARY KEY ([id])
+)
+GO
+
+CREATE TABLE [scanning].[CitrixVirtualInterfaceAddress] (
+    [id] int IDENTITY(1,1) NOT NULL,
+    [interfaceId] int NOT NULL,
+    [ipVersion] int NOT NULL,
+    [ip] nvarchar(50) NOT NULL,
+    PRIMARY KEY ([id])
+)
+GO
+
+CREATE TABLE [Sccm].[ScanningTargets] (
+    [ScanningTargetId] int IDENTITY(1,1) NOT NULL,
+    [Enabled] bit NOT NULL,
+    [LastScanned] datetime NULL,
+    [ScanNow] bit NOT NULL,
+    [ErrorText] nvarchar(500) NULL,
+    [ServerName] nvarchar(60) NOT NULL,
+    [Name] nvarchar(100) NOT NULL,
+    [ScheduleId] int NOT NULL,
+    [Description] nvarchar(1000) NULL,
+    [CloudId] nvarchar(128) NULL,
+    PRIMARY KEY ([ScanningTargetId])
+)
+GO
+
+CREATE TABLE [Sccm].[SccmNetworkAdapters] (
+    [SccmNetworkAdapterId] int IDENTITY(1,1) NOT NULL,
+    [SccmAssetId] int NOT NULL,
+    [IpAddress] nvarchar(25) NULL,
+    [IpSubnet] nvarchar(25) NULL,
+    [MacAddress] nvarchar(25) NULL,
+    [ServiceName] nvarchar(100) NULL,
+    [Index] int NOT NULL,
+    PRIMARY KEY ([SccmNetworkAdapterId])
+)
+GO
+
+CREATE TABLE [Sccm].[SccmServers] (
+    [SccmServerId] int IDENTITY(1,1) NOT NULL,
+    [AssetId] int NULL,
+    [LastScanDate] datetime NULL,
+    [ServerName] nvarchar(60) NOT NULL,
+    [Domain] nvarchar(60) NOT NULL,
+    PRIMARY KEY ([SccmServerId])
+)
+GO
+
+CREATE TABLE [tecit].[tblSSOffice365] (
+    [Id] int IDENTITY(1,1) NOT NULL,
+    [Enabled] bit NOT NULL,
+    [LastScanned] datetime2 NULL,
+    [ScanNow] bit NOT NULL,
+    [ErrorText] nvarchar(500) NULL,
+    [ServerName] nvarchar(60) NULL,
+    [SchedID] int NOT NULL,
+    [Description] nvarchar(1000) NULL,
+    [CloudId] nvarchar(128) NULL,
+    PRIMARY KEY ([Id])
+)
+GO
