@@ -37,7 +37,7 @@ namespace PrineMex.Domain
 
         public bool? Descriptionlock { get; set; }
 
-        public int Assettype { get; set; }
+        public PrineMex.Utilities.BaseClasses.AssetTypes Assettype { get; set; }
 
         public bool? AssetTypeLock { get; set; }
 

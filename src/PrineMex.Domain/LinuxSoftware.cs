@@ -1,4 +1,5 @@
 using System;
+using System.ComponentModel.DataAnnotations.Schema;
 
 namespace PrineMex.Domain
 {
@@ -8,6 +9,13 @@ namespace PrineMex.Domain
     public class LinuxSoftware
     {
         public int Id { get; set; }
+
+        /// <summary>
+        /// The package name as a Linux agent reports it; the table keeps the name in the software
+        /// catalogue (SoftwareUniId) instead.
+        /// </summary>
+        [NotMapped]
+        public string Name { get; set; }
 
         public int AssetId { get; set; }
 

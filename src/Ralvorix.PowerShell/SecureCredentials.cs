@@ -1,3 +1,5 @@
+using System;
+using System.Runtime.InteropServices;
 using System.Security;
 
 namespace Ralvorix.PowerShell
@@ -16,5 +18,30 @@ namespace Ralvorix.PowerShell
         public SecureString UserName { get; }
 
         public SecureString Password { get; }
+
+        /// <summary>
+        /// The user name as plain text, for logs and for scripts that name the user.
+        /// </summary>
+        public string PlainUserName
+        {
+            get
+            {
+                if (UserName == null)
+                {
+                    return null;
+                }
+
+                var pointer = IntPtr.Zero;
+                try
+                {
+                    pointer = Marshal.SecureStringToGlobalAllocUnicode(UserName);
+                    return Marshal.PtrToStringUni(pointer);
+                }
+                finally
+                {
+                    Marshal.ZeroFreeGlobalAllocUnicode(pointer);
+                }
+            }
+        }
     }
 }

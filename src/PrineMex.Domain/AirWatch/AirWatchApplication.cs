@@ -1,3 +1,4 @@
+using PrineMex.Domain.AirWatch.Dto;
 using System;
 
 namespace PrineMex.Domain.AirWatch
@@ -28,5 +29,24 @@ namespace PrineMex.Domain.AirWatch
         public bool? IsManaged { get; set; }
 
         public DateTime LastChanged { get; set; }
+
+        public AirWatchApplication()
+        {
+        }
+
+        /// <summary>
+        /// The application as the AirWatch REST API described it.
+        /// </summary>
+        public AirWatchApplication(DeviceApp application)
+        {
+            Name = application.ApplicationName;
+            Version = application.Version;
+            BuildVersion = application.BuildVersion;
+            Status = application.Status;
+            Size = application.Size;
+            ApplicationIdentifier = application.ApplicationIdentifier;
+            Type = application.Type;
+            IsManaged = application.IsManaged;
+        }
     }
 }

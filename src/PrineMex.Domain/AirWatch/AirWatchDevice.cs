@@ -1,3 +1,5 @@
+using PrineMex.Domain.AirWatch.Dto;
+using System.Linq;
 using System;
 using System.Collections.Generic;
 using PrineMex.Domain;
@@ -97,12 +99,74 @@ namespace PrineMex.Domain.AirWatch
 
         public DateTime LastChanged { get; set; }
 
-        public int? OrganizationGroupId { get; set; }
+        public int OrganizationGroupId { get; set; }
 
         public int? UserId { get; set; }
 
         public virtual Asset Asset { get; set; }
 
         public virtual ICollection<AirWatchApplication> AirWatchApplications { get; set; } = new List<AirWatchApplication>();
+
+        /// <summary>
+        /// The AirWatch id of the user the device is enrolled for (not stored).
+        /// </summary>
+        public int? UserGroupId => UserId;
+
+        public AirWatchDevice()
+        {
+        }
+
+        /// <summary>
+        /// The device as the AirWatch REST API described it.
+        /// </summary>
+        public AirWatchDevice(Device device)
+        {
+            DeviceId = device.Id.Value;
+            Udid = device.Udid;
+            SerialNumber = device.SerialNumber;
+            Imei = device.Imei;
+            AssetNumber = device.AssetNumber;
+            EasId = device.EasId;
+            DeviceFriendlyName = device.DeviceFriendlyName;
+            Uuid = device.Uuid;
+            LocationGroupName = device.LocationGroupName;
+            UserName = device.UserName;
+            UserEmailAddress = device.UserEmailAddress;
+            Ownership = device.Ownership;
+            Platform = device.Platform;
+            Model = device.Model;
+            OsVersion = device.OperatingSystem;
+            PhoneNumber = device.PhoneNumber;
+            LastSeen = device.LastSeen;
+            EnrollmentStatus = device.EnrollmentStatus;
+            ComplianceStatus = device.ComplianceStatus;
+            CompromisedStatus = device.CompromisedStatus;
+            LastEnrolledOn = device.LastEnrolledOn;
+            LastComplianceCheckOn = device.LastComplianceCheckOn;
+            LastCompromisedCheckOn = device.LastCompromisedCheckOn;
+            IsSupervised = device.IsSupervised;
+            SimMcc = device.DeviceMCC?.SIMMCC;
+            CurrentMcc = device.DeviceMCC?.CurrentMCC;
+            VirtualMemory = device.VirtualMemory;
+            IsDeviceDndEnabled = device.IsDeviceDNDEnabled;
+            IsDeviceLocatorEnabled = device.IsDeviceLocatorEnabled;
+            IsCloudBackupEnabled = device.IsCloudBackupEnabled;
+            IsActivationLockEnabled = device.IsActivationLockEnabled;
+            IsNetworkTethered = device.IsNetworkTethered;
+            BatteryLevel = device.BatteryLevel;
+            MacAddress = device.MacAddress;
+            IsRoaming = device.IsRoaming;
+            SystemIntegrityProtectionEnabled = device.SystemIntegrityProtectionEnabled;
+            ProcessorArchitecture = device.ProcessorArchitecture;
+            TotalPhysicalMemory = device.TotalPhysicalMemory;
+            AvailablePhysicalMemory = device.AvailablePhysicalMemory;
+            OrganizationGroupId = device.LocationGroupId?.Id?.Value ?? 0;
+            UserId = device.UserId?.Id?.Value;
+        }
+
+        public void SetDeviceApplications(List<AirWatchApplication> applications)
+        {
+            AirWatchApplications = applications ?? new List<AirWatchApplication>();
+        }
     }
 }

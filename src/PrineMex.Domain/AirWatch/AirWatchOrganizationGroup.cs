@@ -1,3 +1,4 @@
+using PrineMex.Domain.AirWatch.Dto;
 using System;
 using System.Collections.Generic;
 
@@ -37,5 +38,38 @@ namespace PrineMex.Domain.AirWatch
         public virtual ICollection<AirWatchDevice> AirWatchDevices { get; set; } = new List<AirWatchDevice>();
 
         public virtual ICollection<AirWatchUser> AirWatchUsers { get; set; } = new List<AirWatchUser>();
+
+        public AirWatchOrganizationGroup()
+        {
+        }
+
+        /// <summary>
+        /// The organization group as the AirWatch REST API described it; counts it gives as text
+        /// that is no number count as 0.
+        /// </summary>
+        public AirWatchOrganizationGroup(AirWatchOrganizationGroupDto group)
+        {
+            OrganizationGroupId = group.Id.Value;
+            Name = group.Name;
+            LocationGroupType = group.LocationGroupType;
+            Country = group.Country;
+            Locale = group.Locale;
+            CreatedOn = group.CreatedOn;
+            LgLevel = group.LgLevel;
+            Users = int.TryParse(group.Users, out var users) ? users : 0;
+            Admins = int.TryParse(group.Admins, out var admins) ? admins : 0;
+            Devices = int.TryParse(group.Devices, out var devices) ? devices : 0;
+            Uuid = group.Uuid;
+        }
+
+        public void SetAirWatchDevices(List<AirWatchDevice> devices)
+        {
+            AirWatchDevices = devices ?? new List<AirWatchDevice>();
+        }
+
+        public void SetAirWatchUsers(List<AirWatchUser> users)
+        {
+            AirWatchUsers = users ?? new List<AirWatchUser>();
+        }
     }
 }

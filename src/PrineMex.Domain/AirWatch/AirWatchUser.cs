@@ -1,3 +1,4 @@
+using PrineMex.Domain.AirWatch.Dto;
 using System;
 using System.Collections.Generic;
 
@@ -56,10 +57,49 @@ namespace PrineMex.Domain.AirWatch
 
         public DateTime LastChanged { get; set; }
 
-        public int? OrganizationGroupId { get; set; }
+        public int OrganizationGroupId { get; set; }
 
-        public int? UserId { get; set; }
+        public int UserId { get; set; }
 
         public virtual ICollection<AirWatchDevice> AirWatchDevices { get; set; } = new List<AirWatchDevice>();
+
+        public AirWatchUser()
+        {
+        }
+
+        /// <summary>
+        /// The user as the AirWatch REST API described it.
+        /// </summary>
+        public AirWatchUser(AirWatchUserDto user)
+        {
+            UserId = user.Id.Value;
+            UserName = user.UserName;
+            FirstName = user.FirstName;
+            LastName = user.LastName;
+            Status = user.Status;
+            Email = user.Email;
+            SecurityType = user.SecurityType;
+            ContactNumber = user.ContactNumber;
+            MobileNumber = user.MobileNumber;
+            EmailUserName = user.EmailUserName;
+            Group = user.Group;
+            CustomAttribute1 = user.CustomAttribute1;
+            CustomAttribute2 = user.CustomAttribute2;
+            CustomAttribute3 = user.CustomAttribute3;
+            CustomAttribute4 = user.CustomAttribute4;
+            CustomAttribute5 = user.CustomAttribute5;
+            ExternalId = user.ExternalId;
+            StagingMode = user.StagingMode;
+            DeviceStagingEnabled = user.DeviceStagingEnabled;
+            Uuid = user.Uuid;
+            MessageType = user.MessageType;
+            EnrolledDevicesCount = user.EnrolledDevicesCount;
+            OrganizationGroupId = int.TryParse(user.LocationGroupId, out var groupId) ? groupId : 0;
+        }
+
+        public void SetAirWatchDevices(List<AirWatchDevice> devices)
+        {
+            AirWatchDevices = devices ?? new List<AirWatchDevice>();
+        }
     }
 }

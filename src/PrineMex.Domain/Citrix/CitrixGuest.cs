@@ -102,7 +102,7 @@ namespace PrineMex.Domain.Citrix
 
         public virtual ICollection<CitrixVirtualInterface> VirtualInterfaces { get; set; } = new List<CitrixVirtualInterface>();
 
-        public virtual ICollection<CitrixGuestExtraInfo> ExtraInfos { get; set; } = new List<CitrixGuestExtraInfo>();
+        public virtual List<CitrixGuestExtraInfo> ExtraInfos { get; set; } = new List<CitrixGuestExtraInfo>();
 
         public virtual ICollection<CitrixVirtualBlockDevice> VirtualBlockDevices { get; set; } = new List<CitrixVirtualBlockDevice>();
     }

@@ -1,3 +1,4 @@
+using System.ComponentModel.DataAnnotations.Schema;
 namespace PrineMex.Domain.Citrix
 {
     /// <summary>
@@ -14,5 +15,12 @@ namespace PrineMex.Domain.Citrix
         public string Key { get; set; }
 
         public string Value { get; set; }
+
+        /// <summary>
+        /// True for a custom field (an "xscontainer-" entry) rather than a value the host reports
+        /// (not stored).
+        /// </summary>
+        [NotMapped]
+        public bool IsCustomField { get; set; }
     }
 }

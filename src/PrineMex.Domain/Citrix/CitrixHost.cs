@@ -76,7 +76,7 @@ namespace PrineMex.Domain.Citrix
 
         public virtual ICollection<CitrixPci> Pcis { get; set; } = new List<CitrixPci>();
 
-        public virtual ICollection<CitrixHostExtraInfo> ExtraInfos { get; set; } = new List<CitrixHostExtraInfo>();
+        public virtual List<CitrixHostExtraInfo> ExtraInfos { get; set; } = new List<CitrixHostExtraInfo>();
 
         public virtual ICollection<CitrixHostPatch> Patches { get; set; } = new List<CitrixHostPatch>();
 

@@ -1,3 +1,4 @@
+using System.ComponentModel.DataAnnotations.Schema;
 using System.Collections.Generic;
 
 namespace PrineMex.Domain.Citrix
@@ -69,9 +70,9 @@ namespace PrineMex.Domain.Citrix
 
         public virtual ICollection<CitrixHost> Hosts { get; set; } = new List<CitrixHost>();
 
-        public virtual ICollection<CitrixPhysicalInterface> PhysicalInterfaces { get; set; } = new List<CitrixPhysicalInterface>();
+        public virtual List<CitrixPhysicalInterface> PhysicalInterfaces { get; set; } = new List<CitrixPhysicalInterface>();
 
-        public virtual ICollection<CitrixVirtualInterface> VirtualInterfaces { get; set; } = new List<CitrixVirtualInterface>();
+        public virtual List<CitrixVirtualInterface> VirtualInterfaces { get; set; } = new List<CitrixVirtualInterface>();
 
         public virtual ICollection<CitrixNetwork> Networks { get; set; } = new List<CitrixNetwork>();
 
@@ -84,5 +85,11 @@ namespace PrineMex.Domain.Citrix
         public virtual ICollection<CitrixUser> Users { get; set; } = new List<CitrixUser>();
 
         public virtual ICollection<CitrixTemplate> Templates { get; set; } = new List<CitrixTemplate>();
+
+        /// <summary>
+        /// The vApps of the pool as read during a scan (not stored with the pool).
+        /// </summary>
+        [NotMapped]
+        public List<CitrixAppliance> Appliances { get; set; } = new List<CitrixAppliance>();
     }
 }

@@ -1,3 +1,4 @@
+using System.ComponentModel.DataAnnotations.Schema;
 namespace PrineMex.Domain.Citrix
 {
     /// <summary>
@@ -22,5 +23,17 @@ namespace PrineMex.Domain.Citrix
         public bool? Applied { get; set; }
 
         public virtual CitrixPool Pool { get; set; }
+
+        /// <summary>
+        /// The patch's opaque reference on the pool (not stored).
+        /// </summary>
+        [NotMapped]
+        public string Key { get; set; }
+
+        /// <summary>
+        /// On how many hosts the patch is applied (not stored).
+        /// </summary>
+        [NotMapped]
+        public long AppliedCount { get; set; }
     }
 }

@@ -1,3 +1,5 @@
+using System.Reflection;
+using System.Linq;
 using System.Collections.Generic;
 
 namespace PrineMex.Domain.Citrix
@@ -35,12 +37,32 @@ namespace PrineMex.Domain.Citrix
 
         public long? VirtualAllocation { get; set; }
 
-        public string HostUuids { get; set; }
+        public List<string> HostUuids { get; set; } = new List<string>();
 
         public string StorageRef { get; set; }
 
         public virtual ICollection<CitrixPhysicalBlockDevice> PhysicalBlockDevices { get; set; } = new List<CitrixPhysicalBlockDevice>();
 
         public virtual ICollection<CitrixVirtualDiskImage> VirtualDiskImages { get; set; } = new List<CitrixVirtualDiskImage>();
+
+        /// <summary>
+        /// A copy of the storage with copies of its block devices and disk images, so that a storage
+        /// shared by several hosts can be kept under each of them as an object of its own.
+        /// </summary>
+        public static CitrixStorage Clone(CitrixStorage storage)
+        {
+            var copy = (CitrixStorage)storage.MemberwiseClone();
+            copy.HostUuids = new List<string>(storage.HostUuids ?? new List<string>());
+            copy.PhysicalBlockDevices = storage.PhysicalBlockDevices?.Select(CopyOf).ToList();
+            copy.VirtualDiskImages = storage.VirtualDiskImages?.Select(CopyOf).ToList();
+            return copy;
+        }
+
+        private static T CopyOf<T>(T item) where T : class
+        {
+            return (T)MemberwiseCloneMethod.Invoke(item, null);
+        }
+
+        private static readonly MethodInfo MemberwiseCloneMethod = typeof(object).GetMethod(nameof(MemberwiseClone), BindingFlags.Instance | BindingFlags.NonPublic);
     }
 }

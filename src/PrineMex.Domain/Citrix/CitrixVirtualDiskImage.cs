@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 namespace PrineMex.Domain.Citrix
 {
     /// <summary>
@@ -43,6 +44,6 @@ namespace PrineMex.Domain.Citrix
 
         public string HostUuid { get; set; }
 
-        public string VirtualBlockDeviceUuids { get; set; }
+        public List<string> VirtualBlockDeviceUuids { get; set; } = new List<string>();
     }
 }

@@ -1,4 +1,5 @@
 using System;
+using System.ComponentModel.DataAnnotations.Schema;
 using System.Collections.Generic;
 using PrineMex.Domain.ScanSchedules;
 
@@ -28,5 +29,17 @@ namespace PrineMex.Domain.Echo
         public virtual ICollection<EchoAsset> EchoAssets { get; set; } = new List<EchoAsset>();
 
         public virtual ICollection<EchoGroupUrl> EchoGroupUrls { get; set; } = new List<EchoGroupUrl>();
+
+        // The asset group fields the relay service keeps (sent to it by the relay configuration sync);
+        // the local database has no columns for them.
+
+        [NotMapped]
+        public Guid? ParentId { get; set; }
+
+        [NotMapped]
+        public DateTime AssetGroupCreationDate { get; set; }
+
+        [NotMapped]
+        public bool DeleteOffline { get; set; }
     }
 }

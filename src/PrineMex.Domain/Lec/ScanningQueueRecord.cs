@@ -16,5 +16,13 @@ namespace PrineMex.Domain.Lec
         public int ScanType { get; set; }
 
         public string IpAddress { get; set; }
+
+        /// <summary>
+        /// The stage that ScanType stands for; read-only, so not a column.
+        /// </summary>
+        public ScanProgressTypeDetails ScanProgressTypeDetails
+        {
+            get { return new ScanProgressTypeDetails((ScanProgressType)this.ScanType); }
+        }
     }
 }

@@ -22,5 +22,38 @@ namespace PrineMex.Domain.Recognition
         public DateTime LastChanged { get; set; }
 
         public string Data { get; set; }
+
+        /// <summary>
+        /// What the data holds, read from the protocol the print was captured with (the values of
+        /// Ralvorix.PassiveScanning.Domain.CaptureProtocol). HTTP prints of the active scan (message
+        /// type 0) hold the HTTP servers; the passive scan's hold one user agent each.
+        /// </summary>
+        public FingerPrintType FingerPrintType
+        {
+            get
+            {
+                switch (Protocol)
+                {
+                    case 8: return FingerPrintType.Dhcpv4Info;
+                    case 16: return FingerPrintType.Dhcpv6Info;
+                    case 32: return MessageType == 0 ? FingerPrintType.HttpServers : FingerPrintType.HttpUserAgent;
+                    case 64: return FingerPrintType.Smb;
+                    case 128: return FingerPrintType.NetbiosData;
+                    case 256: return FingerPrintType.Snmp;
+                    case 512: return FingerPrintType.Ssh;
+                    case 1024: return FingerPrintType.Telnet;
+                    case 2048: return FingerPrintType.BonjourServices;
+                    case 4096: return FingerPrintType.Upnp;
+                    case 8192: return FingerPrintType.OpenPorts;
+                    case 16384: return FingerPrintType.Ftp;
+                    default: return FingerPrintType.Unknown;
+                }
+            }
+        }
+
+        /// <summary>
+        /// When the print was written, as ticks (the print keeps no other date).
+        /// </summary>
+        public long CreatedDateTicks => LastChanged.Ticks;
     }
 }

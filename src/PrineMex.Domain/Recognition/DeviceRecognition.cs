@@ -1,4 +1,5 @@
 using System;
+using PrineMex.Utilities.BaseClasses;
 
 namespace PrineMex.Domain.Recognition
 {
@@ -29,7 +30,7 @@ namespace PrineMex.Domain.Recognition
 
         public string Brand { get; set; }
 
-        public int Type { get; set; }
+        public AssetTypes Type { get; set; }
 
         public string TypeName { get; set; }
 

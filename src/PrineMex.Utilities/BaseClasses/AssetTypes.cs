@@ -5,5 +5,7 @@ namespace PrineMex.Utilities.BaseClasses
     /// </summary>
     public enum AssetTypes
     {
+        Windows = -1,
+        UnknownNetworkDevice = 1,
     }
 }

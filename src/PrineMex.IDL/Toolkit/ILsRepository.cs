@@ -1,4 +1,4 @@
-namespace EntityFramework.Toolkit
+namespace PrineMex.IDL.Toolkit
 {
     /// <summary>
     /// Marks a repository of the data layer.

@@ -1,0 +1,13 @@
+namespace PrineMex.Domain.Enums
+{
+    /// <summary>
+    /// How a scan server takes automatic updates (tsysASServers.AutoUpdateType).
+    /// </summary>
+    public enum AutoUpdateType
+    {
+        None = 0,
+        Disabled = None,
+        Off = None,
+        DownloadAndInstall = 1
+    }
+}

@@ -1,0 +1,10 @@
+namespace PrineMex.Utilities.Caching
+{
+    /// <summary>
+    /// An item a cache hands out as a copy, so callers cannot change the cached one.
+    /// </summary>
+    public interface IClonable<T>
+    {
+        T Clone();
+    }
+}

@@ -1,0 +1,79 @@
+using System;
+using System.Linq;
+using System.Net;
+using System.Net.Sockets;
+
+namespace PrineMex.Utilities.IpAddresses
+{
+    /// <summary>
+    /// IP address helpers of the scanner.
+    /// </summary>
+    public static class IpTools
+    {
+        /// <summary>
+        /// The IPv4 address as the number the database sorts and compares on (a.b.c.d gives
+        /// a*16777216 + b*65536 + c*256 + d); text that is no IPv4 address gives 0.
+        /// </summary>
+        public static long IPtoIPnumeric(string ipAddress)
+        {
+            if (string.IsNullOrWhiteSpace(ipAddress) || !IPAddress.TryParse(ipAddress.Trim(), out var address) ||
+                address.AddressFamily != AddressFamily.InterNetwork)
+            {
+                return 0;
+            }
+
+            return address.GetAddressBytes().Aggregate(0L, (number, b) => number * 256 + b);
+        }
+
+        /// <summary>
+        /// True for an IPv4 link-local address (169.254.0.0/16), as a host gives itself when DHCP
+        /// fails, and for an IPv6 link-local address.
+        /// </summary>
+        public static bool IsLinkLocal(string ipAddress)
+        {
+            if (string.IsNullOrWhiteSpace(ipAddress) || !IPAddress.TryParse(ipAddress.Trim(), out var address))
+            {
+                return false;
+            }
+
+            if (address.AddressFamily == AddressFamily.InterNetworkV6)
+            {
+                return address.IsIPv6LinkLocal;
+            }
+
+            var bytes = address.GetAddressBytes();
+            return bytes[0] == 169 && bytes[1] == 254;
+        }
+
+        /// <summary>
+        /// The first IPv4 address DNS gives for the FQDN, else for the host name; null when neither
+        /// resolves.
+        /// </summary>
+        public static string GetIpAddressForFqdnOrHostName(string fqdn, string hostName)
+        {
+            return GetIpv4Address(fqdn) ?? GetIpv4Address(hostName);
+        }
+
+        private static string GetIpv4Address(string name)
+        {
+            if (string.IsNullOrWhiteSpace(name))
+            {
+                return null;
+            }
+
+            try
+            {
+                return Dns.GetHostAddresses(name)
+                    .FirstOrDefault(a => a.AddressFamily == AddressFamily.InterNetwork)?.ToString();
+            }
+            catch (SocketException)
+            {
+                return null;
+            }
+            catch (ArgumentException)
+            {
+                return null;
+            }
+        }
+    }
+}
