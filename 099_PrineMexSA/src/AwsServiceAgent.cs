@@ -355,7 +355,7 @@ namespace PrineMex.SA
                     InstanceProfileArn = awsInstance.IamInstanceProfile?.Arn,
                     InstanceProfileId = awsInstance.IamInstanceProfile?.Id,
                     CoreCount = awsInstance.CpuOptions.CoreCount,
-                    ThreadsPerCore = awsInstance.CpuOptions.ThreadsPerCore,
+                    ThreadsPerCore = awsInstance.CpuOptions.ThreadsPerCore.GetValueOrDefault(),
                     InstanceType = awsInstance.InstanceType.Value,
                     VpcId = awsInstance.VpcId,
                     ImageId = awsInstance.ImageId,
@@ -609,7 +609,7 @@ namespace PrineMex.SA
         {
             var returnVolume = new Volume
             {
-                CreationDate = volume.CreateTime,
+                CreationDate = volume.CreateTime.GetValueOrDefault(),
                 Size = volume.Size,
                 State = volume.State,
                 VolumeType = volume.VolumeType.Value,
@@ -684,10 +684,10 @@ namespace PrineMex.SA
                 {
                     SubnetId = subnet.SubnetId,
                     AvailabilityZone = subnet.AvailabilityZone,
-                    AvailableIpAddressCount = subnet.AvailableIpAddressCount,
+                    AvailableIpAddressCount = subnet.AvailableIpAddressCount.GetValueOrDefault(),
                     CidrBlock = subnet.CidrBlock,
-                    IsDefaultForAz = subnet.DefaultForAz,
-                    IsMapPublicIpOnLaunch = subnet.MapPublicIpOnLaunch,
+                    IsDefaultForAz = subnet.DefaultForAz.GetValueOrDefault(),
+                    IsMapPublicIpOnLaunch = subnet.MapPublicIpOnLaunch.GetValueOrDefault(),
                     State = subnet.State.Value,
                     VpcId = subnet.VpcId,
                     LastChanged = _currentDateTime

@@ -18,13 +18,13 @@ using Microsoft.Azure.Management.Fluent;
 
 namespace PrineMex.SA
 {
-    public class AzureServiceAgent : IAzureServiceAgent
+    public partial class AzureServiceAgent : IAzureServiceAgent
     {
         /// <summary>
         /// Lazily yields the OS disk first, then unmanaged data disks, then managed data disks; a
         /// null machine yields nothing.
         /// </summary>
-        public IEnumerable<DataDisk> ExtractDataDisks(Microsoft.Azure.Management.Compute.Fluent.IVirtualMachine virtualMachine, IList<Domain.AzureScanning.Disk> disks)
+        public static IEnumerable<DataDisk> ExtractDataDisks(Microsoft.Azure.Management.Compute.Fluent.IVirtualMachine virtualMachine, IList<Domain.AzureScanning.Disk> disks)
         {
             if (virtualMachine == null)
             {
@@ -41,7 +41,7 @@ namespace PrineMex.SA
                 VhdUri = virtualMachine.OSUnmanagedDiskVhdUri,
                 ImageUri = virtualMachine.StorageProfile?.OsDisk?.Image?.Uri,
                 IsWriteAcceleratorEnabled = virtualMachine.StorageProfile?.OsDisk?.WriteAcceleratorEnabled ?? false,
-                Disk = disks?.FirstOrDefault(d => d.Id == virtualMachine.OSDiskId)
+                Disk = disks?.FirstOrDefault(d => d.AzureId == virtualMachine.OSDiskId)
             };
 
             // The negation with "== true" makes a null disk collection count as empty, so the
@@ -62,7 +62,7 @@ namespace PrineMex.SA
                         ImageUri = dataDisk.SourceImageUri,
                         IsWriteAcceleratorEnabled = dataDisk.Inner?.WriteAcceleratorEnabled ?? false,
                         CachingType = dataDisk.CachingType.ToString(),
-                        Disk = disks?.FirstOrDefault(d => d.Id == dataDisk.Inner?.ManagedDisk?.Id)
+                        Disk = disks?.FirstOrDefault(d => d.AzureId == dataDisk.Inner?.ManagedDisk?.Id)
                     };
                 }
             }
@@ -80,7 +80,7 @@ namespace PrineMex.SA
                         VhdUri = dataDisk.Inner?.Vhd?.Uri,
                         ImageUri = dataDisk.Inner?.Image?.Uri,
                         IsWriteAcceleratorEnabled = dataDisk.Inner?.WriteAcceleratorEnabled ?? false,
-                        Disk = disks?.FirstOrDefault(d => d.Id == dataDisk.Inner?.ManagedDisk.Id),
+                        Disk = disks?.FirstOrDefault(d => d.AzureId == dataDisk.Inner?.ManagedDisk.Id),
                         CachingType = dataDisk.CachingType.ToString()
                     };
                 }

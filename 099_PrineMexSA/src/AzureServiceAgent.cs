@@ -19,10 +19,11 @@ using Microsoft.Rest.Azure;
 using PrineMex.Utilities.ELinq;
 using Microsoft.IdentityModel.Clients.ActiveDirectory;
 using Microsoft.Azure.Management.ResourceManager.Fluent.Models;
+using LogLevel = PrineMex.Utilities.Logging.LogLevel;
 
 namespace PrineMex.SA
 {
-    public class AzureServiceAgent : IAzureServiceAgent
+    public partial class AzureServiceAgent : IAzureServiceAgent
     {
         private readonly Utilities.HttpClient.IHttpClientFactory clientFactory;
 
@@ -376,7 +377,7 @@ namespace PrineMex.SA
                     AzureId = azureNetworkInterface.Id,
                     Name = azureNetworkInterface.Name,
                     Region = azureNetworkInterface.RegionName,
-                    ProvisioningState = azureNetworkInterface.Inner?.ProvisioningState,
+                    ProvisioningState = azureNetworkInterface.Inner?.ProvisioningState?.ToString(),
                     Tags = azureNetworkInterface.Tags?.ToDictionary(x => x.Key, x => x.Value),
                     MacAddress = azureNetworkInterface.MacAddress?.Replace('-', ':'),
                     IsAcceleratedNetworkingEnabled = azureNetworkInterface.IsAcceleratedNetworkingEnabled,
@@ -397,7 +398,7 @@ namespace PrineMex.SA
                     {
                         AzureId = nicIpConfiguration.Inner?.Id,
                         Name = nicIpConfiguration.Name,
-                        ProvisioningState = nicIpConfiguration.Inner?.ProvisioningState,
+                        ProvisioningState = nicIpConfiguration.Inner?.ProvisioningState?.ToString(),
                         PrivateIpAddress = nicIpConfiguration.PrivateIPAddress,
                         PrivateIpAddressVersion = nicIpConfiguration.PrivateIPAddressVersion?.Value,
                         PrivateIpAllocationMethod = nicIpConfiguration.PrivateIPAllocationMethod?.Value,
@@ -447,7 +448,7 @@ namespace PrineMex.SA
                     AzureId = azureNetworkSecurityGroup.Id,
                     Name = azureNetworkSecurityGroup.Name,
                     Region = azureNetworkSecurityGroup.RegionName,
-                    ProvisioningState = azureNetworkSecurityGroup.Inner?.ProvisioningState,
+                    ProvisioningState = azureNetworkSecurityGroup.Inner?.ProvisioningState?.ToString(),
                     Tags = azureNetworkSecurityGroup.Tags?.ToDictionary(x => x.Key, x => x.Value)
                 };
 
@@ -461,7 +462,7 @@ namespace PrineMex.SA
                         AzureId = securityRule.Inner?.Id,
                         RuleType = SecurityRuleType.Default.ToString(),
                         Name = securityRule.Name,
-                        ProvisioningState = securityRule.Inner?.ProvisioningState,
+                        ProvisioningState = securityRule.Inner?.ProvisioningState?.ToString(),
                         Access = securityRule.Access,
                         Priority = securityRule.Priority,
                         Description = securityRule.Description,
@@ -481,7 +482,7 @@ namespace PrineMex.SA
                         AzureId = securityRule.Inner?.Id,
                         RuleType = SecurityRuleType.Configured.ToString(),
                         Name = securityRule.Name,
-                        ProvisioningState = securityRule.Inner?.ProvisioningState,
+                        ProvisioningState = securityRule.Inner?.ProvisioningState?.ToString(),
                         Access = securityRule.Access,
                         Priority = securityRule.Priority,
                         Description = securityRule.Description,
@@ -523,7 +524,7 @@ namespace PrineMex.SA
                     AzureId = azureNetwork.Id,
                     Name = azureNetwork.Name,
                     Region = azureNetwork.RegionName,
-                    ProvisioningState = azureNetwork.Inner?.ProvisioningState,
+                    ProvisioningState = azureNetwork.Inner?.ProvisioningState?.ToString(),
                     Tags = azureNetwork.Tags?.ToDictionary(x => x.Key, x => x.Value),
                     IsDdosProtectionEnabled = azureNetwork.IsDdosProtectionEnabled,
                     IsVmProtectionEnabled = azureNetwork.IsVmProtectionEnabled
@@ -538,7 +539,7 @@ namespace PrineMex.SA
                         AzureId = azureSubnet.Inner.Id,
                         Name = azureSubnet.Name,
                         Region = azureNetwork.RegionName,
-                        ProvisioningState = azureSubnet.Inner?.ProvisioningState,
+                        ProvisioningState = azureSubnet.Inner?.ProvisioningState?.ToString(),
                         AddressPrefix = azureSubnet.AddressPrefix,
                         NetworkSecurityGroup = networkSecurityGroups.FirstOrDefault(x => x.AzureId == azureSubnet.NetworkSecurityGroupId),
                     };
@@ -694,8 +695,8 @@ namespace PrineMex.SA
                 Offer = azureVirtualMachine.StorageProfile?.ImageReference?.Offer, Publisher = azureVirtualMachine.StorageProfile?.ImageReference?.Publisher, Sku = azureVirtualMachine.StorageProfile?.ImageReference?.Sku, Version = azureVirtualMachine.StorageProfile?.ImageReference?.Version
             };
 
-            // Add data disks, we filter on the OS disk seperately
-            virtualMachine.DataDisks.AddRange(GetDataDisks(azureVirtualMachine, disks));
+            // Add the OS disk and the data disks, in the shape the DataDisk rows are stored in
+            virtualMachine.DataDisks.AddRange(ExtractDataDisks(azureVirtualMachine, disks));
 
             // Add network interfaces
             if (!azureVirtualMachine.NetworkInterfaceIds.IsNullOrEmpty())
@@ -732,9 +733,9 @@ namespace PrineMex.SA
                     StorageAccountType = disk?.StorageAccountType,
                     LogicalUnitNumber = dataDisk.Lun,
                     IsAttachedAsDataDisk = true,
-                    IsCreateOptionAttached = dataDisk.CreateOption == DiskCreateOptionTypes.Attach,
-                    Caching = dataDisk.Caching.ToString(),
-                    DiskSizeGb = disk?.DiskSizeGb ?? dataDisk.DiskSizeGB ?? 0
+                    IsCreateOptionAttached = dataDisk.CreationMethod == DiskCreateOptionTypes.Attach,
+                    Caching = dataDisk.CachingType.ToString(),
+                    DiskSizeGb = disk?.DiskSizeGb ?? dataDisk.Size
                 };
 
                 LogMessage($"Found disk {virtualDataDisk.DiskName} for virtual machine {azureVirtualMachine.Name}");

@@ -222,7 +222,7 @@ namespace PrineMex.SA
             // the service returns another type of VerifyRelayDTO, so a mapping is done
             var result = new VerifyRelayDto()
             {
-                RelayAccessibility = r.RelayAccessibilty,
+                RelayAccessibility = (PrineMex.Domain.Echo.RelayAccessibilty)r.RelayAccessibilty,
                 Message = r.Message,
                 AgentKey = r.AgentKey,
             };

@@ -17,6 +17,8 @@ using Microsoft.Graph;
 using System.Collections.Concurrent;
 using PrineMex.Utilities.ELinq;
 using DeviceActionResult = PrineMex.Domain.Intune.DeviceActionResult;
+using IHttpClientFactory = PrineMex.Utilities.HttpClient.IHttpClientFactory;
+using LogLevel = PrineMex.Utilities.Logging.LogLevel;
 
 namespace PrineMex.SA;
 
@@ -94,7 +96,7 @@ public class IntuneAgent : IIntuneAgent
     /// </summary>
     private static string GetAccessToken(string email, string appId, string password)
     {
-        return new AuthenticationContext("https://login.microsoftonline.com/organizations").AcquireToken("https://graph.microsoft.com", appId, new UserCredential(email, password))?.AccessToken;
+        return new AuthenticationContext("https://login.microsoftonline.com/organizations").AcquireTokenAsync("https://graph.microsoft.com", appId, new UserPasswordCredential(email, password)).GetAwaiter().GetResult()?.AccessToken;
     }
 
     /// <summary>
@@ -417,7 +419,7 @@ public class IntuneAgent : IIntuneAgent
         }
         CredentialCheckResult result;
         // Invariant formatting keeps the application id string independent of the machine culture.
-        string applicationId = credential.IntuneApplicationId.Value.ToString(CultureInfo.InvariantCulture);
+        string applicationId = credential.IntuneApplicationId.Value.ToString("D", CultureInfo.InvariantCulture);
         try
         {
             string accessToken = GetAccessToken(credential.Username, applicationId, credential.Password);

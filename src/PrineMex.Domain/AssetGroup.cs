@@ -16,7 +16,7 @@ namespace PrineMex.Domain
 
         public bool? Dynamic { get; set; }
 
-        public virtual ICollection<Asset> Assets { get; set; } = new List<Asset>();
+        public virtual List<Asset> Assets { get; set; } = new List<Asset>();
 
         public virtual ICollection<AssetGroupFilter> AssetGroupFilters { get; set; } = new List<AssetGroupFilter>();
     }

@@ -1,3 +1,4 @@
+using PrineMex.Utilities.Logging;
 namespace PrineMex.Domain
 {
     /// <summary>
@@ -12,5 +13,16 @@ namespace PrineMex.Domain
         public string Errormsg { get; set; }
 
         public string Scanserver { get; set; }
+
+        public Error()
+        {
+        }
+
+        public Error(ScanningErrorType errorType, string errormsg, string scanserver)
+        {
+            ErrorType = (int)errorType;
+            Errormsg = errormsg;
+            Scanserver = scanserver;
+        }
     }
 }

@@ -82,5 +82,7 @@ namespace PrineMex.Domain
         public string WindowsDirectory { get; set; }
 
         public DateTime Lastchanged { get; set; }
+
+        public int Osid { get; set; }
     }
 }

@@ -8,5 +8,11 @@ namespace PrineMex.Domain
     public class Permission
     {
         public virtual ICollection<Role> Roles { get; set; } = new List<Role>();
+
+        public int Id { get; set; }
+
+        public string Name { get; set; }
+
+        public string Icon { get; set; }
     }
 }

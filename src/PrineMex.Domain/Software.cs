@@ -24,5 +24,10 @@ namespace PrineMex.Domain
         public bool? MSI { get; set; }
 
         public virtual SoftwareUni SoftwareUni { get; set; }
+
+        /// <summary>
+        /// When the software was last scanned: the row is written by each scan.
+        /// </summary>
+        public DateTime DateScanned => Lastchanged;
     }
 }

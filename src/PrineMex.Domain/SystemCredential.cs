@@ -46,5 +46,7 @@ namespace PrineMex.Domain
         public string CloudId { get; set; }
 
         public bool KeyHashValid { get; set; }
+
+        public int Credid => Id;
     }
 }

@@ -11,7 +11,7 @@ namespace PrineMex.Domain
 
         public bool Enabled { get; set; }
 
-        public int SerialId { get; set; }
+        public decimal SerialId { get; set; }
 
         public string Value { get; set; }
 

@@ -8,5 +8,15 @@ namespace PrineMex.Utilities
     public interface IDateTimeService
     {
         DateTime GetDatabaseDateTime();
+
+        /// <summary>
+        /// The current time of the service's machine.
+        /// </summary>
+        DateTime GetServiceDateTime();
+
+        /// <summary>
+        /// The current time in UTC.
+        /// </summary>
+        DateTime GetUtcDateTime();
     }
 }

@@ -7,7 +7,7 @@ namespace Ralvorix.PowerShell
     /// <summary>
     /// A user name and password, both held as SecureString, for a remote PowerShell session.
     /// </summary>
-    public class SecureCredentials
+    public class SecureCredentials : IDisposable
     {
         public SecureCredentials(SecureString userName, SecureString password)
         {
@@ -42,6 +42,15 @@ namespace Ralvorix.PowerShell
                     Marshal.ZeroFreeGlobalAllocUnicode(pointer);
                 }
             }
+        }
+
+        /// <summary>
+        /// Clears the user name and password from memory.
+        /// </summary>
+        public void Dispose()
+        {
+            UserName?.Dispose();
+            Password?.Dispose();
         }
     }
 }

@@ -528,7 +528,7 @@ namespace PrineMex.SA.AirWatch
         private static CredentialCheckResult GetCredentialCheckResult(HttpResponseMessage httpResponse, SystemCredential credential)
         {
             Logging.LogSection(LogSection.AirWatch, LogLevel.Error, $"HTTP invalid response, Satus Code='{(int)httpResponse.StatusCode}', Reason='{httpResponse.ReasonPhrase}'");
-            ErrorMessage response = _errorMessages.FirstOrDefault(c => c.StatusCode == (int)httpResponse.StatusCode);
+            ErrorMessage response = _errorMessages.FirstOrDefault(c => c.ErrorCode == (int)httpResponse.StatusCode);
             if (response == null)
             {
                 return CredentialCheckResult.InvalidCredential;

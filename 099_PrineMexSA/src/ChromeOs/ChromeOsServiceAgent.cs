@@ -499,7 +499,7 @@ namespace PrineMex.SA.ChromeOs
          // Strips the prefix added for key parse failures so its details match the table text.
          var message = googleApiException.Error.Message.Replace("Not Valid email for user impersonation in key", string.Empty);
          Log($"IsValidCredential failed: {message} - Code {googleApiException.Error.Code}", null, LogLevel.Error);
-         var errorMessage = StandardErrorMessages.FirstOrDefault(error => error.ApiMessage == message && error.ErrorCode == googleApiException.Error.Code);
+         var errorMessage = StandardErrorMessages.FirstOrDefault(error => error.ErrorMsg == message && error.ErrorCode == googleApiException.Error.Code);
 
          if (errorMessage == null)
          {

@@ -6,7 +6,6 @@ using PrineMex.Domain.HyperV;
 using PrineMex.ISA.HyperV;
 
 using PrineMex.Utilities.Logging;
-using PrineMex.Utilities.Logging.Extensions;
 
 namespace PrineMex.SA.HyperV
 {

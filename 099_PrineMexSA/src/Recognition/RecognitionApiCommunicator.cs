@@ -19,6 +19,7 @@ using Dhcpv4Info = Ralvorix.PassiveScanning.Domain.Dhcpv4Info;
 using Dhcpv6Info = Ralvorix.PassiveScanning.Domain.Dhcpv6Info;
 using SmbData = Ralvorix.PassiveScanning.Domain.SmbData;
 using Upnp = PrineMex.SA.Recognition.Dtos.Upnp;
+using DeviceRecognition = PrineMex.Domain.Recognition.DeviceRecognition;
 
 namespace PrineMex.SA.Recognition
 {
@@ -629,7 +630,7 @@ namespace PrineMex.SA.Recognition
                 // this becomes an empty list.
                 device.HttpUserAgents = deviceFingerPrints
                     .Where(d => FingerPrintType.HttpUserAgent == d.FingerPrintType)
-                    .Select(d => new HttpUserAgent { Value = d.Data })
+                    .Select(d => new HttpUserAgent { UserAgent = d.Data })
                     .ToList();
             }
             catch (Exception ex)

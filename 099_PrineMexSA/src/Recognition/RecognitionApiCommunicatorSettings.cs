@@ -30,7 +30,7 @@ namespace PrineMex.SA.Recognition
         public int MaxIntervalInSec { get => _maxIntervalInSec; set => _maxIntervalInSec = value; }
     }
 
-    public static class RecognitionApiSettings
+    public static partial class RecognitionApiSettings
     {
         private static readonly SettingsBundle _numberOfRetries;
         private static string _recognitionApiUrl;

@@ -20,5 +20,10 @@ namespace PrineMex.Domain.AutoUpdater
         public string Description { get; set; }
 
         public bool IsManualInstallationRequired { get; set; }
+
+        /// <summary>
+        /// VersionInternal as a version number, for ordering; null when it is not one.
+        /// </summary>
+        public System.Version Version => System.Version.TryParse(VersionInternal, out var version) ? version : null;
     }
 }

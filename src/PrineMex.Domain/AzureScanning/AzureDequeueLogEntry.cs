@@ -38,5 +38,9 @@ namespace PrineMex.Domain.AzureScanning
         public string SubscriptionId { get; set; }
 
         public string IdentityQueryType { get; set; }
+
+        public int? AzureIdentityKey { get; set; }
+
+        public virtual AzureIdentity AzureIdentity { get; set; }
     }
 }

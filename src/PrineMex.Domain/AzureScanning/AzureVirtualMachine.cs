@@ -111,14 +111,23 @@ namespace PrineMex.Domain.AzureScanning
 
         public string Zones { get; set; }
 
-        public string Tags { get; set; }
+        /// <summary>
+        /// The resource's tags, kept in TagsInternal (not stored themselves).
+        /// </summary>
+        public IDictionary<string, string> Tags
+        {
+            get => AzureText.ToDictionary(TagsInternal);
+            set => TagsInternal = AzureText.FromDictionary(value);
+        }
 
-        public virtual ICollection<DataDisk> DataDisks { get; set; } = new List<DataDisk>();
+        public virtual List<DataDisk> DataDisks { get; set; } = new List<DataDisk>();
 
-        public virtual ICollection<NetworkInterface> NetworkInterfaces { get; set; } = new List<NetworkInterface>();
+        public virtual List<NetworkInterface> NetworkInterfaces { get; set; } = new List<NetworkInterface>();
 
         public virtual Asset Asset { get; set; }
 
-        public virtual ICollection<VirtualMachineExtension> Extensions { get; set; } = new List<VirtualMachineExtension>();
+        public virtual List<VirtualMachineExtension> Extensions { get; set; } = new List<VirtualMachineExtension>();
+
+        public DiskImage DiskImage { get; set; } = new DiskImage();
     }
 }

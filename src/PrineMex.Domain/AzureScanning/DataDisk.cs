@@ -1,3 +1,5 @@
+using System.ComponentModel.DataAnnotations.Schema;
+using System.Collections.Generic;
 namespace PrineMex.Domain.AzureScanning
 {
     /// <summary>
@@ -26,5 +28,49 @@ namespace PrineMex.Domain.AzureScanning
         public string CachingType { get; set; }
 
         public virtual Disk Disk { get; set; }
+
+        // The disk fields of a data disk as the scan agent's GetDataDisks reads them (the agent
+        // stores the rows of ExtractDataDisks); not stored.
+        [NotMapped]
+        public string AzureId { get; set; }
+
+        [NotMapped]
+        public string Name { get; set; }
+
+        [NotMapped]
+        public string DiskName { get; set; }
+
+        [NotMapped]
+        public string Region { get; set; }
+
+        [NotMapped]
+        public string ProvisioningState { get; set; }
+
+        [NotMapped]
+        public IDictionary<string, string> Tags { get; set; }
+
+        [NotMapped]
+        public string CreationMethod { get; set; }
+
+        [NotMapped]
+        public string OsType { get; set; }
+
+        [NotMapped]
+        public string StorageAccountType { get; set; }
+
+        [NotMapped]
+        public int LogicalUnitNumber { get; set; }
+
+        [NotMapped]
+        public bool IsAttachedAsDataDisk { get; set; }
+
+        [NotMapped]
+        public bool IsCreateOptionAttached { get; set; }
+
+        [NotMapped]
+        public string Caching { get; set; }
+
+        [NotMapped]
+        public int DiskSizeGb { get; set; }
     }
 }

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System;
 
 namespace PrineMex.Domain.AzureScanning
@@ -35,8 +36,22 @@ namespace PrineMex.Domain.AzureScanning
 
         public string ZonesInternal { get; set; }
 
-        public string Zones { get; set; }
+        /// <summary>
+        /// The availability zones of the disk, kept in ZonesInternal (not stored themselves).
+        /// </summary>
+        public IList<string> Zones
+        {
+            get => AzureText.ToList(ZonesInternal);
+            set => ZonesInternal = AzureText.FromList(value);
+        }
 
-        public string Tags { get; set; }
+        /// <summary>
+        /// The resource's tags, kept in TagsInternal (not stored themselves).
+        /// </summary>
+        public IDictionary<string, string> Tags
+        {
+            get => AzureText.ToDictionary(TagsInternal);
+            set => TagsInternal = AzureText.FromDictionary(value);
+        }
     }
 }

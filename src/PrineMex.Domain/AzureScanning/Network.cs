@@ -25,7 +25,14 @@ namespace PrineMex.Domain.AzureScanning
 
         public bool IsVmProtectionEnabled { get; set; }
 
-        public string Tags { get; set; }
+        /// <summary>
+        /// The resource's tags, kept in TagsInternal (not stored themselves).
+        /// </summary>
+        public IDictionary<string, string> Tags
+        {
+            get => AzureText.ToDictionary(TagsInternal);
+            set => TagsInternal = AzureText.FromDictionary(value);
+        }
 
         public virtual ICollection<Subnet> Subnets { get; set; } = new List<Subnet>();
     }

@@ -43,7 +43,35 @@ namespace PrineMex.Domain.AzureScanning
 
         public string AppliedDnsServersInternal { get; set; }
 
-        public string Tags { get; set; }
+        /// <summary>
+        /// The DNS servers set on the interface, kept in DnsServersInternal (not stored themselves).
+        /// </summary>
+        [System.ComponentModel.DataAnnotations.Schema.NotMapped]
+        public List<string> DnsServers
+        {
+            get => AzureText.ToList(DnsServersInternal);
+            set => DnsServersInternal = AzureText.FromList(value);
+        }
+
+        /// <summary>
+        /// The DNS servers the interface uses, kept in AppliedDnsServersInternal (not stored
+        /// themselves).
+        /// </summary>
+        [System.ComponentModel.DataAnnotations.Schema.NotMapped]
+        public List<string> AppliedDnsServers
+        {
+            get => AzureText.ToList(AppliedDnsServersInternal);
+            set => AppliedDnsServersInternal = AzureText.FromList(value);
+        }
+
+        /// <summary>
+        /// The resource's tags, kept in TagsInternal (not stored themselves).
+        /// </summary>
+        public IDictionary<string, string> Tags
+        {
+            get => AzureText.ToDictionary(TagsInternal);
+            set => TagsInternal = AzureText.FromDictionary(value);
+        }
 
         public virtual ICollection<NetworkInterfaceIpConfiguration> IpConfigurations { get; set; } = new List<NetworkInterfaceIpConfiguration>();
 

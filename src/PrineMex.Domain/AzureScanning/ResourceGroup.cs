@@ -24,7 +24,14 @@ namespace PrineMex.Domain.AzureScanning
 
         public string SubscriptionId { get; set; }
 
-        public string Tags { get; set; }
+        /// <summary>
+        /// The resource's tags, kept in TagsInternal (not stored themselves).
+        /// </summary>
+        public IDictionary<string, string> Tags
+        {
+            get => AzureText.ToDictionary(TagsInternal);
+            set => TagsInternal = AzureText.FromDictionary(value);
+        }
 
         public virtual ICollection<NetworkInterface> NetworkInterfaces { get; set; } = new List<NetworkInterface>();
 

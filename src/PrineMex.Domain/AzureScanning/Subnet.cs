@@ -23,12 +23,19 @@ namespace PrineMex.Domain.AzureScanning
 
         public string AddressPrefix { get; set; }
 
-        public string Tags { get; set; }
+        /// <summary>
+        /// The resource's tags, kept in TagsInternal (not stored themselves).
+        /// </summary>
+        public IDictionary<string, string> Tags
+        {
+            get => AzureText.ToDictionary(TagsInternal);
+            set => TagsInternal = AzureText.FromDictionary(value);
+        }
 
         public string TagsInternal { get; set; }
 
         public virtual NetworkSecurityGroup NetworkSecurityGroup { get; set; }
 
-        public virtual ICollection<SubnetIpConfiguration> SubnetIpConfigurations { get; set; } = new List<SubnetIpConfiguration>();
+        public virtual List<SubnetIpConfiguration> SubnetIpConfigurations { get; set; } = new List<SubnetIpConfiguration>();
     }
 }

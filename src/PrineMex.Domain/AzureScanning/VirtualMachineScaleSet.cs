@@ -63,5 +63,7 @@ namespace PrineMex.Domain.AzureScanning
         public virtual ICollection<VmssNetworkInterface> NetworkInterfaces { get; set; } = new List<VmssNetworkInterface>();
 
         public virtual Asset Asset { get; set; }
+
+        public DiskImage DiskImage { get; set; } = new DiskImage();
     }
 }

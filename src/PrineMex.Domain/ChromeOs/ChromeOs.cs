@@ -27,9 +27,9 @@ namespace PrineMex.Domain.ChromeOs
 
         public string FirmwareVersion { get; set; }
 
-        public DateTime LastEnrollmentTime { get; set; }
+        public DateTime? LastEnrollmentTime { get; set; }
 
-        public DateTime LastSync { get; set; }
+        public DateTime? LastSync { get; set; }
 
         public string MacAddress { get; set; }
 
@@ -51,11 +51,11 @@ namespace PrineMex.Domain.ChromeOs
 
         public string Status { get; set; }
 
-        public DateTime SupportEndDate { get; set; }
+        public DateTime? SupportEndDate { get; set; }
 
-        public long SystemRamTotal { get; set; }
+        public long? SystemRamTotal { get; set; }
 
-        public bool WillAutoRenew { get; set; }
+        public bool? WillAutoRenew { get; set; }
 
         public DateTime LastChanged { get; set; }
 

@@ -11,9 +11,9 @@ namespace PrineMex.Domain.ChromeOs
 
         public int ChromeOsId { get; set; }
 
-        public int ActiveTime { get; set; }
+        public int? ActiveTime { get; set; }
 
-        public DateTime Date { get; set; }
+        public DateTime? Date { get; set; }
 
         public DateTime LastChanged { get; set; }
     }

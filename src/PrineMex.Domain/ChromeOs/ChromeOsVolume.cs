@@ -13,9 +13,9 @@ namespace PrineMex.Domain.ChromeOs
 
         public string VolumeId { get; set; }
 
-        public long StorageFree { get; set; }
+        public long? StorageFree { get; set; }
 
-        public long StorageTotal { get; set; }
+        public long? StorageTotal { get; set; }
 
         public DateTime LastChanged { get; set; }
     }

@@ -11,7 +11,7 @@ namespace PrineMex.Domain.Echo
     {
         public Guid Id { get; set; }
 
-        public int Status { get; set; }
+        public PrineMex.Domain.Enums.EchoAssetStatus Status { get; set; }
 
         public string ComputerUnique { get; set; }
 
@@ -32,7 +32,7 @@ namespace PrineMex.Domain.Echo
 
         public DateTime CreationDate => Created;
 
-        public int State => Status;
+        public int State => (int)Status;
 
         public DateTime? LastSeen => LastChanged;
 
@@ -104,5 +104,7 @@ namespace PrineMex.Domain.Echo
 
         [NotMapped]
         public int PingStateByAgent { get; set; }
+
+        public DateTime Updated => LastChanged;
     }
 }

@@ -11,6 +11,7 @@ namespace PrineMex.Domain.Enums
         Staging = 3,
         Release = 4,
         Production = 5,
+        Prod = Production,
         Debug = 6
     }
 }

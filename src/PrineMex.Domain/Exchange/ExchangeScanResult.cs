@@ -12,5 +12,10 @@ namespace PrineMex.Domain.Exchange
         public ExchangeServer Server { get; set; }
 
         public List<string> ScanningTargetErrors { get; set; } = new List<string>();
+
+        /// <summary>
+        /// How long the scan took, in whole seconds.
+        /// </summary>
+        public int ScanTime { get; set; }
     }
 }

@@ -104,11 +104,11 @@ namespace PrineMex.Domain.Exchange
 
         public DateTimeOffset? LastScanned { get; set; }
 
-        public virtual ICollection<ExchangeUser> Users { get; set; } = new List<ExchangeUser>();
+        public virtual List<ExchangeUser> Users { get; set; } = new List<ExchangeUser>();
 
         public virtual ICollection<ExchangeGroup> Groups { get; set; } = new List<ExchangeGroup>();
 
-        public virtual ICollection<ExchangeMailbox> Mailboxes { get; set; } = new List<ExchangeMailbox>();
+        public virtual List<ExchangeMailbox> Mailboxes { get; set; } = new List<ExchangeMailbox>();
 
         public virtual ICollection<ExchangeActiveSyncDevice> ActiveSyncDevices { get; set; } = new List<ExchangeActiveSyncDevice>();
 

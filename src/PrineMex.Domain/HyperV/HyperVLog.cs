@@ -29,5 +29,15 @@ namespace PrineMex.Domain.HyperV
         public virtual Asset HyperVHostDestination { get; set; }
 
         public virtual HyperVGuest HyperVGuest { get; set; }
+
+        public int EventMessageId { get; set; }
+
+        public int? HyperVHostScannedId { get; set; }
+
+        public int? HyperVHostSourceId { get; set; }
+
+        public int? HyperVHostDestinationId { get; set; }
+
+        public int? HyperVGuestId { get; set; }
     }
 }

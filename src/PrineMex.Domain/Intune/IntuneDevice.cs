@@ -161,9 +161,9 @@ namespace PrineMex.Domain.Intune
 
         public string HealthAttestationSupportedStatus { get; set; }
 
-        public int? ResetCount { get; set; }
+        public long? ResetCount { get; set; }
 
-        public int? RestartCount { get; set; }
+        public long? RestartCount { get; set; }
 
         public string DataExcutionPolicy { get; set; }
 

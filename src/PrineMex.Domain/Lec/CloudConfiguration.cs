@@ -35,7 +35,7 @@ namespace PrineMex.Domain.Lec
 
         public string FeedbackMessage { get; set; }
 
-        public int Status { get; set; }
+        public PrineMex.Domain.Lec.Enums.CloudConfigurationStatus Status { get; set; }
 
         public DateTime? LastSyncedDateTime { get; set; }
 

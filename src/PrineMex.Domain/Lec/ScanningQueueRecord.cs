@@ -24,5 +24,11 @@ namespace PrineMex.Domain.Lec
         {
             get { return new ScanProgressTypeDetails((ScanProgressType)this.ScanType); }
         }
+
+        /// <summary>
+        /// Whether a user started the scan from the web console: those entries are queued with
+        /// priority.
+        /// </summary>
+        public bool ActiveFromApp => Priority;
     }
 }

@@ -34,7 +34,7 @@ namespace PrineMex.Domain.Office365
 
         public virtual ICollection<Office365Domain> Domains { get; set; } = new List<Office365Domain>();
 
-        public virtual ICollection<Office365User> Users { get; set; } = new List<Office365User>();
+        public virtual List<Office365User> Users { get; set; } = new List<Office365User>();
 
         public virtual ICollection<Office365Group> Groups { get; set; } = new List<Office365Group>();
 
@@ -46,6 +46,6 @@ namespace PrineMex.Domain.Office365
 
         public virtual ICollection<Office365ActiveSyncDevice> ActiveSyncDevices { get; set; } = new List<Office365ActiveSyncDevice>();
 
-        public virtual ICollection<Office365License> Licenses { get; set; } = new List<Office365License>();
+        public virtual List<Office365License> Licenses { get; set; } = new List<Office365License>();
     }
 }

@@ -12,5 +12,9 @@ namespace PrineMex.Domain.Oid
         public string Comparevalue { get; set; }
 
         public string VersionCompareValue { get; set; }
+
+        public int FilterId { get; set; }
+
+        public int AssetGroupId { get; set; }
     }
 }

@@ -9,6 +9,13 @@ namespace PrineMex.Domain.PerformanceCounters
     /// </summary>
     public class PerformanceCounterTarget
     {
+        /// <summary>
+        /// The table that links targets to assets and its asset id column, for SQL written by hand.
+        /// </summary>
+        public const string CLASS_NAME = "PerformanceCounterTargetAsset";
+
+        public const string P_ASSET_ID = "AssetId";
+
         public int Id { get; set; }
 
         public string Name { get; set; }

@@ -14,6 +14,6 @@ namespace PrineMex.Domain.PerformanceCounters
 
         public DateTime ScanDateTime { get; set; }
 
-        public virtual ICollection<ScanMetric> Metrics { get; set; } = new List<ScanMetric>();
+        public virtual List<ScanMetric> Metrics { get; set; } = new List<ScanMetric>();
     }
 }

@@ -5,5 +5,8 @@ namespace PrineMex.Domain.PerformanceCounters
     /// </summary>
     public class ScanMetricIdentifier
     {
+        public int Id { get; set; }
+
+        public string Name { get; set; }
     }
 }

@@ -5,5 +5,10 @@ namespace PrineMex.Domain.Powershell
     /// </summary>
     public class PowershellCategory
     {
+        public int CategoryId { get; set; }
+
+        public string Name { get; set; }
+
+        public string Icon { get; set; }
     }
 }

@@ -5,5 +5,12 @@ namespace PrineMex.Domain.Powershell
     /// </summary>
     public class PowershellColumnDefinition
     {
+        public int PowershellColumnDefinitionId { get; set; }
+
+        public int PowershellDefinitionId { get; set; }
+
+        public string Name { get; set; }
+
+        public string Type { get; set; }
     }
 }

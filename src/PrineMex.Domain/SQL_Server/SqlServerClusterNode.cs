@@ -10,5 +10,7 @@ namespace PrineMex.Domain.SQL_Server
         public string Name { get; set; }
 
         public virtual SqlServerCluster Cluster { get; set; }
+
+        public int ClusterId { get; set; }
     }
 }

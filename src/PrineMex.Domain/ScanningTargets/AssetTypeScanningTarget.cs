@@ -22,5 +22,9 @@ namespace PrineMex.Domain.ScanningTargets
         public virtual SystemReport SystemReport { get; set; }
 
         public virtual AssetGroup AssetGroup { get; set; }
+
+        public string Report { get; set; }
+
+        public int? AssetGroupId { get; set; }
     }
 }

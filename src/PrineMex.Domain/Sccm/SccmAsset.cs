@@ -1,3 +1,7 @@
+using PrineMex.Utilities.BaseClasses;
+using System.Net.Sockets;
+using System.Net;
+using System.Linq;
 using System;
 using System.Collections.Generic;
 using PrineMex.Domain;
@@ -63,7 +67,7 @@ namespace PrineMex.Domain.Sccm
 
         public bool HasClient { get; set; }
 
-        public int? ClientEdition { get; set; }
+        public ClientEdition? ClientEdition { get; set; }
 
         public string ClientVersion { get; set; }
 
@@ -75,8 +79,32 @@ namespace PrineMex.Domain.Sccm
 
         public virtual Asset Asset { get; set; }
 
-        public virtual ICollection<SccmNetworkAdapter> SccmNetworkAdapters { get; set; } = new List<SccmNetworkAdapter>();
+        public virtual List<SccmNetworkAdapter> SccmNetworkAdapters { get; set; } = new List<SccmNetworkAdapter>();
 
-        public virtual ICollection<SccmSoftware> SccmSoftwares { get; set; } = new List<SccmSoftware>();
+        public virtual List<SccmSoftware> SccmSoftwares { get; set; } = new List<SccmSoftware>();
+
+        /// <summary>
+        /// The first IPv4 address of the system's network adapters (an adapter may list several
+        /// addresses separated by commas), or null when none has one.
+        /// </summary>
+        public string GetIpAddress()
+        {
+            return SccmNetworkAdapters?
+                .SelectMany(a => (a.IpAddress ?? string.Empty).Split(','))
+                .Select(a => a.Trim())
+                .FirstOrDefault(a => IPAddress.TryParse(a, out var address) && address.AddressFamily == AddressFamily.InterNetwork);
+        }
+
+        /// <summary>
+        /// The asset type code of the system: Windows when its operating system is Windows, unknown
+        /// otherwise.
+        /// </summary>
+        public int DetermineAssetType()
+        {
+            var operatingSystem = OperatingSystemNameandVersion ?? OsCaption ?? OsName ?? string.Empty;
+            return operatingSystem.IndexOf("Windows", StringComparison.OrdinalIgnoreCase) >= 0
+                ? (int)AssetTypes.Windows
+                : (int)AssetTypes.Unknown;
+        }
     }
 }

@@ -20,5 +20,10 @@ namespace PrineMex.Domain.Sccm
         public int Index { get; set; }
 
         public virtual SccmAsset SccmAsset { get; set; }
+
+        /// <summary>
+        /// True for an adapter with neither an IP address nor a MAC address (not stored).
+        /// </summary>
+        public bool IsEmpty => string.IsNullOrWhiteSpace(IpAddress) && string.IsNullOrWhiteSpace(MacAddress);
     }
 }

@@ -21,7 +21,7 @@ namespace PrineMex.Domain.Sccm
 
         public string Status { get; set; }
 
-        public virtual ICollection<SccmAsset> SccmAssets { get; set; } = new List<SccmAsset>();
+        public virtual List<SccmAsset> SccmAssets { get; set; } = new List<SccmAsset>();
 
         public virtual SccmServer SccmServer { get; set; }
     }

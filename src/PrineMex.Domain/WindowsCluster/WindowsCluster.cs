@@ -1,3 +1,5 @@
+using System.Collections.Generic;
+
 namespace PrineMex.Domain.WindowsCluster
 {
     /// <summary>
@@ -12,5 +14,7 @@ namespace PrineMex.Domain.WindowsCluster
         public string Fqdn { get; set; }
 
         public string IpAddress { get; set; }
+
+        public virtual ICollection<WindowsClusterNode> ClusterNodes { get; set; } = new List<WindowsClusterNode>();
     }
 }

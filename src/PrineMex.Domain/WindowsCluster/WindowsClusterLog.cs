@@ -32,5 +32,17 @@ namespace PrineMex.Domain.WindowsCluster
         public virtual WindowsClusterNode WindowsClusterNodeDestination { get; set; }
 
         public virtual HyperVGuest HyperVGuest { get; set; }
+
+        public int WindowsClusterId { get; set; }
+
+        public int EventMessageId { get; set; }
+
+        public int? WindowsClusterNodeScannedId { get; set; }
+
+        public int? WindowsClusterNodeSourceId { get; set; }
+
+        public int? WindowsClusterNodeDestinationId { get; set; }
+
+        public int? HyperVGuestId { get; set; }
     }
 }

@@ -26,5 +26,7 @@ namespace PrineMex.Domain.WindowsCluster
         public virtual ICollection<WindowsClusterLog> WindowsClusterNodeDestinationClusterLogs { get; set; } = new List<WindowsClusterLog>();
 
         public virtual Asset Asset { get; set; }
+
+        public virtual WindowsCluster WindowsCluster { get; set; }
     }
 }

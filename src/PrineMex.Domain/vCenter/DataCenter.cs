@@ -15,9 +15,9 @@ namespace PrineMex.Domain.vCenter
 
         public string Name { get; set; }
 
-        public virtual ICollection<Esxi> Hosts { get; set; } = new List<Esxi>();
+        public virtual List<Esxi> Hosts { get; set; } = new List<Esxi>();
 
-        public virtual ICollection<Datastore> Datastores { get; set; } = new List<Datastore>();
+        public virtual List<Datastore> Datastores { get; set; } = new List<Datastore>();
 
         public virtual ICollection<DatastoreCluster> DatastoreClusters { get; set; } = new List<DatastoreCluster>();
 

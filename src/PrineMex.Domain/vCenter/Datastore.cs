@@ -41,5 +41,7 @@ namespace PrineMex.Domain.vCenter
         public DateTime? Timestamp { get; set; }
 
         public virtual ICollection<VmwareDisk> Disks { get; set; } = new List<VmwareDisk>();
+
+        public virtual Esxi Host { get; set; }
     }
 }

@@ -21,7 +21,7 @@ namespace PrineMex.Domain.vCenter
 
         public virtual DatastoreClusterStorageDrs DatastoreClusterStorageDrs { get; set; }
 
-        public virtual ICollection<Datastore> Datastores { get; set; } = new List<Datastore>();
+        public virtual List<Datastore> Datastores { get; set; } = new List<Datastore>();
 
         public virtual ICollection<DatastoreClusterDrsPodConfigRule> DatastoreClusterDrsPodConfigRules { get; set; } = new List<DatastoreClusterDrsPodConfigRule>();
 

@@ -85,9 +85,9 @@ namespace PrineMex.Domain.vCenter
 
         public virtual Asset Asset { get; set; }
 
-        public virtual ICollection<Datastore> Datastores { get; set; } = new List<Datastore>();
+        public virtual List<Datastore> Datastores { get; set; } = new List<Datastore>();
 
-        public virtual ICollection<VirtualMachine> VirtualMachines { get; set; } = new List<VirtualMachine>();
+        public virtual List<VirtualMachine> VirtualMachines { get; set; } = new List<VirtualMachine>();
 
         public virtual VmwareProductInfo ProductInfo { get; set; }
 

@@ -35,6 +35,6 @@ namespace PrineMex.Domain.vCenter
 
         public string InternalKey { get; set; }
 
-        public virtual ICollection<Esxi> Hosts { get; set; } = new List<Esxi>();
+        public virtual List<Esxi> Hosts { get; set; } = new List<Esxi>();
     }
 }

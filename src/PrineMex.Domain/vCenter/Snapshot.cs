@@ -14,5 +14,7 @@ namespace PrineMex.Domain.vCenter
         public string Name { get; set; }
 
         public DateTime CreateTime { get; set; }
+
+        public int GuestId { get; set; }
     }
 }

@@ -1,3 +1,5 @@
+using PrineMex.Utilities.BaseClasses;
+using System.Linq;
 using System;
 using System.Collections.Generic;
 using PrineMex.Domain;
@@ -61,9 +63,9 @@ namespace PrineMex.Domain.vCenter
 
         public int? DatastoreClusterDrsVmOverrideId { get; set; }
 
-        public int? AssetType { get; set; }
+        public AssetTypes? AssetType { get; set; }
 
-        public string AssetMacAddresses { get; set; }
+        public List<AssetMacAddress> AssetMacAddresses { get; set; } = new List<AssetMacAddress>();
 
         public string DomainName { get; set; }
 
@@ -78,5 +80,10 @@ namespace PrineMex.Domain.vCenter
         public virtual Asset Asset { get; set; }
 
         public virtual ICollection<VmwareGuestNetwork> NetworkDevices { get; set; } = new List<VmwareGuestNetwork>();
+
+        /// <summary>
+        /// The MAC address of the machine: its own, else the first of its network cards (not stored).
+        /// </summary>
+        public string GetMacAddress => !string.IsNullOrWhiteSpace(MacAddress) ? MacAddress : AssetMacAddresses?.Select(m => m.Mac).FirstOrDefault(m => !string.IsNullOrWhiteSpace(m));
     }
 }

@@ -28,5 +28,10 @@ namespace PrineMex.Domain.vCenter
         public string Ipv6Addresses { get; set; }
 
         public bool? IsConnected { get; set; }
+
+        /// <summary>
+        /// The card's MAC address as an asset MAC address record (not stored).
+        /// </summary>
+        public AssetMacAddress AssetMac => new AssetMacAddress { Mac = Mac };
     }
 }

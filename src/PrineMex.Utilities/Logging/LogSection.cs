@@ -46,6 +46,7 @@ namespace PrineMex.Utilities.Logging
         ConsumersLecConnector,
         ConsumersLecListener,
         Critical,
+        DBG,
         DBG_SCANASSET,
         DISPATCH_WMI,
         DataAccess,

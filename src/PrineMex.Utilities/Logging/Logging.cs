@@ -36,6 +36,38 @@ namespace PrineMex.Utilities.Logging
         }
 
         /// <summary>
+        /// Writes a debugging line to the DBG section.
+        /// </summary>
+        public static void DBG(string message)
+        {
+            LogSection(PrineMex.Utilities.Logging.LogSection.DBG, LogLevel.Debug, null, message);
+        }
+
+        /// <summary>
+        /// Writes a debugging line with the exception to the DBG section.
+        /// </summary>
+        public static void DBG(Exception exception, string message)
+        {
+            LogSection(PrineMex.Utilities.Logging.LogSection.DBG, LogLevel.Debug, exception, message);
+        }
+
+        /// <summary>
+        /// Writes an informational line with the exception to the DBG section.
+        /// </summary>
+        public static void Info(Exception exception, string message)
+        {
+            LogSection(PrineMex.Utilities.Logging.LogSection.DBG, LogLevel.Info, exception, message);
+        }
+
+        /// <summary>
+        /// Writes an error line with the exception to the DBG section.
+        /// </summary>
+        public static void Error(string message, Exception exception)
+        {
+            LogSection(PrineMex.Utilities.Logging.LogSection.DBG, LogLevel.Error, exception, message);
+        }
+
+        /// <summary>
         /// True when Log4Net.config lets the section's logger write lines of this level, so callers
         /// can skip building messages nobody reads.
         /// </summary>

@@ -1,3 +1,5 @@
+using System;
+
 namespace PrineMex.Utilities.Strings
 {
     /// <summary>
@@ -17,6 +19,14 @@ namespace PrineMex.Utilities.Strings
             }
 
             return char.ToUpperInvariant(text[0]) + text.Substring(1).ToLowerInvariant();
+        }
+
+        /// <summary>
+        /// Ordinal comparison without regard to case; two nulls are equal.
+        /// </summary>
+        public static bool EqualsIgnoreCase(this string text, string other)
+        {
+            return string.Equals(text, other, StringComparison.OrdinalIgnoreCase);
         }
     }
 }

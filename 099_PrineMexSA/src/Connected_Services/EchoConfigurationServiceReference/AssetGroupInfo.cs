@@ -8,7 +8,7 @@ namespace PrineMex.SA.Connected_Services.EchoConfigurationServiceReference {
     [Serializable()]
     [DebuggerStepThrough()]
     [DataContract(Name = "AssetGroupInfo", Namespace = "http://schemas.datacontract.org/2004/07/Ralvorix.Echo.Server.Domain.Model")]
-    public class AssetGroupInfo : object, IExtensibleDataObject, INotifyPropertyChanged {
+    public partial class AssetGroupInfo : object, IExtensibleDataObject, INotifyPropertyChanged {
         
         [NonSerialized()]
         private ExtensionDataObject extensionDataField;

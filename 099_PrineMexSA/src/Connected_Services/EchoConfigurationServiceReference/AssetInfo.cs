@@ -8,7 +8,7 @@ namespace PrineMex.SA.Connected_Services.EchoConfigurationServiceReference {
     [Serializable()]
     [DebuggerStepThrough()]
     [DataContract(Name = "AssetInfo", Namespace = "http://schemas.datacontract.org/2004/07/Ralvorix.Echo.Server.Domain.Model")]
-    public class AssetInfo : object, IExtensibleDataObject, INotifyPropertyChanged {
+    public partial class AssetInfo : object, IExtensibleDataObject, INotifyPropertyChanged {
         
         [NonSerialized()]
         private ExtensionDataObject extensionDataField;

@@ -1,3 +1,5 @@
+using System.Collections.Generic;
+using System.ComponentModel.DataAnnotations.Schema;
 using System;
 
 namespace PrineMex.Domain.AWS.EC2
@@ -46,5 +48,11 @@ namespace PrineMex.Domain.AWS.EC2
         public string SriovNetSupport { get; set; }
 
         public string VirtualizationType { get; set; }
+
+        /// <summary>When the image was read (not stored).</summary>
+        [NotMapped]
+        public DateTime LastChanged { get; set; }
+
+        public virtual ICollection<Instance> Instances { get; set; } = new List<Instance>();
     }
 }

@@ -33,7 +33,7 @@ namespace PrineMex.Domain.AWS.EC2
 
         public virtual ICollection<AwsSubnet> Subnets { get; set; } = new List<AwsSubnet>();
 
-        public virtual ICollection<Instance> Instances { get; set; } = new List<Instance>();
+        public virtual List<Instance> Instances { get; set; } = new List<Instance>();
 
         public virtual ICollection<SecurityGroup> SecurityGroups { get; set; } = new List<SecurityGroup>();
 

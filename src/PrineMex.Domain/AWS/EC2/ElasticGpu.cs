@@ -23,6 +23,6 @@ namespace PrineMex.Domain.AWS.EC2
 
         public DateTimeOffset LastChanged { get; set; }
 
-        public int? InstanceId { get; set; }
+        public string InstanceId { get; set; }
     }
 }

@@ -1,3 +1,4 @@
+using System.ComponentModel.DataAnnotations.Schema;
 using System;
 using System.Collections.Generic;
 
@@ -37,5 +38,9 @@ namespace PrineMex.Domain.AWS.EC2
         public DateTime LastChanged { get; set; }
 
         public virtual ICollection<Instance> Instances { get; set; } = new List<Instance>();
+
+        /// <summary>The ids of the instances running on the host (not stored).</summary>
+        [NotMapped]
+        public List<string> InstanceIds { get; set; } = new List<string>();
     }
 }

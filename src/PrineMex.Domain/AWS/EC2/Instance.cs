@@ -93,9 +93,9 @@ namespace PrineMex.Domain.AWS.EC2
 
         public DateTime LastChanged { get; set; }
 
-        public int? VpcId { get; set; }
+        public string VpcId { get; set; }
 
-        public int? SubnetId { get; set; }
+        public string SubnetId { get; set; }
 
         public virtual ICollection<AwsNetworkInterface> NetworkInterfaces { get; set; } = new List<AwsNetworkInterface>();
 

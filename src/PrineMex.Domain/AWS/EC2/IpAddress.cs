@@ -17,6 +17,24 @@ namespace PrineMex.Domain.AWS.EC2
 
         public DateTime LastChanged { get; set; }
 
-        public string Type { get; set; }
+        /// <summary>
+        /// The address family, kept as text in TypeString.
+        /// </summary>
+        public AwsIpAddressType Type
+        {
+            get => Enum.TryParse(TypeString, true, out AwsIpAddressType type) ? type : AwsIpAddressType.Ipv4;
+            set => TypeString = value.ToString();
+        }
+
+        public IpAddress()
+        {
+        }
+
+        public IpAddress(string ip, AwsIpAddressType type, DateTime lastChanged)
+        {
+            Ip = ip;
+            Type = type;
+            LastChanged = lastChanged;
+        }
     }
 }

@@ -22,7 +22,7 @@ namespace PrineMex.Domain.AWS.EC2
 
         public DateTime LastChanged { get; set; }
 
-        public int? VpcId { get; set; }
+        public string VpcId { get; set; }
 
         public virtual ICollection<Instance> Instances { get; set; } = new List<Instance>();
 

@@ -1,3 +1,4 @@
+using System.ComponentModel.DataAnnotations.Schema;
 using System;
 
 namespace PrineMex.Domain.AWS.EC2
@@ -14,5 +15,9 @@ namespace PrineMex.Domain.AWS.EC2
         public string Ipv6CidrBlock { get; set; }
 
         public DateTime LastChanged { get; set; }
+
+        /// <summary>The state of the CIDR block's association (not stored).</summary>
+        [NotMapped]
+        public string State { get; set; }
     }
 }

@@ -1,3 +1,5 @@
+using System;
+using System.ComponentModel.DataAnnotations.Schema;
 namespace PrineMex.Domain.AWS.EC2
 {
     /// <summary>
@@ -12,5 +14,9 @@ namespace PrineMex.Domain.AWS.EC2
         public string Key { get; set; }
 
         public string Value { get; set; }
+
+        /// <summary>When the tag was read (not stored).</summary>
+        [NotMapped]
+        public DateTime LastChanged { get; set; }
     }
 }

@@ -1,3 +1,4 @@
+using System.ComponentModel.DataAnnotations.Schema;
 using System;
 
 namespace PrineMex.Domain.AWS.EC2
@@ -37,6 +38,14 @@ namespace PrineMex.Domain.AWS.EC2
 
         public DateTime LastChanged { get; set; }
 
-        public int? InstanceId { get; set; }
+        public string InstanceId { get; set; }
+
+        /// <summary>The snapshot the volume was made from (not stored).</summary>
+        [NotMapped]
+        public string SnapShotId { get; set; }
+
+        /// <summary>The device name the volume is attached as (not stored).</summary>
+        [NotMapped]
+        public string Device { get; set; }
     }
 }

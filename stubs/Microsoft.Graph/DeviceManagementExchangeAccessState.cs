@@ -1,0 +1,14 @@
+// Stands in for Microsoft.Graph.DeviceManagementExchangeAccessState of Microsoft.Graph 4.x (not usable here, see the project file):
+// the Graph enumeration, its members spelt as in Graph's JSON.
+namespace Microsoft.Graph
+{
+    public enum DeviceManagementExchangeAccessState
+    {
+        none,
+        unknown,
+        allowed,
+        blocked,
+        quarantined,
+        unknownFutureValue
+    }
+}

@@ -1,0 +1,12 @@
+// Stands in for Microsoft.Graph.ManagedDeviceOwnerType of Microsoft.Graph 4.x (not usable here, see the project file):
+// the Graph enumeration, its members spelt as in Graph's JSON.
+namespace Microsoft.Graph
+{
+    public enum ManagedDeviceOwnerType
+    {
+        unknown,
+        company,
+        personal,
+        unknownFutureValue
+    }
+}

@@ -1,0 +1,11 @@
+// Stands in for VMware.Vim.ClusterAntiAffinityRuleSpec of the vSphere .NET SDK (not served): a vSphere API data object with the
+// properties 099's VCenterClient reads, filled from the vSphere web service's reply by VimXml.
+using System;
+
+namespace VMware.Vim
+{
+    public class ClusterAntiAffinityRuleSpec : ClusterRuleInfo
+    {
+        public ManagedObjectReference[] Vm { get; set; }
+    }
+}

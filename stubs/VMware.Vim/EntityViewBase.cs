@@ -1,0 +1,12 @@
+// Stands in for VMware.Vim.EntityViewBase of the vSphere .NET SDK (not served): a managed-object view with the
+// properties 099's VCenterClient reads, filled from the vSphere web service's reply by VimXml.
+using System;
+
+namespace VMware.Vim
+{
+    public class EntityViewBase : ViewBase
+    {
+        public string Name { get; set; }
+        public ManagedObjectReference Parent { get; set; }
+    }
+}

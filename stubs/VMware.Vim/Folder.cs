@@ -1,0 +1,12 @@
+// Stands in for VMware.Vim.Folder of the vSphere .NET SDK (not served): a managed-object view with the
+// properties 099's VCenterClient reads, filled from the vSphere web service's reply by VimXml.
+using System;
+
+namespace VMware.Vim
+{
+    public class Folder : EntityViewBase
+    {
+        public string[] ChildType { get; set; }
+        public ManagedObjectReference[] ChildEntity { get; set; }
+    }
+}

@@ -1,0 +1,14 @@
+// Stands in for VMware.Vim.HostDnsConfig of the vSphere .NET SDK (not served): a vSphere API data object with the
+// properties 099's VCenterClient reads, filled from the vSphere web service's reply by VimXml.
+using System;
+
+namespace VMware.Vim
+{
+    public class HostDnsConfig
+    {
+        public bool Dhcp { get; set; }
+        public string HostName { get; set; }
+        public string DomainName { get; set; }
+        public string[] Address { get; set; }
+    }
+}

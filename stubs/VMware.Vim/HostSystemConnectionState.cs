@@ -1,0 +1,11 @@
+// Stands in for VMware.Vim.HostSystemConnectionState of the vSphere .NET SDK (not served): the API's enumeration,
+// with its members spelt as on the wire.
+namespace VMware.Vim
+{
+    public enum HostSystemConnectionState
+    {
+        connected,
+        notResponding,
+        disconnected
+    }
+}

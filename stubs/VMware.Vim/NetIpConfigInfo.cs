@@ -1,0 +1,12 @@
+// Stands in for VMware.Vim.NetIpConfigInfo of the vSphere .NET SDK (not served): a vSphere API data object with the
+// properties 099's VCenterClient reads, filled from the vSphere web service's reply by VimXml.
+using System;
+
+namespace VMware.Vim
+{
+    public class NetIpConfigInfo
+    {
+        public NetIpConfigInfoIpAddress[] IpAddress { get; set; }
+        public NetDhcpConfigInfo Dhcp { get; set; }
+    }
+}

@@ -1,0 +1,14 @@
+// Stands in for VMware.Vim.NetIpConfigInfoIpAddress of the vSphere .NET SDK (not served): a vSphere API data object with the
+// properties 099's VCenterClient reads, filled from the vSphere web service's reply by VimXml.
+using System;
+
+namespace VMware.Vim
+{
+    public class NetIpConfigInfoIpAddress
+    {
+        public string IpAddress { get; set; }
+        public int PrefixLength { get; set; }
+        public string Origin { get; set; }
+        public string State { get; set; }
+    }
+}

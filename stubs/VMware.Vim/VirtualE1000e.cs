@@ -1,0 +1,10 @@
+// Stands in for VMware.Vim.VirtualE1000e of the vSphere .NET SDK (not served): a vSphere API data object with the
+// properties 099's VCenterClient reads, filled from the vSphere web service's reply by VimXml.
+using System;
+
+namespace VMware.Vim
+{
+    public class VirtualE1000e : VirtualEthernetCard
+    {
+    }
+}

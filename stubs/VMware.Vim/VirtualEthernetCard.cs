@@ -1,0 +1,12 @@
+// Stands in for VMware.Vim.VirtualEthernetCard of the vSphere .NET SDK (not served): a vSphere API data object with the
+// properties 099's VCenterClient reads, filled from the vSphere web service's reply by VimXml.
+using System;
+
+namespace VMware.Vim
+{
+    public class VirtualEthernetCard : VirtualDevice
+    {
+        public string AddressType { get; set; }
+        public string MacAddress { get; set; }
+    }
+}
