@@ -1,0 +1,27 @@
+// Stands in for SnmpSharpNet.Integer32 (SnmpSharpNet, not served): a signed 32-bit value.
+using System.Globalization;
+
+namespace SnmpSharpNet
+{
+    public class Integer32 : AsnType
+    {
+        public Integer32(int value)
+        {
+            Value = value;
+        }
+
+        public int Value { get; }
+
+        internal override byte Tag => Ber.Integer;
+
+        public override string ToString()
+        {
+            return Value.ToString(CultureInfo.InvariantCulture);
+        }
+
+        internal override byte[] Content()
+        {
+            return Ber.Signed(Value);
+        }
+    }
+}
