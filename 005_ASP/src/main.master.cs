@@ -52,7 +52,7 @@ public class assetmaster : System.Web.UI.MasterPage
 	public DataTable DsMotherboard = new DataTable();
 	public DataTable DsGraphics = new DataTable();
 	public DataTable DsOptical = new DataTable();
-	public List<OIDKey> OIDKeys = new List<OIDKey>();
+	public List<OidKey> OIDKeys = new List<OidKey>();
 	public CitrixPool DsPool = new CitrixPool();
 	public List<CitrixHost> DsHost = new List<CitrixHost>();
 	public List<CitrixGuest> DsGuest = new List<CitrixGuest>();
@@ -191,7 +191,7 @@ public class assetmaster : System.Web.UI.MasterPage
 	public WindowsClusterNode WindowsClusterNodeData;
 	public AirWatchDevice AirWatchDevice;
 	public SccmServer SccmServer;
-	public CustomAssetPage CustomAssetPage;
+	public LS.Models.CustomAssetPage CustomAssetPage;
 	public SccmAsset sccmAsset;
 	public int sccmServerAssetId;
 	public string sccmServerName;

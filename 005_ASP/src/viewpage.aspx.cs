@@ -2,9 +2,7 @@ using System.Web;
 using System.Web.UI.WebControls;
 using System.Web.UI.WebControls.WebParts;
 using System.Web.UI.HtmlControls;
-using LS.Models.data;
 using LS;
-using LS.Extensions.ObjectExtension;
 using LS.Models;
 using System.Web.SessionState;
 

@@ -1,6 +1,7 @@
 <%@ Page Language="C#" AutoEventWireup="true" CodeFile="General.aspx.cs" Inherits="User_General" %>
 <%@ Import Namespace="System.Collections.Generic" %>
 <%@ Import Namespace="System.Linq" %>
+<%@ Import Namespace="GARTATRO=LS" %>
 
 <script type="text/javascript">
     $(document).on('click', '#imgDel', function(e) {

@@ -6,7 +6,6 @@ using System.Web.UI;
 using System.Web.UI.HtmlControls;
 using System.Web.UI.WebControls;
 using System.Web.UI.WebControls.WebParts;
-using RalvorixCompressionModule;
 using System.Collections.Generic;
 using LS.Widgets;
 using System.Web.Script.Serialization;

@@ -3,6 +3,7 @@ using System.Data;
 using System.Web;
 using System.Web.UI;
 using LS;
+using LS.Old;
 
 public partial class location : Page
 {

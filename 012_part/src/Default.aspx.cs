@@ -9,7 +9,6 @@ using System.Web.UI.WebControls;
 using System.Web.UI.WebControls.WebParts;
 using System.Data.SqlClient;
 using System.Web.Profile;
-using LS.QuickWMI;
 using LS.Model;
 using LS.Enums;
 

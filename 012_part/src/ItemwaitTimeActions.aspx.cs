@@ -8,7 +8,6 @@ using System.Web.UI.WebControls.WebParts;
 using System.Data.SqlClient;
 using System.Web.Profile;
 using LS.Enums;
-using LS.QuickWMI;
 using System.Web.Script.Serialization;
 using LS.Exceptions;
 using LS.Model;

@@ -1,6 +1,5 @@
 using System;
 using LS;
-using OemResources;
 
 public partial class Software_Software : System.Web.UI.MasterPage
 {

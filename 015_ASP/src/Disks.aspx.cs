@@ -17,7 +17,7 @@ using LS.Enums;
 using LS.Models;
 using LS.Models.PerformanceCounters;
 
-public partial class Asset_Performance_Disks : System.Web.UI.Page
+public partial class Asset_Performance_Disks
 {
     /// <summary>
     /// Metrics this page charts and fetches data for. Each entry also becomes a

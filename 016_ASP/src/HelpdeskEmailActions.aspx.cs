@@ -119,8 +119,8 @@ public partial class configuration_HelpdeskEmail_HelpdeskEmailActions : System.W
 
                             lblFilename.Text = dt.Rows[0]["emailfrom"].ToString();
                             emailaccountname.Value = dt.Rows[0]["emailfrom"].ToString();
-                            mailserver.Value = dt.Rows[0]["serveraddress"].ToString();
-                            serverport.Value = dt.Rows[0]["port"].ToString();
+                            mailserver.Text = dt.Rows[0]["serveraddress"].ToString();
+                            serverport.Text = dt.Rows[0]["port"].ToString();
                             if (dt.Rows[0]["ssl"].ToString() == "2") ssl.Checked = true;
                             mailbox.Value = dt.Rows[0]["username"].ToString();
                             incomingmail.Checked = Convert.ToBoolean(dt.Rows[0]["incomingmail"]);
@@ -155,13 +155,13 @@ public partial class configuration_HelpdeskEmail_HelpdeskEmailActions : System.W
                                         da2.Fill(dt2);
                                         if (dt2.Rows.Count > 0)
                                         {
-                                            SMTPserver.Value = dt2.Rows[0]["SMTPserver"].ToString();
+                                            SMTPserver.Text = dt2.Rows[0]["SMTPserver"].ToString();
                                             if (dt2.Rows[0]["SMTPauthentication"].ToString() == "2") SMTPauthentication.Checked = true;
                                             SMTPusername.Value = dt2.Rows[0]["SMTPusername"].ToString();
                                             emailfrom.Value = dt2.Rows[0]["emailfrom"].ToString();
                                             if (emailfrom.Value == "") emailfrom.Value = dt.Rows[0]["username"].ToString();
-                                            displayname.Value = dt2.Rows[0]["displayname"].ToString();
-                                            SMTPport.Value = dt2.Rows[0]["SMTPport"].ToString();
+                                            displayname.Text = dt2.Rows[0]["displayname"].ToString();
+                                            SMTPport.Text = dt2.Rows[0]["SMTPport"].ToString();
                                             if (dt2.Rows[0]["ssl2"].ToString() == "2") ssl2.Checked = true;
                                             qmail.Value = dt2.Rows[0]["qmail"].ToString();
                                             if (qmail.Value == "") qmail.Value = dt.Rows[0]["serveraddress"].ToString();
@@ -173,7 +173,7 @@ public partial class configuration_HelpdeskEmail_HelpdeskEmailActions : System.W
                             }
                             else
                             {
-                                SMTPserver.Value = dt.Rows[0]["SMTPserver"].ToString();
+                                SMTPserver.Text = dt.Rows[0]["SMTPserver"].ToString();
                                 if (dt.Rows[0]["SMTPauthentication"].ToString() == "2") SMTPauthentication.Checked = true;
                                 SMTPusername.Value = dt.Rows[0]["SMTPusername"].ToString();
                                 if (dt.Rows[0]["emailfrom"].ToString() != "")
@@ -184,16 +184,16 @@ public partial class configuration_HelpdeskEmail_HelpdeskEmailActions : System.W
                                 {
                                     emailfrom.Value = dt.Rows[0]["username"].ToString();
                                 }
-                                displayname.Value = dt.Rows[0]["displayname"].ToString();
-                                SMTPport.Value = dt.Rows[0]["SMTPport"].ToString();
+                                displayname.Text = dt.Rows[0]["displayname"].ToString();
+                                SMTPport.Text = dt.Rows[0]["SMTPport"].ToString();
                                 if (dt.Rows[0]["ssl2"].ToString() == "2") ssl2.Checked = true;
                                 qmail.Value = dt.Rows[0]["qmail"].ToString();
                                 if (dt.Rows[0]["qmail"].ToString() == "") qmail.Value = dt.Rows[0]["serveraddress"].ToString();
                                 replyto.Value = dt.Rows[0]["replyto"].ToString();
                             }
-                            password.Value = dt.Rows[0]["password"].ToString();
+                            password.Text = dt.Rows[0]["password"].ToString();
                             SMTPpassword.Value = dt.Rows[0]["SMTPpassword"].ToString();
-                            if (password.Value.Trim() == "") password.Value = "*****";
+                            if (password.Text.Trim() == "") password.Text = "*****";
                             if (SMTPpassword.Value.Trim() == "") SMTPpassword.Value = "*****";
                             incomingAllMail.Checked = Convert.ToBoolean(dt.Rows[0]["incomingAllMail"]);
                             incomingCcMail.Checked = Convert.ToBoolean(dt.Rows[0]["incomingCcMail"]);
@@ -427,7 +427,7 @@ public partial class configuration_HelpdeskEmail_HelpdeskEmailActions : System.W
                                 notypes.Visible = true;
                             }
 
-                            queryAutoReplyStates(cn, da, cmd);
+                            dt = queryAutoReplyStates(cn, da, cmd);
                             shownStates.Value = "";
                             foreach (DataRow dr in dt.Rows)
                             {

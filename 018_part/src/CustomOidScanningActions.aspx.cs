@@ -12,7 +12,7 @@ using LS.Models.Oid;
 
 public partial class configuration_CustomOidScanning_CustomOidScanningActions : System.Web.UI.Page
 {
-    public const string ApiKey = "123456";
+    public string ApiKey = "123456";
 
     protected HtmlForm frmEditCustomOidScanningTarget;
 
@@ -43,7 +43,7 @@ public partial class configuration_CustomOidScanning_CustomOidScanningActions : 
     /// Only the exact setting value "1" selects the acceptance endpoint; a missing or other value
     /// selects production.
     /// </summary>
-    public readonly string ApiUrl = System.Configuration.ConfigurationManager.AppSettings["MibParserACC"] == "1" ?
+    public string ApiUrl = System.Configuration.ConfigurationManager.AppSettings["MibParserACC"] == "1" ?
         "https://mibapi-acc.example/v1/mibservice/search" :
         "https://mibapi-prd.example/v1/mibservice/search";
 

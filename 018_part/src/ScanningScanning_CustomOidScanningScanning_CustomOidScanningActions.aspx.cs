@@ -123,7 +123,7 @@ public partial class configuration_CustomOidScanning_CustomOidScanningActions : 
                     // picker allows several files.
                     if (!string.IsNullOrEmpty(file.FileName))
                     {
-                        if (LS.Model.OidMibManager.ProcessMibFile(file, out List<TreeNode> mibNodes, out string error))
+                        if (LS.Model.OidMibManager.ProcessMibFile(file, out var mibNodes, out string error))
                         {
                             MibNodesUpload = mibNodes;
                         }

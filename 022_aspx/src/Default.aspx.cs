@@ -15,7 +15,7 @@ public partial class Firstrun_Default : System.Web.UI.Page
 
     protected void Page_init(object sender, EventArgs e)
     {
-        User.Create();
+        LS.User.Create();
 
         General.CheckWebsiteAccess();
     }

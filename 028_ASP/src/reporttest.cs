@@ -9,8 +9,6 @@ using LS.Models;
 using LS.DAL;
 using LS.Enums;
 using LS.WS;
-using LS.Web;
-using LS.Scanning;
 using System.Web.UI.WebControls;
 using LS.Controllers;
 using System.Data;

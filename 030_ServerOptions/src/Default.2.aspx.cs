@@ -41,7 +41,7 @@ public partial class Configuration_DatabaseServer_Default : BasePage
         GetServers();
     }
 
-    new public void FillFormOptions(string server)
+    public override void FillFormOptions(string server)
     {
         try
         {

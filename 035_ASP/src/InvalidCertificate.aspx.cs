@@ -2,6 +2,7 @@ using System.Web.UI;
 using Newtonsoft.Json;
 using System;
 using System.Web;
+using System.Web.Profile;
 using System.Web.Security;
 using System.Web.UI.HtmlControls;
 using System.Web.UI.WebControls;

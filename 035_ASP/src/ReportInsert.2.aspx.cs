@@ -10,9 +10,6 @@ using LS.Extensions;
 
 public partial class ReportInsert : System.Web.UI.Page
 {
-    public string title = "";
-    public string dbparams = "";
-    public string url = "";
 
     protected override void Render(System.Web.UI.HtmlTextWriter writer)
     {

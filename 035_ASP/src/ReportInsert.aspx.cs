@@ -11,7 +11,6 @@ using LS.Enums;
 using LS;
 using LS.WS;
 
-using ServerInfo.QDN.Code;
 
 using System.Web.SessionState;
 

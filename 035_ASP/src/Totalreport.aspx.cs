@@ -2,11 +2,9 @@ using System;
 using System.Data.SqlClient;
 using System.Web;
 using LS;
-using Controls;
 
 using LS.WS;
 
-using ServerInfo.QDN.Code;
 
 using System.Web.SessionState;
 

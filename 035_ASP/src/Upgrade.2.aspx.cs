@@ -1,4 +1,5 @@
 using System.Web;
+using System.Web.Profile;
 using System.Web.Security;
 using System.Web.UI;
 using System.Web.UI.HtmlControls;

@@ -13,7 +13,7 @@ using Newtonsoft.Json;
 using LS.Enums;
 using System.Data.Common;
 
-public class Upgrade : LS.NoViewStatePage
+public partial class Upgrade : LS.NoViewStatePage
 {
     protected void Page_Load(object sender, EventArgs e)
     {

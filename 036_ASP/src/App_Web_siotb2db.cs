@@ -382,10 +382,10 @@ namespace __ASP {
     internal class FastObjectFactory_app_web_siotb2db {
 
         private static object Create_ASP_configuration_assetmapping_assetmappingactions_aspx() {
-            return new ASP.configuration_assetmapping_assetmappingactions_aspx();
+            return global::System.Web.Compilation.BuildManager.CreateInstanceFromVirtualPath("~/configuration/AssetMapping/AssetMappingActions.aspx", typeof(global::System.Web.UI.Page));
         }
         private static object Create_ASP_configuration_assetmapping_getjson_aspx() {
-            return new ASP.configuration_assetmapping_getjson_aspx();
+            return global::System.Web.Compilation.BuildManager.CreateInstanceFromVirtualPath("~/configuration/AssetMapping/getJson.aspx", typeof(global::System.Web.UI.Page));
         }
         private static object Create_ASP_configuration_assetmapping_default_aspx() {
             return new ASP.configuration_assetmapping_default_aspx();

@@ -6,6 +6,7 @@ using System.Web.UI;
 using System.Web.UI.WebControls;
 using System.Data;
 using System.Web.Caching;
+using LS;
 using LS.Enums;
 using LS.Models;
 
@@ -20,7 +21,7 @@ public partial class configuration_WebUsers_Default : System.Web.UI.Page
     public DataRow customlayout;
     public string WebsiteAccess;
 
-    public Dictionary<string, WebUser> sessions = MasterPage.GetCurrentWebSessions();
+    public Dictionary<string, WebUser> sessions = WebUserRoles.GetCurrentWebSessions();
 
     private void Page_Error(object sender, EventArgs e)
     {

@@ -5,7 +5,7 @@ using System.Linq;
 using System.Data.SqlClient;
 using LS;
 
-public partial class AssetActions : System.Web.UI.Page
+public partial class AssetActions
 {
     #region Add Comment
     protected void AddComment()

@@ -10,7 +10,7 @@ using LS;
 /// Handles asset actions such as comments, document and image uploads, groups, locations, relations
 /// and QR codes.
 /// </summary>
-public class AssetActions : NoViewStatePage {
+public partial class AssetActions : NoViewStatePage {
     #region Controls
 
     protected HtmlForm frmAddComment;

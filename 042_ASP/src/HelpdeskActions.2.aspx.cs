@@ -4,14 +4,10 @@ using System.Web;
 using System.Data;
 using System.IO;
 using LS;
-using LS.Models.General;
 using LS.Models.Helpdesk;
-using LS.Notifications;
-using LS.Tasks.OutgoingMail;
-using ActiveQueryBuilder.Core;
 using LS.Enums;
 
-public partial class helpdesk_HelpdeskActions : System.Web.UI.Page
+public partial class helpdesk_HelpdeskActions
 {
     /// <summary>
     /// Displays the "Edit Template text" form

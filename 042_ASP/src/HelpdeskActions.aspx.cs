@@ -12,7 +12,7 @@ public partial class helpdesk_HelpdeskActions : LSPage
 {
     #region Ticket types
 
-    private void Renderfrmchangetypes(HtmlTextWriter writer, Control parameterContainer)
+    protected void Renderfrmchangetypes(HtmlTextWriter writer, Control parameterContainer)
     {
         writer.Write("\r\n");
         // Counts the agent's htblagentteam rows with webroleid 2. With a tid, only teams linked to
@@ -156,7 +156,7 @@ public partial class helpdesk_HelpdeskActions : LSPage
 
     #region Change priority
 
-    private HtmlForm BuildControlfrmchangepriorities()
+    protected HtmlForm BuildControlfrmchangepriorities()
     {
         HtmlForm form = new HtmlForm();
         // Stores the form in the page field so other code can reach it by that name. Rendering is
@@ -267,7 +267,7 @@ public partial class helpdesk_HelpdeskActions : LSPage
 
     #region Rename custom filter
 
-    private HtmlForm BuildControlfrmrenamefilter()
+    protected HtmlForm BuildControlfrmrenamefilter()
     {
         HtmlForm form = new HtmlForm();
         frmrenamefilter = form;
@@ -308,7 +308,7 @@ public partial class helpdesk_HelpdeskActions : LSPage
 
     #region Add asset helper
 
-    private HtmlForm BuildControladdassetfrm()
+    protected HtmlForm BuildControladdassetfrm()
     {
         HtmlForm form = new HtmlForm();
         addassetfrm = form;

@@ -3,7 +3,6 @@ using System.Collections.Specialized;
 using System.Data;
 using System.Web;
 using System.Web.UI;
-using RalvorixMasterPage;
 using LS;
 using LS.Controllers.Helpdesk;
 using LS.Enums;

@@ -12,7 +12,7 @@ public partial class deployment_DeploymentSchedules : LS.NoViewStatePage
     {
         // Runs before the page renders, so users without deployment rights are redirected before
         // schedule data loads.
-        User.Current().CheckRoleRedirect(Permission.Deployment);
+        LS.User.Current().CheckRoleRedirect(Permission.Deployment);
     }
 
     /// <summary>

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Web;
 using LS;
-using LS.Handlers;
 using LS.WS;
 using System.Web.Services;
 using Newtonsoft.Json;

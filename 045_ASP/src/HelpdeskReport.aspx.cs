@@ -7,9 +7,6 @@ using System.Web.UI.HtmlControls;
 using System.Data;
 using System.Web.SessionState;
 using LS;
-using LS.Js;
-using LS.Google;
-using LS.Extender;
 
 /// <summary>
 /// Code-behind for the helpdesk report widget. The session is read-only for this page.

@@ -8,7 +8,6 @@ using LS.Models;
 using LS.CF;
 using LS.Controllers;
 using LS.DAL;
-using LS.Models.BasicReport;
 using LS.Models.ViewModels;
 
 public partial class Scanning_Echo_EchoAssets : System.Web.UI.Page
@@ -22,7 +21,7 @@ public partial class Scanning_Echo_EchoAssets : System.Web.UI.Page
     {
         // Role check runs before any asset data is loaded, so users without LsAgent configuration
         // rights get nothing.
-        User.Current().CheckRoleRedirect(Permission.LsAgent_Configuration);
+        LS.User.Current().CheckRoleRedirect(Permission.LsAgent_Configuration);
 
         var ea = new EchoActions(new LsAgentController(new LsAgentRepository()),
             new ScanServerController(new ScanServerRepository()));

@@ -4,7 +4,6 @@ using System.Web.UI;
 using System.Web.UI.HtmlControls;
 using System.Data;
 using LS;
-using Ralvorix.Lib;
 
 
 public partial class Software_licenses_SQLLicenses : LS.NoViewStatePage

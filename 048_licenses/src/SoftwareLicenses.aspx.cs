@@ -7,7 +7,7 @@ using System.Data;
         public DataTable TblLicenses;
         protected void Page_Load(object sender, EventArgs e)
         {
-            User.Current().CheckRoleRedirect(LS.Enums.Permission.viewsoftware);
+            LS.User.Current().CheckRoleRedirect(LS.Enums.Permission.viewsoftware);
             // The permission check comes first; the markup renders TblLicenses, which stays null
             // until this load fills it.
             CF.LicenseTracking.LoadSoftwareLicences( ref TblLicenses);

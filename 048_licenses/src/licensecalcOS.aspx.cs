@@ -7,7 +7,6 @@ using System.Web.UI.HtmlControls;
 using System.Web.UI.WebControls;
 using System.Web.UI.WebControls.WebParts;
 using LS;
-using Ralvorix.Lib;
 public partial class licensecalcos : LS.NoViewStatePage
 {
     public DataTable dscomputers;

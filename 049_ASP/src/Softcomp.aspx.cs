@@ -10,6 +10,7 @@ using System.Text;
 public partial class softcomp : LS.NoViewStatePage
 {
 
+	public new ASP.asset_master Master { get { return (ASP.asset_master)base.Master; } }
 	public DataTable DsSoftware = new DataTable();
 	public DataTable DsSerials = new DataTable();
 	public DataTable DsAntivirus = new DataTable();

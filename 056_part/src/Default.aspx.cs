@@ -4,7 +4,6 @@ using System.Web.UI;
 using System.Web.UI.WebControls;
 using LS.Models;
 using LS.Models.Helpdesk;
-using LS.Code;
 
 
 public partial class Cache_Default : System.Web.UI.Page

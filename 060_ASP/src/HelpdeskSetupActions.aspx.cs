@@ -9,9 +9,7 @@ using System.Web.SessionState;
 using System.Web.UI;
 using System.Web.UI.HtmlControls;
 using System.Web.UI.WebControls;
-using WebCrypto;
 using LS;
-using Anthem;
 
 public partial class configuration_HelpdeskSetup_HelpdeskSetupActions : LS.NoViewStatePage
 {

@@ -1,4 +1,3 @@
-using Ralvorix;
 using System;
 using System.Collections.Generic;
 using System.Collections;

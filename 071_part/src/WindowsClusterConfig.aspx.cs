@@ -2,8 +2,6 @@ using System;
 using System.Web;
 using System.Web.UI;
 using LS;
-using Enums = LS.Enums;
-using Licensing = LS.Licensing;
 using HtmlControls = System.Web.UI.HtmlControls;
 
 public partial class Asset_WindowsCluster_WindowsClusterConfig : System.Web.UI.Page

@@ -4,8 +4,6 @@ using System.Web;
 using System.Security.Cryptography;
 using System.Security.Cryptography.X509Certificates;
 using LS.Root;
-using LS.Root.Aggregates;
-using LS.Root.ValueObjects;
 using System.Data.SqlClient;
 
 /// <summary>

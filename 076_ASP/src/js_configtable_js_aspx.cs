@@ -1,41 +1,20 @@
 namespace ASP {
     using System.Data.SqlTypes;
-    using LS.Item;
-    using Ralvorix.Model;
-    using Db.SnmpFunctions;
     using System.Web;
     using System.Web.UI.WebControls;
-    using Ralvorix.Enumeration;
     using System.DirectoryServices;
-    using LS.Scanning;
     using System.Linq;
-    using Ralvorix.Database;
-    using Devices;
     using System.Web.SessionState;
-    using Db;
-    using Ralvorix.Utility;
     using System.Data;
-    using Ralvorix;
     using System.Data.SqlClient;
     using LS;
     using Microsoft.VisualBasic;
-    using Devices.IPPhone;
-    using Ralvorix.App_Start;
-    using Ralvorix.Db;
     using System.Web.UI.HtmlControls;
     using Microsoft.SqlServer.Server;
-    using Ralvorix.Resources;
     using System.Web.Security;
-    using Tools;
     using System.Web.Profile;
     using System.Web.UI;
-    using Microsoft.VisualBasic.Devices;
-    using Db.Data;
-    using SNMPControl;
-    using Ralvorix.logging;
     using System.Security.Principal;
-    using Ralvorix.Defaults;
-    using DataAccess;
     
     /// <summary>
     /// Page that renders a JavaScript file instead of HTML. It has no controls of its own, and its

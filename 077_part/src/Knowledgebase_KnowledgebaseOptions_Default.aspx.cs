@@ -55,6 +55,7 @@ public partial class Knowledgebase_Knowledgebase_Default : LSPage
         // The categories are loaded on every request, and the table rows follow this dictionary's
         // enumeration order.
         kbcategories = Knowledgebase.GetKBCategories();
+        kbsetup = (DataTable)Application["hdsetup"];
     }
 
     /// <summary>

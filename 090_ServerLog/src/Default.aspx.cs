@@ -1,9 +1,7 @@
 using System;
 using System.Data;
 using System.Data.SqlClient;
-using LS.DTO;
 using LS.CF;
-using LS.Protect;
 using LS.Enums;
 
 public partial class configuration_SystemErrors_Default : LS.NoViewStatePage

@@ -67,6 +67,11 @@ namespace LS
             return ExecuteDataset((string)query, throwErrors, parameterValues);
         }
 
+        public static DataTable ExecuteObject(string dbObjName, params IDbDataParameter[] parameterValues)
+        {
+            return ExecuteObject(dbObjName, false, parameterValues);
+        }
+
         public static object ExecuteScalar(string commandText, params IDbDataParameter[] parameterValues)
         {
             try

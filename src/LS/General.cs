@@ -366,9 +366,11 @@ namespace LS
 
         /// <summary>
         /// An asset action's command line with its placeholders (e.g. {computer}, {domain},
-        /// {user}) filled from the asset.
+        /// {user}, {ipaddress}, {scanserver}, {mac}, {assetid}) filled from the asset. With
+        /// urlEncode the values are URL-encoded, for actions that are links.
         /// </summary>
-        public static string Getaction(string action, string computer, string domain, string user, string userdomain, string serial, string ip, string fqdn, params string[] more)
+        public static string Getaction(string action, string computer, string domain, string user, string userdomain, string serial, string ip, string fqdn,
+            string scanserver, string mac, string dnsname, string assettype, string actionpath, string assetid, bool urlEncode)
         {
             var values = new Dictionary<string, string>(StringComparer.OrdinalIgnoreCase)
             {
@@ -379,13 +381,23 @@ namespace LS
                 { "{serialnumber}", serial },
                 { "{ipaddress}", ip },
                 { "{fqdn}", fqdn },
-                { "{actionpath}", more != null && more.Length > 0 ? more[0] : "" },
+                { "{scanserver}", scanserver },
+                { "{mac}", mac },
+                { "{dnsname}", dnsname },
+                { "{assettype}", assettype },
+                { "{actionpath}", actionpath },
+                { "{assetid}", assetid },
                 { "{smartname}", string.IsNullOrEmpty(fqdn) ? computer : fqdn }
             };
             string result = action ?? "";
             foreach (KeyValuePair<string, string> value in values)
             {
-                result = Regex.Replace(result, Regex.Escape(value.Key), (value.Value ?? "").Replace("$", "$$"), RegexOptions.IgnoreCase);
+                string text = value.Value ?? "";
+                if (urlEncode && value.Key != "{actionpath}")
+                {
+                    text = HttpUtility.UrlEncode(text);
+                }
+                result = Regex.Replace(result, Regex.Escape(value.Key), text.Replace("$", "$$"), RegexOptions.IgnoreCase);
             }
             return result;
         }
@@ -607,6 +619,29 @@ namespace LS
             {
                 int interval;
                 return int.TryParse(System.Configuration.ConfigurationManager.AppSettings["ExchangeInterval"], out interval) ? interval : 0;
+            }
+        }
+
+        /// <summary>
+        /// The asset's name as its unique key shows it: "DOMAIN\\NAME" for a Windows key
+        /// "DOMAIN\\NAME\\site", the key itself otherwise.
+        /// </summary>
+        public static string GetAssetID(string assetUnique)
+        {
+            string[] parts = (assetUnique ?? "").Split('\\');
+            return parts.Length >= 3 ? string.Join("\\", parts.Take(parts.Length - 1)) : assetUnique ?? "";
+        }
+
+        /// <summary>
+        /// Sends a user without administrator rights to the start page. userid is the web user
+        /// (htblusers.userid) the page checks; the controls are those of the page.
+        /// </summary>
+        public static void AdminRights(System.Web.UI.ControlCollection controls, int userid)
+        {
+            User user = User.Current();
+            if (user.UserId != userid || !user.IsInRole(Permission.Administrator))
+            {
+                HttpContext.Current.Response.Redirect(PathPrefix());
             }
         }
     }

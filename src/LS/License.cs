@@ -89,6 +89,23 @@ namespace LS
         }
 
         /// <summary>
+        /// Whether the assets exceed the licensed number by more than the 10% margin the
+        /// licence allows over its limit.
+        /// </summary>
+        public bool Above10PercentOfAssetLimitMargin(int assetCount)
+        {
+            return assetCount > Assets + Assets / 10;
+        }
+
+        /// <summary>
+        /// Whether 95% or more of the licensed assets are in use.
+        /// </summary>
+        public bool Above95PercentOfAssetLimit(int assetCount)
+        {
+            return assetCount * 100L >= Assets * 95L;
+        }
+
+        /// <summary>
         /// The share of the licensed assets in use, in whole percent (100 when none are licensed).
         /// </summary>
         public int AssetPercentageInUse(int assetCount)

@@ -8,6 +8,15 @@ namespace LS
     /// </summary>
     public class NoViewStatePage : Page
     {
+        /// <summary>
+        /// The logged-in web console user (not the request's Windows principal): pages write
+        /// User.Current() and User.IsInRole(permission).
+        /// </summary>
+        public new User User
+        {
+            get { return User.Current(); }
+        }
+
         protected override void SavePageStateToPersistenceMedium(object state)
         {
         }

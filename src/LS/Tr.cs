@@ -61,6 +61,16 @@ namespace LS
             _translations[language] = new Dictionary<string, string>(translations, StringComparer.Ordinal);
         }
 
+        /// <summary>
+        /// The translations of one language: English text to translated text (a copy; empty
+        /// when the language has none).
+        /// </summary>
+        public static IDictionary<string, string> GetTranslations(int language)
+        {
+            IDictionary<string, string> translations;
+            return _translations.TryGetValue(language, out translations) ? new Dictionary<string, string>(translations, StringComparer.Ordinal) : new Dictionary<string, string>(StringComparer.Ordinal);
+        }
+
         public static string Do(string text, TranslationEncoding encoding = TranslationEncoding.Default, params object[] args)
         {
             string translated = Translate(text ?? "");
@@ -76,7 +86,7 @@ namespace LS
             int language = DefaultLanguage;
             if (HttpContext.Current != null && HttpContext.Current.Session != null)
             {
-                language = User.Current().Lang;
+                language = (int)User.Current().Lang;
             }
             IDictionary<string, string> translations;
             string translated;

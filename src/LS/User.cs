@@ -39,12 +39,14 @@ namespace LS
             MappedWindowsGroups = new List<string>();
             SessionObjects = new Dictionary<string, object>();
             DateFormat = DefaultDateFormat;
-            Lang = 1;
+            Lang = Enums.Language.English;
             Firstdayofweek = 1;
             TicketsSort = "";
             DefaultFilters = "";
             ConfigTableSecret = NewSecret();
         }
+
+        private Models.Helpdesk.CalendarSettings _calendarSettings;
 
         public int UserId { get; set; }
         public string UserName { get; set; }
@@ -92,12 +94,33 @@ namespace LS
         }
 
         public string DateFormat { get; set; }
-        public int Lang { get; set; }
+        public Enums.Language Lang { get; set; }
         public int Firstdayofweek { get; set; }
         public bool SortAscending { get; set; }
         public string TicketsSort { get; set; }
         public string DefaultFilters { get; set; }
         public bool NoMailAsUser { get; set; }
+
+        /// <summary>
+        /// The dashboard page the user works on; the dashboard sends it back with tab changes.
+        /// </summary>
+        public int PageId { get; set; }
+
+        /// <summary>
+        /// The calendar filters of this session.
+        /// </summary>
+        public Models.Helpdesk.CalendarSettings CalendarSettings
+        {
+            get { return _calendarSettings ?? (_calendarSettings = new Models.Helpdesk.CalendarSettings()); }
+        }
+
+        /// <summary>
+        /// The page header's data for this user, read now.
+        /// </summary>
+        public WS.Exclude.JsHelpdeskCache Cache
+        {
+            get { return WS.Exclude.JsHelpdeskCache.Build(this); }
+        }
 
         public string DateTimeFormat
         {
@@ -241,6 +264,14 @@ namespace LS
         }
 
         /// <summary>
+        /// Whether the user has the level: Admin is a user with the Administrator permission.
+        /// </summary>
+        public bool IsInRole(UserLevel level)
+        {
+            return level == UserLevel.Admin ? IsInRole(Permission.Administrator) : IsBuiltInAdmin;
+        }
+
+        /// <summary>
         /// Whether the user has the permission for the given asset group.
         /// </summary>
         public bool Can(Permission permission, object target)
@@ -330,7 +361,7 @@ namespace LS
             int lang;
             if (int.TryParse(language, out lang))
             {
-                Current().Lang = lang;
+                Current().Lang = (Enums.Language)lang;
                 SaveSetting("language", language);
             }
         }
@@ -383,7 +414,7 @@ namespace LS
             int number;
             if (int.TryParse(cookie.Values["language"], out number))
             {
-                Lang = number;
+                Lang = (Enums.Language)number;
             }
             if (int.TryParse(cookie.Values["firstdayoftheweek"], out number) && number >= 0 && number <= 6)
             {

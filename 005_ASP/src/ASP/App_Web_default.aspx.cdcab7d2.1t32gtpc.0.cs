@@ -784,7 +784,6 @@ namespace ASP {
         
         [System.Diagnostics.DebuggerNonUserCodeAttribute()]
         private void @__BuildControl__control2(System.Web.UI.WebControls.ListItemCollection @__ctrl) {
-            System.Web.UI.IParserAccessor @__parser = ((System.Web.UI.IParserAccessor)(@__ctrl));
             
             System.Web.UI.WebControls.ListItem @__ctrl1;
             

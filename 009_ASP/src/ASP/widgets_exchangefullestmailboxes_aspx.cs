@@ -12,7 +12,7 @@ namespace ASP {
     /// Page class for the fullest-mailboxes widget; DomainFilter, TopMailboxes, FullestMailboxes
     /// and TabControlID come from the base class.
     /// </summary>
-    public class widgets_exchangefullestmailboxes_aspx : global::Widgets_CitrixOverview {
+    public class widgets_exchangefullestmailboxes_aspx : global::Widgets_ExchangeFullestMailboxes {
         protected override void FrameworkInitialize() {
             base.FrameworkInitialize();
             ResponseEncoding = "utf-8";

@@ -2,7 +2,6 @@ namespace ASP {
     using System;
     using System.Web;
     using System.Linq;
-    using RalvorixTasks.Wrappers;
     using LS;
     using LS.Controllers;
     using LS.Controllers.AirWatch;
@@ -16,7 +15,6 @@ namespace ASP {
     using LS.DAL.AirWatch;
     using LS.DAL.HyperV;
     using LS.DAL.Windows;
-    using LS.EF;
     using LS.Enums;
     using LS.IDAL.AirWatch;
     using LS.IDAL.HyperV;
@@ -30,8 +28,6 @@ namespace ASP {
     using LS.Models.PerformanceCounters;
     using LS.Models.Sccm;
     using LS.Models.WindowsCluster;
-    using LS.Resources;
-    using Telerik.Web.UI;
     
     
     public partial class asset_performance_memory_aspx : global::Asset_Performance_Memory {

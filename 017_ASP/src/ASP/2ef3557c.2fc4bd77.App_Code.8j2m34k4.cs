@@ -2,7 +2,6 @@ using System;
 using System.Web;
 using System.Web.Caching;
 using System.Web.DynamicData;
-using System.Web.HtmlControls;
 using System.Web.Profile;
 using System.Web.Security;
 using System.Web.SessionState;
@@ -11,14 +10,7 @@ using System.Web.UI.HtmlControls;
 using System.Web.UI.WebControls;
 using System.Web.UI.WebControls.WebParts;
 using System.Web.Routing;
-using System.Web.Mvc;
-using System.Web.Mvc.Ajax;
 using LS;
-using LS.Config;
-using LS.Config.Database;
-using LS.Reports;
-using LS.Groups;
-using LS.Software;
 
 namespace ASP {
     #line 2 "C:\inetpub\wwwroot\lansweeperdev_next\configuration\Credentials\credentialsactions.aspx.cs"
@@ -30,7 +22,6 @@ namespace ASP {
     using System.Web;
     using System.Web.Caching;
     using System.Web.DynamicData;
-    using System.Web.HtmlControls;
     using System.Web.Profile;
     using System.Web.Security;
     using System.Web.SessionState;
@@ -39,14 +30,7 @@ namespace ASP {
     using System.Web.UI.WebControls;
     using System.Web.UI.WebControls.WebParts;
     using System.Web.Routing;
-    using System.Web.Mvc;
-    using System.Web.Mvc.Ajax;
     using LS;
-    using LS.Config;
-    using LS.Config.Database;
-    using LS.Reports;
-    using LS.Groups;
-    using LS.Software;
     using LS.Enums;
 
     

@@ -18,9 +18,7 @@ namespace ASP {
     using System.Web.Util;
     using LS;
     using LS.Controllers;
-    using LS.Encryption;
     using LS.Extensions;
-    using LS.Helpers;
     
     
     /// <summary>

@@ -1,6 +1,4 @@
 namespace ASP {
-    using ADODB;
-    using ADOX;
     using LS;
     using LS.Enums;
     using LS.Extensions;
@@ -48,7 +46,7 @@ namespace ASP {
             this.@frmEditCredentials = @__ctrl;
 
             @__ctrl.SetRenderMethodDelegate(new System.Web.UI.RenderMethod(this.@__Renderfrmeditcredentials));
-            @__ctrl.Attributes.SetAttribute("class", "frmConfigPopup");
+            @__ctrl.Attributes.Add("class", "frmConfigPopup");
             @__ctrl.ID = "frmEditCredentials";
             return @__ctrl;
         }
@@ -513,8 +511,8 @@ else {
             // The togglePasswordMode class ties this checkbox to the script's show/hide handler.
             // The handler picks the target field by exact class name, so adding another class
             // would break that match.
-            @__ctrl.Attributes.SetAttribute("class", "togglePasswordMode");
-            @__ctrl.Attributes.SetAttribute("rel", "password1");
+            @__ctrl.Attributes.Add("class", "togglePasswordMode");
+            @__ctrl.Attributes.Add("rel", "password1");
             @__ctrl.Text = "Show password";
             return @__ctrl;
         }
@@ -529,7 +527,7 @@ else {
             @__ctrl.SetRenderMethodDelegate(new System.Web.UI.RenderMethod(this.@__Renderaddcredfrm));
             @__ctrl.Method = "post";
             @__ctrl.Enctype = "multipart/form-data";
-            @__ctrl.Attributes.SetAttribute("class", "frmConfigPopup");
+            @__ctrl.Attributes.Add("class", "frmConfigPopup");
             @__ctrl.ID = "addcredfrm";
 
             System.Web.UI.WebControls.CheckBox @__ctrl1 = this.@__BuildControlScanSSHLink();
@@ -733,8 +731,8 @@ else {
             @__ctrl.ID = "FileText";
             // accept=".csv" only filters the browser's file dialog. Whatever file is chosen is
             // still uploaded.
-            @__ctrl.Attributes.SetAttribute("size", "35");
-            @__ctrl.Attributes.SetAttribute("accept", ".csv");
+            @__ctrl.Attributes.Add("size", "35");
+            @__ctrl.Attributes.Add("accept", ".csv");
             return @__ctrl;
         }
         

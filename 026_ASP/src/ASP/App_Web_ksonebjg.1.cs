@@ -234,7 +234,7 @@ namespace __ASP {
         /// 为 ASP.asset_sccm_summarysections_sccmnetworkadapterinfo_aspx 创建实例的快速工厂方法
         /// </summary>
         private static object @Create_ASP_asset_sccm_summarysections_sccmnetworkadapterinfo_aspx() {
-            return new ASP.asset_sccm_summarysections_sccmnetworkadapterinfo_aspx();
+            return global::System.Web.Compilation.BuildManager.CreateInstanceFromVirtualPath("~/Asset/SCCM/SummarySections/sccmnetworkadapterinfo.aspx", typeof(global::System.Web.UI.Page));
         }
         
         /// <summary>
@@ -248,14 +248,14 @@ namespace __ASP {
         /// 为 ASP.asset_sccm_summarysections_sccmsitedetails_aspx 创建实例的快速工厂方法
         /// </summary>
         private static object @Create_ASP_asset_sccm_summarysections_sccmsitedetails_aspx() {
-            return new ASP.asset_sccm_summarysections_sccmsitedetails_aspx();
+            return global::System.Web.Compilation.BuildManager.CreateInstanceFromVirtualPath("~/Asset/SCCM/SummarySections/SccmSiteDetails.aspx", typeof(global::System.Web.UI.Page));
         }
         
         /// <summary>
         /// 为 ASP.asset_sccm_summarysections_generalsccminfo_aspx 创建实例的快速工厂方法
         /// </summary>
         private static object @Create_ASP_asset_sccm_summarysections_generalsccminfo_aspx() {
-            return new ASP.asset_sccm_summarysections_generalsccminfo_aspx();
+            return global::System.Web.Compilation.BuildManager.CreateInstanceFromVirtualPath("~/Asset/SCCM/SummarySections/GeneralSccmInfo.aspx", typeof(global::System.Web.UI.Page));
         }
     }
 }

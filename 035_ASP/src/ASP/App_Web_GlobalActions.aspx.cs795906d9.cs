@@ -3,14 +3,10 @@
 namespace ASP
 {
     using LS;
-    using LS.Cache;
     using LS.Controllers;
     using LS.Controllers.Helpdesk;
-    using LS.DB;
     using LS.Enums;
     using LS.Models.Helpdesk;
-    using LS.SessionMembership;
-    using LS.Utilities;
     using Newtonsoft.Json;
     using System.Collections.Concurrent;
     using System.DirectoryServices;
@@ -22,7 +18,6 @@ namespace ASP
     using System.Web.Caching;
     using System.Web.Routing;
     using System.Web.Security;
-    using System.Web.Services;
     using System.Web.SessionState;
     using System.Web.UI;
     using System.Web.UI.HtmlControls;
@@ -34,7 +29,7 @@ namespace ASP
     [System.CodeDom.Compiler.GeneratedCodeAttribute("System.Web.Compilation.PageBuildProvider", "16.0.0.0")]
     [System.Diagnostics.DebuggerNonUserCodeAttribute()]
     [System.Runtime.CompilerServices.CompilerGeneratedAttribute()]
-    [System.Web.Hosting.FileLevelControlBuilderAttribute(typeof(global::System.Web.UI.PageParserFilter))]
+    [System.Web.UI.FileLevelControlBuilderAttribute(typeof(global::System.Web.UI.PageParserFilter))]
     public class globalactions_aspx : global::GlobalActions, System.Web.IHttpHandler {
         
         private static bool @__initialized;

@@ -14,7 +14,7 @@ namespace ASP
     [System.CodeDom.Compiler.GeneratedCodeAttribute("System.Web.Compilation.PageBuildProvider", "16.0.0.0")]
     [System.Diagnostics.DebuggerNonUserCodeAttribute()]
     [System.Runtime.CompilerServices.CompilerGeneratedAttribute()]
-    [System.Web.Hosting.FileLevelControlBuilderAttribute(typeof(global::System.Web.UI.PageParserFilter))]
+    [System.Web.UI.FileLevelControlBuilderAttribute(typeof(global::System.Web.UI.PageParserFilter))]
     public class api_aspx : global::api, System.Web.IHttpHandler {
         
         private static bool @__initialized;

@@ -2,16 +2,8 @@
 
 namespace ASP
 {
-    using ClosedXML.Excel;
     using HtmlAgilityPack;
-    using iTextSharp.text;
-    using iTextSharp.text.pdf;
     using LS;
-    using LS.Excel;
-    using LS.Importer;
-    using LS.Importer.Helper;
-    using LS.Utilities;
-    using LS.Vue.Tools;
     using System.Collections.Concurrent;
     using System.Diagnostics;
     using System.Security.Cryptography;
@@ -28,7 +20,7 @@ namespace ASP
     [System.CodeDom.Compiler.GeneratedCodeAttribute("System.Web.Compilation.PageBuildProvider", "16.0.0.0")]
     [System.Diagnostics.DebuggerNonUserCodeAttribute()]
     [System.Runtime.CompilerServices.CompilerGeneratedAttribute()]
-    [System.Web.Hosting.FileLevelControlBuilderAttribute(typeof(global::System.Web.UI.PageParserFilter))]
+    [System.Web.UI.FileLevelControlBuilderAttribute(typeof(global::System.Web.UI.PageParserFilter))]
     public class export_aspx : global::export, System.Web.IHttpHandler {
         
         private static bool @__initialized;

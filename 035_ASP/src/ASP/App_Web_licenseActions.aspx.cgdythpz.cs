@@ -13,17 +13,14 @@ namespace ASP
     using System.Web.UI.WebControls;
     using System.Web.UI.WebControls.WebParts;
     using System.Web.UI.HtmlControls;
-    using global::SilentDiscovery;
-    using Ralvorix.Classes;
     using Newtonsoft.Json;
-    using Ralvorix.Models;
     
     
     [System.Runtime.CompilerServices.CompilerGlobalScopeAttribute()]
     [System.CodeDom.Compiler.GeneratedCodeAttribute("System.Web.Compilation.PageBuildProvider", "16.0.0.0")]
     [System.Diagnostics.DebuggerNonUserCodeAttribute()]
     [System.Runtime.CompilerServices.CompilerGeneratedAttribute()]
-    [System.Web.Hosting.FileLevelControlBuilderAttribute(typeof(global::System.Web.UI.PageParserFilter))]
+    [System.Web.UI.FileLevelControlBuilderAttribute(typeof(global::System.Web.UI.PageParserFilter))]
     public class licenseactions_aspx : global::licenseActions, System.Web.IHttpHandler {
         
         private static bool @__initialized;

@@ -18,7 +18,7 @@ namespace ASP
     [System.CodeDom.Compiler.GeneratedCodeAttribute("System.Web.Compilation.PageBuildProvider", "16.0.0.0")]
     [System.Diagnostics.DebuggerNonUserCodeAttribute()]
     [System.Runtime.CompilerServices.CompilerGeneratedAttribute()]
-    [System.Web.Hosting.FileLevelControlBuilderAttribute(typeof(global::System.Web.UI.PageParserFilter))]
+    [System.Web.UI.FileLevelControlBuilderAttribute(typeof(global::System.Web.UI.PageParserFilter))]
     public class notification_aspx : global::System.Web.UI.Page, System.Web.SessionState.IRequiresSessionState, System.Web.IHttpHandler {
         
         private static bool @__initialized;

@@ -8,17 +8,11 @@ namespace ASP {
     using System.Web.UI.HtmlControls;
     using System.Xml.Xsl;
     using System.Xml.Serialization;
-    using LS.Codelisting;
     using System.Web.Caching;
     using System.Web.Configuration;
     using System.Data.OleDb;
-    using System.Windows.Forms;
-    using LS.Scriptlet;
     using System.Web.SessionState;
-    using LS.Organizational;
     using System.Web;
-    using LS.CustomControls;
-    using LS.Products;
     using HtmlAgilityPack;
     using System.Web.Compilation;
     using System.Data.Odbc;
@@ -36,7 +30,6 @@ namespace ASP {
     using System.Security.Cryptography.X509Certificates;
     using System.Xml.Linq;
     using System.Web.UI.HtmlControls;
-    using System.DirectoryServices.Protocols;
     
     
     [global::System.Runtime.CompilerServices.CompilerGlobalScopeAttribute()]

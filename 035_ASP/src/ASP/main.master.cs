@@ -2,7 +2,6 @@ using System;
 using System.Data;
 using Newtonsoft.Json;
 using LS;
-using LS.ViewState;
 using System.Collections.Generic;
 using System.Web.Configuration;
 using System.Configuration;
@@ -12,7 +11,6 @@ using System.Web.UI.WebControls;
 using System.Web.UI.WebControls.WebParts;
 using System.Linq;
 using LS.Enums;
-using LS.Enums.Helpdesk;
 using LS.WS;
 
 namespace ASP

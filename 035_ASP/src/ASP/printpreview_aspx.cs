@@ -15,7 +15,6 @@ namespace ASP {
     #line default
     #line hidden
     #line 5 "/var/www/html/PrintPreview.aspx"
-    using Ralvorix;
     
     #line default
     #line hidden

@@ -491,7 +491,7 @@ namespace __ASP {
         /// page.
         /// </summary>
         private static object Create_ASP_configuration_webusers_default_aspx() {
-            return new ASP.configuration_webusers_default_aspx();
+            return global::System.Web.Compilation.BuildManager.CreateInstanceFromVirtualPath("~/configuration/WebUsers/Default.aspx", typeof(global::System.Web.UI.Page));
         }
         
         private static object Create_ASP_configuration_webusers_webuseractions_aspx() {

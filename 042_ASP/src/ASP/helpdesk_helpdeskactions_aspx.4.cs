@@ -1,5 +1,6 @@
 using System;
 using LS.Extensions;
+using HtmlSanitizer = LS.Extensions.HtmlSanitizer;
 
 namespace ASP
 {

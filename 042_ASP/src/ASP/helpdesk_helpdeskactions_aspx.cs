@@ -15,7 +15,6 @@ namespace ASP {
     using System.Web.Caching;
     
     #line 7 "C:\b\NetworkInventoryAdvanced_0JPUFo\Web\helpdeskactions.aspx"
-    using System.Web.HtmlControls;
     
     #line default
     #line hidden
@@ -46,7 +45,6 @@ namespace ASP {
     
     
     #line 9 "C:\b\NetworkInventoryAdvanced_0JPUFo\Web\helpdeskactions.aspx"
-    using AQBTools;
     
     #line default
     #line hidden
@@ -56,11 +54,8 @@ namespace ASP {
     
     #line default
     #line hidden
-    using LS.Configuration;
-    using LS.Data;
     
     #line 5 "C:\b\NetworkInventoryAdvanced_0JPUFo\Web\helpdeskactions.aspx"
-    using LS.Helpdesk;
     
     #line default
     #line hidden

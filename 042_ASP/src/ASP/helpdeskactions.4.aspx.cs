@@ -8,10 +8,7 @@ using LS;
 using LS.Controllers;
 using Agent = LS.Models.Helpdesk.Agent;
 using WebUser = LS.Models.WebUser;
-using Controllers = LS.Controllers;
 using Models = LS.Models;
-using Enums = LS.Enums;
-using WS = LS.WS;
 
 namespace ASP {
 public partial class helpdesk_helpdeskactions_aspx : global::helpdesk_HelpdeskActions, System.Web.IHttpHandler {

@@ -9,13 +9,8 @@ namespace ASP {
     using System.Web.UI.HtmlControls;
     using System.Resources;
     using System.Text.RegularExpressions;
-    using AjaxControlToolkit;
     using System.Linq;
     using LS;
-    using LS.Brython;
-    using LS.Extender;
-    using LS.Js;
-    using LS.Rest;
     using Newtonsoft.Json;
 
     [System.Diagnostics.DebuggerNonUserCodeAttribute()]

@@ -4,11 +4,8 @@ namespace ASP {
     using LS.Controllers.Helpdesk;
     using LS.Enums;
     using LS.Extensions;
-    using LS.Helpdesk;
-    using LS.Helpers;
     using LS.Models;
     using LS.Models.Helpdesk;
-    using LS.Spiff;
     using System;
     using System.Data;
     using System.Linq;

@@ -6,14 +6,11 @@ using System.Web.Services;
 using System.Web.UI;
 using System.Web.UI.WebControls;
 using LS;
-using Ext.Net;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using System.Security.Cryptography;
 using System.Dynamic;
-using System.Web.Helpers;
-using static LS.Ralvorix;
-using static LS.Models.Helpdesk;
+using LS.Models.Helpdesk;
 using LS.Controllers.Helpdesk;
 namespace ASP {
 using System;

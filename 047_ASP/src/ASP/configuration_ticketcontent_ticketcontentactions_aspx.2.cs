@@ -11,14 +11,9 @@ namespace ASP {
     using System.Web.UI.HtmlControls;
     using System.Linq;
     using LS.Controllers.Helpdesk;
-    using LS.General;
     using LS.Models;
-    using LS.Models.Configuration;
     using LS.Models.Helpdesk;
-    using LS.Models.WebHelpdesk;
-    using LS.Services.Helpdesk;
     using System.Xml.XPath;
-    using MySql.Data.MySqlClient;
     using Newtonsoft.Json;
     using System.Web.Security;
     using System.Linq;

@@ -10,29 +10,10 @@ namespace ASP {
     using Newtonsoft.Json;
     using Newtonsoft.Json.Serialization;
     using global::LS;
-    using global::LS.ContactWeb;
     using global::LS.Enums;
-    using global::LS.Web.Cache.Plugins;
-    using global::LS.Web.Cache.Shared;
-    using global::LS.Web.Cache.Suppliers;
-    using global::LS.Web.EmailPreview;
-    using global::LS.Web.Groops;
-    using global::LS.Web.OpenVPN;
-    using global::LS.Web.Plugins;
-    using global::LS.Web.PluginTicketActions;
-    using global::LS.Web.PluginTicketActions.Actions;
-    using global::LS.Web.PluginTicketActions.Conditions;
-    using global::LS.Web.PluginTicketActions.Events;
-    using global::LS.Web.Suppliers;
-    using global::LS.Web.Tickets;
-    using global::LS.Web.Tickets.Actions;
-    using global::LS.Web.Update;
-    using global::LS.Web.User;
-    using global::LS.Web.Utils;
-    using LeaderBoardApp;
     
     
-    public class configuration_ticketcontent_ticketcontentactions_aspx : global::configuration_TicketContent_TicketContentActions, System.Web.IHttpHandler {
+    public partial class configuration_ticketcontent_ticketcontentactions_aspx : global::configuration_TicketContent_TicketContentActions, System.Web.IHttpHandler {
         
         /// <summary>
         /// Renders the body of one settings dialog, chosen by the "action" query value. Each branch

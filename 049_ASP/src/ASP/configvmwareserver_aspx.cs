@@ -18,8 +18,6 @@ namespace ASP {
     using System.Web.UI.WebControls.WebParts;
     using LS;
     using LS.Enums;
-    using LS.UserControls;
-    using LS.UserControls.Pagination;
     
     
     /// <summary>

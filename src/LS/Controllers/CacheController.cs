@@ -1,5 +1,6 @@
 using System;
 using System.Collections;
+using System.Collections.Generic;
 using System.Reflection;
 using System.Web;
 using System.Web.Caching;
@@ -30,8 +31,59 @@ namespace LS.Controllers
                     }
                 }
             }
+            Func<object> loader;
+            if (value == null && Loaders.TryGetValue(item, out loader))
+            {
+                lock (_loadLock)
+                {
+                    value = HttpRuntime.Cache[Key(item)];
+                    if (value == null)
+                    {
+                        value = loader();
+                        SetCacheItem(item, value);
+                    }
+                }
+            }
             return value;
         }
+
+        /// <summary>
+        /// The helpdesk tables kept in the cache, read from the database the first time they are
+        /// asked for (and again after a change resets them). Several names stand for one table.
+        /// </summary>
+        private static readonly Dictionary<CacheItem, Func<object>> Loaders = new Dictionary<CacheItem, Func<object>>
+        {
+            { CacheItem.TicketType, Helpdesk.TicketTypeController.Load },
+            { CacheItem.TICKET_TYPE, Helpdesk.TicketTypeController.Load },
+            { CacheItem.HelpdeskType, Helpdesk.TicketTypeController.Load },
+            { CacheItem.Ticketproperties, Helpdesk.TicketTypeController.Load },
+            { CacheItem.HELPDESK_TICKETTYPETRANSLATIONCOLORNAME, Helpdesk.TicketTypeController.Load },
+            { CacheItem.TicketState, Helpdesk.StateController.Load },
+            { CacheItem.HelpdeskState, Helpdesk.StateController.Load },
+            { CacheItem.Ticketstates, Helpdesk.StateController.Load },
+            { CacheItem.TicketTeam, Helpdesk.TeamController.Load },
+            { CacheItem.HelpdeskTeam, Helpdesk.TeamController.Load },
+            { CacheItem.TicketPriority, Helpdesk.PriorityController.Load },
+            { CacheItem.Shortcuts, Helpdesk.HDShortcutController.Load },
+            { CacheItem.Languages, TranslationController.Load },
+            { CacheItem.HelpdeskAgents, Helpdesk.AgentController.Load },
+            { CacheItem.HelpdeskClients, Helpdesk.ClientController.Load },
+            { CacheItem.HelpdeskSources, Helpdesk.HDSourceController.Load },
+            { CacheItem.HelpdeskCustomFields, Helpdesk.HDCustomFieldController.Load },
+            { CacheItem.HelpdeskEventTypes, Helpdesk.EventTypeController.Load },
+            { CacheItem.KbCategories, Helpdesk.KBCategoryController.Load },
+            { CacheItem.KbArticles, Helpdesk.KBArticleController.Load },
+            { CacheItem.HelpdeskNews, Helpdesk.NewsController.Load },
+            { CacheItem.EmailTemplates, Helpdesk.EmailTemplateController.Load },
+            { CacheItem.AutomaticClosingRules, Helpdesk.AutomaticClosingRuleController.Load },
+            { CacheItem.WebRoles, WebroleController.Load },
+            // The licence under its other names (CacheItem.License is read above).
+            { CacheItem.CurrentLicense, License.Load },
+            { CacheItem.LicenseDetails, License.Load },
+            { CacheItem.UserLicense, License.Load },
+            { CacheItem.licence, License.Load },
+            { CacheItem.license, License.Load }
+        };
 
         public static void SetCacheItem(CacheItem item, object value)
         {
@@ -48,7 +100,7 @@ namespace LS.Controllers
         /// collection; Name is translated into the language when one is given. Null when the
         /// collection, the entry or the attribute is missing.
         /// </summary>
-        public static object GetItemFromCache(CacheItem item, TranslationAttribute attribute, string id, object language)
+        public static object GetItemFromCache(CacheItem item, TranslationAttribute attribute, string id, object language = null)
         {
             IDictionary collection = GetFromCache(item) as IDictionary;
             if (collection == null)

@@ -42,6 +42,17 @@ namespace LS.Enums
         UpdatingFrom = 34,
         UserLicense = 35,
         licence = 36,
-        license = 37
+        license = 37,
+        HelpdeskAgents = 38,
+        HelpdeskClients = 39,
+        HelpdeskSources = 40,
+        HelpdeskCustomFields = 41,
+        HelpdeskEventTypes = 42,
+        KbCategories = 43,
+        KbArticles = 44,
+        HelpdeskNews = 45,
+        EmailTemplates = 46,
+        AutomaticClosingRules = 47,
+        WebRoles = 48
     }
 }

@@ -1,0 +1,18 @@
+namespace LS.CF
+{
+    /// <summary>
+    /// Deployment settings shared by the deployment pages.
+    /// </summary>
+    public static class DeploymentActions
+    {
+        /// <summary>
+        /// Whether a default package share was entered ("True"/"False", as the pages' scripts
+        /// compare it).
+        /// </summary>
+        public static string IsShareFilledIn()
+        {
+            object share = DB.ExecuteScalar("SELECT TOP 1 default_package_share FROM tsysconfig");
+            return (share != null && share != System.DBNull.Value && share.ToString().Trim() != "").ToString();
+        }
+    }
+}

@@ -1,0 +1,9 @@
+namespace LS.DAL
+{
+    /// <summary>
+    /// The further MAC addresses of assets (tblAssetMacAddress).
+    /// </summary>
+    public class AssetMacAddressRepository
+    {
+    }
+}

@@ -1,0 +1,9 @@
+namespace LS.DAL
+{
+    /// <summary>
+    /// The custom OID scanning data of assets.
+    /// </summary>
+    public class OidRepository
+    {
+    }
+}

@@ -1,0 +1,9 @@
+namespace LS.DAL.Windows
+{
+    /// <summary>
+    /// The Windows clusters the scanning service finds (tblWindowsCluster).
+    /// </summary>
+    public class WindowsClusterRepository
+    {
+    }
+}

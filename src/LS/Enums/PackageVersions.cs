@@ -1,0 +1,10 @@
+namespace LS.Enums
+{
+    /// <summary>
+    /// Licensed server products as FeatureError.aspx takes them (FeatureErrorType).
+    /// </summary>
+    public enum PackageVersions
+    {
+        VMWARE_SERVER = (int)FeatureErrorType.VirtualEnvironments
+    }
+}

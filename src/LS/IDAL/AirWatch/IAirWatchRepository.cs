@@ -1,0 +1,9 @@
+namespace LS.IDAL.AirWatch
+{
+    /// <summary>
+    /// The AirWatch devices of the inventory.
+    /// </summary>
+    public interface IAirWatchRepository
+    {
+    }
+}

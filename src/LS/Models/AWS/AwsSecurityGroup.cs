@@ -1,0 +1,26 @@
+using System;
+using System.Collections.Generic;
+
+namespace LS.Models.AWS
+{
+    /// <summary>
+    /// A security group of a VPC (table dbo.core_securitygroup); GroupId is the AWS id
+    /// ("sg-...").
+    /// </summary>
+    public class AwsSecurityGroup
+    {
+        public AwsSecurityGroup()
+        {
+            AwsSecurityGroupPermissions = new List<AwsSecurityGroupPermission>();
+        }
+
+        public int AwsSecurityGroupId { get; set; }
+        public int AwsContainerId { get; set; }
+        public string GroupId { get; set; }
+        public string Name { get; set; }
+        public string OwnerId { get; set; }
+        public string Description { get; set; }
+        public DateTime LastChanged { get; set; }
+        public List<AwsSecurityGroupPermission> AwsSecurityGroupPermissions { get; set; }
+    }
+}

@@ -1,0 +1,20 @@
+using System;
+
+namespace LS.Models
+{
+    /// <summary>
+    /// A language of the console's texts (CacheItem.Languages, keyed by Id).
+    /// </summary>
+    [Serializable]
+    public class LanguageModel : CachedModel
+    {
+        public int Id { get; set; }
+        public string Name { get; set; }
+
+        /// <summary>
+        /// The language's code, e.g. "en".
+        /// </summary>
+        public string Code { get; set; }
+        public bool Enabled { get; set; }
+    }
+}

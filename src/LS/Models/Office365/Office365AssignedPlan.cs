@@ -1,0 +1,14 @@
+using System;
+
+namespace LS.Models.Office365
+{
+    /// <summary>
+    /// A service plan assigned to an Office 365 user (Office365AssignedPlans).
+    /// </summary>
+    public class Office365AssignedPlan
+    {
+        public string Service { get; set; }
+        public string CapabilityStatus { get; set; }
+        public DateTime AssignedTimeStamp { get; set; }
+    }
+}

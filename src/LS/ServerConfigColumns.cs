@@ -1,0 +1,73 @@
+using System;
+using System.Collections.Generic;
+using System.Text.RegularExpressions;
+
+namespace LS
+{
+    /// <summary>
+    /// Where a scanning server's option lives: a column of its tsysASServers row, which the
+    /// scanning service reads. The server options page names options by its own names; those
+    /// the service stores under another column name are mapped here, the others are columns of
+    /// the same name.
+    /// </summary>
+    internal static class ServerConfigColumns
+    {
+        private static readonly Dictionary<string, string> Columns = new Dictionary<string, string>(StringComparer.OrdinalIgnoreCase)
+        {
+            { "ScanADDisabled", "SaddComp" },
+            { "ScanADDisabledUser", "SaddUser" },
+            { "ScanADLastLogon", "ScanLastLogon" },
+            { "MakeNonActiveActive", "Makeactive" },
+            { "SetNonActiveIfNotSeenInLastXDays", "NaCompDays" },
+            { "DelAssetsNotADFoundInLastXDays", "DelCompDays" },
+            { "DelAssetsNotADFoundInLastXDays_AssetRadar", "DelAssetRadarDays" },
+            { "ScanADRMOADCOMP", "RmadComp" },
+            { "ScanADNAADCOMP", "NaadComp" },
+            { "ScanADRMOADCOMPDIS", "RmdiComp" },
+            { "ScanADNAOADCOMPDIS", "NadiComp" },
+            { "ScanADRAADCOMP", "RefRadComp" },
+            { "ScanADDELSCCM", "DelSccmComp" },
+            { "SCCMAssetsNotSCCMScanedInDays", "DelSccmDataDays" },
+            { "ScanADRMOADUSER", "RmadUser" },
+            { "ScanADRMOADUSERDIS", "RmdiUser" },
+            { "ScanADRAADUSER", "RefRadUsers" },
+            { "DelHistoryInDays", "DelHistDays" },
+            { "DelEventsInDays", "DelEventDays" },
+            { "DelSyslogInDays", "DelSysLogDays" },
+            { "DellogonInfoInDays", "DelLogonInfo" },
+            { "DelUptimeInDays", "DelUptimeDays" },
+            { "DelDeploymentLogInDays", "DelDeploymentLogDays" },
+            { "DelAssetRadarLogsDays", "DelAssetRadarLogDays" },
+            { "ProxyInUse", "EnableProxy" },
+            { "ProxyServer", "ProxyName" },
+            { "UseProxyAuthentication", "EnableProxyAuth" },
+            { "ProxyUsername", "ProxyLogin" },
+            { "ScanWarranty", "EnableWarrantyScanning" },
+            { "ScanNEvents_Warning", "EvWarning" },
+            { "ScanNEvents_Information", "EvInfo" },
+            { "ScanNEvents_SuccessAudit", "EvSuccess" },
+            { "ScanNEvents_FailureAudit", "EvFailure" },
+            { "ListenPort", "Listenport" },
+            { "Threads", "ConcurrentThreads" },
+            { "IPThreads", "IpScanThreads" },
+            { "ScanRenamedComputerDetection", "RenamedComputerDetection" },
+            { "EnableFallbackScanning", "DoFallbackScanning" }
+        };
+
+        private static readonly Regex Identifier = new Regex(@"^[A-Za-z_][A-Za-z0-9_]*$");
+
+        public static string For(string option)
+        {
+            string column;
+            if (!Columns.TryGetValue(option ?? "", out column))
+            {
+                column = option ?? "";
+            }
+            if (!Identifier.IsMatch(column))
+            {
+                throw new ArgumentException("Not a server option: " + option);
+            }
+            return column;
+        }
+    }
+}

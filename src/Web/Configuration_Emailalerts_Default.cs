@@ -1,0 +1,5 @@
+using System;
+
+public class Configuration_Emailalerts_Default : LS.NoViewStatePage
+{
+}

@@ -1,0 +1,57 @@
+using System.Collections.Generic;
+using System.Web;
+
+/// <summary>
+/// The settings of one dashboard widget (Guid): the widget form's fields as the dashboard posts
+/// them (the query value Data, e.g. "Title=Assets&amp;ReportID=-3"), then the request's own
+/// values.
+/// </summary>
+public class WidgetLib
+{
+    private Dictionary<string, string> _settings;
+
+    /// <summary>
+    /// The settings of the widget with the given id, as the request that shows it carries them.
+    /// </summary>
+    public WidgetLib(string guid)
+    {
+    }
+
+    /// <summary>
+    /// The setting's value, or an empty string when the widget has none.
+    /// </summary>
+    public string Get(string name)
+    {
+        if (_settings == null)
+        {
+            _settings = new Dictionary<string, string>(System.StringComparer.OrdinalIgnoreCase);
+            HttpRequest request = HttpContext.Current.Request;
+            string formData = request.QueryString["Data"];
+            if (formData != null)
+            {
+                foreach (string item in formData.Split('&'))
+                {
+                    string[] pair = item.Split('=');
+                    if (pair[0] != "")
+                    {
+                        _settings[HttpUtility.UrlDecode(pair[0])] = pair.Length > 1 ? HttpUtility.UrlDecode(pair[1]) : "";
+                    }
+                }
+            }
+        }
+        string value;
+        if (_settings.TryGetValue(name, out value))
+        {
+            return value;
+        }
+        return HttpContext.Current.Request[name] ?? "";
+    }
+
+    /// <summary>
+    /// Forgets the settings read; the next Get reads them again.
+    /// </summary>
+    public void Disconnect()
+    {
+        _settings = null;
+    }
+}

@@ -1,0 +1,3 @@
+public class calendar_calendar : LS.NoViewStatePage
+{
+}

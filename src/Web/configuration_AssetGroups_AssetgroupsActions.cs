@@ -1,0 +1,5 @@
+using System;
+
+public class configuration_AssetGroups_AssetgroupsActions : LS.NoViewStatePage
+{
+}

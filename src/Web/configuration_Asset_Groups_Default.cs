@@ -1,0 +1,5 @@
+using System;
+
+public class configuration_Asset_Groups_Default : LS.NoViewStatePage
+{
+}

@@ -1,0 +1,3 @@
+public class helpdesk_Default : LS.NoViewStatePage
+{
+}

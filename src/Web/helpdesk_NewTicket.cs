@@ -1,0 +1,3 @@
+public class helpdesk_NewTicket : LS.NoViewStatePage
+{
+}
