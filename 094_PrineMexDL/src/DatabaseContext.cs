@@ -14,8 +14,6 @@ using System.Data.Entity.Core.Common;
 using PrineMex.DL.Infrastructure;
 using System.Data.Entity.SqlServer;
 using System.Data.Entity.ModelConfiguration.Conventions;
-using PrineMex.Domain.Entities;
-using PrineMex.DL.Infrastructure.Enums;
 using Z.EntityFramework.Plus;
 using EntityFramework.Toolkit.Extensions;
 using System.Transactions;

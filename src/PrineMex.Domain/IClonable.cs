@@ -1,4 +1,4 @@
-namespace PrineMex.Utilities.Caching
+namespace PrineMex.Domain
 {
     /// <summary>
     /// An item a cache hands out as a copy, so callers cannot change the cached one.

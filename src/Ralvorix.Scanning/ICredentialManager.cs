@@ -29,6 +29,8 @@ namespace Ralvorix.Scanning
 
         IEnumerable<ICredential> GetCredentialsForAirWatchTarget(int scanningTargetId);
 
+        IEnumerable<ICredential> GetCredentialsForChromeOsTarget(int scanningTargetId);
+
         void SetCorrectCredentialForAssetUnique(string assetUnique, CredentialFamily family, int credId);
 
         void SetCorrectCredentialForIpMacAddress(string address, CredentialFamily family, int credId);

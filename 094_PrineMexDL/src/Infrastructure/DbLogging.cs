@@ -29,7 +29,7 @@ public static class DbLogging
 						INSERT INTO TscanningErrorsService (errorType, message, scanServer) 
 						VALUES (@errorType, @message, @scanServer);";
                     cmd.CommandType = CommandType.Text;
-                    cmd.Connection = conn;
+                    cmd.Connection = (DbConnection)conn;
 
                     DB.Instance.AddParameterWithValue((DbCommand)cmd, "errorType", errorType);
                     DB.Instance.AddParameterWithValue((DbCommand)cmd, "message", message);

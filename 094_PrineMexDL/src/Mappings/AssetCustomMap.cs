@@ -12,7 +12,7 @@ namespace PrineMex.DL.Mappings
         /// Uses the Schema value from the base class when no schema is passed in.
         /// </summary>
         public AssetCustomMap()
-            : this(Schema)
+            : this(Schema.DBO)
         {
         }
 
@@ -28,7 +28,7 @@ namespace PrineMex.DL.Mappings
             HasKey(c => c.Id);
             // Id is the key, and the database generates its value on insert, so a value set before
             // saving is not sent.
-            Property(e => e.Id).HasColumnName("AssetID").HasColumnType(GetDbType(DatabaseType.Int)).IsRequired().HasDatabaseGeneratedOption(System.ComponentModel.DataAnnotations.Schema.DatabaseGeneratedOption.Identity);
+            Property(e => e.Id).HasColumnName("Id").HasColumnType(GetDbType(DatabaseType.Int)).IsRequired().HasDatabaseGeneratedOption(System.ComponentModel.DataAnnotations.Schema.DatabaseGeneratedOption.Identity);
             Property(e => e.AssetID).HasColumnName("AssetID").HasColumnType(GetDbType(DatabaseType.Int)).IsRequired();
             // State is a required integer, so every row must carry a value for it.
             Property(e => e.State).HasColumnName("State").HasColumnType(GetDbType(DatabaseType.Int)).IsRequired();

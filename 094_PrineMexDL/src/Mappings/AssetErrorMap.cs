@@ -1,6 +1,5 @@
 using PrineMex.Utilities.BaseClasses;
 using System.ComponentModel.DataAnnotations.Schema;
-using Utilities.Shared;
 
 namespace PrineMex.DL.Mappings
 {

@@ -6,7 +6,6 @@ namespace PrineMex.DL.Mappings
     using PrineMex.DL;
     using PrineMex.Domain;
     using PrineMex.Utilities.BaseClasses;
-    using PrineMex.Utilities.Enums;
     using q = PrineMex.DL.SqlQueries;
     public class AssetMap : LsEntityTypeConfiguration<PrineMex.Domain.Asset>
     {
@@ -93,7 +92,7 @@ namespace PrineMex.DL.Mappings
             // Unlike the other columns, CloudId passes the type key straight to HasColumnType
             // without going through GetDbType, so it does not get the per-provider translation the
             // rest of the table gets.
-            this.Property(a => a.CloudId).HasColumnName(q.yx(544610391)).HasColumnType(q.yx(544634934)).HasMaxLength(new System.Nullable<int>(128)).IsOptional();
+            this.Property(a => a.CloudId).HasColumnName(q.yx(544610391)).HasColumnType(GetDbType(q.yx(544634934))).HasMaxLength(new System.Nullable<int>(128)).IsOptional();
             // Each child collection is required on its side, so a SnmpInfo, AssetMacAddress,
             // operating system or custom-field row cannot exist without its asset; the foreign key
             // property names differ per child, AssetID here and AssetId for operating systems.

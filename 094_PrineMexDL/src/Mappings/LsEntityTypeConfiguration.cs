@@ -3,16 +3,17 @@ using System.Data.Entity.ModelConfiguration;
 
 namespace PrineMex.DL.Mappings
 {
-    public class LsEntityTypeConfiguration<TEntityType> : EntityTypeConfiguration<TEntityType>
+    public partial class LsEntityTypeConfiguration<TEntityType> : EntityTypeConfiguration<TEntityType>
         where TEntityType : class
     {
         /// <summary>
-        /// Returns the input unchanged, so every map's column type is exactly the resource type
-        /// name it passes in.
+        /// Turns the type name a map passes in into the SQL Server column type; a name that
+        /// stands for no known type gives null, so the column keeps the default type for its
+        /// property.
         /// </summary>
         protected string GetDbType(string input)
         {
-            string output = input;
+            string output = StoreTypeOf(input);
 
             return output;
         }

@@ -1,6 +1,5 @@
 using System.ComponentModel.DataAnnotations.Schema;
 using PrineMex.Domain;
-using PrineMex.DL.LSPrivate;
 
 namespace PrineMex.DL.Mappings
 {

@@ -3,9 +3,6 @@ namespace PrineMex.DL.Mappings
     using System.ComponentModel.DataAnnotations.Schema;
     using System.Data.Entity;
     using System.Data.Entity.ModelConfiguration;
-    using LsEntity.DataFramework;
-    using LsEntity.DataFramework.Attributes;
-    using LsEntity.DataFramework.ModelConfiguration.Configuration;
     using PrineMex.Domain;
     
     /// <summary>

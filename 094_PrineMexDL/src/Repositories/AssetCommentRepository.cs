@@ -1,13 +1,11 @@
 using EntityFramework.Toolkit;
 using PrineMex.DL.Repositories.Base;
-using PrineMex.Domain.Helpers.Partitioning;
 using PrineMex.IDL;
 using PrineMex.IDL.Toolkit;
 using PrineMex.Utilities.Data;
 using System.Linq;
 using System.Linq.Expressions;
 using PrineMex.Domain.Lec;
-using PrineMex.IDL.Toolkit.Partitioning;
 
 namespace PrineMex.DL.Repositories
 {

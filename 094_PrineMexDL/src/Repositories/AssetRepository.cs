@@ -13,13 +13,12 @@ using PrineMex.IDL.Toolkit;
 using PrineMex.Utilities;
 using PrineMex.Utilities.BaseClasses;
 using PrineMex.Utilities.ELinq;
-using PrineMex.Utilities.Log4Net;
 using PrineMex.Utilities.Toolkit;
 using Z.EntityFramework.Plus;
 
 namespace PrineMex.DL.Repositories
 {
-    public class AssetRepository : RepositoryBase<Asset>, IAssetRepository
+    public partial class AssetRepository : RepositoryBase<Asset>, IAssetRepository
     {
         #region Constructors
 
@@ -258,7 +257,7 @@ namespace PrineMex.DL.Repositories
             else
             {
                 IQueryable<Asset> query = GetDbSet(context)
-                    .Where(q => q.Lastseen < olderThanDateTime && (q.Assettype == 0 || q.Assettype == BaseClasses.AssetTypes.UnknownNetworkDevice));
+                    .Where(q => q.Lastseen < olderThanDateTime && (q.Assettype == 0 || q.Assettype == AssetTypes.UnknownNetworkDevice));
                 assets = query.ToList();
             }
 
@@ -308,7 +307,7 @@ namespace PrineMex.DL.Repositories
         {
             // For Windows assets the key may be stored in the Mac column, so both columns are
             // matched against the list.
-            return FindBy(a => assetUniques.Contains(a.AssetUnique) || (a.Assettype == BaseClasses.AssetTypes.Windows && assetUniques.Contains(a.Mac)), context);
+            return FindBy(a => assetUniques.Contains(a.AssetUnique) || (a.Assettype == AssetTypes.Windows && assetUniques.Contains(a.Mac)), context);
         }
 
         public IList<Asset> GetAssetByAssetUnique(List<string> assetUniques, IDbContext context)
@@ -418,7 +417,7 @@ namespace PrineMex.DL.Repositories
             return asset;
         }
 
-        public List<Asset> GetAssetRadarAssetsNotLastSeen(DateTime olderThanDateTime, List<BaseClasses.AssetTypes> assetTypes, IDbContext context)
+        public List<Asset> GetAssetRadarAssetsNotLastSeen(DateTime olderThanDateTime, List<AssetTypes> assetTypes, IDbContext context)
         {
             IQueryable<Asset> assetsList;
             // A null or empty type list means no type filter.

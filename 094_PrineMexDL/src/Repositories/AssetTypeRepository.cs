@@ -8,7 +8,6 @@ using PrineMex.Domain;
 using PrineMex.DL.Repositories.Base;
 using PrineMex.IDL;
 using PrineMex.IDL.Toolkit;
-using Ralvorix.Utilities;
 using Z.EntityFramework.Plus;
 
 namespace PrineMex.DL.Repositories {

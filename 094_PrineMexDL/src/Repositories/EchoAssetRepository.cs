@@ -61,9 +61,9 @@ namespace PrineMex.DL.Repositories
 
         public List<EchoAsset> GetCompanyAssets(Guid relayKey, IDbContext context)
         {
-            using (var contextManager = new ContextManager(DbContextFactory, context, logName: nameof(
+            using (var contextManager = new ContextManager(DbContextFactory, context, memberName: nameof(
                 EchoAssetRepository),
-                logCategory: nameof(GetCompanyAssets)))
+                sourceFilePath: nameof(GetCompanyAssets)))
             {
                 return contextManager.Context.Set<EchoGroup>().SelectMany(x => x.EchoAssets).ToList();
             }

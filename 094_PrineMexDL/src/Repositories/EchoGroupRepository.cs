@@ -8,7 +8,6 @@ using PrineMex.DL.Repositories.Base;
 using PrineMex.Domain.Echo;
 using PrineMex.IDL.Echo;
 using PrineMex.IDL.Toolkit;
-using PrineMex.IDL.SystemScanning;
 using Z.EntityFramework.Plus;
 using ContextManager = PrineMex.DL.Toolkit.ContextManager;
 using PrineMex.Utilities;
@@ -39,7 +38,7 @@ namespace PrineMex.DL.Repositories
         }
         public Guid GetDefaultGroupId(IDbContext context)
         {
-            using (var contextManager = new ContextManager(this.DbContextFactory, context, this.Log))
+            using (var contextManager = new ContextManager(this.DbContextFactory, context))
             {
                 IQueryable<EchoGroup> query = this.GetDbSet(contextManager.Context);
 
@@ -53,7 +52,7 @@ namespace PrineMex.DL.Repositories
 
         public List<EchoGroup> GetUpdatedGroups(DateTime lastSynced, IDbContext context)
         {
-            using (var contextManager = new ContextManager(this.DbContextFactory, context, this.Log))
+            using (var contextManager = new ContextManager(this.DbContextFactory, context))
             {
                 IQueryable<EchoGroup> query = this.GetDbSet(contextManager.Context);
 
@@ -72,7 +71,7 @@ namespace PrineMex.DL.Repositories
         /// </summary>
         private IQueryable<EchoGroup> GetGroup(Guid groupId, IDbContext context)
         {
-            using (var contextManager = new ContextManager(this.DbContextFactory, context, this.Log))
+            using (var contextManager = new ContextManager(this.DbContextFactory, context))
             {
                 IQueryable<EchoGroup> query = this.GetDbSet(contextManager.Context);
 
@@ -89,7 +88,7 @@ namespace PrineMex.DL.Repositories
         #region Update
         public void ResetLastChangedForGroupId(Guid groupId, IDbContext context)
         {
-            using (var contextManager = new ContextManager(this.DbContextFactory, context, this.Log))
+            using (var contextManager = new ContextManager(this.DbContextFactory, context))
             {
                 IQueryable<EchoGroup> query = this.GetDbSet(contextManager.Context);
 
@@ -107,7 +106,7 @@ namespace PrineMex.DL.Repositories
 
         public void ResetLastChangedForAllGroups(IDbContext context)
         {
-            using (var contextManager = new ContextManager(this.DbContextFactory, context, this.Log))
+            using (var contextManager = new ContextManager(this.DbContextFactory, context))
             {
                 IQueryable<EchoGroup> query = this.GetDbSet(contextManager.Context);
 
@@ -133,7 +132,7 @@ namespace PrineMex.DL.Repositories
         /// </summary>
         public List<EchoGroup> GetFullGroupsToSync(IDbContext context)
         {
-            using (var contextManager = new ContextManager(DbContextFactory, context, Log))
+            using (var contextManager = new ContextManager(DbContextFactory, context))
             {
                 IQueryable<EchoGroup> query = GetDbSet(contextManager.Context);
 

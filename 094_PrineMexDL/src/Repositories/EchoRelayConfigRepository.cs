@@ -19,7 +19,7 @@ namespace PrineMex.DL.Repositories
 
         public EchoRelayConfig GetEchoRelayConfig(IDbContext context)
         {
-            using (var contextManager = new ContextManager(this.DbContextFactory, context, this.Log))
+            using (var contextManager = new ContextManager(this.DbContextFactory, context))
             {
                 IQueryable<EchoRelayConfig> query = this.GetDbSet(contextManager.Context);
 

@@ -3,7 +3,6 @@ using EntityFramework.Toolkit;
 using PrineMex.DL.Toolkit;
 using PrineMex.DL.Repositories.Base;
 using PrineMex.Domain.Echo;
-using PrineMex.Domain.Exceptions;
 using PrineMex.IDL.Echo;
 using PrineMex.IDL.Toolkit;
 using ContextManager = PrineMex.DL.Toolkit.ContextManager;

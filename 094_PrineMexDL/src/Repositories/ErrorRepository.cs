@@ -4,7 +4,6 @@ using PrineMex.DL.Toolkit;
 using PrineMex.Domain;
 using PrineMex.IDL;
 using PrineMex.IDL.Toolkit;
-using PrineMex.Utilities.Extensions;
 using System.Linq;
 
 namespace PrineMex.DL.Repositories

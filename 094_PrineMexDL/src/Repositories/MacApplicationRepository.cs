@@ -11,8 +11,6 @@ using System.Data.SqlClient;
 using System.Data.Common;
 using System.Data.Entity;
 using PrineMex.Utilities;
-using PrineMex.Domain.Interfaces;
-using PrineMex.Domain.Products;
 
 namespace PrineMex.DL.Repositories
 {
@@ -25,7 +23,7 @@ namespace PrineMex.DL.Repositories
 
         public IList<MacApplication> GetByAssetId(int assetId, IDbContext context)
         {
-            using (var cm = new ContextManager(this.DbContextFactory, baseContext: context))
+            using (var cm = new ContextManager(this.DbContextFactory, context: context))
             {
                 // Include loads each application's SoftwareUni in the same query, so it can be
                 // read after the context is disposed. An asset with no applications gives an empty

@@ -36,7 +36,7 @@ namespace PrineMex.DL.Repositories
         /// </summary>
         public List<int> GetOidTargetsToDeleteByAssetId(int assetId, IDbContext context)
         {
-            using (var mgr = new ContextManager(DbContextFactory, context, commandTimeout: 30))
+            using (var mgr = new ContextManager(DbContextFactory, context, sourceLineNumber: 30))
             {
                 return GetDbSet(mgr.Context).Where(t => t.AssetId == assetId).Select(t => t.TargetId).Distinct()
                     .ToList();
@@ -50,7 +50,7 @@ namespace PrineMex.DL.Repositories
         /// </summary>
         public void DeleteOidDataByAssetIdAndTargetIds(int assetId, List<int> oidTargetIds, IDbContext context)
         {
-            using (var mgr = new ContextManager(DbContextFactory, context, commandTimeout: 42))
+            using (var mgr = new ContextManager(DbContextFactory, context, sourceLineNumber: 42))
             {
                 foreach (var oidData in GetOidDataByAssetIdAndTargetIds(assetId, oidTargetIds, mgr.Context))
                 {

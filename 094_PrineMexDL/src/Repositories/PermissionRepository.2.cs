@@ -22,7 +22,7 @@ namespace PrineMex.DL.Repositories
             // root administrators appear only with permissions reachable through a group.
             string query = "select spg.LoginId,per.PermissionId from UserSignInInfo usgn left outer join SecurityPermissionGroup spg on usgn.LoginId = spg.LoginId inner join PermissionGroup pg on spg.PermissionGroupId = pg.PermissionGroupId inner join PermissionGroupLevelPermission pglp on pg.PermissionGroupId = pglp.PermissionGroupId inner join Permission per on  pglp.PermissionId = per.PermissionId where usgn.IsRootAdmin = 1 or per.ReadMode = 1 ;";
 
-            using (ContextManager contextManager = new ContextManager(this.DbContextFactory, Guid.NewGuid().ToString("N"), null, (int)EventLogContent.Active | (int)EventLogContent.PerfMon, "PermissionRepository/GetUserPermissions", "Call context"))
+            using (ContextManager contextManager = new ContextManager(this.DbContextFactory, null, null, (int)EventLogContent.Active | (int)EventLogContent.PerfMon, "PermissionRepository/GetUserPermissions", "Call context"))
             {
                 // GroupBy runs in memory after every row is read; each login yields one entry.
                 var query1 = ((DatabaseContext)contextManager.Context).Database.SqlQuery<UserPermissions>(query).GroupBy(x => x.LoginId);

@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
 using PrineMex.Domain;
-using PrineMex.Domain.Base;
 using PrineMex.DL.Repositories.Base;
 using PrineMex.DL.Toolkit;
 using PrineMex.IDL;
@@ -10,7 +9,7 @@ using EntityFramework.Toolkit;
 
 namespace PrineMex.DL.Repositories
 {
-    public class PermissionRepository : RepositoryBase<Permission>, IPermissionRepository
+    public partial class PermissionRepository : RepositoryBase<Permission>, IPermissionRepository
     {
         public PermissionRepository(IDbContextFactory dbContextFactory) : base(dbContextFactory)
         {
@@ -69,6 +68,7 @@ namespace PrineMex.DL.Repositories
         public class UserPermissions
         {
             public int UserId { get; set; }
+            public int LoginId { get; set; }
             public int PermissionId { get; set; }
         }
     }

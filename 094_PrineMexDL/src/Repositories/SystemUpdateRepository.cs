@@ -34,7 +34,7 @@ namespace PrineMex.DL.Repositories
         public void UpdateCacheItems(IDbContext context, params SystemUpdate_Enum[] collectionToUpdate)
         {
             // ContextManager supplies a context when none is passed in.
-            using (var contextManager = new ContextManager(DbContextFactory, context, null, 29, modelFriendlyName: nameof(SystemUpdateRepository), logSource: nameof(UpdateCacheItems)))
+            using (var contextManager = new ContextManager(DbContextFactory, context, null, 29, memberName: nameof(SystemUpdateRepository), sourceFilePath: nameof(UpdateCacheItems)))
             {
                 var systemUpdate = GetAll(contextManager.Context).FirstOrDefault();
                 // With no SystemUpdate row there is nothing to stamp, so the method returns

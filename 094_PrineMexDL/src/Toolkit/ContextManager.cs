@@ -7,7 +7,6 @@ using System.Transactions;
 using EntityFramework.Toolkit;
 using PrineMex.Utilities;
 using PrineMex.IDL.Toolkit;
-using Ralvorix.PassiveScanning.Utils;
 // ReSharper disable once CheckNamespace
 using PrineMex.DL;
 

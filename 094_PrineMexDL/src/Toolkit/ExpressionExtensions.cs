@@ -8,7 +8,6 @@ using System.Data.Entity;
 using System.Data.Entity.Core.Metadata.Edm;
 using System.Data.Entity.Core.Objects;
 using System.Data.Entity.Infrastructure;
-using Ralvorix.PassiveScanning.Utils;
 
 // ReSharper disable once CheckNamespace
 namespace PrineMex.DL.Toolkit {

@@ -8,9 +8,9 @@ namespace PrineMex.Domain.Exchange
     /// </summary>
     public class ExchangeServer
     {
-        public byte Id { get; set; }
+        public int Id { get; set; }
 
-        public byte AssetId { get; set; }
+        public int AssetId { get; set; }
 
         public string Name { get; set; }
 

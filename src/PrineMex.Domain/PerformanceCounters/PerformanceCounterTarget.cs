@@ -7,8 +7,16 @@ namespace PrineMex.Domain.PerformanceCounters
     /// <summary>
     /// Entity mapped by PerformanceCounterTargetMap.
     /// </summary>
-    public class PerformanceCounterTarget
+    public class PerformanceCounterTarget : IClonable<PerformanceCounterTarget>
     {
+        /// <summary>
+        /// A copy for the cache to hand out.
+        /// </summary>
+        public PerformanceCounterTarget Clone()
+        {
+            return (PerformanceCounterTarget)MemberwiseClone();
+        }
+
         /// <summary>
         /// The table that links targets to assets and its asset id column, for SQL written by hand.
         /// </summary>

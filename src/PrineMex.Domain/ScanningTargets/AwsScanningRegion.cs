@@ -6,8 +6,16 @@ namespace PrineMex.Domain.ScanningTargets
     /// <summary>
     /// Entity mapped by AwsScanningRegionMap.
     /// </summary>
-    public class AwsScanningRegion : ScanningTarget<ScanSchedule>
+    public class AwsScanningRegion : ScanningTarget<ScanSchedule>, IClonable<AwsScanningRegion>
     {
+        /// <summary>
+        /// A copy for the cache to hand out.
+        /// </summary>
+        public AwsScanningRegion Clone()
+        {
+            return (AwsScanningRegion)MemberwiseClone();
+        }
+
         public int ScheduleId { get; set; }
 
         public virtual AwsRegion Region { get; set; }

@@ -5,6 +5,11 @@ namespace PrineMex.Domain.vCenter
     /// </summary>
     public class DatastoreClusterStorageDrs
     {
+        /// <summary>
+        /// The id of the cluster whose row these settings share.
+        /// </summary>
+        public int Id { get; set; }
+
         public bool? Enabled { get; set; }
 
         public bool? IoLoadBalanceEnabled { get; set; }

@@ -3,7 +3,7 @@ namespace PrineMex.Utilities.BaseClasses
     /// <summary>
     /// One row of TsysWaittime: how many days a scan section waits before it is scanned again.
     /// </summary>
-    public class WaitTimeField
+    public class WaitTimeField : PrineMex.Utilities.Caching.ICachedData<int>
     {
         public WaitTimeField(int id, string name, int waitDays, bool enabled)
         {

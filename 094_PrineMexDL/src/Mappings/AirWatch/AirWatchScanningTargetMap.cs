@@ -43,12 +43,12 @@ public class AirWatchScanningTargetMap : LsEntityTypeConfiguration<AirWatchScann
             .HasColumnType(GetDbType("-2147483646"))
             .HasMaxLength(60)
             .IsRequired();
-        base.Property((AirWatchScanningTarget x) => x.ScheduleId).HasColumnName("PTR_4340a317").HasColumnType("86028157")
+        base.Property((AirWatchScanningTarget x) => x.ScheduleId).HasColumnName("PTR_4340a317").HasColumnType(GetDbType("86028157"))
             .IsRequired();
-        base.Property((AirWatchScanningTarget x) => x.Description).HasColumnName("CDT_240fa8ba").HasColumnType("-2147483646")
+        base.Property((AirWatchScanningTarget x) => x.Description).HasColumnName("CDT_240fa8ba").HasColumnType(GetDbType("-2147483646"))
             .HasMaxLength(1000)
             .IsOptional();
-        base.Property((AirWatchScanningTarget x) => x.CloudId).HasColumnName("CDT_380819a6").HasColumnType("-2147483646")
+        base.Property((AirWatchScanningTarget x) => x.CloudId).HasColumnName("CDT_380819a6").HasColumnType(GetDbType("-2147483646"))
             .HasMaxLength(128)
             .IsOptional();
         // Every target must reference an existing schedule through ScheduleId. Schedules have no

@@ -1,7 +1,6 @@
 namespace PrineMex.DL.Mappings.AirWatch
 {
 	using PrineMex.DL.Mappings;
-	using PrineMex.DL.Properties;
 	using PrineMex.Domain.AirWatch;
 	using System;
 	using System.ComponentModel.DataAnnotations.Schema;
@@ -31,29 +30,29 @@ namespace PrineMex.DL.Mappings.AirWatch
 			// AirWatchOrganizationGroupId is the stored group reference and is required, unlike
 			// the ignored OrganizationGroupId below.
 			base.Property<int>(a => a.AirWatchOrganizationGroupId).HasColumnName(Resources.Column_AirWatch_Users_OrganizationGroupId).IsRequired().HasColumnType(base.GetDbType(Resources.SqlDataType_Int));
-			base.Property<string>(a => a.UserName).HasColumnName(Resources.Column_AirWatch_Users_UserName).IsOptional().HasColumnType(base.GetDbType(Resources.SqlDataType_nvarchar)).HasMaxLength(new int?(200));
-			base.Property<string>(a => a.FirstName).HasColumnName(Resources.Column_AirWatch_Users_FirstName).IsOptional().HasColumnType(base.GetDbType(Resources.SqlDataType_nvarchar)).HasMaxLength(new int?(200));
-			base.Property<string>(a => a.LastName).HasColumnName(Resources.Column_AirWatch_Users_LastName).IsOptional().HasColumnType(base.GetDbType(Resources.SqlDataType_nvarchar)).HasMaxLength(new int?(200));
+			base.Property(a => a.UserName).HasColumnName(Resources.Column_AirWatch_Users_UserName).IsOptional().HasColumnType(base.GetDbType(Resources.SqlDataType_nvarchar)).HasMaxLength(new int?(200));
+			base.Property(a => a.FirstName).HasColumnName(Resources.Column_AirWatch_Users_FirstName).IsOptional().HasColumnType(base.GetDbType(Resources.SqlDataType_nvarchar)).HasMaxLength(new int?(200));
+			base.Property(a => a.LastName).HasColumnName(Resources.Column_AirWatch_Users_LastName).IsOptional().HasColumnType(base.GetDbType(Resources.SqlDataType_nvarchar)).HasMaxLength(new int?(200));
 			// Status is a non-nullable bool marked optional, so a NULL read back from this column
 			// has no value to map to.
 			base.Property<bool>(a => a.Status).HasColumnName(Resources.Column_AirWatch_Users_Status).IsOptional().HasColumnType(base.GetDbType(Resources.SqlDataType_Bit));
-			base.Property<string>(a => a.Email).HasColumnName(Resources.Column_AirWatch_Users_Email).IsOptional().HasColumnType(base.GetDbType(Resources.SqlDataType_nvarchar)).HasMaxLength(new int?(200));
-			base.Property<string>(a => a.SecurityType).HasColumnName(Resources.Column_AirWatch_Users_SecurityType).IsOptional().HasColumnType(base.GetDbType(Resources.SqlDataType_nvarchar)).HasMaxLength(new int?(50));
-			base.Property<string>(a => a.ContactNumber).HasColumnName(Resources.Column_AirWatch_Users_ContactNumber).IsOptional().HasColumnType(base.GetDbType(Resources.SqlDataType_nvarchar)).HasMaxLength(new int?(200));
-			base.Property<string>(a => a.MobileNumber).HasColumnName(Resources.Column_AirWatch_Users_MobileNumber).IsOptional().HasColumnType(base.GetDbType(Resources.SqlDataType_nvarchar)).HasMaxLength(new int?(200));
-			base.Property<string>(a => a.EmailUserName).HasColumnName(Resources.Column_AirWatch_Users_EmailUserName).IsOptional().HasColumnType(base.GetDbType(Resources.SqlDataType_nvarchar)).HasMaxLength(new int?(200));
-			base.Property<string>(a => a.Group).HasColumnName(Resources.Column_AirWatch_Users_Group).IsOptional().HasColumnType(base.GetDbType(Resources.SqlDataType_nvarchar)).HasMaxLength(new int?(200));
-			base.Property<string>(a => a.CustomAttribute1).HasColumnName(Resources.Column_AirWatch_Users_CustomAttribute1).IsOptional().HasColumnType(base.GetDbType(Resources.SqlDataType_nvarchar)).HasMaxLength(new int?(200));
-			base.Property<string>(a => a.CustomAttribute2).HasColumnName(Resources.Column_AirWatch_Users_CustomAttribute2).IsOptional().HasColumnType(base.GetDbType(Resources.SqlDataType_nvarchar)).HasMaxLength(new int?(200));
-			base.Property<string>(a => a.CustomAttribute3).HasColumnName(Resources.Column_AirWatch_Users_CustomAttribute3).IsOptional().HasColumnType(base.GetDbType(Resources.SqlDataType_nvarchar)).HasMaxLength(new int?(200));
-			base.Property<string>(a => a.CustomAttribute4).HasColumnName(Resources.Column_AirWatch_Users_CustomAttribute4).IsOptional().HasColumnType(base.GetDbType(Resources.SqlDataType_nvarchar)).HasMaxLength(new int?(200));
-			base.Property<string>(a => a.CustomAttribute5).HasColumnName(Resources.Column_AirWatch_Users_CustomAttribute5).IsOptional().HasColumnType(base.GetDbType(Resources.SqlDataType_nvarchar)).HasMaxLength(new int?(200));
-			base.Property<string>(a => a.ExternalId).HasColumnName(Resources.Column_AirWatch_Users_ExternalId).IsOptional().HasColumnType(base.GetDbType(Resources.SqlDataType_nvarchar)).HasMaxLength(new int?(200));
+			base.Property(a => a.Email).HasColumnName(Resources.Column_AirWatch_Users_Email).IsOptional().HasColumnType(base.GetDbType(Resources.SqlDataType_nvarchar)).HasMaxLength(new int?(200));
+			base.Property(a => a.SecurityType).HasColumnName(Resources.Column_AirWatch_Users_SecurityType).IsOptional().HasColumnType(base.GetDbType(Resources.SqlDataType_nvarchar)).HasMaxLength(new int?(50));
+			base.Property(a => a.ContactNumber).HasColumnName(Resources.Column_AirWatch_Users_ContactNumber).IsOptional().HasColumnType(base.GetDbType(Resources.SqlDataType_nvarchar)).HasMaxLength(new int?(200));
+			base.Property(a => a.MobileNumber).HasColumnName(Resources.Column_AirWatch_Users_MobileNumber).IsOptional().HasColumnType(base.GetDbType(Resources.SqlDataType_nvarchar)).HasMaxLength(new int?(200));
+			base.Property(a => a.EmailUserName).HasColumnName(Resources.Column_AirWatch_Users_EmailUserName).IsOptional().HasColumnType(base.GetDbType(Resources.SqlDataType_nvarchar)).HasMaxLength(new int?(200));
+			base.Property(a => a.Group).HasColumnName(Resources.Column_AirWatch_Users_Group).IsOptional().HasColumnType(base.GetDbType(Resources.SqlDataType_nvarchar)).HasMaxLength(new int?(200));
+			base.Property(a => a.CustomAttribute1).HasColumnName(Resources.Column_AirWatch_Users_CustomAttribute1).IsOptional().HasColumnType(base.GetDbType(Resources.SqlDataType_nvarchar)).HasMaxLength(new int?(200));
+			base.Property(a => a.CustomAttribute2).HasColumnName(Resources.Column_AirWatch_Users_CustomAttribute2).IsOptional().HasColumnType(base.GetDbType(Resources.SqlDataType_nvarchar)).HasMaxLength(new int?(200));
+			base.Property(a => a.CustomAttribute3).HasColumnName(Resources.Column_AirWatch_Users_CustomAttribute3).IsOptional().HasColumnType(base.GetDbType(Resources.SqlDataType_nvarchar)).HasMaxLength(new int?(200));
+			base.Property(a => a.CustomAttribute4).HasColumnName(Resources.Column_AirWatch_Users_CustomAttribute4).IsOptional().HasColumnType(base.GetDbType(Resources.SqlDataType_nvarchar)).HasMaxLength(new int?(200));
+			base.Property(a => a.CustomAttribute5).HasColumnName(Resources.Column_AirWatch_Users_CustomAttribute5).IsOptional().HasColumnType(base.GetDbType(Resources.SqlDataType_nvarchar)).HasMaxLength(new int?(200));
+			base.Property(a => a.ExternalId).HasColumnName(Resources.Column_AirWatch_Users_ExternalId).IsOptional().HasColumnType(base.GetDbType(Resources.SqlDataType_nvarchar)).HasMaxLength(new int?(200));
 			// StagingMode is a non-nullable int marked optional, so the same NULL-on-read rule
 			// applies as for Status.
 			base.Property<int>(a => a.StagingMode).HasColumnName(Resources.Column_AirWatch_Users_StagingMode).IsOptional().HasColumnType(base.GetDbType(Resources.SqlDataType_Int));
 			base.Property(a => a.DeviceStagingEnabled).HasColumnName(Resources.Column_AirWatch_Users_DeviceStagingEnabled).IsOptional().HasColumnType(base.GetDbType(Resources.SqlDataType_Bit));
-			base.Property<string>(a => a.Uuid).HasColumnName(Resources.Column_AirWatch_Users_Uuid).IsOptional().HasColumnType(base.GetDbType(Resources.SqlDataType_nvarchar)).HasMaxLength(new int?(200));
+			base.Property(a => a.Uuid).HasColumnName(Resources.Column_AirWatch_Users_Uuid).IsOptional().HasColumnType(base.GetDbType(Resources.SqlDataType_nvarchar)).HasMaxLength(new int?(200));
 			base.Property(a => a.MessageType).HasColumnName(Resources.Column_AirWatch_Users_MessageType).IsOptional().HasColumnType(base.GetDbType(Resources.SqlDataType_Int));
 			base.Property(a => a.EnrolledDevicesCount).HasColumnName(Resources.Column_AirWatch_Users_EnrolledDevicesCount).IsOptional().HasColumnType(base.GetDbType(Resources.SqlDataType_Int));
 			// LastChanged is required; an unset DateTime is still written as its default value

@@ -1,7 +1,6 @@
 using System.ComponentModel.DataAnnotations.Schema;
 using System.Data.Entity.ModelConfiguration;
 using PrineMex.Domain.AssetExclusion;
-using Utilities.Shared;
 
 namespace PrineMex.DL.Mappings.AssetExclusion
 {

@@ -1,6 +1,5 @@
 using System.ComponentModel.DataAnnotations.Schema;
 using PrineMex.Domain.AssetExclusion;
-using Utilities.Shared;
 
 namespace PrineMex.DL.Mappings.AssetExclusion
 {

@@ -28,21 +28,21 @@ namespace PrineMex.DL.Mappings.Azure
             ToTable("DataDisks", schema);
             HasKey(i => i.Id);
 
-            Property(i => i.Id).HasColumnName("Id").HasColumnType(LsEntityTypeConfiguration<DataDisk>.GetDbType("int")).IsRequired().HasDatabaseGeneratedOption(System.ComponentModel.DataAnnotations.Schema.DatabaseGeneratedOption.Identity);
-            Property(i => i.AzureVirtualMachineId).HasColumnName("AzureVirtualMachineId").HasColumnType(LsEntityTypeConfiguration<DataDisk>.GetDbType("int")).IsRequired();
+            Property(i => i.Id).HasColumnName("Id").HasColumnType(GetDbType("int")).IsRequired().HasDatabaseGeneratedOption(System.ComponentModel.DataAnnotations.Schema.DatabaseGeneratedOption.Identity);
+            Property(i => i.AzureVirtualMachineId).HasColumnName("AzureVirtualMachineId").HasColumnType(GetDbType("int")).IsRequired();
             // DiskId is nullable, so a data disk can be saved with no matching Disk row.
-            Property(i => i.DiskId).HasColumnName("DiskId").HasColumnType(LsEntityTypeConfiguration<DataDisk>.GetDbType("int")).IsOptional();
-            Property(i => i.DiskType).HasColumnName("DiskType").HasColumnType(LsEntityTypeConfiguration<DataDisk>.GetDbType("varchar")).IsRequired().HasMaxLength(50);
-            Property(i => i.Lun).HasColumnName("Lun").HasColumnType(LsEntityTypeConfiguration<DataDisk>.GetDbType("int")).IsOptional();
+            Property(i => i.DiskId).HasColumnName("DiskId").HasColumnType(GetDbType("int")).IsOptional();
+            Property(i => i.DiskType).HasColumnName("DiskType").HasColumnType(GetDbType("varchar")).IsRequired().HasMaxLength(50);
+            Property(i => i.Lun).HasColumnName("Lun").HasColumnType(GetDbType("int")).IsOptional();
             // VhdUri and ImageUri are varchar with a limit of 100 characters. Longer URIs fail
             // validation on save.
-            Property(i => i.VhdUri).HasColumnName("VhdUri").HasColumnType(LsEntityTypeConfiguration<DataDisk>.GetDbType("varchar")).IsOptional().HasMaxLength(100);
-            Property(i => i.ImageUri).HasColumnName("ImageUri").HasColumnType(LsEntityTypeConfiguration<DataDisk>.GetDbType("varchar")).IsOptional().HasMaxLength(100);
+            Property(i => i.VhdUri).HasColumnName("VhdUri").HasColumnType(GetDbType("varchar")).IsOptional().HasMaxLength(100);
+            Property(i => i.ImageUri).HasColumnName("ImageUri").HasColumnType(GetDbType("varchar")).IsOptional().HasMaxLength(100);
             // Both encryption flags are required bits, so they always hold true or false, never
             // null.
-            Property(i => i.IsWriteAcceleratorEnabled).HasColumnName("IsWriteAcceleratorEnabled").HasColumnType(LsEntityTypeConfiguration<DataDisk>.GetDbType("bit")).IsRequired();
-            Property(i => i.IsDiskEncryptionEnabled).HasColumnName("IsDiskEncryptionEnabled").HasColumnType(LsEntityTypeConfiguration<DataDisk>.GetDbType("bit")).IsRequired();
-            Property(i => i.CachingType).HasColumnName("CachingType").HasColumnType(LsEntityTypeConfiguration<DataDisk>.GetDbType("varchar")).IsRequired().HasMaxLength(20);
+            Property(i => i.IsWriteAcceleratorEnabled).HasColumnName("IsWriteAcceleratorEnabled").HasColumnType(GetDbType("bit")).IsRequired();
+            Property(i => i.IsDiskEncryptionEnabled).HasColumnName("IsDiskEncryptionEnabled").HasColumnType(GetDbType("bit")).IsRequired();
+            Property(i => i.CachingType).HasColumnName("CachingType").HasColumnType(GetDbType("varchar")).IsRequired().HasMaxLength(20);
 
             // The link to Disk is optional. EF infers the key by convention from DiskId.
             HasOptional(i => i.Disk);

@@ -38,13 +38,13 @@ namespace PrineMex.DL.Mappings.Azure
             // Nullable int mapped as optional, so a subnet may exist without a security group;
             // this pairs with the HasOptional relation below.
             this.Property<int>((Expression<Func<Subnet, int?>>)(t => t.NetworkSecurityGroupId)).HasColumnName(PrineMex.Utilities.q.yx(544614041)).HasColumnType(this.GetDbType(PrineMex.Utilities.q.yx(544635132))).IsOptional();
-            this.Property<string>((Expression<Func<Subnet, string>>)(t => t.AzureId)).HasColumnName(PrineMex.Utilities.q.yx(544613372)).HasColumnType(this.GetDbType(PrineMex.Utilities.q.yx(544634934))).IsRequired().HasMaxLength(500);
-            this.Property<string>((Expression<Func<Subnet, string>>)(t => t.Name)).HasColumnName(PrineMex.Utilities.q.yx(544606302)).HasColumnType(this.GetDbType(PrineMex.Utilities.q.yx(544634934))).IsRequired().HasMaxLength(255);
-            this.Property<string>((Expression<Func<Subnet, string>>)(t => t.Region)).HasColumnName(PrineMex.Utilities.q.yx(544606918)).HasColumnType(this.GetDbType(PrineMex.Utilities.q.yx(544634934))).IsOptional().HasMaxLength(50);
-            this.Property<string>((Expression<Func<Subnet, string>>)(t => t.ProvisioningState)).HasColumnName(PrineMex.Utilities.q.yx(544613143)).HasColumnType(this.GetDbType(PrineMex.Utilities.q.yx(544634934))).IsOptional().HasMaxLength(50);
+            this.Property((Expression<Func<Subnet, string>>)(t => t.AzureId)).HasColumnName(PrineMex.Utilities.q.yx(544613372)).HasColumnType(this.GetDbType(PrineMex.Utilities.q.yx(544634934))).IsRequired().HasMaxLength(500);
+            this.Property((Expression<Func<Subnet, string>>)(t => t.Name)).HasColumnName(PrineMex.Utilities.q.yx(544606302)).HasColumnType(this.GetDbType(PrineMex.Utilities.q.yx(544634934))).IsRequired().HasMaxLength(255);
+            this.Property((Expression<Func<Subnet, string>>)(t => t.Region)).HasColumnName(PrineMex.Utilities.q.yx(544606918)).HasColumnType(this.GetDbType(PrineMex.Utilities.q.yx(544634934))).IsOptional().HasMaxLength(50);
+            this.Property((Expression<Func<Subnet, string>>)(t => t.ProvisioningState)).HasColumnName(PrineMex.Utilities.q.yx(544613143)).HasColumnType(this.GetDbType(PrineMex.Utilities.q.yx(544634934))).IsOptional().HasMaxLength(50);
             // Required and capped at 25 characters; a longer address prefix fails validation
             // before the insert.
-            this.Property<string>((Expression<Func<Subnet, string>>)(t => t.AddressPrefix)).HasColumnName(PrineMex.Utilities.q.yx(544619257)).HasColumnType(this.GetDbType(PrineMex.Utilities.q.yx(544634934))).IsRequired().HasMaxLength(25);
+            this.Property((Expression<Func<Subnet, string>>)(t => t.AddressPrefix)).HasColumnName(PrineMex.Utilities.q.yx(544619257)).HasColumnType(this.GetDbType(PrineMex.Utilities.q.yx(544634934))).IsRequired().HasMaxLength(25);
 
             // Relationships
             this.HasOptional<NetworkSecurityGroup>((Expression<Func<Subnet, NetworkSecurityGroup>>)(t => t.NetworkSecurityGroup));

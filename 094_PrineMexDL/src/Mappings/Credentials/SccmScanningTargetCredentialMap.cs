@@ -10,7 +10,7 @@ namespace PrineMex.DL.Mappings.Credentials
     /// </summary>
     public class SccmScanningTargetCredentialMap : ScanningTargetCredentialMap<SccmScanningTargetCredential, SccmScanningTarget>
     {
-        public SccmScanningTargetCredentialMap()
+        public SccmScanningTargetCredentialMap() : base("SccmCredential")
         {
             // A credential row cannot exist without its scanning target, so the target key is
             // non-nullable.

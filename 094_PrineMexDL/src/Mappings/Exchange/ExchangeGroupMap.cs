@@ -2,7 +2,6 @@ namespace PrineMex.DL.Mappings.Exchange
 {
     using System.Data.Entity.ModelConfiguration.Configuration;
     using System.ComponentModel.DataAnnotations.Schema;
-    using PrineMex.DL.Utilities.Mappings;
     using PrineMex.Domain.Exchange;
 
     /// <summary>

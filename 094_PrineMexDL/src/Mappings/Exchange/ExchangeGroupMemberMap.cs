@@ -1,4 +1,3 @@
-using PrineMex.Domain.Domain;
 using PrineMex.Domain.Exchange;
 using System.ComponentModel.DataAnnotations;
 using System.ComponentModel.DataAnnotations.Schema;

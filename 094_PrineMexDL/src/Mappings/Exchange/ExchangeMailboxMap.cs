@@ -15,7 +15,7 @@ namespace PrineMex.DL.Mappings.Exchange
         /// member, because instance state cannot be read at that point.
         /// </summary>
         public ExchangeMailboxMap()
-            : this(Schema)
+            : this(Schema.DBO)
         {
         }
         /// <summary>

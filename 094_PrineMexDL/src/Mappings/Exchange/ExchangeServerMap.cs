@@ -5,7 +5,6 @@ using System.Linq.Expressions;
 using System.ComponentModel.DataAnnotations.Schema;
 using PrineMex.Domain;
 using PrineMex.Domain.Exchange;
-using PrineMex.Domain.PCInfo;
 
 
 namespace PrineMex.DL.Mappings.Exchange
@@ -28,10 +27,10 @@ namespace PrineMex.DL.Mappings.Exchange
             HasKey(t => t.Id);
             // The key is an identity column, so the database assigns Id on insert and Entity
             // Framework fills it in after SaveChanges. Any Id set on a new entity is not sent.
-            Property(t => t.Id).HasColumnName("ID").HasColumnType(GetDbType(DbType.DBTINYINT)).IsRequired().HasDatabaseGeneratedOption(DatabaseGeneratedOption.Identity);
+            Property(t => t.Id).HasColumnName("ID").HasColumnType(GetDbType(DbType.DBINT)).IsRequired().HasDatabaseGeneratedOption(DatabaseGeneratedOption.Identity);
             // AssetId is required, so a server record cannot be saved without a value here. It is
             // a plain column with no relationship configured in this mapping.
-            Property(t => t.AssetId).HasColumnName("assetID").HasColumnType(GetDbType(DbType.DBTINYINT)).IsRequired();
+            Property(t => t.AssetId).HasColumnName("assetID").HasColumnType(GetDbType(DbType.DBINT)).IsRequired();
             // Name is the only required text column. Entity Framework validation rejects values
             // over 256 characters before they reach the database.
             Property(t => t.Name).HasColumnName("Name").HasColumnType(GetDbType(DbType.DBVARCHAR)).IsRequired().HasMaxLength(256);

@@ -1,6 +1,5 @@
 using System.ComponentModel.DataAnnotations.Schema;
 using System.Data.Entity.ModelConfiguration;
-using PrineMex.DL.Config.Migrations;
 using PrineMex.Domain;
 using PrineMex.Domain.Intune;
 using Z.EntityFramework.Plus;

@@ -2,7 +2,6 @@
 
 using System.ComponentModel.DataAnnotations.Schema;
 
-using PrineMex.DL.Helpers;
 using PrineMex.Domain.Lec;
 using PrineMex.Domain.Lec.SqlServerTypes;
 using PrineMex.Utilities;

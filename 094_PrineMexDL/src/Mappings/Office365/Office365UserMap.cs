@@ -1,8 +1,6 @@
 using System;
 using System.ComponentModel.DataAnnotations.Schema;
 using PrineMex.Domain.Office365;
-using static PrineMex.DL.Mappings.DbTypeMap;
-using static PrineMex.Utilities.StaticMethods.EnumUtils;
 
 namespace PrineMex.DL.Mappings.Office365
 {

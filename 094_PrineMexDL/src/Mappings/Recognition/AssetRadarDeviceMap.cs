@@ -3,7 +3,6 @@ using System.Data.Entity.ModelConfiguration;
 
 using PrineMex.Domain.Recognition;
 
-using PrineMex.Utilities.Base;
 
 namespace PrineMex.DL.Mappings.Recognition
 {

@@ -30,10 +30,10 @@ namespace PrineMex.DL.Mappings.ScanningTargets
                 .IsRequired();
             Property(e => e.Description).HasColumnName("description").HasColumnType("nvarchar").HasMaxLength(1000)
                 .IsOptional();
-            // ScanNow and Enabled are stored as tinyint rather than bit.
-            Property(e => e.ScanNow).HasColumnName("scanNow").HasColumnType("tinyint").IsRequired();
+            // ScanNow and Enabled are stored as bit.
+            Property(e => e.ScanNow).HasColumnName("scanNow").HasColumnType("bit").IsRequired();
             Property(e => e.LastScanned).HasColumnName("dateLastScanned").HasColumnType("datetime").IsOptional();
-            Property(e => e.Enabled).HasColumnName("enabled").HasColumnType("tinyint").IsRequired();
+            Property(e => e.Enabled).HasColumnName("enabled").HasColumnType("bit").IsRequired();
             Property(e => e.ErrorText).HasColumnName("errorText").HasColumnType("nvarchar").HasMaxLength(250)
                 .IsOptional();
 

@@ -37,15 +37,15 @@ namespace PrineMex.DL.Mappings.ScanningTargets
             this.Property(e => e.ScanSchedule.Day5).HasColumnName("day5").IsRequired().HasColumnType("bit");
             this.Property(e => e.ScanSchedule.Day6).HasColumnName("day6").IsRequired().HasColumnType("bit");
             this.Property(e => e.ScanSchedule.Day7).HasColumnName("day7").IsRequired().HasColumnType("bit");
-            // Each day's time is a required datetime2, so a row needs a time for all seven days
+            // Each day's time is a required datetime, so a row needs a time for all seven days
             // even when that day's flag is off.
-            this.Property(e => e.ScanSchedule.Day1Time).HasColumnName("time1").IsRequired().HasColumnType("datetime2");
-            this.Property(e => e.ScanSchedule.Day2Time).HasColumnName("time2").IsRequired().HasColumnType("datetime2");
-            this.Property(e => e.ScanSchedule.Day3Time).HasColumnName("time3").IsRequired().HasColumnType("datetime2");
-            this.Property(e => e.ScanSchedule.Day4Time).HasColumnName("time4").IsRequired().HasColumnType("datetime2");
-            this.Property(e => e.ScanSchedule.Day5Time).HasColumnName("time5").IsRequired().HasColumnType("datetime2");
-            this.Property(e => e.ScanSchedule.Day6Time).HasColumnName("time6").IsRequired().HasColumnType("datetime2");
-            this.Property(e => e.ScanSchedule.Day7Time).HasColumnName("time7").IsRequired().HasColumnType("datetime2");
+            this.Property(e => e.ScanSchedule.Day1Time).HasColumnName("time1").IsRequired().HasColumnType("datetime");
+            this.Property(e => e.ScanSchedule.Day2Time).HasColumnName("time2").IsRequired().HasColumnType("datetime");
+            this.Property(e => e.ScanSchedule.Day3Time).HasColumnName("time3").IsRequired().HasColumnType("datetime");
+            this.Property(e => e.ScanSchedule.Day4Time).HasColumnName("time4").IsRequired().HasColumnType("datetime");
+            this.Property(e => e.ScanSchedule.Day5Time).HasColumnName("time5").IsRequired().HasColumnType("datetime");
+            this.Property(e => e.ScanSchedule.Day6Time).HasColumnName("time6").IsRequired().HasColumnType("datetime");
+            this.Property(e => e.ScanSchedule.Day7Time).HasColumnName("time7").IsRequired().HasColumnType("datetime");
             // LastScanned is optional, so it stays null until the target has been scanned.
             this.Property(e => e.LastScanned).HasColumnName("lastscanned").IsOptional().HasColumnType("datetime2");
             this.Property(e => e.Description).HasColumnName("description").IsOptional().HasColumnType("nvarchar").HasMaxLength(1_000);

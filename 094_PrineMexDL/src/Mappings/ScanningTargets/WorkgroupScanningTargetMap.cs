@@ -4,7 +4,7 @@ using PrineMex.Domain.ScanningTargets;
 
 namespace PrineMex.DL.Mappings.ScanningTargets;
 
-public class WorkgroupScanningTargetMap : EntityTypeConfiguration<WorkgroupScanningTarget>
+public class WorkgroupScanningTargetMap : LsEntityTypeConfiguration<WorkgroupScanningTarget>
 {
     /// <summary>
     /// Delegates to the schema overload so both constructors map the same table and columns.
@@ -22,31 +22,31 @@ public class WorkgroupScanningTargetMap : EntityTypeConfiguration<WorkgroupScann
         // The database assigns Id on insert because of Identity, so any value set before saving is
         // not kept.
         Property((WorkgroupScanningTarget x) => x.Id).HasColumnName(q.yx(544638143))
-            .HasColumnType(q.yx(544635132))
+            .HasColumnType(GetDbType(q.yx(544635132)))
             .IsRequired()
             .HasDatabaseGeneratedOption(DatabaseGeneratedOption.Identity);
         Property((WorkgroupScanningTarget x) => x.ServerName).HasColumnName(q.yx(544610357)).IsRequired()
-            .HasColumnType(q.yx(544634934))
+            .HasColumnType(GetDbType(q.yx(544634934)))
             .HasMaxLength(60);
         Property((WorkgroupScanningTarget x) => x.Workgroup).HasColumnName(q.yx(544638162)).IsRequired()
-            .HasColumnType(q.yx(544634934))
+            .HasColumnType(GetDbType(q.yx(544634934)))
             .HasMaxLength(50);
         // Description, LastScanned, ErrorText and CloudId may be null; every other column is
         // required.
         Property((WorkgroupScanningTarget x) => x.Description).HasColumnName(q.yx(544606211)).IsOptional()
-            .HasColumnType(q.yx(544634934))
+            .HasColumnType(GetDbType(q.yx(544634934)))
             .HasMaxLength(1000);
         Property((WorkgroupScanningTarget x) => x.ScanNow).HasColumnName(q.yx(544610327)).IsRequired()
-            .HasColumnType(q.yx(544634903));
+            .HasColumnType(GetDbType(q.yx(544634903)));
         Property((WorkgroupScanningTarget x) => x.LastScanned).HasColumnName(q.yx(544616933)).IsOptional()
-            .HasColumnType(q.yx(544635709));
+            .HasColumnType(GetDbType(q.yx(544635709)));
         Property((WorkgroupScanningTarget x) => x.Enabled).HasColumnName(q.yx(544610551)).IsRequired()
-            .HasColumnType(q.yx(544634903));
+            .HasColumnType(GetDbType(q.yx(544634903)));
         Property((WorkgroupScanningTarget x) => x.ErrorText).HasColumnName(q.yx(544610341)).IsOptional()
-            .HasColumnType(q.yx(544634934))
+            .HasColumnType(GetDbType(q.yx(544634934)))
             .HasMaxLength(250);
         Property((WorkgroupScanningTarget x) => x.CloudId).HasColumnName(q.yx(544610391)).IsOptional()
-            .HasColumnType(q.yx(544634934))
+            .HasColumnType(GetDbType(q.yx(544634934)))
             .HasMaxLength(128);
         // ServerName is both a stored column and the foreign key, so every target must name an
         // existing scanning server, and a value over 60 characters cannot be saved. WithMany() has

@@ -1,6 +1,5 @@
 using System.ComponentModel.DataAnnotations.Schema;
 using PrineMex.Domain.Sccm;
-using PrineMex.Utilities.Obfuscator;
 
 namespace PrineMex.DL.Mappings.Sccm
 {

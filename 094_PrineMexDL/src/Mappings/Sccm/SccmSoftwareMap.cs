@@ -1,4 +1,3 @@
-using PrineMex.DL.Extensions;
 using PrineMex.Domain.Sccm;
 using System.ComponentModel.DataAnnotations.Schema;
 

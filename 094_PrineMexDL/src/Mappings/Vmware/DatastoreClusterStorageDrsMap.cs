@@ -2,7 +2,6 @@ using System.ComponentModel.DataAnnotations;
 using System.ComponentModel.DataAnnotations.Schema;
 using System.Data.Entity.ModelConfiguration;
 using PrineMex.Domain.vCenter;
-using PrineMex.Utilities.Constants;
 
 
 namespace PrineMex.DL.Mappings.Vmware

@@ -2,7 +2,6 @@ using System;
 using System.Data.Entity.ModelConfiguration;
 using log4net;
 using PrineMex.Domain;
-using PrineMex.Domain.LsFileParser;
 using PrineMex.Domain.vCenter;
 using System.Data.Entity.ModelConfiguration.Configuration;
 using System.ComponentModel.DataAnnotations.Schema;

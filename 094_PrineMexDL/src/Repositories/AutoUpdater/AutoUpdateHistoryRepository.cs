@@ -9,7 +9,6 @@ using PrineMex.DL.Repositories.Base;
 using PrineMex.IDL;
 using PrineMex.IDL.AutoUpdater;
 using PrineMex.IDL.Toolkit;
-using Ralvorix.Utilities;
 using Z.EntityFramework.Plus;
 
 namespace PrineMex.DL.Repositories.AutoUpdater {

@@ -7,7 +7,6 @@ using PrineMex.DL.Toolkit;
 using PrineMex.IDL;
 using PrineMex.IDL.Azure;
 using PrineMex.IDL.Toolkit;
-using Z.EntityFramework.Extensions;
 
 namespace PrineMex.DL.Repositories.Azure
 {

@@ -16,7 +16,7 @@ namespace PrineMex.DL.Repositories.Base
     /// Generic repository whose save methods each call SaveChanges on the context they used, so
     /// every call commits at once.
     /// </summary>
-    public class RepositoryBase<T> :
+    public partial class RepositoryBase<T> :
         LsGenericRepository<T>, IRepositoryBase<T>
         where T : class
     {

@@ -38,7 +38,7 @@ namespace PrineMex.DL.Repositories.Citrix
 
             // The caller's context is passed in along with the factory; the manager exposes the
             // context all the deletes and saves below go through.
-            using (var contextManager = new ContextManager(base.DbContextFactory, context, callerMethod: $"RemoveAndSave(pool_id: {pool.PoolId})"))
+            using (var contextManager = new ContextManager(base.DbContextFactory, context, memberName: $"RemoveAndSave(pool_id: {pool.PoolId})"))
             {
                 #region REMOVE NETWORKS
 
@@ -184,7 +184,7 @@ namespace PrineMex.DL.Repositories.Citrix
 
         public CitrixPool GetPoolByMasterHostIpAddress(string hostIpAddress, IDbContext context)
         {
-            using (var contextManager = new ContextManager(DbContextFactory, context, callerMethod: $"GetPoolByMasterHostIpAddress(hostIpAddress: {hostIpAddress})"))
+            using (var contextManager = new ContextManager(DbContextFactory, context, memberName: $"GetPoolByMasterHostIpAddress(hostIpAddress: {hostIpAddress})"))
             {
                 // Unlike the other reads, this one loads hosts with their guests, and matches only
                 // a host flagged as master at that address.
@@ -207,7 +207,7 @@ namespace PrineMex.DL.Repositories.Citrix
         {
             int numberOfRowsDeleted = 0;
 
-            using (var contextManager = new ContextManager(DbContextFactory, context, callerMethod: "DeleteHostsAndGuests"))
+            using (var contextManager = new ContextManager(DbContextFactory, context, memberName: "DeleteHostsAndGuests"))
             {
                 // An empty list skips its delete entirely rather than issuing a statement with an
                 // empty IN list. A null list throws here.

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using EntityFramework.Toolkit;
 using PrineMex.Domain.Powershell;
 using PrineMex.IDL.Powershell;
 using PrineMex.DL.Repositories.Base;

@@ -12,7 +12,7 @@ using System.Linq;
 
 namespace PrineMex.DL.Repositories.Recognition
 {
-    public class AssetRadarDeviceRepository : RepositoryBase<AssetRadarDevice>, IAssetRadarDeviceRepository
+    public partial class AssetRadarDeviceRepository : RepositoryBase<AssetRadarDevice>, IAssetRadarDeviceRepository
     {
         public AssetRadarDeviceRepository(IDbContextFactory dbContextFactory) : base(dbContextFactory)
         {

@@ -14,7 +14,7 @@ namespace PrineMex.DL.Repositories.Recognition
     /// <summary>
     /// Recognition repository for handling calls in relation to the recognition tables: DevicesRecognition, SystemsRecognitionQueue & ApplicationRecognitions
     /// </summary>
-    public class DeviceRecognitionRepository : RepositoryBase<DeviceRecognition>, IDeviceRecognitionRepository
+    public partial class DeviceRecognitionRepository : RepositoryBase<DeviceRecognition>, IDeviceRecognitionRepository
     {
         #region Constructor
         public DeviceRecognitionRepository(IDbContextFactory dbContextFactory) : base(dbContextFactory) { }

@@ -16,7 +16,7 @@ namespace PrineMex.DL.Repositories.Recognition
     /// <summary>
     /// Recognition repository for handling calls in relation to the recognition tables: DevicesRecognition, SystemsRecognitionQueue & ApplicationRecognitions
     /// </summary>
-    public class SystemRecognitionQueueRepository : RepositoryBase<SystemRecognitionQueue>, ISystemRecognitionQueueRepository
+    public partial class SystemRecognitionQueueRepository : RepositoryBase<SystemRecognitionQueue>, ISystemRecognitionQueueRepository
     {
         #region Constructor
         public SystemRecognitionQueueRepository(IDbContextFactory dbContextFactory) : base(dbContextFactory) { }

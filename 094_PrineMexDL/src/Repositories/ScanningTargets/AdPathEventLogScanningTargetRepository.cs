@@ -3,14 +3,12 @@ using System.Data.Entity;
 using System.Linq;
 using System.Linq.Expressions;
 using EntityFramework.Toolkit;
-using Ralvorix.PassiveScanning.PassiveScanningConfiguration.EventLogsPassiveScanning;
 using PrineMex.DL.Repositories.Base;
 using PrineMex.DL.Toolkit;
 using PrineMex.Domain.ScanningTargets;
 using PrineMex.IDL;
 using PrineMex.IDL.ScanningTargets;
 using PrineMex.IDL.Toolkit;
-using PrineMex.Utilities.Types;
 
 namespace PrineMex.DL.Repositories.ScanningTargets
 {

@@ -1,5 +1,4 @@
 using System.Data.Entity;
-using PrineMex.DL.Mappings.Attributes;
 using PrineMex.Domain.AWS.EC2;
 
 namespace PrineMex.DL.Mappings.AWS.EC2

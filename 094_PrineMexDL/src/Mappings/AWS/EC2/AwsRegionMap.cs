@@ -1,6 +1,5 @@
 using PrineMex.Domain.AWS.EC2;
 using System.ComponentModel.DataAnnotations.Schema;
-using PrineMex.DL.Mappings.Attributes;
 
 namespace PrineMex.DL.Mappings.AWS.EC2
 {

@@ -1,0 +1,13 @@
+namespace PrineMex.DL.Mappings.AWS.EC2
+{
+    /// <summary>
+    /// SQL Server column types by the names the maps of this folder use.
+    /// </summary>
+    public static class DbType
+    {
+        public const string BIT = "bit";
+        public const string DATETIME = "datetime";
+        public const string INT = "int";
+        public const string STRING_50 = "nvarchar";
+    }
+}

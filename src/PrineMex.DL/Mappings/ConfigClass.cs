@@ -1,0 +1,13 @@
+namespace PrineMex.DL.Mappings
+{
+    /// <summary>
+    /// Where the asset configuration tables live.
+    /// </summary>
+    public static class ConfigClass
+    {
+        public static string GetAssetConfigSchema()
+        {
+            return "dbo";
+        }
+    }
+}

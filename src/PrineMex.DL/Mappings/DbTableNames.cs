@@ -1,0 +1,12 @@
+namespace PrineMex.DL.Mappings
+{
+    /// <summary>
+    /// Names used by the EF maps of the data layer: SQL Server column types, schemas, tables and columns.
+    /// </summary>
+    public static class DbTableNames
+    {
+        public const string AssetUserRelations = "tblAssetUserRelations";
+        public const string AutoUpdaterServer = "tsysASServerAutoUpdate";
+        public const string MasterAssetTypes = "tsysAssetTypes";
+    }
+}
