@@ -16,7 +16,7 @@ public partial class configuration_TicketContent_TicketContentActions : Page
     /// Builds the edit form. It uses multipart encoding because it carries a file input, and its
     /// content is written by __Renderfrmchangetemplatetext.
     /// </summary>
-    HtmlForm __BuildControlfrmchangetemplatetext()
+    protected HtmlForm __BuildControlfrmchangetemplatetext()
     {
         HtmlForm frmchangetemplatetext = new HtmlForm();
         this.frmchangetemplatetext = frmchangetemplatetext;
@@ -136,7 +136,7 @@ __w.Write(HttpUtility.HtmlEncode(file.Name.Substring(nrchars, file.Name.Length -
     /// <summary>
     /// Builds the form for adding a new template. It is multipart because it uploads attachments.
     /// </summary>
-    HtmlForm __BuildControladdtemplatefrm()
+    protected HtmlForm __BuildControladdtemplatefrm()
     {
         HtmlForm addtemplatefrm = new HtmlForm();
         this.addtemplatefrm = addtemplatefrm;
@@ -171,7 +171,7 @@ __w.Write(General.GetCsrfHtml());
     /// <summary>
     /// Builds the form for entering selectable values of a custom field.
     /// </summary>
-    HtmlForm __BuildControladdvaluefrm()
+    protected HtmlForm __BuildControladdvaluefrm()
     {
         HtmlForm addvaluefrm = new HtmlForm();
         this.addvaluefrm = addvaluefrm;
@@ -218,7 +218,7 @@ __w.Write(HttpUtility.HtmlEncode((DB.ExecuteScalar("SELECT type FROM htblcustomf
     /// <summary>
     /// Builds the ticket-type delete form, whose content comes from __Renderdeltickettypefrm.
     /// </summary>
-    HtmlForm __BuildControldeltickettypefrm()
+    protected HtmlForm __BuildControldeltickettypefrm()
     {
         HtmlForm deltickettypefrm = new HtmlForm();
         this.deltickettypefrm = deltickettypefrm;

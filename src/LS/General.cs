@@ -365,6 +365,15 @@ namespace LS
         }
 
         /// <summary>
+        /// An asset action's command line with the asset's names, addresses and the actions
+        /// path filled in (the placeholders of the other assets' values stay empty).
+        /// </summary>
+        public static string Getaction(string action, string computer, string domain, string user, string userdomain, string serial, string ip, string fqdn, string actionpath)
+        {
+            return Getaction(action, computer, domain, user, userdomain, serial, ip, fqdn, "", "", "", "", actionpath, "", false);
+        }
+
+        /// <summary>
         /// An asset action's command line with its placeholders (e.g. {computer}, {domain},
         /// {user}, {ipaddress}, {scanserver}, {mac}, {assetid}) filled from the asset. With
         /// urlEncode the values are URL-encoded, for actions that are links.

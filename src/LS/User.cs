@@ -33,6 +33,12 @@ namespace LS
         [NonSerialized]
         private object _tabsLock;
 
+        [NonSerialized]
+        private Dictionary<int, DataRow> _tabs;
+
+        [NonSerialized]
+        private List<Models.NewFeature> _newFeatures;
+
         public User()
         {
             WebRoles = new List<Permission>();
@@ -44,6 +50,8 @@ namespace LS
             TicketsSort = "";
             DefaultFilters = "";
             ConfigTableSecret = NewSecret();
+            ClosedInfoBlocks = new List<int>();
+            DismissedFeatures = new List<int>();
         }
 
         private Models.Helpdesk.CalendarSettings _calendarSettings;
@@ -457,5 +465,86 @@ namespace LS
             }
             return BitConverter.ToString(bytes).Replace("-", "");
         }
+
+
+        /// <summary>
+        /// The asset state the asset lists start with (tsysconfig.assetstate, "1" active).
+        /// </summary>
+        public string AssetState
+        {
+            get
+            {
+                object state = DB.ExecuteScalar("SELECT TOP 1 assetstate FROM tsysconfig");
+                return state == null || state == DBNull.Value ? "1" : Convert.ToString(state, CultureInfo.InvariantCulture);
+            }
+        }
+
+
+        /// <summary>
+        /// The agent's ticket tabs (the custom ticket filters of htblcustomticketfilters), by
+        /// filter id; read once per session. Guarded by TabsLock.
+        /// </summary>
+        public Dictionary<int, DataRow> Tabs
+        {
+            get
+            {
+                if (_tabs == null)
+                {
+                    _tabs = new Dictionary<int, DataRow>();
+                    if (AgentId > 0)
+                    {
+                        foreach (DataRow row in DB.ExecuteDataset("SELECT filterid, title FROM htblcustomticketfilters WHERE agentid = @agentId ORDER BY filterid", DB.NewDBParameter("@agentId", AgentId)).Rows)
+                        {
+                            _tabs[Convert.ToInt32(row["filterid"], CultureInfo.InvariantCulture)] = row;
+                        }
+                    }
+                }
+                return _tabs;
+            }
+        }
+
+
+        /// <summary>
+        /// The explanation blocks the user has not closed (InfoBlock.aspx): the catalogue less the
+        /// ids closed in this session.
+        /// </summary>
+        public List<Models.InfoBlock> InfoBlocks
+        {
+            get
+            {
+                return Models.InfoBlock.All.Where(b => !ClosedInfoBlocks.Contains(b.InfoBlockId)).ToList();
+            }
+        }
+        public List<int> ClosedInfoBlocks { get; set; }
+
+
+        /// <summary>
+        /// The features announced since the last update (table NewFeature) that the user has not
+        /// dismissed in this session and whose permission the user has, newest version first.
+        /// </summary>
+        public List<Models.NewFeature> NewFeatures
+        {
+            get
+            {
+                if (_newFeatures == null)
+                {
+                    _newFeatures = DB.ExecuteDataset("SELECT Id, Name, Icon, Link, Version, IsGated, PermissionId FROM NewFeature ORDER BY Version DESC, Id").Rows.Cast<DataRow>()
+                        .Select(r => new Models.NewFeature
+                        {
+                            FeatureId = Convert.ToInt32(r["Id"], CultureInfo.InvariantCulture),
+                            Name = Convert.ToString(r["Name"], CultureInfo.InvariantCulture),
+                            Icon = Convert.ToString(r["Icon"], CultureInfo.InvariantCulture),
+                            Link = Convert.ToString(r["Link"], CultureInfo.InvariantCulture),
+                            Version = Convert.ToString(r["Version"], CultureInfo.InvariantCulture),
+                            IsGated = r["IsGated"] != DBNull.Value && Convert.ToBoolean(r["IsGated"], CultureInfo.InvariantCulture),
+                            PermissionId = r["PermissionId"] == DBNull.Value ? (int?)null : Convert.ToInt32(r["PermissionId"], CultureInfo.InvariantCulture)
+                        })
+                        .Where(f => !f.PermissionId.HasValue || IsInRole((Permission)f.PermissionId.Value))
+                        .ToList();
+                }
+                return _newFeatures.Where(f => !DismissedFeatures.Contains(f.FeatureId)).ToList();
+            }
+        }
+        public List<int> DismissedFeatures { get; set; }
     }
 }

@@ -8,7 +8,6 @@ using LS;
 using LS.Controllers;
 using Agent = LS.Models.Helpdesk.Agent;
 using WebUser = LS.Models.WebUser;
-using Models = LS.Models;
 
 namespace ASP {
 public partial class helpdesk_helpdeskactions_aspx : global::helpdesk_HelpdeskActions, System.Web.IHttpHandler {

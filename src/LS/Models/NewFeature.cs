@@ -5,6 +5,7 @@ namespace LS.Models
     /// schema upgrade): name, icon under images/, link to more information, the version it came
     /// with and whether it needs a licence.
     /// </summary>
+    [System.Serializable]
     public class NewFeature
     {
         public int FeatureId { get; set; }

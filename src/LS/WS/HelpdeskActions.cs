@@ -17,23 +17,23 @@ namespace LS.WS
         private const string LoginReturnKey = "loginreturn";
 
         /// <summary>
-        /// The URL of a helpdesk user's picture (htblusers.img under helpdesk/userimages), found by
-        /// user id or else by domain and user name, with the file's time as version so that a
-        /// changed picture is fetched again; the default picture when the user has none.
+        /// The version of a user's picture as it is added to a Thumbnail.aspx URL ("&amp;v=" and
+        /// the time the picture file last changed, 0 without a picture), so that a changed
+        /// picture is fetched again (seconds since 2000). The picture is the helpdesk user's (htblusers.img under
+        /// helpdesk/userimages), found by user id or else by domain and user name, or else the
+        /// directory user's (userpictures/domain/user.jpg).
         /// </summary>
         public static string GetUserImageVersion(string userId, string userDomain, string userName)
         {
             object image = string.IsNullOrEmpty(userId)
-                ? DB.ExecuteScalar("SELECT img FROM htblusers WHERE userdomain = @userdomain AND username = @username", DB.NewDBParameter("@userdomain", userDomain), DB.NewDBParameter("@username", userName))
+                ? DB.ExecuteScalar("SELECT img FROM htblusers WHERE userdomain = @userdomain AND username = @username", DB.NewDBParameter("@userdomain", userDomain ?? ""), DB.NewDBParameter("@username", userName ?? ""))
                 : DB.ExecuteScalar("SELECT img FROM htblusers WHERE userid = @userid", DB.NewDBParameter("@userid", userId));
             string file = image == null || image == DBNull.Value ? "" : image.ToString();
-            if (file == "")
-            {
-                return General.PathPrefix() + "images/user.png";
-            }
-            string path = System.Web.Hosting.HostingEnvironment.MapPath("~/helpdesk/userimages/" + file);
-            string version = path != null && File.Exists(path) ? File.GetLastWriteTimeUtc(path).Ticks.ToString() : "0";
-            return General.PathPrefix() + "helpdesk/userimages/" + HttpUtility.UrlPathEncode(file) + "?v=" + version;
+            string path = file != ""
+                ? System.Web.Hosting.HostingEnvironment.MapPath("~/helpdesk/userimages/" + file)
+                : System.Web.Hosting.HostingEnvironment.MapPath("~/" + General.PathCombine("userpictures", userDomain, userName) + ".jpg");
+            long version = path != null && File.Exists(path) ? (long)(File.GetLastWriteTimeUtc(path) - new DateTime(2000, 1, 1)).TotalSeconds : 0;
+            return "&v=" + version.ToString(System.Globalization.CultureInfo.InvariantCulture);
         }
 
         /// <summary>

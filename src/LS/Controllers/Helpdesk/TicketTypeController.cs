@@ -95,15 +95,13 @@ namespace LS.Controllers.Helpdesk
         }
 
         /// <summary>
-        /// The type with its texts made safe to write into the page's script: names HTML-encoded,
-        /// descriptions and options encoded as script strings.
+        /// The type with its texts made safe to write into the page's script: names and icon
+        /// HTML-encoded.
         /// </summary>
         public static TicketType EncodeTicketType(TicketType ticketType)
         {
             ticketType.Name = HttpUtility.HtmlEncode(ticketType.Name);
             ticketType.Icon = HttpUtility.HtmlEncode(ticketType.Icon);
-            ticketType.Initialdescription = HttpUtility.JavaScriptStringEncode(ticketType.Initialdescription ?? "");
-            ticketType.Extraticketoptions = HttpUtility.JavaScriptStringEncode(ticketType.Extraticketoptions ?? "");
             foreach (Enums.Language language in ticketType.NameTranslations.Keys.ToList())
             {
                 ticketType.NameTranslations[language] = HttpUtility.HtmlEncode(ticketType.NameTranslations[language]);

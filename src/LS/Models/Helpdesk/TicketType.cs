@@ -13,8 +13,14 @@ namespace LS.Models.Helpdesk
         public string Color { get; set; }
         public bool Enabled { get; set; }
         public int ReplacementID { get; set; }
-        public string Initialdescription { get; set; }
-        public string Extraticketoptions { get; set; }
+        /// <summary>
+        /// How the new ticket form asks for the description (1: required, 3: not asked).
+        /// </summary>
+        public int Initialdescription { get; set; }
+        /// <summary>
+        /// Who gets the extra ticket options (1: everyone, 2: agents, 3: nobody).
+        /// </summary>
+        public int Extraticketoptions { get; set; }
         public bool Initialpriority { get; set; }
         public bool Addccusers { get; set; }
         public int Position { get; set; }

@@ -1,0 +1,187 @@
+using System;
+using System.Collections.Generic;
+using System.Data;
+using LS;
+using LS.DAL;
+using LS.Enums;
+
+/// <summary>
+/// The data half of the scanning targets list (its rendering is in
+/// 011_PLATFORM/src/ScanningTargets.aspx.cs): the targets of a scanning server (request
+/// "server"), filtered (enabled, type, target, description; "selected" is the filter box that
+/// had focus) and paged (page, 100 a page). The list holds the IP ranges (tsysIPScanRanges),
+/// the Active Directory domains (passive.adDomains) and the cloud scanning targets.
+/// </summary>
+public partial class Scanning_ScanningMethods_ScanningTargets
+{
+    private static readonly string[] Columns =
+    {
+        "Targettype", "Scantype", "stnm", "Domainname", "Netbiosname", "Workgroup", "AsDomainId", "IprangeID", "Ipstart", "Ipend", "TargetId",
+        "AssetGroup", "AssetGroupID", "AssetGroupScanID", "AssetType", "AssetTypename", "Report", "ReportTitle", "ScanTarget", "Scantarget",
+        "ScheduleID", "ScheduleId", "Icon", "Description", "Enabled", "ScanNow", "ErrorText", "color", "scantime"
+    };
+
+    /// <summary>
+    /// Target types whose scanning the licence must allow.
+    /// </summary>
+    protected static readonly ScanningTargetType[] FeatureGatedTargets =
+    {
+        ScanningTargetType.AwsRegion, ScanningTargetType.Office365, ScanningTargetType.Azure, ScanningTargetType.Intune,
+        ScanningTargetType.ChromeOs, ScanningTargetType.AirWatch, ScanningTargetType.Sccm
+    };
+
+    protected DataTable Targets;
+    protected string Scanserver;
+    protected int amount;
+    protected int page;
+    protected int enabled = -1;
+    protected int type;
+    protected string target = "";
+    protected string description = "";
+    protected string selected = "";
+    protected License LsLicense;
+
+    protected void Page_Load(object sender, EventArgs e)
+    {
+        LS.User.Current().CheckRoleRedirect(Permission.Administrator);
+        LsLicense = (License)LS.Controllers.CacheController.GetFromCache(CacheItem.License);
+        Scanserver = Request["server"] ?? "";
+        int.TryParse(Request["page"], out page);
+        if (!int.TryParse(Request["enabled"], out enabled))
+        {
+            enabled = -1;
+        }
+        int.TryParse(Request["type"], out type);
+        target = Request["target"] ?? "";
+        description = Request["description"] ?? "";
+        selected = Request["selected"] ?? "";
+
+        DataTable all = NewTable();
+        AddIpRanges(all);
+        AddDomains(all);
+        AddCloud(all, ScanningTargetType.AwsRegion, ScanningTargetRepository.AwsRegions);
+        AddCloud(all, ScanningTargetType.Office365, ScanningTargetRepository.Office365);
+        AddCloud(all, ScanningTargetType.Azure, ScanningTargetRepository.Azure);
+        AddCloud(all, ScanningTargetType.Intune, ScanningTargetRepository.Intune);
+        AddCloud(all, ScanningTargetType.ChromeOs, ScanningTargetRepository.ChromeOs);
+        AddCloud(all, ScanningTargetType.AirWatch, ScanningTargetRepository.AirWatch);
+        AddCloud(all, ScanningTargetType.Sccm, ScanningTargetRepository.Sccm);
+
+        var view = new DataView(all) { Sort = "Targettype, stnm" };
+        Targets = all.Clone();
+        int index = 0;
+        foreach (DataRowView row in view)
+        {
+            if (!Matches(row.Row))
+            {
+                continue;
+            }
+            if (index >= page * PageSize && index < (page + 1) * PageSize)
+            {
+                Targets.ImportRow(row.Row);
+            }
+            index++;
+        }
+        amount = index;
+    }
+
+    private bool Matches(DataRow row)
+    {
+        return (enabled < 0 || ConvertBoolean(row["Enabled"].ToString()) == (enabled == 1))
+            && (type <= 0 || (int)row["Targettype"] == type)
+            && row["stnm"].ToString().IndexOf(target, StringComparison.OrdinalIgnoreCase) >= 0
+            && row["Description"].ToString().IndexOf(description, StringComparison.OrdinalIgnoreCase) >= 0;
+    }
+
+    private static DataTable NewTable()
+    {
+        var table = new DataTable();
+        foreach (string column in Columns)
+        {
+            table.Columns.Add(column, column == "Targettype" ? typeof(int) : typeof(string));
+        }
+        table.Columns.Add("Dynamic", typeof(bool));
+        table.Columns.Add("LastScanned", typeof(DateTime));
+        return table;
+    }
+
+    private DataRow NewRow(DataTable table, ScanningTargetType targetType, string name)
+    {
+        DataRow row = table.NewRow();
+        foreach (string column in Columns)
+        {
+            row[column] = "";
+        }
+        row["Targettype"] = (int)targetType;
+        row["Scantype"] = ((int)targetType).ToString();
+        row["stnm"] = name ?? "";
+        row["Icon"] = targetType.GetIcon();
+        row["Dynamic"] = false;
+        row["color"] = "#000000";
+        row["Enabled"] = "True";
+        row["ScanNow"] = "False";
+        table.Rows.Add(row);
+        return row;
+    }
+
+    private void AddIpRanges(DataTable table)
+    {
+        foreach (DataRow range in DB.ExecuteDataset("SELECT * FROM tsysIPScanRanges WHERE Servername = @server", DB.NewDBParameter("@server", Scanserver)).Rows)
+        {
+            DataRow row = NewRow(table, ScanningTargetType.IpRange, range["Ipstart"] + " - " + range["Ipend"]);
+            Copy(range, row, "IprangeID", "Ipstart", "Ipend", "Description", "Enabled", "ScanNow", "ErrorText", "ScheduleID", "LastScanned");
+        }
+    }
+
+    private void AddDomains(DataTable table)
+    {
+        foreach (DataRow domain in DB.ExecuteDataset(@"SELECT adDomainId AS AsDomainId, domainname AS Domainname, netbiosName AS Netbiosname, description AS Description,
+    scanNow AS ScanNow, dateLastScanned AS LastScanned, enabled AS Enabled, errorText AS ErrorText FROM passive.adDomains WHERE serverName = @server",
+            DB.NewDBParameter("@server", Scanserver)).Rows)
+        {
+            DataRow row = NewRow(table, ScanningTargetType.ActiveDirectoryDomain, domain["Domainname"].ToString());
+            Copy(domain, row, "AsDomainId", "Domainname", "Netbiosname", "Description", "ScanNow", "LastScanned", "Enabled", "ErrorText");
+        }
+    }
+
+    private void AddCloud(DataTable table, ScanningTargetType targetType, ScanningTargetRepository repository)
+    {
+        foreach (DataRow cloud in repository.GetTargets(Scanserver).Rows)
+        {
+            string name = cloud.Table.Columns.Contains("Name") && cloud["Name"] != DBNull.Value ? cloud["Name"].ToString() : cloud["Description"].ToString();
+            DataRow row = NewRow(table, targetType, name);
+            row["TargetId"] = cloud["Id"].ToString();
+            Copy(cloud, row, "Description", "Enabled", "ScanNow", "ErrorText", "ScheduleId", "LastScanned");
+        }
+    }
+
+    private static void Copy(DataRow from, DataRow to, params string[] columns)
+    {
+        foreach (string column in columns)
+        {
+            if (from.Table.Columns.Contains(column) && from[column] != DBNull.Value)
+            {
+                to[column] = to.Table.Columns[column].DataType == typeof(string) ? Convert.ToString(from[column]) : from[column];
+            }
+        }
+        if (to["ErrorText"].ToString() != "")
+        {
+            to["color"] = "#FF0000";
+        }
+    }
+
+    private static bool ConvertBoolean(string value)
+    {
+        return value == "1" || string.Equals(value, "true", StringComparison.OrdinalIgnoreCase);
+    }
+
+    private static string ConvertChecked(string value)
+    {
+        return ConvertBoolean(value) ? "checked=\"checked\"" : "";
+    }
+
+    private static string ConvertDisabled(string value)
+    {
+        return ConvertBoolean(value) ? "" : "class=\"disabled\"";
+    }
+}
