@@ -57,6 +57,58 @@ namespace LS.CF
 FROM passive.adDomains WHERE adDomainId = @id", DB.NewDBParameter("@id", id)));
                 currentDomainController = currentInformation;
             }
+            else if (type >= (int)ScanningTargetType.AwsRegion && id > 0)
+            {
+                currentInformation = CloudTarget((ScanningTargetType)type, id);
+            }
+        }
+
+        /// <summary>
+        /// A cloud scanning target as the edit dialog reads it: its schedule (ScheduleID), name,
+        /// region (RegionId) and the name of its first mapped credential (Credname).
+        /// </summary>
+        private static DataRow CloudTarget(ScanningTargetType type, int id)
+        {
+            ScanningTargetRepository repository;
+            switch (type)
+            {
+                case ScanningTargetType.AwsRegion:
+                    repository = ScanningTargetRepository.AwsRegions;
+                    break;
+                case ScanningTargetType.Office365:
+                    repository = ScanningTargetRepository.Office365;
+                    break;
+                case ScanningTargetType.Azure:
+                    repository = ScanningTargetRepository.Azure;
+                    break;
+                case ScanningTargetType.Intune:
+                    repository = ScanningTargetRepository.Intune;
+                    break;
+                case ScanningTargetType.ChromeOs:
+                    repository = ScanningTargetRepository.ChromeOs;
+                    break;
+                case ScanningTargetType.AirWatch:
+                    repository = ScanningTargetRepository.AirWatch;
+                    break;
+                default:
+                    repository = ScanningTargetRepository.Sccm;
+                    break;
+            }
+            DataTable target = repository.GetTarget(id);
+            if (target.Rows.Count == 0)
+            {
+                return null;
+            }
+            target.Columns.Add("ScheduleID", typeof(int));
+            target.Columns.Add("RegionId", typeof(int));
+            target.Columns.Add("Credname", typeof(string));
+            DataRow row = target.Rows[0];
+            row["ScheduleID"] = row["ScheduleId"];
+            row["RegionId"] = row["Id"];
+            object credential = DB.ExecuteScalar(@"SELECT TOP 1 c.Credname FROM tsysCredentialSettings s INNER JOIN tsysCredentials c ON c.CredID = s.CredentialID
+WHERE s.ScanningTargetID = @id", DB.NewDBParameter("@id", id));
+            row["Credname"] = credential == null ? "" : credential.ToString();
+            return row;
         }
 
         /// <summary>

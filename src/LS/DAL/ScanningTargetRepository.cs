@@ -36,6 +36,15 @@ namespace LS.DAL
         private readonly string _select;
         private readonly string _serverColumn;
         private readonly string _orderColumn;
+        private readonly string _idColumn;
+
+        /// <summary>
+        /// The scan queue (tsysScanQueue): the assets, ranges and hosts that a scanning server is
+        /// asked to scan (or wake) at once; a target's id is its Scantarget.
+        /// </summary>
+        public ScanningTargetRepository() : this("tsysScanQueue t", "t.Scantarget", "t.servername", "t.Scantarget")
+        {
+        }
 
         private ScanningTargetRepository(string from, string columns, string serverColumn, string orderColumn)
         {
@@ -43,6 +52,7 @@ namespace LS.DAL
             _serverColumn = serverColumn;
             _orderColumn = orderColumn;
             string[] parts = columns.Split(',');
+            _idColumn = parts[0].Trim();
             for (int i = 0; i < parts.Length; i++)
             {
                 parts[i] = parts[i].Trim() + " AS " + Aliases[i];
@@ -57,6 +67,25 @@ namespace LS.DAL
         {
             return DB.ExecuteDataset("SELECT " + _select + " FROM " + _from + " WHERE @server = '' OR " + _serverColumn + " = @server ORDER BY " + _orderColumn,
                 DB.NewDBParameter("@server", server ?? ""));
+        }
+
+        /// <summary>
+        /// The target with this id (no row when there is none).
+        /// </summary>
+        public DataTable GetTarget(int id)
+        {
+            return DB.ExecuteDataset("SELECT " + _select + " FROM " + _from + " WHERE " + _idColumn + " = @id", DB.NewDBParameter("@id", id));
+        }
+
+        /// <summary>
+        /// Asks a scanning server (any server when empty) to handle a target: type 1 rescan an
+        /// asset, 2 fully rescan an asset, 5 wake an asset on LAN (the scanning service's queue
+        /// types).
+        /// </summary>
+        public void QueueScan(string server, int type, string target)
+        {
+            DB.ExecuteNonQuery("INSERT INTO tsysScanQueue (Servername, Type, Scantarget) VALUES (@server, @type, @target)",
+                DB.NewDBParameter("@server", server ?? ""), DB.NewDBParameter("@type", type), DB.NewDBParameter("@target", target));
         }
     }
 }

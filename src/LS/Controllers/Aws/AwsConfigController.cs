@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using System.Linq;
 using LS.DAL;
+using LS.Enums;
 using LS.Models.AWS;
 
 namespace LS.Controllers.Aws
@@ -23,6 +24,15 @@ namespace LS.Controllers.Aws
             }
             var scanned = new HashSet<int>(GetAllScanningRegions(server).Select(r => r.Id));
             return regions.Where(r => !scanned.Contains(r.RegionId) || r.RegionId == includeRegionId).ToList();
+        }
+
+        /// <summary>
+        /// The icon of the region a scanning region scans (its id is the region's id).
+        /// </summary>
+        public static string GetIconForScanningRegionId(int scanningRegionId)
+        {
+            AwsRegion region = GetAllRegions("", -1).FirstOrDefault(r => r.RegionId == scanningRegionId);
+            return region == null || string.IsNullOrEmpty(region.Icon) ? Enums.CredentialType.Aws.GetIcon() : region.Icon;
         }
 
         public static List<AwsScanningRegion> GetAllScanningRegions(string server)
