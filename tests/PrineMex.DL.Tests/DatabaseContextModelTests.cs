@@ -18,6 +18,8 @@ namespace PrineMex.DL.Tests
         [Fact]
         public void ModelAndMappingViewsBuildFromAllMaps()
         {
+            // The service runs on SQL Server (ServiceStart sets this from its config); AMQDefinitionMap reads it.
+            Infrastructure.DB.Instance.IsSqlServer = true;
             DbConfiguration.Loaded += (sender, args) =>
                 args.ReplaceService<IManifestTokenResolver>((resolver, key) => new FixedManifestToken());
 

@@ -19,7 +19,7 @@ namespace PrineMex.Domain.Privacy
 
         public DateTime LastUpdateDate { get; set; }
 
-        public byte[] Data { get; set; }
+        public string Data { get; set; }
 
         public string CrudAction { get; set; }
     }
