@@ -25,5 +25,13 @@ namespace LS
         {
             return Tr.Do(text, Tr.TranslationEncoding.Raw);
         }
+
+        /// <summary>
+        /// The text with its first letter in upper case (Strings.UCaseFirst).
+        /// </summary>
+        public static string UCaseFirst(this string text)
+        {
+            return Strings.UCaseFirst(text);
+        }
     }
 }

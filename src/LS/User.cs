@@ -466,7 +466,6 @@ namespace LS
             return BitConverter.ToString(bytes).Replace("-", "");
         }
 
-
         /// <summary>
         /// The asset state the asset lists start with (tsysconfig.assetstate, "1" active).
         /// </summary>
@@ -478,7 +477,6 @@ namespace LS
                 return state == null || state == DBNull.Value ? "1" : Convert.ToString(state, CultureInfo.InvariantCulture);
             }
         }
-
 
         /// <summary>
         /// The agent's ticket tabs (the custom ticket filters of htblcustomticketfilters), by
@@ -503,7 +501,6 @@ namespace LS
             }
         }
 
-
         /// <summary>
         /// The explanation blocks the user has not closed (InfoBlock.aspx): the catalogue less the
         /// ids closed in this session.
@@ -516,7 +513,6 @@ namespace LS
             }
         }
         public List<int> ClosedInfoBlocks { get; set; }
-
 
         /// <summary>
         /// The features announced since the last update (table NewFeature) that the user has not

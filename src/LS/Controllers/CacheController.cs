@@ -77,6 +77,8 @@ namespace LS.Controllers
             { CacheItem.EmailTemplates, Helpdesk.EmailTemplateController.Load },
             { CacheItem.AutomaticClosingRules, Helpdesk.AutomaticClosingRuleController.Load },
             { CacheItem.WebRoles, WebroleController.Load },
+            { CacheItem.HelpdeskEvents, Helpdesk.EventController.Load },
+            { CacheItem.HelpdeskReports, Helpdesk.HDReportController.Load },
             // The licence under its other names (CacheItem.License is read above).
             { CacheItem.CurrentLicense, License.Load },
             { CacheItem.LicenseDetails, License.Load },

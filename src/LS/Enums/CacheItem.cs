@@ -53,6 +53,8 @@ namespace LS.Enums
         HelpdeskNews = 45,
         EmailTemplates = 46,
         AutomaticClosingRules = 47,
-        WebRoles = 48
+        WebRoles = 48,
+        HelpdeskEvents = 49,
+        HelpdeskReports = 50
     }
 }

@@ -39,5 +39,6 @@ namespace LS.Models
         {
             return ServiceLastPolled >= databaseTime.AddSeconds(-90);
         }
+        public bool Is64bit { get; set; }
     }
 }

@@ -25,7 +25,6 @@ namespace LS.Models
         public List<Permission> WebRoles { get; set; }
         public List<string> WindowsGroups { get; set; }
 
-
         /// <summary>
         /// The permission as the no-access page names it, e.g. "View Reports".
         /// </summary>

@@ -219,7 +219,7 @@ namespace LS.WS
         /// The asset page's menu: the summary, the software of computers, and the performance
         /// pages with their sub-pages; the page shown is marked active.
         /// </summary>
-        private static List<AssetMenuItem> GetMenuItems(int assetId, string assetType, string currentPage)
+        internal static List<AssetMenuItem> GetMenuItems(int assetId, string assetType, string currentPage)
         {
             string query = "?AssetID=" + assetId;
             var items = new List<AssetMenuItem>

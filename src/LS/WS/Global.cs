@@ -8,6 +8,7 @@ using System.Web;
 using System.Web.SessionState;
 using LS.Controllers;
 using LS.Enums;
+using LS.Models;
 
 namespace LS.WS
 {
@@ -45,13 +46,15 @@ namespace LS.WS
         }
 
         /// <summary>
-        /// Start-up work that needs the database: the licence, and the login settings
-        /// (weblogin) in application state.
+        /// Start-up work that needs the database: the licence, the login settings (weblogin) and
+        /// the helpdesk setup and look (Application["hdsetup"], ["hdlook"]) in application state.
         /// </summary>
         public static void Application_Start(object sender, EventArgs e)
         {
             HttpContext context = HttpContext.Current;
             CacheController.SetCacheItem(CacheItem.License, License.Load());
+            CF.HelpdeskSetupActions.Load(sender, e);
+            CF.HelpdeskLookActions.Load();
             DataTable login = DB.ExecuteDataset("Select id,showbanner,adminlogin,banner, ForceHttps from weblogin");
             context.Application.Lock();
             try
@@ -72,18 +75,65 @@ namespace LS.WS
         }
 
         /// <summary>
-        /// Loads the session's user.
+        /// Loads the session's user and adds it to the running sessions
+        /// (Application["runningSessions"], keyed by session id).
         /// </summary>
         public static void Session_Start(object sender, EventArgs e)
         {
-            User.Create();
+            User user = User.Create();
+            HttpContext context = HttpContext.Current;
+            if (context == null || context.Session == null)
+            {
+                return;
+            }
+            Dictionary<string, WebUser> sessions = RunningSessions(context.Application);
+            lock (sessions)
+            {
+                sessions[context.Session.SessionID] = new WebUser
+                {
+                    AgentId = user.AgentId,
+                    UserName = user.UserName,
+                    UserDomain = user.UserDomain,
+                    Displayname = user.Displayname,
+                    IP = context.Request.UserHostAddress,
+                    WebRoles = new List<Permission>(user.WebRoles ?? new List<Permission>()),
+                    WindowsGroups = new List<string>(user.MappedWindowsGroups ?? new List<string>())
+                };
+            }
+        }
+
+        private static Dictionary<string, WebUser> RunningSessions(HttpApplicationState application)
+        {
+            application.Lock();
+            try
+            {
+                var sessions = application["runningSessions"] as Dictionary<string, WebUser>;
+                if (sessions == null)
+                {
+                    sessions = new Dictionary<string, WebUser>();
+                    application["runningSessions"] = sessions;
+                }
+                return sessions;
+            }
+            finally
+            {
+                application.UnLock();
+            }
         }
 
         /// <summary>
-        /// Takes an ended session off the session count.
+        /// Takes an ended session off the running sessions and the session count.
         /// </summary>
         public static void Session_End(object sender, EventArgs e, HttpSessionState session, HttpApplicationState application, bool timedOut)
         {
+            if (session != null && application != null)
+            {
+                Dictionary<string, WebUser> running = RunningSessions(application);
+                lock (running)
+                {
+                    running.Remove(session.SessionID);
+                }
+            }
             object pollerQueue = CacheController.GetFromCache(CacheItem.PollerQueue);
             var sessions = CacheController.GetFromCache(CacheItem.SessionCount) as Dictionary<string, int>;
             if (pollerQueue == null || sessions == null || session == null)

@@ -71,9 +71,14 @@ WHERE tblAssetCustom.State = 1 AND tblAssets.IPAddress <> '' AND tblAssets.IPAdd
 
             webversion = General.GetWebversion();
             context.Application["webversion"] = webversion;
-            serviceversions = ScanServers.Rows.Cast<DataRow>()
-                .Select(r => new Dictionary<string, string> { { "servername", Convert.ToString(r["Servername"], CultureInfo.InvariantCulture) }, { "version", Convert.ToString(r["Version"], CultureInfo.InvariantCulture) } })
-                .ToList();
+            serviceversions = context.Application[UpdateController.ServiceVersionsKey] as List<Dictionary<string, string>>;
+            if (serviceversions == null)
+            {
+                serviceversions = ScanServers.Rows.Cast<DataRow>()
+                    .Select(r => new Dictionary<string, string> { { "servername", Convert.ToString(r["Servername"], CultureInfo.InvariantCulture) }, { "version", Convert.ToString(r["Version"], CultureInfo.InvariantCulture) } })
+                    .ToList();
+                context.Application[UpdateController.ServiceVersionsKey] = serviceversions;
+            }
             Updatecheck = user.IsInRole(Permission.Maintenance_UpdateCheck) && ReadConfigFlag("updatecheck", true);
             browsercheck = context.Session == null || context.Session["browser"] == null ? user.IsBrowserDeprecated : false;
             banner = Convert.ToString(context.Application["banner"], CultureInfo.InvariantCulture) ?? "";

@@ -40,5 +40,40 @@ namespace LS.Controllers.Helpdesk
         {
             return HelpdeskCache.Clone<KBCategory>(CacheItem.KbCategories, c => c.Clone());
         }
+
+        /// <summary>
+        /// The categories the current user may read, with whether he may also edit their articles
+        /// (the pages keep it in Session["kbcategories"]): an agent through his teams
+        /// (TeamAccess), every user where UserAccess is set.
+        /// </summary>
+        public static Dictionary<int, bool> GetUserKbCategories()
+        {
+            User user = User.Current();
+            var teams = new List<int>();
+            if (user.IsAgent())
+            {
+                foreach (DataRow row in DB.ExecuteDataset("SELECT teamid FROM htblagentteam WHERE agentid = @agentid", DB.NewDBParameter("@agentid", user.AgentId)).Rows)
+                {
+                    teams.Add(Convert.ToInt32(row["teamid"]));
+                }
+            }
+            var categories = new Dictionary<int, bool>();
+            foreach (KBCategory category in GetClonedCachedKbCategories().Values)
+            {
+                foreach (int team in teams)
+                {
+                    bool edit;
+                    if (category.TeamAccess.TryGetValue(team, out edit))
+                    {
+                        categories[category.KBCatergoryID] = edit || (categories.ContainsKey(category.KBCatergoryID) && categories[category.KBCatergoryID]);
+                    }
+                }
+                if (category.UserAccess && !categories.ContainsKey(category.KBCatergoryID))
+                {
+                    categories[category.KBCatergoryID] = false;
+                }
+            }
+            return categories;
+        }
     }
 }

@@ -10,6 +10,10 @@ namespace LS.Models.Helpdesk
     {
         public int EventID { get; set; }
         public int EventTypeID { get; set; }
+        /// <summary>
+        /// The ticket the event belongs to.
+        /// </summary>
+        public int TicketID { get; set; }
         public string Title { get; set; }
         public string Summary { get; set; }
         public DateTime Start { get; set; }
@@ -25,6 +29,11 @@ namespace LS.Models.Helpdesk
         public DateTime RepeatEndDate { get; set; }
         public int RepeatType { get; set; }
         public int RepeatInterval { get; set; }
+
+        public Event Clone()
+        {
+            return (Event)CloneModel();
+        }
 
         /// <summary>
         /// How the event repeats, e.g. "repeats every 2 weeks, 5 times" (EndType 1 never ends, 2

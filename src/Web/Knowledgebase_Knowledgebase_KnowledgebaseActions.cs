@@ -1,0 +1,3 @@
+public class Knowledgebase_Knowledgebase_KnowledgebaseActions : LS.NoViewStatePage
+{
+}
