@@ -58,12 +58,17 @@ namespace LS.WS.Exclude
             {
                 return cache;
             }
-            DataTable unassigned = DB.ExecuteDataset(@"SELECT htblticket.ticketid, htblticket.subject, htblticket.date FROM htblticket
+            DataTable unassigned = DB.ExecuteDataset(@"SELECT htblticket.ticketid, htblticket.subject, htblticket.date, htblticket.tickettypeid, htblticket.priority FROM htblticket
                 INNER JOIN htblticketstates ON htblticket.ticketstateid = htblticketstates.ticketstateid
                 WHERE htblticket.agentid IS NULL AND htblticket.spam <> 1 AND htblticketstates.statuscode <> 4");
+            Dictionary<int, Priority> priorities = Controllers.Helpdesk.PriorityController.GetClonedCachedPriorities();
             foreach (DataRow row in unassigned.Rows)
             {
                 var ticket = new UnassignedNotification { TicketID = Convert.ToInt32(row["ticketid"]), Subject = Utils.FixDbNull<string>(row["subject"]), Date = Utils.FixDbNull<DateTime>(row["date"]) };
+                ticket.TicketType = Controllers.Helpdesk.TicketTypeController.GetCachedTicketType(Utils.FixDbNull<int>(row["tickettypeid"])) ?? new TicketType();
+                Priority priority;
+                ticket.Priority = priorities.TryGetValue(Utils.FixDbNull<int>(row["priority"]), out priority) ? priority : new Priority();
+                ticket.Icon = ticket.TicketType.Icon;
                 cache.Unassigned[ticket.TicketID] = ticket;
             }
             return cache;

@@ -1,0 +1,358 @@
+using System;
+using System.Collections.Generic;
+using System.Data;
+using System.Globalization;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Web;
+using System.Web.UI;
+using System.Web.UI.WebControls;
+using LS.Controllers;
+using LS.DAL;
+using LS.Enums;
+using LS.WS.Exclude;
+using Newtonsoft.Json;
+
+namespace LS.WS
+{
+    /// <summary>
+    /// AssetActions.aspx: its markup shows the dialogs; this handles what they post and the AJAX
+    /// calls of the asset pages and lists: comments (tblAssetComments), documents (tblAssetDocs,
+    /// files under assetdocuments/asset id), the asset picture (assetpictures/asset id.jpg),
+    /// deleting, rescanning and waking assets (AssetIDS: the selected assets as JSON), asset
+    /// groups, locations and relations (tblAssetRelations), the user and asset pickers (the
+    /// page's own queries) and the banner and asset limit flags.
+    /// </summary>
+    public static class AssetActions
+    {
+        /// <summary>
+        /// The relation type of an asset placed at a location (the location is the parent).
+        /// </summary>
+        private const int LocationRelationType = 63;
+
+        private static readonly Dictionary<string, string> PageQueries = new Dictionary<string, string>(StringComparer.OrdinalIgnoreCase)
+        {
+            { "showusers", "Showusers" }, { "getous", "AdGetous" }, { "getadgroups", "AdGetadgroups" }, { "getlocalusers", "Showlocalusers" }
+        };
+
+        public static void Load(object sender, EventArgs e, FileUpload fileup, TextBox txtdocname, ref string comment, ref DataTable CustomFieldValues)
+        {
+            HttpContext context = HttpContext.Current;
+            HttpRequest request = context.Request;
+            HttpResponse response = context.Response;
+            bool posted = request.HttpMethod == "POST";
+            string action = request["action"] ?? "";
+            switch (action)
+            {
+                case "addcomment":
+                    if (posted)
+                    {
+                        response.Write(SaveComment(request, 0).GetJson());
+                    }
+                    break;
+                case "editcomment":
+                    int commentId;
+                    int.TryParse(request["commentId"], out commentId);
+                    if (posted)
+                    {
+                        response.Write(SaveComment(request, commentId).GetJson());
+                    }
+                    else
+                    {
+                        object text = DB.ExecuteScalar("SELECT Comment FROM tblAssetComments WHERE commentid = @id", DB.NewDBParameter("@id", commentId));
+                        comment = text == null || text == DBNull.Value ? "" : text.ToString();
+                    }
+                    break;
+                case "delcomment":
+                    DB.ExecuteNonQuery("DELETE FROM tblAssetComments WHERE commentid = @id", DB.NewDBParameter("@id", request["commentId"]));
+                    response.Write(new JsReturnObject().GetJson());
+                    break;
+                case "addDoc":
+                    if (posted && fileup != null && fileup.HasFile)
+                    {
+                        response.Write(SaveDocument(context, fileup, txtdocname).GetJson());
+                    }
+                    break;
+                case "imgupload":
+                    if (posted && request.Files.Count > 0)
+                    {
+                        response.Write(SavePicture(context).GetJson());
+                    }
+                    break;
+                case "assetfieldschange":
+                    CustomFieldValues = DB.ExecuteDataset("SELECT Customname, Displayname, Type, Info, '' AS [Values] FROM Tsyscustomnames WHERE Displayname IS NOT NULL AND Displayname <> '' ORDER BY Customname");
+                    break;
+                case "bannershown":
+                    context.Session["bannershown"] = true;
+                    break;
+                case "aboveassetlimit":
+                    var license = (License)CacheController.GetFromCache(CacheItem.License);
+                    response.Write(JSONHelper.ToJSON(license.AboveAssetLimit(Reportaspx.GetActiveAssetCount())));
+                    break;
+                case "checkAssetValidity":
+                    response.Write(CheckAssetValidity(request).GetJson());
+                    break;
+                case "delete":
+                case "remove":
+                    User.Current().CheckRoleRedirect(Permission.EditAssets);
+                    foreach (int assetId in SelectedAssets(request))
+                    {
+                        DB.ExecuteNonQuery("DELETE FROM tblAssets WHERE AssetID = @assetid", DB.NewDBParameter("@assetid", assetId));
+                    }
+                    response.Write(new JsReturnObject().GetJson());
+                    break;
+                case "rescans":
+                case "wol":
+                    var queue = new ScanningTargetRepository();
+                    foreach (int assetId in SelectedAssets(request))
+                    {
+                        object server = DB.ExecuteScalar("SELECT Scanserver FROM tblAssets WHERE AssetID = @assetid", DB.NewDBParameter("@assetid", assetId));
+                        queue.QueueScan(server == null || server == DBNull.Value ? "" : server.ToString(), action == "wol" ? 5 : 1, assetId.ToString(CultureInfo.InvariantCulture));
+                    }
+                    break;
+                case "addtogroup":
+                    if (posted)
+                    {
+                        int groupId;
+                        if (int.TryParse(request.Form["AddToGroupSelect"], out groupId))
+                        {
+                            foreach (int assetId in SelectedAssets(request))
+                            {
+                                DB.ExecuteNonQuery("IF NOT EXISTS (SELECT 1 FROM tblAssetGroupLink WHERE AssetID = @assetid AND AssetGroupID = @groupid) INSERT INTO tblAssetGroupLink (AssetID, AssetGroupID) VALUES (@assetid, @groupid)",
+                                    DB.NewDBParameter("@assetid", assetId), DB.NewDBParameter("@groupid", groupId));
+                            }
+                        }
+                        response.Write(new JsReturnObject().GetJson());
+                    }
+                    break;
+                case "setassetsexport":
+                    context.Session["assetsexport"] = SelectedAssets(request);
+                    break;
+                case "addtolocation":
+                    if (posted)
+                    {
+                        int locationId;
+                        if (int.TryParse(request.Form["locationSelect"], out locationId))
+                        {
+                            foreach (int assetId in AssetsOfRequest(request))
+                            {
+                                DB.ExecuteNonQuery("DELETE FROM tblAssetRelations WHERE ChildAssetID = @assetid AND Type = @type", DB.NewDBParameter("@assetid", assetId), DB.NewDBParameter("@type", LocationRelationType));
+                                DB.ExecuteNonQuery("INSERT INTO tblAssetRelations (ParentAssetID, ChildAssetID, Type) VALUES (@location, @assetid, @type)",
+                                    DB.NewDBParameter("@location", locationId), DB.NewDBParameter("@assetid", assetId), DB.NewDBParameter("@type", LocationRelationType));
+                            }
+                        }
+                        response.Write(new JsReturnObject().GetJson());
+                    }
+                    break;
+                case "removelocation":
+                    DB.ExecuteNonQuery("DELETE FROM tblAssetRelations WHERE ChildAssetID = @assetid AND Type = @type", DB.NewDBParameter("@assetid", request["assetid"]), DB.NewDBParameter("@type", LocationRelationType));
+                    response.Write(new JsReturnObject().GetJson());
+                    break;
+                case "addrelation":
+                    if (posted)
+                    {
+                        response.Write(AddRelation(request).GetJson());
+                    }
+                    break;
+                case "getassets":
+                case "getallassets":
+                    response.Write(JsonConvert.SerializeObject(InvokePage(sender, "GetAssetsNotInGroup")));
+                    break;
+                default:
+                    string method;
+                    if (PageQueries.TryGetValue(action, out method))
+                    {
+                        response.Write(InvokePage(sender, method));
+                    }
+                    break;
+            }
+        }
+
+        /// <summary>
+        /// Adds (commentId 0, for assetId) or changes a comment; ReturnValues hold its id, text,
+        /// date and author for the comments table.
+        /// </summary>
+        private static JsReturnObject SaveComment(HttpRequest request, int commentId)
+        {
+            var result = new JsReturnObject();
+            string text = (request.Form["txtcomment"] ?? "").Trim();
+            if (text == "")
+            {
+                result.Error = true;
+                result.Emsg = Tr.Do("Please fill in a comment.");
+                return result;
+            }
+            User user = User.Current();
+            string encoded = HttpUtility.HtmlEncode(text);
+            if (commentId == 0)
+            {
+                object id = DB.ExecuteScalar("INSERT INTO tblAssetComments (AssetID, Comment, DateEntered, UserID, AddedBy) VALUES (@assetid, @comment, GETDATE(), @userid, @addedby); SELECT CAST(SCOPE_IDENTITY() AS int)",
+                    DB.NewDBParameter("@assetid", request["assetId"]), DB.NewDBParameter("@comment", encoded), DB.NewDBParameter("@userid", user.UserId), DB.NewDBParameter("@addedby", user.Displayname));
+                commentId = id == null || id == DBNull.Value ? 0 : Convert.ToInt32(id, CultureInfo.InvariantCulture);
+            }
+            else
+            {
+                DB.ExecuteNonQuery("UPDATE tblAssetComments SET Comment = @comment, DateEntered = GETDATE(), UserID = @userid, AddedBy = @addedby WHERE commentid = @id",
+                    DB.NewDBParameter("@comment", encoded), DB.NewDBParameter("@userid", user.UserId), DB.NewDBParameter("@addedby", user.Displayname), DB.NewDBParameter("@id", commentId));
+            }
+            result.ReturnValues = new Dictionary<string, object>
+            {
+                { "id", commentId },
+                { "comment", General.FixMessage(encoded) },
+                { "date", DateTime.Now.ToString(user.DateTimeFormat, CultureInfo.InvariantCulture) },
+                { "addedby", HttpUtility.HtmlEncode(user.Displayname) }
+            };
+            return result;
+        }
+
+        private static JsReturnObject SaveDocument(HttpContext context, FileUpload fileup, TextBox txtdocname)
+        {
+            var result = new JsReturnObject();
+            int assetId;
+            if (!int.TryParse(context.Request["assetid"], out assetId))
+            {
+                result.Error = true;
+                result.Emsg = Tr.Do("Unknown asset");
+                return result;
+            }
+            string fileName = Path.GetFileName(fileup.FileName);
+            string folder = context.Server.MapPath("~/assetdocuments/" + assetId);
+            Directory.CreateDirectory(folder);
+            fileup.SaveAs(Path.Combine(folder, fileName));
+            string name = txtdocname == null || string.IsNullOrWhiteSpace(txtdocname.Text) ? fileName : txtdocname.Text.Trim();
+            DB.ExecuteNonQuery("INSERT INTO tblAssetDocs (AssetId, Name, Path, UserID, DateEntered) VALUES (@assetid, @name, @path, @userid, GETDATE())",
+                DB.NewDBParameter("@assetid", assetId), DB.NewDBParameter("@name", name), DB.NewDBParameter("@path", "assetdocuments/" + assetId + "/" + fileName), DB.NewDBParameter("@userid", User.Current().UserId));
+            return result;
+        }
+
+        private static JsReturnObject SavePicture(HttpContext context)
+        {
+            var result = new JsReturnObject();
+            int assetId;
+            HttpPostedFile file = context.Request.Files[0];
+            if (!int.TryParse(context.Request["assetid"], out assetId) || !(file.ContentType ?? "").StartsWith("image/", StringComparison.OrdinalIgnoreCase))
+            {
+                result.Error = true;
+                result.Emsg = Tr.Do("Please choose an image.");
+                return result;
+            }
+            string folder = context.Server.MapPath("~/assetpictures");
+            Directory.CreateDirectory(folder);
+            file.SaveAs(Path.Combine(folder, assetId + ".jpg"));
+            return result;
+        }
+
+        /// <summary>
+        /// Error when another asset has the same unique name (assetunique) and type, or the same
+        /// MAC address.
+        /// </summary>
+        private static JsReturnObject CheckAssetValidity(HttpRequest request)
+        {
+            var result = new JsReturnObject();
+            int assetId;
+            int.TryParse(request["assetid"], out assetId);
+            object other = DB.ExecuteScalar(@"SELECT TOP 1 AssetName FROM tblAssets WHERE AssetID <> @assetid
+AND ((AssetUnique = @assetunique AND Assettype = @assettype) OR (@mac <> '' AND mac = @mac))",
+                DB.NewDBParameter("@assetid", assetId), DB.NewDBParameter("@assetunique", request["assetunique"] ?? ""), DB.NewDBParameter("@assettype", request["assettype"] ?? ""),
+                DB.NewDBParameter("@mac", request["mac"] ?? ""));
+            if (other != null && other != DBNull.Value)
+            {
+                result.Error = true;
+                result.Emsg = Tr.Do("This asset already exists") + ": " + HttpUtility.HtmlEncode(other.ToString());
+            }
+            return result;
+        }
+
+        /// <summary>
+        /// Relates the asset (assetid) to the chosen asset (assetOrUser "asset") or user, OU or
+        /// AD group, with the relation type, dates and comments of the form.
+        /// </summary>
+        private static JsReturnObject AddRelation(HttpRequest request)
+        {
+            var result = new JsReturnObject();
+            int assetId;
+            int type;
+            int.TryParse(request["assetid"], out assetId);
+            int.TryParse(request.Form["typeSelect"], out type);
+            string target = request.Form["assetOrUserData"] ?? "";
+            object start = ParseDate(request.Form["startdate"]);
+            object end = ParseDate(request.Form["enddate"]);
+            if (request.Form["assetOrUser"] == "asset")
+            {
+                int otherAssetId;
+                if (!int.TryParse(target, out otherAssetId))
+                {
+                    result.Error = true;
+                    result.Emsg = Tr.Do("Please select an asset.");
+                    return result;
+                }
+                DB.ExecuteNonQuery("INSERT INTO tblAssetRelations (ParentAssetID, ChildAssetID, Type, Comments, StartDate, EndDate) VALUES (@parent, @child, @type, @comments, @start, @end)",
+                    DB.NewDBParameter("@parent", assetId), DB.NewDBParameter("@child", otherAssetId), DB.NewDBParameter("@type", type),
+                    DB.NewDBParameter("@comments", request.Form["comments"] ?? ""), DB.NewDBParameter("@start", start), DB.NewDBParameter("@end", end));
+            }
+            else
+            {
+                string[] user = target.Split('\\');
+                int.TryParse(request.Form["assetUserRelationType"], out type);
+                DB.ExecuteNonQuery("INSERT INTO tblAssetUserRelations (AssetID, Userdomain, Username, Type, Comments, StartDate, EndDate) VALUES (@assetid, @domain, @user, @type, @comments, @start, @end)",
+                    DB.NewDBParameter("@assetid", assetId), DB.NewDBParameter("@domain", user.Length > 1 ? user[0] : ""), DB.NewDBParameter("@user", user[user.Length - 1]),
+                    DB.NewDBParameter("@type", type), DB.NewDBParameter("@comments", request.Form["comments"] ?? ""), DB.NewDBParameter("@start", start), DB.NewDBParameter("@end", end));
+            }
+            return result;
+        }
+
+        private static object ParseDate(string value)
+        {
+            DateTime date;
+            return DateTime.TryParseExact(value ?? "", User.Current().DateFormat, CultureInfo.InvariantCulture, DateTimeStyles.None, out date) ? (object)date : null;
+        }
+
+        /// <summary>
+        /// The assets selected in a list (AssetIDS: a JSON object with the asset ids as keys),
+        /// else the request's asset (assetid).
+        /// </summary>
+        private static List<int> SelectedAssets(HttpRequest request)
+        {
+            string json = request.Form["AssetIDS"];
+            if (string.IsNullOrEmpty(json))
+            {
+                return AssetsOfRequest(request);
+            }
+            var ids = JsonConvert.DeserializeObject<Dictionary<string, object>>(json);
+            var assets = new List<int>();
+            foreach (string key in ids.Keys)
+            {
+                int id;
+                if (int.TryParse(key, out id))
+                {
+                    assets.Add(id);
+                }
+            }
+            return assets;
+        }
+
+        private static List<int> AssetsOfRequest(HttpRequest request)
+        {
+            var assets = new List<int>();
+            foreach (string value in (request["assetid"] ?? "").Split(','))
+            {
+                int id;
+                if (int.TryParse(value, out id))
+                {
+                    assets.Add(id);
+                }
+            }
+            return assets;
+        }
+
+        /// <summary>
+        /// Runs one of the page's own queries (a protected method without parameters).
+        /// </summary>
+        private static object InvokePage(object page, string method)
+        {
+            MethodInfo query = page.GetType().GetMethod(method, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public);
+            return query == null ? null : query.Invoke(page, null);
+        }
+    }
+}
