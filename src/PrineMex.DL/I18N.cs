@@ -8,12 +8,12 @@ namespace PrineMex.DL
     {
         internal static string indale_005
         {
-            get { return "#indale_005"; }
+            get { return "_indale_005"; }
         }
 
         internal static string indale_006
         {
-            get { return "#indale_006"; }
+            get { return "_indale_006"; }
         }
     }
 }

@@ -8,7 +8,7 @@ namespace PrineMex.DL
     {
         internal static string yx(int id)
         {
-            return "#" + id;
+            return "_" + id;
         }
     }
 }

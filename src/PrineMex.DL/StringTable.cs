@@ -15,6 +15,6 @@ internal static partial class StringTable
 
     private static string Decrypt(int id, bool cache)
     {
-        return "#" + id;
+        return "_" + id;
     }
 }

@@ -6,6 +6,6 @@ internal static class Strings
 {
     internal static string yx(int id)
     {
-        return "#" + id;
+        return "_" + id;
     }
 }

@@ -6,6 +6,6 @@ internal static class StringDecryptor
 {
     internal static string Decrypt(int id)
     {
-        return "#" + id;
+        return "_" + id;
     }
 }

@@ -6,6 +6,6 @@ internal static class StringResolver
 {
     internal static string qm(int id)
     {
-        return "#" + id;
+        return "_" + id;
     }
 }

@@ -13,8 +13,8 @@ namespace LS.DAL
         // Tables of the maps whose names the service takes from its string decoder
         // (VirtualMachineExtensionMap, SubnetMap) or from constants (ApiConstants of
         // NetworkInterfaceIpConfigurationMap, Table/LsColumnSet of SecurityRuleMap).
-        private const string ExtensionTable = "[#544606364].[#544619021]";
-        private const string SubnetTable = "[#544606364].[#544619215]";
+        private const string ExtensionTable = "[_544606364].[_544619021]";
+        private const string SubnetTable = "[_544606364].[_544619215]";
         private const string IpConfigurationTable = "Azure.NetworkInterfaceIpConfigurations";
         private const string SecurityRuleTable = "dbo.SecurityRule";
 
@@ -67,9 +67,9 @@ WHERE dd.AzureVirtualMachineId = @vmId ORDER BY dd.Lun", DB.NewDBParameter("@vmI
 
         public DataTable GetExtensionsByVmId(int vmId)
         {
-            return DB.ExecuteDataset(@"SELECT [#544612679] AS Id, [#544613876] AS AzureVirtualMachineId, [#544606302] AS Name, [#544606881] AS Type,
-    [#544619059] AS TypeHandlerVersion
-FROM " + ExtensionTable + " WHERE [#544613876] = @vmId ORDER BY [#544606302]", DB.NewDBParameter("@vmId", vmId));
+            return DB.ExecuteDataset(@"SELECT [_544612679] AS Id, [_544613876] AS AzureVirtualMachineId, [_544606302] AS Name, [_544606881] AS Type,
+    [_544619059] AS TypeHandlerVersion
+FROM " + ExtensionTable + " WHERE [_544613876] = @vmId ORDER BY [_544606302]", DB.NewDBParameter("@vmId", vmId));
         }
 
         public DataTable GetNetworkInterfacesByVmId(int vmId)
@@ -105,11 +105,11 @@ FROM dbo.AzureNetwork WHERE ResourceGroupId = @resourceGroupId ORDER BY Name", D
 
         public DataTable GetSubnetsByResourceGroupId(int resourceGroupId)
         {
-            return DB.ExecuteDataset(@"SELECT s.[#544612679] AS Id, s.[#544619234] AS NetworkId, s.[#544614041] AS NetworkSecurityGroupId,
-    s.[#544613372] AS AzureId, s.[#544606302] AS Name, s.[#544606918] AS Region, s.[#544613143] AS ProvisioningState,
-    s.[#544619257] AS AddressPrefix
-FROM " + SubnetTable + @" s INNER JOIN dbo.AzureNetwork n ON n.Id = s.[#544619234]
-WHERE n.ResourceGroupId = @resourceGroupId ORDER BY s.[#544606302]", DB.NewDBParameter("@resourceGroupId", resourceGroupId));
+            return DB.ExecuteDataset(@"SELECT s.[_544612679] AS Id, s.[_544619234] AS NetworkId, s.[_544614041] AS NetworkSecurityGroupId,
+    s.[_544613372] AS AzureId, s.[_544606302] AS Name, s.[_544606918] AS Region, s.[_544613143] AS ProvisioningState,
+    s.[_544619257] AS AddressPrefix
+FROM " + SubnetTable + @" s INNER JOIN dbo.AzureNetwork n ON n.Id = s.[_544619234]
+WHERE n.ResourceGroupId = @resourceGroupId ORDER BY s.[_544606302]", DB.NewDBParameter("@resourceGroupId", resourceGroupId));
         }
 
         public DataTable GetNetworkSecurityGroupsByResourceGroupId(int resourceGroupId)
@@ -135,7 +135,7 @@ WHERE g.ResourceGroupId = @resourceGroupId", DB.NewDBParameter("@resourceGroupId
             return DB.ExecuteDataset(@"SELECT
     (SELECT COUNT(*) FROM dbo.NetworkInterfaces n INNER JOIN dbo.AzureVirtualMachine vm ON vm.Id = n.AzureVirtualMachineId WHERE vm.AssetId = @assetId) AS NetworkCount,
     (SELECT COUNT(*) FROM dbo.DataDisks dd INNER JOIN dbo.AzureVirtualMachine vm ON vm.Id = dd.AzureVirtualMachineId WHERE vm.AssetId = @assetId) AS DiskCount,
-    (SELECT COUNT(*) FROM " + ExtensionTable + @" e INNER JOIN dbo.AzureVirtualMachine vm ON vm.Id = e.[#544613876] WHERE vm.AssetId = @assetId) AS ExtensionCount",
+    (SELECT COUNT(*) FROM " + ExtensionTable + @" e INNER JOIN dbo.AzureVirtualMachine vm ON vm.Id = e.[_544613876] WHERE vm.AssetId = @assetId) AS ExtensionCount",
                 DB.NewDBParameter("@assetId", assetId));
         }
     }

@@ -24,12 +24,12 @@ namespace LS.DAL
         {
             var parameters = new List<SqlParameter> { DB.NewDBParameter("@assetId", assetId), DB.NewDBParameter("@since", since) };
             parameters.AddRange(metrics.Select((metric, index) => DB.NewDBParameter("@metric" + index, metric)));
-            return DB.ExecuteDataset(@"SELECT s.ScanDateTime, m.[#544639067] AS Metric, m.[#544605140] AS Value, i.[#544606302] AS Identifier
+            return DB.ExecuteDataset(@"SELECT s.ScanDateTime, m.[_544639067] AS Metric, m.[_544605140] AS Value, i.[_544606302] AS Identifier
 FROM dbo.PerformanceCountersScan s
-INNER JOIN [#544606364].[#544638994] m ON m.[#544639035] = s.Id
-LEFT OUTER JOIN [#544606364].[#544639203] i ON i.[#544612679] = m.[#544639078]
+INNER JOIN [_544606364].[_544638994] m ON m.[_544639035] = s.Id
+LEFT OUTER JOIN [_544606364].[_544639203] i ON i.[_544612679] = m.[_544639078]
 WHERE s.AssetId = @assetId AND s.ScanDateTime >= @since
-    AND m.[#544639067] IN (" + string.Join(", ", metrics.Select((metric, index) => "@metric" + index)) + @")
+    AND m.[_544639067] IN (" + string.Join(", ", metrics.Select((metric, index) => "@metric" + index)) + @")
 ORDER BY s.ScanDateTime", parameters.ToArray());
         }
     }

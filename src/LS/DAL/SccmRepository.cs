@@ -12,18 +12,18 @@ namespace LS.DAL
     {
         // The devices' table and columns are named by the service's string decoder
         // (SccmAssetMap).
-        private const string SccmAssetSelect = @"SELECT a.[#544638199] AS SccmAssetId, a.[#544637961] AS SccmSiteId, a.[#544607417] AS AssetId,
-    a.[#544637976] AS ResourceId, a.[#544606302] AS Name, a.[#544637995] AS OperatingSystemNameandVersion,
-    a.[#544638031] AS ResourceDomainORWorkgroup, a.[#544638063] AS FullDomainName, a.[#544638850] AS PcManufacturer,
-    a.[#544638873] AS PcModel, a.[#544638887] AS NumberOfProcessors, a.[#544610760] AS TotalPhysicalMemory,
-    a.[#544638910] AS BiosSerialNumber, a.[#544638935] AS OsCaption, a.[#544612970] AS OsName, a.[#544638951] AS CsdVersion,
-    a.[#544638966] AS OsManufacturer, a.[#544638733] AS OsSerialNumber, a.[#544606144] AS OsVersion, a.[#544638752] AS NormSpeed,
-    a.[#544613112] AS NumberOfCores, a.[#544638768] AS CpuManufacturer, a.[#544638790] AS LastScanDate, a.[#544607891] AS IpAddress
-FROM [#544606364].[#544638178] a";
+        private const string SccmAssetSelect = @"SELECT a.[_544638199] AS SccmAssetId, a.[_544637961] AS SccmSiteId, a.[_544607417] AS AssetId,
+    a.[_544637976] AS ResourceId, a.[_544606302] AS Name, a.[_544637995] AS OperatingSystemNameandVersion,
+    a.[_544638031] AS ResourceDomainORWorkgroup, a.[_544638063] AS FullDomainName, a.[_544638850] AS PcManufacturer,
+    a.[_544638873] AS PcModel, a.[_544638887] AS NumberOfProcessors, a.[_544610760] AS TotalPhysicalMemory,
+    a.[_544638910] AS BiosSerialNumber, a.[_544638935] AS OsCaption, a.[_544612970] AS OsName, a.[_544638951] AS CsdVersion,
+    a.[_544638966] AS OsManufacturer, a.[_544638733] AS OsSerialNumber, a.[_544606144] AS OsVersion, a.[_544638752] AS NormSpeed,
+    a.[_544613112] AS NumberOfCores, a.[_544638768] AS CpuManufacturer, a.[_544638790] AS LastScanDate, a.[_544607891] AS IpAddress
+FROM [_544606364].[_544638178] a";
 
         public DataTable GetSccmAssetByAssetId(int assetId)
         {
-            return DB.ExecuteDataset(SccmAssetSelect + " WHERE a.[#544607417] = @assetId ORDER BY a.[#544638790] DESC", DB.NewDBParameter("@assetId", assetId));
+            return DB.ExecuteDataset(SccmAssetSelect + " WHERE a.[_544607417] = @assetId ORDER BY a.[_544638790] DESC", DB.NewDBParameter("@assetId", assetId));
         }
 
         public DataTable GetNetworkAdaptersBySccmAssetId(int sccmAssetId)
@@ -61,9 +61,9 @@ FROM dbo.SccmSite WHERE Id = @sccmSiteId", DB.NewDBParameter("@sccmSiteId", sccm
         /// </summary>
         public DataTable GetAssetsBySccmSiteId(int sccmSiteId)
         {
-            return DB.ExecuteDataset(@"SELECT a.[#544607417] AS AssetId, a.[#544606302] AS Name, a.[#544637995] AS OperatingSystemNameandVersion,
-    a.[#544638873] AS PcModel
-FROM [#544606364].[#544638178] a WHERE a.[#544637961] = @sccmSiteId ORDER BY a.[#544606302]", DB.NewDBParameter("@sccmSiteId", sccmSiteId));
+            return DB.ExecuteDataset(@"SELECT a.[_544607417] AS AssetId, a.[_544606302] AS Name, a.[_544637995] AS OperatingSystemNameandVersion,
+    a.[_544638873] AS PcModel
+FROM [_544606364].[_544638178] a WHERE a.[_544637961] = @sccmSiteId ORDER BY a.[_544606302]", DB.NewDBParameter("@sccmSiteId", sccmSiteId));
         }
 
         /// <summary>
@@ -74,9 +74,9 @@ FROM [#544606364].[#544638178] a WHERE a.[#544637961] = @sccmSiteId ORDER BY a.[
         {
             DataTable counts = DB.ExecuteDataset(@"SELECT
     (SELECT COUNT(*) FROM tblAssets INNER JOIN tblAssetCustom ON tblAssetCustom.AssetID = tblAssets.AssetID WHERE tblAssetCustom.State = 1) AS LSCount,
-    (SELECT COUNT(*) FROM [#544606364].[#544638178]) AS SCCMCount,
-    (SELECT COUNT(*) FROM [#544606364].[#544638178] WHERE [#544607417] IS NOT NULL) AS BothCount,
-    (SELECT COUNT(*) FROM [#544606364].[#544638178] WHERE [#544607417] IS NULL) AS SCCMOnlyCount");
+    (SELECT COUNT(*) FROM [_544606364].[_544638178]) AS SCCMCount,
+    (SELECT COUNT(*) FROM [_544606364].[_544638178] WHERE [_544607417] IS NOT NULL) AS BothCount,
+    (SELECT COUNT(*) FROM [_544606364].[_544638178] WHERE [_544607417] IS NULL) AS SCCMOnlyCount");
             var result = new Dictionary<string, int>();
             foreach (DataColumn column in counts.Columns)
             {

@@ -69,7 +69,7 @@ ORDER BY g.Name").Rows)
                 List<int> hostIds = hosts.Where(h => h.PoolId == poolId).Select(h => h.HostId).ToList();
                 if (Showstorages || Showvdi)
                 {
-                    List<CitrixStorage> storages = DB.ExecuteDataset("SELECT [#544655812] AS StorageId, [#544607637] AS HostId, [#544606302] AS Name, [#544656729] AS Shared FROM [#544606364].[#544656845] ORDER BY [#544606302]").Rows.Cast<DataRow>()
+                    List<CitrixStorage> storages = DB.ExecuteDataset("SELECT [_544655812] AS StorageId, [_544607637] AS HostId, [_544606302] AS Name, [_544656729] AS Shared FROM [_544606364].[_544656845] ORDER BY [_544606302]").Rows.Cast<DataRow>()
                         .Select(r => new CitrixStorage { StorageId = r.Value<int>("StorageId"), HostId = ToInt(r["HostId"]), Name = r.Value<string>("Name") ?? "", Shared = ToBool(r["Shared"]) })
                         .Where(s => hostIds.Contains(s.HostId)).ToList();
                     if (Showstorages)
@@ -94,7 +94,7 @@ WHERE i.PoolId = @poolId ORDER BY n.name", DB.NewDBParameter("@poolId", poolId))
                 }
                 if (Showtemplates)
                 {
-                    pool.Templates = DB.ExecuteDataset("SELECT [#544656532] AS TemplateId, [#544617617] AS PoolId, [#544606302] AS Name FROM [#544606364].[#544656764] ORDER BY [#544606302]").Rows.Cast<DataRow>()
+                    pool.Templates = DB.ExecuteDataset("SELECT [_544656532] AS TemplateId, [_544617617] AS PoolId, [_544606302] AS Name FROM [_544606364].[_544656764] ORDER BY [_544606302]").Rows.Cast<DataRow>()
                         .Where(r => ToInt(r["PoolId"]) == poolId)
                         .Select(r => new CitrixTemplate { TemplateId = r.Value<int>("TemplateId"), Name = r.Value<string>("Name") ?? "" }).ToList();
                 }

@@ -1,13 +1,19 @@
 -- Tables of the service's database (resource "tables", run by SchemaUpgrader on an empty database).
--- Every table and column here is one the code reads or writes: the EF maps of PrineMex.DL, the
--- [Table] records of PrineMex.Status, the SQL text of the service and the web console, the WMI
--- tables that WmiScanningManager.GetWMI fills and the history tables that CleanupService trims.
--- Names the code hides behind its string decoder are the decoder's markers ("#" + id).
+-- Every table and column here is one the code reads or writes. The tables of PrineMex.DL's EF maps
+-- (join tables of many-to-many links included) are the ones EF6 builds from those maps: names,
+-- columns, types, keys and identity columns. The others come from the SQL text of the service and
+-- the web console (first-commit parts and the web library LS), the [Table] records of
+-- PrineMex.Status, the WMI tables that WmiScanningManager.GetWMI fills and the history tables that
+-- CleanupService trims; their types follow how the code reads and writes them.
+-- Names the code hides behind its string decoder are the decoder's markers ("_" + id: a name that starting with "#" would make a temporary table).
 
-CREATE SCHEMA [#544606364]
+CREATE SCHEMA [_544606364]
 GO
 
 CREATE SCHEMA [98iZj1MyWU5wSk50WU18UU0=]
+GO
+
+CREATE SCHEMA [Analytics]
 GO
 
 CREATE SCHEMA [Asset]
@@ -37,7 +43,13 @@ GO
 CREATE SCHEMA [dataanalysis]
 GO
 
+CREATE SCHEMA [DataHub]
+GO
+
 CREATE SCHEMA [ec2]
+GO
+
+CREATE SCHEMA [extranet]
 GO
 
 CREATE SCHEMA [EZC3]
@@ -64,6 +76,9 @@ GO
 CREATE SCHEMA [passivenetworkscanning]
 GO
 
+CREATE SCHEMA [Plugins]
+GO
+
 CREATE SCHEMA [qtpluginLc_d]
 GO
 
@@ -73,10 +88,13 @@ GO
 CREATE SCHEMA [ralvorix_dash]
 GO
 
+CREATE SCHEMA [Recognition]
+GO
+
 CREATE SCHEMA [Rest]
 GO
 
-CREATE SCHEMA [Scanning]
+CREATE SCHEMA [scanning]
 GO
 
 CREATE SCHEMA [Sccm]
@@ -85,325 +103,336 @@ GO
 CREATE SCHEMA [tecit]
 GO
 
-CREATE TABLE [#544606364].[#544614979] (
-    [#544606867] int IDENTITY(1,1) NOT NULL,
-    [#544614995] nvarchar(max) NULL,
-    [#544615013] nvarchar(max) NULL,
-    [#544605596] nvarchar(max) NULL,
-    [#544605613] nvarchar(max) NULL,
-    [#544615024] nvarchar(max) NULL,
-    [#544615037] nvarchar(max) NULL,
-    [#544615821] nvarchar(max) NULL,
-    [#544615837] nvarchar(max) NULL,
-    [#544615848] nvarchar(max) NULL,
-    [#544615867] nvarchar(max) NULL,
-    [#544615878] nvarchar(max) NULL,
-    [#544606211] nvarchar(max) NULL,
-    [#544615889] nvarchar(max) NULL,
-    [#544615911] nvarchar(max) NOT NULL,
-    [#544615927] nvarchar(max) NULL,
-    [#544615691] nvarchar(max) NOT NULL,
-    [#544615707] nvarchar(max) NULL,
-    [#544614969] nvarchar(max) NULL,
-    [#544615727] nvarchar(max) NULL,
-    [#544615743] nvarchar(max) NULL,
-    [#544615756] nvarchar(max) NULL,
-    [#544615772] nvarchar(max) NULL,
-    [#544615792] nvarchar(max) NULL,
-    [#544608649] nvarchar(max) NULL,
-    [#544615556] nvarchar(max) NULL,
-    [#544615575] nvarchar(max) NULL,
-    [#544615590] nvarchar(max) NULL,
-    [#544615606] nvarchar(max) NULL,
-    [#544615632] nvarchar(max) NULL,
-    [#544615647] nvarchar(max) NULL,
-    [#544615658] nvarchar(max) NULL,
-    [#544615679] nvarchar(max) NULL,
-    [#544615439] nvarchar(max) NULL,
-    [#544615458] nvarchar(max) NULL,
-    [#544615478] nvarchar(max) NULL,
-    [#544615502] nvarchar(max) NOT NULL,
-    [#544615521] nvarchar(max) NOT NULL,
-    [#544607060] nvarchar(max) NOT NULL,
-    [#544615537] nvarchar(max) NULL,
-    [#544616324] nvarchar(max) NULL,
-    [#544605520] nvarchar(max) NULL,
-    [#544616342] nvarchar(max) NULL,
-    [#544616365] nvarchar(max) NULL,
-    [#544616383] nvarchar(max) NULL,
-    [#544616400] nvarchar(max) NULL,
-    [#544616427] nvarchar(max) NULL,
-    [#544616442] nvarchar(max) NOT NULL,
-    [#544610391] nvarchar(max) NULL,
-    PRIMARY KEY ([#544606867])
+CREATE SCHEMA [web]
+GO
+
+CREATE TABLE [_544606364].[_544614979] (
+    [_544606867] int IDENTITY(1,1) NOT NULL,
+    [_544614995] nvarchar(150) NULL,
+    [_544615013] nvarchar(150) NULL,
+    [_544605596] nvarchar(150) NULL,
+    [_544605613] nvarchar(150) NULL,
+    [_544615024] nvarchar(512) NULL,
+    [_544615037] varchar(100) NULL,
+    [_544615821] decimal(18,0) NULL,
+    [_544615837] decimal(18,0) NULL,
+    [_544615848] nvarchar(150) NULL,
+    [_544615867] varchar(20) NULL,
+    [_544615878] decimal(18,0) NULL,
+    [_544606211] nvarchar(500) NULL,
+    [_544615889] bit NULL,
+    [_544615911] int NOT NULL,
+    [_544615927] bit NULL,
+    [_544615691] nvarchar(200) NOT NULL,
+    [_544615707] bit NULL,
+    [_544614969] varchar(20) NULL,
+    [_544615727] datetime NULL,
+    [_544615743] datetime NULL,
+    [_544615756] datetime NULL,
+    [_544615772] datetime NULL,
+    [_544615792] datetime NULL,
+    [_544608649] datetime NULL,
+    [_544615556] datetime NULL,
+    [_544615575] datetime NULL,
+    [_544615590] datetime NULL,
+    [_544615606] datetime NULL,
+    [_544615632] decimal(18,0) NULL,
+    [_544615647] decimal(18,0) NULL,
+    [_544615658] decimal(18,0) NULL,
+    [_544615679] nvarchar(255) NULL,
+    [_544615439] nvarchar(50) NULL,
+    [_544615458] nvarchar(50) NULL,
+    [_544615478] datetime NULL,
+    [_544615502] int NOT NULL,
+    [_544615521] bit NOT NULL,
+    [_544607060] datetime NOT NULL DEFAULT GETDATE(),
+    [_544615537] datetime NULL,
+    [_544616324] nvarchar(20) NULL,
+    [_544605520] nvarchar(20) NULL,
+    [_544616342] nvarchar(50) NULL,
+    [_544616365] datetime NULL,
+    [_544616383] datetime NULL,
+    [_544616400] datetime NULL,
+    [_544616427] int NULL,
+    [_544616442] int NOT NULL,
+    [_544610391] nvarchar(128) NULL,
+    PRIMARY KEY ([_544606867])
 )
 GO
 
-CREATE TABLE [#544606364].[#544615171] (
-    [#544615195] int IDENTITY(1,1) NOT NULL,
-    [#544615217] nvarchar(200) NOT NULL,
-    [#544614459] nvarchar(60) NOT NULL,
-    [#544609644] nvarchar(150) NULL,
-    [#544614585] nvarchar(max) NULL,
-    [#544610391] nvarchar(128) NULL,
-    PRIMARY KEY ([#544615195])
+CREATE TABLE [_544606364].[_544615171] (
+    [_544615195] int IDENTITY(1,1) NOT NULL,
+    [_544615217] nvarchar(200) NOT NULL,
+    [_544614459] nvarchar(60) NOT NULL,
+    [_544609644] nvarchar(150) NULL,
+    [_544614585] int NULL,
+    [_544610391] nvarchar(128) NULL,
+    PRIMARY KEY ([_544615195])
 )
 GO
 
-CREATE TABLE [#544606364].[#544615232] (
-    [#544615261] nvarchar(max) NOT NULL,
-    [#544615275] nvarchar(max) NOT NULL,
-    [#544615288] nvarchar(2000) NULL,
-    [#544615053] nvarchar(200) NOT NULL,
-    [FilterId] nvarchar(450) NOT NULL,
+CREATE TABLE [_544606364].[_544615232] (
+    [FilterId] int IDENTITY(1,1) NOT NULL,
+    [_544615261] int NOT NULL,
+    [_544615275] int NOT NULL,
+    [_544615288] nvarchar(2000) NULL,
+    [_544615053] nvarchar(200) NOT NULL,
+    [AssetGroupId] int NOT NULL,
     PRIMARY KEY ([FilterId])
 )
 GO
 
-CREATE TABLE [#544606364].[#544615296] (
-    [#544615316] int IDENTITY(1,1) NOT NULL,
-    [#544615341] nvarchar(150) NOT NULL,
-    [#544609644] nvarchar(150) NULL,
-    [#544614459] nvarchar(60) NULL,
-    [#544614585] nvarchar(max) NULL,
-    [#544610391] nvarchar(128) NULL,
-    PRIMARY KEY ([#544615316])
+CREATE TABLE [_544606364].[_544615296] (
+    [_544615316] int IDENTITY(1,1) NOT NULL,
+    [_544615341] nvarchar(150) NOT NULL,
+    [_544609644] nvarchar(150) NULL,
+    [_544614459] nvarchar(60) NULL,
+    [_544614585] int NULL,
+    [_544610391] nvarchar(128) NULL,
+    PRIMARY KEY ([_544615316])
 )
 GO
 
-CREATE TABLE [#544606364].[#544615357] (
-    [#544615379] int IDENTITY(1,1) NOT NULL,
-    [#544615392] nvarchar(100) NOT NULL,
-    [#544615411] nvarchar(max) NULL,
-    [#544609644] nvarchar(150) NULL,
-    [#544610391] nvarchar(128) NULL,
-    PRIMARY KEY ([#544615379])
+CREATE TABLE [_544606364].[_544615357] (
+    [_544615379] int IDENTITY(1,1) NOT NULL,
+    [_544615392] nvarchar(100) NOT NULL,
+    [_544615411] int NULL,
+    [_544609644] nvarchar(150) NULL,
+    [_544610391] nvarchar(128) NULL,
+    PRIMARY KEY ([_544615379])
 )
 GO
 
-CREATE TABLE [#544606364].[#544619021] (
-    [#544612679] nvarchar(450) NOT NULL,
-    [#544613876] nvarchar(max) NOT NULL,
-    [#544606302] nvarchar(255) NULL,
-    [#544606881] nvarchar(255) NULL,
-    [#544619059] nvarchar(255) NULL,
-    PRIMARY KEY ([#544612679])
+CREATE TABLE [_544606364].[_544619021] (
+    [_544612679] int IDENTITY(1,1) NOT NULL,
+    [_544613876] int NOT NULL,
+    [_544606302] nvarchar(255) NULL,
+    [_544606881] nvarchar(255) NULL,
+    [_544619059] nvarchar(255) NULL,
+    PRIMARY KEY ([_544612679])
 )
 GO
 
-CREATE TABLE [#544606364].[#544619082] (
-    [#544612679] int IDENTITY(1,1) NOT NULL,
-    [#544607417] nvarchar(max) NOT NULL,
-    [#544613347] nvarchar(max) NOT NULL,
-    [#544613372] nvarchar(500) NOT NULL,
-    [#544606302] nvarchar(255) NOT NULL,
-    [#544606918] nvarchar(50) NULL,
-    [#544613799] nvarchar(100) NULL,
-    [#544613130] nvarchar(2000) NULL,
-    [#544613143] nvarchar(50) NULL,
-    [#544619131] nvarchar(50) NULL,
-    [#544612959] nvarchar(50) NULL,
-    [#544619922] nvarchar(50) NULL,
-    [#544613167] nvarchar(100) NULL,
-    [#544613412] nvarchar(100) NULL,
-    [#544612985] nvarchar(100) NULL,
-    [#544613772] nvarchar(100) NULL,
-    [#544613816] nvarchar(25) NULL,
-    [#544619943] nvarchar(max) NOT NULL,
-    [#544613228] nvarchar(max) NOT NULL,
-    [#544619956] nvarchar(max) NOT NULL,
-    [#544613001] nvarchar(max) NOT NULL,
-    [#544614075] nvarchar(max) NOT NULL,
-    [#544613199] nvarchar(max) NOT NULL,
-    [#544614110] nvarchar(max) NOT NULL,
-    [#544619985] nvarchar(max) NOT NULL,
-    PRIMARY KEY ([#544612679])
+CREATE TABLE [_544606364].[_544619082] (
+    [_544612679] int IDENTITY(1,1) NOT NULL,
+    [_544607417] int NOT NULL,
+    [_544613347] int NOT NULL,
+    [_544613372] nvarchar(500) NOT NULL,
+    [_544606302] nvarchar(255) NOT NULL,
+    [_544606918] nvarchar(50) NULL,
+    [_544619121] nvarchar(100) NULL,
+    [_544613130] nvarchar(2000) NULL,
+    [_544613143] nvarchar(50) NULL,
+    [_544619131] nvarchar(50) NULL,
+    [_544612959] nvarchar(50) NULL,
+    [_544619922] nvarchar(50) NULL,
+    [_544613167] nvarchar(100) NULL,
+    [_544613412] nvarchar(100) NULL,
+    [_544619943] int NOT NULL,
+    [_544613228] bit NOT NULL,
+    [_544619956] bit NOT NULL,
+    [_544613001] bit NOT NULL,
+    [_544614075] bit NOT NULL,
+    [_544613199] bit NOT NULL,
+    [_544614110] bit NOT NULL,
+    [_544619985] bit NOT NULL,
+    [_544612985] nvarchar(100) NULL,
+    [_544613772] nvarchar(100) NULL,
+    [_544613799] nvarchar(100) NULL,
+    [_544613816] nvarchar(25) NULL,
+    PRIMARY KEY ([_544612679])
 )
 GO
 
-CREATE TABLE [#544606364].[#544619159] (
-    [#544612679] int IDENTITY(1,1) NOT NULL,
-    [#544613372] nvarchar(500) NOT NULL,
-    [#544619195] nvarchar(max) NOT NULL,
-    [#544606302] nvarchar(255) NOT NULL,
-    [#544613143] nvarchar(50) NULL,
-    [#544608207] nvarchar(20) NULL,
-    [#544613484] nvarchar(5) NULL,
-    [#544614282] nvarchar(10) NULL,
-    [#544614314] nvarchar(max) NOT NULL,
-    [#544614330] nvarchar(20) NULL,
-    [#544614352] nvarchar(5) NULL,
-    [#544614383] nvarchar(10) NULL,
-    [#544614156] nvarchar(100) NULL,
-    [#544614169] nvarchar(100) NULL,
-    [#544614187] nvarchar(100) NULL,
-    [#544614209] nvarchar(max) NOT NULL,
-    [#544614234] nvarchar(max) NOT NULL,
-    PRIMARY KEY ([#544612679])
+CREATE TABLE [_544606364].[_544619159] (
+    [_544612679] int IDENTITY(1,1) NOT NULL,
+    [_544613372] nvarchar(500) NOT NULL,
+    [_544619195] int NOT NULL,
+    [_544606302] nvarchar(255) NOT NULL,
+    [_544613143] nvarchar(50) NULL,
+    [_544608207] nvarchar(20) NULL,
+    [_544613484] nvarchar(5) NULL,
+    [_544614282] nvarchar(10) NULL,
+    [_544614314] bit NOT NULL,
+    [_544614330] nvarchar(20) NULL,
+    [_544614352] nvarchar(5) NULL,
+    [_544614383] nvarchar(10) NULL,
+    [_544614156] nvarchar(100) NULL,
+    [_544614169] nvarchar(100) NULL,
+    [_544614187] nvarchar(100) NULL,
+    [_544614209] int NOT NULL,
+    [_544614234] bit NOT NULL,
+    PRIMARY KEY ([_544612679])
 )
 GO
 
-CREATE TABLE [#544606364].[#544619215] (
-    [#544612679] nvarchar(max) NOT NULL,
-    [#544619234] nvarchar(max) NOT NULL,
-    [ int>>)(t => t.Id)] nvarchar(450) NOT NULL,
-    PRIMARY KEY ([ int>>)(t => t.Id)])
+CREATE TABLE [_544606364].[_544619215] (
+    [_544612679] int IDENTITY(1,1) NOT NULL,
+    [_544619234] int NOT NULL,
+    [_544614041] int NULL,
+    [_544613372] nvarchar(500) NOT NULL,
+    [_544606302] nvarchar(255) NOT NULL,
+    [_544606918] nvarchar(50) NULL,
+    [_544613143] nvarchar(50) NULL,
+    [_544619257] nvarchar(25) NOT NULL,
+    PRIMARY KEY ([_544612679])
 )
 GO
 
-CREATE TABLE [#544606364].[#544619880] (
-    [#544612679] int IDENTITY(1,1) NOT NULL,
-    [#544619808] nvarchar(max) NOT NULL,
-    [#544606302] nvarchar(255) NOT NULL,
-    [#544606881] nvarchar(255) NOT NULL,
-    [#544619059] nvarchar(255) NOT NULL,
-    [#544619670] nvarchar(max) NOT NULL,
-    [#544619711] nvarchar(100) NULL,
-    [#544613143] nvarchar(50) NULL,
-    PRIMARY KEY ([#544612679])
+CREATE TABLE [_544606364].[_544619880] (
+    [_544612679] int IDENTITY(1,1) NOT NULL,
+    [_544619808] int NOT NULL,
+    [_544606302] nvarchar(255) NOT NULL,
+    [_544606881] nvarchar(255) NOT NULL,
+    [_544619059] nvarchar(255) NOT NULL,
+    [_544619670] bit NOT NULL,
+    [_544619711] nvarchar(100) NULL,
+    [_544613143] nvarchar(50) NULL,
+    PRIMARY KEY ([_544612679])
 )
 GO
 
-CREATE TABLE [#544606364].[#544620021] (
-    [#544612679] int IDENTITY(1,1) NOT NULL,
-    [#544619808] nvarchar(max) NOT NULL,
-    [#544613666] nvarchar(50) NOT NULL,
-    [#544606302] nvarchar(100) NULL,
-    [#544619844] nvarchar(50) NULL,
-    [#544619865] nvarchar(max) NULL,
-    [#544613683] nvarchar(max) NULL,
-    [#544613704] nvarchar(100) NULL,
-    [#544613721] nvarchar(max) NOT NULL,
-    [#544613527] nvarchar(20) NOT NULL,
-    PRIMARY KEY ([#544612679])
+CREATE TABLE [_544606364].[_544620021] (
+    [_544612679] int IDENTITY(1,1) NOT NULL,
+    [_544619808] int NOT NULL,
+    [_544613666] nvarchar(50) NOT NULL,
+    [_544606302] nvarchar(100) NULL,
+    [_544619844] nvarchar(50) NULL,
+    [_544619865] int NULL,
+    [_544613683] int NULL,
+    [_544613704] nvarchar(100) NULL,
+    [_544613721] bit NOT NULL,
+    [_544613527] nvarchar(20) NOT NULL,
+    PRIMARY KEY ([_544612679])
 )
 GO
 
-CREATE TABLE [#544606364].[#544638118] (
-    [#544638143] int IDENTITY(1,1) NOT NULL,
-    [#544610357] int NOT NULL,
-    [#544638162] nvarchar(50) NOT NULL,
-    [#544606211] nvarchar(1000) NULL,
-    [#544610327] nvarchar(max) NOT NULL,
-    [#544616933] nvarchar(max) NULL,
-    [#544610551] nvarchar(max) NOT NULL,
-    [#544610341] nvarchar(250) NULL,
-    [#544610391] nvarchar(128) NULL,
-    PRIMARY KEY ([#544638143])
+CREATE TABLE [_544606364].[_544638118] (
+    [_544638143] int IDENTITY(1,1) NOT NULL,
+    [_544638162] nvarchar(50) NOT NULL,
+    [_544610357] nvarchar(60) NOT NULL,
+    [_544610551] bit NOT NULL,
+    [_544610327] bit NOT NULL,
+    [_544616933] datetime NULL,
+    [_544606211] nvarchar(1000) NULL,
+    [_544610341] nvarchar(250) NULL,
+    [_544610391] nvarchar(128) NULL,
+    [LastUpdate] datetime NULL,
+    PRIMARY KEY ([_544638143])
 )
 GO
 
-CREATE TABLE [#544606364].[#544638178] (
-    [#544638199] int IDENTITY(1,1) NOT NULL,
-    [#544637961] int NOT NULL,
-    [#544607417] nvarchar(max) NULL,
-    [#544637976] nvarchar(max) NOT NULL,
-    [#544606302] nvarchar(25) NOT NULL,
-    [#544637995] nvarchar(100) NULL,
-    [#544638031] nvarchar(100) NULL,
-    [#544638063] nvarchar(100) NULL,
-    [#544638850] nvarchar(100) NULL,
-    [#544638873] nvarchar(100) NULL,
-    [#544638887] nvarchar(max) NULL,
-    [#544610760] nvarchar(max) NULL,
-    [#544638910] nvarchar(100) NULL,
-    [#544638935] nvarchar(100) NULL,
-    [#544612970] nvarchar(100) NULL,
-    [#544638951] nvarchar(100) NULL,
-    [#544638966] nvarchar(100) NULL,
-    [#544638733] nvarchar(100) NULL,
-    [#544606144] nvarchar(100) NULL,
-    [#544638752] nvarchar(max) NULL,
-    [#544613112] nvarchar(max) NULL,
-    [#544638768] nvarchar(100) NULL,
-    [#544638790] nvarchar(max) NOT NULL,
-    [#544607891] nvarchar(100) NULL,
-    [#544638811] nvarchar(max) NULL,
-    [#544614443] nvarchar(max) NOT NULL,
-    [#544638827] nvarchar(max) NOT NULL,
-    [#544638843] nvarchar(max) NULL,
-    [#544638607] nvarchar(100) NULL,
-    [#544606446] nvarchar(max) NULL,
-    [#544638627] nvarchar(100) NULL,
-    PRIMARY KEY ([#544638199])
+CREATE TABLE [_544606364].[_544638178] (
+    [_544638199] int IDENTITY(1,1) NOT NULL,
+    [_544637961] int NOT NULL,
+    [_544607417] int NULL,
+    [_544637976] bigint NOT NULL,
+    [_544606302] nvarchar(25) NOT NULL,
+    [_544637995] nvarchar(100) NULL,
+    [_544638031] nvarchar(100) NULL,
+    [_544638063] nvarchar(100) NULL,
+    [_544638850] nvarchar(100) NULL,
+    [_544638873] nvarchar(100) NULL,
+    [_544638887] int NULL,
+    [_544610760] bigint NULL,
+    [_544638910] nvarchar(100) NULL,
+    [_544638935] nvarchar(100) NULL,
+    [_544612970] nvarchar(100) NULL,
+    [_544638951] nvarchar(100) NULL,
+    [_544638966] nvarchar(100) NULL,
+    [_544638733] nvarchar(100) NULL,
+    [_544606144] nvarchar(100) NULL,
+    [_544638752] int NULL,
+    [_544613112] int NULL,
+    [_544638768] nvarchar(100) NULL,
+    [_544638790] datetime NOT NULL,
+    [_544607891] nvarchar(100) NULL,
+    [_544638811] decimal(18,0) NULL,
+    [_544614443] int NOT NULL,
+    [_544638827] bit NOT NULL,
+    [_544638843] int NULL,
+    [_544638607] nvarchar(100) NULL,
+    [_544606446] datetime NULL,
+    [_544638627] nvarchar(100) NULL,
+    PRIMARY KEY ([_544638199])
 )
 GO
 
-CREATE TABLE [#544606364].[#544638994] (
-    [#544612679] int IDENTITY(1,1) NOT NULL,
-    [#544639035] nvarchar(max) NOT NULL,
-    [#544639067] nvarchar(max) NOT NULL,
-    [#544605140] nvarchar(max) NOT NULL,
-    [#544639078] int NULL,
-    PRIMARY KEY ([#544612679])
+CREATE TABLE [_544606364].[_544638994] (
+    [_544612679] int IDENTITY(1,1) NOT NULL,
+    [_544639035] int NOT NULL,
+    [_544639067] bigint NOT NULL,
+    [_544605140] real NOT NULL,
+    [_544639078] int NULL,
+    PRIMARY KEY ([_544612679])
 )
 GO
 
-CREATE TABLE [#544606364].[#544639203] (
-    [#544612679] int IDENTITY(1,1) NOT NULL,
-    [#544606302] nvarchar(max) NOT NULL,
-    PRIMARY KEY ([#544612679])
+CREATE TABLE [_544606364].[_544639203] (
+    [_544612679] int IDENTITY(1,1) NOT NULL,
+    [_544606302] nvarchar(250) NOT NULL,
+    PRIMARY KEY ([_544612679])
 )
 GO
 
-CREATE TABLE [#544606364].[#544639894] (
-    [#544639916] int IDENTITY(1,1) NOT NULL,
-    [#544606302] nvarchar(max) NULL,
-    [#544607051] nvarchar(max) NULL,
-    PRIMARY KEY ([#544639916])
+CREATE TABLE [_544606364].[_544639894] (
+    [_544639916] int IDENTITY(1,1) NOT NULL,
+    [_544606302] nvarchar(300) NULL,
+    [_544607051] nvarchar(300) NULL,
+    PRIMARY KEY ([_544639916])
 )
 GO
 
-CREATE TABLE [#544606364].[#544639937] (
-    [#544639965] int IDENTITY(1,1) NOT NULL,
-    [#544606302] nvarchar(max) NOT NULL,
-    [#544607051] nvarchar(max) NULL,
-    PRIMARY KEY ([#544639965])
+CREATE TABLE [_544606364].[_544639937] (
+    [_544639965] int IDENTITY(1,1) NOT NULL,
+    [_544606302] nvarchar(150) NOT NULL,
+    [_544607051] nvarchar(50) NULL,
+    PRIMARY KEY ([_544639965])
 )
 GO
 
-CREATE TABLE [#544606364].[#544639980] (
-    [#544639760] int IDENTITY(1,1) NOT NULL,
-    [#544639797] nvarchar(max) NOT NULL,
-    [#544606302] nvarchar(max) NOT NULL,
-    [#544606881] nvarchar(max) NULL,
-    PRIMARY KEY ([#544639760])
+CREATE TABLE [_544606364].[_544639980] (
+    [_544639760] int IDENTITY(1,1) NOT NULL,
+    [_544639797] int NOT NULL,
+    [_544606302] nvarchar(150) NOT NULL,
+    [_544606881] nvarchar(150) NULL,
+    PRIMARY KEY ([_544639760])
 )
 GO
 
-CREATE TABLE [#544606364].[#544656551] (
-    [#544656573] int IDENTITY(1,1) NOT NULL,
-    [#544617617] nvarchar(max) NOT NULL,
-    [#544606302] nvarchar(150) NOT NULL,
-    [#544656584] nvarchar(150) NOT NULL,
-    PRIMARY KEY ([#544656573])
+CREATE TABLE [_544606364].[_544656551] (
+    [_544656573] int IDENTITY(1,1) NOT NULL,
+    [_544617617] int NOT NULL,
+    [_544606302] nvarchar(150) NOT NULL,
+    [_544656584] nvarchar(150) NOT NULL,
+    PRIMARY KEY ([_544656573])
 )
 GO
 
-CREATE TABLE [#544606364].[#544656764] (
-    [#544656532] int IDENTITY(1,1) NOT NULL,
-    [#544617617] nvarchar(max) NULL,
-    [#544606302] nvarchar(150) NOT NULL,
-    PRIMARY KEY ([#544656532])
+CREATE TABLE [_544606364].[_544656764] (
+    [_544656532] int IDENTITY(1,1) NOT NULL,
+    [_544617617] int NOT NULL,
+    [_544606302] nvarchar(150) NOT NULL,
+    PRIMARY KEY ([_544656532])
 )
 GO
 
-CREATE TABLE [#544606364].[#544656845] (
-    [#544655812] int IDENTITY(1,1) NOT NULL,
-    [#544607637] nvarchar(max) NOT NULL,
-    [#544606302] nvarchar(150) NOT NULL,
-    [#544606211] nvarchar(150) NULL,
-    [#544656866] nvarchar(max) NULL,
-    [#544656887] nvarchar(max) NULL,
-    [#544606881] nvarchar(15) NULL,
-    [#544656657] nvarchar(15) NULL,
-    [#544656675] nvarchar(max) NULL,
-    [#544656691] nvarchar(max) NULL,
-    [#544656710] nvarchar(max) NULL,
-    [#544656729] nvarchar(max) NULL,
-    [#544613130] nvarchar(300) NULL,
-    [#544656740] nvarchar(max) NULL,
-    PRIMARY KEY ([#544655812])
+CREATE TABLE [_544606364].[_544656845] (
+    [_544655812] int IDENTITY(1,1) NOT NULL,
+    [_544607637] int NOT NULL,
+    [_544606302] nvarchar(150) NOT NULL,
+    [_544606211] nvarchar(150) NULL,
+    [_544656866] bigint NULL,
+    [_544656887] bigint NULL,
+    [_544606881] nvarchar(15) NULL,
+    [_544656657] nvarchar(15) NULL,
+    [_544656675] bit NULL,
+    [_544656691] bit NULL,
+    [_544656710] bit NULL,
+    [_544656729] bit NULL,
+    [_544613130] nvarchar(300) NULL,
+    [_544656740] bigint NULL,
+    PRIMARY KEY ([_544655812])
 )
 GO
 
@@ -416,13 +445,36 @@ CREATE TABLE [98iZj1MyWU5wSk50WU18UU0=].[AssetComments] (
 )
 GO
 
+CREATE TABLE [Analytics].[AMQDefinitions] (
+    [id] uniqueidentifier NOT NULL,
+    [description] nvarchar(1000) NULL,
+    [prerequisitesql] nvarchar(4000) NULL,
+    [sql] nvarchar(4000) NOT NULL,
+    [title] nvarchar(255) NULL,
+    [lastupdatedate] datetime NOT NULL,
+    [data] nvarchar(max) NULL,
+    PRIMARY KEY ([id])
+)
+GO
+
+CREATE TABLE [Analytics].[PrivacyConfigurations] (
+    [id] int IDENTITY(1,1) NOT NULL,
+    [servername] nvarchar(60) NULL,
+    [allowmetrics] bit NOT NULL,
+    [webserver] int NOT NULL,
+    [lasterror] nvarchar(4000) NULL,
+    [lastsentdate] datetime NULL,
+    PRIMARY KEY ([id])
+)
+GO
+
 CREATE TABLE [Asset].[SoftwareUni] (
     [SoftID] int IDENTITY(1,1) NOT NULL,
     [SoftwareName] nvarchar(300) NULL,
     [SoftwarePublisher] nvarchar(100) NULL,
     [Approved] int NOT NULL,
     [OSType] int NOT NULL,
-    [Added] datetime2 NOT NULL,
+    [Added] datetime2 NOT NULL DEFAULT GETDATE(),
     PRIMARY KEY ([SoftID])
 )
 GO
@@ -492,7 +544,7 @@ CREATE TABLE [assets].[windowscluster_node] (
     [windowscluster_nodeid] int IDENTITY(1,1) NOT NULL,
     [windowsclusterid] int NOT NULL,
     [assetid] int NOT NULL,
-    [lastchanged] datetime NOT NULL,
+    [lastchanged] datetime NOT NULL DEFAULT GETDATE(),
     [assetname] nvarchar(200) NULL,
     PRIMARY KEY ([windowscluster_nodeid])
 )
@@ -529,7 +581,7 @@ GO
 CREATE TABLE [aws].[EC2Instance] (
     [Id] int IDENTITY(1,1) NOT NULL,
     [AwsContainerId] int NOT NULL,
-    [AwsSubnetId] int NULL,
+    [AwsSubnetId] int NOT NULL,
     [AmiId] int NULL,
     [HostId] int NULL,
     [AssetId] int NOT NULL,
@@ -568,7 +620,127 @@ CREATE TABLE [aws].[EC2Instance] (
     [StateReason] nvarchar(500) NULL,
     [EnaSupport] bit NULL,
     [LaunchTime] datetime NULL,
-    [LastChanged] datetime NOT NULL,
+    [LastChanged] datetime NOT NULL DEFAULT GETDATE(),
+    [Ami_Id] numeric(18,2) NULL,
+    PRIMARY KEY ([Id])
+)
+GO
+
+CREATE TABLE [Azure].[AzureVirtualMachine] (
+    [Id] int IDENTITY(1,1) NOT NULL,
+    [AzureId] nvarchar(500) NOT NULL,
+    [ResourceGroupId] int NOT NULL,
+    [Name] nvarchar(255) NOT NULL,
+    [Region] nvarchar(50) NULL,
+    [Tags] nvarchar(2000) NULL,
+    [ProvisioningState] nvarchar(50) NULL,
+    [Plan] nvarchar(max) NULL,
+    [VmId] nvarchar(max) NULL,
+    [VmSize] nvarchar(max) NULL,
+    [LicenseType] nvarchar(50) NULL,
+    [AvailabilityZone] nvarchar(max) NULL,
+    [VirtualMachineAgentVersion] nvarchar(max) NULL,
+    [OsType] nvarchar(20) NULL,
+    [StorageAccountType] nvarchar(max) NULL,
+    [CreationSourceType] nvarchar(max) NULL,
+    [Made] nvarchar(max) NULL,
+    [Model] nvarchar(max) NULL,
+    [Version1] nvarchar(max) NULL,
+    [Sku1] nvarchar(max) NULL,
+    [TimeCreated] datetime NULL,
+    [ComputerName] nvarchar(max) NULL,
+    [OsSerialNumber] bigint NULL,
+    [PowerState] nvarchar(50) NULL,
+    [DiskControllerType] nvarchar(max) NULL,
+    [EncryptionAtHost] bit NULL,
+    [OsBoxState] nvarchar(max) NULL,
+    [DisplayName] nvarchar(max) NULL,
+    [VmPrivateIpAddress] nvarchar(max) NULL,
+    [VmPublicIpAddress] nvarchar(max) NULL,
+    [AzureVirtualMachineTypeId] int NULL,
+    [AzureOperatingSystemId] int NOT NULL,
+    [AzureCloudConnectorId] int NOT NULL,
+    [LastDiscoveryDateTime] datetime NULL,
+    [Deleted] bit NULL,
+    [Used] bit NULL,
+    [AssetId] int NOT NULL,
+    [BootDiagnosticsStorageUri] nvarchar(255) NULL,
+    [IsBootDiagnosticsEnabled] bit NOT NULL,
+    [IsManagedDiskEnabled] bit NOT NULL,
+    [IsManagedServiceIdentityEnabled] bit NOT NULL,
+    [Size] nvarchar(50) NULL,
+    [MaxDataDiskCount] int NOT NULL,
+    [MemoryInMb] int NOT NULL,
+    [NumberOfCores] int NOT NULL,
+    [OsDiskSizeInMb] int NOT NULL,
+    [ResourceDiskSizeInMb] int NOT NULL,
+    [ManagedServiceIdentityType] nvarchar(50) NULL,
+    [OsName] nvarchar(50) NULL,
+    [OsVersion] nvarchar(50) NULL,
+    [Zones] nvarchar(max) NULL,
+    [Offer] nvarchar(100) NULL,
+    [Publisher] nvarchar(100) NULL,
+    [Sku] nvarchar(100) NULL,
+    [Version] nvarchar(25) NULL,
+    PRIMARY KEY ([Id])
+)
+GO
+
+CREATE TABLE [Azure].[AzureVmssInstance] (
+    [Id] int IDENTITY(1,1) NOT NULL,
+    [VirtualMachineScaleSetId] int NOT NULL,
+    [Name] nvarchar(100) NULL,
+    [Region] nvarchar(50) NULL,
+    [Tags] nvarchar(2000) NULL,
+    [ProvisioningState] nvarchar(50) NULL,
+    [InstanceId] nvarchar(100) NULL,
+    [IsLatestScaleSetUpdateApplied] bit NOT NULL,
+    [IsBootDiagnosticsEnabled] bit NOT NULL,
+    [IsManagedDiskEnabled] bit NOT NULL,
+    [PowerState] nvarchar(25) NULL,
+    [Size] nvarchar(50) NULL,
+    PRIMARY KEY ([Id])
+)
+GO
+
+CREATE TABLE [Azure].[NetworkInterfaceIpConfigurations] (
+    [NetworkInterfaceIpConfigurationId] int IDENTITY(1,1) NOT NULL,
+    [AzureId] nvarchar(500) NOT NULL,
+    [NetworkInterfaceId] int NOT NULL,
+    [Name] nvarchar(255) NOT NULL,
+    [ProvisioningState] nvarchar(50) NULL,
+    [PrivateIpAddress] nvarchar(20) NULL,
+    [PrivateIpAddressVersion] nvarchar(5) NULL,
+    [PrivateIpAllocationMethod] nvarchar(10) NULL,
+    [IsPrimary] bit NOT NULL,
+    [PublicIpAddress] nvarchar(20) NULL,
+    [PublicIpAddressVersion] nvarchar(5) NULL,
+    [PublicIpAllocationMethod] nvarchar(10) NULL,
+    [Fqdn] nvarchar(100) NULL,
+    [ReverseFqdn] nvarchar(100) NULL,
+    [LeafDomainLabel] nvarchar(100) NULL,
+    [IdleTimeoutInMinutes] int NOT NULL,
+    [HasAssignedLoadBalancer] bit NOT NULL,
+    PRIMARY KEY ([NetworkInterfaceIpConfigurationId])
+)
+GO
+
+CREATE TABLE [Azure].[SecurityRule] (
+    [Id] int IDENTITY(1,1) NOT NULL,
+    [NetworkSecurityGroupId] int NOT NULL,
+    [AzureId] nvarchar(500) NOT NULL,
+    [Name] nvarchar(255) NOT NULL,
+    [RuleType] nvarchar(20) NOT NULL,
+    [ProvisioningState] nvarchar(50) NULL,
+    [Access] nvarchar(50) NULL,
+    [Priority] int NOT NULL,
+    [Description] nvarchar(255) NULL,
+    [Direction] nvarchar(50) NULL,
+    [Protocol] nvarchar(20) NULL,
+    [DestinationPortRange] nvarchar(255) NULL,
+    [SourcePortRange] nvarchar(255) NULL,
+    [DestinationAddressPrefix] nvarchar(100) NULL,
+    [SourceAddressPrefix] nvarchar(100) NULL,
     PRIMARY KEY ([Id])
 )
 GO
@@ -600,7 +772,7 @@ CREATE TABLE [ChromeOs].[ChromeOsActiveTimeRange] (
     [ChromeOsId] int NOT NULL,
     [ActiveTime] int NULL,
     [Date] datetime NULL,
-    [LastChanged] datetime NOT NULL,
+    [LastChanged] datetime NOT NULL DEFAULT GETDATE(),
     PRIMARY KEY ([ChromeOsActiveTimeRangeId])
 )
 GO
@@ -655,9 +827,121 @@ CREATE TABLE [dataanalysis].[DeploymentLog] (
 )
 GO
 
+CREATE TABLE [DataHub].[tblWindowsCluster] (
+    [WindowsClusterId] int IDENTITY(1,1) NOT NULL,
+    [Name] nvarchar(255) NOT NULL,
+    [Fqdn] nvarchar(255) NOT NULL,
+    [IpAddress] nvarchar(255) NULL,
+    PRIMARY KEY ([WindowsClusterId])
+)
+GO
+
+CREATE TABLE [DataHub].[tblWindowsClusterLog] (
+    [WindowsClusterLogId] int IDENTITY(1,1) NOT NULL,
+    [Action] int NULL,
+    [EventTimeCreated] datetime NOT NULL,
+    [EventId] int NOT NULL,
+    [EventLevelId] int NOT NULL,
+    [LastChanged] datetime NOT NULL DEFAULT GETDATE(),
+    [WindowsClusterId] int NOT NULL,
+    [EventMessageId] int NOT NULL,
+    [WindowsClusterNodeScannedId] int NULL,
+    [WindowsClusterNodeSourceId] int NULL,
+    [WindowsClusterNodeDestinationId] int NULL,
+    [HyperVGuestId] int NULL,
+    PRIMARY KEY ([WindowsClusterLogId])
+)
+GO
+
+CREATE TABLE [dbo].[_961413.dLkphldPcDerru] (
+    [_963374.dLkphlHX] int IDENTITY(1,1) NOT NULL,
+    [_963483.dRRphpCldXB] int NOT NULL,
+    [_963486.dTopNY] int NOT NULL,
+    [_961849.dLkpFX] int NULL,
+    [_963443.dDlUsrkph] int NOT NULL,
+    [_961834.dLkphJMOMZ] nvarchar(50) NULL,
+    [_962927.dLkphKWXWY] nvarchar(200) NULL,
+    [_962920.dLkphCkE] nvarchar(200) NULL,
+    [_962934.dMnVrpHO] nvarchar(200) NOT NULL,
+    [_963180.dLnjpYlcpBDU] nvarchar(50) NULL,
+    [_963806.dLkphYNOAViP] nvarchar(200) NULL,
+    [_963140.dRspl] nvarchar(200) NOT NULL,
+    [_962576.dMncqHI] nvarchar(200) NULL,
+    [_962557.dOcVScloLZH] nvarchar(200) NULL,
+    [_962536.dOcVScloLZHJLlcjXHKU] nvarchar(200) NULL,
+    [_962377.dSocY] nvarchar(200) NULL,
+    [_962389.dOesc] nvarchar(200) NULL,
+    [_962482.dNrpqY] nvarchar(200) NULL,
+    [_962455.dMsVtWLZDG] nvarchar(200) NULL,
+    [_962501.dSydxH] nvarchar(200) NULL,
+    [_962499.dJzMW] datetime NULL,
+    [_961823.dNYmTkTE] nvarchar(200) NULL,
+    [_962843.dKZJkUakY] nvarchar(200) NULL,
+    [_962858.dBkV] bit NULL,
+    [_962858.dBkVBBAJCZ] datetime NULL,
+    [_963389.dQNhmTBIXBLAk] datetime NULL,
+    [_963392.dQNhzVZFYWPIsJtdY] datetime NULL,
+    [_962514.dXioCskEc] bit NULL,
+    [_962497.dYolmB] int NULL,
+    [_962573.dSnptlYU] int NULL,
+    [_962529.dUafYbliQ] int NULL,
+    [_962543.dWmdiERvSm] bit NULL,
+    [_961861.dWmdqPZjLik] bit NULL,
+    [_961937.dRdiSBrONncxYQqufLV] bit NULL,
+    [_962182.dBqXhuBztkY] bit NULL,
+    [_962383.dYBlX] bit NULL,
+    [_961847.dOYIqJ] nvarchar(20) NULL,
+    [_962611.dLlVYfRnZQR] nvarchar(50) NULL,
+    [_963456.dUOLG] bit NULL,
+    [_968962.dFJxltBCeUxONHQbKMM] bit NULL,
+    [_968988.dZlJCtbXVfQqTIiggGyu] int NULL,
+    [_968987.dEPLKUjYycTELHHSfiw] int NULL,
+    [_960745.dTbBmrSPAwQpRMUnEwA] int NULL,
+    [_961828.dLkltvVHFy] datetime NOT NULL,
+    PRIMARY KEY ([_963374.dLkphlHX])
+)
+GO
+
+CREATE TABLE [dbo].[_CN_TERM_EXFA] (
+    [_CN_TERM_FCRU] int IDENTITY(1,1) NOT NULL,
+    [_CN_TERM_ATIZ] int NOT NULL,
+    [_CN_TERM_EXFX] nvarchar(4000) NOT NULL,
+    [_CN_TERM_EXFS] datetime NOT NULL,
+    PRIMARY KEY ([_CN_TERM_FCRU])
+)
+GO
+
+CREATE TABLE [dbo].[_CN_TERM_EXHDO] (
+    [_CN_TERM_FCRU] int IDENTITY(1,1) NOT NULL,
+    [_CN_TERM_ATIZ] int NOT NULL,
+    [_CN_TERM_EXFW] int NOT NULL,
+    [_CN_TERM_EXFX] nvarchar(4000) NOT NULL,
+    [_CN_TERM_EXFS] datetime NOT NULL,
+    PRIMARY KEY ([_CN_TERM_FCRU])
+)
+GO
+
+CREATE TABLE [dbo].[_CN_TERM_EXPF] (
+    [_CN_TERM_EXGT] int IDENTITY(1,1) NOT NULL,
+    [_CN_TERM_EXGU] int NOT NULL,
+    [_CN_TERM_EXGW] nvarchar(150) NOT NULL,
+    [_CN_TERM_EXGV] nvarchar(50) NOT NULL,
+    [_CN_TERM_EXGS] bigint NULL,
+    [_CN_TERM_FAAZ] bit NULL,
+    [_CN_TERM_EXGE] nvarchar(50) NULL,
+    [_CN_TERM_EXHJ] bigint NULL,
+    [_CN_TERM_EXHK] nvarchar(150) NULL,
+    [_544655828] bit NULL,
+    [_CN_TERM_EXHS] nvarchar(50) NULL,
+    [_CN_TERM_EXHU] nvarchar(150) NULL,
+    [_CN_TERM_EXHZ] nvarchar(50) NULL,
+    PRIMARY KEY ([_CN_TERM_EXGT])
+)
+GO
+
 CREATE TABLE [dbo].[_CitrixHosts] (
     [HostId] int IDENTITY(1,1) NOT NULL,
-    [PoolId] int NULL,
+    [PoolId] int NOT NULL,
     [AssetId] int NOT NULL,
     [Hostname] nvarchar(150) NOT NULL,
     [Name] nvarchar(150) NOT NULL,
@@ -703,10 +987,18 @@ CREATE TABLE [dbo].[AD_USERS] (
 )
 GO
 
+CREATE TABLE [dbo].[AdDomainOu] (
+    [Id] int IDENTITY(1,1) NOT NULL,
+    [AdDomainId] int NOT NULL,
+    [Ou] nvarchar(380) NOT NULL,
+    PRIMARY KEY ([Id])
+)
+GO
+
 CREATE TABLE [dbo].[AdDomainSite] (
     [AdDomainSiteId] int IDENTITY(1,1) NOT NULL,
     [AdDomainId] int NOT NULL,
-    [SiteName] nvarchar(300) NOT NULL,
+    [SiteName] nvarchar(max) NOT NULL,
     PRIMARY KEY ([AdDomainSiteId])
 )
 GO
@@ -739,7 +1031,7 @@ GO
 
 CREATE TABLE [dbo].[AdObject] (
     [AdObjectId] int IDENTITY(1,1) NOT NULL,
-    [SamAccountName] nvarchar(150) NOT NULL,
+    [SamAccountName] nvarchar(max) NOT NULL,
     PRIMARY KEY ([AdObjectId])
 )
 GO
@@ -773,15 +1065,15 @@ GO
 CREATE TABLE [dbo].[AirWatchApplication] (
     [AirWatchApplicationID] int IDENTITY(1,1) NOT NULL,
     [AirWatchDeviceID] int NOT NULL,
-    [Name] nvarchar(200) NOT NULL,
-    [Version] nvarchar(200) NULL,
-    [BuildVersion] nvarchar(200) NULL,
-    [Status] nvarchar(200) NULL,
+    [Name] nvarchar(max) NOT NULL,
+    [Version] nvarchar(max) NULL,
+    [BuildVersion] nvarchar(max) NULL,
+    [Status] nvarchar(max) NULL,
     [Size] int NULL,
-    [ApplicationIdentifier] nvarchar(200) NOT NULL,
-    [Type] nvarchar(200) NULL,
+    [ApplicationIdentifier] nvarchar(max) NOT NULL,
+    [Type] nvarchar(max) NULL,
     [IsManaged] bit NULL,
-    [LastChanged] datetime NOT NULL,
+    [LastChanged] datetime NOT NULL DEFAULT GETDATE(),
     PRIMARY KEY ([AirWatchApplicationID])
 )
 GO
@@ -874,39 +1166,27 @@ CREATE TABLE [dbo].[alvvms] (
 GO
 
 CREATE TABLE [dbo].[Ami] (
-    [ID] int IDENTITY(1,1) NOT NULL,
-    [ImageID] nvarchar(max) NOT NULL,
-    [Architecture] nvarchar(max) NULL,
-    [CreationDate] date NULL,
-    [Description] nvarchar(max) NULL,
+    [ID] numeric(18,2) IDENTITY(1,1) NOT NULL,
+    [ImageID] nvarchar(50) NOT NULL,
+    [Architecture] nvarchar(50) NULL,
+    [CreationDate] datetime NULL,
+    [Description] nvarchar(255) NULL,
     [EnaSupport] bit NULL,
-    [ImageLocation] nvarchar(max) NULL,
-    [ImageOwnerAlias] nvarchar(max) NULL,
-    [ImageType] nvarchar(max) NULL,
-    [Name] nvarchar(max) NULL,
-    [OwnerId] nvarchar(max) NULL,
+    [ImageLocation] nvarchar(255) NULL,
+    [ImageOwnerAlias] nvarchar(50) NULL,
+    [ImageType] nvarchar(50) NULL,
+    [Name] nvarchar(255) NULL,
+    [OwnerId] nvarchar(50) NULL,
     [Public] bit NULL,
-    [State] nvarchar(max) NULL,
-    [StateReason] nvarchar(max) NULL,
-    [Platform] nvarchar(max) NULL,
-    [Hypervisor] nvarchar(max) NULL,
-    [RootDeviceName] nvarchar(max) NULL,
-    [RootDeviceType] nvarchar(max) NULL,
-    [SriovNetSupport] nvarchar(max) NULL,
-    [VirtualizationType] nvarchar(max) NULL,
+    [State] nvarchar(50) NULL,
+    [StateReason] nvarchar(255) NULL,
+    [Platform] nvarchar(50) NULL,
+    [Hypervisor] nvarchar(50) NULL,
+    [RootDeviceName] nvarchar(50) NULL,
+    [RootDeviceType] nvarchar(50) NULL,
+    [SriovNetSupport] nvarchar(50) NULL,
+    [VirtualizationType] nvarchar(50) NULL,
     PRIMARY KEY ([ID])
-)
-GO
-
-CREATE TABLE [dbo].[AMQDefinitions] (
-    [id] uniqueidentifier NOT NULL,
-    [description] nvarchar(1000) NULL,
-    [prerequisitesql] nvarchar(4000) NULL,
-    [sql] nvarchar(4000) NOT NULL,
-    [title] nvarchar(255) NULL,
-    [lastupdatedate] datetime NOT NULL,
-    [data] nvarchar(max) NULL,
-    PRIMARY KEY ([id])
 )
 GO
 
@@ -1039,6 +1319,13 @@ CREATE TABLE [dbo].[Asset] (
 )
 GO
 
+CREATE TABLE [dbo].[AssetExclusionReason] (
+    [AssetExclusionReasonId] int IDENTITY(1,1) NOT NULL,
+    [AssetExclusionReason] nvarchar(max) NOT NULL,
+    PRIMARY KEY ([AssetExclusionReasonId])
+)
+GO
+
 CREATE TABLE [dbo].[AssetGroupLink] (
     [AssetID] int NULL,
     [AssetGroupID] int NULL,
@@ -1058,7 +1345,7 @@ CREATE TABLE [dbo].[AssetRelation] (
     [ChildAssetID] int NULL,
     [Type] int NULL,
     [Comments] varchar(150) NULL,
-    [lastchanged] datetime2 NOT NULL,
+    [lastchanged] datetime2 NOT NULL DEFAULT GETDATE(),
     [posX] int NULL,
     [posY] int NULL,
     [StartDate] datetime2 NULL,
@@ -1069,12 +1356,9 @@ GO
 
 CREATE TABLE [dbo].[AssetsComputer/WindowsComputer] (
     [AssetID] int IDENTITY(1,1) NOT NULL,
-    [ServerName] nvarchar(60) NOT NULL,
     [scantype] int NOT NULL,
     [scantarget] nvarchar(1024) NOT NULL,
     [netbiosdomain] nvarchar(150) NOT NULL,
-    [enabled] bit NOT NULL,
-    [scannow] bit NOT NULL,
     [snday1] bit NOT NULL,
     [snday2] bit NOT NULL,
     [snday3] bit NOT NULL,
@@ -1089,10 +1373,14 @@ CREATE TABLE [dbo].[AssetsComputer/WindowsComputer] (
     [sntime5] datetime NOT NULL,
     [sntime6] datetime NOT NULL,
     [sntime7] datetime NOT NULL,
+    [ServerName] nvarchar(60) NOT NULL,
+    [enabled] bit NOT NULL,
+    [scannow] bit NOT NULL,
     [lastscanned] datetime NULL,
     [Description] nvarchar(1000) NULL,
     [errorText] nvarchar(250) NULL,
     [CloudId] nvarchar(128) NULL,
+    [LastUpdate] datetime NULL,
     PRIMARY KEY ([AssetID])
 )
 GO
@@ -1107,7 +1395,7 @@ CREATE TABLE [dbo].[AssetServices] (
     [Started] tinyint NULL,
     [StartID] int NOT NULL,
     [StateID] int NOT NULL,
-    [lastchanged] datetime2 NOT NULL,
+    [lastchanged] datetime2 NOT NULL DEFAULT GETDATE(),
     PRIMARY KEY ([ServiceId])
 )
 GO
@@ -1130,25 +1418,26 @@ CREATE TABLE [dbo].[autoreplytemplates] (
 GO
 
 CREATE TABLE [dbo].[AwsRegion] (
-    [ID] int IDENTITY(1,1) NOT NULL,
-    [Code] nvarchar(max) NOT NULL,
-    [Name] nvarchar(max) NOT NULL,
-    [Icon] nvarchar(max) NOT NULL,
-    [LastChanged] date NOT NULL,
+    [ID] numeric(18,2) IDENTITY(1,1) NOT NULL,
+    [Code] nvarchar(50) NOT NULL,
+    [Name] nvarchar(100) NOT NULL,
+    [Icon] nvarchar(50) NOT NULL,
+    [LastChanged] datetime NOT NULL DEFAULT GETDATE(),
     PRIMARY KEY ([ID])
 )
 GO
 
 CREATE TABLE [dbo].[AWSScanningRegions] (
     [Id] int IDENTITY(1,1) NOT NULL,
-    [Enabled] bit NOT NULL,
-    [LastScan] datetime NULL,
-    [ScanNow] bit NOT NULL,
-    [ErrorText] nvarchar(500) NULL,
-    [ServerName] nvarchar(60) NOT NULL,
     [ScheduleID] int NOT NULL,
-    [Description] nvarchar(1000) NULL,
-    [CloudId] nvarchar(128) NULL,
+    [ServerName] nvarchar(max) NOT NULL,
+    [Enabled] bit NOT NULL,
+    [ScanNow] bit NOT NULL,
+    [LastScan] datetime NULL,
+    [Description] nvarchar(max) NULL,
+    [ErrorText] nvarchar(max) NULL,
+    [CloudId] nvarchar(max) NULL,
+    [Region_Id] numeric(18,2) NOT NULL,
     PRIMARY KEY ([Id])
 )
 GO
@@ -1171,6 +1460,12 @@ CREATE TABLE [dbo].[AzureDequeueLogEntries] (
     [SubscriptionId] nvarchar(400) NOT NULL,
     [DiscoveryMethod] nvarchar(200) NOT NULL,
     [AzureIdentityKey] int NULL,
+    PRIMARY KEY ([Id])
+)
+GO
+
+CREATE TABLE [dbo].[AzureIdentity] (
+    [Id] int IDENTITY(1,1) NOT NULL,
     PRIMARY KEY ([Id])
 )
 GO
@@ -1216,15 +1511,15 @@ GO
 
 CREATE TABLE [dbo].[AzureScanningTargets] (
     [Id] int IDENTITY(1,1) NOT NULL,
-    [Enabled] bit NOT NULL,
-    [LastScan] datetime NULL,
-    [ScanNow] bit NOT NULL,
-    [ErrorText] nvarchar(500) NULL,
-    [ServerName] nvarchar(60) NOT NULL,
-    [Name] nvarchar(100) NOT NULL,
+    [Name] nvarchar(max) NOT NULL,
     [ScheduleID] int NOT NULL,
-    [Description] nvarchar(1000) NULL,
-    [CloudId] nvarchar(128) NULL,
+    [ServerName] nvarchar(max) NOT NULL,
+    [Enabled] bit NOT NULL,
+    [ScanNow] bit NOT NULL,
+    [LastScan] datetime NULL,
+    [Description] nvarchar(max) NULL,
+    [ErrorText] nvarchar(max) NULL,
+    [CloudId] nvarchar(max) NULL,
     PRIMARY KEY ([Id])
 )
 GO
@@ -1241,94 +1536,28 @@ CREATE TABLE [dbo].[AzureSubscriptions] (
 )
 GO
 
-CREATE TABLE [dbo].[AzureVirtualMachine] (
-    [Id] int IDENTITY(1,1) NOT NULL,
-    [AssetId] int NOT NULL,
-    [ResourceGroupId] int NOT NULL,
-    [AzureId] nvarchar(500) NOT NULL,
-    [Name] nvarchar(255) NOT NULL,
-    [Region] nvarchar(50) NULL,
-    [Tags] nvarchar(2000) NULL,
-    [ProvisioningState] nvarchar(50) NULL,
-    [BootDiagnosticsStorageUri] nvarchar(255) NULL,
-    [IsBootDiagnosticsEnabled] bit NOT NULL,
-    [IsManagedDiskEnabled] bit NOT NULL,
-    [IsManagedServiceIdentityEnabled] bit NOT NULL,
-    [LicenseType] nvarchar(50) NULL,
-    [PowerState] nvarchar(50) NULL,
-    [Size] nvarchar(50) NULL,
-    [MaxDataDiskCount] int NOT NULL,
-    [MemoryInMb] int NOT NULL,
-    [NumberOfCores] int NOT NULL,
-    [OsDiskSizeInMb] int NOT NULL,
-    [ResourceDiskSizeInMb] int NOT NULL,
-    [ManagedServiceIdentityType] nvarchar(50) NULL,
-    [OsType] nvarchar(20) NULL,
-    [OsName] nvarchar(50) NULL,
-    [OsVersion] nvarchar(50) NULL,
-    [Offer] nvarchar(100) NULL,
-    [Publisher] nvarchar(100) NULL,
-    [Sku] nvarchar(100) NULL,
-    [Version] nvarchar(25) NULL,
-    PRIMARY KEY ([Id])
-)
-GO
-
-CREATE TABLE [dbo].[AzureVirtualMachines] (
-    [Id] int IDENTITY(1,1) NOT NULL,
-    [AzureId] varchar(500) NOT NULL,
-    [ResourceGroupId] int NOT NULL,
-    [Name] nvarchar(255) NOT NULL,
-    [Region] nvarchar(50) NULL,
-    [TagsInternal] nvarchar(2000) NULL,
-    [ProvisioningState] nvarchar(50) NULL,
-    [Plan] nvarchar(250) NULL,
-    [VmId] varchar(40) NULL,
-    [VmSize] nvarchar(25) NULL,
-    [LicenseType] nvarchar(20) NULL,
-    [AvailabilityZone] nvarchar(20) NULL,
-    [VirtualMachineAgentVersion] nvarchar(50) NULL,
-    [OsType] nvarchar(25) NULL,
-    [StorageAccountType] nvarchar(25) NULL,
-    [CreationSourceType] nvarchar(25) NULL,
-    [Made] nvarchar(100) NULL,
-    [Model] nvarchar(100) NULL,
-    [Version] nvarchar(100) NULL,
-    [Sku] nvarchar(100) NULL,
-    [TimeCreated] datetime2 NULL,
-    [ComputerName] nvarchar(255) NULL,
-    [OsSerialNumber] bigint NULL,
-    [PowerState] nvarchar(15) NULL,
-    [DiskControllerType] nvarchar(10) NULL,
-    [EncryptionAtHost] bit NULL,
-    [OsBoxState] nvarchar(50) NULL,
-    [DisplayName] nvarchar(255) NULL,
-    [VmPrivateIpAddress] nvarchar(20) NULL,
-    [VmPublicIpAddress] nvarchar(20) NULL,
-    [AzureVirtualMachineTypeId] int NULL,
-    [AzureOperatingSystemId] int NOT NULL,
-    [AzureCloudConnectorId] int NOT NULL,
-    [LastDiscoveryDateTime] datetime2 NULL,
-    [Deleted] bit NULL,
-    [Used] bit NULL,
-    PRIMARY KEY ([Id])
-)
-GO
-
 CREATE TABLE [dbo].[BaseEventLogScanningTarget] (
     [ID] int IDENTITY(1,1) NOT NULL,
-    [ServerName] nvarchar(60) NOT NULL,
     [Scantype] decimal(18,2) NOT NULL,
     [Scantarget] nvarchar(1024) NOT NULL,
     [Netbiosdomain] nvarchar(150) NOT NULL,
+    [ScanSchedule_Day1] bit NOT NULL,
+    [ScanSchedule_Day2] bit NOT NULL,
+    [ScanSchedule_Day3] bit NOT NULL,
+    [ScanSchedule_Day4] bit NOT NULL,
+    [ScanSchedule_Day5] bit NOT NULL,
+    [ScanSchedule_Day6] bit NOT NULL,
+    [ScanSchedule_Day7] bit NOT NULL,
+    [Every] char(1) NOT NULL,
     [Schedule] decimal(18,2) NOT NULL,
-    [Every] nchar(1) NOT NULL,
+    [ServerName] nvarchar(60) NOT NULL,
     [Enabled] bit NOT NULL,
+    [ScanNow] bit NOT NULL,
     [Lastscanned] datetime NULL,
     [Description] nvarchar(1000) NULL,
-    [ScanNow] bit NOT NULL,
-    [cloudId] nvarchar(128) NULL,
     [Errortext] nvarchar(250) NULL,
+    [cloudId] nvarchar(128) NULL,
+    [LastUpdate] datetime NULL,
     PRIMARY KEY ([ID])
 )
 GO
@@ -1336,7 +1565,7 @@ GO
 CREATE TABLE [dbo].[BitLockerRecoveryKey] (
     [BitLockerRecoveryKeyId] int IDENTITY(1,1) NOT NULL,
     [AdObjectId] int NOT NULL,
-    [RecoveryKey] nvarchar(256) NOT NULL,
+    [RecoveryKey] nvarchar(max) NOT NULL,
     PRIMARY KEY ([BitLockerRecoveryKeyId])
 )
 GO
@@ -1371,12 +1600,22 @@ CREATE TABLE [dbo].[ChromeOs] (
 )
 GO
 
+CREATE TABLE [dbo].[ChromeOsCredential] (
+    [CredentialScanningTargetId] int IDENTITY(1,1) NOT NULL,
+    [Credid] int NOT NULL,
+    [ScanningTargetId] int NOT NULL,
+    [Priority] int NOT NULL,
+    PRIMARY KEY ([CredentialScanningTargetId])
+)
+GO
+
 CREATE TABLE [dbo].[Citrix_ExtraInfo] (
     [Info_id] int IDENTITY(1,1) NOT NULL,
     [Host_id] int NOT NULL,
     [Info_type_id] int NOT NULL,
     [Key] nvarchar(150) NULL,
-    [Value] nvarchar(300) NULL
+    [Value] nvarchar(300) NULL,
+    PRIMARY KEY ([Info_id])
 )
 GO
 
@@ -1384,7 +1623,8 @@ CREATE TABLE [dbo].[Citrix_HostCrashDump] (
     [Dump_id] int IDENTITY(1,1) NOT NULL,
     [Host_id] int NOT NULL,
     [Size] bigint NOT NULL,
-    [Timestamp] datetime2 NOT NULL
+    [Timestamp] datetime2 NOT NULL,
+    PRIMARY KEY ([Dump_id])
 )
 GO
 
@@ -1395,6 +1635,7 @@ CREATE TABLE [dbo].[citrix_networks] (
     [bridge] nvarchar(100) NULL,
     [mtu] bigint NULL,
     [tags] nvarchar(300) NULL,
+    [Pool_PoolId] int NOT NULL,
     PRIMARY KEY ([network_id])
 )
 GO
@@ -1420,6 +1661,59 @@ CREATE TABLE [dbo].[citrix_physical_block_devices] (
     [type] nvarchar(50) NULL,
     [version] nvarchar(30) NULL,
     PRIMARY KEY ([device_id])
+)
+GO
+
+CREATE TABLE [dbo].[citrix_physical_interfaces_networks] (
+    [CitrixNetwork_NetworkId] int NOT NULL,
+    [CitrixPhysicalInterface_InterfaceId] int NOT NULL,
+    PRIMARY KEY ([CitrixNetwork_NetworkId], [CitrixPhysicalInterface_InterfaceId])
+)
+GO
+
+CREATE TABLE [dbo].[citrix_pool_other_configuration] (
+    [ConfigId] int IDENTITY(1,1) NOT NULL,
+    [PoolId] int NOT NULL,
+    [Key] nvarchar(150) NOT NULL,
+    [Value] nvarchar(150) NULL,
+    [IsCustomField] bit NOT NULL,
+    PRIMARY KEY ([ConfigId])
+)
+GO
+
+CREATE TABLE [dbo].[citrix_pool_patch] (
+    [PatchId] int IDENTITY(1,1) NOT NULL,
+    [PoolId] int NOT NULL,
+    [Name] nvarchar(150) NOT NULL,
+    [Description] nvarchar(150) NOT NULL,
+    [Size] bigint NOT NULL,
+    [Version] nvarchar(30) NULL,
+    [AfterApplyGuidance] nvarchar(150) NULL,
+    [Applied] bit NULL,
+    PRIMARY KEY ([PatchId])
+)
+GO
+
+CREATE TABLE [dbo].[citrix_pool_restriction] (
+    [RestrictionId] int IDENTITY(1,1) NOT NULL,
+    [PoolId] int NOT NULL,
+    [Key] nvarchar(150) NOT NULL,
+    [Value] nvarchar(150) NULL,
+    PRIMARY KEY ([RestrictionId])
+)
+GO
+
+CREATE TABLE [dbo].[citrix_virtual_interfaces_networks] (
+    [CitrixNetwork_NetworkId] int NOT NULL,
+    [CitrixVirtualInterface_InterfaceId] int NOT NULL,
+    PRIMARY KEY ([CitrixNetwork_NetworkId], [CitrixVirtualInterface_InterfaceId])
+)
+GO
+
+CREATE TABLE [dbo].[CitrixHostCitrixPhysicalInterface] (
+    [CitrixHost_HostId] int NOT NULL,
+    [CitrixPhysicalInterface_InterfaceId] int NOT NULL,
+    PRIMARY KEY ([CitrixHost_HostId], [CitrixPhysicalInterface_InterfaceId])
 )
 GO
 
@@ -1485,6 +1779,28 @@ CREATE TABLE [dbo].[CitrixPhysicalInterface] (
 )
 GO
 
+CREATE TABLE [dbo].[CitrixVirtualBlockDevice] (
+    [DeviceId] int IDENTITY(1,1) NOT NULL,
+    [GuestId] int NOT NULL,
+    [Bootable] bit NULL,
+    [CurrentlyAttached] bit NULL,
+    [Device] nvarchar(50) NULL,
+    [Empty] bit NULL,
+    [Mode] nvarchar(50) NULL,
+    [QosAlgorithmParameters] nvarchar(300) NULL,
+    [QosAlgorithmType] nvarchar(100) NULL,
+    [QosSupportedAlgorithms] nvarchar(300) NULL,
+    [RuntimeProperties] nvarchar(300) NULL,
+    [StatusCode] bigint NULL,
+    [StatusDetails] nvarchar(300) NULL,
+    [StorageLock] bit NULL,
+    [Type] nvarchar(50) NULL,
+    [Unpluggable] bit NULL,
+    [UserDevice] nvarchar(150) NULL,
+    PRIMARY KEY ([DeviceId])
+)
+GO
+
 CREATE TABLE [dbo].[config] (
     [max_invalid_logins] nvarchar(max) NULL
 )
@@ -1536,35 +1852,12 @@ CREATE TABLE [dbo].[configurations] (
 )
 GO
 
-CREATE TABLE [dbo].[core_productcode] (
-    [id] int NOT NULL,
-    [awsid] int NOT NULL,
-    [productcodeid] nvarchar(50) NOT NULL,
-    [type] nvarchar(50) NULL,
-    [lastchanged] datetime2 NOT NULL,
-    PRIMARY KEY ([id])
-)
-GO
-
-CREATE TABLE [dbo].[core_securitygroup] (
-    [id] int IDENTITY(1,1) NOT NULL,
-    [awscontainerid] int NOT NULL,
-    [groupid] nvarchar(50) NOT NULL,
-    [name] nvarchar(255) NULL,
-    [ownerid] nvarchar(50) NULL,
-    [description] nvarchar(255) NULL,
-    [lastchanged] datetime2 NOT NULL,
-    PRIMARY KEY ([id])
-)
-GO
-
-CREATE TABLE [dbo].[core_securitygrouppermissionipranges] (
-    [id] int IDENTITY(1,1) NOT NULL,
-    [awssecuritygrouppermissionid] int NOT NULL,
-    [cidrip] nvarchar(50) NOT NULL,
-    [description] nvarchar(255) NOT NULL,
-    [lastchanged] datetime2 NOT NULL,
-    PRIMARY KEY ([id])
+CREATE TABLE [dbo].[CredentialXAwsScanningSources] (
+    [Id] int IDENTITY(1,1) NOT NULL,
+    [CredID] int NOT NULL,
+    [ComputerRegionID] int NOT NULL,
+    [Priority] int NOT NULL,
+    PRIMARY KEY ([Id])
 )
 GO
 
@@ -1616,6 +1909,24 @@ CREATE TABLE [dbo].[CUST_AZURE_USERS] (
 )
 GO
 
+CREATE TABLE [dbo].[CustomCredentialXAirWatch] (
+    [CredentialScanningTargetId] int IDENTITY(1,1) NOT NULL,
+    [Credid] int NOT NULL,
+    [ScanningTargetId] int NOT NULL,
+    [Priority] int NOT NULL,
+    PRIMARY KEY ([CredentialScanningTargetId])
+)
+GO
+
+CREATE TABLE [dbo].[CustomCredentialXAzure] (
+    [CredentialScanningTargetId] int IDENTITY(1,1) NOT NULL,
+    [Credid] int NOT NULL,
+    [ScanningTargetId] int NOT NULL,
+    [Priority] int NOT NULL,
+    PRIMARY KEY ([CredentialScanningTargetId])
+)
+GO
+
 CREATE TABLE [dbo].[Databases] (
     [DatabaseId] int IDENTITY(1,1) NOT NULL,
     [SqlServerId] int NOT NULL,
@@ -1633,6 +1944,7 @@ CREATE TABLE [dbo].[Databases] (
     [IsDataWarehouse] bit NOT NULL,
     [EarliestRestoreDate] datetime NULL,
     [LastRestoreDate] datetime NULL,
+    [AzureSqlServer_Id] int NULL,
     PRIMARY KEY ([DatabaseId])
 )
 GO
@@ -1652,25 +1964,99 @@ CREATE TABLE [dbo].[DataDisks] (
 )
 GO
 
-CREATE TABLE [dbo].[dbobjects] (
-    [a_DbObjName] nvarchar(max) NOT NULL,
-    [a_query] nvarchar(max) NULL,
-    [a_comment] nvarchar(max) NULL,
-    [a_DisplayName] nvarchar(max) NULL,
-    [a_HDOverseerOnly] bit NULL,
-    PRIMARY KEY ([a_DbObjName])
+CREATE TABLE [dbo].[DatastoreCluster] (
+    [Id] int IDENTITY(1,1) NOT NULL,
+    [DatacenterId] int NOT NULL,
+    [InternalKey] nvarchar(256) NULL,
+    [Name] nvarchar(255) NOT NULL,
+    [FreeSpace] bigint NOT NULL,
+    [Capacity] bigint NOT NULL,
+    [Enabled] bit NULL,
+    [IoLoadBalanceEnabled] bit NULL,
+    [DefaultIntraVmAffinity] bit NULL,
+    [Defaultvmbehavior] nvarchar(50) NULL,
+    [LoadBalanceInterval] int NULL,
+    [SpaceUtilizationThreshold] int NULL,
+    [MinSpaceUtilizationDifference] int NULL,
+    [IoLatencyThreshold] int NULL,
+    [IoLoadImbalanceThreshold] int NULL,
+    PRIMARY KEY ([Id])
 )
 GO
 
-CREATE TABLE [dbo].[device_fingerprint] (
-    [id] int IDENTITY(1,1) NOT NULL,
-    [mac] nchar(20) NOT NULL,
-    [protocol] int NOT NULL,
-    [message_type] int NOT NULL,
-    [data] nvarchar(max) NOT NULL,
-    [isdirty] bit NOT NULL,
-    [lastchanged] datetime NOT NULL,
-    PRIMARY KEY ([id])
+CREATE TABLE [dbo].[dbo.tAssetCustom] (
+    [Id] int IDENTITY(1,1) NOT NULL,
+    [AssetID] int NOT NULL,
+    [State] int NOT NULL,
+    [PurchaseDate] datetime NULL,
+    [Warrantydate] datetime NULL,
+    [LastPatched] datetime NULL,
+    [LastFullbackup] datetime NULL,
+    [LastFullimage] datetime NULL,
+    [OrderNumber] nvarchar(50) NULL,
+    [Comments] nvarchar(max) NULL,
+    [Location] nvarchar(300) NULL,
+    [LocationLock] bit NULL,
+    [Building] nvarchar(300) NULL,
+    [Department] nvarchar(300) NULL,
+    [Branchoffice] nvarchar(50) NULL,
+    [BarCode] nvarchar(100) NULL,
+    [Manufacturer] nvarchar(200) NULL,
+    [ManufacturerLock] bit NULL,
+    [Contact] nvarchar(300) NULL,
+    [ContactLock] bit NULL,
+    [Model] nvarchar(200) NULL,
+    [ModelLock] bit NULL,
+    [HttpTitle] nvarchar(1000) NULL,
+    [HttpServer] nvarchar(500) NULL,
+    [HttpsServer] nvarchar(500) NULL,
+    [SnmpOid] nvarchar(150) NULL,
+    [SMTPheader] nvarchar(500) NULL,
+    [FTPheader] nvarchar(500) NULL,
+    [Lastchanged] datetime NOT NULL DEFAULT GETDATE(),
+    [SerialNumber] nvarchar(100) NULL,
+    [SerialNumberLock] bit NULL,
+    [Printedpages] decimal(18,0) NULL,
+    [Printerstatus] nvarchar(100) NULL,
+    [Custom1] nvarchar(255) NULL,
+    [Custom2] nvarchar(255) NULL,
+    [Custom3] nvarchar(255) NULL,
+    [Custom4] nvarchar(255) NULL,
+    [Custom5] nvarchar(255) NULL,
+    [Custom6] nvarchar(255) NULL,
+    [Custom7] nvarchar(255) NULL,
+    [Custom8] nvarchar(255) NULL,
+    [Custom9] nvarchar(255) NULL,
+    [Custom10] nvarchar(255) NULL,
+    [Custom11] nvarchar(255) NULL,
+    [Custom12] nvarchar(255) NULL,
+    [Custom13] nvarchar(255) NULL,
+    [Custom14] nvarchar(255) NULL,
+    [Custom15] nvarchar(255) NULL,
+    [Custom16] nvarchar(255) NULL,
+    [Custom17] nvarchar(255) NULL,
+    [Custom18] nvarchar(255) NULL,
+    [Custom19] nvarchar(255) NULL,
+    [Custom20] nvarchar(255) NULL,
+    [DnsName] nvarchar(500) NULL,
+    [SSHServer] nvarchar(255) NULL,
+    [PurchaseDateLock] bit NULL,
+    [WarrantyDateLock] bit NULL,
+    [SystemSku] nvarchar(200) NULL,
+    [PreventCleanup] bit NULL,
+    [LockSystemSku] bit NULL,
+    [DmidecodeError] bit NOT NULL,
+    PRIMARY KEY ([Id])
+)
+GO
+
+CREATE TABLE [dbo].[dbobjects] (
+    [a_DbObjName] nvarchar(75) NOT NULL,
+    [a_query] ntext NULL,
+    [a_comment] nvarchar(300) NULL,
+    [a_DisplayName] nvarchar(300) NULL,
+    [a_HDOverseerOnly] bit NULL,
+    PRIMARY KEY ([a_DbObjName])
 )
 GO
 
@@ -1725,9 +2111,9 @@ GO
 CREATE TABLE [dbo].[EchoAssets] (
     [ID] uniqueidentifier NOT NULL,
     [Status] int NOT NULL,
-    [ComputerUnique] nvarchar(max) NULL,
-    [Created] datetime NOT NULL,
-    [LastChanged] datetime NOT NULL,
+    [ComputerUnique] nvarchar(500) NULL,
+    [Created] datetime NOT NULL DEFAULT GETDATE(),
+    [LastChanged] datetime NOT NULL DEFAULT GETDATE(),
     [Deleted] datetime NULL,
     [GroupID] uniqueidentifier NOT NULL,
     [AssetID] int NULL,
@@ -1738,12 +2124,47 @@ GO
 CREATE TABLE [dbo].[EchoGroups] (
     [GroupID] uniqueidentifier NOT NULL,
     [Default] bit NOT NULL,
-    [Name] nvarchar(max) NOT NULL,
+    [Name] nvarchar(4000) NOT NULL,
     [Created] datetime NULL,
     [LastChanged] datetime NULL,
     [ScheduleId] int NULL,
     [Status] int NOT NULL,
     PRIMARY KEY ([GroupID])
+)
+GO
+
+CREATE TABLE [dbo].[EchoGroupUrl] (
+    [EchoGroupUrlId] uniqueidentifier NOT NULL,
+    [EchoGroupId] uniqueidentifier NOT NULL,
+    [EchoGroupUrlSortOrder] int NOT NULL,
+    [URN_Server_ID] nvarchar(60) NOT NULL,
+    PRIMARY KEY ([EchoGroupUrlId])
+)
+GO
+
+CREATE TABLE [dbo].[EchoRelayConfig] (
+    [EchoRelayConfigId] uniqueidentifier NOT NULL,
+    [EchoRelayConfigEnabled] bit NOT NULL,
+    [EchoRelayConfigRetrySendAttempts] int NOT NULL,
+    [EchoRelayConfigRetrySendTime] int NOT NULL,
+    [EchoRelayConfigCreated] datetime NOT NULL,
+    [EchoRelayConfigLastChanged] datetime NOT NULL,
+    [EchoRelayConfigLastDataSync] datetime NULL,
+    [EchoRelayConfigLastConfigSync] datetime NULL,
+    [EchoRelayConfigRequestValidation] bit NOT NULL,
+    [EchoRelayConfigRequestOverride] bit NOT NULL,
+    [EchoRelayConfigOverrideAvailable] bit NOT NULL,
+    [EchoRelayConfigRequestDisable] bit NOT NULL,
+    [EchoRelayConfigRelayErrorMessage] nvarchar(4000) NULL,
+    [URN_Server_ID] nvarchar(60) NOT NULL,
+    PRIMARY KEY ([EchoRelayConfigId])
+)
+GO
+
+CREATE TABLE [dbo].[EchoUrl] (
+    [EchoUrlId] uniqueidentifier NOT NULL,
+    [EchoUrlUrl] nvarchar(256) NOT NULL,
+    PRIMARY KEY ([EchoUrlId])
 )
 GO
 
@@ -1776,36 +2197,12 @@ CREATE TABLE [dbo].[emailninetynine] (
 )
 GO
 
-CREATE TABLE [dbo].[EntAwsIpAddresses] (
-    [Id] int IDENTITY(1,1) NOT NULL,
-    [RelAwsNetworkInterfaceId] int NOT NULL,
-    [IpAddress] nvarchar(50) NULL,
-    [Type] nvarchar(50) NULL,
-    [LastChanged] datetime2 NOT NULL,
-    PRIMARY KEY ([Id])
-)
-GO
-
-CREATE TABLE [dbo].[EntAwsNetworkInterfaces] (
-    [RelAwsNetworkInterfaceId] int IDENTITY(1,1) NOT NULL,
-    [RelAwsInstanceId] int NOT NULL,
-    [NetworkInterfaceId] nvarchar(50) NOT NULL,
-    [MacAddress] nvarchar(50) NULL,
-    [PrivateDnsName] nvarchar(255) NULL,
-    [PrivateIpAddress] nvarchar(50) NULL,
-    [OwnerId] nvarchar(50) NULL,
-    [SubnetId] nvarchar(50) NULL,
-    [IsSourceDestChecked] bit NULL,
-    [Status] nvarchar(50) NULL,
-    [AttachTime] datetime2 NULL,
-    [IsDeleteOnTermination] bit NULL,
-    [Description] nvarchar(255) NULL,
-    [InterfaceType] nvarchar(50) NULL,
-    [RequesterId] nvarchar(50) NULL,
-    [IsRequesterManaged] bit NULL,
-    [AvailabilityZone] nvarchar(50) NULL,
-    [LastChanged] datetime2 NOT NULL,
-    PRIMARY KEY ([RelAwsNetworkInterfaceId])
+CREATE TABLE [dbo].[Error] (
+    [ErrorErrorID] int IDENTITY(1,1) NOT NULL,
+    [ErrorErrorType] int NOT NULL,
+    [ErrorErrorMsg] nvarchar(4000) NULL,
+    [ErrorScanserver] nvarchar(300) NULL,
+    PRIMARY KEY ([ErrorErrorID])
 )
 GO
 
@@ -1853,9 +2250,39 @@ GO
 CREATE TABLE [dbo].[exchangegroupmembers] (
     [id] int IDENTITY(1,1) NOT NULL,
     [groupid] int NOT NULL,
-    [userid] int NULL,
+    [userid] int NOT NULL,
     [childgroupid] int NULL,
     PRIMARY KEY ([id])
+)
+GO
+
+CREATE TABLE [dbo].[ExchangeGroups] (
+    [Id] int IDENTITY(1,1) NOT NULL,
+    [ServerId] int NOT NULL,
+    [Name] nvarchar(256) NOT NULL,
+    [DisplayName] nvarchar(256) NULL,
+    [GroupType] nvarchar(256) NULL,
+    [SamAccountName] nvarchar(256) NULL,
+    [Sid] nvarchar(256) NULL,
+    [SidHistory] nvarchar(256) NULL,
+    [SimpleDisplayName] nvarchar(256) NULL,
+    [RecipientType] nvarchar(256) NULL,
+    [RecipientTypeDetails] nvarchar(256) NULL,
+    [WindowsEmailAddress] nvarchar(256) NULL,
+    [Notes] nvarchar(1024) NULL,
+    [PhoneticDisplayName] nvarchar(256) NULL,
+    [OrganizationalUnit] nvarchar(256) NULL,
+    [SeniorityIndex] nvarchar(16) NULL,
+    [IsHierarchicalGroup] bit NULL,
+    [IsDirSynced] bit NULL,
+    [Identity] nvarchar(256) NULL,
+    [IsValid] bit NULL,
+    [ExchangeVersion] nvarchar(256) NULL,
+    [DistinguishedName] nvarchar(1024) NULL,
+    [Guid] uniqueidentifier NULL,
+    [WhenChangedUTC] datetime NULL,
+    [WhenCreatedUTC] datetime NULL,
+    PRIMARY KEY ([Id])
 )
 GO
 
@@ -1869,15 +2296,22 @@ CREATE TABLE [dbo].[exchangelicense] (
 )
 GO
 
+CREATE TABLE [dbo].[ExchangeLicenseExchangeUser] (
+    [ExchangeLicense_Id] int NOT NULL,
+    [ExchangeUser_Id] int NOT NULL,
+    PRIMARY KEY ([ExchangeLicense_Id], [ExchangeUser_Id])
+)
+GO
+
 CREATE TABLE [dbo].[ExchangeMailbox] (
     [IDExchangeMailbox] int IDENTITY(1,1) NOT NULL,
     [IDExchangeServer] int NOT NULL,
-    [DisplayName] nvarchar(max) NOT NULL,
-    [Identity] nvarchar(max) NULL,
-    [Database] nvarchar(max) NULL,
+    [DisplayName] nvarchar(256) NOT NULL,
+    [Identity] nvarchar(256) NULL,
+    [Database] nvarchar(256) NULL,
     [MessageCopyForSentAsEnabled] bit NULL,
     [MessageCopyForSendOnBehalfEnabled] bit NULL,
-    [MailboxProvisioningPreferences] nvarchar(max) NULL,
+    [MailboxProvisioningPreferences] nvarchar(1024) NULL,
     [UseDatabaseRetentionDefaults] bit NULL,
     [RetainDeletedItemsUntilBackup] bit NULL,
     [DeliverToMailboxAndForward] bit NULL,
@@ -1889,39 +2323,39 @@ CREATE TABLE [dbo].[ExchangeMailbox] (
     [RetentionHoldEnabled] bit NULL,
     [EndDateForRetentionHold] smalldatetime NULL,
     [StartDateForRetentionHold] smalldatetime NULL,
-    [RetentionComment] nvarchar(max) NULL,
-    [RetentionUrl] nvarchar(max) NULL,
+    [RetentionComment] nvarchar(256) NULL,
+    [RetentionUrl] nvarchar(500) NULL,
     [LitigationHoldDate] smalldatetime NULL,
-    [LitigationHoldOwner] nvarchar(max) NULL,
-    [LitigationHoldDuration] nvarchar(max) NULL,
-    [ManagedFolderMailboxPolicy] nvarchar(max) NULL,
-    [RetentionPolicy] nvarchar(max) NULL,
-    [AddressBookPolicy] nvarchar(max) NULL,
+    [LitigationHoldOwner] nvarchar(256) NULL,
+    [LitigationHoldDuration] nvarchar(50) NULL,
+    [ManagedFolderMailboxPolicy] nvarchar(256) NULL,
+    [RetentionPolicy] nvarchar(256) NULL,
+    [AddressBookPolicy] nvarchar(256) NULL,
     [CalendarRepairDisabled] bit NULL,
-    [ExchangeSecurityDescriptor] nvarchar(max) NULL,
-    [ExchangeUserAccountControl] nvarchar(max) NULL,
+    [ExchangeSecurityDescriptor] nvarchar(256) NULL,
+    [ExchangeUserAccountControl] nvarchar(256) NULL,
     [MessageTrackingReadStatusEnabled] bit NULL,
-    [ExternalOofOptions] nvarchar(max) NULL,
-    [ForwardingAddress] nvarchar(max) NULL,
-    [RetainDeletedItemsFor] nvarchar(max) NULL,
+    [ExternalOofOptions] nvarchar(256) NULL,
+    [ForwardingAddress] nvarchar(256) NULL,
+    [RetainDeletedItemsFor] nvarchar(256) NULL,
     [IsMailboxEnabled] bit NULL,
-    [Languages] nvarchar(max) NULL,
-    [OfflineAddressBook] nvarchar(max) NULL,
-    [ProhibitSendQuota] nvarchar(max) NULL,
-    [ProhibitSendReceiveQuota] nvarchar(max) NULL,
-    [RecoverableItemsQuota] nvarchar(max) NULL,
-    [RecoverableItemsWarningQuota] nvarchar(max) NULL,
+    [Languages] nvarchar(100) NULL,
+    [OfflineAddressBook] nvarchar(256) NULL,
+    [ProhibitSendQuota] nvarchar(50) NULL,
+    [ProhibitSendReceiveQuota] nvarchar(50) NULL,
+    [RecoverableItemsQuota] nvarchar(50) NULL,
+    [RecoverableItemsWarningQuota] nvarchar(50) NULL,
     [DowngradeHighPriorityMessagesEnabled] bit NULL,
-    [ProtocolSettings] nvarchar(max) NULL,
-    [RecipientLimits] nvarchar(max) NULL,
+    [ProtocolSettings] nvarchar(256) NULL,
+    [RecipientLimits] nvarchar(50) NULL,
     [IsResource] bit NULL,
     [IsLinked] bit NULL,
     [IsShared] bit NULL,
-    [LinkedMasterAccount] nvarchar(max) NULL,
+    [LinkedMasterAccount] nvarchar(256) NULL,
     [ResetPasswordOnNextLogon] bit NULL,
     [ResourceCapacity] int NULL,
-    [ResourceCustom] nvarchar(max) NULL,
-    [ResourceType] nvarchar(max) NULL,
+    [ResourceCustom] nvarchar(256) NULL,
+    [ResourceType] nvarchar(100) NULL,
     [SCLDeleteThreshold] int NULL,
     [SCLDeleteEnabled] bit NULL,
     [SCLRejectThreshold] int NULL,
@@ -1932,42 +2366,42 @@ CREATE TABLE [dbo].[ExchangeMailbox] (
     [SCLJunkEnabled] bit NULL,
     [AntispamBypassEnabled] bit NULL,
     [UseDatabaseQuotaDefaults] bit NULL,
-    [IssueWarningQuota] nvarchar(max) NULL,
-    [RulesQuota] nvarchar(max) NULL,
-    [Office] nvarchar(max) NULL,
+    [IssueWarningQuota] nvarchar(50) NULL,
+    [RulesQuota] nvarchar(50) NULL,
+    [Office] nvarchar(256) NULL,
     [UMEnabled] bit NULL,
     [MaxSafeSenders] int NULL,
     [MaxBlockedSenders] int NULL,
-    [ThrottlingPolicy] nvarchar(max) NULL,
-    [RoleAssignmentPolicy] nvarchar(max) NULL,
-    [SharingPolicy] nvarchar(max) NULL,
-    [MailboxPlan] nvarchar(max) NULL,
+    [ThrottlingPolicy] nvarchar(256) NULL,
+    [RoleAssignmentPolicy] nvarchar(100) NULL,
+    [SharingPolicy] nvarchar(256) NULL,
+    [MailboxPlan] nvarchar(256) NULL,
     [ArchiveGuid] uniqueidentifier NULL,
-    [ArchiveName] nvarchar(max) NULL,
-    [ArchiveQuota] nvarchar(max) NULL,
-    [ArchiveWarningQuota] nvarchar(max) NULL,
+    [ArchiveName] nvarchar(256) NULL,
+    [ArchiveQuota] nvarchar(50) NULL,
+    [ArchiveWarningQuota] nvarchar(50) NULL,
     [IsPersonToPersonTextMessagingEnabled] bit NULL,
     [IsMachineToPersonTextMessagingEnabled] bit NULL,
-    [UserSMimeCertificate] nvarchar(max) NULL,
+    [UserSMimeCertificate] nvarchar(1024) NULL,
     [CalendarVersionStoreDisabled] bit NULL,
-    [ImmutableId] nvarchar(max) NULL,
+    [ImmutableId] nvarchar(256) NULL,
     [WhenMailboxCreated] smalldatetime NULL,
     [IsSoftDeletedByRemove] bit NULL,
     [IsSoftDeletedByDisable] bit NULL,
     [IsInactiveMailbox] bit NULL,
     [WhenSoftDeleted] smalldatetime NULL,
-    [Alias] nvarchar(max) NULL,
-    [LegacyExchangeDN] nvarchar(max) NULL,
-    [MaxSendSize] nvarchar(max) NULL,
-    [MaxReceiveSize] nvarchar(max) NULL,
-    [PoliciesIncluded] nvarchar(max) NULL,
-    [PoliciesExcluded] nvarchar(max) NULL,
+    [Alias] nvarchar(256) NULL,
+    [LegacyExchangeDN] nvarchar(256) NULL,
+    [MaxSendSize] nvarchar(50) NULL,
+    [MaxReceiveSize] nvarchar(50) NULL,
+    [PoliciesIncluded] nvarchar(256) NULL,
+    [PoliciesExcluded] nvarchar(256) NULL,
     [EmailAddressPolicyEnabled] bit NULL,
-    [PrimarySmtpAddress] nvarchar(max) NULL,
-    [RecipientType] nvarchar(max) NULL,
-    [RecipientTypeDetails] nvarchar(max) NULL,
+    [PrimarySmtpAddress] nvarchar(256) NULL,
+    [RecipientType] nvarchar(50) NULL,
+    [RecipientTypeDetails] nvarchar(256) NULL,
     [OWAEnabled] bit NULL,
-    [JournalRecipient] nvarchar(max) NULL,
+    [JournalRecipient] nvarchar(256) NULL,
     [ActiveSyncEnabled] bit NULL,
     PRIMARY KEY ([IDExchangeMailbox])
 )
@@ -1987,8 +2421,8 @@ CREATE TABLE [dbo].[ExchangeServer] (
 GO
 
 CREATE TABLE [dbo].[ExchangeServers] (
-    [ID] tinyint IDENTITY(1,1) NOT NULL,
-    [assetID] tinyint NOT NULL,
+    [ID] int IDENTITY(1,1) NOT NULL,
+    [assetID] int NOT NULL,
     [Name] varchar(256) NOT NULL,
     [dataPath] varchar(1024) NULL,
     [Edition] varchar(256) NULL,
@@ -2029,12 +2463,12 @@ CREATE TABLE [dbo].[ExchangeServers] (
     [IsValid] bit NULL,
     [ExchangeVersion] varchar(256) NULL,
     [ExchangeserverDistinguishedName] varchar(1024) NULL,
-    [Guid] varbinary(max) NULL,
+    [Guid] varbinary(8000) NULL,
     [WhenChangedUTC] datetimeoffset NULL,
     [WhenCreatedUTC] datetimeoffset NULL,
     [OrganizationId] varchar(256) NULL,
     [OriginatingServer] varchar(256) NULL,
-    [LastScanned] datetimeoffset NULL,
+    [LastScanned] datetimeoffset NULL DEFAULT SYSDATETIMEOFFSET(),
     PRIMARY KEY ([ID])
 )
 GO
@@ -2125,7 +2559,16 @@ GO
 
 CREATE TABLE [dbo].[helpticketstates] (
     [name] nvarchar(max) NULL,
-    [id] int NULL
+    [id] int NULL,
+    [templates] int NULL
+)
+GO
+
+CREATE TABLE [dbo].[htblactivitystatustypes] (
+    [activitystatustypeid] int NOT NULL,
+    [name] nvarchar(max) NULL,
+    [defaultticketstateid] int NULL,
+    PRIMARY KEY ([activitystatustypeid])
 )
 GO
 
@@ -2134,22 +2577,23 @@ CREATE TABLE [dbo].[htblagentconfig] (
     [emailonagentupdate] nvarchar(max) NULL,
     [emailonclientupdate] nvarchar(max) NULL,
     [emailonstatechange] nvarchar(max) NULL,
-    [agentid] nvarchar(max) NULL
+    [agentid] int NULL
 )
 GO
 
 CREATE TABLE [dbo].[htblagents] (
     [active] bit NULL DEFAULT 0,
-    [agentid] nvarchar(max) NULL,
+    [agentid] int IDENTITY(1,1) NOT NULL,
     [userid] int NULL,
     [footer] nvarchar(max) NULL,
     [PK_Agents] int NULL,
-    [fs_Users] int NULL
+    [fs_Users] int NULL,
+    PRIMARY KEY ([agentid])
 )
 GO
 
 CREATE TABLE [dbo].[htblagentteam] (
-    [agentid] nvarchar(max) NULL,
+    [agentid] int NULL,
     [teamid] int NULL,
     [webroleid] nvarchar(max) NULL
 )
@@ -2170,24 +2614,34 @@ CREATE TABLE [dbo].[htblattachements] (
 )
 GO
 
+CREATE TABLE [dbo].[htblautomaticclose] (
+    [name] nvarchar(max) NULL,
+    [autocloseid] int IDENTITY(1,1) NOT NULL,
+    [days] int NULL,
+    [enabled] bit NULL DEFAULT 0,
+    PRIMARY KEY ([autocloseid])
+)
+GO
+
 CREATE TABLE [dbo].[htblautomaticcloseticketstates] (
-    [ticketstateid] nvarchar(max) NULL,
+    [ticketstateid] int NULL,
     [autocloseid] int NULL
 )
 GO
 
 CREATE TABLE [dbo].[htblautomaticclosetickettypes] (
-    [tickettypeid] nvarchar(max) NULL,
+    [tickettypeid] int NULL,
     [autocloseid] int NULL
 )
 GO
 
 CREATE TABLE [dbo].[htblcustomfields] (
-    [fieldid] int NULL,
+    [fieldid] int IDENTITY(1,1) NOT NULL,
     [name] nvarchar(max) NULL,
-    [type] nvarchar(max) NULL,
+    [type] int NULL,
     [labeltext] nvarchar(max) NULL,
-    [orderindex] tinyint NULL
+    [orderindex] tinyint NULL,
+    PRIMARY KEY ([fieldid])
 )
 GO
 
@@ -2206,7 +2660,9 @@ GO
 
 CREATE TABLE [dbo].[htblcustomticketfilters] (
     [title] nvarchar(max) NULL,
-    [filterid] nvarchar(max) NULL
+    [filterid] int IDENTITY(1,1) NOT NULL,
+    [agentid] int NULL,
+    PRIMARY KEY ([filterid])
 )
 GO
 
@@ -2232,14 +2688,23 @@ CREATE TABLE [dbo].[htblemailaccounts] (
 )
 GO
 
+CREATE TABLE [dbo].[htblemailfilters] (
+    [idHtblEmailFilters] int IDENTITY(1,1) NOT NULL,
+    [type] int NULL,
+    [expression] nvarchar(max) NULL,
+    PRIMARY KEY ([idHtblEmailFilters])
+)
+GO
+
 CREATE TABLE [dbo].[htblemailtemplates] (
-    [templateid] nvarchar(max) NULL,
+    [templateid] int IDENTITY(1,1) NOT NULL,
     [name] nvarchar(max) NULL,
     [text] nvarchar(max) NULL,
     [replytype] int NULL,
-    [addnotehistory] nvarchar(max) NULL,
+    [addnotehistory] bit NULL DEFAULT 0,
     [enabled] bit NULL DEFAULT 0,
-    [subject] nvarchar(max) NULL
+    [subject] nvarchar(max) NULL,
+    PRIMARY KEY ([templateid])
 )
 GO
 
@@ -2257,21 +2722,29 @@ CREATE TABLE [dbo].[htblemailtemplatespriorities] (
 GO
 
 CREATE TABLE [dbo].[htblemailtemplatesticketstates] (
-    [ticketstateid] nvarchar(max) NULL,
+    [ticketstateid] int NULL,
     [templateid] nvarchar(max) NULL
 )
 GO
 
 CREATE TABLE [dbo].[htblemailtemplatestickettypes] (
     [templateid] int NULL,
-    [tickettypeid] nvarchar(max) NULL
+    [tickettypeid] int NULL
 )
 GO
 
 CREATE TABLE [dbo].[htbleventinfochecks] (
-    [EventCheckID] int NOT NULL,
+    [EventCheckID] int IDENTITY(1,1) NOT NULL,
     [InfoID] int NULL,
     PRIMARY KEY ([EventCheckID])
+)
+GO
+
+CREATE TABLE [dbo].[htbleventtypes] (
+    [name] nvarchar(max) NULL,
+    [color] nvarchar(max) NULL,
+    [eventtypeid] int IDENTITY(1,1) NOT NULL,
+    PRIMARY KEY ([eventtypeid])
 )
 GO
 
@@ -2306,10 +2779,31 @@ CREATE TABLE [dbo].[htblHistory_Attachments] (
 )
 GO
 
+CREATE TABLE [dbo].[htblkbcategories] (
+    [position] int NULL,
+    [name] nvarchar(max) NULL,
+    [kbcategoryid] int IDENTITY(1,1) NOT NULL,
+    [color] nvarchar(max) NULL,
+    [useraccess] bit NULL DEFAULT 0,
+    PRIMARY KEY ([kbcategoryid])
+)
+GO
+
+CREATE TABLE [dbo].[htblkbcategoryteams] (
+    [kbcategoryid] int NOT NULL,
+    [teamid] int NOT NULL,
+    [editaccess] bit NULL DEFAULT 0,
+    PRIMARY KEY ([kbcategoryid], [teamid])
+)
+GO
+
 CREATE TABLE [dbo].[htblknowledgebase] (
     [name] nvarchar(max) NULL,
     [message] nvarchar(max) NULL,
-    [kbid] nvarchar(max) NULL
+    [kbid] int IDENTITY(1,1) NOT NULL,
+    [kbcategoryid] int NULL,
+    [position] int NULL,
+    PRIMARY KEY ([kbid])
 )
 GO
 
@@ -2329,6 +2823,15 @@ CREATE TABLE [dbo].[htblknowledgebaseLang] (
 )
 GO
 
+CREATE TABLE [dbo].[htblnews] (
+    [newsid] int IDENTITY(1,1) NOT NULL,
+    [type] int NULL,
+    [enabled] bit NULL DEFAULT 0,
+    [text] nvarchar(max) NULL,
+    PRIMARY KEY ([newsid])
+)
+GO
+
 CREATE TABLE [dbo].[htblnotehistory] (
     [date] datetime NULL,
     [note] nvarchar(max) NULL,
@@ -2341,15 +2844,16 @@ CREATE TABLE [dbo].[htblnotes] (
     [date] datetime NULL,
     [noteid] nvarchar(max) NULL,
     [note] nvarchar(max) NULL,
-    [ticketid] nvarchar(max) NULL,
+    [ticketid] int NULL,
     [notetype] int NULL,
     [userid] int NULL,
-    [timeworked] nvarchar(max) NULL
+    [timeworked] int NULL,
+    [Day] nvarchar(max) NULL
 )
 GO
 
 CREATE TABLE [dbo].[htblnotificationschecked] (
-    [checkid] int NOT NULL,
+    [checkid] int IDENTITY(1,1) NOT NULL,
     [histid] int NULL,
     PRIMARY KEY ([checkid])
 )
@@ -2374,14 +2878,29 @@ GO
 
 CREATE TABLE [dbo].[htblpriorities] (
     [name] nvarchar(max) NULL,
-    [priority] int NULL,
+    [priority] int NOT NULL,
     [sortorder] int NULL,
-    [color] nvarchar(max) NULL
+    [color] nvarchar(max) NULL,
+    [active] int NULL,
+    [custombackground] nvarchar(max) NULL,
+    [customtextcolor] nvarchar(max) NULL,
+    [customhighcontrasttext] nvarchar(max) NULL,
+    PRIMARY KEY ([priority])
 )
 GO
 
 CREATE TABLE [dbo].[htblscheduleinfo] (
     [InfoID] int NULL
+)
+GO
+
+CREATE TABLE [dbo].[htblshortcuts] (
+    [position] int NULL,
+    [shortcutid] int IDENTITY(1,1) NOT NULL,
+    [code] nvarchar(max) NULL,
+    [key] nvarchar(max) NULL,
+    [effect] nvarchar(max) NULL,
+    PRIMARY KEY ([shortcutid])
 )
 GO
 
@@ -2415,7 +2934,7 @@ CREATE TABLE [dbo].[htblslasource] (
 GO
 
 CREATE TABLE [dbo].[htblslatickettypes] (
-    [tickettypeid] nvarchar(max) NULL,
+    [tickettypeid] int NULL,
     [slaid] int NULL
 )
 GO
@@ -2430,6 +2949,8 @@ CREATE TABLE [dbo].[htblsource] (
     [name] nvarchar(max) NULL,
     [sourceid] int IDENTITY(1,1) NOT NULL,
     [icon] nvarchar(max) NULL,
+    [position] int NULL,
+    [hide] int NULL,
     PRIMARY KEY ([sourceid])
 )
 GO
@@ -2458,7 +2979,7 @@ CREATE TABLE [dbo].[htblspecialrulesconditions] (
 GO
 
 CREATE TABLE [dbo].[htblspecialrulestaskagents] (
-    [agentid] nvarchar(max) NULL,
+    [agentid] int NULL,
     [editAllowed] bit NULL DEFAULT 0,
     [ruletaskid] int NULL
 )
@@ -2493,7 +3014,11 @@ GO
 CREATE TABLE [dbo].[htblteams] (
     [teamname] nvarchar(max) NULL,
     [color] nvarchar(max) NULL,
-    [teamid] int NULL
+    [teamid] int IDENTITY(1,1) NOT NULL,
+    [teamemail] int NULL,
+    [isuserteam] int NULL,
+    [isagentteam] int NULL,
+    PRIMARY KEY ([teamid])
 )
 GO
 
@@ -2507,11 +3032,20 @@ CREATE TABLE [dbo].[htblTeams_Data] (
 )
 GO
 
+CREATE TABLE [dbo].[htbltemplatecategories] (
+    [name] nvarchar(max) NULL,
+    [categoryid] int IDENTITY(1,1) NOT NULL,
+    PRIMARY KEY ([categoryid])
+)
+GO
+
 CREATE TABLE [dbo].[htbltemplates] (
     [name] nvarchar(max) NULL,
     [text] nvarchar(max) NULL,
     [categoryid] int NULL,
-    [templateid] int NULL
+    [templateid] int IDENTITY(1,1) NOT NULL,
+    [templatetypeid] int NULL,
+    PRIMARY KEY ([templateid])
 )
 GO
 
@@ -2521,15 +3055,17 @@ CREATE TABLE [dbo].[htblticket] (
     [ticketid] int IDENTITY(1,1) NOT NULL,
     [spam] nvarchar(max) NULL,
     [subject] nvarchar(max) NULL,
-    [tickettypeid] nvarchar(max) NULL,
+    [tickettypeid] int NULL,
     [priority] int NULL,
     [resolvecalc] nvarchar(max) NULL,
     [slainitial] nvarchar(max) NULL,
     [slaresolved] nvarchar(max) NULL,
-    [ticketstateid] nvarchar(max) NULL,
-    [agentid] nvarchar(max) NULL,
+    [ticketstateid] int NULL,
+    [agentid] int NULL,
     [sourceid] int NULL,
     [slaname] nvarchar(max) NULL,
+    [slatime] datetime NULL,
+    [agentinitiated] nvarchar(max) NULL,
     PRIMARY KEY ([ticketid])
 )
 GO
@@ -2551,7 +3087,8 @@ GO
 
 CREATE TABLE [dbo].[htblticketcustomfield] (
     [fieldid] int NULL,
-    [ticketid] int NULL
+    [ticketid] int NULL,
+    [value] nvarchar(150) NULL
 )
 GO
 
@@ -2572,13 +3109,27 @@ GO
 
 CREATE TABLE [dbo].[htblticketstates] (
     [statename] nvarchar(max) NULL,
-    [ticketstateid] nvarchar(max) NULL
+    [ticketstateid] int IDENTITY(1,1) NOT NULL,
+    [color] nvarchar(max) NULL,
+    [description] nvarchar(max) NULL,
+    [active] int NULL,
+    [statuscode] int NULL,
+    [allowcustomeraccess] int NULL,
+    [duedatetype] int NULL,
+    [itilclocktype] int NULL,
+    [htmltype] int NULL,
+    [locked] int NULL,
+    [csstype] nvarchar(max) NULL,
+    [defaultagentteamid] int NULL,
+    [defaultuserteamid] int NULL,
+    [order] int NULL,
+    PRIMARY KEY ([ticketstateid])
 )
 GO
 
 CREATE TABLE [dbo].[htblticketsubscribers] (
     [type] nvarchar(max) NULL,
-    [agentid] nvarchar(max) NULL,
+    [agentid] int NULL,
     [ticketid] int NULL,
     [subscriberid] int NULL
 )
@@ -2590,27 +3141,45 @@ CREATE TABLE [dbo].[htblticketteam] (
 )
 GO
 
+CREATE TABLE [dbo].[htbltickettypeactivitystatustypes] (
+    [tickettypeid] int NOT NULL,
+    [activitystatustypeid] int NOT NULL,
+    [ticketstateid] int NULL,
+    PRIMARY KEY ([tickettypeid], [activitystatustypeid])
+)
+GO
+
 CREATE TABLE [dbo].[htbltickettypecustomfield] (
     [fieldid] int NULL,
-    [tickettypeid] nvarchar(max) NULL,
+    [tickettypeid] int NULL,
     [tickettypecustomfieldid] int IDENTITY(1,1) NOT NULL,
     [fieldvalueid] int NULL,
+    [mandatory] int NULL,
+    [readonly] int NULL,
+    [helptag] nvarchar(max) NULL,
     PRIMARY KEY ([tickettypecustomfieldid])
 )
 GO
 
 CREATE TABLE [dbo].[htbltickettypes] (
-    [tickettypeid] nvarchar(max) NULL,
+    [tickettypeid] int IDENTITY(1,1) NOT NULL,
     [typename] nvarchar(max) NULL,
     [icon] nvarchar(max) NULL,
-    [agentid] nvarchar(max) NULL,
+    [agentid] int NULL,
     [initialdescription] nvarchar(max) NULL,
-    [enabled] bit NULL DEFAULT 0
+    [enabled] bit NULL DEFAULT 0,
+    [position] int NULL,
+    [defaultstate] int NULL,
+    [defaultteam] int NULL,
+    [modifyagentteam] int NULL,
+    [modifyuserteam] int NULL,
+    [color] nvarchar(max) NULL,
+    PRIMARY KEY ([tickettypeid])
 )
 GO
 
 CREATE TABLE [dbo].[htbltickettypeteams] (
-    [tickettypeid] nvarchar(max) NULL,
+    [tickettypeid] int NULL,
     [teamid] int NULL
 )
 GO
@@ -2622,7 +3191,7 @@ CREATE TABLE [dbo].[htblticketuserrelation] (
 GO
 
 CREATE TABLE [dbo].[htblusers] (
-    [userid] int NULL,
+    [userid] int IDENTITY(1,1) NOT NULL,
     [username] nvarchar(max) NULL,
     [userdomain] nvarchar(max) NULL,
     [email] nvarchar(max) NULL,
@@ -2642,26 +3211,30 @@ CREATE TABLE [dbo].[htblusers] (
     [SystemLanguageID] int NULL,
     [PK_Users] int NULL,
     [DisplayName] nvarchar(max) NULL,
-    [userflag] nvarchar(max) NULL
+    [userflag] nvarchar(max) NULL,
+    PRIMARY KEY ([userid])
 )
 GO
 
-CREATE TABLE [dbo].[IntuneApplications] (
-    [Id] int IDENTITY(1,1) NOT NULL,
-    [IntuneId] varchar(100) NOT NULL,
-    [IntuneContainerId] int NOT NULL,
-    [DisplayName] varchar(255) NOT NULL,
-    [Version] varchar(50) NULL,
-    [SizeInByte] bigint NULL,
-    [DeviceCount] int NULL,
-    PRIMARY KEY ([Id])
+CREATE TABLE [dbo].[InstanceSecurityGroup] (
+    [Instance_Id] int NOT NULL,
+    [SecurityGroup_Id] int NOT NULL,
+    PRIMARY KEY ([Instance_Id], [SecurityGroup_Id])
 )
 GO
 
-CREATE TABLE [dbo].[IntuneContainers] (
+CREATE TABLE [dbo].[IntuneApplicationIntuneDevice] (
+    [IntuneApplication_Id] int NOT NULL,
+    [IntuneDevice_Id] int NOT NULL,
+    PRIMARY KEY ([IntuneApplication_Id], [IntuneDevice_Id])
+)
+GO
+
+CREATE TABLE [dbo].[IntuneCredential] (
     [Id] int IDENTITY(1,1) NOT NULL,
-    [IntuneAccount] varchar(255) NOT NULL,
-    [AppId] varchar(50) NOT NULL,
+    [Credid] int NOT NULL,
+    [ScanningTargetId] int NOT NULL,
+    [Priority] int NOT NULL,
     PRIMARY KEY ([Id])
 )
 GO
@@ -2670,114 +3243,103 @@ CREATE TABLE [dbo].[IntuneDevice] (
     [IntuneDeviceId] int IDENTITY(1,1) NOT NULL,
     [IntuneContainerId] int NOT NULL,
     [AssetId] int NOT NULL,
-    [IntuneId] int NOT NULL,
-    [RemoteAssistanceSessionErrorDetails] int NOT NULL,
-    [IsEncrypted] int NULL,
-    [UserPrincipalName] int NULL,
-    [Model] int NULL,
-    [Manufacturer] int NULL,
-    [Imei] int NULL,
+    [IntuneId] nvarchar(100) NOT NULL,
+    [RemoteAssistanceSessionErrorDetails] nvarchar(255) NOT NULL,
+    [IsEncrypted] bit NULL,
+    [UserPrincipalName] nvarchar(255) NULL,
+    [Model] nvarchar(100) NULL,
+    [Manufacturer] nvarchar(100) NULL,
+    [Imei] nvarchar(20) NULL,
     [ComplianceGracePeriodExpirationDateTime] datetime NULL,
-    [SerialNumber] int NULL,
-    [PhoneNumber] int NULL,
-    [AndroidSecurityPatchLevel] int NULL,
-    [UserDisplayName] int NULL,
-    [WiFiMacAddress] int NULL,
-    [SubscriberCarrier] int NULL,
-    [Meid] int NULL,
-    [TotalStorageSpaceInBytes] tinyint NULL,
-    [FreeStorageSpaceInBytes] tinyint NULL,
-    [ManagedDeviceName] int NULL,
-    [PartnerReportedThreatState] int NULL,
-    [RemoteAssistanceSessionUrl] int NULL,
-    [ExchangeAccessState] int NULL,
-    [ExchangeAccessStateReason] int NULL,
+    [SerialNumber] nvarchar(20) NULL,
+    [PhoneNumber] nvarchar(20) NULL,
+    [AndroidSecurityPatchLevel] nvarchar(20) NULL,
+    [UserDisplayName] nvarchar(100) NULL,
+    [WiFiMacAddress] nvarchar(20) NULL,
+    [SubscriberCarrier] nvarchar(50) NULL,
+    [Meid] nvarchar(20) NULL,
+    [TotalStorageSpaceInBytes] bigint NULL,
+    [FreeStorageSpaceInBytes] bigint NULL,
+    [ManagedDeviceName] nvarchar(100) NULL,
+    [PartnerReportedThreatState] nvarchar(20) NULL,
+    [RemoteAssistanceSessionUrl] nvarchar(50) NULL,
+    [ExchangeAccessState] nvarchar(50) NULL,
+    [ExchangeAccessStateReason] nvarchar(50) NULL,
     [ExchangeLastSuccessfulSyncDateTime] datetime NULL,
-    [UserId] int NULL,
-    [DeviceName] int NULL,
-    [ManagedDeviceOwnerType] int NULL,
+    [UserId] nvarchar(50) NULL,
+    [DeviceName] nvarchar(255) NULL,
+    [ManagedDeviceOwnerType] nvarchar(20) NULL,
     [EnrolledDateTime] datetime NULL,
     [LastSyncDateTime] datetime NULL,
-    [OperatingSystem] int NULL,
-    [ComplianceState] int NULL,
-    [JailBroken] int NULL,
-    [ManagementAgent] int NULL,
-    [OsVersion] int NULL,
-    [EasDeviceId] int NULL,
+    [OperatingSystem] nvarchar(50) NULL,
+    [ComplianceState] nvarchar(20) NULL,
+    [JailBroken] nvarchar(50) NULL,
+    [ManagementAgent] nvarchar(50) NULL,
+    [OsVersion] nvarchar(50) NULL,
+    [EasDeviceId] nvarchar(50) NULL,
     [EasActivationDateTime] datetime NULL,
-    [IsAzureADRegistered] int NULL,
-    [DeviceEnrollmentType] int NULL,
-    [ActivationLockBypassCode] int NULL,
-    [EmailAddress] int NULL,
-    [AzureADDeviceId] int NULL,
-    [DeviceRegistrationState] int NULL,
-    [IsSupervised] int NULL,
-    [IsEasActivated] int NULL,
-    [HasFeatureInventory] int NULL,
-    [HasFeatureModernApps] int NULL,
-    [HasFeatureResourceAccess] int NULL,
-    [HasFeatureDeviceConfiguration] int NULL,
-    [HasFeatureCompliancePolicy] int NULL,
-    [HasFeatureWindowsUpdateForBusiness] int NULL,
-    [HealthStatusMismatchInfo] int NOT NULL,
-    [OperatingSystemKernelDebugging] int NOT NULL,
-    [CodeIntegrity] int NOT NULL,
-    [TestSigning] int NOT NULL,
-    [SafeMode] int NOT NULL,
-    [WindowsPE] int NOT NULL,
-    [EarlyLaunchAntiMalwareDriverProtection] int NOT NULL,
-    [VirtualSecureMode] int NOT NULL,
-    [PcrHashAlgorithm] int NOT NULL,
-    [BootAppSecurityVersion] int NOT NULL,
-    [BootManagerSecurityVersion] int NOT NULL,
-    [TpmVersion] int NOT NULL,
-    [Pcr0] int NOT NULL,
-    [SecureBootConfigurationPolicyFingerPrint] int NOT NULL,
-    [CodeIntegrityPolicy] int NOT NULL,
-    [BootRevisionListInfo] int NOT NULL,
-    [OperatingSystemRevListInfo] int NOT NULL,
-    [LastUpdateDateTime] datetime NOT NULL,
-    [ContentNamespaceUrl] int NOT NULL,
-    [DeviceHealthAttestationStatus] int NOT NULL,
-    [ContentVersion] int NOT NULL,
+    [IsAzureADRegistered] bit NULL,
+    [DeviceEnrollmentType] nvarchar(50) NULL,
+    [ActivationLockBypassCode] nvarchar(50) NULL,
+    [EmailAddress] nvarchar(100) NULL,
+    [AzureADDeviceId] nvarchar(50) NULL,
+    [DeviceRegistrationState] nvarchar(50) NULL,
+    [IsSupervised] bit NULL,
+    [IsEasActivated] bit NULL,
+    [HasFeatureInventory] bit NULL,
+    [HasFeatureModernApps] bit NULL,
+    [HasFeatureResourceAccess] bit NULL,
+    [HasFeatureDeviceConfiguration] bit NULL,
+    [HasFeatureCompliancePolicy] bit NULL,
+    [HasFeatureWindowsUpdateForBusiness] bit NULL,
+    [HealthStatusMismatchInfo] nvarchar(50) NOT NULL,
+    [OperatingSystemKernelDebugging] nvarchar(50) NOT NULL,
+    [CodeIntegrity] nvarchar(50) NOT NULL,
+    [TestSigning] nvarchar(50) NOT NULL,
+    [SafeMode] nvarchar(50) NOT NULL,
+    [WindowsPE] nvarchar(50) NOT NULL,
+    [EarlyLaunchAntiMalwareDriverProtection] nvarchar(50) NOT NULL,
+    [VirtualSecureMode] nvarchar(50) NOT NULL,
+    [PcrHashAlgorithm] nvarchar(50) NOT NULL,
+    [BootAppSecurityVersion] nvarchar(50) NOT NULL,
+    [BootManagerSecurityVersion] nvarchar(50) NOT NULL,
+    [TpmVersion] nvarchar(50) NOT NULL,
+    [Pcr0] nvarchar(50) NOT NULL,
+    [SecureBootConfigurationPolicyFingerPrint] nvarchar(50) NOT NULL,
+    [CodeIntegrityPolicy] nvarchar(50) NOT NULL,
+    [BootRevisionListInfo] nvarchar(50) NOT NULL,
+    [OperatingSystemRevListInfo] nvarchar(50) NOT NULL,
+    [LastUpdateDateTime] nvarchar(50) NOT NULL,
+    [ContentNamespaceUrl] nvarchar(50) NOT NULL,
+    [DeviceHealthAttestationStatus] nvarchar(50) NOT NULL,
+    [ContentVersion] nvarchar(50) NOT NULL,
     [IssuedDateTime] datetime NULL,
-    [AttestationIdentityKey] int NOT NULL,
-    [HealthAttestationSupportedStatus] int NOT NULL,
-    [ResetCount] int NULL,
-    [RestartCount] int NULL,
-    [DataExcutionPolicy] int NOT NULL,
-    [BitLockerStatus] bit NOT NULL,
-    [BootManagerVersion] int NOT NULL,
-    [CodeIntegrityCheckVersion] int NOT NULL,
-    [SecureBoot] int NOT NULL,
-    [BootDebugging] int NOT NULL,
-    [DeviceCategoryId] int NOT NULL,
-    [DeviceCategoryDisplayName] int NOT NULL,
-    [DeviceCategoryDescription] int NOT NULL,
+    [AttestationIdentityKey] nvarchar(50) NOT NULL,
+    [HealthAttestationSupportedStatus] nvarchar(50) NOT NULL,
+    [ResetCount] bigint NULL,
+    [RestartCount] bigint NULL,
+    [DataExcutionPolicy] nvarchar(50) NOT NULL,
+    [BitLockerStatus] nvarchar(50) NOT NULL,
+    [BootManagerVersion] nvarchar(50) NOT NULL,
+    [CodeIntegrityCheckVersion] nvarchar(50) NOT NULL,
+    [SecureBoot] nvarchar(50) NOT NULL,
+    [BootDebugging] nvarchar(50) NOT NULL,
+    [DeviceCategoryId] nvarchar(50) NOT NULL,
+    [DeviceCategoryDisplayName] nvarchar(50) NOT NULL,
+    [DeviceCategoryDescription] nvarchar(50) NOT NULL,
     PRIMARY KEY ([IntuneDeviceId])
-)
-GO
-
-CREATE TABLE [dbo].[IntuneDeviceActionResults] (
-    [Id] int IDENTITY(1,1) NOT NULL,
-    [IntuneDeviceId] int NOT NULL,
-    [ActionName] varchar(50) NOT NULL,
-    [ActionState] varchar(20) NULL,
-    [StartDateTime] datetime2 NULL,
-    [LastUpdatedDateTime] datetime2 NULL,
-    PRIMARY KEY ([Id])
 )
 GO
 
 CREATE TABLE [dbo].[IntuneScanningTarget] (
     [ID] int IDENTITY(1,1) NOT NULL,
-    [Enabled] bit NOT NULL,
-    [Lastscanned] datetime NULL,
-    [ScanNow] bit NOT NULL,
-    [Errortext] nvarchar(500) NULL,
-    [ServerName] nvarchar(60) NOT NULL,
     [scheduleId] int NOT NULL,
+    [ServerName] nvarchar(60) NOT NULL,
+    [Enabled] bit NOT NULL,
+    [ScanNow] bit NOT NULL,
+    [Lastscanned] datetime NULL,
     [Description] nvarchar(1000) NULL,
+    [Errortext] nvarchar(500) NULL,
     [cloudId] nvarchar(128) NULL,
     PRIMARY KEY ([ID])
 )
@@ -2788,8 +3350,8 @@ CREATE TABLE [dbo].[IPLocations] (
     [StartIP] decimal(18,0) NOT NULL,
     [EndIP] decimal(18,0) NOT NULL,
     [IPLocation] varchar(200) NOT NULL,
-    [realstart] nchar(20) NOT NULL,
-    [realend] nchar(20) NOT NULL,
+    [realstart] char(20) NOT NULL,
+    [realend] char(20) NOT NULL,
     [PackageShare] varchar(2000) NULL,
     [ShareUsername] varchar(100) NULL,
     [SharePassword] varchar(1000) NULL,
@@ -2818,13 +3380,13 @@ GO
 
 CREATE TABLE [dbo].[LecOnPremOutboundMessageLog] (
     [Id] bigint IDENTITY(1,1) NOT NULL,
-    [CreatedOn] datetime NOT NULL,
+    [CreatedOn] datetime NOT NULL DEFAULT GETDATE(),
     [MessageType] int NOT NULL,
     [RelatedEntityId] varchar(128) NULL,
     [RelatedEntityTable] varchar(128) NULL,
     [PartitionKey] varchar(50) NULL,
     [ChangedBy] varchar(128) NOT NULL,
-    [Object] varchar(max) NULL,
+    [Object] varchar(8000) NULL,
     PRIMARY KEY ([Id])
 )
 GO
@@ -2887,6 +3449,28 @@ CREATE TABLE [dbo].[MyInfo] (
 )
 GO
 
+CREATE TABLE [dbo].[NetworkInterfaceIpConfigurationV3] (
+    [Id] int IDENTITY(1,1) NOT NULL,
+    [ResourceId] varchar(500) NOT NULL,
+    [VmssNetworkInterfaceId] int NOT NULL,
+    [Columns] varchar(255) NOT NULL,
+    [ProvisioningState] varchar(50) NULL,
+    [PrivateIpAddress] varchar(20) NULL,
+    [PrivateIpAddressVersion] varchar(5) NULL,
+    [PrivateIpAllocationMethod] varchar(10) NULL,
+    [Primary] bit NOT NULL,
+    [PublicIpAddress] varchar(20) NULL,
+    [PublicIpAddressVersion] varchar(5) NULL,
+    [PublicIpAllocationMethod] varchar(10) NULL,
+    [Fqdn] varchar(100) NULL,
+    [ReverseFqdn] varchar(100) NULL,
+    [LeafDomainLabel] varchar(100) NULL,
+    [IdleTimeoutInMinutes] int NOT NULL,
+    [HasAssignedLoadBalancer] bit NOT NULL,
+    PRIMARY KEY ([Id])
+)
+GO
+
 CREATE TABLE [dbo].[NetworkInterfaces] (
     [Id] int IDENTITY(1,1) NOT NULL,
     [ResourceGroupId] int NOT NULL,
@@ -2910,10 +3494,31 @@ CREATE TABLE [dbo].[NetworkInterfaces] (
 )
 GO
 
+CREATE TABLE [dbo].[NewFeature] (
+    [Id] int IDENTITY(1,1) NOT NULL,
+    [Name] varchar(250) NOT NULL,
+    [Icon] varchar(50) NOT NULL,
+    [Link] varchar(250) NOT NULL,
+    [Version] varchar(50) NOT NULL,
+    [IsGated] bit NOT NULL,
+    [PermissionId] int NULL,
+    PRIMARY KEY ([Id])
+)
+GO
+
+CREATE TABLE [dbo].[NotificationCategories] (
+    [Id] int IDENTITY(1,1) NOT NULL,
+    [CategoryName] varchar(100) NOT NULL,
+    [IsSelected] bit NOT NULL,
+    PRIMARY KEY ([Id])
+)
+GO
+
 CREATE TABLE [dbo].[Notifications] (
     [NotificationId] uniqueidentifier NOT NULL,
     [NotificationCategoryId] int NOT NULL,
     [Content] nvarchar(4000) NOT NULL,
+    [ExpirationDate] datetime NOT NULL,
     PRIMARY KEY ([NotificationId])
 )
 GO
@@ -2928,7 +3533,7 @@ GO
 
 CREATE TABLE [dbo].[nt_agents_events] (
     [eventid] int NULL,
-    [agentid] nvarchar(max) NULL,
+    [agentid] int NULL,
     [status] nvarchar(max) NULL
 )
 GO
@@ -2975,9 +3580,9 @@ GO
 CREATE TABLE [dbo].[nt_tickets] (
     [teamid] int NULL,
     [statusid] int NULL,
-    [tickettypeid] nvarchar(max) NULL,
+    [tickettypeid] int NULL,
     [Priority] int NULL,
-    [agentid] nvarchar(max) NULL,
+    [agentid] int NULL,
     [ticketid] int NULL,
     [IsPiggyBacker] bit NULL DEFAULT 0,
     [lastmodified] int NULL,
@@ -3015,7 +3620,8 @@ CREATE TABLE [dbo].[nt_tickets_events] (
     [TicketId] int NULL,
     [TypeId] int NULL,
     [AllDay] bit NULL DEFAULT 0,
-    [ShowToTeam] bit NULL DEFAULT 0
+    [ShowToTeam] bit NULL DEFAULT 0,
+    [eventid] int NULL
 )
 GO
 
@@ -3075,6 +3681,15 @@ CREATE TABLE [dbo].[Office365Contacts] (
     [DisplayName] nvarchar(256) NOT NULL,
     [Mail] nvarchar(256) NULL,
     PRIMARY KEY ([UserTableId])
+)
+GO
+
+CREATE TABLE [dbo].[Office365Credential] (
+    [CredentialScanningTargetId] int IDENTITY(1,1) NOT NULL,
+    [Credid] int NOT NULL,
+    [ScanningTargetId] int NOT NULL,
+    [Priority] int NOT NULL,
+    PRIMARY KEY ([CredentialScanningTargetId])
 )
 GO
 
@@ -3157,19 +3772,19 @@ CREATE TABLE [dbo].[Office365Organizations] (
 GO
 
 CREATE TABLE [dbo].[OidData] (
-    [OidDataId] int NOT NULL,
+    [OidDataId] int IDENTITY(1,1) NOT NULL,
     [AssetId] int NOT NULL,
     [TargetId] int NOT NULL,
     [Label] nvarchar(150) NULL,
     [Key] nvarchar(300) NOT NULL,
-    [Data] nvarchar(max) NULL,
-    [LastChanged] datetime NOT NULL,
+    [Data] ntext NULL,
+    [LastChanged] datetime NOT NULL DEFAULT GETDATE(),
     PRIMARY KEY ([OidDataId])
 )
 GO
 
 CREATE TABLE [dbo].[OidKey] (
-    [OidKeyId] int NOT NULL,
+    [OidKeyId] int IDENTITY(1,1) NOT NULL,
     [TargetId] int NOT NULL,
     [Label] nvarchar(150) NULL,
     [Key] nvarchar(300) NOT NULL,
@@ -3178,7 +3793,7 @@ CREATE TABLE [dbo].[OidKey] (
 GO
 
 CREATE TABLE [dbo].[OidTarget] (
-    [TargetId] int NOT NULL,
+    [TargetId] int IDENTITY(1,1) NOT NULL,
     [TargetType] int NOT NULL,
     [Manufacturer] nvarchar(150) NULL,
     [Model] nvarchar(150) NULL,
@@ -3319,40 +3934,8 @@ CREATE TABLE [dbo].[PowershellResultLastscan] (
     [PowershellDefintionID] int NOT NULL,
     [AssetID] int NOT NULL,
     [Scantime] float NOT NULL,
-    [Lasttime] smalldatetime NOT NULL,
+    [Lasttime] smalldatetime NOT NULL DEFAULT GETDATE(),
     PRIMARY KEY ([LastscanID])
-)
-GO
-
-CREATE TABLE [dbo].[PrivacyConfigurations] (
-    [id] int IDENTITY(1,1) NOT NULL,
-    [servername] nvarchar(60) NULL,
-    [allowmetrics] nvarchar(max) NOT NULL,
-    [webserver] nvarchar(max) NOT NULL,
-    [lasterror] nvarchar(max) NULL,
-    [lastsentdate] datetime NULL,
-    PRIMARY KEY ([id])
-)
-GO
-
-CREATE TABLE [dbo].[radar_device] (
-    [assetid] int IDENTITY(1,1) NOT NULL,
-    [mac] nchar(20) NOT NULL,
-    [subscriptid] nchar(150) NULL,
-    [description] nchar(150) NULL,
-    [addrhosts] nchar(30) NULL,
-    [stackname] nchar(50) NULL,
-    [assettype] nchar(200) NULL,
-    [username] nchar(150) NULL,
-    [creationdate] datetime NULL,
-    [modifieddate] datetime NULL,
-    [serial] bigint NULL,
-    [marked] int NULL,
-    [ipsubnet] nchar(30) NULL,
-    [dgateway] nchar(50) NULL,
-    [ttl] nchar(10) NULL,
-    [rtt] nchar(10) NULL,
-    PRIMARY KEY ([assetid])
 )
 GO
 
@@ -3412,7 +3995,7 @@ CREATE TABLE [dbo].[RecognitionPrerequisites] (
     [ServiceResult] int NOT NULL,
     [InternetAccessResult] int NOT NULL,
     [LicenseResult] int NOT NULL,
-    [CheckStarted] datetime NOT NULL,
+    [CheckStarted] datetime NOT NULL DEFAULT GETDATE(),
     PRIMARY KEY ([Id])
 )
 GO
@@ -3445,6 +4028,13 @@ CREATE TABLE [dbo].[Role] (
     [id] int IDENTITY(1,1) NOT NULL,
     [name] nvarchar(300) NOT NULL,
     PRIMARY KEY ([id])
+)
+GO
+
+CREATE TABLE [dbo].[Role_Permission] (
+    [Role_Id] int NOT NULL,
+    [Permission_Id] int NOT NULL,
+    PRIMARY KEY ([Role_Id], [Permission_Id])
 )
 GO
 
@@ -3532,35 +4122,20 @@ CREATE TABLE [dbo].[ScanSchedules] (
 )
 GO
 
-CREATE TABLE [dbo].[SccmSite] (
-    [Id] int IDENTITY(1,1) NOT NULL,
-    [SccmServerID] int NOT NULL,
-    [SiteCode] nvarchar(25) NOT NULL,
-    [SiteName] nvarchar(100) NOT NULL,
-    [CurrentVersion] nvarchar(25) NULL,
-    [BuildNumber] int NULL,
-    [InstallationStatus] nvarchar(20) NOT NULL,
-    PRIMARY KEY ([Id])
-)
-GO
-
-CREATE TABLE [dbo].[SccmSoftware] (
-    [Id] int IDENTITY(1,1) NOT NULL,
-    [SccmAssetID] int NOT NULL,
-    [DisplayName] nvarchar(500) NOT NULL,
-    [CurrentVersion] nvarchar(25) NULL,
-    [Publisher] nvarchar(100) NULL,
-    [InstallDate] datetime NULL,
-    [Is64Bit] bit NOT NULL,
-    PRIMARY KEY ([Id])
+CREATE TABLE [dbo].[SccmCredential] (
+    [CredentialScanningTargetId] int IDENTITY(1,1) NOT NULL,
+    [Credid] int NOT NULL,
+    [ScanningTargetId] int NOT NULL,
+    [Priority] int NOT NULL,
+    PRIMARY KEY ([CredentialScanningTargetId])
 )
 GO
 
 CREATE TABLE [dbo].[SecurityGroupPermission] (
     [SecurityGroupPermissionId] int IDENTITY(1,1) NOT NULL,
     [SecurityGroupId] int NOT NULL,
-    [FromPort] nvarchar(max) NULL,
-    [ToPort] nvarchar(max) NULL,
+    [FromPort] int NULL,
+    [ToPort] int NULL,
     [IpProtocol] varchar(255) NULL,
     [IsInbound] bit NULL,
     [LastChanged] datetime NULL,
@@ -3634,7 +4209,7 @@ CREATE TABLE [dbo].[SQL_ServerDatabases] (
     [Name] nvarchar(255) NULL,
     [Lastchanged] datetime NULL,
     [SqlServerId] bigint NOT NULL,
-    PRIMARY KEY ([SQL_ServerDatabaseId], [SQL_ServerDatabaseId])
+    PRIMARY KEY ([SQL_ServerDatabaseId])
 )
 GO
 
@@ -3662,22 +4237,22 @@ CREATE TABLE [dbo].[Subnet] (
     [AwsContainerId] int NOT NULL,
     [AwsId] varchar(50) NOT NULL,
     [AvailabilityZone] varchar(50) NOT NULL,
-    [AvailableIpAddressCount] nvarchar(max) NOT NULL,
+    [AvailableIpAddressCount] int NOT NULL,
     [CidrBlock] varchar(50) NOT NULL,
     [IsDefaultForAz] bit NOT NULL,
     [IsMapPublicIpOnLaunch] bit NOT NULL,
     [State] varchar(50) NOT NULL,
     [VpcId] varchar(50) NOT NULL,
-    [LastChanged] datetime NOT NULL,
+    [LastChanged] datetime NOT NULL DEFAULT GETDATE(),
     PRIMARY KEY ([SubnetId])
 )
 GO
 
 CREATE TABLE [dbo].[SubnetIpv6Cidr] (
     [SubnetIpv6CidrId] int IDENTITY(1,1) NOT NULL,
-    [SubnetId] nvarchar(max) NOT NULL,
+    [SubnetId] int NOT NULL,
     [Ipv6CidrBlock] varchar(50) NULL,
-    [LastChanged] datetime NOT NULL,
+    [LastChanged] datetime NOT NULL DEFAULT GETDATE(),
     PRIMARY KEY ([SubnetIpv6CidrId])
 )
 GO
@@ -3711,34 +4286,34 @@ CREATE TABLE [dbo].[system_initial_network_interface] (
 GO
 
 CREATE TABLE [dbo].[System_Report] (
-    [ReportQuery] nvarchar(max) NOT NULL,
-    [ReportTitle] nvarchar(max) NOT NULL,
-    [ChangedBy] nvarchar(max) NULL,
+    [ReportQuery] varchar(900) NOT NULL,
+    [ReportTitle] text NOT NULL,
+    [ChangedBy] text NULL,
     [LastChanged] date NULL,
     [Created] date NULL,
-    [CreatedBy] nvarchar(max) NULL,
+    [CreatedBy] text NULL,
     PRIMARY KEY ([ReportQuery])
 )
 GO
 
 CREATE TABLE [dbo].[System_Schedule] (
     [ScheduleID] int IDENTITY(1,1) NOT NULL,
-    [ScheduleName] nvarchar(max) NOT NULL,
+    [ScheduleName] text NOT NULL,
     [StartTime] date NOT NULL,
-    [Interval] bigint NULL,
+    [Interval] int NULL,
     [WeekDays] tinyint NULL,
     [MonthDays] int NULL,
-    [ExecutionMode] nvarchar(max) NOT NULL,
+    [ExecutionMode] text NOT NULL,
     PRIMARY KEY ([ScheduleID])
 )
 GO
 
 CREATE TABLE [dbo].[System_Serial] (
-    [Product] nvarchar(max) NOT NULL,
-    [Regkey] nvarchar(max) NOT NULL,
+    [Product] varchar(900) NOT NULL,
+    [Regkey] text NOT NULL,
     [Enabled] bit NOT NULL,
-    [SerialID] int NOT NULL,
-    [Value] nvarchar(max) NOT NULL,
+    [SerialID] decimal(18,0) NOT NULL,
+    [Value] text NOT NULL,
     [Variations] bit NOT NULL,
     PRIMARY KEY ([Product])
 )
@@ -3763,7 +4338,7 @@ CREATE TABLE [dbo].[SystemInitialNetworkInterface] (
 GO
 
 CREATE TABLE [dbo].[SystemLastCloudSyncDates] (
-    [SystemId] int NOT NULL,
+    [SystemId] int IDENTITY(1,1) NOT NULL,
     [LastScanSyncDate] datetime2 NULL,
     PRIMARY KEY ([SystemId])
 )
@@ -3775,24 +4350,24 @@ CREATE TABLE [dbo].[SystemPackageSchedule] (
     [ScheduleId] int NULL,
     [CreationDate] datetime NULL,
     [ModificationDate] datetime NULL,
-    [Executor] nvarchar(100) NULL,
-    [Creator] nvarchar(100) NULL,
-    [Modifier] nvarchar(100) NULL,
+    [Executor] nvarchar(max) NULL,
+    [Creator] nvarchar(max) NULL,
+    [Modifier] nvarchar(max) NULL,
     [RunNow] bit NULL,
     [FK_PackageID] int NULL,
-    [Reportquery] nvarchar(200) NULL,
+    [Reportquery] nvarchar(max) NULL,
     [FK_AssetGroupID] int NULL,
     [Enabled] bit NOT NULL,
     [Visible] bit NOT NULL,
     [Wol] bit NULL,
     [WolTime] int NULL,
-    [ReportParams] nvarchar(200) NULL,
+    [ReportParams] nvarchar(max) NULL,
     [RetryDate] datetime NULL,
     [RetryTime] int NULL,
     [DeployAfterScan] bit NULL,
     [RunMode] int NULL,
     [PackageScheduleReference] int NULL,
-    [Filters] nvarchar(2000) NULL,
+    [Filters] nvarchar(max) NULL,
     [HasChanged] bit NOT NULL,
     PRIMARY KEY ([PackageScheduleId])
 )
@@ -3809,9 +4384,9 @@ GO
 
 CREATE TABLE [dbo].[SystemRegistry] (
     [ID_SystemRegistry] int IDENTITY(1,1) NOT NULL,
-    [ROOTKEY] nvarchar(50) NULL,
-    [RegPath] nvarchar(1000) NULL,
-    [Regvalue] nvarchar(200) NULL,
+    [ROOTKEY] nvarchar(max) NULL,
+    [RegPath] nvarchar(max) NULL,
+    [Regvalue] nvarchar(max) NULL,
     [Enabled] bit NOT NULL,
     PRIMARY KEY ([ID_SystemRegistry])
 )
@@ -3829,7 +4404,10 @@ CREATE TABLE [dbo].[T_SCANNINGTARGET] (
     [T_SCANNINGTARGET_ID] int IDENTITY(1,1) NOT NULL,
     [T_SCANNINGTARGET_TYPE_ID] int NULL,
     [T_SCANNINGTARGET_TYPEOFASSET] int NULL,
-    [T_SCANNINGTARGET_ISENABLED] bit NULL,
+    [T_SCANNINGTARGET_LASTRAN] datetime NULL,
+    [T_SCANNINGTARGET_DNS] bit NULL,
+    [Report] text NULL,
+    [AssetGroupId] int NULL,
     [T_SCANNINGTARGET_ISDAY1] bit NOT NULL,
     [T_SCANNINGTARGET_ISDAY2] bit NOT NULL,
     [T_SCANNINGTARGET_ISDAY3] bit NOT NULL,
@@ -3844,18 +4422,27 @@ CREATE TABLE [dbo].[T_SCANNINGTARGET] (
     [T_SCANNINGTARGET_TIME5] datetime NOT NULL,
     [T_SCANNINGTARGET_TIME6] datetime NOT NULL,
     [T_SCANNINGTARGET_TIME7] datetime NOT NULL,
-    [T_SCANNINGTARGET_LASTRAN] datetime NULL,
-    [T_SCANNINGTARGET_DNS] bit NULL,
     [T_SCANNINGTARGET_IS_RECURRING] bit NOT NULL,
     [T_SCANNINGTARGET_RECURRING_MINUTES] bit NOT NULL,
     [T_SCANNINGTARGET_RECURRING_WAITTIME] int NOT NULL,
+    [ServerName] nvarchar(60) NOT NULL,
+    [T_SCANNINGTARGET_ISENABLED] bit NULL,
     [T_SCANNINGTARGET_SCANOVERRIDE] bit NOT NULL,
+    [LastScanned] datetime NULL,
     [T_SCANNINGTARGET_DESCRIPTION] nvarchar(1000) NULL,
+    [ErrorText] nvarchar(max) NULL,
     [T_SCANNINGTARGET_CLOUDID] nvarchar(128) NULL,
-    [ServerName] int NOT NULL,
-    [Report] int NULL,
-    [AssetGroupId] int NULL,
+    [LastUpdate] datetime NULL,
     PRIMARY KEY ([T_SCANNINGTARGET_ID])
+)
+GO
+
+CREATE TABLE [dbo].[Tag] (
+    [Id] int IDENTITY(1,1) NOT NULL,
+    [AwsInstanceId] int NOT NULL,
+    [Key] nvarchar(127) NOT NULL,
+    [Value] nvarchar(255) NULL,
+    PRIMARY KEY ([Id])
 )
 GO
 
@@ -3864,75 +4451,10 @@ CREATE TABLE [dbo].[Tagents] (
 )
 GO
 
-CREATE TABLE [dbo].[tAssetCustom] (
-    [AssetID] int IDENTITY(1,1) NOT NULL,
-    [State] int NOT NULL,
-    [PurchaseDate] datetime NULL,
-    [Warrantydate] datetime NULL,
-    [LastPatched] datetime NULL,
-    [LastFullbackup] datetime NULL,
-    [LastFullimage] datetime NULL,
-    [OrderNumber] nvarchar(50) NULL,
-    [Comments] nvarchar(max) NULL,
-    [Location] nvarchar(300) NULL,
-    [LocationLock] bit NULL,
-    [Building] nvarchar(300) NULL,
-    [Department] nvarchar(300) NULL,
-    [Branchoffice] nvarchar(50) NULL,
-    [BarCode] nvarchar(100) NULL,
-    [Manufacturer] nvarchar(200) NULL,
-    [ManufacturerLock] bit NULL,
-    [Contact] nvarchar(300) NULL,
-    [ContactLock] bit NULL,
-    [Model] nvarchar(200) NULL,
-    [ModelLock] bit NULL,
-    [HttpTitle] nvarchar(1000) NULL,
-    [HttpServer] nvarchar(500) NULL,
-    [HttpsServer] nvarchar(500) NULL,
-    [SnmpOid] nvarchar(150) NULL,
-    [SMTPheader] nvarchar(500) NULL,
-    [FTPheader] nvarchar(500) NULL,
-    [Lastchanged] datetime NOT NULL,
-    [SerialNumber] nvarchar(100) NULL,
-    [SerialNumberLock] bit NULL,
-    [Printedpages] decimal(18,0) NULL,
-    [Printerstatus] nvarchar(100) NULL,
-    [Custom1] nvarchar(255) NULL,
-    [Custom2] nvarchar(255) NULL,
-    [Custom3] nvarchar(255) NULL,
-    [Custom4] nvarchar(255) NULL,
-    [Custom5] nvarchar(255) NULL,
-    [Custom6] nvarchar(255) NULL,
-    [Custom7] nvarchar(255) NULL,
-    [Custom8] nvarchar(255) NULL,
-    [Custom9] nvarchar(255) NULL,
-    [Custom10] nvarchar(255) NULL,
-    [Custom11] nvarchar(255) NULL,
-    [Custom12] nvarchar(255) NULL,
-    [Custom13] nvarchar(255) NULL,
-    [Custom14] nvarchar(255) NULL,
-    [Custom15] nvarchar(255) NULL,
-    [Custom16] nvarchar(255) NULL,
-    [Custom17] nvarchar(255) NULL,
-    [Custom18] nvarchar(255) NULL,
-    [Custom19] nvarchar(255) NULL,
-    [Custom20] nvarchar(255) NULL,
-    [DnsName] nvarchar(500) NULL,
-    [SSHServer] nvarchar(255) NULL,
-    [PurchaseDateLock] bit NULL,
-    [WarrantyDateLock] bit NULL,
-    [SystemSku] nvarchar(200) NULL,
-    [PreventCleanup] bit NULL,
-    [LockSystemSku] bit NULL,
-    [DmidecodeError] bit NOT NULL,
-    PRIMARY KEY ([AssetID])
-)
-GO
-
 CREATE TABLE [dbo].[Tassets] (
     [ID] int NULL,
     [AssetUnique] nvarchar(max) NULL,
-    [firstSeen] nvarchar(max) NULL,
+    [firstSeen] datetime NULL,
     [adObjectId] int NULL
 )
 GO
@@ -3982,16 +4504,22 @@ CREATE TABLE [dbo].[tbl_EsxiCluster] (
 GO
 
 CREATE TABLE [dbo].[tblADComputers] (
-    [AssetID] int NULL,
+    [Id] int IDENTITY(1,1) NOT NULL,
+    [AdObjectId] int NOT NULL,
+    [AssetId] int NOT NULL,
+    [Ou] nvarchar(500) NULL,
     [Description] nvarchar(max) NULL,
     [ManagerADObjectId] int NULL,
-    [ADObjectId] int NULL
+    PRIMARY KEY ([Id])
 )
 GO
 
 CREATE TABLE [dbo].[tblADGroups] (
     [ManagerADObjectId] int NULL,
-    [ADObjectId] int NULL
+    [ADObjectId] int NULL,
+    [Name] nvarchar(255) NULL,
+    [Description] nvarchar(1000) NULL,
+    [GroupType] nvarchar(256) NULL
 )
 GO
 
@@ -4009,12 +4537,24 @@ CREATE TABLE [dbo].[tblADusers] (
     [Displayname] nvarchar(max) NULL,
     [OU] nvarchar(max) NULL,
     [ManagerADObjectId] int NULL,
-    [ADObjectId] int NULL
+    [ADObjectId] int NULL,
+    [UPN] nvarchar(max) NULL,
+    [Telephone] nvarchar(max) NULL,
+    [HomePhone] nvarchar(256) NULL,
+    [Mobile] nvarchar(50) NULL,
+    [IpPhone] nvarchar(max) NULL,
+    [Fax] nvarchar(256) NULL,
+    [Pager] nvarchar(256) NULL,
+    [Info] nvarchar(max) NULL,
+    [Description] nvarchar(1000) NULL,
+    [IsEnabled] bit NULL DEFAULT 0,
+    [whenCreated] datetime NULL,
+    [whenChanged] datetime NULL
 )
 GO
 
 CREATE TABLE [dbo].[tblAirWatchDevice] (
-    [AirWatchDeviceId] int NOT NULL,
+    [AirWatchDeviceId] int IDENTITY(1,1) NOT NULL,
     [AssetID] int NULL,
     [AirWatchUserId] int NULL,
     [AirWatchOrganizationGroupId] int NULL,
@@ -4023,13 +4563,13 @@ CREATE TABLE [dbo].[tblAirWatchDevice] (
 GO
 
 CREATE TABLE [dbo].[tblAirWatchOrganizationGroup] (
-    [AirWatchOrganizationGroupId] int NOT NULL,
+    [AirWatchOrganizationGroupId] int IDENTITY(1,1) NOT NULL,
     PRIMARY KEY ([AirWatchOrganizationGroupId])
 )
 GO
 
 CREATE TABLE [dbo].[tblAirWatchUser] (
-    [AirWatchUserId] int NOT NULL,
+    [AirWatchUserId] int IDENTITY(1,1) NOT NULL,
     [AirWatchOrganizationGroupId] int NULL,
     PRIMARY KEY ([AirWatchUserId])
 )
@@ -4084,13 +4624,17 @@ CREATE TABLE [dbo].[tblAssetCustomStrings] (
 GO
 
 CREATE TABLE [dbo].[tblAssetDocs] (
-    [AssetId] int NULL
+    [AssetId] int NULL,
+    [Name] nvarchar(max) NULL,
+    [Path] nvarchar(max) NULL,
+    [UserID] int NULL,
+    [DateEntered] datetime NULL
 )
 GO
 
 CREATE TABLE [dbo].[tblassetgrouplink] (
     [AssetID] int NULL,
-    [AssetGroupID] nvarchar(max) NULL
+    [AssetGroupID] int NULL
 )
 GO
 
@@ -4098,7 +4642,8 @@ CREATE TABLE [dbo].[tblAssetGroups] (
     [AssetGroup] int NULL,
     [AssetGroupID] int NULL,
     [Dynamic] bit NULL DEFAULT 0,
-    [Builtin] bit NULL DEFAULT 0
+    [Builtin] bit NULL DEFAULT 0,
+    [Query] nvarchar(max) NULL
 )
 GO
 
@@ -4130,8 +4675,13 @@ CREATE TABLE [dbo].[tblAssetRelations] (
     [ParentAssetId] int NULL,
     [ChildAssetId] int NULL,
     [RelationID] int NULL,
-    [Type] nvarchar(max) NULL,
-    [Comments] varchar(max) NULL
+    [Type] int NULL,
+    [Comments] varchar(max) NULL,
+    [StartDate] datetime NULL,
+    [EndDate] datetime NULL,
+    [ID] int NULL,
+    [posX] int NULL,
+    [posY] int NULL
 )
 GO
 
@@ -4139,9 +4689,9 @@ CREATE TABLE [dbo].[tblAssets] (
     [AssetName] nvarchar(max) NULL,
     [Description] nvarchar(max) NULL,
     [Assettype] nvarchar(max) NULL,
-    [AssetID] int NOT NULL,
+    [AssetID] int IDENTITY(1,1) NOT NULL,
     [Lastseen] datetime NULL,
-    [LocationID] nvarchar(max) NULL,
+    [LocationID] int NULL,
     [IPAddress] nvarchar(max) NULL,
     [Domain] nvarchar(max) NULL,
     [LastknownUser] nvarchar(max) NULL,
@@ -4149,23 +4699,23 @@ CREATE TABLE [dbo].[tblAssets] (
     [SP] nvarchar(max) NULL,
     [Version] nvarchar(max) NULL,
     [Scanserver] nvarchar(max) NULL,
-    [Firstseen] nvarchar(max) NULL,
+    [Firstseen] datetime NULL,
     [IPNumeric] nvarchar(max) NULL,
     [AssetUnique] nvarchar(max) NULL,
     [fqdn] nvarchar(max) NULL,
     [mac] nvarchar(max) NULL,
     [HostTypeId] int NULL,
     [ScannedBy] int NULL,
-    [LastPerformanceScan] nvarchar(max) NULL,
+    [LastPerformanceScan] datetime NULL,
     [Username] nvarchar(max) NULL,
     [Userdomain] nvarchar(max) NULL,
     [Lasttried] datetime NULL,
-    [Lasttriggered] nvarchar(max) NULL,
-    [LastScheduled] nvarchar(max) NULL,
+    [Lasttriggered] datetime NULL,
+    [LastScheduled] datetime NULL,
     [LastActiveScan] datetime NULL,
     [LastIPScan] datetime NULL,
-    [LastLsPush] nvarchar(max) NULL,
-    [lastWorkgroupScan] nvarchar(max) NULL,
+    [LastLsPush] datetime NULL,
+    [lastWorkgroupScan] datetime NULL,
     [lastchanged] datetime NULL DEFAULT GETDATE(),
     [buildnumber] int NULL,
     [uptime] float NULL,
@@ -4182,18 +4732,19 @@ CREATE TABLE [dbo].[tblAssets] (
 GO
 
 CREATE TABLE [dbo].[tblAssetUserRelations] (
-    [Type] int NULL,
-    [AssetID] int NULL,
+    [Id] int IDENTITY(1,1) NOT NULL,
     [Username] nvarchar(150) NULL,
     [Userdomain] nvarchar(150) NULL,
-    [Id] int IDENTITY(1,1) NOT NULL,
+    [AssetId] int NULL,
+    [Type] int NULL,
     [Comments] nvarchar(150) NULL,
     [Lastchanged] datetime NOT NULL DEFAULT GETDATE(),
     [StartDate] datetime NULL,
     [EndDate] datetime NULL,
     [Ou] nvarchar(500) NULL,
     [AdObjectId] int NULL,
-    [IsLocalUser] bit NOT NULL DEFAULT 0
+    [IsLocalUser] bit NOT NULL DEFAULT 0,
+    PRIMARY KEY ([Id])
 )
 GO
 
@@ -4208,7 +4759,7 @@ CREATE TABLE [dbo].[tblAutorunhist] (
 GO
 
 CREATE TABLE [dbo].[tblautorunloc] (
-    [LocationID] nvarchar(max) NULL,
+    [LocationID] int NULL,
     [Location] nvarchar(max) NULL
 )
 GO
@@ -4507,7 +5058,12 @@ CREATE TABLE [dbo].[tblconfig] (
 GO
 
 CREATE TABLE [dbo].[tblConfigLog] (
-    [LogID] int NOT NULL,
+    [LogID] int IDENTITY(1,1) NOT NULL,
+    [Date] datetime NULL,
+    [Username] nvarchar(150) NULL,
+    [Userdomain] nvarchar(150) NULL,
+    [Action] int NULL,
+    [Description] nvarchar(1000) NULL,
     PRIMARY KEY ([LogID])
 )
 GO
@@ -4516,7 +5072,8 @@ CREATE TABLE [dbo].[tblCPlogoninfo] (
     [AssetID] int NULL,
     [Domain] nvarchar(max) NULL,
     [Username] nvarchar(max) NULL,
-    [ID] int NOT NULL,
+    [ID] int IDENTITY(1,1) NOT NULL,
+    [logontime] datetime NULL,
     PRIMARY KEY ([ID])
 )
 GO
@@ -4717,11 +5274,12 @@ CREATE TABLE [dbo].[tblEnvironment] (
 GO
 
 CREATE TABLE [dbo].[tblErrors] (
-    [AssetId] int NOT NULL,
+    [Id] int IDENTITY(1,1) NOT NULL,
+    [AssetID] int NOT NULL,
     [CFGname] nvarchar(max) NULL,
+    [Type] int NOT NULL,
     [Errortext] nvarchar(max) NULL,
-    [Teller] int IDENTITY(1,1) NOT NULL,
-    [Errortype] int NOT NULL
+    PRIMARY KEY ([Id])
 )
 GO
 
@@ -4754,14 +5312,16 @@ CREATE TABLE [dbo].[TBLEXCHANGEMAILBOXSTATISTICS] (
 GO
 
 CREATE TABLE [dbo].[tblFeature] (
-    [AssetID] int NULL
+    [AssetID] int NULL,
+    [featuniid] int NULL
 )
 GO
 
 CREATE TABLE [dbo].[tblfeatureUni] (
-    [featuniid] int NULL,
+    [featuniid] int IDENTITY(1,1) NOT NULL,
     [featureName] nvarchar(max) NULL,
-    [featureCaption] nvarchar(max) NULL
+    [featureCaption] nvarchar(max) NULL,
+    PRIMARY KEY ([featuniid])
 )
 GO
 
@@ -4801,6 +5361,7 @@ CREATE TABLE [dbo].[tblGroupsHist] (
     [Action] int NULL,
     [GroupID] uniqueidentifier NULL,
     [Trackercode] int IDENTITY(1,1) NOT NULL,
+    [AssetID] int NULL,
     PRIMARY KEY ([Trackercode])
 )
 GO
@@ -4849,6 +5410,7 @@ GO
 CREATE TABLE [dbo].[tblidecontrollerhist] (
     [trackercode] int IDENTITY(1,1) NOT NULL,
     [lastchanged] datetime NULL DEFAULT GETDATE(),
+    [AssetID] int NULL,
     PRIMARY KEY ([trackercode])
 )
 GO
@@ -4861,6 +5423,7 @@ GO
 CREATE TABLE [dbo].[tblieactivexhist] (
     [trackercode] int IDENTITY(1,1) NOT NULL,
     [lastchanged] datetime NULL DEFAULT GETDATE(),
+    [AssetID] int NULL,
     PRIMARY KEY ([trackercode])
 )
 GO
@@ -4873,6 +5436,7 @@ GO
 CREATE TABLE [dbo].[tblIEbarshist] (
     [trackercode] int IDENTITY(1,1) NOT NULL,
     [lastchanged] datetime NULL DEFAULT GETDATE(),
+    [AssetID] int NULL,
     PRIMARY KEY ([trackercode])
 )
 GO
@@ -4885,6 +5449,7 @@ GO
 CREATE TABLE [dbo].[tblIEbhohist] (
     [trackercode] int IDENTITY(1,1) NOT NULL,
     [lastchanged] datetime NULL DEFAULT GETDATE(),
+    [AssetID] int NULL,
     PRIMARY KEY ([trackercode])
 )
 GO
@@ -4897,6 +5462,7 @@ GO
 CREATE TABLE [dbo].[tblIEExtensionshist] (
     [trackercode] int IDENTITY(1,1) NOT NULL,
     [lastchanged] datetime NULL DEFAULT GETDATE(),
+    [AssetID] int NULL,
     PRIMARY KEY ([trackercode])
 )
 GO
@@ -5003,13 +5569,19 @@ CREATE TABLE [dbo].[tblLinuxVolumes] (
 GO
 
 CREATE TABLE [dbo].[tblLoginLog] (
-    [LogID] int NOT NULL,
+    [LogID] int IDENTITY(1,1) NOT NULL,
     PRIMARY KEY ([LogID])
 )
 GO
 
 CREATE TABLE [dbo].[tblMacApplications] (
-    [AssetID] int NULL
+    [ApplicationId] int IDENTITY(1,1) NOT NULL,
+    [AssetId] int NOT NULL,
+    [SoftId] int NOT NULL,
+    [Version] varchar(200) NULL,
+    [InstallDate] datetime NULL,
+    [LastChanged] datetime NOT NULL DEFAULT GETDATE(),
+    PRIMARY KEY ([ApplicationId])
 )
 GO
 
@@ -5059,7 +5631,11 @@ CREATE TABLE [dbo].[tblMacNetworkVolumes] (
 GO
 
 CREATE TABLE [dbo].[tblMacOSInfo] (
-    [AssetID] int NULL
+    [Id] int IDENTITY(1,1) NOT NULL,
+    [AssetId] int NOT NULL,
+    [SystemVersion] varchar(50) NULL,
+    [LastChanged] datetime NOT NULL DEFAULT GETDATE(),
+    PRIMARY KEY ([Id])
 )
 GO
 
@@ -5076,6 +5652,7 @@ GO
 CREATE TABLE [dbo].[tblmonitorhist] (
     [trackercode] int IDENTITY(1,1) NOT NULL,
     [lastchanged] datetime NULL DEFAULT GETDATE(),
+    [AssetID] int NULL,
     PRIMARY KEY ([trackercode])
 )
 GO
@@ -5163,7 +5740,7 @@ GO
 CREATE TABLE [dbo].[tblNtlog] (
     [Eventcode] int NULL,
     [Eventtype] nvarchar(max) NULL,
-    [EventlogID] int NOT NULL,
+    [EventlogID] int IDENTITY(1,1) NOT NULL,
     [SourcenameID] int NULL,
     [MessageID] int NULL,
     [TimeGenerated] datetime NULL,
@@ -5267,6 +5844,12 @@ CREATE TABLE [dbo].[tblOperatingsystemhist] (
 )
 GO
 
+CREATE TABLE [dbo].[tblOSLicenses] (
+    [OS] nvarchar(max) NULL,
+    [OSLicenseidID] int NULL
+)
+GO
+
 CREATE TABLE [dbo].[tblOSRecoveryConfiguration] (
     [AssetID] int NOT NULL,
     [lastchanged] datetime NULL DEFAULT GETDATE(),
@@ -5361,7 +5944,7 @@ GO
 
 CREATE TABLE [dbo].[tblPerformanceCountersScan] (
     [AssetId] int NULL,
-    [Id] int NOT NULL,
+    [Id] int IDENTITY(1,1) NOT NULL,
     [ScanDateTime] datetime2 NULL,
     PRIMARY KEY ([Id])
 )
@@ -5384,6 +5967,7 @@ GO
 CREATE TABLE [dbo].[tblphysicalmemoryarrayhist] (
     [trackercode] int IDENTITY(1,1) NOT NULL,
     [lastchanged] datetime NULL DEFAULT GETDATE(),
+    [AssetID] int NULL,
     PRIMARY KEY ([trackercode])
 )
 GO
@@ -5391,6 +5975,7 @@ GO
 CREATE TABLE [dbo].[tblphysicalmemoryhist] (
     [trackercode] int IDENTITY(1,1) NOT NULL,
     [lastchanged] datetime NULL DEFAULT GETDATE(),
+    [AssetID] int NULL,
     PRIMARY KEY ([trackercode])
 )
 GO
@@ -5537,6 +6122,7 @@ GO
 CREATE TABLE [dbo].[tblPROCESSORhist] (
     [Trackercode] int IDENTITY(1,1) NOT NULL,
     [lastchanged] datetime NULL DEFAULT GETDATE(),
+    [AssetID] int NULL,
     PRIMARY KEY ([Trackercode])
 )
 GO
@@ -5582,13 +6168,20 @@ CREATE TABLE [dbo].[tblregistry] (
 )
 GO
 
+CREATE TABLE [dbo].[tblSafeguids] (
+    [guid] nvarchar(450) NOT NULL,
+    [Remark] nvarchar(max) NULL,
+    PRIMARY KEY ([guid])
+)
+GO
+
 CREATE TABLE [dbo].[tblScanHistory] (
     [AssetId] int NULL,
     [LsServerNo] nvarchar(max) NULL,
     [ScanType] int NULL,
     [ScanTypeDescription] nvarchar(max) NULL,
     [ScanDate] datetime NULL,
-    [ScanHistoryId] int NOT NULL,
+    [ScanHistoryId] int IDENTITY(1,1) NOT NULL,
     PRIMARY KEY ([ScanHistoryId])
 )
 GO
@@ -5597,10 +6190,15 @@ CREATE TABLE [dbo].[tblScanningTargets] (
     [IPTargetId] int IDENTITY(1,1) NOT NULL,
     [IPStart] varchar(50) NOT NULL,
     [IPEnd] varchar(50) NOT NULL,
-    [Enabled] bit NOT NULL,
     [PingTimeout] int NOT NULL,
     [IPiWindows] bit NOT NULL,
     [DontPingTarget] bit NOT NULL,
+    [LastIPScan] datetime NULL,
+    [NoSsh] bit NOT NULL,
+    [SSHPort] int NULL,
+    [SavePingedIP] bit NOT NULL,
+    [IPIgnoreKnownWindows] bit NOT NULL,
+    [SipPort] int NOT NULL,
     [Day1] bit NOT NULL,
     [Day2] bit NOT NULL,
     [Day3] bit NOT NULL,
@@ -5615,19 +6213,15 @@ CREATE TABLE [dbo].[tblScanningTargets] (
     [Time5] datetime NOT NULL,
     [Time6] datetime NOT NULL,
     [Time7] datetime NOT NULL,
-    [LastIPScan] datetime NULL,
-    [NoSsh] bit NOT NULL,
     [Recurring] bit NOT NULL,
     [Minutes] bit NOT NULL,
     [WaitTime] int NOT NULL,
-    [SSHPort] int NULL,
-    [SavePingedIP] bit NOT NULL,
-    [IPIgnoreKnownWindows] bit NOT NULL,
-    [Description] nvarchar(1000) NULL,
-    [SipPort] int NOT NULL,
+    [ServerName] nvarchar(60) NOT NULL,
+    [Enabled] bit NOT NULL,
     [ScanNow] bit NOT NULL,
+    [Description] nvarchar(1000) NULL,
     [CloudAgentId] nvarchar(128) NULL,
-    [ServerName] int NOT NULL,
+    [LastUpdate] datetime NULL,
     PRIMARY KEY ([IPTargetId])
 )
 GO
@@ -5723,12 +6317,16 @@ CREATE TABLE [dbo].[tblSnapshot] (
     [InternalKey] nvarchar(256) NULL,
     [name] nvarchar(255) NOT NULL,
     [createTime] datetime NOT NULL,
+    [GuestId] int NOT NULL,
     PRIMARY KEY ([snapshotId])
 )
 GO
 
 CREATE TABLE [dbo].[tblSNMPAssetMac] (
-    [Assetid] int NULL
+    [Assetid] int NULL,
+    [LastSeen] datetime NULL,
+    [IfIndex] int NULL,
+    [AssetMacaddress] nvarchar(max) NULL
 )
 GO
 
@@ -5736,7 +6334,11 @@ CREATE TABLE [dbo].[tblSNMPInfo] (
     [Assetid] int NULL,
     [IfIPAddress] nvarchar(max) NULL,
     [IfMask] nvarchar(max) NULL,
-    [IfMacaddress] nvarchar(max) NULL
+    [IfMacaddress] nvarchar(max) NULL,
+    [IfDescription] nvarchar(255) NULL,
+    [IfName] nvarchar(255) NULL,
+    [IfAlias] nvarchar(255) NULL,
+    [IfIndex] int NULL
 )
 GO
 
@@ -5785,6 +6387,12 @@ CREATE TABLE [dbo].[tblSQLClusters] (
 )
 GO
 
+CREATE TABLE [dbo].[tblSQLLicenses] (
+    [Name] nvarchar(max) NULL,
+    [LicenseID] nvarchar(max) NULL
+)
+GO
+
 CREATE TABLE [dbo].[tblstate] (
     [Statename] nvarchar(max) NULL,
     [State] nvarchar(max) NULL
@@ -5822,7 +6430,7 @@ CREATE TABLE [dbo].[tblSystemEnclosurehist] (
 GO
 
 CREATE TABLE [dbo].[tblSystemUpdate] (
-    [Config] int NOT NULL,
+    [Config] int IDENTITY(1,1) NOT NULL,
     [Credentials] datetime NULL,
     [License] datetime NULL,
     [WaitTime] datetime NULL,
@@ -5939,7 +6547,7 @@ CREATE TABLE [dbo].[tblUptime] (
     [AssetID] int NOT NULL,
     [lastchanged] datetime NULL DEFAULT GETDATE(),
     [EventType] nvarchar(max) NULL,
-    [UptimeID] int NOT NULL,
+    [UptimeID] int IDENTITY(1,1) NOT NULL,
     PRIMARY KEY ([UptimeID])
 )
 GO
@@ -5993,6 +6601,7 @@ GO
 CREATE TABLE [dbo].[tblusersingrouphist] (
     [trackercode] int IDENTITY(1,1) NOT NULL,
     [lastchanged] datetime NULL DEFAULT GETDATE(),
+    [AssetID] int NULL,
     PRIMARY KEY ([trackercode])
 )
 GO
@@ -6065,7 +6674,7 @@ CREATE TABLE [dbo].[tblVmwareDisk] (
     [url] nvarchar(1024) NULL,
     [totalSpace] bigint NULL,
     [freeSpace] bigint NULL,
-    [DiskID] int NOT NULL,
+    [DiskID] int NULL,
     PRIMARY KEY ([vmwareDiskId])
 )
 GO
@@ -6109,7 +6718,7 @@ CREATE TABLE [dbo].[tblVmwareNetwork] (
     [IPAddress] nvarchar(max) NULL,
     [Subnet] nvarchar(max) NULL,
     [MAC] nvarchar(max) NULL,
-    [NetworkId] int NOT NULL,
+    [NetworkId] int IDENTITY(1,1) NOT NULL,
     PRIMARY KEY ([NetworkId])
 )
 GO
@@ -6250,7 +6859,7 @@ CREATE TABLE [dbo].[Tickets] (
     [TypeId] int NULL,
     [Priority] int NULL,
     [TeamId] int NULL,
-    [AgentId] nvarchar(max) NULL,
+    [AgentId] int NULL,
     [AgentId2] nvarchar(max) NULL,
     [TicketId] int NULL,
     [Changed] datetime NULL,
@@ -6314,7 +6923,7 @@ CREATE TABLE [dbo].[tLinux] (
     [LinuxId] int IDENTITY(1,1) NOT NULL,
     [AssetId] int NOT NULL,
     [OsRelease] nvarchar(150) NULL,
-    [LastChanged] datetime NOT NULL,
+    [LastChanged] datetime NOT NULL DEFAULT GETDATE(),
     PRIMARY KEY ([LinuxId])
 )
 GO
@@ -6330,7 +6939,7 @@ CREATE TABLE [dbo].[tLinuxSw] (
     [Status] nvarchar(20) NULL,
     [Error] nvarchar(20) NULL,
     [InstallDate] nvarchar(100) NULL,
-    [LastChanged] datetime NOT NULL,
+    [LastChanged] datetime NOT NULL DEFAULT GETDATE(),
     PRIMARY KEY ([LinuxSwId])
 )
 GO
@@ -6376,9 +6985,7 @@ GO
 CREATE TABLE [dbo].[TscanningErrorsService] (
     [errorType] int NOT NULL,
     [message] nvarchar(max) NULL,
-    [scanServer] nvarchar(300) NULL,
-    [ErrorId] int NOT NULL,
-    [Errormsg] nvarchar(4000) NULL
+    [scanServer] nvarchar(300) NULL
 )
 GO
 
@@ -6407,7 +7014,9 @@ CREATE TABLE [dbo].[tsys_AsServer] (
 GO
 
 CREATE TABLE [dbo].[Tsysactions] (
-    [Sortorder] int NULL
+    [Sortorder] int NULL,
+    [Action] nvarchar(max) NULL,
+    [ActionID] int NULL
 )
 GO
 
@@ -6464,9 +7073,10 @@ CREATE TABLE [dbo].[tsysAirWatchScanningTargetCredential] (
 GO
 
 CREATE TABLE [dbo].[tsysAlertSchedule] (
-    [LastRun] nvarchar(max) NULL,
+    [LastRun] datetime NULL,
     [AlertScheduleId] int IDENTITY(1,1) NOT NULL,
     [ScheduleId] int NULL,
+    [AlertId] nvarchar(max) NULL,
     PRIMARY KEY ([AlertScheduleId])
 )
 GO
@@ -6526,8 +7136,13 @@ CREATE TABLE [dbo].[TsysasServer] (
 )
 GO
 
-CREATE TABLE [dbo].[tsysAsServerAutoUpdate] (
-    [ScanServer] nvarchar(max) NULL
+CREATE TABLE [dbo].[tsysASServerAutoUpdate] (
+    [Id] int IDENTITY(1,1) NOT NULL,
+    [Status] int NOT NULL,
+    [InstallationDate] datetime NOT NULL,
+    [ScanServer] nvarchar(60) NOT NULL,
+    [AutoUpdateId] int NOT NULL,
+    PRIMARY KEY ([Id])
 )
 GO
 
@@ -6540,12 +7155,42 @@ CREATE TABLE [dbo].[tsysASServers] (
     [EncryptionKeyHash] nvarchar(max) NULL,
     [ProxyPassword] nvarchar(max) NULL,
     [ProxyPasswordKeyHash] smallint NULL,
-    [proxyName] nvarchar(max) NULL
+    [proxyName] nvarchar(max) NULL,
+    [IsAssetRadarEnabled] smallint NULL,
+    [IsAssetRadarCompatible] bit NULL DEFAULT 0,
+    [AssetRadarCompatibleLastScanned] datetime NULL,
+    [CheckAssetRadarCompatibilityNow] bit NULL DEFAULT 0,
+    [InstallAssetRadarDriverNow] bit NULL DEFAULT 0,
+    [IsAutoUpdateFetcher] bit NULL DEFAULT 0,
+    [IsFetcherCheckingForUpdates] bit NULL DEFAULT 0,
+    [IsCheckForUpdatesTriggeredByUser] bit NULL DEFAULT 0,
+    [IsAutoUpdateTriggeredByUser] bit NULL DEFAULT 0,
+    [IsAutoUpdateInstalling] bit NULL DEFAULT 0,
+    [LastTimeCheckedForUpdates] datetime NULL,
+    [AutoUpdateFeedbackMessage] nvarchar(500) NULL,
+    [AutoUpdateType] smallint NULL,
+    [AvailableUpdateInstallationTimeFrameStart] datetime NULL,
+    [AvailableUpdateInstallationTimeFrameEnd] datetime NULL,
+    [IpScanThreads] int NULL
 )
 GO
 
 CREATE TABLE [dbo].[TsysAsServersUpdate] (
     [lastUpdate] datetime NULL
+)
+GO
+
+CREATE TABLE [dbo].[tsysAssetExclusionReasons] (
+    [Reason] nvarchar(max) NULL,
+    [AssetExclusionReasonId] int IDENTITY(1,1) NOT NULL,
+    PRIMARY KEY ([AssetExclusionReasonId])
+)
+GO
+
+CREATE TABLE [dbo].[tsysAssetGroupFilter] (
+    [FilterID] int IDENTITY(1,1) NOT NULL,
+    [AssetGroupID] int NULL,
+    PRIMARY KEY ([FilterID])
 )
 GO
 
@@ -6566,7 +7211,8 @@ CREATE TABLE [dbo].[tsysAssetRelationTypes] (
     [RelationTypeIcon10] nvarchar(max) NULL,
     [RelationTypeID] int NULL,
     [RelationTypeIcon16] nvarchar(max) NULL,
-    [Name] nvarchar(max) NULL
+    [Name] nvarchar(max) NULL,
+    [Standard] bit NULL DEFAULT 0
 )
 GO
 
@@ -6575,25 +7221,30 @@ CREATE TABLE [dbo].[tsysAssetTypeExclude] (
     [AssetExclusionReasonId] int NULL,
     [Comment] nvarchar(max) NULL,
     [AssetType] nvarchar(max) NULL,
-    [Id] int IDENTITY(1,1) NOT NULL,
-    [AssetTypeId] int NOT NULL,
-    [CloudId] nvarchar(max) NULL
+    [IgnoreID] int IDENTITY(1,1) NOT NULL
 )
 GO
 
 CREATE TABLE [dbo].[tsysAssetTypes] (
-    [AssetTypeIcon48] nvarchar(250) NULL,
-    [AssetType] int NULL,
-    [AssetTypeIcon16] nvarchar(250) NULL,
+    [AssetType] int NOT NULL,
     [AssetTypename] nvarchar(100) NOT NULL,
     [AssetTypeIcon10] nvarchar(250) NULL,
-    [Id] int NOT NULL,
-    [LastChanged] datetime NOT NULL DEFAULT GETDATE()
+    [AssetTypeIcon16] nvarchar(250) NULL,
+    [AssetTypeIcon48] nvarchar(250) NULL,
+    [LastChanged] datetime NOT NULL DEFAULT GETDATE(),
+    PRIMARY KEY ([AssetType])
 )
 GO
 
 CREATE TABLE [dbo].[tsysAssetTypesExclude] (
-    [server] nvarchar(max) NULL
+    [Id] int IDENTITY(1,1) NOT NULL,
+    [AssetTypeId] int NOT NULL,
+    [ServerName] nvarchar(max) NOT NULL,
+    [Comment] nvarchar(max) NULL,
+    [AssetExclusionReasonId] int NULL,
+    [CloudId] nvarchar(max) NULL,
+    [server] nvarchar(max) NULL,
+    PRIMARY KEY ([Id])
 )
 GO
 
@@ -6656,6 +7307,13 @@ CREATE TABLE [dbo].[tsysAzureScanningTargetCredential] (
 )
 GO
 
+CREATE TABLE [dbo].[tsysChassisTypes] (
+    [ChassisName] nvarchar(max) NULL,
+    [Chassistype] int NOT NULL,
+    PRIMARY KEY ([Chassistype])
+)
+GO
+
 CREATE TABLE [dbo].[tsysChromeOSScanningTarget] (
     [LastScanned] datetime NULL,
     [ServerName] nvarchar(max) NULL
@@ -6680,7 +7338,7 @@ CREATE TABLE [dbo].[tsysChromeOsVolume] (
     [volumeId] nvarchar(100) NOT NULL,
     [storageFree] bigint NULL,
     [storageTotal] bigint NULL,
-    [lastChange] datetime NOT NULL,
+    [lastChange] datetime NOT NULL DEFAULT GETDATE(),
     PRIMARY KEY ([id])
 )
 GO
@@ -6708,39 +7366,44 @@ CREATE TABLE [dbo].[tsyscloudconfiguration] (
     [CloudConfigurationId] int IDENTITY(1,1) NOT NULL,
     [InstallKey] nvarchar(max) NULL,
     [ClientKey] nvarchar(max) NULL,
+    [ClientName] nvarchar(2000) NULL,
+    [UserName] nvarchar(150) NULL,
+    [UserDomain] nvarchar(150) NULL,
+    [FeedbackMessage] nvarchar(255) NULL,
+    [Status] int NULL,
+    [LastSyncedDateTime] datetime NULL,
+    [NumberOfLastSyncedRecords] int NULL,
+    [NumberOfFailedAttempts] int NULL,
+    [IsDeleted] bit NULL DEFAULT 0,
+    [RefreshLicenseTokenStatus] int NULL,
+    [JournalSyncBatch] int NULL,
+    [JournalSyncInterval] int NULL,
+    [InstallationName] nvarchar(40) NULL,
+    [InstallationDescription] nvarchar(1000) NULL,
+    [IsPushToCloudEnabled] bit NULL DEFAULT 0,
     PRIMARY KEY ([CloudConfigurationId])
 )
 GO
 
 CREATE TABLE [dbo].[tsysconfig] (
-    [showrolechanges] bit NOT NULL DEFAULT 0,
-    [LatestLspushVersion] nvarchar(max) NULL,
-    [LatestLsAgentClientVersion] nvarchar(max) NULL,
-    [LastUpdateCheck] datetime NOT NULL,
-    [WebsiteAccess] nvarchar(max) NULL,
-    [schemaversion] int NULL,
-    [ServerCurrentlyUpdating] nvarchar(max) NULL,
-    [Qrcodehostname] nvarchar(300) NULL,
-    [Config] nvarchar(50) NOT NULL,
+    [config] nvarchar(50) NOT NULL,
     [licensekey] nvarchar(2000) NULL,
-    [MultipleServersUseDefaultEncryptionKey] nvarchar(max) NULL,
-    [UseFileEncryption] nvarchar(max) NULL,
-    [DefaultSharePassword] nvarchar(max) NULL,
-    [DefaultShareKeyHash] nvarchar(max) NULL,
-    [assetstate] nvarchar(max) NULL,
     [datefrom] nvarchar(8) NULL,
     [dateto] nvarchar(8) NULL,
     [wolcommand] nvarchar(500) NULL,
-    [wolremovepoint] bit NULL DEFAULT 0,
+    [wolremovepoint] bit NULL,
     [actionpath] nvarchar(400) NULL,
     [trialdateto] nvarchar(8) NULL,
-    [trialmode] bit NULL DEFAULT 0,
-    [firstrun] bit NOT NULL DEFAULT 0,
+    [schemaversion] int NULL,
+    [trialmode] bit NULL,
+    [firstrun] bit NOT NULL,
     [reportrefresh] int NOT NULL,
-    [assetdashboard] bit NOT NULL DEFAULT 0,
-    [updatecheck] bit NOT NULL DEFAULT 0,
-    [mass_edit_info] bit NOT NULL DEFAULT 0,
-    [rename_workgroup_credential] bit NOT NULL DEFAULT 0,
+    [assetdashboard] bit NOT NULL,
+    [updatecheck] bit NOT NULL,
+    [lastupdatecheck] datetime NOT NULL,
+    [qrcodehostname] nvarchar(300) NULL,
+    [mass_edit_info] bit NOT NULL,
+    [rename_workgroup_credential] bit NOT NULL,
     [wolport] int NOT NULL,
     [default_package_share] nvarchar(4000) NULL,
     [latest_lspush_version] nvarchar(20) NULL,
@@ -6748,23 +7411,34 @@ CREATE TABLE [dbo].[tsysconfig] (
     [default_share_password] nvarchar(1000) NULL,
     [asset_state] nvarchar(200) NULL,
     [deployment_run_mode] int NULL,
-    [do_not_shrink_log_files] bit NOT NULL DEFAULT 0,
-    [force_https] bit NULL DEFAULT 0,
-    [showbanner] bit NULL DEFAULT 0,
+    [do_not_shrink_log_files] bit NOT NULL,
+    [force_https] bit NULL,
+    [showbanner] bit NULL,
     [banner] nvarchar(100) NULL,
-    [adminlogin] bit NULL DEFAULT 0,
+    [adminlogin] bit NULL,
     [agentstrialmode] int NULL,
     [agentstrialdateto] nvarchar(8) NULL,
     [website_access] nvarchar(4000) NULL,
+    [showrolechanges] bit NOT NULL,
     [default_share_key_hash] int NULL,
     [default_language] int NOT NULL,
     [language_update] int NULL,
     [server_currently_updating] nvarchar(60) NULL,
-    [rebuild_ticket_index] bit NULL DEFAULT 0,
-    [rebuild_kb_index] bit NULL DEFAULT 0,
-    [use_file_encryption] bit NOT NULL DEFAULT 0,
+    [rebuild_ticket_index] bit NULL,
+    [rebuild_kb_index] bit NULL,
+    [use_file_encryption] bit NOT NULL,
     [latest_lsagent_client_version] nvarchar(20) NULL,
-    [negotiated_terms] int NULL
+    [negotiated_terms] int NULL,
+    [LatestLspushVersion] nvarchar(max) NULL,
+    [LatestLsAgentClientVersion] nvarchar(max) NULL,
+    [WebsiteAccess] nvarchar(max) NULL,
+    [ServerCurrentlyUpdating] nvarchar(max) NULL,
+    [MultipleServersUseDefaultEncryptionKey] nvarchar(max) NULL,
+    [UseFileEncryption] nvarchar(max) NULL,
+    [DefaultSharePassword] nvarchar(max) NULL,
+    [DefaultShareKeyHash] nvarchar(max) NULL,
+    [assetstate] nvarchar(max) NULL,
+    PRIMARY KEY ([config])
 )
 GO
 
@@ -6778,12 +7452,13 @@ CREATE TABLE [dbo].[tsysCredentials] (
     [Password] nvarchar(max) NULL,
     [Password2] nvarchar(max) NULL,
     [CredID] int NULL,
-    [Credtype] nvarchar(max) NULL,
+    [Credtype] int NULL,
     [SSHKey] nvarchar(max) NULL,
     [Credname] nvarchar(max) NULL,
     [KeyHashValid] int NULL,
     [ApiKey] nvarchar(max) NULL,
-    [JsonKey] nvarchar(max) NULL
+    [JsonKey] nvarchar(max) NULL,
+    [Username] nvarchar(150) NULL
 )
 GO
 
@@ -6805,9 +7480,25 @@ CREATE TABLE [dbo].[tsysCurrentScans] (
 )
 GO
 
+CREATE TABLE [dbo].[Tsyscustomnames] (
+    [Type] int NULL,
+    [Customname] nvarchar(max) NULL,
+    [Displayname] nvarchar(256) NULL,
+    [Info] nvarchar(max) NULL
+)
+GO
+
 CREATE TABLE [dbo].[tsysCustomStrings] (
     [CustomStringID] int NULL,
     [Category] int NULL
+)
+GO
+
+CREATE TABLE [dbo].[Tsyscustomtypes] (
+    [Customname] nvarchar(max) NULL,
+    [Type] int NULL,
+    [Displayname] nvarchar(max) NULL,
+    [Values] nvarchar(max) NULL
 )
 GO
 
@@ -6834,7 +7525,15 @@ CREATE TABLE [dbo].[tsysDomainExclude] (
     [Comment] nvarchar(max) NULL,
     [DomainName] nvarchar(max) NULL,
     [domain] nvarchar(max) NULL,
-    [includeServer] nvarchar(max) NULL
+    [includeServer] nvarchar(max) NULL,
+    [IgnoreID] int IDENTITY(1,1) NOT NULL
+)
+GO
+
+CREATE TABLE [dbo].[tsysDomainRoles] (
+    [Domainrolename] nvarchar(max) NULL,
+    [Domainrole] int NOT NULL,
+    PRIMARY KEY ([Domainrole])
 )
 GO
 
@@ -6863,7 +7562,7 @@ CREATE TABLE [dbo].[TsysEmailConfig] (
 GO
 
 CREATE TABLE [dbo].[tsyserrors] (
-    [Errorid] int NOT NULL,
+    [Errorid] int IDENTITY(1,1) NOT NULL,
     PRIMARY KEY ([Errorid])
 )
 GO
@@ -6921,7 +7620,7 @@ CREATE TABLE [dbo].[tsysExchangeUsers] (
     [Company] nvarchar(256) NULL,
     [CountryOrRegion] nvarchar(256) NULL,
     [Department] nvarchar(256) NULL,
-    [DirectReports] nvarchar(max) NULL,
+    [DirectReports] ntext NULL,
     [DisplayName] nvarchar(1024) NULL,
     [Fax] nvarchar(256) NULL,
     [FirstName] nvarchar(256) NULL,
@@ -6964,13 +7663,16 @@ CREATE TABLE [dbo].[tsysExchangeUsers] (
     [Guid] uniqueidentifier NULL,
     [WhenChangedUTC] datetimeoffset NULL,
     [WhenCreatedUTC] datetimeoffset NULL,
+    [Username] nvarchar(150) NULL,
     PRIMARY KEY ([assetid])
 )
 GO
 
 CREATE TABLE [dbo].[tsysFiles] (
     [id] int NULL,
-    [path] nvarchar(max) NULL
+    [path] nvarchar(max) NULL,
+    [Searchfile] nvarchar(max) NULL,
+    [Enabled] bit NULL DEFAULT 0
 )
 GO
 
@@ -6995,20 +7697,22 @@ CREATE TABLE [dbo].[tsysIntuneScanningTarget] (
 GO
 
 CREATE TABLE [dbo].[tsysIPExclude] (
+    [Id] int IDENTITY(1,1) NOT NULL,
+    [IpAddress] nvarchar(50) NOT NULL,
+    [Comment] nvarchar(max) NULL,
     [ServerName] nvarchar(max) NOT NULL,
     [AssetExclusionReasonId] int NULL,
-    [Comment] nvarchar(max) NULL,
-    [IPAddress] nvarchar(50) NOT NULL,
+    [CloudId] nvarchar(max) NULL,
     [iprange] nvarchar(max) NULL,
     [includeServer] nvarchar(max) NULL,
-    [Id] int IDENTITY(1,1) NOT NULL,
-    [CloudId] nvarchar(max) NULL
+    [IgnoreID] int NULL,
+    PRIMARY KEY ([Id])
 )
 GO
 
 CREATE TABLE [dbo].[tsysIPLocations] (
     [IPLocation] varchar(max) NULL,
-    [LocationID] nvarchar(max) NULL,
+    [LocationID] int NULL,
     [startIP] decimal(18,2) NULL,
     [endIP] decimal(18,2) NULL,
     [ShareKeyHash] int NULL,
@@ -7088,7 +7792,7 @@ CREATE TABLE [dbo].[tsysMailConfig] (
     [SMTPUseSSL] bit NULL DEFAULT 0,
     [Error] nvarchar(max) NULL,
     [ErrorText] nvarchar(max) NULL,
-    [LastTried] nvarchar(max) NULL,
+    [LastTried] datetime NULL,
     [mailnow] bit NULL DEFAULT 0,
     [ConfigID] int NULL,
     [SMTPPasswordKeyHash] nvarchar(max) NULL
@@ -7097,7 +7801,8 @@ GO
 
 CREATE TABLE [dbo].[tsysMailgroups] (
     [Members] nvarchar(max) NULL,
-    [Mailgroup] nvarchar(max) NULL
+    [Mailgroup] nvarchar(max) NULL,
+    [MailgroupID] int NULL
 )
 GO
 
@@ -7117,28 +7822,42 @@ CREATE TABLE [dbo].[tsysOS] (
 GO
 
 CREATE TABLE [dbo].[tsysPackageLogs] (
-    [AssetID] int NULL,
-    [PackageID] nvarchar(max) NULL,
-    [Success] bit NULL DEFAULT 0,
-    [Errorcode] nvarchar(max) NULL,
-    [Errormessage] nvarchar(max) NULL,
-    [LastStepID] int NULL,
-    [TypeID] int NULL,
-    [ServerName] nvarchar(max) NULL,
-    [Ipaddress] nvarchar(max) NULL,
-    [Guid] nvarchar(max) NULL,
-    [Version] nvarchar(max) NULL,
-    [Executor] nvarchar(max) NULL,
-    [PackageScheduleID] int NULL,
-    [Destination] nvarchar(max) NULL,
-    [PackageLogID] int NOT NULL,
-    PRIMARY KEY ([PackageLogID])
+    [PackageLogId] int IDENTITY(1,1) NOT NULL,
+    [AssetId] int NULL,
+    [PackageId] int NOT NULL,
+    [Success] bit NOT NULL,
+    [Errorcode] varchar(300) NULL,
+    [Destination] varchar(300) NULL,
+    [Errormessage] varchar(1000) NULL,
+    [LastStepId] int NULL,
+    [Added] datetime NOT NULL DEFAULT GETDATE(),
+    [TypeId] int NOT NULL,
+    [ServerName] varchar(60) NULL,
+    [Ipaddress] varchar(50) NULL,
+    [Guid] varchar(50) NULL,
+    [Version] varchar(50) NULL,
+    [Executor] varchar(100) NULL,
+    [PackageScheduleId] int NULL,
+    [RunMode] int NULL,
+    PRIMARY KEY ([PackageLogId])
 )
 GO
 
 CREATE TABLE [dbo].[tsysPackages] (
-    [PackageName] nvarchar(max) NULL,
-    [PackageID] nvarchar(max) NULL
+    [PackageId] int IDENTITY(1,1) NOT NULL,
+    [PackageName] varchar(255) NOT NULL,
+    [Description] varchar(1000) NULL,
+    [Created] datetime NOT NULL DEFAULT GETDATE(),
+    [Lastchanged] datetime NULL,
+    [Createdby] varchar(255) NULL,
+    [Changedby] varchar(255) NULL,
+    [Enabled] bit NOT NULL,
+    [ShutdownOption] int NULL,
+    [ShutdownTime] int NULL,
+    [Timeout] int NOT NULL,
+    [Rescan] bit NOT NULL,
+    [RunMode] int NOT NULL,
+    PRIMARY KEY ([PackageId])
 )
 GO
 
@@ -7146,6 +7865,22 @@ CREATE TABLE [dbo].[TsysPackageSchedule] (
     [visible] int NULL,
     [HasChanged] int NULL,
     [PackageScheduleID] int IDENTITY(1,1) NOT NULL,
+    [LinkType] int NULL,
+    [ScheduleID] int NULL,
+    [CreationDate] datetime NULL,
+    [ModificationDate] datetime NULL,
+    [Creator] nvarchar(max) NULL,
+    [Modifier] nvarchar(max) NULL,
+    [FK_PackageID] int NULL,
+    [Reportquery] nvarchar(max) NULL,
+    [FK_AssetGroupID] int NULL,
+    [Enabled] bit NULL DEFAULT 0,
+    [Wol] bit NULL DEFAULT 0,
+    [WolTime] int NULL,
+    [RetryDate] datetime NULL,
+    [RetryTime] int NULL,
+    [DeployAfterScan] bit NULL DEFAULT 0,
+    [RunMode] int NULL,
     PRIMARY KEY ([PackageScheduleID])
 )
 GO
@@ -7161,19 +7896,36 @@ CREATE TABLE [dbo].[tsysPerformanceCounterTargetAsset] (
 )
 GO
 
+CREATE TABLE [dbo].[tsyspermissions] (
+    [PermissionID] int NOT NULL,
+    [name] nvarchar(max) NULL,
+    [icon] nvarchar(max) NULL,
+    PRIMARY KEY ([PermissionID])
+)
+GO
+
+CREATE TABLE [dbo].[tsysRegistry] (
+    [Rootkey] nvarchar(max) NULL,
+    [Regpath] nvarchar(max) NULL,
+    [Regvalue] nvarchar(max) NULL,
+    [Enabled] bit NULL DEFAULT 0
+)
+GO
+
 CREATE TABLE [dbo].[tsysreports] (
     [Reporttitle] nvarchar(max) NULL,
     [Reportquery] nvarchar(max) NULL,
-    [total] nvarchar(max) NULL,
+    [total] int NULL,
     [AlertType] nvarchar(max) NULL,
     [ExportType] nvarchar(max) NULL,
     [Overwrite] bit NULL DEFAULT 0,
-    [LastAlert] nvarchar(max) NULL,
+    [LastAlert] datetime NULL,
     [Mailgroup] nvarchar(max) NULL,
     [SendNow] nvarchar(max) NULL,
     [ExportError] nvarchar(max) NULL,
     [Sendmail] nvarchar(max) NULL,
-    [ErrorDate] nvarchar(max) NULL
+    [ErrorDate] nvarchar(max) NULL,
+    [ReportName] nvarchar(max) NULL
 )
 GO
 
@@ -7190,8 +7942,9 @@ CREATE TABLE [dbo].[tsysRolePermissions] (
 GO
 
 CREATE TABLE [dbo].[tsysRoles] (
-    [roleid] nvarchar(max) NULL,
-    [Name] nvarchar(max) NULL
+    [roleid] int IDENTITY(1,1) NOT NULL,
+    [Name] nvarchar(max) NULL,
+    PRIMARY KEY ([roleid])
 )
 GO
 
@@ -7215,7 +7968,7 @@ CREATE TABLE [dbo].[tsysSchedule] (
     [MonthDays] int NULL,
     [ExecutionMode] nvarchar(max) NULL,
     [ScheduleId] int IDENTITY(1,1) NOT NULL,
-    [AlertId] nvarchar(max) NULL,
+    [ScheduleName] nvarchar(max) NULL,
     PRIMARY KEY ([ScheduleId])
 )
 GO
@@ -7237,7 +7990,7 @@ CREATE TABLE [dbo].[tSystemCredential] (
     [cApiURL] nvarchar(150) NULL,
     [cApiKey] nvarchar(200) NULL,
     [textJsonKey] nvarchar(max) NULL,
-    [cSccmServer] nvarchar(max) NULL,
+    [cSccmServer] nvarchar(4000) NULL,
     [cContext] nvarchar(100) NULL,
     [cCloudId] nvarchar(128) NULL,
     [bKeyHashValid] bit NOT NULL,
@@ -7261,7 +8014,9 @@ CREATE TABLE [dbo].[tsysupdate] (
 GO
 
 CREATE TABLE [dbo].[Tsysuseractions] (
-    [sortorder] int NULL
+    [sortorder] int NULL,
+    [Action] nvarchar(max) NULL,
+    [ActionID] int NULL
 )
 GO
 
@@ -7287,10 +8042,44 @@ CREATE TABLE [dbo].[TsysWarrantyQueue] (
 )
 GO
 
+CREATE TABLE [dbo].[tsysWebControls] (
+    [ControlName] nvarchar(max) NULL,
+    [Path] nvarchar(max) NULL,
+    [Icon] nvarchar(max) NULL,
+    [Category] int NULL,
+    [CanEdit] bit NULL DEFAULT 0,
+    [ControlID] int IDENTITY(1,1) NOT NULL,
+    PRIMARY KEY ([ControlID])
+)
+GO
+
 CREATE TABLE [dbo].[tsysWebRoles] (
-    [AuthID] nvarchar(max) NULL,
+    [AuthID] int NULL,
     [AuthMembers] nvarchar(max) NULL,
     [AuthDescription] nvarchar(max) NULL
+)
+GO
+
+CREATE TABLE [dbo].[tsysWebTabControls] (
+    [TabID] int NULL,
+    [Settings] nvarchar(max) NULL,
+    [TabControlID] int IDENTITY(1,1) NOT NULL,
+    [ControlID] int NULL,
+    [ColumnNr] int NULL,
+    [RowNr] int NULL,
+    PRIMARY KEY ([TabControlID])
+)
+GO
+
+CREATE TABLE [dbo].[tsysWebTabs] (
+    [TabID] int IDENTITY(1,1) NOT NULL,
+    [TabName] nvarchar(max) NULL,
+    [UserID] int NULL,
+    [GlobalTabs] bit NULL DEFAULT 0,
+    [Helpdesk] bit NULL DEFAULT 0,
+    [Sortorder] int NULL,
+    [TemplateID] int NULL,
+    PRIMARY KEY ([TabID])
 )
 GO
 
@@ -7403,33 +8192,33 @@ CREATE TABLE [dbo].[VirtualMachine] (
 GO
 
 CREATE TABLE [dbo].[VMGuestNetworks] (
-    [Id] int NOT NULL,
-    [MAC] nvarchar(max) NULL,
+    [Id] int IDENTITY(1,1) NOT NULL,
+    [MAC] nvarchar(50) NULL,
     [VMHostId] int NOT NULL,
-    [Name] nvarchar(max) NULL,
-    [DnsAddresses] nvarchar(max) NULL,
-    [DomainName] nvarchar(max) NULL,
-    [IPAddress] nvarchar(max) NULL,
-    [SubnetMask] nvarchar(max) NULL,
+    [Name] nvarchar(255) NULL,
+    [DnsAddresses] nvarchar(1024) NULL,
+    [DomainName] nvarchar(255) NULL,
+    [IPAddress] nvarchar(50) NULL,
+    [SubnetMask] nvarchar(50) NULL,
     [Ipv4DhcpEnabled] bit NULL,
     [Ipv6DhcpEnabled] bit NULL,
-    [Ipv6Addresses] nvarchar(max) NULL,
+    [Ipv6Addresses] nvarchar(1024) NULL,
     [IsConnected] bit NULL,
     PRIMARY KEY ([Id])
 )
 GO
 
 CREATE TABLE [dbo].[VMNetworks] (
-    [Id] int NOT NULL,
+    [Id] int IDENTITY(1,1) NOT NULL,
     [AssetID] int NULL,
-    [Name] nvarchar(max) NULL,
-    [MAC] nvarchar(max) NULL,
-    [IPAddress] nvarchar(max) NULL,
-    [SubnetMask] nvarchar(max) NULL,
+    [Name] nvarchar(255) NULL,
+    [MAC] nvarchar(50) NULL,
+    [IPAddress] nvarchar(50) NULL,
+    [SubnetMask] nvarchar(50) NULL,
     [VMHostId] int NULL,
-    [InternalKey] nvarchar(max) NULL,
+    [InternalKey] nvarchar(256) NULL,
     [NetworkType] int NULL,
-    [Ipv6Addresses] nvarchar(max) NULL,
+    [Ipv6Addresses] nvarchar(1024) NULL,
     [Speed] int NULL,
     [Mtu] int NULL,
     PRIMARY KEY ([Id])
@@ -7439,7 +8228,7 @@ GO
 CREATE TABLE [dbo].[vmware_datacenter] (
     [id] int IDENTITY(1,1) NOT NULL,
     [internalkey] nvarchar(256) NULL,
-    [vcenterid] int NULL,
+    [vcenterid] int NOT NULL,
     [name] nvarchar(255) NOT NULL,
     PRIMARY KEY ([id])
 )
@@ -7482,8 +8271,28 @@ CREATE TABLE [dbo].[VmwareProductInfo] (
     [ProductLineId] nvarchar(50) NULL,
     [Vendor] nvarchar(255) NOT NULL,
     [Version] nvarchar(50) NULL,
-    [VCenterId] int NULL,
     [EsxiId] int NULL,
+    [VCenterId] int NULL,
+    PRIMARY KEY ([Id])
+)
+GO
+
+CREATE TABLE [dbo].[Volume] (
+    [Id] int IDENTITY(1,1) NOT NULL,
+    [CreationDate] datetime NOT NULL DEFAULT GETDATE(),
+    [AwsInstanceId] int NOT NULL,
+    [IsEncrypted] bit NULL,
+    [Size] int NULL,
+    [Status] nvarchar(50) NULL,
+    [VolumeId] nvarchar(50) NOT NULL,
+    [VolumeType] nvarchar(50) NULL,
+    [IsDeleteOnTermination] bit NULL,
+    [Iops] int NULL,
+    [AttachTime] datetime NULL,
+    [AttachmentState] nvarchar(50) NULL,
+    [AvailabilityZone] nvarchar(50) NULL,
+    [KmsKeyId] nvarchar(150) NULL,
+    [LastChanged] datetime NOT NULL DEFAULT GETDATE(),
     PRIMARY KEY ([Id])
 )
 GO
@@ -7504,9 +8313,9 @@ GO
 CREATE TABLE [dbo].[weblogin] (
     [id] int NULL,
     [showbanner] nvarchar(max) NULL,
-    [adminlogin] nvarchar(max) NULL,
+    [adminlogin] bit NULL DEFAULT 0,
     [banner] nvarchar(max) NULL,
-    [ForceHttps] nvarchar(max) NULL,
+    [ForceHttps] bit NULL DEFAULT 0,
     [logo] nvarchar(max) NULL,
     [loginheaderheight] int NULL,
     [loginheaderimg] nvarchar(max) NULL,
@@ -7523,7 +8332,73 @@ CREATE TABLE [dbo].[weblogin] (
     [showloginfooter] bit NULL DEFAULT 0,
     [showloginmessage] bit NULL DEFAULT 0,
     [loginmessageposition] nvarchar(max) NULL,
-    [OverrideLoginPage] nvarchar(max) NULL
+    [OverrideLoginPage] nvarchar(max) NULL,
+    [HttpsPort] int NULL
+)
+GO
+
+CREATE TABLE [ec2].[core_productcode] (
+    [id] int IDENTITY(1,1) NOT NULL,
+    [awsid] int NOT NULL,
+    [productcodeid] nvarchar(50) NOT NULL,
+    [type] nvarchar(50) NULL,
+    [lastchanged] datetime2 NOT NULL DEFAULT GETDATE(),
+    PRIMARY KEY ([id])
+)
+GO
+
+CREATE TABLE [ec2].[core_securitygroup] (
+    [id] int IDENTITY(1,1) NOT NULL,
+    [awscontainerid] int NOT NULL,
+    [groupid] nvarchar(50) NOT NULL,
+    [name] nvarchar(255) NULL,
+    [ownerid] nvarchar(50) NULL,
+    [description] nvarchar(255) NULL,
+    [lastchanged] datetime2 NOT NULL DEFAULT GETDATE(),
+    PRIMARY KEY ([id])
+)
+GO
+
+CREATE TABLE [ec2].[core_securitygrouppermissionipranges] (
+    [id] int IDENTITY(1,1) NOT NULL,
+    [awssecuritygrouppermissionid] int NOT NULL,
+    [cidrip] nvarchar(50) NOT NULL,
+    [description] nvarchar(255) NOT NULL,
+    [lastchanged] datetime2 NOT NULL DEFAULT GETDATE(),
+    PRIMARY KEY ([id])
+)
+GO
+
+CREATE TABLE [ec2].[EntAwsIpAddresses] (
+    [Id] int IDENTITY(1,1) NOT NULL,
+    [RelAwsNetworkInterfaceId] int NOT NULL,
+    [IpAddress] nvarchar(50) NULL,
+    [Type] nvarchar(50) NULL,
+    [LastChanged] datetime2 NOT NULL DEFAULT GETDATE(),
+    PRIMARY KEY ([Id])
+)
+GO
+
+CREATE TABLE [ec2].[EntAwsNetworkInterfaces] (
+    [RelAwsNetworkInterfaceId] int IDENTITY(1,1) NOT NULL,
+    [RelAwsInstanceId] int NOT NULL,
+    [NetworkInterfaceId] nvarchar(50) NOT NULL,
+    [MacAddress] nvarchar(50) NULL,
+    [PrivateDnsName] nvarchar(255) NULL,
+    [PrivateIpAddress] nvarchar(50) NULL,
+    [OwnerId] nvarchar(50) NULL,
+    [SubnetId] nvarchar(50) NULL,
+    [IsSourceDestChecked] bit NULL,
+    [Status] nvarchar(50) NULL,
+    [AttachTime] datetime2 NULL,
+    [IsDeleteOnTermination] bit NULL,
+    [Description] nvarchar(255) NULL,
+    [InterfaceType] nvarchar(50) NULL,
+    [RequesterId] nvarchar(50) NULL,
+    [IsRequesterManaged] bit NULL,
+    [AvailabilityZone] nvarchar(50) NULL,
+    [LastChanged] datetime2 NOT NULL DEFAULT GETDATE(),
+    PRIMARY KEY ([RelAwsNetworkInterfaceId])
 )
 GO
 
@@ -7541,38 +8416,75 @@ CREATE TABLE [ec2].[Host] (
     [AvailableCapacity] int NULL,
     [TotalCapacity] int NULL,
     [State] nvarchar(50) NULL,
-    [LastChanged] datetime NOT NULL,
+    [LastChanged] datetime NOT NULL DEFAULT GETDATE(),
     PRIMARY KEY ([Id])
+)
+GO
+
+CREATE TABLE [extranet].[tsysCloudConfiguration] (
+    [CloudConfigurationId] int IDENTITY(1,1) NOT NULL,
+    [EnablePushToCloud] bit NULL,
+    [IsPushToCloudEnabled] bit NOT NULL,
+    [ClientKey] nvarchar(500) NULL,
+    [ClientId] nvarchar(4000) NULL,
+    [ClientSecret] nvarchar(4000) NULL,
+    [InstallKey] nvarchar(500) NULL,
+    [ClientName] nvarchar(2000) NULL,
+    [UserName] nvarchar(255) NULL,
+    [AccessToken] nvarchar(4000) NULL,
+    [RefreshToken] nvarchar(500) NULL,
+    [ScanningServerName] nvarchar(60) NULL,
+    [UserDomain] nvarchar(255) NULL,
+    [FeedbackMessage] nvarchar(255) NULL,
+    [Status] int NOT NULL,
+    [LastSyncedDateTime] datetime NULL,
+    [NumberOfLastSyncedRecords] int NULL,
+    [NumberOfFailedAttempts] int NOT NULL,
+    [IsDeleted] bit NOT NULL,
+    [CloudConfiguration] int NOT NULL,
+    [InitialPushRetries] tinyint NOT NULL,
+    [AccessTokenValidUntil] datetime NULL,
+    [InitialPushRetryTime] datetime NULL,
+    [LicenseToken] nvarchar(4000) NULL,
+    [RefreshLicenseTokenStatus] int NOT NULL,
+    [JournalSyncBatch] int NULL,
+    [JournalSyncInterval] int NULL,
+    [InstallationName] nvarchar(40) NOT NULL,
+    [InstallationDescription] nvarchar(1000) NULL,
+    [PushIdentifier] nvarchar(500) NULL,
+    [IsInitialPushSuccessful] bit NOT NULL,
+    [FirstGetInitialPushProgress] datetime NULL,
+    PRIMARY KEY ([CloudConfigurationId])
 )
 GO
 
 CREATE TABLE [EZC3].[lscs_AirWatchOrganizationGroups] (
     [ID_19b1f59c] int IDENTITY(1,1) NOT NULL,
     [DES_23146337] nvarchar(500) NOT NULL,
-    [DES_57d35d1d] nvarchar(max) NOT NULL,
+    [DES_57d35d1d] int NOT NULL,
     [DES_57dbf3bc] nvarchar(200) NULL,
     [HRF_482ef5] nvarchar(200) NULL,
     [LAG_3251e3] nvarchar(200) NULL,
     [LAST_5e4eb8ae] nvarchar(50) NOT NULL,
-    [QNT_1399437] nvarchar(max) NOT NULL,
-    [QNT_4280d73e] nvarchar(max) NOT NULL,
-    [QNT_2a157b7c] nvarchar(max) NOT NULL,
-    [QNT_631221d5] nvarchar(max) NOT NULL,
+    [QNT_1399437] int NOT NULL,
+    [QNT_4280d73e] int NOT NULL,
+    [QNT_2a157b7c] int NOT NULL,
+    [QNT_631221d5] int NOT NULL,
     [SVL_29019505] nvarchar(200) NULL,
-    [TME_380ccf3c] nvarchar(max) NOT NULL,
+    [TME_380ccf3c] datetime NOT NULL,
     PRIMARY KEY ([ID_19b1f59c])
 )
 GO
 
 CREATE TABLE [EZC3].[lscs_ScanningTargetAirWatch] (
     [ID_32164e6d] int IDENTITY(1,1) NOT NULL,
-    [OPT_5a80d6e8] nvarchar(max) NOT NULL,
-    [DTE_3a44a0aa] nvarchar(max) NULL,
-    [FLA_2e57e595] nvarchar(max) NULL,
-    [DES_29af021d] nvarchar(500) NULL,
-    [PTR_342afb8c] nvarchar(60) NOT NULL,
     [PTR_4340a317] int NOT NULL,
+    [PTR_342afb8c] nvarchar(60) NOT NULL,
+    [OPT_5a80d6e8] bit NOT NULL,
+    [FLA_2e57e595] bit NULL,
+    [DTE_3a44a0aa] datetime NULL,
     [CDT_240fa8ba] nvarchar(1000) NULL,
+    [DES_29af021d] nvarchar(500) NULL,
     [CDT_380819a6] nvarchar(128) NULL,
     PRIMARY KEY ([ID_32164e6d])
 )
@@ -7583,15 +8495,15 @@ CREATE TABLE [jlo].[SnmpInfo] (
     [AssetID] int NOT NULL,
     [IfIndex] int NULL,
     [IfDescription] nvarchar(255) NULL,
-    [IfType] nvarchar(max) NULL,
-    [IfMtu] nvarchar(max) NULL,
-    [IfSpeed] nvarchar(max) NULL,
+    [IfType] decimal(18,0) NULL,
+    [IfMtu] decimal(18,0) NULL,
+    [IfSpeed] decimal(18,0) NULL,
     [IfIpAddress] nvarchar(50) NULL,
     [IfMask] nvarchar(50) NULL,
     [IfMacaddress] nvarchar(50) NULL,
-    [IfAdminstatus] nvarchar(max) NULL,
-    [IfOperstatus] nvarchar(max) NULL,
-    [Lastchanged] date NOT NULL,
+    [IfAdminstatus] int NULL,
+    [IfOperstatus] int NULL,
+    [Lastchanged] date NOT NULL DEFAULT GETDATE(),
     [Uplink] bit NOT NULL,
     [Portname] nvarchar(50) NULL,
     [Vlan] nvarchar(2048) NULL,
@@ -7620,7 +8532,7 @@ CREATE TABLE [ls].[AntiVirus] (
     [displayname] nvarchar(300) NULL,
     [onaccessscanningenabled] bit NULL,
     [productuptodate] bit NULL,
-    [lastchanged] datetime2 NOT NULL,
+    [lastchanged] datetime2 NOT NULL DEFAULT GETDATE(),
     [productstate] int NULL,
     [id] int NOT NULL,
     PRIMARY KEY ([assetid])
@@ -7638,7 +8550,7 @@ CREATE TABLE [LsInv2].[AssetMacAddress] (
     [MacID] bigint IDENTITY(1,1) NOT NULL,
     [AssetID] int NOT NULL,
     [Mac] nvarchar(50) NOT NULL,
-    [LastChanged] datetime NOT NULL,
+    [LastChanged] datetime NOT NULL DEFAULT GETDATE(),
     PRIMARY KEY ([MacID])
 )
 GO
@@ -7653,6 +8565,7 @@ CREATE TABLE [LsInv2].[View_AssetGroupHierarchy_CodeFirst] (
 GO
 
 CREATE TABLE [machine].[tblOperatingSystem] (
+    [OSID] int IDENTITY(1,1) NOT NULL,
     [AssetID] int NOT NULL,
     [Build_Type] nvarchar(450) NULL,
     [Caption] nvarchar(450) NULL,
@@ -7690,9 +8603,8 @@ CREATE TABLE [machine].[tblOperatingSystem] (
     [TotalVisibleMemorySize] decimal(18,0) NULL,
     [Version] nvarchar(50) NULL,
     [WindowsDirectory] nvarchar(300) NULL,
-    [lastchanged] datetime NOT NULL,
-    [Osid] int NOT NULL,
-    PRIMARY KEY ([Osid])
+    [lastchanged] datetime NOT NULL DEFAULT GETDATE(),
+    PRIMARY KEY ([OSID])
 )
 GO
 
@@ -7734,15 +8646,16 @@ GO
 
 CREATE TABLE [passive].[adDomains] (
     [adDomainId] int IDENTITY(1,1) NOT NULL,
-    [serverName] nvarchar(60) NOT NULL,
     [domainname] nvarchar(380) NOT NULL,
     [netbiosName] nvarchar(50) NOT NULL,
-    [description] nvarchar(1000) NULL,
-    [scanNow] tinyint NOT NULL,
+    [serverName] nvarchar(60) NOT NULL,
+    [enabled] bit NOT NULL,
+    [scanNow] bit NOT NULL,
     [dateLastScanned] datetime NULL,
-    [enabled] tinyint NOT NULL,
+    [description] nvarchar(1000) NULL,
     [errorText] nvarchar(250) NULL,
     [cloudId] nvarchar(128) NULL,
+    [LastUpdate] datetime NULL,
     PRIMARY KEY ([adDomainId])
 )
 GO
@@ -7762,12 +8675,41 @@ CREATE TABLE [passivenetworkscanning].[Office365Mailboxes] (
 )
 GO
 
+CREATE TABLE [Plugins].[tblAirWatchUser] (
+    [Id] int IDENTITY(1,1) NOT NULL,
+    [OrganizationGroupId] int NOT NULL,
+    [UserName] nvarchar(200) NULL,
+    [FirstName] nvarchar(200) NULL,
+    [LastName] nvarchar(200) NULL,
+    [Status] bit NULL,
+    [Email] nvarchar(200) NULL,
+    [SecurityType] nvarchar(50) NULL,
+    [ContactNumber] nvarchar(200) NULL,
+    [MobileNumber] nvarchar(200) NULL,
+    [EmailUserName] nvarchar(200) NULL,
+    [Group] nvarchar(200) NULL,
+    [CustomAttribute1] nvarchar(200) NULL,
+    [CustomAttribute2] nvarchar(200) NULL,
+    [CustomAttribute3] nvarchar(200) NULL,
+    [CustomAttribute4] nvarchar(200) NULL,
+    [CustomAttribute5] nvarchar(200) NULL,
+    [ExternalId] nvarchar(200) NULL,
+    [StagingMode] int NULL,
+    [DeviceStagingEnabled] bit NULL,
+    [Uuid] nvarchar(200) NULL,
+    [MessageType] int NULL,
+    [EnrolledDevicesCount] int NULL,
+    [LastChanged] datetime NOT NULL DEFAULT GETDATE(),
+    PRIMARY KEY ([Id])
+)
+GO
+
 CREATE TABLE [qtpluginLc_d].[[Dk] (
     [Id] int IDENTITY(1,1) NOT NULL,
     [ChromeOsId] int NOT NULL,
     [Email] nvarchar(100) NULL,
     [Type] nvarchar(100) NULL,
-    [LastChanged] datetime NOT NULL,
+    [LastChanged] datetime NOT NULL DEFAULT GETDATE(),
     PRIMARY KEY ([Id])
 )
 GO
@@ -7781,20 +8723,20 @@ CREATE TABLE [qtpluginLc_d].[_k] (
     [SpecLevel] nvarchar(100) NULL,
     [ModelNumber] nvarchar(100) NULL,
     [VendorSpecific] nvarchar(100) NULL,
-    [LastChanged] datetime NOT NULL,
+    [LastChanged] datetime NOT NULL DEFAULT GETDATE(),
     PRIMARY KEY ([Id])
 )
 GO
 
 CREATE TABLE [qtpluginLc_d].[Yk] (
     [Id] int IDENTITY(1,1) NOT NULL,
-    [Enabled] bit NOT NULL,
-    [LastScanned] datetime NULL,
-    [ScanNow] bit NULL,
-    [ErrorText] nvarchar(500) NULL,
-    [ServerName] nvarchar(60) NOT NULL,
     [ScheduleId] int NOT NULL,
+    [ServerName] nvarchar(60) NOT NULL,
+    [Enabled] bit NOT NULL,
+    [ScanNow] bit NULL,
+    [LastScanned] datetime NULL,
     [Description] nvarchar(1000) NULL,
+    [ErrorText] nvarchar(500) NULL,
     [CloudId] nvarchar(128) NULL,
     PRIMARY KEY ([Id])
 )
@@ -7806,7 +8748,7 @@ CREATE TABLE [Ralvorix].[HyperVGuests] (
     [Name] nvarchar(255) NULL,
     [EnabledState] int NULL,
     [HealthState] int NULL,
-    [LastChanged] datetime NOT NULL,
+    [LastChanged] datetime NOT NULL DEFAULT GETDATE(),
     [Memory] int NULL,
     [InstanceId] nvarchar(50) NULL,
     [GuestAssetId] int NULL,
@@ -7820,12 +8762,43 @@ CREATE TABLE [Ralvorix].[HyperVLogs] (
     [EventTimeCreated] datetime NOT NULL,
     [EventId] int NOT NULL,
     [EventLevelId] int NOT NULL,
-    [LastChanged] datetime NOT NULL,
+    [LastChanged] datetime NOT NULL DEFAULT GETDATE(),
     [EventMessageId] int NOT NULL,
     [HyperVHostScannedId] int NULL,
     [HyperVHostSourceId] int NULL,
     [HyperVHostDestinationId] int NULL,
     [HyperVGuestId] int NULL,
+    PRIMARY KEY ([Id])
+)
+GO
+
+CREATE TABLE [Ralvorix].[IntuneApplications] (
+    [Id] int IDENTITY(1,1) NOT NULL,
+    [IntuneId] varchar(100) NOT NULL,
+    [IntuneContainerId] int NOT NULL,
+    [DisplayName] varchar(255) NOT NULL,
+    [Version] varchar(50) NULL,
+    [SizeInByte] bigint NULL,
+    [DeviceCount] int NULL,
+    PRIMARY KEY ([Id])
+)
+GO
+
+CREATE TABLE [Ralvorix].[IntuneContainers] (
+    [Id] int IDENTITY(1,1) NOT NULL,
+    [IntuneAccount] varchar(255) NOT NULL,
+    [AppId] varchar(50) NOT NULL,
+    PRIMARY KEY ([Id])
+)
+GO
+
+CREATE TABLE [Ralvorix].[IntuneDeviceActionResults] (
+    [Id] int IDENTITY(1,1) NOT NULL,
+    [IntuneDeviceId] int NOT NULL,
+    [ActionName] varchar(50) NOT NULL,
+    [ActionState] varchar(20) NULL,
+    [StartDateTime] datetime2 NULL,
+    [LastUpdatedDateTime] datetime2 NULL,
     PRIMARY KEY ([Id])
 )
 GO
@@ -7836,7 +8809,41 @@ CREATE TABLE [ralvorix_dash].[pages] (
 GO
 
 CREATE TABLE [ralvorix_dash].[pages_reports] (
-    [sortorder] int NULL
+    [sortorder] int NULL,
+    [pageid] nvarchar(max) NULL
+)
+GO
+
+CREATE TABLE [Recognition].[device_fingerprint] (
+    [id] int IDENTITY(1,1) NOT NULL,
+    [mac] char(20) NOT NULL,
+    [protocol] int NOT NULL,
+    [message_type] int NOT NULL,
+    [data] varchar(max) NOT NULL,
+    [isdirty] bit NOT NULL,
+    [lastchanged] datetime NOT NULL DEFAULT GETDATE(),
+    PRIMARY KEY ([id])
+)
+GO
+
+CREATE TABLE [Recognition].[radar_device] (
+    [assetid] int IDENTITY(1,1) NOT NULL,
+    [mac] char(20) NOT NULL,
+    [subscriptid] char(150) NULL,
+    [description] char(150) NULL,
+    [addrhosts] char(30) NULL,
+    [stackname] char(50) NULL,
+    [assettype] char(200) NULL,
+    [username] char(150) NULL,
+    [creationdate] datetime NOT NULL DEFAULT GETDATE(),
+    [modifieddate] datetime NOT NULL,
+    [serial] bigint NOT NULL,
+    [marked] int NOT NULL,
+    [ipsubnet] char(30) NULL,
+    [dgateway] char(50) NULL,
+    [ttl] char(10) NULL,
+    [rtt] char(10) NULL,
+    PRIMARY KEY ([assetid])
 )
 GO
 
@@ -7863,7 +8870,7 @@ CREATE TABLE [Rest].[AutoUpdateHistory] (
     [AUH_IsSentToApi] bit NOT NULL,
     [AUH_PreviousVersion] nvarchar(20) NULL,
     [AUH_OsBuildNumber] nvarchar(200) NULL,
-    [AUH_InstallationFeedbackMessage] varbinary(max) NULL,
+    [AUH_InstallationFeedbackMessage] binary(8000) NULL,
     PRIMARY KEY ([AUH_ID])
 )
 GO
@@ -7879,11 +8886,8 @@ GO
 
 CREATE TABLE [Scanning].[AdUserPathScanningTarget] (
     [id] int IDENTITY(1,1) NOT NULL,
-    [servername] nvarchar(60) NOT NULL,
     [scantarget] nvarchar(1024) NOT NULL,
     [netbiosdomain] nvarchar(150) NOT NULL,
-    [enabled] bit NOT NULL,
-    [run] bit NOT NULL,
     [day1] bit NOT NULL,
     [day2] bit NOT NULL,
     [day3] bit NOT NULL,
@@ -7891,17 +8895,21 @@ CREATE TABLE [Scanning].[AdUserPathScanningTarget] (
     [day5] bit NOT NULL,
     [day6] bit NOT NULL,
     [day7] bit NOT NULL,
-    [time1] datetime2 NOT NULL,
-    [time2] datetime2 NOT NULL,
-    [time3] datetime2 NOT NULL,
-    [time4] datetime2 NOT NULL,
-    [time5] datetime2 NOT NULL,
-    [time6] datetime2 NOT NULL,
-    [time7] datetime2 NOT NULL,
+    [time1] datetime NOT NULL,
+    [time2] datetime NOT NULL,
+    [time3] datetime NOT NULL,
+    [time4] datetime NOT NULL,
+    [time5] datetime NOT NULL,
+    [time6] datetime NOT NULL,
+    [time7] datetime NOT NULL,
+    [servername] nvarchar(60) NOT NULL,
+    [enabled] bit NOT NULL,
+    [run] bit NOT NULL,
     [lastscanned] datetime2 NULL,
-    [description] nvarchar(max) NULL,
+    [description] nvarchar(1000) NULL,
     [errortext] nvarchar(250) NULL,
     [cloudid] nvarchar(128) NULL,
+    [LastUpdate] datetime NULL,
     PRIMARY KEY ([id])
 )
 GO
@@ -7940,14 +8948,14 @@ GO
 
 CREATE TABLE [Sccm].[ScanningTargets] (
     [ScanningTargetId] int IDENTITY(1,1) NOT NULL,
-    [Enabled] bit NOT NULL,
-    [LastScanned] datetime NULL,
-    [ScanNow] bit NOT NULL,
-    [ErrorText] nvarchar(500) NULL,
-    [ServerName] nvarchar(60) NOT NULL,
     [Name] nvarchar(100) NOT NULL,
     [ScheduleId] int NOT NULL,
+    [ServerName] nvarchar(60) NOT NULL,
+    [Enabled] bit NOT NULL,
+    [ScanNow] bit NOT NULL,
+    [LastScanned] datetime NULL,
     [Description] nvarchar(1000) NULL,
+    [ErrorText] nvarchar(500) NULL,
     [CloudId] nvarchar(128) NULL,
     PRIMARY KEY ([ScanningTargetId])
 )
@@ -7977,14 +8985,38 @@ GO
 
 CREATE TABLE [tecit].[tblSSOffice365] (
     [Id] int IDENTITY(1,1) NOT NULL,
-    [Enabled] bit NOT NULL,
-    [LastScanned] datetime2 NULL,
-    [ScanNow] bit NOT NULL,
-    [ErrorText] nvarchar(500) NULL,
-    [ServerName] nvarchar(60) NULL,
     [SchedID] int NOT NULL,
+    [ServerName] nvarchar(60) NULL,
+    [Enabled] bit NOT NULL,
+    [ScanNow] bit NOT NULL,
+    [LastScanned] datetime2 NULL,
     [Description] nvarchar(1000) NULL,
+    [ErrorText] nvarchar(500) NULL,
     [CloudId] nvarchar(128) NULL,
+    PRIMARY KEY ([Id])
+)
+GO
+
+CREATE TABLE [web].[SccmSite] (
+    [Id] int IDENTITY(1,1) NOT NULL,
+    [SccmServerID] int NOT NULL,
+    [SiteCode] nvarchar(25) NOT NULL,
+    [SiteName] nvarchar(100) NOT NULL,
+    [CurrentVersion] nvarchar(25) NULL,
+    [BuildNumber] int NULL,
+    [InstallationStatus] nvarchar(20) NOT NULL,
+    PRIMARY KEY ([Id])
+)
+GO
+
+CREATE TABLE [web].[SccmSoftware] (
+    [Id] int IDENTITY(1,1) NOT NULL,
+    [SccmAssetID] int NOT NULL,
+    [DisplayName] nvarchar(500) NOT NULL,
+    [CurrentVersion] nvarchar(25) NULL,
+    [Publisher] nvarchar(100) NULL,
+    [InstallDate] datetime NULL,
+    [Is64Bit] bit NOT NULL,
     PRIMARY KEY ([Id])
 )
 GO
