@@ -9,6 +9,7 @@ using System.Web.UI.WebControls.WebParts;
 using LS;
 using LS.Controllers;
 using LS.WS;
+using Enums = LS.Enums; // this file is compiled from its CodeFile at run time, without the Web project's global usings
 
 public class Assets : LS.NoViewStatePage
 {
