@@ -1,47 +1,24 @@
 using PrineMex.Domain;
 using PrineMex.Domain.Enums;
-using PrineMex.Domain.Network;
-using PrineMex.Domain.Network.Client;
 using PrineMex.Domain.Notifications;
 using PrineMex.DL;
 using System;
 using System.Data.Entity;
 using System.Collections.Concurrent;
 using Ralvorix.PassiveScanning;
-using Ralvorix.PowerShell.Core.ScriptTaskRunner;
-using Ralvorix.Scanning.Contracts.RemoteScanning;
-using Ralvorix.Scanning.Core.Infra.ScanningServices.Scanning.Data;
-using Ralvorix.Scanning.Domain.Global;
-using Ralvorix.Scanning.Domain.Scripting;
 using PrineMex.BL.DatabaseCache;
 using PrineMex.BL.Helper;
-using PrineMex.BL.Helpers;
 using PrineMex.BL.Proxy;
-using PrineMex.BL.Proxy.Client;
-using PrineMex.BL.Scanning;
-using PrineMex.Domain.Credentials;
-using PrineMex.Domain.Dtos.Queues;
 using PrineMex.Domain.IpLocation;
-using PrineMex.Domain.Network.Notification;
-using PrineMex.Domain.Networking.DhcpExhaustion;
-using PrineMex.Domain.Scanning;
 using PrineMex.Domain.ScanningTargets;
-using PrineMex.Domain.Settings;
-using PrineMex.Domain.Settings.EncryptionKeys;
-using PrineMex.Domain.Utils;
 using PrineMex.IBL;
-using PrineMex.IBL.Client;
 using PrineMex.IDL;
 using PrineMex.IDL.IpLocation;
 using PrineMex.IDL.Notifications;
 using PrineMex.IDL.ScanningTargets;
 using PrineMex.IDL.Toolkit;
-using PrineMex.Sa.Core.Scanner;
-using PrineMex.SA.BL;
 using PrineMex.Utilities;
-using PrineMex.Utilities.DhcpExhaustion;
 using PrineMex.Utilities.Logging;
-using PrineMex.Utilities.Security;
 using Rebex;
 
 namespace PrineMex.BL
@@ -50,7 +27,7 @@ namespace PrineMex.BL
     /// Holds the repositories for first-time setup; only marking this scanning server ready is
     /// shown here.
     /// </summary>
-    public class FirstRunManager : IFirstRunManager
+    public partial class FirstRunManager : IFirstRunManager
     {
         private readonly IDbContextFactory _dbContextFactory;
         private readonly IScanConfig _scanConfig;

@@ -59,7 +59,7 @@ namespace PrineMex.IDL
         /// </summary>
         /// <param name="context">The ralvorix db context.</param>
         /// <returns> The server instance</returns>
-        AsServer GetAutoUpdateFetcherServer(IDbContext context);
+        AsServer GetAutoUpdateFetcherServer(IDbContext context = null);
 
         /// <summary>
         /// Toggles the isAutoUpdateInstalling value for a given Asserver.
@@ -76,7 +76,7 @@ namespace PrineMex.IDL
         /// <param name="server">The Asserver instance.</param>
         /// <param name="feedbackMessage">The new value for auto_update_message</param>
         /// <param name="context">The ralvorix db context.</param>
-        void UpdateAutoUpdateFeedbackMessage(AsServer server, string feedbackMessage, IDbContext context);
+        void UpdateAutoUpdateFeedbackMessage(AsServer server, string feedbackMessage, IDbContext context = null);
     }
 
 }

@@ -3,7 +3,7 @@ namespace PrineMex.LECServiceAgent
     ///<summary>
     /// Gets/sets the variables used by LEC to establish communication with Kinesis
     ///</summary>
-    public static class Constants
+    public static partial class Constants
     {
         /// <summary>
         /// CloudPlatform and CloudAbbreviation hold the same text but are separate constants.

@@ -32,6 +32,7 @@ using PrineMex.Queue;
 using Rebex.Net;
 using HostType = PrineMex.Domain.Enums.HostType;
 using ScannedBy = PrineMex.Domain.Enums.ScannedBy;
+using Asset = PrineMex.BaseClasses.Asset;
 
 /// <summary>
 /// Static coordinator for this server's rescan queue; all state is static, so one interrupt flag

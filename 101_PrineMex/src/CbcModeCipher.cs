@@ -59,7 +59,7 @@ internal sealed class CbcModeCipher : ICipherStream
     /// <exception cref="T:System.ArgumentException">
     ///     if the IV length differs from the block size.
     /// </exception>
-    public void Init(bool forEncryption, CipherParameters param)
+    public void Initialize(bool forEncryption, CipherParameters param)
     {
         encrypting = forEncryption;
 
@@ -78,7 +78,7 @@ internal sealed class CbcModeCipher : ICipherStream
 
         // Reset must run after the IV copy so cbcV starts from the new IV.
         Reset();
-        cipher.Init(encrypting, param);
+        cipher.Initialize(encrypting, param);
     }
 
     /// <summary>

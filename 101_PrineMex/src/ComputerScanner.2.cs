@@ -5,6 +5,7 @@ using System.Management;
 using System.Net;
 using Ralvorix.Scanning.Extensions;
 using PrineMex.DL;
+using PrineMex.Utilities;
 using PrineMex.Domain.Enums;
 using PrineMex.Utilities.BaseClasses;
 using PrineMex.Utilities.Logging;

@@ -25,6 +25,7 @@ using System.Data.Common;
 using System.Linq;
 using System.Management;
 using Utilities = PrineMex.Utilities;
+using Asset = PrineMex.BaseClasses.Asset;
 
 internal sealed partial class ComputerScanner : IComputerScanning
 {

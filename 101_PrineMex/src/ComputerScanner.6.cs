@@ -17,15 +17,13 @@ using PrineMex.Utilities;
 using PrineMex.Utilities.BaseClasses;
 using PrineMex.Utilities.Data;
 using PrineMex.Utilities.Logging;
+using Asset = PrineMex.BaseClasses.Asset;
 
 /// <summary>
 /// Part of computer scan
 /// </summary>
-internal sealed class ComputerScanner : IComputerScanning
+internal sealed partial class ComputerScanner : IComputerScanning
 {
-    private readonly IScanConfig scanConfig;
-    private readonly IDB database;
-    private readonly IHyperVGuestManager hyperVGuestManager;
 
     /// <summary>
     /// Make the asset that is currently being inspected active

@@ -14,7 +14,7 @@ internal sealed class Pkcs7Padding : IStreamReader
 		return "PKCS7";
 	}
 
-	public int AddPadding(byte[] data, int offset)
+	public int ReadBytes(byte[] data, int offset)
 	{
 		// Each pad byte holds the pad length: 16 bytes from offset 13 become three 3s.
 		byte b = (byte)(data.Length - offset);

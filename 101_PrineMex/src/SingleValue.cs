@@ -53,7 +53,7 @@ internal sealed class SingleValue : DynamicValue
                 this.SetValue(((SingleValue)oneData).GetValue());
                 break;
             case 10:
-                this.SetValue(((DoubleValue)oneData).GetValue());
+                this.SetValue((float)((DoubleValue)oneData).GetValue());
                 break;
             case 20:
                 this.SetValue(((Int64Value)oneData).GetValue());

@@ -18,6 +18,7 @@ using PrineMex.BaseClasses;
 using PrineMex.Helper;
 using PrineMex.IpScanning.Hardware;
 using PrineMex.SnmpScanning;
+using Asset = PrineMex.BaseClasses.Asset;
 
 
 internal sealed class SnmpScanner : ICredentialUpdater

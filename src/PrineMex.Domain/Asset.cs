@@ -115,10 +115,19 @@ namespace PrineMex.Domain
 
         public virtual ICollection<Operatingsystem> Operatingsystems { get; set; } = new List<Operatingsystem>();
 
-        public virtual ICollection<AssetCustom> AssetCustom { get; set; } = new List<AssetCustom>();
+        public virtual List<AssetCustom> AssetCustom { get; set; } = new List<AssetCustom>();
 
         public virtual ICollection<AssetUserRelation> AssetUserRelations { get; set; } = new List<AssetUserRelation>();
 
         public virtual ICollection<WindowsClusterNode> WindowsClusterNodes { get; set; } = new List<WindowsClusterNode>();
+
+        /// <summary>
+        /// The values of tblAssetCustom.State.
+        /// </summary>
+        public enum AssetState
+        {
+            Active = 1,
+            Inactive = 2
+        }
     }
 }

@@ -1,3 +1,5 @@
+using PrineMex.Domain.Enums;
+
 namespace PrineMex.Domain
 {
     /// <summary>
@@ -5,7 +7,7 @@ namespace PrineMex.Domain
     /// </summary>
     public class ScannedItemInterval
     {
-        public int ScannedItemIntervalType { get; set; }
+        public WaitTimeType ScannedItemIntervalType { get; set; }
 
         public decimal WaitDays { get; set; }
 

@@ -5,7 +5,7 @@ namespace PrineMex.Domain
     /// <summary>
     /// Entity mapped by SystemConfigMap.
     /// </summary>
-    public class SystemConfig
+    public class SystemConfig : ISystemConfig
     {
         public string Config { get; set; }
 

@@ -5,7 +5,7 @@ namespace PrineMex.Domain
     /// <summary>
     /// Entity mapped by SystemWarrantyQueueMap.
     /// </summary>
-    public class SystemWarrantyQueue
+    public class SystemWarrantyQueue : ICloud
     {
         public int AssetId { get; set; }
 

@@ -33,6 +33,8 @@ namespace PrineMex.Utilities
             if (value is T typed)
                 return typed;
             var target = Nullable.GetUnderlyingType(typeof(T)) ?? typeof(T);
+            if (target.IsEnum)
+                return (T)Enum.ToObject(target, value);
             return (T)Convert.ChangeType(value, target, System.Globalization.CultureInfo.InvariantCulture);
         }
 
@@ -50,6 +52,73 @@ namespace PrineMex.Utilities
         public static int? FixDbNullNullableInt(this object value)
         {
             return value == null || value is DBNull ? (int?)null : Convert.ToInt32(value);
+        }
+
+        /// <summary>
+        /// The Windows release of an OS version "major.minor" (further parts are ignored); Unknown for any other.
+        /// </summary>
+        public static WindowsVersion GetWindowsVersion(string osVersion)
+        {
+            var parts = (osVersion ?? string.Empty).Split('.');
+            if (parts.Length < 2 || !int.TryParse(parts[0], out var major) || !int.TryParse(parts[1], out var minor))
+                return WindowsVersion.Unknown;
+            var number = major * 10 + minor;
+            return System.Enum.IsDefined(typeof(WindowsVersion), number) ? (WindowsVersion)number : WindowsVersion.Unknown;
+        }
+
+        /// <summary>
+        /// Whether a lock column (such as AssetNameLock) is set: true for a true or non-zero value,
+        /// false for null and DBNull.
+        /// </summary>
+        public static bool Locked(this object value)
+        {
+            return value != null && !(value is DBNull) && Convert.ToBoolean(value);
+        }
+
+        /// <summary>
+        /// The array's elements as text joined by the separator; a null array gives empty text.
+        /// </summary>
+        public static string ConvertArray(Array array, string separator)
+        {
+            if (array == null)
+                return string.Empty;
+            var parts = new string[array.Length];
+            int i = 0;
+            foreach (var item in array)
+                parts[i++] = Convert.ToString(item, System.Globalization.CultureInfo.InvariantCulture);
+            return string.Join(separator, parts);
+        }
+
+        /// <summary>
+        /// Runs the function on another thread and waits at most timeoutMilliseconds for it;
+        /// throws a TimeoutException when it takes longer.
+        /// </summary>
+        public static T DoWithTimeout<T>(Func<T> function, int timeoutMilliseconds)
+        {
+            var task = System.Threading.Tasks.Task.Run(function);
+            if (!task.Wait(timeoutMilliseconds))
+                throw new TimeoutException("The operation did not finish within " + timeoutMilliseconds + " ms.");
+            return task.Result;
+        }
+
+        /// <summary>
+        /// A directory property value as a sequence: null gives none, one value gives itself, an
+        /// array or other sequence gives its items.
+        /// </summary>
+        public static System.Collections.Generic.IEnumerable<T> ObjectToEnumerable<T>(this object value)
+        {
+            if (value == null)
+                yield break;
+            if (value is T single)
+            {
+                yield return single;
+                yield break;
+            }
+            if (value is System.Collections.IEnumerable items)
+            {
+                foreach (var item in items)
+                    yield return (T)item;
+            }
         }
 
         /// <summary>

@@ -16,6 +16,7 @@ using PrineMex.IDL.ScanningTargets;
 using PrineMex.IDL.Toolkit;
 using PrineMex.ISA;
 using PrineMex.Utilities;
+using PrineMex.Utilities.BaseClasses;
 using PrineMex.Utilities.Credentials;
 using PrineMex.Utilities.Extensions;
 using PrineMex.Utilities.HttpClient;

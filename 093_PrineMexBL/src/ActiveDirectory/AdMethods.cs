@@ -7,6 +7,7 @@ using System.Collections.Generic;
 using System.Linq;
 using PrineMex.Utilities.ELinq;
 using PrineMex.Utilities.Logging;
+using Logging = PrineMex.Utilities.Logging;
 using PrineMex.Utilities.Credentials;
 
 namespace PrineMex.BL.ActiveDirectory

@@ -7,6 +7,7 @@ using PrineMex.Domain;
 using PrineMex.Utilities;
 using PrineMex.Utilities.BaseClasses;
 using PrineMex.Utilities.Logging;
+using Logging = PrineMex.Utilities.Logging;
 using PrineMex.Utilities.Credentials;
 
 namespace PrineMex.BL.ActiveDirectory

@@ -6,6 +6,7 @@ namespace PrineMex.BL.DatabaseCache
         /// Values start at 1, so a default zero matches neither protocol.
         /// </summary>
         smtp = 1,
-        ews = 2
+        ews = 2,
+        SMTP = smtp
     }
 }

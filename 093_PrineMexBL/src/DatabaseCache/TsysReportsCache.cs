@@ -31,6 +31,8 @@ namespace PrineMex.BL.DatabaseCache
         {
             Directory = 0,
             Email = 1,
+            CSVattachment = Directory,
+            Mail = Email,
         }
 
         public enum ExportTypes : int
@@ -38,6 +40,8 @@ namespace PrineMex.BL.DatabaseCache
             Excel = 1,
             Csv = 2,
             Html = 3,
+            CSV = Csv,
+            HTML = Html,
         }
 
         public TsysReportsCachedRow(string reportQuery, int? exportType, bool? alertType, string title, bool? overwrite, bool? sendNow)

@@ -139,7 +139,7 @@ namespace PrineMex.BL.Helper
         /// <returns>
         ///   <c>true</c> if TLS 1.2 is available; otherwise, <c>false</c>.
         /// </returns>
-        public static bool ServiceHasTls1Dot2Available(IRegistryManager registryManager,
+        public static bool ServiceHasTls1Dot2Available(this IRegistryManager registryManager,
             LogSection logSection, LogLevel logLevel)
         {
             // Only logs a warning. The returned value is taken from the registry manager again.

@@ -1,7 +1,6 @@
 using System;
 using System.Globalization;
 using System.Threading;
-using PrineMex.BL.Scanning;
 using PrineMex.IBL;
 using PrineMex.Utilities.ELinq;
 using PrineMex.Utilities.Jobs;
@@ -26,7 +25,7 @@ namespace PrineMex.BL.Jobs {
 			ThreadExceptionHandler threadExceptionHandler = new ThreadExceptionHandler();
 
 			bool processedScanQueue = false;
-			scanProgress.ProcessScanQueue(ref processedScanQueue);
+			scanProgress.ProcessScanQueue(out processedScanQueue);
 
 			if (processedScanQueue) {
 				// After a run that processed queue items, holds this job thread for 4 seconds

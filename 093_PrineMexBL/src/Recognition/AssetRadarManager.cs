@@ -27,6 +27,8 @@ using PrineMex.Utilities.BaseClasses;
 using PrineMex.Utilities.ELinq;
 using PrineMex.Utilities.IpAddresses;
 using PrineMex.Utilities.Logging;
+using Logging = PrineMex.Utilities.Logging;
+using IPv4AndMask = PrineMex.Utilities.BaseClasses.IPv4AndMask;
 
 
 namespace PrineMex.BL.Recognition

@@ -10,7 +10,7 @@ namespace PrineMex.BL.Registry
     /// Chooses the registry view with Is32BitProcessOn64BitProcessor. When it returns true, values
     /// are read and written in the 32-bit view of the hive.
     /// </summary>
-    public static class Registry3264Bit
+    public static partial class Registry3264Bit
     {
         /// <summary>
         /// method that retrieves the string value from registry

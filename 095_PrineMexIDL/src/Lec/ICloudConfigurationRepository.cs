@@ -34,14 +34,14 @@ namespace PrineMex.IDL.Lec
         /// <summary>
         /// serverName defaults to an empty string when not given.
         /// </summary>
-        CloudConfiguration GetCloudConfiguration(IDbContext context, string serverName = "");
+        CloudConfiguration GetCloudConfiguration(IDbContext context = null, string serverName = "");
 
         string GetCloudConfigServerName(IDbContext context);
 
         /// <summary>
         /// Marks the configuration as syncing with errors and stores the message.
         /// </summary>
-        void SetCloudConfigurationSyncingWithErrors(CloudConfiguration config, string feedbackMessage, IDbContext context);
+        void SetCloudConfigurationSyncingWithErrors(CloudConfiguration config, string feedbackMessage, IDbContext context = null);
 
         /// <summary>
         /// Stores the time of the first initial-push progress request.

@@ -6,7 +6,6 @@ using System.Linq;
 using PrineMex.Domain;
 using PrineMex.Domain.Enums;
 using PrineMex.IBL;
-using PrineMex.IDL.DbConfig;
 using PrineMex.IDL.Lec;
 using PrineMex.LECServiceAgent.DL;
 using PrineMex.LECServiceAgent.Domain;
@@ -14,14 +13,12 @@ using PrineMex.LECServiceAgent.Interfaces.IBL;
 using PrineMex.LECServiceAgent.Interfaces.IBL.Licenses;
 using PrineMex.LECServiceAgent.Interfaces.IBL.MessageHandling;
 using PrineMex.LECServiceAgent.Interfaces.IDL;
-using PrineMex.LECServiceAgent.Sql;
 using PrineMex.LECServiceAgent.UI.Properties;
 using PrineMex.Utilities.Data;
 using PrineMex.Utilities.ELinq;
 using PrineMex.Utilities.Logging;
 using Newtonsoft.Json;
 using PrineMex.Domain.Lec;
-using PrineMex.Helpers;
 
 namespace PrineMex.LECServiceAgent.BL
 {

@@ -7,50 +7,27 @@ using PrineMex.BL.Helper;
 using PrineMex.Domain;
 using PrineMex.Domain.Configuration;
 using PrineMex.Domain.Enums;
-using PrineMex.Domain.File;
 using PrineMex.Domain.IpLocation;
 using PrineMex.Domain.Lec;
-using PrineMex.Domain.Lec.Attributes;
 using PrineMex.Domain.Lec.Enums;
-using PrineMex.Domain.Scan;
-using PrineMex.Domain.Scanning.Internet;
 using PrineMex.IBL.DatabaseCache;
 using PrineMex.IDL;
 using PrineMex.IDL.Configuration;
-using PrineMex.IDL.File;
-using PrineMex.IDL.IpLocations;
 using PrineMex.IDL.Lec;
-using PrineMex.IDL.Scan;
-using PrineMex.IDL.Scanning;
 using PrineMex.IDL.Toolkit;
-using PrineMex.IDL.Tracking;
 using PrineMex.LECServiceAgent.Domain.Enterprise;
-using PrineMex.LECServiceAgent.Domain.Enterprise.SetCloudSecrets;
 using PrineMex.LECServiceAgent.Domain.Enums;
-using PrineMex.LECServiceAgent.Domain.Lec;
 using PrineMex.LECServiceAgent.Interfaces.IBL;
 using PrineMex.LECServiceAgent.Interfaces.ISA;
 using PrineMex.LECServiceAgent.Utilities;
 using PrineMex.Utilities;
 using PrineMex.Utilities.Caching;
-using PrineMex.Utilities.Configuration;
 using PrineMex.Utilities.Data;
-using PrineMex.Utilities.EntityFramework;
 using PrineMex.Utilities.Exceptions;
 using PrineMex.Utilities.Logging;
-using PrineMex.Utilities.Web;
-using Lec.AwsService;
-using Lec.AwsService.Domain;
-using Lec.AwsService.Enums;
-using Lec.AwsService.Interfaces;
-using Lec.CloudServiceAgent.Model;
-using Lec.CloudServiceAgent.Models.Sqs;
-using Lec.CloudServiceAgent.Service;
 using Amazon.S3.Model;
 using PrineMex.DL;
-using PrineMex.DL.Configuration;
 using Newtonsoft.Json;
-using Lec.CloudServiceAgent.Models.InfinityCollection;
 
 namespace PrineMex.LECServiceAgent.BL
 {
@@ -149,12 +126,12 @@ namespace PrineMex.LECServiceAgent.BL
                                                                        (rc.Category == ConfigurationCategory.Cloud &&
                                                                         rc.Environment == environment &&
                                                                         rc.ConfigurationKey == Constants.CloudConfigurationSettings) ||
-                                                                       (rc.ConfigurationKey == Constants.CloudConfigurationPublicSettings)
+                                                                       (rc.ConfigurationKey == Constants.CloudConfigurationPublicSettings), null
             );
             // Skips the remove-and-save round trip when nothing matches; an empty result leaves
             // the database untouched.
             if (remoteConfigEntities.Any())
-                remoteConfigurationRepository.RemoveAndSaveMultiple(remoteConfigEntities);
+                remoteConfigurationRepository.RemoveAndSaveMultiple(remoteConfigEntities, null);
         }
 
         /// <summary>Sets the cloud configuration to "syncing" with an error.</summary>
@@ -315,7 +292,7 @@ namespace PrineMex.LECServiceAgent.BL
                                     // The cache items are marked as changed before the cache
                                     // reload, so components that watch system updates also reload
                                     // remote configurations.
-                                    systemUpdateRepository.UpdateCacheItems(sqlDbContext, SystemUpdate.RemoteConfigurations);
+                                    systemUpdateRepository.UpdateCacheItems(sqlDbContext, PrineMex.Domain.Enums.SystemUpdate.RemoteConfigurations);
                                     UpdateSettingCaches();
                                 }
                             }

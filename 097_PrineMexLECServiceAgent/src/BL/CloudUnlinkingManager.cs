@@ -36,7 +36,7 @@ namespace PrineMex.LECServiceAgent.BL
                 cloudConfig.IsDeleted = true;
                 cloudConfig.CloudConfigurationDeleteAction = CloudConfigurationDeleteAction.RemoveIfCloudManaged;
 
-                cloudConfigurationRepository.Update(cloudConfig);
+                cloudConfigurationRepository.Update(cloudConfig, null);
                 assetJournalManager.UnlinkInstallationAndRemoveCloudConfiguration(cloudConfig);
 
                 return true;

@@ -9,7 +9,6 @@ namespace PrineMex.LECServiceAgent.BL
     using PrineMex.Domain;
     using PrineMex.Domain.Lec;
     using PrineMex.Domain.Lec.Enums;
-    using PrineMex.IBL.Lec;
     using PrineMex.IDL;
     using PrineMex.IDL.Lec;
     using PrineMex.IDL.Toolkit;

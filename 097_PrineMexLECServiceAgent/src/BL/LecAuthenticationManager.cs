@@ -16,7 +16,7 @@ namespace PrineMex.LECServiceAgent.BL
     /// <summary>
     /// Dealing with the Ralvorix Enterprise Cloud authentication needs using ralvorix credentials (aka: PrineMex.Utilities.Authentication).
     /// </summary>
-    public class LecAuthenticationManager : ILecAuthenticationManager
+    public partial class LecAuthenticationManager : ILecAuthenticationManager
     {
         #region Constructors
 
@@ -79,7 +79,7 @@ namespace PrineMex.LECServiceAgent.BL
                     { CloudConfiguration.DatabaseFields.AccessTokenValidUntil, cloudConfig.AccessTokenValidUntil }
                 };
 
-                using (var context = _dbContextFactory.Create(contextId: DbContextId.LecAuthenticationManagerProcessM2MToken))
+                using (var context = _dbContextFactory.Create())
                 {
                     _cloudConfigurationRepository.UpdateMultipleConfigProperties(cloudConfig, dictionary, context);
                 }
@@ -88,7 +88,7 @@ namespace PrineMex.LECServiceAgent.BL
             }
             else
             {
-                Logging.Warn(LogSection.LecBL + LogSection.Token + @"Cloud config object is null. Ignoring " + Constants.CloudAbbreviation + @" M2M token fetching process.");
+                Logging.Warn("" + LogSection.LecBL + LogSection.Token + @"Cloud config object is null. Ignoring " + Constants.CloudAbbreviation + @" M2M token fetching process.");
             }
         }
 

@@ -21,7 +21,7 @@ using PrineMex.Utilities.ELinq;
 using PrineMex.Utilities.Logging;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
-using Constants = PrineMex.LECServiceAgent.Domain.Constants;
+using Constants = PrineMex.LECServiceAgent.Constants;
 
 namespace PrineMex.LECServiceAgent.BL;
 

@@ -14,7 +14,7 @@ using PrineMex.Utilities.Data;
 using PrineMex.Utilities.Logging;
 using PrineMex.Utilities;
 using Newtonsoft.Json;
-using Constants = PrineMex.LECServiceAgent.Domain.Constants;
+using Constants = PrineMex.LECServiceAgent.Constants;
 
 namespace PrineMex.LECServiceAgent.BL;
 

@@ -1,5 +1,4 @@
 using PrineMex.Domain.Enums;
-using PrineMex.Utilities.Globals;
 
 namespace PrineMex.LECServiceAgent.BL;
 

@@ -36,7 +36,7 @@ namespace PrineMex.LECServiceAgent.DL
             };
         }
 
-        public ITableSchemaToListOfRowData GetTableReader(Domain.Lec.TableSchema table)
+        public ITableSchemaToListOfRowData GetTableReader(PrineMex.Domain.Lec.TableSchema table)
         {
             if (_exceptionalTableTreatments.ContainsKey(table.TableName))
             {

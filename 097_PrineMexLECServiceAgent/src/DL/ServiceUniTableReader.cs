@@ -1,5 +1,4 @@
 using PrineMex.Domain.Lec;
-using PrineMex.BL.Lec;
 using PrineMex.IDL.Lec;
 using PrineMex.Utilities;
 

@@ -1,7 +1,6 @@
 using System;
 using System.Linq;
 using PrineMex.Domain.Lec;
-using PrineMex.BL.Lec;
 using PrineMex.DL.Lec;
 using PrineMex.IDL.Lec;
 using PrineMex.Utilities;

@@ -2,9 +2,7 @@ using System.Collections.Generic;
 using System.Data;
 using PrineMex.Domain.Lec;
 using PrineMex.IBL;
-using PrineMex.IDL.DbConfig;
 using PrineMex.IDL.Lec;
-using PrineMex.LECServiceAgent.Sql;
 using PrineMex.Utilities.Data;
 
 namespace PrineMex.LECServiceAgent.DL

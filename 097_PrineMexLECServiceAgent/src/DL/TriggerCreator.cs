@@ -13,7 +13,7 @@ namespace PrineMex.LECServiceAgent.DL
     /// Generates the CREATE TRIGGER scripts for one journaled table, each wrapped in EXEC('...') so
     /// the trigger is created by dynamic SQL.
     /// </summary>
-    public class TriggerCreator :  ITriggerCreator
+    public partial class TriggerCreator :  ITriggerCreator
     {
         /// <summary>
         /// Column order here must match the SELECT list in the trigger body: date, action, entity

@@ -4,8 +4,6 @@ using System.Net.Http.Headers;
 using System.Threading;
 using System.Threading.Tasks;
 using PrineMex.LECServiceAgent.Domain.GraphQL;
-using PrineMex.LECServiceAgent.Domain.GraphQL.Common.Logging;
-using PrineMex.LECServiceAgent.Domain.GraphQL.Common.Request;
 using PrineMex.LECServiceAgent.Domain.GraphQL.Common.Response;
 using PrineMex.LECServiceAgent.Interfaces.ISA;
 namespace PrineMex.LECServiceAgent.SA

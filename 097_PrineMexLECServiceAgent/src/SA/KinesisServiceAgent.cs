@@ -15,7 +15,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Text;
-using static PrineMex.LECServiceAgent.Domain.Enums;
+using PrineMex.LECServiceAgent.Domain.Enums;
 
 namespace PrineMex.LECServiceAgent.SA
 {

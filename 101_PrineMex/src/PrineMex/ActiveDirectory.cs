@@ -44,11 +44,11 @@ namespace PrineMex
 {
     public class ActiveDirectory : IActiveDirectory
     {
-        private readonly PrineMex.BL.IScanConfig _scanConfig;
+        private readonly global::PrineMex.BL.IScanConfig _scanConfig;
         private readonly IBLite _db;
         private readonly IDateTimeService _dateTimeService;
 
-        public ActiveDirectory(PrineMex.BL.IScanConfig scanConfig, IBLite db, IDateTimeService dateTimeService)
+        public ActiveDirectory(global::PrineMex.BL.IScanConfig scanConfig, IBLite db, IDateTimeService dateTimeService)
         {
             _scanConfig = scanConfig ?? throw new ArgumentNullException("scanConfig");
             _db = db ?? throw new ArgumentNullException("db");

@@ -190,7 +190,7 @@ namespace PrineMex
 
                 _container.Register<IEchoGroupManager, EchoGroupManager>();
                 _container.Register<IClientConfigManager, ClientConfigManager>();
-                _container.Register<PrineMex.IBL.Echo.IEchoConfigurationServiceAgentFactory, PrineMex.BL.Echo.EchoConfigurationServiceAgentFactory>();
+                _container.Register<global::PrineMex.IBL.Echo.IEchoConfigurationServiceAgentFactory, global::PrineMex.BL.Echo.EchoConfigurationServiceAgentFactory>();
                 _container.Register<IEchoRelayConfigManagerFactory, EchoRelayConfigManagerFactory>();
 
                 _container.Register<IFolderConnecter, FolderConnecter>();
@@ -232,7 +232,7 @@ namespace PrineMex
                 _container.Register<IAzureScanningManager, AzureScanningManager>();
                 _container.Register<IEnterpriseLogger, EnterpriseLogger>();
                 _container.Register<IVersionManager, VersionManager>();
-                _container.Register<PrineMex.LECServiceAgent.Interfaces.ISA.IEnterpriseServiceAgent, EnterpriseServiceAgent>();
+                _container.Register<global::PrineMex.LECServiceAgent.Interfaces.ISA.IEnterpriseServiceAgent, EnterpriseServiceAgent>();
                 _container.Register<IChromeOsServiceAgent, ChromeOsServiceAgent>();
                 _container.Register<IChromeOsManager, ChromeOsManager>();
                 _container.Register<IAwsServiceAgent, AwsServiceAgent>();

@@ -27,6 +27,7 @@ using PrineMex.Utilities.Credentials;
 using PrineMex.BaseClasses;
 using PrineMex.Helper;
 using PrineMex.Interfaces;
+using Asset = PrineMex.BaseClasses.Asset;
 
 namespace PrineMex
 {

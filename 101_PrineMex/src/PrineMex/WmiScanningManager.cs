@@ -10,25 +10,26 @@ namespace PrineMex
     using System.Text.RegularExpressions;
     using System.Threading;
     using Interfaces;
-    using PrineMex.Domain;
-    using PrineMex.IBL;
-    using PrineMex.IBL.WindowsCluster;
-    using PrineMex.Utilities;
-    using PrineMex.Utilities.Data;
-    using PrineMex.Utilities.Hashing;
-    using PrineMex.Utilities.Logging;
-    using PrineMex.Utilities.Strings;
-    using PrineMex.Utilities.Wmi;
+    using global::PrineMex.Domain;
+    using global::PrineMex.IBL;
+    using global::PrineMex.IBL.WindowsCluster;
+    using global::PrineMex.Utilities;
+    using global::PrineMex.Utilities.Data;
+    using global::PrineMex.Utilities.Hashing;
+    using global::PrineMex.Utilities.Logging;
+    using global::PrineMex.Utilities.Strings;
+    using global::PrineMex.Utilities.Wmi;
     using Ralvorix.Scanning;
     using Ralvorix.Scanning.Extensions;
-    using PrineMex.DL;
+    using global::PrineMex.DL;
     using BaseClasses;
-    using PrineMex.Utilities.License.Permissions;
-    using PrineMex.Domain.WindowsCluster;
-    using PrineMex.BL;
-    using PrineMex.DL.Infrastructure;
+    using global::PrineMex.Utilities.License.Permissions;
+    using global::PrineMex.Domain.WindowsCluster;
+    using global::PrineMex.BL;
+    using global::PrineMex.DL.Infrastructure;
 
-    using Strings = PrineMex.Utilities.Strings.MyStrings;
+    using Strings = global::PrineMex.Utilities.Strings.MyStrings;
+    using Asset = global::PrineMex.BaseClasses.Asset;
 
     public sealed class WmiScanningManager : IWmiScanningManager
     {
@@ -137,7 +138,7 @@ namespace PrineMex
             return "Operating System: " + osName + " (OS language: " + osLanguage + ", OS version: " + osVersion + "), Service Pack version: " + osSpVersion;
         }
 
-        public void GetWindowsVersion(PrineMex.BaseClasses.Asset myAsset, IDbConnection sqlconLSWIndowsversion, bool deployment = false)
+        public void GetWindowsVersion(global::PrineMex.BaseClasses.Asset myAsset, IDbConnection sqlconLSWIndowsversion, bool deployment = false)
         {
             string osVersion = "";
             ManagementObject managementObject = null;
@@ -404,7 +405,7 @@ namespace PrineMex
             return osVersion;
         }
 
-        public void LSProcess(PrineMex.BaseClasses.Asset myAsset, string section, IDbConnection sqlConnection)
+        public void LSProcess(global::PrineMex.BaseClasses.Asset myAsset, string section, IDbConnection sqlConnection)
         {
             if (!myAsset.OkToScan(section))
             {
@@ -421,7 +422,7 @@ namespace PrineMex
             }
         }
 
-        public void LSDCOMApplication(PrineMex.BaseClasses.Asset myAsset, string section, IDbConnection sqlConnection)
+        public void LSDCOMApplication(global::PrineMex.BaseClasses.Asset myAsset, string section, IDbConnection sqlConnection)
         {
             if (!myAsset.OkToScan(section))
             {
@@ -431,7 +432,7 @@ namespace PrineMex
             GetWMI("select AppID, Caption FROM Win32_DCOMApplication", "tblDCOMapplication", myAsset, section, sqlConnection);
         }
 
-        public void LSMemory(PrineMex.BaseClasses.Asset myAsset, string section, IDbConnection sqlConnection)
+        public void LSMemory(global::PrineMex.BaseClasses.Asset myAsset, string section, IDbConnection sqlConnection)
         {
             if (!myAsset.OkToScan(section))
             {
@@ -451,7 +452,7 @@ namespace PrineMex
             GetWMIMemory(query, "tblPhysicalMemory", myAsset, section, sqlConnection);
         }
 
-        public void LSMemoryArray(PrineMex.BaseClasses.Asset myAsset, string section, IDbConnection sqlConnection)
+        public void LSMemoryArray(global::PrineMex.BaseClasses.Asset myAsset, string section, IDbConnection sqlConnection)
         {
             if (!myAsset.OkToScan(section))
             {
@@ -461,7 +462,7 @@ namespace PrineMex
             GetWMI("select Location,MaxCapacity,MemoryDevices,MemoryErrorCorrection,Tag,Use FROM Win32_PhysicalMemoryArray", "tblPhysicalMemoryArray", myAsset, section, sqlConnection);
         }
 
-        public void LSSystemEnclosure(PrineMex.BaseClasses.Asset myAsset, string section, IDbConnection sqlConnection)
+        public void LSSystemEnclosure(global::PrineMex.BaseClasses.Asset myAsset, string section, IDbConnection sqlConnection)
         {
             if (!myAsset.OkToScan(section))
             {
@@ -471,7 +472,7 @@ namespace PrineMex
             GetWMI("select ChassisTypes,LockPresent,Manufacturer,SecurityStatus,SerialNumber,SMBIOSAssetTag,Version from Win32_SystemEnclosure", "tblSystemEnclosure", myAsset, section, sqlConnection);
         }
 
-        public void LSServices(PrineMex.BaseClasses.Asset myAsset, string section, IDbConnection sqlConnection)
+        public void LSServices(global::PrineMex.BaseClasses.Asset myAsset, string section, IDbConnection sqlConnection)
         {
             if (!myAsset.OkToScan(section))
             {
@@ -481,7 +482,7 @@ namespace PrineMex
             GetWMIServices("select Acceptpause,Acceptstop,Caption,Desktopinteract,Name,Pathname,Started,Startmode,Startname,State from Win32_Service", "tblServices", myAsset, section, sqlConnection);
         }
 
-        public void LSCodec(PrineMex.BaseClasses.Asset myAsset, string section, IDbConnection sqlConnection)
+        public void LSCodec(global::PrineMex.BaseClasses.Asset myAsset, string section, IDbConnection sqlConnection)
         {
             if (!myAsset.OkToScan(section))
             {
@@ -491,7 +492,7 @@ namespace PrineMex
             GetWMI("select Archive,Caption,Compressed,CompressionMethod,Description,Drive,Encrypted,EncryptionMethod,Extension,FileName,FileSize,FileType,FSName,Group,Hidden,InstallDate,Manufacturer,Status,System,Version\t FROM Win32_CodecFile", "tblCodecFile", myAsset, section, sqlConnection);
         }
 
-        public void LSDesktopMonitor(PrineMex.BaseClasses.Asset myAsset, string section, IDbConnection sqlConnection)
+        public void LSDesktopMonitor(global::PrineMex.BaseClasses.Asset myAsset, string section, IDbConnection sqlConnection)
         {
             if (!myAsset.OkToScan(section))
             {
@@ -501,7 +502,7 @@ namespace PrineMex
             GetWMI("select Availability,Caption,DeviceID,MonitorManufacturer,PixelsPerXLogicalInch,PixelsPerYLogicalInch,ScreenHeight,ScreenWidth,PNPDeviceID FROM Win32_DesktopMonitor", "tblDesktopMonitor", myAsset, section, sqlConnection);
         }
 
-        public void LSDesktop(PrineMex.BaseClasses.Asset myAsset, string section, IDbConnection sqlConnection)
+        public void LSDesktop(global::PrineMex.BaseClasses.Asset myAsset, string section, IDbConnection sqlConnection)
         {
             if (!myAsset.OkToScan(section))
             {
@@ -511,7 +512,7 @@ namespace PrineMex
             GetWMI("select BorderWidth,CoolSwitch,CursorBlinkRate,DragFullWindows,GridGranularity,IconSpacing,IconTitleFaceName,IconTitleSize,IconTitleWrap,Name,Pattern,ScreenSaverActive,ScreenSaverExecutable,ScreenSaverSecure,ScreenSaverTimeout,Wallpaper,WallpaperStretched,WallpaperTiled FROM Win32_Desktop", "tblDesktop", myAsset, section, sqlConnection);
         }
 
-        public void LSBaseboard(PrineMex.BaseClasses.Asset myAsset, string section, IDbConnection sqlConnection)
+        public void LSBaseboard(global::PrineMex.BaseClasses.Asset myAsset, string section, IDbConnection sqlConnection)
         {
             if (!myAsset.OkToScan(section))
             {
@@ -521,7 +522,7 @@ namespace PrineMex
             GetWMI("select HostingBoard,Manufacturer,Product,SerialNumber,Version FROM Win32_BaseBoard", "tblBaseboard", myAsset, section, sqlConnection);
         }
 
-        public void LSBattery(PrineMex.BaseClasses.Asset myAsset, string section, IDbConnection sqlConnection)
+        public void LSBattery(global::PrineMex.BaseClasses.Asset myAsset, string section, IDbConnection sqlConnection)
         {
             if (!myAsset.OkToScan(section))
             {
@@ -531,7 +532,7 @@ namespace PrineMex
             GetWMI("select Availability,BatteryStatus,Chemistry,DesignCapacity,DeviceID,Name,PowerManagementCapabilities,PowerManagementSupported,SmartBatteryVersion FROM Win32_Battery", "tblBattery", myAsset, section, sqlConnection);
         }
 
-        public void LSCDrom(PrineMex.BaseClasses.Asset myAsset, string section, IDbConnection sqlConnection)
+        public void LSCDrom(global::PrineMex.BaseClasses.Asset myAsset, string section, IDbConnection sqlConnection)
         {
             if (!myAsset.OkToScan(section))
             {
@@ -541,7 +542,7 @@ namespace PrineMex
             GetWMI("select Capabilities,Caption,Drive,Manufacturer,SCSIBus,SCSILogicalUnit,SCSIPort,SCSITargetId FROM Win32_CDROMDrive", "tblCDROMdrive", myAsset, section, sqlConnection);
         }
 
-        public void LSCOMApplication(PrineMex.BaseClasses.Asset myAsset, string section, IDbConnection sqlConnection)
+        public void LSCOMApplication(global::PrineMex.BaseClasses.Asset myAsset, string section, IDbConnection sqlConnection)
         {
             if (!myAsset.OkToScan(section))
             {
@@ -551,7 +552,7 @@ namespace PrineMex
             GetWMI("select Caption FROM Win32_COMApplication", "tblCOMApplication", myAsset, section, sqlConnection);
         }
 
-        public void LSComponentcat(PrineMex.BaseClasses.Asset myAsset, string section, IDbConnection sqlConnection)
+        public void LSComponentcat(global::PrineMex.BaseClasses.Asset myAsset, string section, IDbConnection sqlConnection)
         {
             if (!myAsset.OkToScan(section))
             {
@@ -561,7 +562,7 @@ namespace PrineMex
             GetWMI("select caption,categoryID FROM Win32_ComponentCategory", "tblComponentCategory", myAsset, section, sqlConnection);
         }
 
-        public void LSCompsysprod(PrineMex.BaseClasses.Asset myAsset, string section, IDbConnection sqlConnection)
+        public void LSCompsysprod(global::PrineMex.BaseClasses.Asset myAsset, string section, IDbConnection sqlConnection)
         {
             if (!myAsset.OkToScan(section) && !this.scanConfig.TsysAsServersCache.ThisServer.renamedComputerDetection)
             {
@@ -570,7 +571,7 @@ namespace PrineMex
             GetWMICompSystemProduct("select IdentifyingNumber,UUID,Version FROM Win32_ComputerSystemProduct", "tblComputerSystemProduct", myAsset, section, sqlConnection);
         }
 
-        public void LSBios(PrineMex.BaseClasses.Asset myAsset, string section, IDbConnection sqlConnection)
+        public void LSBios(global::PrineMex.BaseClasses.Asset myAsset, string section, IDbConnection sqlConnection)
         {
             if (!myAsset.OkToScan(section))
             {
@@ -587,7 +588,7 @@ namespace PrineMex
             }
         }
 
-        public void LSBootconfiguration(PrineMex.BaseClasses.Asset myAsset, string section, IDbConnection sqlConnection)
+        public void LSBootconfiguration(global::PrineMex.BaseClasses.Asset myAsset, string section, IDbConnection sqlConnection)
         {
             if (!myAsset.OkToScan(section))
             {
@@ -597,7 +598,7 @@ namespace PrineMex
             GetWMIBootConfiguration("select BootDirectory,Caption,ConfigurationPath,ScratchDirectory,TempDirectory FROM Win32_BootConfiguration", "tblbootconfiguration", myAsset, section, sqlConnection);
         }
 
-        public void LSBus(PrineMex.BaseClasses.Asset myAsset, string section, IDbConnection sqlConnection)
+        public void LSBus(global::PrineMex.BaseClasses.Asset myAsset, string section, IDbConnection sqlConnection)
         {
             if (!myAsset.OkToScan(section))
             {
@@ -607,7 +608,7 @@ namespace PrineMex
             GetWMI("select BusNum,BusType,DeviceID FROM Win32_Bus", "tblbus", myAsset, section, sqlConnection);
         }
 
-        public void LSNetwork(PrineMex.BaseClasses.Asset myAsset, string section, IDbConnection sqlConnection)
+        public void LSNetwork(global::PrineMex.BaseClasses.Asset myAsset, string section, IDbConnection sqlConnection)
         {
             if (!myAsset.OkToScan(section))
             {
@@ -629,7 +630,7 @@ namespace PrineMex
             }
         }
 
-        public void LSNetworkAdapter(PrineMex.BaseClasses.Asset myAsset, string section, IDbConnection sqlConnection)
+        public void LSNetworkAdapter(global::PrineMex.BaseClasses.Asset myAsset, string section, IDbConnection sqlConnection)
         {
             if (!myAsset.OkToScan(section))
             {
@@ -649,7 +650,7 @@ namespace PrineMex
             }
         }
 
-        public void LSCompSystem(PrineMex.BaseClasses.Asset myAsset, string section, IDbConnection sqlConnection)
+        public void LSCompSystem(global::PrineMex.BaseClasses.Asset myAsset, string section, IDbConnection sqlConnection)
         {
             if (!myAsset.OkToScan(section) && !this.scanConfig.TsysAsServersCache.ThisServer.renamedComputerDetection)
             {
@@ -670,7 +671,7 @@ namespace PrineMex
             }
         }
 
-        public void LSGroups(PrineMex.BaseClasses.Asset myAsset, string section, IDbConnection sqlConnection)
+        public void LSGroups(global::PrineMex.BaseClasses.Asset myAsset, string section, IDbConnection sqlConnection)
         {
             if (myAsset.OkToScan(section) && myAsset.WindowsProductType != 0 && myAsset.WindowsProductType != 2)
             {
@@ -685,7 +686,7 @@ namespace PrineMex
             }
         }
 
-        public void LSOperatingSystem(PrineMex.BaseClasses.Asset myAsset, String section, IDbConnection sqlConnection)
+        public void LSOperatingSystem(global::PrineMex.BaseClasses.Asset myAsset, String section, IDbConnection sqlConnection)
         {
             if (!myAsset.OkToScan(section))
             {
@@ -708,7 +709,7 @@ namespace PrineMex
             }
         }
 
-        public void LSUsers(PrineMex.BaseClasses.Asset myAsset, string section, IDbConnection sqlConnection)
+        public void LSUsers(global::PrineMex.BaseClasses.Asset myAsset, string section, IDbConnection sqlConnection)
         {
             if (myAsset.OkToScan(section) && myAsset.WindowsProductType != 0 && myAsset.WindowsProductType != 2)
             {
@@ -723,7 +724,7 @@ namespace PrineMex
             }
         }
 
-        public void LSProxy(PrineMex.BaseClasses.Asset myAsset, string section, IDbConnection sqlConnection)
+        public void LSProxy(global::PrineMex.BaseClasses.Asset myAsset, string section, IDbConnection sqlConnection)
         {
             if (myAsset.IsWin2000 || myAsset.IsVistaOrLater)
             {
@@ -736,7 +737,7 @@ namespace PrineMex
             }
         }
 
-        public void LSFloppy(PrineMex.BaseClasses.Asset myAsset, string section, IDbConnection sqlConnection)
+        public void LSFloppy(global::PrineMex.BaseClasses.Asset myAsset, string section, IDbConnection sqlConnection)
         {
             if (!myAsset.OkToScan(section))
             {
@@ -753,7 +754,7 @@ namespace PrineMex
             }
         }
 
-        public void LSShares(PrineMex.BaseClasses.Asset myAsset, string section, IDbConnection sqlConnection)
+        public void LSShares(global::PrineMex.BaseClasses.Asset myAsset, string section, IDbConnection sqlConnection)
         {
             if (!myAsset.OkToScan(section))
             {
@@ -763,7 +764,7 @@ namespace PrineMex
             this.LSShareScanning(myAsset, section, sqlConnection);
         }
 
-        public void LSAutorun(PrineMex.BaseClasses.Asset myAsset, string section, IDbConnection sqlConnection)
+        public void LSAutorun(global::PrineMex.BaseClasses.Asset myAsset, string section, IDbConnection sqlConnection)
         {
             if (!myAsset.OkToScan(section))
             {
@@ -780,7 +781,7 @@ namespace PrineMex
             }
         }
 
-        public void LSHarddisk(PrineMex.BaseClasses.Asset myAsset, string section, IDbConnection sqlConnection)
+        public void LSHarddisk(global::PrineMex.BaseClasses.Asset myAsset, string section, IDbConnection sqlConnection)
         {
             if (!myAsset.OkToScan(section))
             {
@@ -790,7 +791,7 @@ namespace PrineMex
             GetWMI("select Caption,Compressed,Description,DriveType,FileSystem,Freespace,Size,Volumename,Volumeserialnumber FROM Win32_LogicalDisk", "tblDiskdrives", myAsset, section, sqlConnection);
         }
 
-        public void LSPrinters(PrineMex.BaseClasses.Asset myAsset, string section, IDbConnection sqlConnection)
+        public void LSPrinters(global::PrineMex.BaseClasses.Asset myAsset, string section, IDbConnection sqlConnection)
         {
             if (!myAsset.OkToScan(section))
             {
@@ -806,7 +807,7 @@ namespace PrineMex
             GetWMI("select Capabilitydescriptions,Caption,Comment,EnableBIDI,Horizontalresolution,Local,Location,Network,Portname,Printjobdatatype,Printprocessor,Sharename,Status,verticalresolution FROM Win32_Printer", "tblPrinters", myAsset, section, sqlConnection);
         }
 
-        public void LSVideoController(PrineMex.BaseClasses.Asset myAsset, string section, IDbConnection sqlConnection)
+        public void LSVideoController(global::PrineMex.BaseClasses.Asset myAsset, string section, IDbConnection sqlConnection)
         {
             if (!myAsset.OkToScan(section))
             {
@@ -816,7 +817,7 @@ namespace PrineMex
             GetWMI("select AdapterCompatibility,AdapterRAM,Availability,Caption,CurrentBitsPerPixel,CurrentHorizontalResolution,CurrentNumberOfColors,CurrentRefreshRate,CurrentScanMode,CurrentVerticalResolution,DeviceID,DeviceSpecificPens,DriverVersion,MaxRefreshRate,MinRefreshRate,Monochrome,NumberOfColorPlanes,VideoArchitecture,VideoMemoryType,VideoModeDescription FROM Win32_VideoController", "tblVideoController", myAsset, section, sqlConnection);
         }
 
-        public void LSUSBController(PrineMex.BaseClasses.Asset myAsset, string section, IDbConnection sqlConnection)
+        public void LSUSBController(global::PrineMex.BaseClasses.Asset myAsset, string section, IDbConnection sqlConnection)
         {
             if (!myAsset.OkToScan(section))
             {
@@ -826,7 +827,7 @@ namespace PrineMex
             GetWMI("select Caption,Manufacturer,ProtocolSupported FROM Win32_USBController", "tblUSBController", myAsset, section, sqlConnection);
         }
 
-        public void LSTapeDrive(PrineMex.BaseClasses.Asset myAsset, string section, IDbConnection sqlConnection)
+        public void LSTapeDrive(global::PrineMex.BaseClasses.Asset myAsset, string section, IDbConnection sqlConnection)
         {
             if (!myAsset.OkToScan(section))
             {
@@ -836,7 +837,7 @@ namespace PrineMex
             GetWMI("select Availability,Capabilities,Caption,Compression,DefaultBlockSize,DeviceID,Manufacturer,MaxBlockSize,MaxMediaSize,MaxPartitionCount,MediaType,MinBlockSize,NeedsCleaning,NumberOfMediaSupported,Padding FROM Win32_TapeDrive", "tblTapeDrive", myAsset, section, sqlConnection);
         }
 
-        public void LSSoundDevice(PrineMex.BaseClasses.Asset myAsset, string section, IDbConnection sqlConnection)
+        public void LSSoundDevice(global::PrineMex.BaseClasses.Asset myAsset, string section, IDbConnection sqlConnection)
         {
             if (!myAsset.OkToScan(section))
             {
@@ -846,7 +847,7 @@ namespace PrineMex
             GetWMI("select Caption,Manufacturer FROM Win32_SoundDevice", "tblSoundDevice", myAsset, section, sqlConnection);
         }
 
-        public void LSSerialPort(PrineMex.BaseClasses.Asset myAsset, string section, IDbConnection sqlConnection)
+        public void LSSerialPort(global::PrineMex.BaseClasses.Asset myAsset, string section, IDbConnection sqlConnection)
         {
             if (!myAsset.OkToScan(section))
             {
@@ -856,7 +857,7 @@ namespace PrineMex
             GetWMI("select Availability,Binary,DeviceID,MaxBaudRate,MaximumInputBufferSize,MaximumOutputBufferSize,OSAutoDiscovered,ProviderType FROM Win32_SerialPort", "tblSerialPort", myAsset, section, sqlConnection);
         }
 
-        public void LSSCSIController(PrineMex.BaseClasses.Asset myAsset, string section, IDbConnection sqlConnection)
+        public void LSSCSIController(global::PrineMex.BaseClasses.Asset myAsset, string section, IDbConnection sqlConnection)
         {
             if (!myAsset.OkToScan(section))
             {
@@ -866,7 +867,7 @@ namespace PrineMex
             GetWMI("select Availability,Caption,Manufacturer,ProtocolSupported FROM Win32_SCSIController", "tblSCSIController", myAsset, section, sqlConnection);
         }
 
-        public void LSQuickFixEngineering(PrineMex.BaseClasses.Asset myAsset, string section, IDbConnection sqlConnection)
+        public void LSQuickFixEngineering(global::PrineMex.BaseClasses.Asset myAsset, string section, IDbConnection sqlConnection)
         {
             if (!myAsset.OkToScan(section))
             {
@@ -876,14 +877,14 @@ namespace PrineMex
             GetWMIQuickfix("select Description,FixComments,HotFixID,InstalledBy,InstalledOn,ServicePackInEffect FROM Win32_QuickFixEngineering", "tblQuickFixEngineering", myAsset, section, sqlConnection);
         }
 
-        public void LSPOTSModem(PrineMex.BaseClasses.Asset myAsset, string section, IDbConnection sqlConnection)
+        public void LSPOTSModem(global::PrineMex.BaseClasses.Asset myAsset, string section, IDbConnection sqlConnection)
         {
             if (!myAsset.OkToScan(section)) return;
 
             GetWMI("select AttachedTo,Caption,CountrySelected,DeviceType,MaxBaudRateToPhone,MaxBaudRateToSerialPort,ProviderName FROM Win32_POTSModem", "tblPOTSModem", myAsset, section, sqlConnection);
         }
 
-        public void LSProcessor(PrineMex.BaseClasses.Asset myAsset, string section, IDbConnection sqlConnection)
+        public void LSProcessor(global::PrineMex.BaseClasses.Asset myAsset, string section, IDbConnection sqlConnection)
         {
             if (!myAsset.OkToScan(section))
             {
@@ -900,7 +901,7 @@ namespace PrineMex
             }
         }
 
-        public void LSPortConnector(PrineMex.BaseClasses.Asset myAsset, string section, IDbConnection sqlConnection)
+        public void LSPortConnector(global::PrineMex.BaseClasses.Asset myAsset, string section, IDbConnection sqlConnection)
         {
             if (!myAsset.OkToScan(section))
             {
@@ -910,7 +911,7 @@ namespace PrineMex
             GetWMI("select ConnectorType,ExternalReferenceDesignator,InternalReferenceDesignator,PortType FROM Win32_PortConnector", "tblPortConnector", myAsset, section, sqlConnection);
         }
 
-        public void LSPortableBattery(PrineMex.BaseClasses.Asset myAsset, string section, IDbConnection sqlConnection)
+        public void LSPortableBattery(global::PrineMex.BaseClasses.Asset myAsset, string section, IDbConnection sqlConnection)
         {
             if (!myAsset.OkToScan(section))
             {
@@ -920,7 +921,7 @@ namespace PrineMex
             GetWMI("select CapacityMultiplier,Chemistry,DesignCapacity,DesignVoltage,DeviceID,Location,ManufactureDate,Manufacturer,MaxBatteryError,Name,SmartBatteryVersion FROM Win32_PortableBattery", "tblPortableBattery", myAsset, section, sqlConnection);
         }
 
-        public void LSPointingDevice(PrineMex.BaseClasses.Asset myAsset, string section, IDbConnection sqlConnection)
+        public void LSPointingDevice(global::PrineMex.BaseClasses.Asset myAsset, string section, IDbConnection sqlConnection)
         {
             if (!myAsset.OkToScan(section))
             {
@@ -930,7 +931,7 @@ namespace PrineMex
             GetWMI("select Caption,DeviceInterface,DoubleSpeedThreshold,Handedness,Manufacturer,NumberOfButtons,PointingType,QuadSpeedThreshold FROM Win32_PointingDevice", "tblPointingDevice", myAsset, section, sqlConnection);
         }
 
-        public void LSPCMCIAController(PrineMex.BaseClasses.Asset myAsset, string section, IDbConnection sqlConnection)
+        public void LSPCMCIAController(global::PrineMex.BaseClasses.Asset myAsset, string section, IDbConnection sqlConnection)
         {
             if (!myAsset.OkToScan(section))
             {
@@ -940,7 +941,7 @@ namespace PrineMex
             GetWMI("select Caption,ConfigManagerErrorCode,ConfigManagerUserConfig,Manufacturer,ProtocolSupported FROM Win32_PCMCIAController", "tblPCMCIAController", myAsset, section, sqlConnection);
         }
 
-        public void LSParallelPort(PrineMex.BaseClasses.Asset myAsset, string section, IDbConnection sqlConnection)
+        public void LSParallelPort(global::PrineMex.BaseClasses.Asset myAsset, string section, IDbConnection sqlConnection)
         {
             if (!myAsset.OkToScan(section))
             {
@@ -950,7 +951,7 @@ namespace PrineMex
             GetWMI("select Availability,ConfigManagerErrorCode,ConfigManagerUserConfig,OSAutoDiscovered,PowerManagementSupported,ProtocolSupported FROM Win32_ParallelPort", "tblParallelPort", myAsset, section, sqlConnection);
         }
 
-        public void LSPageFile(PrineMex.BaseClasses.Asset myAsset, string section, IDbConnection sqlConnection)
+        public void LSPageFile(global::PrineMex.BaseClasses.Asset myAsset, string section, IDbConnection sqlConnection)
         {
             if (!myAsset.OkToScan(section))
             {
@@ -960,7 +961,7 @@ namespace PrineMex
             GetWMI("select Archive,Caption,CreationDate,FileSize,Hidden,InitialSize,InstallDate,MaximumSize,Path,Readable,System,Writeable FROM Win32_PageFile", "tblPageFile", myAsset, section, sqlConnection);
         }
 
-        public void LSOSRecoveryConfiguration(PrineMex.BaseClasses.Asset myAsset, string section, IDbConnection sqlConnection)
+        public void LSOSRecoveryConfiguration(global::PrineMex.BaseClasses.Asset myAsset, string section, IDbConnection sqlConnection)
         {
             if (!myAsset.OkToScan(section))
             {
@@ -976,7 +977,7 @@ namespace PrineMex
             GetWMI("select AutoReboot,DebugFilePath,DebugInfoType,KernelDumpOnly,MiniDumpDirectory,OverwriteExistingDebugFile,SendAdminAlert,WriteDebugInfo,WriteToSystemLog FROM Win32_OSRecoveryConfiguration", "tblOSRecoveryConfiguration", myAsset, section, sqlConnection);
         }
 
-        public void LSOnBoardDevice(PrineMex.BaseClasses.Asset myAsset, string section, IDbConnection sqlConnection)
+        public void LSOnBoardDevice(global::PrineMex.BaseClasses.Asset myAsset, string section, IDbConnection sqlConnection)
         {
             if (!myAsset.OkToScan(section))
             {
@@ -986,7 +987,7 @@ namespace PrineMex
             GetWMI("select Description,DeviceType,Enabled,Tag FROM Win32_OnBoardDevice", "tblOnBoardDevice", myAsset, section, sqlConnection);
         }
 
-        public void LSNetworkClient(PrineMex.BaseClasses.Asset myAsset, string section, IDbConnection sqlConnection)
+        public void LSNetworkClient(global::PrineMex.BaseClasses.Asset myAsset, string section, IDbConnection sqlConnection)
         {
             if (!myAsset.OkToScan(section))
             {
@@ -996,7 +997,7 @@ namespace PrineMex
             GetWMI("select Caption,Manufacturer,Name FROM Win32_NetworkClient", "tblNetworkClient", myAsset, section, sqlConnection);
         }
 
-        public void LSKeyboard(PrineMex.BaseClasses.Asset myAsset, string section, IDbConnection sqlConnection)
+        public void LSKeyboard(global::PrineMex.BaseClasses.Asset myAsset, string section, IDbConnection sqlConnection)
         {
             if (!myAsset.OkToScan(section))
             {
@@ -1006,7 +1007,7 @@ namespace PrineMex
             GetWMI("select ConfigManagerErrorCode,ConfigManagerUserConfig,Layout,NumberOfFunctionKeys FROM Win32_Keyboard", "tblKeyboard", myAsset, section, sqlConnection);
         }
 
-        public void LSInfraredDevice(PrineMex.BaseClasses.Asset myAsset, string section, IDbConnection sqlConnection)
+        public void LSInfraredDevice(global::PrineMex.BaseClasses.Asset myAsset, string section, IDbConnection sqlConnection)
         {
             if (!myAsset.OkToScan(section))
             {
@@ -1016,7 +1017,7 @@ namespace PrineMex
             GetWMI("select Availability,Caption,ConfigManagerErrorCode,ConfigManagerUserConfig,DeviceID,Manufacturer,ProtocolSupported FROM Win32_InfraredDevice", "tblInfraredDevice", myAsset, section, sqlConnection);
         }
 
-        public void LSIDEController(PrineMex.BaseClasses.Asset myAsset, string section, IDbConnection sqlConnection)
+        public void LSIDEController(global::PrineMex.BaseClasses.Asset myAsset, string section, IDbConnection sqlConnection)
         {
             if (!myAsset.OkToScan(section))
             {
@@ -1026,7 +1027,7 @@ namespace PrineMex
             GetWMI("select Caption,Manufacturer,ProtocolSupported FROM Win32_IDEController", "tblIDEController", myAsset, section, sqlConnection);
         }
 
-        public void LSEnvironment(PrineMex.BaseClasses.Asset myAsset, string section, IDbConnection sqlConnection)
+        public void LSEnvironment(global::PrineMex.BaseClasses.Asset myAsset, string section, IDbConnection sqlConnection)
         {
             if (!myAsset.OkToScan(section))
             {
@@ -1036,7 +1037,7 @@ namespace PrineMex
             GetWMI("select Caption,Name,SystemVariable,UserName,VariableValue FROM Win32_Environment", "tblEnvironment", myAsset, section, sqlConnection);
         }
 
-        public void LSDisplaycontrconf(PrineMex.BaseClasses.Asset myAsset, string section, IDbConnection sqlConnection)
+        public void LSDisplaycontrconf(global::PrineMex.BaseClasses.Asset myAsset, string section, IDbConnection sqlConnection)
         {
             if (!myAsset.OkToScan(section))
             {
@@ -1046,7 +1047,7 @@ namespace PrineMex
             GetWMI("select BitsPerPixel,Caption,ColorPlanes,DeviceEntriesInAColorTable,DeviceSpecificPens,HorizontalResolution,RefreshRate,VerticalResolution,VideoMode FROM Win32_DisplayControllerConfiguration", "tblDisplayControllerConfiguration", myAsset, section, sqlConnection);
         }
 
-        public void LSDisplayconf(PrineMex.BaseClasses.Asset myAsset, string section, IDbConnection sqlConnection)
+        public void LSDisplayconf(global::PrineMex.BaseClasses.Asset myAsset, string section, IDbConnection sqlConnection)
         {
             if (!myAsset.OkToScan(section))
             {
@@ -1056,7 +1057,7 @@ namespace PrineMex
             GetWMI("select BitsPerPel,Caption,DisplayFlags,DisplayFrequency,DriverVersion,LogPixels,PelsHeight,PelsWidth,SpecificationVersion FROM Win32_DisplayConfiguration", "tblDisplayConfiguration", myAsset, section, sqlConnection);
         }
 
-        public void LSDiskPartition(PrineMex.BaseClasses.Asset myAsset, string section, IDbConnection sqlConnection)
+        public void LSDiskPartition(global::PrineMex.BaseClasses.Asset myAsset, string section, IDbConnection sqlConnection)
         {
             if (!myAsset.OkToScan(section))
             {
@@ -1066,7 +1067,7 @@ namespace PrineMex
             GetWMI("select BlockSize,Bootable,BootPartition,DiskIndex,Index,NumberOfBlocks,PrimaryPartition,Size,StartingOffset,Type FROM Win32_DiskPartition", "tblDiskPartition", myAsset, section, sqlConnection);
         }
 
-        public void LSUsersInGroup(PrineMex.BaseClasses.Asset myAsset, string section, IDbConnection sqlConnection)
+        public void LSUsersInGroup(global::PrineMex.BaseClasses.Asset myAsset, string section, IDbConnection sqlConnection)
         {
             if (myAsset.OkToScan(section) && myAsset.WindowsProductType != 0 && myAsset.WindowsProductType != 2)
             {
@@ -1170,7 +1171,7 @@ namespace PrineMex
             adapter.Dispose();
         }
 
-        public void LSVolume(PrineMex.BaseClasses.Asset myAsset, string section, IDbConnection sqlConnection)
+        public void LSVolume(global::PrineMex.BaseClasses.Asset myAsset, string section, IDbConnection sqlConnection)
         {
             if (!myAsset.OkToScan(section) || !myAsset.IsVistaOrLater)
             {
@@ -1180,7 +1181,7 @@ namespace PrineMex
             GetWMI("select Automount,BlockSize,Capacity,Compressed,DeviceID,DirtyBitSet,DriveLetter,DriveType,ErrorCleared,ErrorDescription,ErrorMethodology,FileSystem,FreeSpace,IndexingEnabled,Label,Name,PageFilePresent,SupportsDiskQuotas,SupportsFileBasedCompression from win32_volume", "tblVolume", myAsset, section, sqlConnection);
         }
 
-        public void GetWMI(string querystr, string table, PrineMex.BaseClasses.Asset myAsset, string section, IDbConnection sqlConnection, bool onlyAddData = false, bool PacketPrivacy = false, string CustomScope = "")
+        public void GetWMI(string querystr, string table, global::PrineMex.BaseClasses.Asset myAsset, string section, IDbConnection sqlConnection, bool onlyAddData = false, bool PacketPrivacy = false, string CustomScope = "")
         {
             DataRow dataRow;
             DataTable dataTable1 = new DataTable();
@@ -1427,7 +1428,7 @@ namespace PrineMex
             myAsset.UpdateLastScan(section, currentTimeStamp, sqlConnection, this.db);
         }
 
-        public void GetWMIProcessor(string querystr, string table, PrineMex.BaseClasses.Asset myAsset, string section, IDbConnection sqlConnection)
+        public void GetWMIProcessor(string querystr, string table, global::PrineMex.BaseClasses.Asset myAsset, string section, IDbConnection sqlConnection)
         {
             ManagementObject managementObject = null;
             ManagementObjectSearcher managementObjectSearcher = null;
@@ -1569,7 +1570,7 @@ namespace PrineMex
             managementObject?.Dispose();
         }
 
-        public void GetWMIMemory(string querystr, string table, PrineMex.BaseClasses.Asset myAsset, string section, IDbConnection sqlConnection)
+        public void GetWMIMemory(string querystr, string table, global::PrineMex.BaseClasses.Asset myAsset, string section, IDbConnection sqlConnection)
         {
             ManagementObject managementObject = null;
             ManagementObjectSearcher managementObjectSearcher = null;
@@ -1716,7 +1717,7 @@ namespace PrineMex
             managementObject?.Dispose();
         }
 
-        public void GetWMICompSystem(string Querystr, string Table, PrineMex.BaseClasses.Asset myAsset, string section, IDbConnection sqlConnection)
+        public void GetWMICompSystem(string Querystr, string Table, global::PrineMex.BaseClasses.Asset myAsset, string section, IDbConnection sqlConnection)
         {
             ManagementObject managementObject = null;
             ManagementObjectSearcher managementObjectSearcher = null;
@@ -1884,7 +1885,7 @@ namespace PrineMex
             managementObject?.Dispose();
         }
 
-        public void GetWMICompSystemProduct(string Querystr, string Table, PrineMex.BaseClasses.Asset myAsset, string section, IDbConnection sqlConnection)
+        public void GetWMICompSystemProduct(string Querystr, string Table, global::PrineMex.BaseClasses.Asset myAsset, string section, IDbConnection sqlConnection)
         {
             ManagementObject managementObject = null;
             ManagementObjectSearcher managementObjectSearcher = null;
@@ -2043,7 +2044,7 @@ namespace PrineMex
             managementObject?.Dispose();
         }
 
-        public void UpdateAssetCustomFromCSP(IDbConnection sqlConnection, PrineMex.BaseClasses.Asset myAsset, DateTime dbDateTime)
+        public void UpdateAssetCustomFromCSP(IDbConnection sqlConnection, global::PrineMex.BaseClasses.Asset myAsset, DateTime dbDateTime)
         {
             var dataTable = new DataTable();
             try
@@ -2103,7 +2104,7 @@ namespace PrineMex
             }
         }
 
-        public void GetWMIGroups(string Querystr, string Table, PrineMex.BaseClasses.Asset myAsset, string section, IDbConnection sqlConnection)
+        public void GetWMIGroups(string Querystr, string Table, global::PrineMex.BaseClasses.Asset myAsset, string section, IDbConnection sqlConnection)
         {
             ManagementObject managementObject = null;
             ManagementObjectSearcher managementObjectSearcher = null;
@@ -2255,7 +2256,7 @@ namespace PrineMex
             managementObject?.Dispose();
         }
 
-        public void GetWMIAutorun(string Querystr, string Table, PrineMex.BaseClasses.Asset myAsset, string section, IDbConnection sqlConnection)
+        public void GetWMIAutorun(string Querystr, string Table, global::PrineMex.BaseClasses.Asset myAsset, string section, IDbConnection sqlConnection)
         {
             ManagementObject managementObject = null;
             ManagementObjectSearcher managementObjectSearcher = null;
@@ -2486,7 +2487,7 @@ namespace PrineMex
             managementObject?.Dispose();
         }
 
-        public void GetWMIBootConfiguration(string Querystr, string Table, PrineMex.BaseClasses.Asset myAsset, string section, IDbConnection sqlConnection)
+        public void GetWMIBootConfiguration(string Querystr, string Table, global::PrineMex.BaseClasses.Asset myAsset, string section, IDbConnection sqlConnection)
         {
             ManagementObject managementObject = null;
             ManagementObjectSearcher managementObjectSearcher = null;
@@ -2760,7 +2761,7 @@ namespace PrineMex
             managementObject?.Dispose();
         }
 
-        public void GetWMIServices(string Querystr, string Table, PrineMex.BaseClasses.Asset myAsset, string section, IDbConnection sqlConnection)
+        public void GetWMIServices(string Querystr, string Table, global::PrineMex.BaseClasses.Asset myAsset, string section, IDbConnection sqlConnection)
         {
             DataRow dataRow;
             ManagementObject managementObject = null;
@@ -3131,7 +3132,7 @@ namespace PrineMex
             managementObject?.Dispose();
         }
 
-        public void GetWMIQuickfix(string Querystr, string Table, PrineMex.BaseClasses.Asset myAsset, string section, IDbConnection sqlConnection)
+        public void GetWMIQuickfix(string Querystr, string Table, global::PrineMex.BaseClasses.Asset myAsset, string section, IDbConnection sqlConnection)
         {
             ManagementObject managementObject = null;
             ManagementObjectSearcher managementObjectSearcher = null;
@@ -3483,7 +3484,7 @@ namespace PrineMex
             return text;
         }
 
-        public void LSSQLServer(PrineMex.BaseClasses.Asset myAsset, string section, IDbConnection sqlConnection)
+        public void LSSQLServer(global::PrineMex.BaseClasses.Asset myAsset, string section, IDbConnection sqlConnection)
         {
             if (!myAsset.OkToScan(section))
             {
@@ -3500,7 +3501,7 @@ namespace PrineMex
             myAsset.UpdateLastScan(section, dateTime, sqlConnection, this.db);
         }
 
-        public void LSWindowsCluster(PrineMex.BaseClasses.Asset myAsset, string section, IDbConnection connection)
+        public void LSWindowsCluster(global::PrineMex.BaseClasses.Asset myAsset, string section, IDbConnection connection)
         {
             if (!myAsset.OkToScan(section))
             {
@@ -3540,7 +3541,7 @@ namespace PrineMex
             return UptimeCodes[wmiCode];
         }
 
-        public void LSUptime(PrineMex.BaseClasses.Asset myAsset, IDbConnection sqlConnection)
+        public void LSUptime(global::PrineMex.BaseClasses.Asset myAsset, IDbConnection sqlConnection)
         {
             if (myAsset.IsWin2000)
             {
@@ -3562,7 +3563,7 @@ namespace PrineMex
             GetWMI(queryStr, "tbluptime", myAsset, "UPTIME", sqlConnection, true, false, "");
         }
 
-        public void GetWmiEncryptableVolume(PrineMex.BaseClasses.Asset myAsset, IDbConnection sqlConnection)
+        public void GetWmiEncryptableVolume(global::PrineMex.BaseClasses.Asset myAsset, IDbConnection sqlConnection)
         {
             if (!myAsset.IsVistaOrLater // Only Vista or later
                 || !myAsset.OkToScan("ENCRYPTABLEVOLUME"))
@@ -3573,7 +3574,7 @@ namespace PrineMex
             this.GetWMI("select DriveLetter, ProtectionStatus from Win32_EncryptableVolume", "tblEncryptableVolume", myAsset, "ENCRYPTABLEVOLUME", sqlConnection, false, true, "root\\cimv2\\Security\\MicrosoftVolumeEncryption");
         }
 
-        public void GetWmiTpm(PrineMex.BaseClasses.Asset myAsset, IDbConnection sqlConnection)
+        public void GetWmiTpm(global::PrineMex.BaseClasses.Asset myAsset, IDbConnection sqlConnection)
         {
             if (!myAsset.IsVistaOrLater
                 || !myAsset.OkToScan("TPM"))
@@ -3611,7 +3612,7 @@ namespace PrineMex
             }
         }
 
-        public void GetWmiAntivirus(PrineMex.BaseClasses.Asset myAsset, IDbConnection sqlConnection)
+        public void GetWmiAntivirus(global::PrineMex.BaseClasses.Asset myAsset, IDbConnection sqlConnection)
         {
             // The SecurityCenter namespaces don't exist on servers
             if (myAsset.WindowsProductType == 2 || myAsset.WindowsProductType == 3)
@@ -3820,7 +3821,7 @@ namespace PrineMex
             }
         }
 
-        public void GetWmiWinSat(PrineMex.BaseClasses.Asset myAsset, IDbConnection sqlConnection)
+        public void GetWmiWinSat(global::PrineMex.BaseClasses.Asset myAsset, IDbConnection sqlConnection)
         {
             if (!myAsset.IsVistaOrLater
                 || myAsset.WindowsProductType != 1) // only scan client computers
@@ -3912,7 +3913,7 @@ namespace PrineMex
             return str.Trim();
         }
 
-        public void GetWmiMsSystemInformation(PrineMex.BaseClasses.Asset asset, IDbConnection sqlConnection)
+        public void GetWmiMsSystemInformation(global::PrineMex.BaseClasses.Asset asset, IDbConnection sqlConnection)
         {
             if (!asset.OkToScan("MSSYSTEMINFORMATION"))
             {
@@ -3954,7 +3955,7 @@ namespace PrineMex
             }
         }
 
-        public void LSFeature(PrineMex.BaseClasses.Asset myAsset, string section, IDbConnection sqlConnection)
+        public void LSFeature(global::PrineMex.BaseClasses.Asset myAsset, string section, IDbConnection sqlConnection)
         {
             if ((int)myAsset.WindowsVersion < 61)
             {
@@ -4036,7 +4037,7 @@ namespace PrineMex
             adapter.Dispose();
         }
 
-        public void LSUSBDevices(PrineMex.BaseClasses.Asset myAsset, string section, IDbConnection sqlConnection)
+        public void LSUSBDevices(global::PrineMex.BaseClasses.Asset myAsset, string section, IDbConnection sqlConnection)
         {
             if ((int)myAsset.WindowsVersion < 60)
             {

@@ -7,6 +7,19 @@ namespace PrineMex.Domain.AssetExclusion
     /// </summary>
     public class AssetTypeExclude
     {
+        public AssetTypeExclude()
+        {
+        }
+
+        /// <summary>
+        /// The exclusion of one asset type on one scanning server.
+        /// </summary>
+        public AssetTypeExclude(string serverName, int assetTypeId)
+        {
+            ServerName = serverName;
+            AssetTypeId = assetTypeId;
+        }
+
         public int Id { get; set; }
 
         public int AssetTypeId { get; set; }

@@ -11,6 +11,6 @@ namespace PrineMex.Domain.AzureScanning
 
         public string Filter { get; set; }
 
-        public int Type { get; set; }
+        public AzureFilterType Type { get; set; }
     }
 }

@@ -1,4 +1,5 @@
 using System;
+using PrineMex.Domain.Enums;
 
 namespace PrineMex.Domain.Configuration
 {
@@ -9,9 +10,9 @@ namespace PrineMex.Domain.Configuration
     {
         public int Id { get; set; }
 
-        public int Category { get; set; }
+        public ConfigurationCategory Category { get; set; }
 
-        public int Environment { get; set; }
+        public ConfigurationEnvironment Environment { get; set; }
 
         public string ConfigurationKey { get; set; }
 

@@ -7,9 +7,9 @@ namespace PrineMex.Domain.IpLocation
     {
         public int Id { get; set; }
 
-        public decimal StartIp { get; set; }
+        public decimal? StartIp { get; set; }
 
-        public decimal EndIp { get; set; }
+        public decimal? EndIp { get; set; }
 
         public string IPLocation { get; set; }
 
@@ -25,6 +25,6 @@ namespace PrineMex.Domain.IpLocation
 
         public int? ShareKeyHash { get; set; }
 
-        public int? CloudId { get; set; }
+        public string CloudId { get; set; }
     }
 }

@@ -1,4 +1,6 @@
 using System;
+using System.ComponentModel.DataAnnotations.Schema;
+using PrineMex.Domain.Lec.Enums;
 
 namespace PrineMex.Domain.Lec
 {
@@ -45,7 +47,7 @@ namespace PrineMex.Domain.Lec
 
         public bool IsDeleted { get; set; }
 
-        public int CloudConfigurationDeleteAction { get; set; }
+        public CloudConfigurationDeleteAction CloudConfigurationDeleteAction { get; set; }
 
         public byte InitialPushRetries { get; set; }
 
@@ -55,7 +57,7 @@ namespace PrineMex.Domain.Lec
 
         public string LicenseTokenInternal { get; set; }
 
-        public int RefreshLicenseTokenStatus { get; set; }
+        public RefreshTokenStatus RefreshLicenseTokenStatus { get; set; }
 
         public int? JournalSyncBatch { get; set; }
 
@@ -71,20 +73,102 @@ namespace PrineMex.Domain.Lec
 
         public DateTime? FirstGetInitialPushProgress { get; set; }
 
-        public string ClientKey { get; set; }
+        /// <summary>
+        /// The properties below are the typed views of the stored (…Internal) columns; the map
+        /// ignores them.
+        /// </summary>
+        public Guid? ClientKey
+        {
+            get => Guid.TryParse(ClientKeyInternal, out var key) ? key : (Guid?)null;
+            set => ClientKeyInternal = value?.ToString();
+        }
 
-        public string ClientId { get; set; }
+        public string ClientId
+        {
+            get => ClientIdInternal;
+            set => ClientIdInternal = value;
+        }
 
-        public string ClientSecret { get; set; }
+        public string ClientSecret
+        {
+            get => ClientSecretInternal;
+            set => ClientSecretInternal = value;
+        }
 
-        public string InstallKey { get; set; }
+        public Guid? InstallKey
+        {
+            get => Guid.TryParse(InstallKeyInternal, out var key) ? key : (Guid?)null;
+            set => InstallKeyInternal = value?.ToString();
+        }
 
-        public string AccessToken { get; set; }
+        public string AccessToken
+        {
+            get => AccessTokenInternal;
+            set => AccessTokenInternal = value;
+        }
 
-        public string RefreshToken { get; set; }
+        public string RefreshToken
+        {
+            get => RefreshTokenInternal;
+            set => RefreshTokenInternal = value;
+        }
 
-        public string LicenseToken { get; set; }
+        public string LicenseToken
+        {
+            get => LicenseTokenInternal;
+            set => LicenseTokenInternal = value;
+        }
 
-        public string PushIdentifier { get; set; }
+        public Guid? PushIdentifier
+        {
+            get => Guid.TryParse(PushIdentifierInternal, out var key) ? key : (Guid?)null;
+            set => PushIdentifierInternal = value?.ToString();
+        }
+
+        [NotMapped]
+        public RefreshTokenStatus RefreshTokenStatus
+        {
+            get => RefreshLicenseTokenStatus;
+            set => RefreshLicenseTokenStatus = value;
+        }
+
+        /// <summary>
+        /// Pushing runs only for a configuration that is linked (both keys), asked to push and not
+        /// marked deleted.
+        /// </summary>
+        public bool CanSyncToCloud => EnablePushToCloud == true && !IsDeleted && ClientKey.HasValue && InstallKey.HasValue;
+
+        /// <summary>
+        /// The installation's command queue; the job puts the environment name in front.
+        /// </summary>
+        public string QueueName => InstallKey?.ToString();
+
+        [NotMapped]
+        public bool PushAssets { get; set; }
+
+        [NotMapped]
+        public bool PushSoftware { get; set; }
+
+        [NotMapped]
+        public DateTime? LastSyncDateTime { get; set; }
+
+        [NotMapped]
+        public string ConnectionTest { get; set; }
+
+        [NotMapped]
+        public DateTime? ServiceLastSuccessfulStep { get; set; }
+
+        [NotMapped]
+        public int ServiceProcessedItems { get; set; }
+
+        /// <summary>
+        /// Names of the mapped properties that hold the stored form of a value.
+        /// </summary>
+        public static class DatabaseFields
+        {
+            public const string AccessToken = nameof(CloudConfiguration.AccessTokenInternal);
+
+            public const string AccessTokenValidUntil = nameof(CloudConfiguration.AccessTokenValidUntil);
+        }
     }
 }

@@ -16,5 +16,15 @@ namespace PrineMex.Domain.Lec
         public bool IsCaseSensitive { get; set; }
 
         public string DefaultValue { get; set; }
+
+        /// <summary>
+        /// An xml column: change tracking triggers of its table cannot read the trigger tables.
+        /// </summary>
+        public bool Xml { get; set; }
+
+        /// <summary>
+        /// A column whose changes alone do not make an update worth recording.
+        /// </summary>
+        public bool Movable { get; set; }
     }
 }

@@ -12,5 +12,12 @@ namespace PrineMex.Domain.Lec
         public string AvailableSize { get; set; }
 
         public string UsedSize { get; set; }
+
+        public string InstanceName { get; set; }
+
+        /// <summary>
+        /// Product version and edition, as text.
+        /// </summary>
+        public string Details { get; set; }
     }
 }

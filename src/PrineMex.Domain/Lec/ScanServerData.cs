@@ -1,4 +1,5 @@
 using System;
+using PrineMex.Domain.Lec.Enums;
 
 namespace PrineMex.Domain.Lec
 {
@@ -18,5 +19,9 @@ namespace PrineMex.Domain.Lec
         public DateTime? LastScannedAt { get; set; }
 
         public string LastScannedMessage { get; set; }
+
+        public ScanServerStatus ScanServerStatus { get; set; }
+
+        public ScanServerRole ScanServerPriority { get; set; }
     }
 }

@@ -5,7 +5,7 @@ namespace PrineMex.Domain.Lec
     /// <summary>
     /// A snapshot of the scanning queue: the first rows and the totals per queue.
     /// </summary>
-    public class ScanningQueueMessage
+    public class ScanningQueueMessage : LecObject
     {
         public List<ScanningQueueRecord> Data { get; } = new List<ScanningQueueRecord>();
 

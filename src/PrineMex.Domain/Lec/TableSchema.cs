@@ -18,11 +18,24 @@ namespace PrineMex.Domain.Lec
         public string Schema { get; }
 
         /// <summary>
-        /// The schema-qualified name, e.g. [dbo].[tblAssets].
+        /// The bare table name, e.g. tblAssets; the change tracking triggers are named after it.
         /// </summary>
         public string TableName
         {
-            get { return string.IsNullOrEmpty(this.Schema) ? "[" + this.Name + "]" : "[" + this.Schema + "].[" + this.Name + "]"; }
+            get { return this.Name; }
+        }
+
+        public string TableSchemaName
+        {
+            get { return this.Schema; }
+        }
+
+        /// <summary>
+        /// The schema-qualified name, e.g. [dbo].[tblAssets].
+        /// </summary>
+        public string ToSqlString()
+        {
+            return string.IsNullOrEmpty(this.Schema) ? "[" + this.Name + "]" : "[" + this.Schema + "].[" + this.Name + "]";
         }
 
         public List<ColumnSchema> Columns { get; } = new List<ColumnSchema>();
@@ -33,7 +46,7 @@ namespace PrineMex.Domain.Lec
 
         public override string ToString()
         {
-            return this.TableName;
+            return this.ToSqlString();
         }
     }
 }

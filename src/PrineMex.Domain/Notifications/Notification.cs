@@ -14,6 +14,8 @@ namespace PrineMex.Domain.Notifications
 
         public string Content { get; set; }
 
+        public DateTime ExpirationDate { get; set; }
+
         public virtual ICollection<NotificationUser> Users { get; set; } = new List<NotificationUser>();
 
         public virtual NotificationCategory Category { get; set; }

@@ -30,7 +30,7 @@ namespace PrineMex.Domain.PerformanceCounters
 
         public int IntervalInMinutes { get; set; }
 
-        public int TargetGroupType { get; set; }
+        public TargetGroupType TargetGroupType { get; set; }
 
         public string ReportQuery { get; set; }
 

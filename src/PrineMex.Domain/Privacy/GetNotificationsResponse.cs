@@ -1,3 +1,6 @@
+using System.Collections.Generic;
+using PrineMex.Domain.Notifications;
+
 namespace PrineMex.Domain.Privacy
 {
     /// <summary>
@@ -8,5 +11,7 @@ namespace PrineMex.Domain.Privacy
         public bool ResultOk { get; set; }
 
         public string ErrorMessage { get; set; }
+
+        public List<CloudNotification> Notifications { get; set; }
     }
 }

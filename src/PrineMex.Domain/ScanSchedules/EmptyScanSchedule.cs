@@ -4,7 +4,7 @@ namespace PrineMex.Domain.ScanSchedules
     /// For targets that have no schedule of their own; nothing of it is stored.
     /// </summary>
     [System.ComponentModel.DataAnnotations.Schema.NotMapped]
-    public class EmptyScanSchedule
+    public class EmptyScanSchedule : IScanSchedule
     {
     }
 }

@@ -3,7 +3,7 @@ namespace PrineMex.Domain.ScanSchedules
     /// <summary>
     /// Schedule on the chosen days, every EveryXvalue units of EveryX.
     /// </summary>
-    public class EveryXTimeScanSchedule
+    public class EveryXTimeScanSchedule : IScanSchedule
     {
         public bool Day1 { get; set; }
 

@@ -5,7 +5,7 @@ namespace PrineMex.Domain.ScanSchedules
     /// <summary>
     /// Weekly schedule that can also repeat after a wait (in minutes or hours).
     /// </summary>
-    public class RecurringScanSchedule
+    public class RecurringScanSchedule : IScanSchedule
     {
         public bool Day1 { get; set; }
 

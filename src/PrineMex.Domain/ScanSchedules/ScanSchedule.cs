@@ -5,7 +5,7 @@ namespace PrineMex.Domain.ScanSchedules
     /// <summary>
     /// Entity mapped by ScanScheduleMap.
     /// </summary>
-    public class ScanSchedule
+    public class ScanSchedule : IScanSchedule
     {
         public int Id { get; set; }
 

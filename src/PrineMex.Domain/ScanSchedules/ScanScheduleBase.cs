@@ -5,7 +5,7 @@ namespace PrineMex.Domain.ScanSchedules
     /// <summary>
     /// Weekly schedule: the days a target is scanned and the time on each day.
     /// </summary>
-    public class ScanScheduleBase
+    public class ScanScheduleBase : IScanSchedule
     {
         public bool Day1 { get; set; }
 

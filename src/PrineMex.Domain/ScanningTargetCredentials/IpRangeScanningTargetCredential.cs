@@ -16,7 +16,7 @@ namespace PrineMex.Domain.ScanningTargetCredentials
 
         public int CredId { get; set; }
 
-        public int? CloudId { get; set; }
+        public string CloudId { get; set; }
 
         public virtual IpRangeScanningTarget IpRangeScanningTarget { get; set; }
 

@@ -15,7 +15,7 @@ namespace PrineMex.Domain.ScanningTargetCredentials
 
         public int CredId { get; set; }
 
-        public int? CloudId { get; set; }
+        public string CloudId { get; set; }
 
         public virtual SystemCredential Credential { get; set; }
     }

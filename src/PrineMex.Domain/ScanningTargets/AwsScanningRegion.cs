@@ -18,6 +18,11 @@ namespace PrineMex.Domain.ScanningTargets
 
         public int ScheduleId { get; set; }
 
+        /// <summary>
+        /// Key of Region (found by Entity Framework's naming convention).
+        /// </summary>
+        public int RegionId { get; set; }
+
         public virtual AwsRegion Region { get; set; }
     }
 }

@@ -5,7 +5,7 @@ namespace PrineMex.Domain.ScanningTargets
     /// <summary>
     /// What every scanning target holds, whatever its kind and schedule.
     /// </summary>
-    public abstract class ScanningTarget
+    public abstract class ScanningTarget : ICloud
     {
         public int Id { get; set; }
 

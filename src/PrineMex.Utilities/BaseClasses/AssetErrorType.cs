@@ -24,6 +24,13 @@ namespace PrineMex.Utilities.BaseClasses
         ASSET_CREDENTIALS = 16,
         AssetErrorLogin = 17,
         AssetErrorPowershell = 18,
-        AssetErrorPowershellFailed = 19
+        AssetErrorPowershellFailed = 19,
+        // The codes the computer scan writes, named with their numbers.
+        _0_Unknown = 0,
+        _1_FailedToConnectWithWMI = 1,
+        _2_RPC_Connection_Failed = 2,
+        _3_IP_Unresolvable = 3,
+        _4_NoPort135 = 4,
+        _21_WMIError = 21
     }
 }

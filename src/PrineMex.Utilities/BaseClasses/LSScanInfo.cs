@@ -16,5 +16,16 @@ namespace PrineMex.Utilities.BaseClasses
         public bool FromLsAgent { get; set; }
 
         public DateTime ScanDate { get; set; }
+
+        /// <summary>
+        /// The computer's key as the Windows scan file names it (its ComputerUnique element's
+        /// value attribute), entities decoded; null when the file has none.
+        /// </summary>
+        public string GetComputerUniqueFromXML()
+        {
+            var match = System.Text.RegularExpressions.Regex.Match(DecompressedData ?? string.Empty,
+                "<ComputerUnique\\s+value=\"([^\"]*)\"", System.Text.RegularExpressions.RegexOptions.IgnoreCase);
+            return match.Success ? System.Net.WebUtility.HtmlDecode(match.Groups[1].Value) : null;
+        }
     }
 }

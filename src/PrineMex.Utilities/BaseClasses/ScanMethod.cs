@@ -46,6 +46,8 @@ namespace PrineMex.Utilities.BaseClasses
         Wol,
         SCCM,
         ChromeOs,
-        PERFORMANCECOUNTER
+        PERFORMANCECOUNTER,
+        activescan,
+        Passive_AirWatch
     }
 }

@@ -13,10 +13,13 @@ namespace PrineMex.Utilities.Credentials
         Citrix = 5,
         Aws = 6,
         AZURE = 7,
+        Azure = AZURE,
         AirWatch = 8,
         ChromeOS = 9,
         LSInventory = 10,
         CsomCredential = 11,
-        _13_MicrosoftIntune = 13
+        _13_MicrosoftIntune = 13,
+        /// <summary>A Windows account for workgroup machines (stored as "workgroup\\user").</summary>
+        Workgroup = 21
     }
 }

@@ -22,5 +22,34 @@ namespace PrineMex.Utilities.DateSources
         {
             return DateTime.UtcNow;
         }
+
+        public DateTime GetServiceDate()
+        {
+            return DateTime.Today;
+        }
+
+        public double GetCurrentServiceAndUtcTimeDifference()
+        {
+            return Math.Round(DateTime.Now.Subtract(DateTime.UtcNow).TotalHours, 1);
+        }
+
+        public double GetDatabaseAndUtcTimeDifference()
+        {
+            return GetCurrentServiceAndUtcTimeDifference();
+        }
+
+        public DateTime DatabaseToUtcDateTime(DateTime input)
+        {
+            return input.ToUniversalTime();
+        }
+
+        public DateTime ConvertFromLec(DateTime input, string table, string field)
+        {
+            return input.ToLocalTime();
+        }
+
+        public void Reset()
+        {
+        }
     }
 }

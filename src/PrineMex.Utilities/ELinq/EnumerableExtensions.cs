@@ -36,5 +36,58 @@ namespace PrineMex.Utilities.ELinq
                 yield return source.Skip(start).Take((int)size).ToList();
             }
         }
+
+        /// <summary>
+        /// Slice for a sequence that is read lazily: each part is taken only when the caller asks
+        /// for it.
+        /// </summary>
+        public static IEnumerable<List<T>> Slice<T>(this IEnumerable<T> source, long size)
+        {
+            return source.SliceAsEnumerable((int)size);
+        }
+
+        /// <summary>
+        /// Consecutive parts of at most size items of a lazily read sequence, in order.
+        /// </summary>
+        public static IEnumerable<List<T>> SliceAsEnumerable<T>(this IEnumerable<T> source, int size)
+        {
+            var part = new List<T>(size);
+            foreach (T item in source)
+            {
+                part.Add(item);
+                if (part.Count >= size)
+                {
+                    yield return part;
+                    part = new List<T>(size);
+                }
+            }
+
+            if (part.Count > 0)
+            {
+                yield return part;
+            }
+        }
+
+        public static void ForEach<T>(this IEnumerable<T> source, System.Action<T> action)
+        {
+            foreach (T item in source)
+            {
+                action(item);
+            }
+        }
+
+        /// <summary>
+        /// Adds the entries of other; an existing key is overwritten only when overwrite is set.
+        /// </summary>
+        public static void AddRange<TKey, TValue>(this IDictionary<TKey, TValue> target, IDictionary<TKey, TValue> other, bool overwrite)
+        {
+            foreach (KeyValuePair<TKey, TValue> entry in other)
+            {
+                if (overwrite || !target.ContainsKey(entry.Key))
+                {
+                    target[entry.Key] = entry.Value;
+                }
+            }
+        }
     }
 }

@@ -10,6 +10,10 @@ namespace PrineMex.Utilities.FeatureToggling
     {
         public static bool IsDeviceRecognitionExtendedFingerPrintEnabled => IsEnabled(nameof(IsDeviceRecognitionExtendedFingerPrintEnabled));
 
+        public static bool IsAutoUpdateEnabled => IsEnabled(nameof(IsAutoUpdateEnabled));
+
+        public static bool IsAutoUpdatePhoneHomeEnabled => IsEnabled(nameof(IsAutoUpdatePhoneHomeEnabled));
+
         private static bool IsEnabled(string toggleName)
         {
             bool enabled;

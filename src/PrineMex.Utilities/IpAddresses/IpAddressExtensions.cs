@@ -53,5 +53,34 @@ namespace PrineMex.Utilities.IpAddresses
 
             return true;
         }
+
+        /// <summary>The IPv4 address as a number, most significant byte first (10.0.0.1 gives 167772161).</summary>
+        public static uint IPAddressToNumber(this IPAddress address)
+        {
+            var bytes = address.GetAddressBytes();
+            return ((uint)bytes[0] << 24) | ((uint)bytes[1] << 16) | ((uint)bytes[2] << 8) | bytes[3];
+        }
+
+        /// <summary>The dotted IPv4 address of a number.</summary>
+        public static string NumberToIPAddress(this uint number)
+        {
+            return string.Join(".", (number >> 24) & 0xFF, (number >> 16) & 0xFF, (number >> 8) & 0xFF, number & 0xFF);
+        }
+
+        /// <summary>The first address of the subnet (address AND mask).</summary>
+        public static IPAddress GetNetworkAddress(this IPAddress address, IPAddress subnetMask)
+        {
+            var a = address.GetAddressBytes();
+            var m = subnetMask.GetAddressBytes();
+            return new IPAddress(a.Select((b, i) => (byte)(b & m[i])).ToArray());
+        }
+
+        /// <summary>The last address of the subnet (address OR NOT mask).</summary>
+        public static IPAddress GetBroadcastAddress(this IPAddress address, IPAddress subnetMask)
+        {
+            var a = address.GetAddressBytes();
+            var m = subnetMask.GetAddressBytes();
+            return new IPAddress(a.Select((b, i) => (byte)(b | ~m[i])).ToArray());
+        }
     }
 }

@@ -75,5 +75,37 @@ namespace PrineMex.Utilities.IpAddresses
                 return null;
             }
         }
+
+        /// <summary>
+        /// True for an IPv4 address in 10.0.0.0/8, 172.16.0.0/12 or 192.168.0.0/16.
+        /// </summary>
+        public static bool IsPrivateIp(string ipAddress)
+        {
+            if (string.IsNullOrWhiteSpace(ipAddress) || !IPAddress.TryParse(ipAddress.Trim(), out var address) || address.AddressFamily != AddressFamily.InterNetwork)
+                return false;
+            var b = address.GetAddressBytes();
+            return b[0] == 10 || (b[0] == 172 && b[1] >= 16 && b[1] <= 31) || (b[0] == 192 && b[1] == 168);
+        }
+
+        /// <summary>
+        /// True for an IPv4 address that is neither private nor reserved (loopback, link-local, this network,
+        /// multicast and above).
+        /// </summary>
+        public static bool IsPublicIp(string ipAddress)
+        {
+            return IpNotReserved(ipAddress) && !IsPrivateIp(ipAddress);
+        }
+
+        /// <summary>
+        /// False for an address that no device can hold: 0.0.0.0/8, loopback, link-local, multicast and above
+        /// (224.0.0.0 and up), or text that is no IPv4 address.
+        /// </summary>
+        public static bool IpNotReserved(string ipAddress)
+        {
+            if (string.IsNullOrWhiteSpace(ipAddress) || !IPAddress.TryParse(ipAddress.Trim(), out var address) || address.AddressFamily != AddressFamily.InterNetwork)
+                return false;
+            var b = address.GetAddressBytes();
+            return b[0] != 0 && b[0] != 127 && !(b[0] == 169 && b[1] == 254) && b[0] < 224;
+        }
     }
 }

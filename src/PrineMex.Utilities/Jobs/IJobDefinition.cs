@@ -17,6 +17,9 @@ namespace PrineMex.Utilities.Jobs
         /// <summary>Whether the first run comes at start-up instead of after one interval.</summary>
         bool TriggerOnStartup { get; }
 
+        /// <summary>How long after start-up the first run waits.</summary>
+        TimeSpan InitialDelay { get; }
+
         void Execute(JobExecutionResultEventArgs e);
     }
 }

@@ -116,6 +116,7 @@ namespace PrineMex.Utilities.Logging
         PerformanceCounters,
         PerformanceCountersScan,
         PerformanceCountersScanning,
+        PerformanceMonitoring_Scanning,
         ProductApplication,
         PushToCloud,
         RalvorixAzureServiceAgent,

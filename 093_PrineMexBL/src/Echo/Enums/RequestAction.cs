@@ -16,5 +16,15 @@ namespace PrineMex.BL.Echo.Enums
     FetchData,
     GeneralConfig,
     GroupConfig,
+    // The LsAgent listener's actions.
+    Unknown,
+    NotAction,
+    STATUS,
+    AUTHORISE,
+    INSTALLER,
+    SCAN,
+    NONE,
+    RESET,
+    CONFIG = Config,
   }
 }

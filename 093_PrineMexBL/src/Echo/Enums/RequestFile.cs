@@ -8,6 +8,9 @@ namespace PrineMex.BL.Echo.Enums
         Scan,
         Summary,
         Installer,
-        Config
+        Config,
+        ScanFile,
+        INSTALLER = Installer,
+        CONFIG = Config
     }
 }

@@ -15,6 +15,9 @@ namespace PrineMex.BL.Echo.Enums
         Status,
         IsSummary,
         ClientVersion,
-        OperatingSystem
+        OperatingSystem,
+        CompanyKey,
+        AssetKey,
+        ASSET_STATUS
     }
 }

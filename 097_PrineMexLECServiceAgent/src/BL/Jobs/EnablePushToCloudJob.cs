@@ -59,7 +59,7 @@ namespace PrineMex.LECServiceAgent.BL.Jobs
         /// <inheritdoc cref="LecJob.ExecuteJob"/>
         public override void ExecuteJob()
         {
-            var cloudConfig = this.cloudConfigurationRepository.GetCloudConfiguration(thisServer: scanConfig.ThisServer);
+            var cloudConfig = this.cloudConfigurationRepository.GetCloudConfiguration(serverName: scanConfig.ThisServer);
             if (cloudConfig is null)
             {
                 return;

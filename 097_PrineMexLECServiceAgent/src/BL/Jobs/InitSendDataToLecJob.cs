@@ -76,7 +76,7 @@ namespace PrineMex.LECServiceAgent.BL.Jobs
             {
                 // A missing configuration is not an error here: SetManagersEnabled turns every
                 // manager off when it is null.
-                cloudConfiguration = this.cloudConfigurationRepository.GetCloudConfiguration(thisServer: this.scanConfig.ThisServer);
+                cloudConfiguration = this.cloudConfigurationRepository.GetCloudConfiguration(serverName: this.scanConfig.ThisServer);
                 this.SetManagersEnabled(cloudConfiguration);
                 // The file is written once per process lifetime, and only while debug logging is
                 // on for the External section.

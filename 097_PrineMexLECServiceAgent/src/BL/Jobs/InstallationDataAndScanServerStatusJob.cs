@@ -10,7 +10,7 @@ namespace PrineMex.LECServiceAgent.BL.Jobs
     using PrineMex.Utilities.Exceptions;
     using PrineMex.Utilities.Logging;
     using CloudConfiguration = PrineMex.Domain.Lec.CloudConfiguration;
-    using LecLicenseStatus = PrineMex.LECServiceAgent.Domain.Enums.LecLicenseStatus;
+    using LecLicenseStatus = PrineMex.LECServiceAgent.Domain.Enums.LicenseTokenStatus;
 
     /// <summary>sends installation data and server status to lec job.</summary>
     public class InstallationDataAndScanServerStatusJob : LecJob
@@ -65,8 +65,8 @@ namespace PrineMex.LECServiceAgent.BL.Jobs
                 // The executed flag is set before the configuration and license checks, so it is
                 // true even when this run sends nothing.
                 this.installationDataManager.IsJobExecuted = true;
-                config = this.cloudConfigurationRepository.GetCloudConfiguration(thisServer: this.scanConfig.ThisServer);
-                if (config == null || !config.CanSyncToCloud || this.lecLicenseManager.FetchLicenseTokenStatus(config) != LecLicenseStatus.Active)
+                config = this.cloudConfigurationRepository.GetCloudConfiguration(serverName: this.scanConfig.ThisServer);
+                if (config == null || !config.CanSyncToCloud || this.lecLicenseManager.FetchLicenseTokenStatus(config) != LecLicenseStatus.Valid)
                 {
                     return;
                 }

@@ -12,7 +12,7 @@ using PrineMex.Utilities.Logging;
 using PrineMex.Utilities.Strings;
 using System;
 using System.Collections.Generic;
-using LecSettings = PrineMex.LECServiceAgent.Settings.LecSettings;
+using LecSettings = PrineMex.LECServiceAgent.BL.LecSettings;
 
 namespace PrineMex.LECServiceAgent.BL.Jobs
 {
@@ -71,7 +71,7 @@ namespace PrineMex.LECServiceAgent.BL.Jobs
             string queue = LecSettings.LecEnvironment.ToString().ToLowerInvariant() + cloudConfig.QueueName;
             if (string.IsNullOrWhiteSpace(cloudConfig.QueueName))
             {
-                Logging.Warn(LogSection.LecBL + LogSection.Job + LogSection.HandleSqsMessages + @"Unable to retrieve SQS queue from database for location " + cloudConfig.ScanningServerName + ". Job terminated.");
+                Logging.Warn("" + LogSection.LecBL + LogSection.Job + LogSection.HandleSqsMessages + @"Unable to retrieve SQS queue from database for location " + cloudConfig.ScanningServerName + ". Job terminated.");
                 return;
             }
 
@@ -98,7 +98,7 @@ namespace PrineMex.LECServiceAgent.BL.Jobs
 
             using AmazonSQSClient sqsClient = new AmazonSQSClient(sqsAccessKey.SecureStringToString(), sqsSecretKey.SecureStringToString(), awsConfig);
 
-            Logging.LogSection(LogSection.LecBL, LogLevel.Debug, LogSection.Job + LogSection.HandleSqsMessages + "Getting queued messages on location: " + cloudConfig.ScanningServerName);
+            Logging.LogSection(LogSection.LecBL, LogLevel.Debug, "" + LogSection.Job + LogSection.HandleSqsMessages + "Getting queued messages on location: " + cloudConfig.ScanningServerName);
 
             // Looking up the queue URL, building the receive request and receiving must run in
             // this order, because each step needs the result of the previous one.

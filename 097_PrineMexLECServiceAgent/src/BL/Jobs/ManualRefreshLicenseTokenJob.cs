@@ -44,7 +44,7 @@ namespace PrineMex.LECServiceAgent.BL.Jobs
 
             // The context is disposed before the license request, so RequestNewLicenseToken works
             // on a detached configuration object.
-            using (EntityFramework.Toolkit.IDbContext context = _contextFactory.Create(contextId: DbContextId.LecManualRefreshLicenseTokenJobExecuteJob))
+            using (EntityFramework.Toolkit.IDbContext context = _contextFactory.Create())
             {
                 cloudConfig = _cloudConfigurationRepository.GetCloudConfiguration(context, _scanConfig.ThisServer);
             }

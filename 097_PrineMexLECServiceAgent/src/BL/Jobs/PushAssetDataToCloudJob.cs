@@ -13,7 +13,7 @@ using PrineMex.Utilities.Exceptions;
 using PrineMex.Utilities.Logging;
 using System;
 using System.Configuration;
-using LecSettings = PrineMex.LECServiceAgent.Settings.LecSettings;
+using LecSettings = PrineMex.LECServiceAgent.BL.LecSettings;
 
 namespace PrineMex.LECServiceAgent.BL.Jobs
 {
@@ -82,7 +82,7 @@ namespace PrineMex.LECServiceAgent.BL.Jobs
                     return;
                 }
 
-                using (var context = _dbContextFactory.Create(contextId: DbContextId.LecPushAssetDataToCloudJobExecuteJob))
+                using (var context = _dbContextFactory.Create())
                 {
                     _assetJournalManager.Process(cloudConfig, context);
                 }
@@ -91,12 +91,12 @@ namespace PrineMex.LECServiceAgent.BL.Jobs
             {
                 // cloudConfig is still null if the failure happened before it was loaded, and that
                 // null is passed on.
-                using (var context = new DatabaseContext(contextId: DbContextId.LecPushAssetDataToCloudJobExecuteJob))
+                using (var context = new DatabaseContext())
                 {
                     _cloudConfigurationRepository.SetCloudConfigurationSyncingWithErrors(cloudConfig, Constants.UnableToSyncWithCloudPlatformMessage, context);
                 }
 
-                Logging.LogSection(LogSection.LecBL, LogLevel.Error, LogSection.Job + LogSection.PushToCloud + @"Error pushing asset data to the cloud platform. " + ex.GetInnermostExceptionMessage());
+                Logging.LogSection(LogSection.LecBL, LogLevel.Error, "" + LogSection.Job + LogSection.PushToCloud + @"Error pushing asset data to the cloud platform. " + ex.GetInnermostExceptionMessage());
             }
         }
 

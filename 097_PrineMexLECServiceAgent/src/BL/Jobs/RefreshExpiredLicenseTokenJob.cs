@@ -72,7 +72,7 @@ namespace PrineMex.LECServiceAgent.BL.Jobs
 
             try
             {
-                using (var context = _contextFactory.Create(contextId: DbContextId.LecRefreshExpiredLicenseTokenJobExecuteJob))
+                using (var context = _contextFactory.Create())
                 {
                     cloudConfig = _cloudConfigurationRepository.GetCloudConfiguration(context, _scanConfig.ThisServer);
                 }
@@ -85,7 +85,7 @@ namespace PrineMex.LECServiceAgent.BL.Jobs
                         LecLicenseManager.FetchLicenseTokenStatus(cloudConfig) == LicenseTokenStatus.Expired)
                     {
                         _cloudApiManager.CheckIfNewCredentialsAreAvailableAndSaveOrUpdate(cloudConfig);
-                        Logging.LogSection(LogSection.LecBL, LogLevel.Debug, LogSection.Job + LogSection.RefreshLicenseToken + "Refreshing license from server: " + cloudConfig.ScanningServerName);
+                        Logging.LogSection(LogSection.LecBL, LogLevel.Debug, "" + LogSection.Job + LogSection.RefreshLicenseToken + "Refreshing license from server: " + cloudConfig.ScanningServerName);
                         // A blank stored token is reported as not valid, so the manager can tell a
                         // first request apart from a renewal.
                         bool existingLicenseValid = !string.IsNullOrWhiteSpace(cloudConfig.LicenseToken);

@@ -68,7 +68,7 @@ namespace PrineMex.LECServiceAgent.BL.Jobs
             {
                 // As in the asset push job, cloudConfig can still be null if it failed before
                 // loading.
-                using (var context = new DatabaseContext(contextId: DbContextId.LecScanningQueueStatusJobExecuteJob))
+                using (var context = new DatabaseContext())
                 {
                     _cloudConfigurationRepository.SetCloudConfigurationSyncingWithErrors(cloudConfig, Constants.UnableToSyncWithCloudPlatformMessage, context);
                 }

@@ -17,7 +17,7 @@ using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using Org.BouncyCastle.Crypto.Parameters;
 using Org.BouncyCastle.Security;
-using Constants = PrineMex.LECServiceAgent.Domain.Constants;
+using Constants = PrineMex.LECServiceAgent.Constants;
 
 namespace PrineMex.LECServiceAgent.BL.Licenses;
 

@@ -1,6 +1,5 @@
 using Amazon.SecretsManager.Model;
 using EntityFramework.Toolkit;
-using PrineMex.Domain.Common;
 using PrineMex.Domain.Lec;
 using PrineMex.Domain.Lec.Enums;
 using PrineMex.IDL.Lec;
@@ -264,7 +263,7 @@ namespace PrineMex.LECServiceAgent.BL.Licenses
                 properties.Add(nameof(CloudConfiguration.RefreshTokenStatus), refreshTokenStatus.Value);
             }
 
-            using (var context = _dbContextFactory.Create(method: nameof(DisablePushToCloud), description: typeof(LecLicenseManager).FullName))
+            using (var context = _dbContextFactory.Create(memberName: nameof(DisablePushToCloud)))
             {
                 _cloudConfigurationRepository.UpdateMultipleConfigProperties(cloudConfig, properties, context);
             }
@@ -289,7 +288,7 @@ namespace PrineMex.LECServiceAgent.BL.Licenses
                 { nameof(CloudConfiguration.ConnectionTest), LecServiceAgentLogMessages.LicenseTokenValid }
             };
 
-            using (var context = _dbContextFactory.Create(method: nameof(cloudConfig.PushAssets), description: typeof(LecLicenseManager).FullName))
+            using (var context = _dbContextFactory.Create(memberName: nameof(cloudConfig.PushAssets)))
             {
                 _cloudConfigurationRepository.UpdateMultipleConfigProperties(cloudConfig, properties, context);
             }
@@ -314,7 +313,7 @@ namespace PrineMex.LECServiceAgent.BL.Licenses
                 { nameof(CloudConfiguration.ConnectionTest), LecServiceAgentLogMessages.LicenseTokenValid }
             };
 
-            using (var context = _dbContextFactory.Create(method: nameof(UpdateLicenseToken), description: typeof(LecLicenseManager).FullName))
+            using (var context = _dbContextFactory.Create(memberName: nameof(UpdateLicenseToken)))
             {
                 _cloudConfigurationRepository.UpdateMultipleConfigProperties(cloudConfig, properties, context);
             }
@@ -359,7 +358,7 @@ namespace PrineMex.LECServiceAgent.BL.Licenses
                             properties.Add(nameof(CloudConfiguration.RefreshTokenStatus), RefreshTokenStatus.Ok);
                         }
 
-                        using (var context = _dbContextFactory.Create(method: nameof(RequestNewLicenseToken), description: typeof(LecLicenseManager).FullName))
+                        using (var context = _dbContextFactory.Create(memberName: nameof(RequestNewLicenseToken)))
                         {
                             _cloudConfigurationRepository.UpdateMultipleConfigProperties(cloudConfig, properties, context);
                         }

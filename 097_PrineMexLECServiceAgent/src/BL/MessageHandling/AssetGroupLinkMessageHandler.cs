@@ -3,7 +3,6 @@ using PrineMex.Domain.Lec.Enums;
 using PrineMex.IDL;
 using PrineMex.IDL.Lec;
 using PrineMex.IDL.Toolkit;
-using PrineMex.LECServiceAgent.BL.Utilities.Mapper;
 using PrineMex.LECServiceAgent.Domain.Dto;
 using PrineMex.LECServiceAgent.Interfaces.IBL.Factories;
 using PrineMex.LECServiceAgent.Interfaces.IBL.MessageHandling;
@@ -11,7 +10,6 @@ using PrineMex.Utilities;
 using System;
 using System.Collections.Generic;
 using System.Data;
-using Version = PrineMex.LECServiceAgent.Domain.Dto.Version;
 
 namespace PrineMex.LECServiceAgent.BL.MessageHandling
 {
@@ -19,7 +17,7 @@ namespace PrineMex.LECServiceAgent.BL.MessageHandling
     /// Applies asset-group link messages from the cloud to the on-premises database. Only add and
     /// delete change data. Update and action messages just produce a result entry.
     /// </summary>
-    public class AssetGroupLinkMessageHandler : MessageHandler<AssetGroupLinkDto, AssetGroupLinkDto>
+    public partial class AssetGroupLinkMessageHandler : MessageHandler<AssetGroupLinkDto, AssetGroupLinkDto>
     {
         private readonly IAssetGroupRepository _repository;
         protected readonly string TypeName = typeof(AssetGroupLinkMessageHandler).Name;

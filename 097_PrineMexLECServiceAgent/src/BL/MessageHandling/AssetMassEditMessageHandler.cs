@@ -18,7 +18,7 @@ using Enums = PrineMex.Domain.Lec.Enums;
 
 namespace PrineMex.LECServiceAgent.BL.MessageHandling;
 
-public class AssetMassEditMessageHandler : MessageHandler<AssetMassEditDto, AssetMassEditDto>
+public partial class AssetMassEditMessageHandler : MessageHandler<AssetMassEditDto, AssetMassEditDto>
 {
     private readonly IAssetRepository assetRepository;
     protected readonly string TypeName = typeof(AssetMassEditMessageHandler).Name;

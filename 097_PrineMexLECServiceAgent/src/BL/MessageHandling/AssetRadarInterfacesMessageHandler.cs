@@ -20,7 +20,7 @@ namespace PrineMex.LECServiceAgent.BL.MessageHandling
     /// Handles cloud instructions for single network interfaces. Only an update changes stored
     /// data; add, delete and action are acknowledged as not successful and write nothing.
     /// </summary>
-    public class AssetRadarInterfacesMessageHandler : MessageHandler<SystemInitialNetworkInterface, AssetRadarInterfaceDto>
+    public partial class AssetRadarInterfacesMessageHandler : MessageHandler<SystemInitialNetworkInterface, AssetRadarInterfaceDto>
     {
         private readonly ISystemInitialNetworkInterfaceRepository _initialNetworkInterfaceRepository;
         protected readonly string TypeName = typeof(AssetRadarInterfacesMessageHandler).Name;
@@ -166,7 +166,7 @@ namespace PrineMex.LECServiceAgent.BL.MessageHandling
         {
             // Marks the cached discovery configuration as stale so that readers reload the changed
             // interface flags.
-            SystemUpdateRepository.UpdateCacheItems(context, new[] { SystemUpdate.AssetRadarConfiguration });
+            SystemUpdateRepository.UpdateCacheItems(context, new[] { PrineMex.Domain.Enums.SystemUpdate.AssetRadarConfiguration });
         }
     }
 }

@@ -20,7 +20,7 @@ namespace PrineMex.LECServiceAgent.BL.MessageHandling
     /// Handles discovery instructions aimed at scanning servers. Only actions change data; each one
     /// sets a flag or a mode on the server row and returns one acknowledgement.
     /// </summary>
-    public class AssetRadarMessageHandler : MessageHandler<AssetRadarDto, AssetRadarDto>
+    public partial class AssetRadarMessageHandler : MessageHandler<AssetRadarDto, AssetRadarDto>
     {
         private readonly IAsServerRepository _asServerRepository;
         protected readonly string TypeName = typeof(AssetRadarMessageHandler).Name;
@@ -242,7 +242,7 @@ namespace PrineMex.LECServiceAgent.BL.MessageHandling
 
                     // The enum is stored as its numeric value. Renumbering the AssetRadarMode
                     // members would change the meaning of values already stored.
-                    asServer.IsAssetRadarEnabled = ((int)asServerDto.AssetRadarMode);
+                    asServer.IsAssetRadarEnabled = ((short)asServerDto.AssetRadarMode);
                     _asServerRepository.UpdateAndSave(asServer, context);
                 }
 
@@ -286,7 +286,7 @@ namespace PrineMex.LECServiceAgent.BL.MessageHandling
         protected override void InvalidateCache(IDbContext context)
         {
             // Marks the cached server data as stale so that the new flags and mode are picked up.
-            SystemUpdateRepository.UpdateCacheItems(context, new[] { SystemUpdate.AsServer });
+            SystemUpdateRepository.UpdateCacheItems(context, new[] { PrineMex.Domain.Enums.SystemUpdate.AsServer });
         }
     }
 }

@@ -5,6 +5,7 @@ using PrineMex.Domain;
 using PrineMex.Domain.Lec.Enums;
 using PrineMex.IDL;
 using PrineMex.IDL.Lec;
+using EntityFramework.Toolkit;
 using PrineMex.IDL.Toolkit;
 using PrineMex.LECServiceAgent.Domain.Dto;
 using PrineMex.LECServiceAgent.Interfaces.IBL.Factories;
@@ -17,7 +18,7 @@ namespace PrineMex.LECServiceAgent.BL.MessageHandling
   /// Handles cloud sync messages that add, update or delete links between two assets, returning one
   /// success or failure result per message.
   /// </summary>
-  public class AssetRelationMessageHandler : MessageHandler<AssetRelation, AssetRelationDto>
+  public partial class AssetRelationMessageHandler : MessageHandler<AssetRelation, AssetRelationDto>
   {
     private readonly IAssetRelationRepository _assetRelationRepository;
     protected readonly string TypeName = typeof (AssetRelationMessageHandler).Name;

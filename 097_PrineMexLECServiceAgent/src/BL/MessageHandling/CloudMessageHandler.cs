@@ -2,6 +2,7 @@ using PrineMex.Domain;
 using PrineMex.Domain.Lec.Enums;
 using PrineMex.IDL;
 using PrineMex.IDL.Lec;
+using EntityFramework.Toolkit;
 using PrineMex.IDL.Toolkit;
 using PrineMex.LECServiceAgent.Domain.Dto;
 using PrineMex.LECServiceAgent.Interfaces.IBL.Factories;

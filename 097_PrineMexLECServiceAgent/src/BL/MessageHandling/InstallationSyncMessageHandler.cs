@@ -27,7 +27,7 @@ namespace PrineMex.LECServiceAgent.BL.MessageHandling
     /// list that LogActionResult fills, so callers get a logged result even when the work fails.
     /// Exceptions are caught and logged, never rethrown.
     /// </summary>
-    public class InstallationSyncMessageHandler : MessageHandler<CloudConfiguration, CloudConfigDto>
+    public partial class InstallationSyncMessageHandler : MessageHandler<CloudConfiguration, CloudConfigDto>
     {
         /// <summary>
         /// This suffix is appended to TypeName so that resync log entries can be told apart from

@@ -19,7 +19,7 @@ namespace PrineMex.LECServiceAgent.BL.MessageHandling
     /// Applies IP location range messages to the local database; each handler returns exactly one
     /// result entry, success or failure, and never lets an exception escape.
     /// </summary>
-    public class IpLocationMessageHandler : MessageHandler<IpLocation, IpLocationDto>
+    public partial class IpLocationMessageHandler : MessageHandler<IpLocation, IpLocationDto>
     {
         private readonly IIpLocationRepository _ipLocationRepository;
 

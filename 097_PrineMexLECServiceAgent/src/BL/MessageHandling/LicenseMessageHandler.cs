@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Data;
 using System.Linq;
+using SystemConfig = PrineMex.Domain.SystemConfig;
 using PrineMex.Domain.Enums;
 using PrineMex.Domain.Lec.Enums;
 using PrineMex.IDL;
@@ -20,7 +21,7 @@ namespace PrineMex.LECServiceAgent.BL.MessageHandling
     /// Handles license key messages and the switches for install-data processing; add and delete
     /// are rejected.
     /// </summary>
-    public class LicenseMessageHandler : MessageHandler<SystemConfig, SystemConfigDto>
+    public partial class LicenseMessageHandler : MessageHandler<SystemConfig, SystemConfigDto>
     {
         private readonly ISystemConfigRepository _systemConfigRepository;
         private readonly IAssetJournalManager _assetJournalManager;

@@ -20,7 +20,7 @@ namespace PrineMex.LECServiceAgent.BL.MessageHandling
     /// Replaces the license token in the cloud configuration of this server; add, delete and custom
     /// actions are rejected.
     /// </summary>
-    public class LicenseTokenMessageHandler : MessageHandler<CloudConfiguration, LicenseTokenDto>
+    public partial class LicenseTokenMessageHandler : MessageHandler<CloudConfiguration, LicenseTokenDto>
     {
         private readonly ILecLicenseManager _lecLicenseManager;
         private readonly ICloudConfigurationRepository _cloudConfigurationRepository;

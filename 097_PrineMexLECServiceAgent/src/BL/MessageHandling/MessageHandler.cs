@@ -582,13 +582,19 @@ namespace PrineMex.LECServiceAgent.BL.MessageHandling
         /// <param name="context">The database context.</param>
         /// <param name="updateWithDeleteExistingMappings">True if child objects should be deleted before update operations.</param>
         /// <returns>The T object.</returns>
-        protected abstract List<T> MapToDomainObject(TDto dtoObject, IDbContext context, bool updateWithDeleteExistingMappings = false);
+        protected virtual List<T> MapToDomainObject(TDto dtoObject, IDbContext context, bool updateWithDeleteExistingMappings = false)
+        {
+            return new List<T> { MapToDomainObject(dtoObject) };
+        }
 
         /// <summary>
         /// Maps the TDto to one domain object.
         /// </summary>
         /// <param name="dtoObject">The DTO object to be mapped.</param>
         /// <returns>The T object.</returns>
-        protected abstract T MapToDomainObject(TDto dtoObject);
+        protected virtual T MapToDomainObject(TDto dtoObject)
+        {
+            throw new NotSupportedException($"{GetType().Name} maps its DTO only with a database context.");
+        }
     }
 }

@@ -18,7 +18,7 @@ using PrineMex.Utilities.Logging;
 
 namespace PrineMex.LECServiceAgent.BL.MessageHandling
 {
-    public class ScanOptionsMessageHandler : MessageHandler<AsServer, AsServerDto>
+    public partial class ScanOptionsMessageHandler : MessageHandler<AsServer, AsServerDto>
     {
         private readonly IAsServerRepository _asServerRepository;
         private readonly ICredentialEncryptionManager _credentialEncryptionManager;

@@ -15,7 +15,7 @@ using PrineMex.Utilities;
 
 namespace PrineMex.LECServiceAgent.BL.MessageHandling
 {
-    public class ScannedItemIntervalMessageHandler : MessageHandler<ScannedItemInterval, ScannedItemIntervalDto>
+    public partial class ScannedItemIntervalMessageHandler : MessageHandler<ScannedItemInterval, ScannedItemIntervalDto>
     {
         private readonly IScannedItemIntervalRepository _scannedItemIntervalRepository;
         protected readonly string TypeName = typeof(ScannedItemIntervalMessageHandler).Name;

@@ -21,7 +21,7 @@ namespace PrineMex.LECServiceAgent.BL.MessageHandling;
 /// <summary>
 /// Credential message handler.
 /// </summary>
-public class ScanningCredentialMessageHandler : MessageHandler<SystemCredential, SystemCredentialDto>
+public partial class ScanningCredentialMessageHandler : MessageHandler<SystemCredential, SystemCredentialDto>
 {
     private readonly ISystemCredentialRepository systemCredentialRepositoryManager;
     private readonly ICredentialEncryptionManager credentialEncryptionManager;
@@ -209,7 +209,7 @@ public class ScanningCredentialMessageHandler : MessageHandler<SystemCredential,
     {
         // Marks the credentials cache items as updated so that readers reload the changed
         // credentials.
-        SystemUpdateRepository.UpdateCacheItems(context, SystemUpdate.Credentials);
+        SystemUpdateRepository.UpdateCacheItems(context, PrineMex.Domain.Enums.SystemUpdate.Credentials);
     }
 
     /// <summary>

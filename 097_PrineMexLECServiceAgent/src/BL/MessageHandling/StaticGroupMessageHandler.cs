@@ -20,7 +20,7 @@ namespace PrineMex.LECServiceAgent.BL.MessageHandling
     /// Handles cloud add, update and delete messages for static asset groups. Each message produces
     /// one logged success or failure result, and exceptions are never rethrown.
     /// </summary>
-    public class StaticGroupMessageHandler : MessageHandler<AssetGroup, AssetGroupDto>
+    public partial class StaticGroupMessageHandler : MessageHandler<AssetGroup, AssetGroupDto>
     {
         #region Fields
 
@@ -137,7 +137,7 @@ namespace PrineMex.LECServiceAgent.BL.MessageHandling
         {
             // This runs inside the same context after the save, so a failed save skips the cache
             // refresh.
-            SystemUpdateRepository.UpdateCacheItems(context, SystemUpdate.StaticGroup);
+            SystemUpdateRepository.UpdateCacheItems(context, PrineMex.Domain.Enums.SystemUpdate.StaticGroup);
         }
 
         #endregion

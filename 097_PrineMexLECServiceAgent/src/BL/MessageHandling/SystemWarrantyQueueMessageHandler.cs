@@ -21,7 +21,7 @@ namespace PrineMex.LECServiceAgent.BL.MessageHandling
     /// Handles cloud messages that queue assets for warranty checks. Only add and actions do any
     /// work; update and delete are logged as unsuccessful.
     /// </summary>
-    public class SystemWarrantyQueueMessageHandler : CloudMessageHandler<SystemWarrantyQueue, SystemWarrantyQueueDto>
+    public partial class SystemWarrantyQueueMessageHandler : CloudMessageHandler<SystemWarrantyQueue, SystemWarrantyQueueDto>
     {
         #region Fields
 

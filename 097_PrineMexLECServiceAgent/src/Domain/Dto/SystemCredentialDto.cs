@@ -1,7 +1,5 @@
 using System;
-using PrineMex.Domain.Credential;
 using PrineMex.LECServiceAgent.Domain.Enums;
-using PrineMex.Utilities.Extensions;
 
 namespace PrineMex.LECServiceAgent.Domain.Dto
 {

@@ -15,8 +15,8 @@ namespace PrineMex.LECServiceAgent.Interfaces.ISA
 		HttpRequestHeaders DefaultRequestHeaders { get; }
 		GraphQLHttpClientOptions Options { get; set; }
 
-		Task<GraphQLResponse> SendQueryAsync(string query, CancellationToken cancellationToken);
+		Task<GraphQLResponse> SendQueryAsync(string query, CancellationToken cancellationToken = default);
 
-		Task<GraphQLResponse> SendMutationAsync(string query, CancellationToken cancellationToken);
+		Task<GraphQLResponse> SendMutationAsync(string query, CancellationToken cancellationToken = default);
 	}
 }

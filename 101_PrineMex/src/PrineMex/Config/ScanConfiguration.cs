@@ -40,6 +40,7 @@ using PrineMex.Utilities.Sql;
 using PrineMex.Utilities.Zipping;
 
 namespace PrineMex.Config {
+    using PrineMex = global::PrineMex;
     /// <summary>Holds various configurations for the scan workflow.</summary>
     public class ScanConfiguration : IScanConfig {
         /// <summary>Determines if the asset should be excluded based on the preset filtering configuration.</summary>

@@ -2,7 +2,7 @@ namespace PrineMex.Helper
 {
     public class IPThreadInfo
     {
-        public PrineMex.Utilities.BaseClasses.IpAddressToScan NewScanIp;
+        public global::PrineMex.Utilities.BaseClasses.IpAddressToScan NewScanIp;
         public int Threadid;
         public string Threadname;
 

@@ -5,6 +5,7 @@ using System.Linq;
 
 namespace PrineMex.Helper
 {
+    using PrineMex = global::PrineMex;
     /// <summary>
     /// http://standards-oui.ieee.org/oui.txt
     /// </summary>

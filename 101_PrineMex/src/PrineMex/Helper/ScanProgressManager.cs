@@ -6,21 +6,11 @@ using PrineMex.Queue;
 using System;
 using System.Collections.Generic;
 using PrineMex.IBL;
+using Asset = PrineMex.BaseClasses.Asset;
 
 namespace PrineMex.Helper
 {
-    /// <summary>
-    /// Wraps IScanProgress and adds queueing of assets for scanning.
-    /// </summary>
-    public interface IScanProgressManager
-    {
-        //
-        // Summary:
-        //     Try put computer to the computerWaitQueue
-        //
-        void AddComputerToQueue(Asset myAsset, bool priority);
-    }
-
+    using PrineMex = global::PrineMex;
     /// <summary>
     /// Methods and data related to knowing what is scanned and what's waiting to be scanned
     /// This is the manager class for scanStatus.

@@ -21,7 +21,7 @@ namespace PrineMex.Helper
         public static void WakeOnLan(int scanAssetId, System.Data.IDbConnection scanQueueSqlCon)
         {
             Asset wolAsset = new Asset();
-            wolAsset.ScanMethod = PrineMex.Utilities.BaseClasses.ScanMethod.Wol;
+            wolAsset.ScanMethod = global::PrineMex.Utilities.BaseClasses.ScanMethod.Wol;
             wolAsset.ScanMethodDescription = "Wake On LAN";
 
             AssetRescanner.LoadAssetDetails(scanAssetId, wolAsset, scanQueueSqlCon);

@@ -24,6 +24,7 @@ using PrineMex.Interfaces;
 
 namespace PrineMex.HyperV
 {
+    using PrineMex = global::PrineMex;
     /// <summary>
     /// Scans one host's virtualization namespace for guest VMs, writes them to tblHyperVGuest and
     /// tblHyperVGuestNetwork, links each guest to an inventory asset and records scan times for the

@@ -1,5 +1,5 @@
 namespace PrineMex.IpScanning {
-  using PrineMex.BaseClasses;
+  using global::PrineMex.BaseClasses;
   using Rebex.Net;
   using System;
   using System.Diagnostics;

@@ -276,7 +276,7 @@ namespace PrineMex.Jobs
 
     private void AddToScanHistory(Asset a, ScanMethod scanMethod, EntityFramework.Toolkit.IDbContext context)
     {
-      var result = new PrineMex.BaseClasses.Asset()
+      var result = new global::PrineMex.BaseClasses.Asset()
       {
         AssetID = a.Id.ToString(),
         ScanMethod = scanMethod,

@@ -6,22 +6,22 @@ namespace PrineMex.Jobs
 
     using EntityFramework.Toolkit;
 
-    using PrineMex.BL;
-    using PrineMex.DL.Toolkit;
-    using PrineMex.Domain;
-    using PrineMex.Domain.ScanningTargets;
-    using PrineMex.IBL;
-    using PrineMex.IBL.Helper;
-    using PrineMex.IDL.ScanningTargets;
-    using PrineMex.IDL.Toolkit;
-    using PrineMex.Utilities;
-    using PrineMex.Utilities.BaseClasses;
-    using PrineMex.Utilities.Credentials;
-    using PrineMex.Utilities.ELinq;
-    using PrineMex.Utilities.HttpClient;
-    using PrineMex.Utilities.Jobs;
-    using PrineMex.Utilities.Logging;
-    using PrineMex.Utilities.Strings;
+    using global::PrineMex.BL;
+    using global::PrineMex.DL.Toolkit;
+    using global::PrineMex.Domain;
+    using global::PrineMex.Domain.ScanningTargets;
+    using global::PrineMex.IBL;
+    using global::PrineMex.IBL.Helper;
+    using global::PrineMex.IDL.ScanningTargets;
+    using global::PrineMex.IDL.Toolkit;
+    using global::PrineMex.Utilities;
+    using global::PrineMex.Utilities.BaseClasses;
+    using global::PrineMex.Utilities.Credentials;
+    using global::PrineMex.Utilities.ELinq;
+    using global::PrineMex.Utilities.HttpClient;
+    using global::PrineMex.Utilities.Jobs;
+    using global::PrineMex.Utilities.Logging;
+    using global::PrineMex.Utilities.Strings;
 
     /// <summary>
     /// Background job that scans Chrome OS scanning targets flagged for scanning, saves the devices
@@ -280,7 +280,7 @@ namespace PrineMex.Jobs
         }
 
         private void LogUploadedAsset(
-            PrineMex.Domain.Asset asset,
+            global::PrineMex.Domain.Asset asset,
             ScanMethod scanMethod,
             string description,
             IDbContext dbContext)

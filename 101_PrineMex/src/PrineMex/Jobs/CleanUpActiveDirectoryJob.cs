@@ -2,10 +2,10 @@ namespace PrineMex.Jobs
 {
     using System;
 
-    using PrineMex.IBL;
-    using PrineMex.Utilities;
-    using PrineMex.Utilities.BaseClasses;
-    using PrineMex.Utilities.Jobs;
+    using global::PrineMex.IBL;
+    using global::PrineMex.Utilities;
+    using global::PrineMex.Utilities.BaseClasses;
+    using global::PrineMex.Utilities.Jobs;
 
     /// <summary>
     /// Runs the Active Directory cleanup with a zero interval and once at service startup.

@@ -3,11 +3,11 @@ namespace PrineMex.Jobs
     using System;
 
     using Ralvorix.Scanning;
-    using PrineMex.BL;
-    using PrineMex.Utilities;
-    using PrineMex.Utilities.BaseClasses;
-    using PrineMex.Utilities.Data;
-    using PrineMex.Utilities.Jobs;
+    using global::PrineMex.BL;
+    using global::PrineMex.Utilities;
+    using global::PrineMex.Utilities.BaseClasses;
+    using global::PrineMex.Utilities.Data;
+    using global::PrineMex.Utilities.Jobs;
 
     /// <summary>
     /// Processes the deployment schedule through DeploymentScheduler2 every 10 ms and once at

@@ -2,11 +2,11 @@ namespace PrineMex.Jobs
 {
     using System;
 
-    using PrineMex.BL;
-    using PrineMex.Utilities;
-    using PrineMex.Utilities.BaseClasses;
-    using PrineMex.Utilities.Data;
-    using PrineMex.Utilities.Jobs;
+    using global::PrineMex.BL;
+    using global::PrineMex.Utilities;
+    using global::PrineMex.Utilities.BaseClasses;
+    using global::PrineMex.Utilities.Data;
+    using global::PrineMex.Utilities.Jobs;
 
     /// <summary>
     /// Checks package schedules every 500 ms, slower than the run-now starter, and also runs at

@@ -2,10 +2,10 @@ namespace PrineMex.Jobs
 {
     using System;
 
-    using PrineMex.BL;
-    using PrineMex.Utilities;
-    using PrineMex.Utilities.BaseClasses;
-    using PrineMex.Utilities.Jobs;
+    using global::PrineMex.BL;
+    using global::PrineMex.Utilities;
+    using global::PrineMex.Utilities.BaseClasses;
+    using global::PrineMex.Utilities.Jobs;
 
     /// <summary>
     /// Promotes waiting deployments every 100 ms. Unlike the other deployment jobs,

@@ -44,7 +44,7 @@ namespace PrineMex.Jobs
 		[DebuggerBrowsable(DebuggerBrowsableState.Never)]
 		private readonly IScanProgressManager scanProgressManager;
 		[DebuggerBrowsable(DebuggerBrowsableState.Never)]
-		private readonly IpWaitQueue ipWaitQueue;
+		private readonly IIpWaitQueue ipWaitQueue;
 		[DebuggerBrowsable(DebuggerBrowsableState.Never)] 
 		private readonly IComputerScanning computerScanning;
 		[DebuggerBrowsable(DebuggerBrowsableState.Never)]
@@ -61,7 +61,7 @@ namespace PrineMex.Jobs
 		/// Runs every 500 ms. The interval is short because each run only fills free thread slots
 		/// and returns.
 		/// </summary>
-		public DispatchJob(IScanConfig scanConfig, ISsdpDiscovery ssdpDiscovery, IThreadListManager threadListManager, IProcessTableManager processTableManager, IComputerWaitQueue computerWaitQueue, IScanProgressManager scanProgressManager, IpWaitQueue ipWaitQueue, IComputerScanning computerScanning, IDateTimeService dateTimeService) : base(TimeSpan.FromMilliseconds(500.0), default, true)
+		public DispatchJob(IScanConfig scanConfig, ISsdpDiscovery ssdpDiscovery, IThreadListManager threadListManager, IProcessTableManager processTableManager, IComputerWaitQueue computerWaitQueue, IScanProgressManager scanProgressManager, IIpWaitQueue ipWaitQueue, IComputerScanning computerScanning, IDateTimeService dateTimeService) : base(TimeSpan.FromMilliseconds(500.0), default, true)
 		{
 			this.scanConfig = scanConfig ?? throw new ArgumentNullException("scanConfig");
 			this.ssdpDiscovery = ssdpDiscovery ?? throw new ArgumentNullException("ssdpDiscovery");

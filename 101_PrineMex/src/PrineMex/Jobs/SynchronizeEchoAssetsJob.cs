@@ -10,6 +10,7 @@ using PrineMex.Utilities.Logging;
 
 namespace PrineMex.Jobs
 {
+    using PrineMex = global::PrineMex;
     /// <summary>
     /// Execute scans on the Echo relay server.
     /// </summary>

@@ -12,6 +12,7 @@ using PrineMex.Utilities.Strings;
 using PrineMex;
 using PrineMex.BL;
 using PrineMex.Domain;
+using Asset = PrineMex.BaseClasses.Asset;
 
 namespace PrineMex.Linux;
 

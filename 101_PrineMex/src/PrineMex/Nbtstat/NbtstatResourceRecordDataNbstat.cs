@@ -6,6 +6,7 @@ using System.Text;
 
 namespace PrineMex.Nbtstat
 {
+	using PrineMex = global::PrineMex;
 	public class NbtstatResourceRecordDataNbstat : NbtstatResourceRecordData
 	{
 		#region Fields

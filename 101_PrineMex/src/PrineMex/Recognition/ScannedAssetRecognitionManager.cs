@@ -20,6 +20,7 @@ using System.Linq;
 
 namespace PrineMex.Recognition
 {
+	using PrineMex = global::PrineMex;
 	public class ScannedAssetRecognitionManager : IScannedAssetRecognitionManager
 	{
 		#region Dependencies

@@ -7,6 +7,7 @@ using System.Linq.Expressions;
 
 namespace PrineMex.WarrantyScanning
 {
+    using PrineMex = global::PrineMex;
     /// <summary>
     /// Fetches warranty entitlements for a serial and caches the access token in the scan config.
     /// </summary>

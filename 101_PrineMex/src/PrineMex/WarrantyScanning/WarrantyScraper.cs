@@ -7,11 +7,11 @@ namespace PrineMex.WarrantyScanning
   using System.IO.Compression;
   using HtmlAgilityPack;
   using Interfaces;
-  using PrineMex.BL;
-  using PrineMex.Utilities;
-  using PrineMex.Utilities.ELinq;
-  using PrineMex.Utilities.Logging;
-  using PrineMex.Utilities.Strings;
+  using global::PrineMex.BL;
+  using global::PrineMex.Utilities;
+  using global::PrineMex.Utilities.ELinq;
+  using global::PrineMex.Utilities.Logging;
+  using global::PrineMex.Utilities.Strings;
   using Ralvorix.Scanning;
   using System.Linq;
   using System.Net;

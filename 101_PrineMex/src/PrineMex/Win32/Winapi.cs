@@ -91,7 +91,7 @@ namespace PrineMex.Win32
 				// A call that runs past 30000 ms, or throws, yields null rather than an exception,
 				// so callers only need to handle null.
 				return
-					PrineMex.Utilities.Utils.DoWithTimeout<WorkstationInfo>(
+					global::PrineMex.Utilities.Utils.DoWithTimeout<WorkstationInfo>(
 						() => NetWkstaGetInfo(servername), 30000);
 
 			}

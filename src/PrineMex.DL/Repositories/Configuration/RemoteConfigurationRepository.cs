@@ -18,9 +18,7 @@ namespace PrineMex.DL.Repositories.Configuration
         /// </summary>
         public DateTime? GetLastChangedDateByUniqueKey(IDbContext context, ConfigurationCategory category, ConfigurationEnvironment environment, string key)
         {
-            int categoryValue = (int)category;
-            int environmentValue = (int)environment;
-            return FirstOrDefault(c => c.Category == categoryValue && c.Environment == environmentValue && c.ConfigurationKey == key, context)?.LastChanged;
+            return FirstOrDefault(c => c.Category == category && c.Environment == environment && c.ConfigurationKey == key, context)?.LastChanged;
         }
     }
 }

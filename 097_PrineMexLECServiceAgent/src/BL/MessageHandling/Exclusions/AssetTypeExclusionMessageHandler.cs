@@ -22,7 +22,7 @@ namespace PrineMex.LECServiceAgent.BL.MessageHandling.Exclusions
     /// Handles asset type exclusion messages; one message can expand into several exclusions, one
     /// per server name, and each gets its own result.
     /// </summary>
-    public class AssetTypeExclusionMessageHandler : MessageHandler<AssetTypeExclude, AssetTypeExclusionDto>
+    public partial class AssetTypeExclusionMessageHandler : MessageHandler<AssetTypeExclude, AssetTypeExclusionDto>
     {
         private readonly IAssetTypeExcludeRepository _assetTypeExclusionRepository;
         protected readonly string TypeName = typeof(AssetTypeExclusionMessageHandler).Name;
@@ -181,7 +181,7 @@ namespace PrineMex.LECServiceAgent.BL.MessageHandling.Exclusions
         /// </summary>
         protected override List<AssetTypeExclude> MapToDomainObject(AssetTypeExclusionDto dtoObject, IDbContext context, bool updateWithDeleteExistingMappings = false)
         {
-            return dtoObject.ServerNames?.Select(s => new AssetTypeExclude(s, dtoObject.AssetType)).ToList() ?? new List<AssetTypeExclude>();
+            return dtoObject.ServerNames?.Select(s => new AssetTypeExclude(s, dtoObject.AssetTypeId)).ToList() ?? new List<AssetTypeExclude>();
         }
     }
 }

@@ -22,7 +22,7 @@ namespace PrineMex.LECServiceAgent.BL.MessageHandling.Exclusions
     /// Handles generic exclusion messages; only delete does any work, while add and update always
     /// report failure.
     /// </summary>
-    public class ExclusionsMessageHandler : MessageHandler<ExclusionDto, ExclusionDto>
+    public partial class ExclusionsMessageHandler : MessageHandler<ExclusionDto, ExclusionDto>
     {
         private readonly IAssetTypeExcludeRepository _assetTypeExcludeRepository;
         private readonly IIpExclusionRepository _ipExclusionRepository;

@@ -20,7 +20,7 @@ namespace PrineMex.LECServiceAgent.BL.MessageHandling.Exclusions
     /// Applies IP exclusion messages from the cloud console to the local database. Each handler
     /// returns a list holding exactly one result, success or failure, for the message it handled.
     /// </summary>
-    public class IpExclusionMessageHandler : MessageHandler<IpExclude, IpExclusionDto>
+    public partial class IpExclusionMessageHandler : MessageHandler<IpExclude, IpExclusionDto>
     {
         private readonly IIpExclusionRepository _ipExclusionRepository;
 

@@ -20,7 +20,7 @@ namespace PrineMex.LECServiceAgent.BL.MessageHandling.Exclusions
     /// Applies Windows computer exclusion messages from the cloud console to the local database.
     /// Each handler returns a list holding exactly one result for the message it handled.
     /// </summary>
-    public class WindowsComputerExclusionMessageHandler : MessageHandler<WindowsComputerExclusion, WindowsComputerExclusionDto>
+    public partial class WindowsComputerExclusionMessageHandler : MessageHandler<WindowsComputerExclusion, WindowsComputerExclusionDto>
     {
         private readonly IWindowsComputerExclusionRepository _windowsComputerExclusionRepository;
 

@@ -20,7 +20,7 @@ namespace PrineMex.LECServiceAgent.BL.MessageHandling.Exclusions
     /// Applies Windows event exclusion messages from the cloud console to the local database. Each
     /// handler returns a list holding exactly one result for the message it handled.
     /// </summary>
-    public class WindowsEventExclusionMessageHandler : MessageHandler<WindowsEventExclusion, WindowsEventExclusionDto>
+    public partial class WindowsEventExclusionMessageHandler : MessageHandler<WindowsEventExclusion, WindowsEventExclusionDto>
     {
         private readonly IWindowsEventExclusionRepository _windowsEventExclusionRepository;
 

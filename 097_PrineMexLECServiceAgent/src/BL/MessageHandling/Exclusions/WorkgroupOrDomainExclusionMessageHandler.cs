@@ -7,6 +7,7 @@ using PrineMex.Domain.Lec.Enums;
 using PrineMex.IDL;
 using PrineMex.IDL.AssetExclusion;
 using PrineMex.IDL.Lec;
+using EntityFramework.Toolkit;
 using PrineMex.IDL.Toolkit;
 using PrineMex.LECServiceAgent.Domain.Dto.AssetExclusions;
 using PrineMex.LECServiceAgent.Interfaces.IBL.Factories;
@@ -19,7 +20,7 @@ namespace PrineMex.LECServiceAgent.BL.MessageHandling.Exclusions
     /// Handles cloud messages that add, update or remove a workgroup or domain exclusion, then
     /// refreshes the cached exclusion settings and records one round-trip result per message.
     /// </summary>
-    public class WorkgroupOrDomainExclusionMessageHandler : MessageHandler<WorkgroupOrDomainExclusion, WorkgroupOrDomainExclusionDto>
+    public partial class WorkgroupOrDomainExclusionMessageHandler : MessageHandler<WorkgroupOrDomainExclusion, WorkgroupOrDomainExclusionDto>
     {
         #region Class members
 

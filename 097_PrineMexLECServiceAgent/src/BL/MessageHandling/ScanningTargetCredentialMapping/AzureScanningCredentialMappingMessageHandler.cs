@@ -25,7 +25,7 @@ namespace PrineMex.LECServiceAgent.BL.MessageHandling.ScanningTargetCredentialMa
     /// Applies cloud-side credential-to-Azure-target assignments to the local database, resolving
     /// local ids from cloud ids.
     /// </summary>
-    public class AzureScanningCredentialMappingMessageHandler : ScanningTargetCredentialMessageHandler<AzureScanningTargetCredential, ScanningTargetCredentialDto>
+    public partial class AzureScanningCredentialMappingMessageHandler : ScanningTargetCredentialMessageHandler<AzureScanningTargetCredential, ScanningTargetCredentialDto>
     {
         private readonly IAzureScanningTargetRepository scanningTargetRepository;
 
@@ -94,7 +94,7 @@ namespace PrineMex.LECServiceAgent.BL.MessageHandling.ScanningTargetCredentialMa
 
         protected override void InvalidateCache(IDbContext context)
         {
-            SystemUpdateRepository.UpdateCacheItems(context, SystemUpdate.ScanningCredentialMappingCache);
+            SystemUpdateRepository.UpdateCacheItems(context, PrineMex.Domain.Enums.SystemUpdate.ScanningCredentialMappingCache);
         }
 
         protected override List<AzureScanningTargetCredential> MapToDomainObject(ScanningTargetCredentialDto dtoObject, IDbContext context, bool updateWithDeleteExistingMappings = false)

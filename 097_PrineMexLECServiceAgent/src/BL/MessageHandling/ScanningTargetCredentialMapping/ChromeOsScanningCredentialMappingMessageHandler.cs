@@ -49,7 +49,7 @@ namespace PrineMex.LECServiceAgent.BL.MessageHandling.ScanningTargetCredentialMa
         {
             // Refreshes the cache entries for Chrome OS targets after their credential mappings
             // change.
-            SystemUpdateRepository.UpdateCacheItems(context, SystemUpdate.ChromeOsapiTarget);
+            SystemUpdateRepository.UpdateCacheItems(context, PrineMex.Domain.Enums.SystemUpdate.ChromeOsapiTarget);
         }
 
         protected override List<ChromeOsScanningTargetCredential> MapToDomainObject(

@@ -3,6 +3,7 @@ using PrineMex.Domain.ScanningTargetCredentials;
 using PrineMex.IDL;
 using PrineMex.IDL.Lec;
 using PrineMex.IDL.ScanningTargetCredentials;
+using EntityFramework.Toolkit;
 using PrineMex.IDL.Toolkit;
 using PrineMex.LECServiceAgent.Domain.Dto.ScanningTargetCredentials;
 using PrineMex.LECServiceAgent.Interfaces.IBL.Factories;

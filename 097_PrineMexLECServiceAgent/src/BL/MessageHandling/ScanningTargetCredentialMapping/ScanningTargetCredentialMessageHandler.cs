@@ -19,7 +19,7 @@ namespace PrineMex.LECServiceAgent.BL.MessageHandling.ScanningTargetCredentialMa
 /// domain objects. Each object is saved on its own, so a failure part way leaves the earlier ones
 /// stored. That failure ends the loop with a single failed result.
 /// </summary>
-public abstract class ScanningTargetCredentialMessageHandler<T, TDto> : MessageHandler<T, TDto> where T : class where TDto : class, ICloudDto
+public abstract partial class ScanningTargetCredentialMessageHandler<T, TDto> : MessageHandler<T, TDto> where T : class where TDto : class, ICloudDto
 {
     protected readonly IRepositoryBase<T> Repository;
     protected readonly ISystemCredentialRepository SystemCredentialRepository;

@@ -8,10 +8,8 @@ namespace PrineMex.LECServiceAgent.BL.MessageHandling.ScanningTargets
     using EntityFramework.Toolkit;
 
     using PrineMex.Domain.Enums;
-    using PrineMex.Domain.Exceptions;
     using PrineMex.Domain.Lec.Enums;
     using PrineMex.Domain.ScanningTargets;
-    using PrineMex.IBL.MessageHandling.ScanningTargets;
     using PrineMex.IDL;
     using PrineMex.IDL.ActiveDirectory;
     using PrineMex.IDL.Lec;
@@ -25,7 +23,7 @@ namespace PrineMex.LECServiceAgent.BL.MessageHandling.ScanningTargets
     /// <summary>
     /// Handles the incoming Ad domain scanning target messages and makes sure they are handle
     /// </summary>
-    public class AdDomainScanningTargetMessageHandler : ScanningTargetMessageHandler<AdDomainScanningTarget, AdDomainScanningTargetDto>
+    public partial class AdDomainScanningTargetMessageHandler : ScanningTargetMessageHandler<AdDomainScanningTarget, AdDomainScanningTargetDto>
     {
         /// <summary>
         /// These repositories hold the domain's units and sites, which HandleUpdate deletes and

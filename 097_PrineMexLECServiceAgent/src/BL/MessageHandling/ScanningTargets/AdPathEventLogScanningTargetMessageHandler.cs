@@ -4,7 +4,6 @@ namespace PrineMex.LECServiceAgent.BL.MessageHandling.ScanningTargets
 
     using PrineMex.Domain.Enums;
     using PrineMex.Domain.ScanningTargets;
-    using PrineMex.IBL.MessageHandling.ScanningTargets;
     using PrineMex.IDL;
     using PrineMex.IDL.Lec;
     using PrineMex.IDL.ScanningTargets;

@@ -6,7 +6,6 @@ using PrineMex.IDL.Toolkit;
 using PrineMex.Domain.ScanSchedules;
 using PrineMex.Domain.ScanningTargets;
 using PrineMex.Utilities;
-using Lec.Domain.Enums;
 using System;
 using System.Collections.Generic;
 using System.Data;
@@ -23,7 +22,7 @@ namespace PrineMex.LECServiceAgent.BL.MessageHandling.ScanningTargets
     /// Handles cloud messages for AirWatch scanning targets, keeping each target's scan schedule in
     /// step with the target on update and delete.
     /// </summary>
-    public class AirWatchScanningTargetMessageHandler : ScanningTargetMessageHandler<AirWatchScanningTarget, AirWatchScanningTargetDto>
+    public partial class AirWatchScanningTargetMessageHandler : ScanningTargetMessageHandler<AirWatchScanningTarget, AirWatchScanningTargetDto>
     {
         private readonly IScanScheduleRepository _scanScheduleRepository;
 

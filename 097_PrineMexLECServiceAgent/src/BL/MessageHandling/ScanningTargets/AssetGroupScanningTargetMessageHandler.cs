@@ -5,7 +5,6 @@ using PrineMex.IDL.Lec;
 using PrineMex.IDL.ScanningTargets;
 using PrineMex.IDL.Toolkit;
 using PrineMex.Utilities;
-using Lec.Domain.Enums;
 using PrineMex.Domain.Enums;
 using PrineMex.LECServiceAgent.Interfaces.IBL.Factories;
 using PrineMex.Domain.ScanningTargets;

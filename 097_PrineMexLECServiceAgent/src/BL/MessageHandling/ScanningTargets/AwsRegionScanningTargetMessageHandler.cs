@@ -5,7 +5,6 @@ using PrineMex.IDL.ScanningTargets;
 using PrineMex.IDL.Toolkit;
 using PrineMex.Domain.ScanSchedules;
 using PrineMex.Utilities;
-using Lec.Domain.Enums;
 using System;
 using System.Collections.Generic;
 using System.Data;
@@ -23,7 +22,7 @@ namespace PrineMex.LECServiceAgent.BL.MessageHandling.ScanningTargets
     /// Handles cloud messages for AWS scanning regions, keeping each region's scan schedule in step
     /// on update and delete.
     /// </summary>
-    public class AwsRegionScanningTargetMessageHandler : ScanningTargetMessageHandler<AwsScanningRegion, AwsScanningRegionDto>
+    public partial class AwsRegionScanningTargetMessageHandler : ScanningTargetMessageHandler<AwsScanningRegion, AwsScanningRegionDto>
     {
         private readonly IScanScheduleRepository _scanScheduleRepository;
 

@@ -11,6 +11,7 @@ using PrineMex.IDL;
 using PrineMex.IDL.Azure;
 using PrineMex.IDL.Lec;
 using PrineMex.IDL.ScanningTargets;
+using EntityFramework.Toolkit;
 using PrineMex.IDL.Toolkit;
 using PrineMex.LECServiceAgent.Domain.Dto.ScanningTargets;
 using PrineMex.LECServiceAgent.Interfaces.IBL.Factories;
@@ -23,7 +24,7 @@ namespace PrineMex.LECServiceAgent.BL.MessageHandling.ScanningTargets
     /// Message handler for Azure subscription scanning targets; besides the base add/update/delete
     /// it keeps the target's scan schedule and subscription filters in step.
     /// </summary>
-    public class AzureScanningTargetMessageHandler : ScanningTargetMessageHandler<AzureScanningTarget, AzureScanningTargetDto>
+    public partial class AzureScanningTargetMessageHandler : ScanningTargetMessageHandler<AzureScanningTarget, AzureScanningTargetDto>
     {
         private readonly IScanScheduleRepository _scanScheduleRepository;
         private readonly IRepositoryBase<AzureScanningFilter> _azureScanningFilterRepository;

@@ -3,6 +3,7 @@ using PrineMex.Domain.ScanningTargets;
 using PrineMex.IDL;
 using PrineMex.IDL.Lec;
 using PrineMex.IDL.ScanningTargets;
+using EntityFramework.Toolkit;
 using PrineMex.IDL.Toolkit;
 using PrineMex.LECServiceAgent.Domain.Dto.ScanningTargets;
 using PrineMex.LECServiceAgent.Interfaces.IBL.Factories;
@@ -20,7 +21,7 @@ namespace PrineMex.LECServiceAgent.BL.MessageHandling.ScanningTargets
     /// Message handler for ChromeOS scanning targets; keeps the target's scan schedule in step with
     /// the base add/update/delete. There are no filters here.
     /// </summary>
-    public class ChromeOsScanningTargetMessageHandler : ScanningTargetMessageHandler<ChromeOsScanningTarget, ChromeOsScanningTargetDto>
+    public partial class ChromeOsScanningTargetMessageHandler : ScanningTargetMessageHandler<ChromeOsScanningTarget, ChromeOsScanningTargetDto>
     {
         private readonly IScanScheduleRepository _scanScheduleRepository;
 

@@ -19,7 +19,7 @@ namespace PrineMex.LECServiceAgent.BL.MessageHandling.ScanningTargets
     using System.Linq;
 
     /// <inheritdoc />
-    public abstract class ScanningTargetMessageHandler<T, TDto> : CloudMessageHandler<T, TDto>
+    public abstract partial class ScanningTargetMessageHandler<T, TDto> : CloudMessageHandler<T, TDto>
         where T : ScanningTarget
         where TDto : ScanningTargetDto, ICloudDto
     {

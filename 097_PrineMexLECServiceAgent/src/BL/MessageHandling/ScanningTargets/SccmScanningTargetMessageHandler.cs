@@ -2,13 +2,13 @@ namespace PrineMex.LECServiceAgent.BL.MessageHandling.ScanningTargets
 {
     using Interfaces.IBL.Factories;
     using Interfaces.IBL.MessageHandling;
-    using IO.Mapping;
     using PrineMex.Domain.Enums;
     using PrineMex.Domain.Lec.Enums;
     using PrineMex.Domain.ScanningTargets;
     using PrineMex.IDL;
     using PrineMex.IDL.Lec;
     using PrineMex.IDL.ScanningTargets;
+    using EntityFramework.Toolkit;
     using PrineMex.IDL.Toolkit;
     using PrineMex.LECServiceAgent.Domain.Dto.ScanningTargets;
     using PrineMex.LECServiceAgent.Interfaces.IBL.MessageHandling;

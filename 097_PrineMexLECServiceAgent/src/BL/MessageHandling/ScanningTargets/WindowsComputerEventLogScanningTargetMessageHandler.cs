@@ -1,12 +1,12 @@
 namespace PrineMex.LECServiceAgent.BL.MessageHandling.ScanningTargets
 {
     using Interfaces.IBL.Factories;
-    using IO.Mapping;
     using PrineMex.Domain.Enums;
     using PrineMex.Domain.ScanningTargets;
     using PrineMex.IDL;
     using PrineMex.IDL.Lec;
     using PrineMex.IDL.ScanningTargets;
+    using EntityFramework.Toolkit;
     using PrineMex.IDL.Toolkit;
     using PrineMex.LECServiceAgent.Domain.Dto.ScanningTargets;
     using PrineMex.Utilities;

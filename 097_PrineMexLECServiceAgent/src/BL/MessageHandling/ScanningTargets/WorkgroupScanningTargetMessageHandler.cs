@@ -21,7 +21,7 @@ namespace PrineMex.LECServiceAgent.BL.MessageHandling.ScanningTargets
     /// Handles cloud messages for workgroup scanning targets. It only fills in a missing scanning
     /// target id and then defers to the shared scanning target handler.
     /// </summary>
-    public class WorkgroupScanningTargetMessageHandler :
+    public partial class WorkgroupScanningTargetMessageHandler :
         ScanningTargetMessageHandler<WorkgroupScanningTarget, WorkgroupScanningTargetDto>
     {
         public WorkgroupScanningTargetMessageHandler(IWorkgroupScanningTargetRepository repository,

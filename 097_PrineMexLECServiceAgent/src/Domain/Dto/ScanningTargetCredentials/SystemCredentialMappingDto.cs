@@ -9,6 +9,8 @@ namespace PrineMex.LECServiceAgent.Domain.Dto.ScanningTargetCredentials
         {
         }
 
+        public int Id { get; set; }
+
         public int CredId { get; set; }
         public int Priority { get; set; }
         /// <summary>

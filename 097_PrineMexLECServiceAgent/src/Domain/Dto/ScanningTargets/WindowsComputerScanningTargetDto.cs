@@ -1,5 +1,3 @@
-using PrineMex.Domain.Credential;
-using PrineMex.Domain.VisualEntities;
 using PrineMex.Domain.ScanSchedules;
 
 namespace PrineMex.LECServiceAgent.Domain.Dto.ScanningTargets

@@ -1,5 +1,4 @@
 using PrineMex.Domain.ScanSchedules;
-using PrineMex.Utilities.Extensions;
 
 namespace PrineMex.LECServiceAgent.Domain.Dto.ScanningTargets
 {

@@ -1,0 +1,13 @@
+namespace PrineMex.Domain.Lec.Enums
+{
+    /// <summary>
+    /// Outcome of the last licence token refresh (stored in RefreshLicenseTokenStatus).
+    /// </summary>
+    public enum RefreshTokenStatus
+    {
+        Ok = 0,
+        RefreshRequested = 1,
+        RequestError = 2,
+        CouldntConnect = 3
+    }
+}

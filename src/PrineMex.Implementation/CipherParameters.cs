@@ -1,0 +1,6 @@
+/// <summary>
+/// Base of the key material handed to a cipher's Initialize.
+/// </summary>
+internal abstract class CipherParameters
+{
+}

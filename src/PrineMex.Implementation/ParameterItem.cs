@@ -1,0 +1,6 @@
+/// <summary>
+/// One entry of a ParameterSet.
+/// </summary>
+internal sealed class ParameterItem
+{
+}

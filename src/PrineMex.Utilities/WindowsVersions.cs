@@ -1,0 +1,10 @@
+namespace PrineMex.Utilities
+{
+    /// <summary>
+    /// Named Windows releases to compare an asset's WindowsVersion with.
+    /// </summary>
+    public static class WindowsVersions
+    {
+        public const WindowsVersion Vista = WindowsVersion.Windows_Vista;
+    }
+}
