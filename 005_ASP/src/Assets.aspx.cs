@@ -11,7 +11,7 @@ using LS.Controllers;
 using LS.WS;
 using Enums = LS.Enums; // this file is compiled from its CodeFile at run time, without the Web project's global usings
 
-public class Assets : LS.NoViewStatePage
+public partial class Assets : LS.NoViewStatePage
 {
     public DataTable CustomTypesTable = new DataTable(), states = new DataTable(), assettypes = new DataTable(), scanservers = new DataTable();
     public bool showMassEditInfo, multipleScanservers, containsSccmScans;

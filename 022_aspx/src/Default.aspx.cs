@@ -13,7 +13,7 @@ public partial class Firstrun_Default : System.Web.UI.Page
     public bool Is64bit;
     public bool IsLicenseFilledIn;
 
-    protected void Page_init(object sender, EventArgs e)
+    protected void Page_Init(object sender, EventArgs e)
     {
         LS.User.Create();
 

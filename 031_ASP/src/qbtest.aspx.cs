@@ -64,7 +64,7 @@ public partial class qbtest : System.Web.UI.Page, IRequiresSessionState
         }
     }
 
-    protected void Page_UnLoad(object sender, EventArgs e)
+    protected void Page_Unload(object sender, EventArgs e)
     {
     }
 }

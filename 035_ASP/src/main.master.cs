@@ -69,7 +69,7 @@ public class main : System.Web.UI.MasterPage
     protected System.Web.UI.HtmlControls.HtmlForm serverform;
     #endregion
     #region events
-    protected void Page_init(object sender, EventArgs e)
+    protected void Page_Init(object sender, EventArgs e)
     {
         var context = HttpContext.Current;
         // A user without forms authentication is still let through when the session holds a web

@@ -5,10 +5,10 @@ using System.Text.RegularExpressions;
 namespace LS
 {
     /// <summary>
-    /// Where a scanning server's option lives: a column of its tsysASServers row, which the
-    /// scanning service reads. The server options page names options by its own names; those
-    /// the service stores under another column name are mapped here, the others are columns of
-    /// the same name.
+    /// Where a scanning server's option lives: a column of its AsServers row, which the
+    /// scanning service reads (PrineMex.DL's AsServerMap). The server options page names options
+    /// by its own names; those the service stores under another column name are mapped here, the
+    /// others are columns of the same name.
     /// </summary>
     internal static class ServerConfigColumns
     {

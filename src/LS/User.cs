@@ -43,7 +43,9 @@ namespace LS
         {
             WebRoles = new List<Permission>();
             MappedWindowsGroups = new List<string>();
-            SessionObjects = new Dictionary<string, object>();
+            // "newticket": the number of the new ticket form in this session, which the pages put
+            // on their NewTicket.aspx?tid= links.
+            SessionObjects = new Dictionary<string, object> { { "newticket", 0 } };
             DateFormat = DefaultDateFormat;
             Lang = Enums.Language.English;
             Firstdayofweek = 1;

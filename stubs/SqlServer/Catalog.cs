@@ -47,9 +47,11 @@ namespace SqlServer
             return schema == null || schema.Equals("dbo", StringComparison.OrdinalIgnoreCase) || name.StartsWith("#") || name.StartsWith("@") ? name : schema + "." + name;
         }
 
+        // Backquotes, not double quotes: SQLite takes a double-quoted name that matches no column
+        // for a string, where SQL Server reports the column as invalid.
         public static string Quote(string identifier)
         {
-            return "\"" + identifier.Replace("\"", "\"\"") + "\"";
+            return "`" + identifier.Replace("`", "``") + "`";
         }
 
         /// <summary>Creates the catalog tables in a new database file.</summary>

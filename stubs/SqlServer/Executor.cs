@@ -1195,7 +1195,7 @@ namespace SqlServer
             }
             if (detail.StartsWith("no such column: "))
             {
-                return new SqlServerError(207, $"Invalid column name '{detail.Substring(16).Substring(detail.Substring(16).LastIndexOf('.') + 1).Trim('"')}'.");
+                return new SqlServerError(207, $"Invalid column name '{detail.Substring(16).Substring(detail.Substring(16).LastIndexOf('.') + 1).Trim('"', '`')}'.");
             }
             if (detail.Contains("ambiguous column name"))
             {

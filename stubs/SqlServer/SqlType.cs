@@ -235,6 +235,10 @@ namespace SqlServer
                         case bool flag: return flag ? 1L : 0L;
                         case string text:
                             text = text.Trim();
+                            if (text.Length == 0 && Name != "bit")
+                            {
+                                return 0L; // SQL Server turns an empty or blank string into the integer 0
+                            }
                             if (Name == "bit" && bool.TryParse(text, out bool parsed))
                             {
                                 return parsed ? 1L : 0L;

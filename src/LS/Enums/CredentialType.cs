@@ -35,10 +35,10 @@ namespace LS.Enums
         [Description("Chrome OS")]
         ChromeOs = 12,
         ChromeOS = ChromeOs,
-        [Description("Office 365")]
-        Office365 = 13,
         [Description("Microsoft Intune")]
-        Intune = 14,
+        Intune = 13,
+        [Description("Office 365")]
+        Office365 = 14,
         [Description("SCCM")]
         SCCM = 15,
         Sccm = SCCM,

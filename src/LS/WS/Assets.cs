@@ -14,7 +14,8 @@ namespace LS.WS
         public static void Load(ref DataTable customTypesTable, ref DataTable states, ref bool showMassEditInfo, ref bool multipleScanservers,
             ref DataTable assettypes, ref DataTable scanservers, ref int licensedAssets, ref bool containsSccmScans)
         {
-            customTypesTable = DB.ExecuteDataset("SELECT * FROM Tsyscustomtypes");
+            // The 20 custom fields (Custom1 ... Custom20), in their order: the list has a column for each.
+            customTypesTable = DB.ExecuteDataset("SELECT Customname, Type, Displayname, [Values] FROM Tsyscustomnames ORDER BY LEN(Customname), Customname");
             states = DB.ExecuteDataset("SELECT State, Statename FROM tblState ORDER BY Statename ASC");
             assettypes = DB.ExecuteDataset("SELECT AssetType, AssetTypename FROM tsysAssetTypes ORDER BY AssetTypename ASC");
             scanservers = DB.ExecuteDataset("SELECT Servername FROM tsysASServers ORDER BY Servername");

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Configuration;
 using System.Data;
 using System.Data.SqlClient;
 using System.Globalization;
@@ -46,8 +47,11 @@ namespace LS.WS
         }
 
         /// <summary>
-        /// Start-up work that needs the database: the licence, the login settings (weblogin) and
-        /// the helpdesk setup and look (Application["hdsetup"], ["hdlook"]) in application state.
+        /// Start-up work that needs the database: the licence, the login settings (weblogin), the
+        /// translations' version (tsysconfig.language_update, which the masters put on the
+        /// translated scripts' URLs), whether the menus hide the cloud platform's tab (appSettings
+        /// "HideCloudTab") and the helpdesk setup and look (Application["hdsetup"], ["hdlook"]) in
+        /// application state.
         /// </summary>
         public static void Application_Start(object sender, EventArgs e)
         {
@@ -56,9 +60,12 @@ namespace LS.WS
             CF.HelpdeskSetupActions.Load(sender, e);
             CF.HelpdeskLookActions.Load();
             DataTable login = DB.ExecuteDataset("Select id,showbanner,adminlogin,banner, ForceHttps from weblogin");
+            object languageUpdate = DB.ExecuteScalar("SELECT language_update FROM tsysconfig");
             context.Application.Lock();
             try
             {
+                context.Application["LanguageUpdate"] = languageUpdate == null || languageUpdate == DBNull.Value ? 0 : Convert.ToInt32(languageUpdate, CultureInfo.InvariantCulture);
+                context.Application["HideCloudTab"] = ConfigurationManager.AppSettings["HideCloudTab"] == "true";
                 bool hasLogin = login.Rows.Count > 0;
                 context.Application["banner"] = hasLogin && IsTrue(login.Rows[0]["showbanner"]) ? Convert.ToString(login.Rows[0]["banner"], CultureInfo.InvariantCulture) : "";
                 context.Application["forceHttps"] = hasLogin && IsTrue(login.Rows[0]["ForceHttps"]);
@@ -76,7 +83,8 @@ namespace LS.WS
 
         /// <summary>
         /// Loads the session's user and adds it to the running sessions
-        /// (Application["runningSessions"], keyed by session id).
+        /// (Application["runningSessions"], keyed by session id). The browser deprecation notice
+        /// (main.master) is not yet shown in a new session.
         /// </summary>
         public static void Session_Start(object sender, EventArgs e)
         {
@@ -86,6 +94,7 @@ namespace LS.WS
             {
                 return;
             }
+            context.Session["browserdeprecationshown"] = false;
             Dictionary<string, WebUser> sessions = RunningSessions(context.Application);
             lock (sessions)
             {

@@ -38,6 +38,9 @@ namespace LS.WS
                 case "hidelicensewarning":
                     context.Session["hidelicensewarning"] = true;
                     break;
+                case "browserdeprecationshown":
+                    context.Session["browserdeprecationshown"] = true;
+                    break;
                 case "deletenotification":
                     if (int.TryParse(request["id"], out id))
                     {

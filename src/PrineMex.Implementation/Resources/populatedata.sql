@@ -264,3 +264,24 @@ VALUES (N'web50softwarescreen', N'SELECT u.SoftwareName AS Software, u.SoftwareP
        (N'web50hwantivirus', N'SELECT displayname AS DisplayName, lastchanged AS LastChanged FROM tblAntivirus WHERE AssetID = @assetid ORDER BY displayname'),
        (N'web50hwfeatures', N'SELECT u.featureName, u.featureCaption FROM tblFeature f INNER JOIN tblfeatureUni u ON u.featuniid = f.featuniid WHERE f.AssetID = @assetid ORDER BY u.featureCaption')
 GO
+
+-- The web console's single rows, which its pages read as Rows[0]: the login page's settings
+-- (weblogin; the built-in admin may sign in, as under Mono there is no Windows sign-in, and the
+-- header and footer heights are the ones the login page's layout is made for) and the helpdesk
+-- setup (htblSystemSettings, its columns' defaults).
+INSERT INTO [dbo].[weblogin] ([id], [showbanner], [adminlogin], [banner], [ForceHttps], [loginheaderheight], [loginfooterheight],
+    [showloginheader], [showloginfooter], [showloginmessage], [loginmessageposition])
+VALUES (1, N'False', 1, N'', 0, 60, 40, 0, 0, 0, N'1')
+GO
+
+INSERT INTO [dbo].[htblSystemSettings] DEFAULT VALUES
+GO
+
+-- The assets' 20 custom fields (Custom1 ... Custom20 of tblAssetCustom), unnamed and of type 0
+-- (text) until they are set up under Configuration, Asset Pages; the asset list has a column for each.
+INSERT INTO [dbo].[Tsyscustomnames] ([Customname], [Type])
+VALUES (N'Custom1', 0), (N'Custom2', 0), (N'Custom3', 0), (N'Custom4', 0), (N'Custom5', 0),
+       (N'Custom6', 0), (N'Custom7', 0), (N'Custom8', 0), (N'Custom9', 0), (N'Custom10', 0),
+       (N'Custom11', 0), (N'Custom12', 0), (N'Custom13', 0), (N'Custom14', 0), (N'Custom15', 0),
+       (N'Custom16', 0), (N'Custom17', 0), (N'Custom18', 0), (N'Custom19', 0), (N'Custom20', 0)
+GO

@@ -2564,6 +2564,35 @@ CREATE TABLE [dbo].[helpticketstates] (
 )
 GO
 
+CREATE TABLE [dbo].[Histories] (
+    [HistoryID] int IDENTITY(1,1) NOT NULL,
+    [TypeID] int NULL,
+    [UserID] int NULL,
+    [TicketID] int NULL,
+    [Action] nvarchar(max) NULL,
+    [Status] int NULL,
+    [TicketStateID] int NULL,
+    [TicketTypeID] int NULL,
+    [Priority] int NULL,
+    [TeamID] int NULL,
+    [AgentID] int NULL,
+    [AssetID] int NULL,
+    [ScheduleID] int NULL,
+    [NoteID] int NULL,
+    [FieldID] int NULL,
+    [RuleID] int NULL,
+    [UserID2] int NULL,
+    [UserID3] int NULL,
+    [AgentID2] int NULL,
+    [Type] int NULL,
+    [NewValue] nvarchar(max) NULL,
+    [OldValue] nvarchar(max) NULL,
+    [Date] datetime NULL,
+    [LuceneAdded] bit NULL DEFAULT 0,
+    PRIMARY KEY ([HistoryID])
+)
+GO
+
 CREATE TABLE [dbo].[htblactivitystatustypes] (
     [activitystatustypeid] int NOT NULL,
     [name] nvarchar(max) NULL,
@@ -3007,7 +3036,19 @@ GO
 
 CREATE TABLE [dbo].[htblSystemSettings] (
     [Fk_Status] nvarchar(max) NULL,
-    [ReplyTicketStatusID] int NULL
+    [ReplyTicketStatusID] int NULL,
+    [disablehelpdesk] bit NOT NULL DEFAULT 0,
+    [shortcuts] bit NOT NULL DEFAULT 1,
+    [kbenabled] bit NOT NULL DEFAULT 1,
+    [kbagentonly] bit NOT NULL DEFAULT 0,
+    [maxkbarticles] int NOT NULL DEFAULT 10,
+    [allowselectotheruser] bit NOT NULL DEFAULT 0,
+    [selectunrelated] bit NOT NULL DEFAULT 0,
+    [autoassign] bit NOT NULL DEFAULT 0,
+    [assigntocreator] bit NOT NULL DEFAULT 0,
+    [assigntoeditor] bit NOT NULL DEFAULT 0,
+    [assigntype] int NOT NULL DEFAULT 1,
+    [TimeZone] nvarchar(10) NOT NULL DEFAULT '00:00:00'
 )
 GO
 
@@ -3542,7 +3583,8 @@ CREATE TABLE [dbo].[nt_attachments] (
     [storedfile] nvarchar(max) NULL,
     [HASH] nvarchar(max) NULL,
     [DateModified] datetime NULL,
-    [attachid] int NULL
+    [attachid] int IDENTITY(1,1) NOT NULL,
+    PRIMARY KEY ([attachid])
 )
 GO
 
@@ -3560,7 +3602,8 @@ CREATE TABLE [dbo].[nt_notes] (
     [note] nvarchar(max) NULL,
     [type] nvarchar(max) NULL,
     [datemodified] datetime NULL,
-    [noteid] int NULL
+    [noteid] int IDENTITY(1,1) NOT NULL,
+    PRIMARY KEY ([noteid])
 )
 GO
 
@@ -3583,7 +3626,7 @@ CREATE TABLE [dbo].[nt_tickets] (
     [tickettypeid] int NULL,
     [Priority] int NULL,
     [agentid] int NULL,
-    [ticketid] int NULL,
+    [ticketid] int IDENTITY(1,1) NOT NULL,
     [IsPiggyBacker] bit NULL DEFAULT 0,
     [lastmodified] int NULL,
     [userid_modified] int NULL,
@@ -3598,9 +3641,10 @@ CREATE TABLE [dbo].[nt_tickets] (
     [WebsiteChange] nvarchar(max) NULL,
     [FlaggedDate] datetime NULL,
     [IsPersonal] bit NULL DEFAULT 0,
-    [DateSubmitted] int NULL,
+    [DateSubmitted] datetime NULL,
     [IpAddress] nvarchar(max) NULL,
-    [AliasEmail] nvarchar(max) NULL
+    [AliasEmail] nvarchar(max) NULL,
+    PRIMARY KEY ([ticketid])
 )
 GO
 
@@ -3621,21 +3665,23 @@ CREATE TABLE [dbo].[nt_tickets_events] (
     [TypeId] int NULL,
     [AllDay] bit NULL DEFAULT 0,
     [ShowToTeam] bit NULL DEFAULT 0,
-    [eventid] int NULL
+    [eventid] int IDENTITY(1,1) NOT NULL,
+    PRIMARY KEY ([eventid])
 )
 GO
 
 CREATE TABLE [dbo].[nt_users] (
     [FullName] nvarchar(max) NULL,
     [UserState] nvarchar(max) NULL,
-    [UserId] int NULL,
+    [UserId] int IDENTITY(1,1) NOT NULL,
     [email1] nvarchar(max) NULL,
     [email2] nvarchar(max) NULL,
     [ClientUserId] int NULL,
     [ContactName] nvarchar(max) NULL,
     [created] datetime NULL,
     [agentid] int NULL,
-    [usergroupid] int NULL
+    [usergroupid] int NULL,
+    PRIMARY KEY ([UserId])
 )
 GO
 
@@ -7484,7 +7530,8 @@ CREATE TABLE [dbo].[Tsyscustomnames] (
     [Type] int NULL,
     [Customname] nvarchar(max) NULL,
     [Displayname] nvarchar(256) NULL,
-    [Info] nvarchar(max) NULL
+    [Info] nvarchar(max) NULL,
+    [Values] nvarchar(max) NULL
 )
 GO
 
@@ -7495,10 +7542,8 @@ CREATE TABLE [dbo].[tsysCustomStrings] (
 GO
 
 CREATE TABLE [dbo].[Tsyscustomtypes] (
-    [Customname] nvarchar(max) NULL,
-    [Type] int NULL,
-    [Displayname] nvarchar(max) NULL,
-    [Values] nvarchar(max) NULL
+    [typeid] int NOT NULL,
+    [typename] nvarchar(100) NULL
 )
 GO
 

@@ -1,5 +1,0 @@
-<%@ Page Language="C#" AutoEventWireup="true" CodeFile="Reportjson.aspx.cs" Inherits="Reportjson" ResponseEncoding="utf-8" EnableViewState="false" EnableEventValidation="false" %><%
-    Response.CacheControl = "no-cache";
-    Response.AddHeader("Pragma", "no-cache");
-    Response.Expires = -1;
-%>

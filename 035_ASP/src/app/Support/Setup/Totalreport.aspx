@@ -1,1 +1,0 @@
-<%@ Page AutoEventWireup="true" Inherits="Totalreport" ResponseEncoding="utf-8" EnableViewState="false" EnableEventValidation="false" CodeBehind="Totalreport.aspx.cs"%>

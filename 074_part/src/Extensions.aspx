@@ -1,5 +1,0 @@
-<%@ Page Title="" Language="C#" MasterPageFile="~/Asset/Azure/Azure.master" AutoEventWireup="true" CodeFile="Extensions.aspx.cs" Inherits="Asset_Azure_Extensions" %>
-
-<asp:Content ID="Content1" ContentPlaceHolderID="AzureContent" runat="Server">
-    <% Server.Execute(LS.General.PathPrefix() + "Asset/Azure/SummarySections/Extensions.aspx"); %>
-</asp:Content>

@@ -1,0 +1,1 @@
+ConfigDataTableRowView.aspx

@@ -1,0 +1,1 @@
+ASP.asset_chromeos_configlistview_aspx

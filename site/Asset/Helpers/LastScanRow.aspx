@@ -1,0 +1,33 @@
+<%@ Page Language="C#" AutoEventWireup="true" EnableSessionState="True" Inherits="Asset_Helpers_LastScanRow" %>
+<%@ Import Namespace="LS" %>
+
+<tr>
+    <td class="mhead" style="border-bottom: 1px solid #CCCCCC;">
+        <table width="100%" border="0" cellspacing="0" cellpadding="0">
+            <tr>
+                <% 
+                if (RstScanTime.Rows.Count == 0 && SccmScanDate.Rows.Count == 0) {
+                     %>
+                    <td>Last scan date unknown</td>
+                <%
+                } else if (RstScanTime.Rows.Count == 0 || SccmScanDate.Rows.Count != 0) {
+                    %>
+                    <td>Last scan at <%=((DateTime)SccmScanDate.Rows[0]["LastScanDate"]).ToString(User.Current().DateTimeFormat)%></td>
+                 <%
+                }else{ %>
+                    <td>
+                        Last scan at <%=((DateTime)RstScanTime.Rows[0]["Lasttime"]).ToString(User.Current().DateTimeFormat)%> took 
+                        <%try{ %><%=Convert.ToDouble(RstScanTime.Rows[0]["Scantime"]).ToString("N2")%><% } catch{ %>&nbsp;<% } %> 
+                        seconds, 
+                        <% if(RstScanTime.Rows[0]["Waitdays"].ToString() == "-1") { %>
+                            <span class="rred">item is disabled from scanning.</span>
+                        <% } else { %>
+                            waittime is <%=RstScanTime.Rows[0]["Waitdays"]%> days.
+                        <% } %>
+                        <br />
+                    </td>
+                <%} %>
+            </tr>
+        </table>
+    </td>
+</tr>

@@ -1,0 +1,1 @@
+LastScanRow.aspx

@@ -1,0 +1,1 @@
+ASP.asset_performance_memory_aspx

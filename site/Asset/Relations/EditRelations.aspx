@@ -1,0 +1,1 @@
+ASP.asset_relations_editrelations_aspx

@@ -1,0 +1,1 @@
+ASP.asset_sccm_summarysections_sccmsites_aspx

@@ -1,0 +1,1 @@
+ASP.asset_sccm_summarysections_sccmsoftware_aspx

@@ -1,0 +1,1 @@
+SccmConfig.aspx

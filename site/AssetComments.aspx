@@ -1,0 +1,1 @@
+ASP.assetcomments_aspx

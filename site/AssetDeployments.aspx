@@ -1,0 +1,1 @@
+ASP.assetdeployments_aspx

@@ -1,0 +1,1 @@
+ASP.assetexchange_aspx

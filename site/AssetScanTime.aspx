@@ -1,0 +1,1 @@
+ASP.assetscantime_aspx

@@ -1,0 +1,1 @@
+../005_ASP/src/Assets.aspx.cs

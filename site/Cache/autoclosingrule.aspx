@@ -1,0 +1,1 @@
+AutoClosingRule.aspx

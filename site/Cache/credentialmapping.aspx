@@ -1,0 +1,1 @@
+CredentialMapping.aspx

@@ -1,0 +1,1 @@
+CustomField.aspx

@@ -1,0 +1,1 @@
+EmailTemplate.aspx

@@ -1,0 +1,1 @@
+EventType.aspx

@@ -1,0 +1,1 @@
+HDReport.aspx

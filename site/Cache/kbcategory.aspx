@@ -1,0 +1,1 @@
+KBCategory.aspx

@@ -1,0 +1,1 @@
+Shortcut.aspx

@@ -1,0 +1,1 @@
+TicketType.aspx

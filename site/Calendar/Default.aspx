@@ -1,0 +1,1 @@
+ASP.calendar_default_aspx

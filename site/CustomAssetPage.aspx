@@ -1,0 +1,1 @@
+ASP.customassetpage_aspx

@@ -1,0 +1,1 @@
+ASP.default_aspx

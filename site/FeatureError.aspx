@@ -1,0 +1,1 @@
+ASP.featureerror_aspx

@@ -1,0 +1,1 @@
+FirstrunScan.aspx

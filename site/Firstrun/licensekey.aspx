@@ -1,0 +1,1 @@
+LicenseKey.aspx

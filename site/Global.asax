@@ -1,0 +1,1 @@
+ASP.global_asax

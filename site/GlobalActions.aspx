@@ -1,0 +1,1 @@
+ASP.globalactions_aspx

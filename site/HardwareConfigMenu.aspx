@@ -1,0 +1,1 @@
+ASP.hardwareconfigmenu_aspx

@@ -1,0 +1,1 @@
+ASP.ienotsupported_aspx

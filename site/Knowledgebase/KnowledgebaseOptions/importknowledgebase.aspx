@@ -1,0 +1,1 @@
+ImportKnowledgebase.aspx

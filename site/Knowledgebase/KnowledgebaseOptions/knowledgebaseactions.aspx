@@ -1,0 +1,1 @@
+KnowledgebaseActions.aspx

@@ -1,0 +1,1 @@
+KnowledgebasePageActions.aspx

@@ -1,0 +1,1 @@
+WarningsFeaturesInfo.aspx

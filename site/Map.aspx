@@ -1,0 +1,1 @@
+ASP.map_aspx

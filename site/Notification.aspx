@@ -1,0 +1,1 @@
+ASP.notification_aspx

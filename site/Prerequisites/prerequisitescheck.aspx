@@ -1,0 +1,1 @@
+PrerequisitesCheck.aspx

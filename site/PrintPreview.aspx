@@ -1,0 +1,1 @@
+ASP.printpreview_aspx

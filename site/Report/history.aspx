@@ -1,0 +1,1 @@
+ASP.report_history_aspx

@@ -1,0 +1,1 @@
+ASP.scanning_assetradar_interfaces_aspx

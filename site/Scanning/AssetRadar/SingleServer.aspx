@@ -1,0 +1,1 @@
+ASP.scanning_assetradar_singleserver_aspx

@@ -1,0 +1,1 @@
+ASP.scanning_credentials_credentialsactions_aspx

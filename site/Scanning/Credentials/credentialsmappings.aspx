@@ -1,0 +1,1 @@
+CredentialsMappings.aspx

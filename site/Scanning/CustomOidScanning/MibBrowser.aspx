@@ -1,0 +1,56 @@
+<%@ Page Language="C#" AutoEventWireup="true" MasterPageFile="~/Scanning/Scanning.master" Inherits="Scanning_MibBrowser_Default" Title="" Trace="false" %>
+
+<asp:Content ID="Content3" ContentPlaceHolderID="HeadContent" Runat="Server">
+    <title>MIB Importer | Scanning</title>
+    <script type="text/javascript">
+        function ShowLoading() {
+            $("#loadingDialog").show();
+            $("#loadingDialog2").show();
+        }
+        function HideLoading() {
+            $("#loadingDialog").hide();
+            $("#loadingDialog2").hide();
+        }
+        $(document).ready(function () {
+            $("#navigationLeft a#MibBrowser").addClass("active");
+        });
+        function featureAllowed() {
+            <% if (!License.HasAccessToFeatures())
+                {%>
+                CustomAlert("This feature is disabled for your license type.", "Warning", "warning");
+            <% }
+                else
+                {%> return true; <%} %>
+        }
+        $(document).on('click', '#addNewOIDGroup', function (e) {
+            e.preventDefault();
+            StandardAppendDialog('<%= LS.General.PathPrefix()%>configuration/Assetgroups/AssetgroupsActions.aspx?action=frmAddGroup', 'Add Assetgroup', function (data) {
+                var obj = jQuery.parseJSON(data);
+                if (!obj.Error) {
+                    $('#typeselection').append('<option selected="selected" value="' + obj.AddedRows[0][2] + '" title="' + obj.AddedRows[0][0] + '">' + obj.AddedRows[0][0] + '</option>');
+                    $('#typeselectiontd .selectp').selectpicker('refresh');
+                    $('#frmEditCustomOidScanningTarget').parent().parent().parent().find(".ui-dialog-buttonset button:first-child").removeClass("ui-state-disabled");
+                    $('#frmEditCustomOidScanningTarget').parent().parent().parent().find(".ui-dialog-buttonset button:first-child").prop("disabled", false);
+                } else {
+                    $('#DialogLoaderAppend' + window.numberOfAppendDialogs).parents(".ui-dialog").first().find(".ui-dialog-buttonpane .verror").remove();
+                    $('#DialogLoaderAppend' + window.numberOfAppendDialogs).parents(".ui-dialog").first().find(".ui-dialog-buttonpane").append("<div class='verror'><span class='rred'>Error while saving:<br /> " + obj.Emsg + "</span><br></div>");
+                    return false;
+                }
+            });
+        });
+    </script>
+</asp:Content>
+
+<asp:Content ID="Content2" ContentPlaceHolderID="MainContent" Runat="Server">
+    <div id='loadingDialog' class='ui-widget-overlay' style='position:fixed;text-align: center; width: 100%; height: 100%; z-index: 1001; display: none;'></div>
+    <div id='loadingDialog2' style='padding: 5px;border: 1px solid black; background-color: white;color: black; font-size: 20px;position:fixed;top:50%;left:40%; z-index: 1009; display: none;'><img style='float:left;margin-right:5px;' src='<%= LS.General.PathPrefix()%>images/loading.gif' width="24" height="24"/><div style='float:left;'>Processing ...</div></div>
+    
+    <div class="configbartop">MIB Importer
+        <a href="https://www.docs.example/knowledgebase/mib-browser/" class="onlinehelp" target="_blank">
+            <img src="<%= LS.General.PathPrefix()%>images/linkext.png" width="15" height="10" style="padding-right: 2px;" />Online Help</a>
+    </div>
+    
+    <div id="LoadImportMib">
+        <% Server.Execute(LS.General.PathPrefix() + "Scanning/CustomOidScanning/CustomOidScanningActions.aspx?action=LoadImportMib"); %>
+    </div>
+</asp:Content>

@@ -1,0 +1,1 @@
+MibBrowser.aspx

@@ -1,0 +1,1 @@
+ASP.scanning_echo_echoactions_aspx

@@ -1,0 +1,1 @@
+CloudRelayConfiguration.aspx

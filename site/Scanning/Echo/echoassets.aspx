@@ -1,0 +1,1 @@
+EchoAssets.aspx

@@ -1,0 +1,1 @@
+ItemwaitTimeActions.aspx

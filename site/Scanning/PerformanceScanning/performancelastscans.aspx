@@ -1,0 +1,1 @@
+PerformanceLastScans.aspx

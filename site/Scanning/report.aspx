@@ -1,0 +1,1 @@
+ASP.scanning_report_aspx

@@ -1,0 +1,1 @@
+ASP.software_authorization_activexactions_aspx

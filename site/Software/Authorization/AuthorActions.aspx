@@ -1,0 +1,1 @@
+ASP.software_authorization_authoractions_aspx

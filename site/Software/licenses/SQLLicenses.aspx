@@ -1,0 +1,1 @@
+sqllicenses.aspx

@@ -1,0 +1,1 @@
+windowslicenses.aspx

@@ -1,0 +1,1 @@
+licensecalcSQL.aspx

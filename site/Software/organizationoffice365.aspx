@@ -1,0 +1,1 @@
+OrganizationOffice365.aspx

@@ -1,0 +1,1 @@
+ASP.software_report_aspx

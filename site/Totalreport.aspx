@@ -1,0 +1,1 @@
+<%@ Page AutoEventWireup="true" Inherits="Totalreport" ResponseEncoding="utf-8" EnableViewState="false" EnableEventValidation="false"%>

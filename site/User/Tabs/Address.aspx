@@ -1,0 +1,1 @@
+ASP.user_tabs_address_aspx

@@ -1,0 +1,78 @@
+<%@ Page Language="C#" AutoEventWireup="true" Inherits="User_Tabs_Audit" %>
+
+<div id="userdata<%: (int)LS.Enums.AdUserDataType.Audit %>" class="userdataTab">
+    <div class="cbar" style="margin-left: 0px; margin-bottom: 0px; margin-top: -1px;">
+        <img src="<%= LS.General.PathPrefix() %>images/<%: LS.Enums.UserDataTypeMethods.GetIcon(LS.Enums.AdUserDataType.Audit) %>" alt="" width="16" height="16" hspace="1" align="absbottom" />&nbsp;
+        Active Directory Audit Information
+    </div>
+    <% if (Audit != null) { %>
+        <table class="wrapa" border="0" cellspacing="0" cellpadding="2">
+            <tr>
+                <td valign="top">
+                    <table width="100%" border="0" cellpadding="2" cellspacing="0" >
+                        <tr>
+                            <td width="95" align="right" valign="top"><strong>State:</strong>&nbsp;</td>
+                            <td align="left" class="stippel">
+                                <a href="<%= LS.General.PathPrefix() %>Report/report.aspx?det=web50UsersDisabledEnabledInAd&title=<%: Audit.IsEnabled ? "Enabled" : "Disabled" %>%20in%20AD&@enabled=<%: Audit.IsEnabled ? "1" : "0" %>"><%: Audit.IsEnabled ? "Enabled" : "Disabled" %> in AD</a>
+                            </td>
+                        </tr>
+                        <% if (Audit.ExpirationDate.HasValue) { %>
+                            <tr>
+                                <td width="95" align="right" valign="top" style="white-space: nowrap;"><strong>Expiration date:</strong>&nbsp;</td>
+                                <td align="left" class="stippel" <% if (Audit.ExpirationDate.Value < DateTime.Now) { %>style="color: #ff0000;"<% } %>><%: Audit.ExpirationDate.Value.ToString(LS.User.Current().DateTimeFormat) %> (GMT)</td>
+                            </tr>
+                        <% } %>
+                        <% if (Audit.LockoutDate.HasValue) { %>
+                            <tr>
+                                <td width="95" align="right" valign="top" style="white-space: nowrap;"><strong>Lockout date:</strong>&nbsp;</td>
+                                <td align="left" class="stippel"><%: Audit.LockoutDate.Value.ToString(LS.User.Current().DateTimeFormat) %> (GMT)</td>
+                            </tr>
+                        <% } %>
+                        <% if (Audit.LastLogon.HasValue) { %>
+                            <tr>
+                                <td width="95" align="right" valign="top" style="white-space: nowrap;"><strong>Last logon:</strong>&nbsp;</td>
+                                <td align="left" class="stippel"><%: Audit.LastLogon.Value.ToString(LS.User.Current().DateTimeFormat) %> (GMT)</td>
+                            </tr>
+                        <% } %>
+                        <% if (Audit.PasswordLastSet.HasValue) { %>
+                            <tr>
+                                <td width="95" align="right" valign="top" style="white-space: nowrap;"><strong>Password last set:</strong>&nbsp;</td>
+                                <td align="left" class="stippel"><%: Audit.PasswordLastSet.Value.ToString(LS.User.Current().DateTimeFormat) %> (GMT)</td>
+                            </tr>
+                        <% } %>
+                        <% if (Audit.PasswordRequired.HasValue) { %>
+                            <tr>
+                                <td width="95" align="right" valign="top"><strong>Password required:</strong>&nbsp;</td>
+                                <td align="left" class="stippel"><%: Audit.PasswordRequired.Value ? "yes" : "no" %></td>
+                            </tr>
+                        <% } %>
+                        <% if (Audit.PasswordNeverExpires.HasValue) { %>
+                            <tr>
+                                <td width="95" align="right" valign="top" style="white-space: nowrap;"><strong>Password never expires:</strong>&nbsp;</td>
+                                <td align="left" class="stippel"><%: Audit.PasswordNeverExpires.Value ? "yes" : "no" %></td>
+                            </tr>
+                        <% } %>
+                        <% if (!(Audit.PasswordNeverExpires.HasValue && Audit.PasswordNeverExpires.Value) && Audit.PasswordExpirationDate.HasValue) { %>
+                            <tr>
+                                <td width="95" align="right" valign="top" style="white-space: nowrap;"><strong>Password expiration date:</strong>&nbsp;</td>
+                                <td align="left" class="stippel" <% if (Audit.PasswordExpirationDate.Value < DateTime.Now) { %>style="color: #ff0000;"<% } %>><%: Audit.PasswordExpirationDate.Value.ToString(LS.User.Current().DateTimeFormat) %> (GMT)</td>
+                            </tr>
+                        <% } %>
+                        <% if (Audit.UserCannotChangePassword.HasValue) { %>
+                            <tr>
+                                <td width="95" align="right" valign="top" style="white-space: nowrap;"><strong>User can change password:</strong>&nbsp;</td>
+                                <td align="left" class="stippel"><%: Audit.UserCannotChangePassword.Value ? "no" : "yes" %></td>
+                            </tr>
+                        <% } %>
+                        <% if (Audit.PasswordChangeableDate.HasValue) { %>
+                            <tr>
+                                <td width="95" align="right" valign="top" style="white-space: nowrap;"><strong>Password changeable:</strong>&nbsp;</td>
+                                <td align="left" class="stippel"><%: Audit.PasswordChangeableDate.Value.ToString(LS.User.Current().DateTimeFormat) %> (GMT)</td>
+                            </tr>
+                        <% } %>
+                    </table>
+                </td>
+            </tr>
+        </table>
+    <% } %>
+</div>

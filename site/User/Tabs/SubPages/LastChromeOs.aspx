@@ -1,0 +1,1 @@
+ASP.user_tabs_subpages_lastchromeos_aspx

@@ -1,0 +1,1 @@
+ASP.user_tabs_useroffice365_aspx

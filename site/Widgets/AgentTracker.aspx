@@ -1,0 +1,1 @@
+ASP.widgets_agenttracker_aspx

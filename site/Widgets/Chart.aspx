@@ -1,0 +1,1 @@
+ASP.widgets_chart_aspx

@@ -1,0 +1,1 @@
+ASP.widgets_sccmoverview_aspx

@@ -1,0 +1,1 @@
+ASP.widgets_tickets_aspx

@@ -1,0 +1,1 @@
+ASP.api_aspx

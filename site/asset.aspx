@@ -1,0 +1,1 @@
+ASP.asset_aspx

@@ -1,0 +1,1 @@
+ASP.autosuggest_aspx

@@ -1,0 +1,1 @@
+ASP.configcitrixguest_aspx

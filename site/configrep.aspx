@@ -1,0 +1,1 @@
+ASP.configrep_aspx

@@ -1,0 +1,1 @@
+ASP.configuration_assetmapping_default_aspx

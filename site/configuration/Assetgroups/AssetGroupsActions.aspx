@@ -1,0 +1,1 @@
+AssetgroupsActions.aspx

@@ -1,0 +1,1 @@
+ASP.configuration_assetgroups_assetgroupsactions_aspx

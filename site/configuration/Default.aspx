@@ -1,0 +1,1 @@
+ASP.configuration_default_aspx

@@ -1,0 +1,1 @@
+ASP.configuration_emailalerts_servermailoptions_aspx

@@ -1,0 +1,1 @@
+ASP.configuration_helpdeskemail_helpdeskemailactions_aspx

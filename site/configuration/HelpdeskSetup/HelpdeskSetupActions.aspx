@@ -1,0 +1,1 @@
+ASP.configuration_helpdesksetup_helpdesksetupactions_aspx

@@ -1,0 +1,1 @@
+ASP.configuration_helpdeskusers_helpdeskusersactions_aspx

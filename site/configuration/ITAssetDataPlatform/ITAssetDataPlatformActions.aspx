@@ -1,0 +1,1 @@
+ASP.configuration_itassetdataplatform_itassetdataplatformactions_aspx

@@ -1,0 +1,1 @@
+ASP.configuration_itassetdataplatform_scanservers_aspx

@@ -1,0 +1,1 @@
+NotificationActions.aspx

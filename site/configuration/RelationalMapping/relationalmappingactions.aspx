@@ -1,0 +1,1 @@
+RelationalMappingActions.aspx

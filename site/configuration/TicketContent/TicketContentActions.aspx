@@ -1,0 +1,1 @@
+ASP.configuration_ticketcontent_ticketcontentactions_aspx

@@ -1,0 +1,1 @@
+ASP.configuration_tickettransfer_tickettransfer_aspx

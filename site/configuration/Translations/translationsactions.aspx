@@ -1,0 +1,1 @@
+TranslationsActions.aspx

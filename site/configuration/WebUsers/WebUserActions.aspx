@@ -1,0 +1,1 @@
+ASP.configuration_webusers_webuseractions_aspx

@@ -1,0 +1,1 @@
+ASP.configuration_widgets_default_aspx

@@ -1,0 +1,1 @@
+ASP.configuration_widgets_widgetactions_aspx

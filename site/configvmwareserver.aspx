@@ -1,0 +1,1 @@
+ASP.configvmwareserver_aspx

@@ -1,0 +1,1 @@
+ASP.css_client_master_css_aspx

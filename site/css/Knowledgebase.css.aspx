@@ -1,0 +1,1 @@
+ASP.css_knowledgebase_css_aspx

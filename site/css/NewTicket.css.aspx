@@ -1,0 +1,1 @@
+ASP.css_newticket_css_aspx

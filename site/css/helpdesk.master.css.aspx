@@ -1,0 +1,1 @@
+ASP.css_helpdesk_master_css_aspx

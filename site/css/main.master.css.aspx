@@ -1,0 +1,1 @@
+ASP.css_main_master_css_aspx

@@ -1,0 +1,1 @@
+ASP.css_style_aspx

@@ -1,0 +1,1 @@
+ASP.deployment_packageshareactions_aspx

@@ -1,0 +1,1 @@
+ASP.deployment_scheduleactions_aspx

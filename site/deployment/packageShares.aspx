@@ -1,0 +1,1 @@
+packageshares.aspx

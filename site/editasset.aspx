@@ -1,0 +1,1 @@
+ASP.editasset_aspx

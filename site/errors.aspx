@@ -1,0 +1,1 @@
+ASP.errors_aspx

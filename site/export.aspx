@@ -1,0 +1,1 @@
+ASP.export_aspx

@@ -1,0 +1,1 @@
+FeatureError.aspx

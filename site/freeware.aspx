@@ -1,0 +1,1 @@
+ASP.freeware_aspx

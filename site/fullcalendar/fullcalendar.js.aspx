@@ -1,0 +1,1 @@
+ASP.fullcalendar_fullcalendar_js_aspx

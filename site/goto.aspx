@@ -1,0 +1,1 @@
+ASP.goto_aspx

@@ -1,0 +1,1 @@
+ASP.hardware_aspx

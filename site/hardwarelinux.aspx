@@ -1,0 +1,1 @@
+ASP.hardwarelinux_aspx

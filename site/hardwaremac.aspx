@@ -1,0 +1,1 @@
+ASP.hardwaremac_aspx

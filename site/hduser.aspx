@@ -1,0 +1,1 @@
+ASP.hduser_aspx

@@ -1,0 +1,1 @@
+ASP.helpdesk_newticket_aspx

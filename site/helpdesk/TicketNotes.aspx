@@ -1,0 +1,1 @@
+ASP.helpdesk_ticketnotes_aspx

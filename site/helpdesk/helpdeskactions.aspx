@@ -1,0 +1,1 @@
+HelpdeskActions.aspx

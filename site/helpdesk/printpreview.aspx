@@ -1,0 +1,1 @@
+PrintPreview.aspx

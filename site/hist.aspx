@@ -1,0 +1,1 @@
+ASP.hist_aspx

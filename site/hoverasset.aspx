@@ -1,0 +1,1 @@
+ASP.hoverasset_aspx

@@ -1,0 +1,1 @@
+ASP.js_client_master_js_aspx

@@ -1,0 +1,1 @@
+ASP.js_configtable_js_aspx

@@ -1,0 +1,1 @@
+ASP.js_ralvorix_js_aspx

@@ -1,0 +1,1 @@
+ASP.js_tickets_js_aspx

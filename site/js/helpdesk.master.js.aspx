@@ -1,0 +1,1 @@
+ASP.js_helpdesk_master_js_aspx

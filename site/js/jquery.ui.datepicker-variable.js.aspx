@@ -1,0 +1,1 @@
+ASP.js_jquery_ui_datepicker_variable_js_aspx

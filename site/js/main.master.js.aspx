@@ -1,0 +1,1 @@
+ASP.js_main_master_js_aspx

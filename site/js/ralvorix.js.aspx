@@ -1,0 +1,1 @@
+Ralvorix.js.aspx

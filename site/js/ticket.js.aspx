@@ -1,0 +1,1 @@
+ASP.js_ticket_js_aspx

@@ -1,0 +1,1 @@
+ASP.licenseactions_aspx

@@ -1,0 +1,1 @@
+ASP.login_aspx

@@ -1,0 +1,1 @@
+ASP.quicksearch_aspx

@@ -1,0 +1,1 @@
+ASP.reportdet_aspx

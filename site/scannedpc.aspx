@@ -1,0 +1,1 @@
+ASP.scannedpc_aspx

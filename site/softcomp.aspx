@@ -1,0 +1,1 @@
+ASP.softcomp_aspx

@@ -1,0 +1,1 @@
+UpgradeInProgress.aspx
