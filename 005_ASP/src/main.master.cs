@@ -52,7 +52,7 @@ public class assetmaster : System.Web.UI.MasterPage
 	public DataTable DsMotherboard = new DataTable();
 	public DataTable DsGraphics = new DataTable();
 	public DataTable DsOptical = new DataTable();
-	public List<OidKey> OIDKeys = new List<OidKey>();
+	public List<OIDKey> OIDKeys = new List<OIDKey>();
 	public CitrixPool DsPool = new CitrixPool();
 	public List<CitrixHost> DsHost = new List<CitrixHost>();
 	public List<CitrixGuest> DsGuest = new List<CitrixGuest>();

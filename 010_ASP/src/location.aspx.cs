@@ -10,7 +10,7 @@ public partial class location : Page
     protected string relationoffset = "0;0";
     protected DataTable assetdata;
 
-    private static string ParentAssetId
+    protected static string ParentAssetId
     {
         get { return HttpContext.Current.Request["parentAssetId"] ?? "58"; }
     }

@@ -5,7 +5,7 @@ using LS.Enums;
 using LS.Controllers;
 using LS.Models.Powershell;
 
-public partial class Extradata : System.Web.UI.Page
+public partial class Extradata : NoViewStatePage
 {
     /// <summary>
     /// Set from the cache as the page object is built, before Page_Load runs; the markup calls

@@ -15,7 +15,7 @@ namespace PrineMex.IBL {
         /// Property names are the dictionary keys; values are typed as object, so each must match
         /// its property's type.
         /// </summary>
-        void UpdateMultipleConfigProperties(string serverName, Dictionary<string, object> properties, IDbContext dbContext);
-        AsServer GetAsServerByName(string serverName, IDbContext dbContext);
+        void UpdateMultipleConfigProperties(string serverName, Dictionary<string, object> properties, IDbContext dbContext = null);
+        AsServer GetAsServerByName(string serverName, IDbContext dbContext = null);
     }
 }

@@ -21,7 +21,7 @@ namespace PrineMex.IBL {
         /// Returns software ids currently stored for the asset, for comparing against a new scan.
         /// </summary>
         IList<int> GetCurrentSoftware(Asset asset, IDbContext context);
-        IList<SysAntivirus> GetAntivirusList(IDbContext context);
+        IList<SysAntivirus> GetAntivirusList(IDbContext context = null);
         /// <summary>
         /// Checks whether a software name matches an antivirus definition.
         /// </summary>

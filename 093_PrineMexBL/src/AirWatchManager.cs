@@ -157,7 +157,7 @@ namespace PrineMex.BL
                     {
                         foreach (var user in org.AirWatchUsers)
                         {
-                            var orgDevices = organizationGroups.SelectMany(x => x.AirWatchDevices).Where(y => y.AirWatchUserId == user.AirWatchUserId).ToList();
+                            var orgDevices = organizationGroups.SelectMany(x => x.AirWatchDevices).Where(y => y.UserId == user.UserId).ToList();
                             user.SetAirWatchDevices(orgDevices);
                         }
                     }
@@ -314,7 +314,7 @@ namespace PrineMex.BL
 
             // The credential is matched by the Id stored on the device, among the AirWatch-type
             // credentials. If that credential has been deleted, the rescan is skipped.
-            var credential = _scanConfig.CredentialManager.GetCredentialsForType(CredentialType.AirWatch).Select(y => (SystemCredential)y).FirstOrDefault(x => x.Id == assetDevice.SystemCredentialId);
+            var credential = _scanConfig.CredentialManager.GetCredentialsForType(CredentialType.AirWatch).Select(y => y.ToSystemCredential()).FirstOrDefault(x => x.Id == assetDevice.SystemCredentialId);
             if (credential == null)
             {
                 Logging.LogSection(LogSection.AirWatch, LogLevel.Warning, $"Could not find AirWatch Credential to rescan asset with AssetName: {assetDevice.Asset.AssetName} and AssetId: {assetDevice.AssetId}");

@@ -49,7 +49,7 @@ namespace PrineMex.BL {
             var assetCustom = new AssetCustom {
                 Manufacturer = manufacturer,
                 Model = model,
-                State = AssetCustomStateEnum.ChangeToWindows
+                State = (int)AssetCustomStateEnum.ChangeToWindows
             };
             assetCustoms.Add(assetCustom);
             return assetCustoms;

@@ -119,7 +119,7 @@ namespace PrineMex.BL
             Logging.LogSection(LogSection.AZURE, LogLevel.DEBUG, $"Trying to rescan asset {assetId}");
             try
             {
-                using (var contextManager = new ContextManager(_dbContextFactory, context: null, dbConnection: null, line: 112))
+                using (var contextManager = new ContextManager(_dbContextFactory, context: null, dbConnection: null, sourceLineNumber: 112))
                 {
                     var asset = _assetRepository.FindById(assetId, contextManager.Context);
 
@@ -171,9 +171,8 @@ namespace PrineMex.BL
         {
             Logging.LogSection(LogSection.AZURE, LogLevel.DEBUG, $"Rescanning Azure {resourceGroup.Name} by assetId {resourceGroup.AssetId}");
             // Credentials are ordered by Id, so when several Azure credentials match the
-            // subscription, the one with the lowest Id is used. A credential that does not cast to
-            // SystemCredential becomes null here.
-            var subscription = _scanConfig.CredentialManager.GetCredentialsForType(CredentialType.AZURE).OrderBy(x => x.Id).Select(x => x as SystemCredential).FirstOrDefault(x => x.CredentialAzureFilter(resourceGroup.SubscriptionId));
+            // subscription, the one with the lowest Id is used.
+            var subscription = _scanConfig.CredentialManager.GetCredentialsForType(CredentialType.AZURE).OrderBy(x => x.ID).Select(x => x.ToSystemCredential()).FirstOrDefault(x => x.CredentialAzureFilter(resourceGroup.SubscriptionId));
 
             if (subscription == null)
             {
@@ -196,7 +195,7 @@ namespace PrineMex.BL
 
             try
             {
-                using (var contextManager = new ContextManager(_dbContextFactory, dbContext, line: 177))
+                using (var contextManager = new ContextManager(_dbContextFactory, dbContext, sourceLineNumber: 177))
                 {
                     var dateTimeNow = _dateTimeService.GetDatabaseDateTime();
                     // Matching is by AzureId. Groups already stored are deleted together with
@@ -463,7 +462,7 @@ namespace PrineMex.BL
 
             if (string.Equals(azureVirtualMachine.OsType, "windows", StringComparison.InvariantCultureIgnoreCase))
             {
-                var networkInterface = azureVirtualMachine.NetworkInterfaces.FirstOrDefault(ni => ni.Primary);
+                var networkInterface = azureVirtualMachine.NetworkInterfaces.FirstOrDefault(ni => ni.IsPrimaryNetworkInterface);
                 // Windows machines use the primary interface's internal FQDN as their domain, or
                 // WORKGROUP when it is blank, and that domain is part of their identity.
                 asset.Domain = string.IsNullOrWhiteSpace(networkInterface?.InternalFqdn) ? "WORKGROUP" : networkInterface.InternalFqdn;
@@ -492,7 +491,7 @@ namespace PrineMex.BL
             {
                 new AssetCustom()
                 {
-                    State = (int)State.Active,
+                    State = (int)Asset.AssetState.Active,
                 }
             };
             asset.ManualMAC = false;
@@ -505,7 +504,7 @@ namespace PrineMex.BL
         public void Interrupt(string scanServer, IAzureScanningTargetRepository azureScanningTargetRepository, IDbContextFactory dbContextFactory)
         {
             Logging.LogSection(LogSection.AZURE, LogLevel.DEBUG, "Removing all AzureScanningTarget jobs from this server");
-            using (var context = dbContextFactory.Create(line: 442))
+            using (var context = dbContextFactory.Create(sourceLineNumber: 442))
             {
                 var azureTargets = azureScanningTargetRepository.GetByServerName(scanServer, context);
                 foreach (var target in azureTargets)

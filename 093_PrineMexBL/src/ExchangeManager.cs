@@ -522,7 +522,7 @@ namespace PrineMex.BL {
             lastScan = new LastScan {
                 AssetID = assetId,
                 CFGcode = (int)WaitTimeType.Exchange,
-                Lasttime = scanResult.Server.LastScanned.Value,
+                Lasttime = scanResult.Server.LastScanned.Value.DateTime,
                 Scantime = scanResult.ScanTime
             };
 

@@ -19,7 +19,6 @@ using PrineMex.Utilities.BaseClasses;
 using PrineMex.Utilities.Collections;
 using PrineMex.Utilities.Data;
 using PrineMex.Utilities.Encryption;
-using PrineMex.Utilities.Interfaces;
 using PrineMex.Utilities.IpScanning;
 using PrineMex.Utilities.License;
 using PrineMex.Utilities.Sql;
@@ -105,7 +104,7 @@ namespace PrineMex.BL
 
         bool AssetIsExcluded(Asset myAsset);
 
-        bool AssetIsExcludedOnAssetType(AssetTypes assetType, string assetName);
+        bool AssetIsExcludedOnAssetType(AssetTypes assetType, string assetName = null);
 
         ICredentialManager CredentialManager { get; }
 

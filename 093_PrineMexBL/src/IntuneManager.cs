@@ -172,7 +172,7 @@ namespace PrineMex.BL
 
         private Asset MapToAsset(IntuneDevice intuneDevice, DateTime scanDate, IDictionary<string, (string userdomain, string username)> usernameCache)
         {
-            var macAddressCleaner = new MacAddressCleaner();
+            var macAddressCleaner = new MacAddressConverter();
             var cleanMacAddress = macAddressCleaner.Convert(intuneDevice.WiFiMacAddress);
             var osAssetType = GetAssetType(intuneDevice.OperatingSystem, intuneDevice.Model);
             var asset = new Asset
@@ -378,7 +378,7 @@ namespace PrineMex.BL
 
         private static void UpdateMacAddresses(Asset asset, string wifiMacAddress, IAssetMacAddressRepository assetMacAddressRepository, IDbContext dbContext)
         {
-            var macAddressCleaner = new MacAddressCleaner();
+            var macAddressCleaner = new MacAddressConverter();
             var cleanWifiMacAddress = macAddressCleaner.Convert(wifiMacAddress);
             // When the device reports no usable Wi-Fi MAC, the asset's MAC list is emptied in
             // memory without going through the repository.
@@ -449,7 +449,7 @@ namespace PrineMex.BL
 
             // Among the Intune credentials for this application ID, the one that sorts first by
             // Priority is used.
-            var credential = scanConfig.CredentialManager.GetCredentialsForType(CredentialType._13_MicrosoftIntune)?.OrderBy(p => p.Priority).Select(p => (SystemCredential)p).FirstOrDefault(cred => cred.IntuneApplicationId == intuneContainerAppId);
+            var credential = scanConfig.CredentialManager.GetCredentialsForType(CredentialType._13_MicrosoftIntune)?.OrderBy(p => p.Priority).Select(p => p.ToSystemCredential()).FirstOrDefault(cred => cred.IntuneApplicationId == intuneContainerAppId);
             if (credential == null)
             {
                 Logging.LogSection(LogSection._84_Intune, LogLevel.Warn, $"Could not find credential for App ID {intuneContainer.AppId}");

@@ -19,7 +19,6 @@ using PrineMex.IDL;
 using PrineMex.IDL.Notifications;
 using PrineMex.IDL.Privacy;
 using PrineMex.IDL.Toolkit;
-using PrineMex.IDL.Toolkit.Extensions;
 using PrineMex.Utilities;
 using PrineMex.Utilities.Data;
 using PrineMex.Utilities.ELinq;
@@ -704,8 +703,8 @@ namespace PrineMex.BL
                                 ((IDbCommand)command).Transaction = transaction;
                                 using (var reader = command.ExecuteReader())
                                 {
-                                    result = RowData.ConvertDataReaderToListOfRowData(_dateTimeService, reader, string.Empty, null, false)
-                                        .Select(row => row.ToDictionary(p => p.Key, p => p.Value)).ToArray();
+                                    result = RowData.ConvertDataReaderToListOfRowData(new Connection(_db), reader, string.Empty, null, false)
+                                        .Select(row => row.Values.ToDictionary(p => p.Key, p => (object)p.Value)).ToArray();
                                 }
                             }
                         }

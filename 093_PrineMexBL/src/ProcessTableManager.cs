@@ -1,8 +1,6 @@
 using System.Collections.Generic;
 using PrineMex.IBL;
 using PrineMex.Utilities.BaseClasses;
-using PrineMex.Utilities.Enums;
-using PrineMex.Utilities.Enums.Scan;
 
 namespace PrineMex.BL
 {

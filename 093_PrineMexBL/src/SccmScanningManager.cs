@@ -98,7 +98,7 @@ namespace PrineMex.BL
                 var credentials = this.scanConfig.CredentialManager
                     .GetCredentialsForType(CredentialType.LSInventory)
                     .OrderBy(x => x.LastChanged)
-                    .Select(x => (SystemCredential)x)
+                    .Select(x => x.ToSystemCredential())
                     .ToList();
 
                 var scanResult = this.sccmServiceAgent.RescanAsset(
@@ -629,7 +629,7 @@ namespace PrineMex.BL
                     // This is matched case-insensitively against the antivirus list loaded once
                     // per scan. The asset's existing antivirus rows were removed just above, so
                     // only what this scan finds remains.
-                    if (antiviruses.Any(l => l.Software_name.ToUpper() == rescannedAssetSoftware.DisplayName.ToUpper()))
+                    if (antiviruses.Any(l => l.Software.ToUpper() == rescannedAssetSoftware.DisplayName.ToUpper()))
                     {
                         this.LogRescanSection(
                             $"Saving {rescannedAssetSoftware.DisplayName} as an antivirus for SCCM asset with id = {asset.Id}",

@@ -26,7 +26,7 @@ using PrineMex;
 using PrineMex.Helper;
 using PrineMex.Interfaces;
 using BaseClasses = PrineMex.BaseClasses;
-using Domain = PrineMex.Utilities.BaseClasses.Domain;
+using Domain = PrineMex.BL.ActiveDirectory.Domain;
 using Enums = PrineMex.Domain.Enums;
 
 /// <summary>

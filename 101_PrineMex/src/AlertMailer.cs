@@ -10,12 +10,10 @@ using GemBox.Spreadsheet;
 using PrineMex.BL;
 using PrineMex.BL.DatabaseCache;
 using PrineMex.Domain;
-using PrineMex.Domain.Licenses;
 using PrineMex.DL.Infrastructure;
 using PrineMex.IBL;
 using PrineMex.Utilities;
 using PrineMex.Utilities.BaseClasses;
-using PrineMex.Utilities.Caching.Extensions;
 using PrineMex.Utilities.Data;
 using PrineMex.Utilities.Encryption;
 using PrineMex.Utilities.License;
@@ -172,7 +170,7 @@ internal sealed class AlertMailer : IAlertMailing
     private void TsysMailSendAndUpdateStatus(DataRow row, IDbConnection conn, TsysMailConfigCachedRow mailConfigRow,
         TsysReportsCachedRow reportCacheRow, TsysMailGroupsCachedRow mailGroupsRow, AllowExportResponse allowExportResponse)
     {
-        var sqlStatement = row["reportquery"].ToString(),
+        string sqlStatement = row["reportquery"].ToString(),
             subject = _db.GetReportSQL(sqlStatement);
 
         //  select the specified info from the assets db to be exported

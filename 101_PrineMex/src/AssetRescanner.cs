@@ -564,7 +564,7 @@ internal sealed class AssetRescanner
                                 psr.AssetId = asset.AssetIdNumeric;
                                 psr.ScanDateTime = dateTimeService.GetDatabaseDateTime();
 
-                                PerformanceCountersManager.Save(psr);
+                                PerformanceCountersManager.Save(psr, dbConn);
 
                                 UpdateAssetOnScanComplete(asset, dbConn);
 

@@ -1705,7 +1705,7 @@ internal sealed class CleanupService : ICleanup
     private void RemoveAndCleanupWindowsClusterLogsForAssets(List<int> validAssetIds, IEnumerable<KeyValuePair<int, int>> hyperVGuestIdAndHostAssetId, IDbContext dbContext)
     {
         Logging.LogSection(LogSection.Cleaning, LogLevel.DEBUG, $"Delete Windows Cluster Logs (excepted Hyper-V Guests)");
-        List<int> validWindowsClusterNodeIds = _windowsClusterNodeManager.GetWindowsClusterNodeIdsByAssetIds(validAssetIds);
+        List<int> validWindowsClusterNodeIds = _windowsClusterNodeManager.GetWindowsClusterNodeIdsByAssetIds(validAssetIds, dbContext);
         _windowsClusterLogManager.RemoveAndCleanupWindowsClusterLogsForWindowsClusterNodeIds(validWindowsClusterNodeIds, dbContext);
 
         foreach (KeyValuePair<int, int> keyValuePair in hyperVGuestIdAndHostAssetId)
@@ -2031,7 +2031,7 @@ internal sealed class CleanupService : ICleanup
                 var networkInterfaceRepository = new AzureNetworkInterfaceRepository(new PrineMex.DL.Toolkit.DbContextFactory());
                 // Network interfaces are detached from the machines first, so the machine rows can
                 // be deleted without leaving references behind.
-                networkInterfaceRepository.SetVmIdInAllNetworkInterfacesToNull(azureVmIds, dbContext: null);
+                networkInterfaceRepository.SetVmIdInAllNetworkInterfacesToNull(azureVmIds, context: null);
 
                 foreach (DataRow dr in dt.Rows)
                 {
@@ -2056,7 +2056,7 @@ internal sealed class CleanupService : ICleanup
                 int[] azureResourceGroupIds = dt.Rows.OfType<DataRow>().Select(row => (int)row.ItemArray.First()).ToArray();
 
                 var networkInterfaceRepository = new AzureNetworkInterfaceRepository(new PrineMex.DL.Toolkit.DbContextFactory());
-                networkInterfaceRepository.UnlinkNetworkInterfacesBeforeResourceGroupDelete(azureResourceGroupIds, dbContext: null);
+                networkInterfaceRepository.UnlinkNetworkInterfacesBeforeResourceGroupDelete(azureResourceGroupIds, context: null);
 
                 foreach (DataRow dr in dt.Rows)
                 {

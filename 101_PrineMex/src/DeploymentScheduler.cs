@@ -20,15 +20,13 @@ using System.Linq;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using Convert = System.Convert;
-using PrineMex.BL.Exceptions;
 using PrineMex;
 using PrineMex.BaseClasses;
 using System.Security.Principal;
 using PrineMex.Domain;
-using PrineMex.Domain.DatabaseCache;
-using PrineMex.Utilities.ExtensionMethods;
 using PrineMex.Utilities.License.Permissions;
 using PrineMex.Interfaces;
+using Asset = PrineMex.BaseClasses.Asset;
 
 #pragma warning disable 219
 #pragma warning disable 162
@@ -1160,7 +1158,7 @@ internal sealed class DeploymentScheduler
 					                asset.IpAddress = assetipaddress;
 					                // If the address cannot be turned into a number, IPNumeric is
 					                // stored as NULL.
-					                object ipadresnumeric = IpTools.IPtoIPnumeric(asset.IpAddress) ?? DBNull.Value;
+					                object ipadresnumeric = (object)IpTools.IPtoIPnumeric(asset.IpAddress) ?? DBNull.Value;
 					                db.ExecuteNonQuery(
 					                    "Update tblAssets SET IPAddress = @IPAddress, IPNumeric = @IPNumeric  WHERE AssetID = @AssetID",
 					                    db.NewDBParameter("@IPAddress", asset.IpAddress),

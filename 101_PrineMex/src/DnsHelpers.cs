@@ -3,7 +3,7 @@ using Ralvorix.Scanning;
 
 internal static class DnsHelpers
 {
-	public static string ResolveDnsName(IAsset asset)
+	public static string GetDnsName(IAsset asset)
 	{
 		if (asset.AlreadyCheckedDnsName)
 		{

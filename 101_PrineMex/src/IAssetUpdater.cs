@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 using System.Data;
 using PrineMex.BaseClasses;
-using Monitor = PrineMex.Utilities.BaseClasses.Monitor;
+using Monitor = Ralvorix.Remote.Core.Monitor;
 
 /// <summary>
 /// Writes an asset section record and links monitors to the asset.

@@ -428,7 +428,7 @@ internal static class SchemaUpgrader
         int myError = 0;
         try
         {
-            retVal = Utils.FixDbNullInt(DB.Instance.ExecuteScalarBreakingNetwork(conn, "SELECT Schemaversion FROM TsysConfig", ref myError, true));
+            retVal = Utils.FixDbNullInt(DB.Instance.ExecuteScalarBreakingNetwork(conn, "SELECT Schemaversion FROM TsysConfig", out myError, true));
         }
         catch (Exception ex)
         {

@@ -553,7 +553,7 @@ internal sealed class SnmpScanner : ICredentialUpdater
 
         // The DNS name is only looked up when it is exactly empty, not when it is null.
         if (asset.DNSName == string.Empty)
-            asset.DNSName = DnsHelpers.GetDNSName(asset);
+            asset.DNSName = DnsHelpers.GetDnsName(asset);
 
         // The printer name is used as the hostname only when neither sysName nor DNS gave a name.
         if (asset.Hostname == string.Empty && string.IsNullOrEmpty(asset.DNSName))

@@ -1,5 +1,5 @@
 <%@ Page Language="C#" AutoEventWireup="true" Inherits="Firstrun_Default" EnableViewState="False" EnableEventValidation="false" %>
-<%@ OutputCache Location="None" %>
+<%@ OutputCache Location="None" Duration="1" VaryByParam="none" %>
 
 <!DOCTYPE html>
 

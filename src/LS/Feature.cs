@@ -7,6 +7,7 @@ namespace LS
     /// </summary>
     public enum Feature
     {
-        ChromeOs = (int)FeatureErrorType.ChromeOs
+        ChromeOs = (int)FeatureErrorType.ChromeOs,
+        LsAgent = (int)FeatureErrorType.LSAgent
     }
 }

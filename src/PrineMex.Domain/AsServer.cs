@@ -203,7 +203,7 @@ namespace PrineMex.Domain
 
         public bool IsAutoUpdateFetcher { get; set; }
 
-        public short AutoUpdateType { get; set; }
+        public PrineMex.Domain.Enums.AutoUpdateType AutoUpdateType { get; set; }
 
         public bool IsAutoUpdateTriggeredByUser { get; set; }
 

@@ -101,9 +101,9 @@ namespace PrineMex.Domain
 
         public DateTime? LastAssetRadarScan { get; set; }
 
-        public int? HostType { get; set; }
+        public PrineMex.Domain.Enums.HostType? HostType { get; set; }
 
-        public int ScannedBy { get; set; }
+        public PrineMex.Domain.Enums.ScannedBy ScannedBy { get; set; }
 
         public string CloudId { get; set; }
 
@@ -111,15 +111,42 @@ namespace PrineMex.Domain
 
         public virtual ICollection<SnmpInfo> SnmpInfos { get; set; } = new List<SnmpInfo>();
 
-        public virtual ICollection<AssetMacAddress> AssetMacAddresses { get; set; } = new List<AssetMacAddress>();
+        public virtual List<AssetMacAddress> AssetMacAddresses { get; set; } = new List<AssetMacAddress>();
 
-        public virtual ICollection<Operatingsystem> Operatingsystems { get; set; } = new List<Operatingsystem>();
+        public virtual List<Operatingsystem> Operatingsystems { get; set; } = new List<Operatingsystem>();
 
         public virtual List<AssetCustom> AssetCustom { get; set; } = new List<AssetCustom>();
 
         public virtual ICollection<AssetUserRelation> AssetUserRelations { get; set; } = new List<AssetUserRelation>();
 
         public virtual ICollection<WindowsClusterNode> WindowsClusterNodes { get; set; } = new List<WindowsClusterNode>();
+
+        /// <summary>
+        /// The key that tells one asset from another (tblAssets.AssetUnique), built from what a scan knows of it:
+        /// "domain\\name\\site" for a machine with a domain (and Azure's name alone), else its MAC address, its
+        /// "IP\\site", its unique id, its serial number or its name, in that order; a new GUID when it has none.
+        /// </summary>
+        public static string CreateAssetUnique(PrineMex.Utilities.BaseClasses.AssetTypes assettype, string domain = null, string computerName = null,
+            string mac = null, string ipaddress = null, string manufacturer = null, string serialNumber = null, string uniqueId = null,
+            string siteId = null, PrineMex.Domain.Enums.HostType hosttype = PrineMex.Domain.Enums.HostType.Unknown)
+        {
+            var site = string.IsNullOrWhiteSpace(siteId) ? "1" : siteId;
+            if (!string.IsNullOrWhiteSpace(domain) && !string.IsNullOrWhiteSpace(computerName))
+                return domain + "\\" + computerName + "\\" + site;
+            if (hosttype == PrineMex.Domain.Enums.HostType.Azure && !string.IsNullOrWhiteSpace(computerName))
+                return computerName;
+            if (!string.IsNullOrWhiteSpace(mac))
+                return mac.ToUpperInvariant();
+            if (!string.IsNullOrWhiteSpace(ipaddress))
+                return ipaddress + "\\" + site;
+            if (!string.IsNullOrWhiteSpace(uniqueId))
+                return uniqueId;
+            if (!string.IsNullOrWhiteSpace(serialNumber))
+                return serialNumber;
+            if (!string.IsNullOrWhiteSpace(computerName))
+                return computerName;
+            return Guid.NewGuid().ToString();
+        }
 
         /// <summary>
         /// The values of tblAssetCustom.State.

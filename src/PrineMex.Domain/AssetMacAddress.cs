@@ -13,6 +13,12 @@ namespace PrineMex.Domain
 
         public string Mac { get; set; }
 
+        /// <summary>
+        /// Whether the address was entered by hand; the MAC rows keep no such mark, so every stored row counts as scanned.
+        /// </summary>
+        [System.ComponentModel.DataAnnotations.Schema.NotMapped]
+        public bool ManualMAC { get; set; }
+
         public DateTime LastChanged { get; set; }
     }
 }

@@ -11,6 +11,11 @@ namespace PrineMex.Domain
 
         public int Id { get; set; }
 
+        /// <summary>
+        /// The permission's id (the PermissionId column that Id maps).
+        /// </summary>
+        public int PermissionId => Id;
+
         public string Name { get; set; }
 
         public string Icon { get; set; }

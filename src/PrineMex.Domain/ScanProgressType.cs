@@ -13,6 +13,8 @@ namespace PrineMex.Domain
         ScansRunning,
         LanIpScan,
         LanWindows,
-        LanCached
+        LanCached,
+        /// <summary>A computer waiting in the computer scan queue.</summary>
+        InQueue
     }
 }

@@ -26,6 +26,11 @@ namespace PrineMex.Domain
         public virtual SoftwareUni SoftwareUni { get; set; }
 
         /// <summary>
+        /// Whether the software is approved in the software list (tblSoftwareUni.Approved 1).
+        /// </summary>
+        public bool Validated => SoftwareUni?.Approved == 1;
+
+        /// <summary>
         /// When the software was last scanned: the row is written by each scan.
         /// </summary>
         public DateTime DateScanned => Lastchanged;

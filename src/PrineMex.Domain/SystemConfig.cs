@@ -91,6 +91,6 @@ namespace PrineMex.Domain
 
         public string LatestLsAgentClientVersion { get; set; }
 
-        public int? NegotiatedTerms { get; set; }
+        public PrineMex.Domain.Enums.NegotiatedTerms? NegotiatedTerms { get; set; }
     }
 }

@@ -32,5 +32,20 @@ namespace PrineMex.Domain
         public string ScanServer { get; set; }
 
         public string CloudId { get; set; }
+
+        /// <summary>
+        /// Takes the interface's current addresses and names from the interface as the machine reports it now; the
+        /// user's choice (EnabledForAssetRadar) and the row's identity stay.
+        /// </summary>
+        public void UpdateSystemInitialNetworkInterface(SystemInitialNetworkInterface current)
+        {
+            Name = current.Name;
+            Description = current.Description;
+            IpStart = current.IpStart;
+            IpEnd = current.IpEnd;
+            IpSubnet = current.IpSubnet;
+            IpMachine = current.IpMachine;
+            MacAddress = current.MacAddress;
+        }
     }
 }

@@ -13,7 +13,7 @@ namespace PrineMex.Domain
 
         public DateTime StartTime { get; set; }
 
-        public int? Interval { get; set; }
+        public long? Interval { get; set; }
 
         public byte? WeekDays { get; set; }
 

@@ -122,6 +122,32 @@ namespace PrineMex.Utilities
         }
 
         /// <summary>
+        /// The value a merge stores in a field: the current value while the field is locked, when the new value is
+        /// empty (null or blank text), or when onlyWhenEmpty is set and the current value is not empty; else the new value.
+        /// </summary>
+        public static T GetValueToAssign<T>(T currentValue, T newValue, bool? isLocked = false, bool onlyWhenEmpty = false)
+        {
+            if (isLocked == true || IsEmptyValue(newValue))
+                return currentValue;
+            if (onlyWhenEmpty && !IsEmptyValue(currentValue))
+                return currentValue;
+            return newValue;
+        }
+
+        private static bool IsEmptyValue<T>(T value)
+        {
+            return value == null || (value is string text && string.IsNullOrWhiteSpace(text));
+        }
+
+        /// <summary>
+        /// Whether the sequence holds at least one item; null holds none.
+        /// </summary>
+        public static bool Has<T>(this System.Collections.Generic.IEnumerable<T> items)
+        {
+            return items != null && System.Linq.Enumerable.Any(items);
+        }
+
+        /// <summary>
         /// Whether the text compiles as a regular expression.
         /// </summary>
         public static bool IsRegexPatternValid(string pattern)

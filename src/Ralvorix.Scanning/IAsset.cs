@@ -47,6 +47,9 @@ namespace Ralvorix.Scanning
 
         string Model { get; set; }
 
+        /// <summary>What the device told about itself over UPnP.</summary>
+        IUpnp UpnpInfo { get; set; }
+
         string Manufacturer { get; set; }
 
         long Uptime { get; set; }

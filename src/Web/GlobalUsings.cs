@@ -6,3 +6,6 @@ global using Enums = LS.Enums;
 global using Controllers = LS.Controllers;
 global using WS = LS.WS;
 global using Models = LS.Models;
+// "License" is the licence (LS.License), also in files that import LS.Enums, which holds an enum
+// of that name for the Intune pages' feature notices.
+global using License = LS.License;

@@ -1,5 +1,7 @@
 using System;
+using System.Collections.Generic;
 using System.Data;
+using System.Linq;
 using LS;
 
 /// <summary>
@@ -25,6 +27,16 @@ public partial class usersettings
     public DataTable agconf = new DataTable();
 
     /// <summary>
+    /// The helpdesk's settings (htblSystemSettings), one row.
+    /// </summary>
+    public DataTable hdSettings = new DataTable();
+
+    /// <summary>
+    /// The template types (htbltemplates.templatetypeid) that have templates, with their count.
+    /// </summary>
+    public Dictionary<int, int> templatetypes = new Dictionary<int, int>();
+
+    /// <summary>
     /// Fills the form from the user's settings: a date format that is not one of the accepted
     /// ones shows as the user's current format.
     /// </summary>
@@ -38,5 +50,7 @@ public partial class usersettings
         language = user.Lang;
         webusername = user.Displayname;
         agconf = DB.ExecuteDataset("SELECT TOP 1 emailoncreation, emailonassigned, emailonstatechange, emailonteamchange, emailonmyupdate, emailonagentupdate, emailonclientupdate, shortcuts FROM agentconfiguration");
+        hdSettings = Application["hdsetup"] as DataTable ?? DB.ExecuteDataset("SELECT * FROM htblSystemSettings");
+        templatetypes = LS.Controllers.Helpdesk.TemplateController.GetCachedTemplates().Values.GroupBy(t => t.TemplateTypeID).ToDictionary(g => g.Key, g => g.Count());
     }
 }

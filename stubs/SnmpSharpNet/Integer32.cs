@@ -12,6 +12,11 @@ namespace SnmpSharpNet
 
         public int Value { get; }
 
+        public static implicit operator int(Integer32 value)
+        {
+            return value.Value;
+        }
+
         internal override byte Tag => Ber.Integer;
 
         public override string ToString()

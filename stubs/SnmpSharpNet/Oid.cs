@@ -6,7 +6,7 @@ using System.Linq;
 
 namespace SnmpSharpNet
 {
-    public class Oid : AsnType
+    public class Oid : AsnType, IEnumerable<uint>
     {
         private readonly uint[] _arcs;
 
@@ -91,6 +91,16 @@ namespace SnmpSharpNet
             for (value >>= 7; value > 0; value >>= 7)
                 bytes.Insert(0, (byte)(0x80 | (value & 0x7F)));
             return bytes;
+        }
+
+        public IEnumerator<uint> GetEnumerator()
+        {
+            return ((IEnumerable<uint>)_arcs).GetEnumerator();
+        }
+
+        System.Collections.IEnumerator System.Collections.IEnumerable.GetEnumerator()
+        {
+            return GetEnumerator();
         }
     }
 }

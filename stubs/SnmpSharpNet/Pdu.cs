@@ -25,7 +25,7 @@ namespace SnmpSharpNet
 
         internal int RequestId { get; set; }
 
-        internal int ErrorStatus { get; set; }
+        public int ErrorStatus { get; internal set; }
 
         internal int ErrorIndex { get; set; }
 

@@ -8,5 +8,6 @@ namespace SnmpSharpNet
         Response = 0xA2,
         Set = 0xA3,
         GetBulk = 0xA5,
+        Report = 0xA8,
     }
 }

@@ -12,5 +12,9 @@ namespace PrineMex.IBL.AutoUpdater {
         void AddOrUpdateAndSaveAutoUpdateForServer(AutoUpdate update, AutoUpdateStatus status);
         void UpdateAndSaveAutoUpdateForServer(AutoUpdate update, string serverName, AutoUpdateStatus status);
         void RemoveAndSaveAutoUpdateForServer(AutoUpdate update, string serverName);
+        /// <summary>
+        /// The update the server's latest entry is about; null when the server has none.
+        /// </summary>
+        AutoUpdate GetAutoUpdateForServer(EntityFramework.Toolkit.IDbContext context, string serverName);
     }
 }

@@ -8,6 +8,6 @@ namespace PrineMex.IBL.Configuration {
     /// Supplies the license token used for auto-update calls.
     /// </summary>
     public interface ILicenseTokenManager {
-        Task<LicenseToken> GetAutoUpdateLicenseToken(ConfigurationEnvironment environment, IDbContext context);
+        Task<LicenseToken> GetAutoUpdateLicenseToken(ConfigurationEnvironment environment, IDbContext context = null);
     }
 }

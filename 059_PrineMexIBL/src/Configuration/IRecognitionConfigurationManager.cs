@@ -13,7 +13,7 @@ namespace PrineMex.IBL.Configuration
     public interface IRecognitionConfigurationManager
     {
         Task<RecognitionConfiguration> GetRecognitionConfiguration(ConfigurationEnvironment environment, IDbContext context);
-        void RemoveRecognitionConfiguration(RecognitionConfiguration config, IDbContext context);
+        void RemoveRecognitionConfiguration(RecognitionConfiguration config, IDbContext context = null);
         void SaveHasInternetAccess(RecognitionConfiguration recognitionConfiguration, IDbContext context);
         /// <summary>
         /// One overload marks a loaded configuration, the other looks it up by environment first.

@@ -7,7 +7,6 @@ using PrineMex.DL.Toolkit;
 using PrineMex.Domain;
 using PrineMex.Domain.AWS.EC2;
 using PrineMex.Domain.Enums;
-using PrineMex.Domain.Extensions;
 using PrineMex.Domain.ScanningTargets;
 using PrineMex.IBL;
 using PrineMex.IDL;
@@ -18,7 +17,6 @@ using PrineMex.ISA;
 using PrineMex.Utilities;
 using PrineMex.Utilities.BaseClasses;
 using PrineMex.Utilities.Credentials;
-using PrineMex.Utilities.Extensions;
 using PrineMex.Utilities.HttpClient;
 using PrineMex.Utilities.IpAddresses;
 using PrineMex.Utilities.Logging;
@@ -554,7 +552,7 @@ namespace PrineMex.BL.AWS
                 AwsScanningRegion regionRecord = new AwsScanningRegion()
                 {
                     Id = allRegions.Id,
-                    RegionId = region.Id,
+                    RegionId = (int)region.Id,
                     Region = region,
                     ScanNow = true,
                     Enabled = true,
@@ -596,10 +594,10 @@ namespace PrineMex.BL.AWS
             }
 
             // Inactive credentials and credentials bound to a server name are excluded.
-            var generalAwsCredentials = this.scanConfig.CredentialManager.GetCredentialsForType(CredentialType.Aws).Where(c => string.IsNullOrWhiteSpace(c.ServerName) && c.IsActive).ToList();
+            var generalAwsCredentials = this.scanConfig.CredentialManager.GetCredentialsForType(CredentialType.Aws).Where(c => string.IsNullOrWhiteSpace(c.ServerName) && c.Active).ToList();
 
             // Select first fitting credential for this region
-            SystemCredential scanCredential = credentialsForSpecificRegion.Union(generalAwsCredentials).Select(c => (SystemCredential)c).ToList().OrderBy(c => c.Priority).FirstOrDefault(x => string.Equals(x.NetAddress, container.VpcId, StringComparison.InvariantCultureIgnoreCase));
+            SystemCredential scanCredential = credentialsForSpecificRegion.Union(generalAwsCredentials).Select(c => c.ToSystemCredential()).ToList().OrderBy(c => c.Priority).FirstOrDefault(x => string.Equals(x.NetAddress, container.VpcId, StringComparison.InvariantCultureIgnoreCase));
 
             if (scanCredential == null)
             {

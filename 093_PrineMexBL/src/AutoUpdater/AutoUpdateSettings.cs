@@ -27,7 +27,12 @@ namespace PrineMex.BL.AutoUpdater
 
         private static void ReadSettings()
         {
-            Settings.Replacements((object)null);
+            _autoUpdateCheckPendingUpdateCycleInMinutes = Settings.Read("AutoUpdateCheckPendingUpdateCycleInMinutes", 5d);
+            _autoUpdateCheckServiceUpdateCycleInHours = Settings.Read("AutoUpdateCheckServiceUpdateCycleInHours", 24d);
+            _autoUpdateEnvironment = Settings.Read("AutoUpdateEnvironment", ConfigurationEnvironment.Production);
+            _autoUpdateRequisitesJobCycleInHours = Settings.Read("AutoUpdateRequisitesJobCycleInHours", 24d);
+            _autoUpdateCheckForUserTriggeredUpdatesJobCycleInSeconds = Settings.Read("AutoUpdateCheckForUserTriggeredUpdatesJobCycleInSeconds", 30d);
+            _autoUpdatePhoneHomeJobCycleInMinutes = Settings.Read("AutoUpdatePhoneHomeJobCycleInMinutes", 60d);
         }
 
         /// <summary>

@@ -484,7 +484,7 @@ namespace PrineMex.BL.ChromeOs
             // This uses the first ChromeOS credential that validates against this specific device.
             // Each candidate costs a call to the service until one returns OK.
             var credential = _scanConfig.CredentialManager.GetCredentialsForType(CredentialType.ChromeOS)
-                .Select(x => (SystemCredential) x)
+                .Select(x => x.ToSystemCredential())
                 .FirstOrDefault(c => _chromeOsServiceAgent.IsValidCredential(c, chromeOs.DeviceId) == CredentialCheckResult.OK);
 
             if (credential == null)

@@ -5,7 +5,6 @@ using PrineMex.DL.Toolkit;
 using PrineMex.IBL.Configuration;
 using PrineMex.IDL.Configuration;
 using PrineMex.IDL.Toolkit;
-using PrineMex.IDL.Toolkit.EntityFramework;
 using PrineMex.ISA;
 using PrineMex.ISA.CreateLicenseToken;
 using PrineMex.Utilities;
@@ -63,7 +62,7 @@ namespace PrineMex.BL.Configuration
                 }
 
                 // Lock section 49 is the one used for reads and fetches; removal uses 65.
-                using (ContextManager contextManager = new ContextManager(_dbContextFactory, context, null, lockSection: 49, name: "RecognitionConfigurationManager.GetRecognitionConfiguration"))
+                using (ContextManager contextManager = new ContextManager(_dbContextFactory, context, null, sourceLineNumber: 49, memberName: "RecognitionConfigurationManager.GetRecognitionConfiguration"))
                 {
                     return await GetOrFetchConfiguration(environment, contextManager).ConfigureAwait(continueOnCapturedContext: false);
                 }
@@ -77,7 +76,7 @@ namespace PrineMex.BL.Configuration
 
         public void RemoveRecognitionConfiguration(RecognitionConfiguration config, IDbContext context)
         {
-            using ContextManager manager = new ContextManager(_dbContextFactory, context, null, lockSection: 65, name: "RecognitionConfigurationManager.RemoveRecognitionConfiguration", caller: "RemoveRecognitionConfiguration");
+            using ContextManager manager = new ContextManager(_dbContextFactory, context, null, sourceLineNumber: 65, memberName: "RecognitionConfigurationManager.RemoveRecognitionConfiguration", sourceFilePath: "RemoveRecognitionConfiguration");
             _recognitionConfigurationRepository.RemoveAndSave(config, manager.Context);
         }
 

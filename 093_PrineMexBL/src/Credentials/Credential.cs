@@ -44,6 +44,13 @@ namespace PrineMex.BL.Credentials
         public string Context { get; set; }
         public string CloudId { get; set; }
 
+        public bool Active { get; set; }
+        public string ServerName { get; set; }
+        public int Priority { get; set; }
+        public DateTime? LastChanged { get; set; }
+        public bool ServiceAccount { get; set; }
+        public string NetAddress { get; set; }
+
         public string Username => _username;
 
         public SecureString Password => _password;
@@ -71,6 +78,12 @@ namespace PrineMex.BL.Credentials
         public Credential(DataRow row, IPasswordEncoder credentialEncryption, bool renameWorkgroupCredential)
             : this(Utils.FixDbNullInt(row["ID"]), (CredentialType)row["Type"], row["Username"].ToString(), MyStrings.StringToSecureString(credentialEncryption.DecodePassword(row["Password"].ToString(), Utils.FixDbNullNullableInt(row["EncFormat"]))), MyStrings.StringToSecureString(credentialEncryption.DecodePassword(row["Password2"].ToString(), Utils.FixDbNullNullableInt(row["EncFormat"]))), row["DisplayName"].ToString(), MyStrings.StringToSecureString(credentialEncryption.DecodePassword(row["SSHKey"].ToString(), Utils.FixDbNullNullableInt(row["EncFormat"]))), renameWorkgroupCredential, Utils.FixDbNull<Guid?>(row["AzureApplicationId"]), Utils.FixDbNull<Guid?>(row["IntuneApplicationId"]), Utils.FixDbNull<string>(row["ApiURL"]), (row["Flags"] is DBNull) ? ((byte)0) : byte.Parse(row["Flags"].ToString()), Utils.FixDbNull<bool>(row["IsGlobal"]), MyStrings.StringToSecureString(credentialEncryption.DecodePassword(row["JsonKey"].ToString(), Utils.FixDbNullNullableInt(row["EncFormat"]))), MyStrings.StringToSecureString(credentialEncryption.DecodePassword(row["ApiKey"].ToString(), Utils.FixDbNullNullableInt(row["EncFormat"]))), row["Context"].ToString(), row["CloudID"].ToString())
         {
+            Active = Utils.FixDbNull<bool>(row["Active"]);
+            ServerName = Utils.FixDbNull<string>(row["ServerName"]);
+            Priority = Utils.FixDbNullInt(row["Priority"]);
+            LastChanged = Utils.FixDbNullNullableDateTime(row["LastChanged"]);
+            ServiceAccount = Utils.FixDbNull<bool>(row["ServiceAccount"]);
+            NetAddress = Utils.FixDbNull<string>(row["NetAddress"]);
         }
 
         public Credential(int id, CredentialType type, string username, SecureString password, SecureString password2, string displayname, SecureString sshKey, bool renameWorkgroupCredential, Guid? azureApplicationId = null, Guid? intuneApplicationId = null,  string apiUrl = null, byte flags = (byte)0, bool isGlobal = false, SecureString jsonKey = null, SecureString apiKey = null, string context = "", string cloudId = "")

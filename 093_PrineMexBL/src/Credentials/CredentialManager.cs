@@ -2,9 +2,6 @@ using Ralvorix.Scanning;
 using PrineMex.BL.DatabaseCache;
 using PrineMex.Domain.ActiveDirectory;
 using PrineMex.Utilities.Credentials;
-using PrineMex.IDL.Directory;
-using PrineMex.IDL.Lsplus;
-using PrineMex.IDL.Scanning;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -231,7 +228,7 @@ namespace PrineMex.BL.Credentials
             var ipCredIds = new List<ICredential>();
             // Range IDs whose credential relation is missing, or whose credential ID no longer
             // resolves, are skipped silently.
-            foreach (var iprange in _scanConfig.TsysIpScanRanges.GetData().Where(ip2range => ip2range.AssY3 == ip).ToList().Select(range => range.ID))
+            foreach (var iprange in _scanConfig.TsysIpScanRanges.GetData().Where(ip2range => ip2range.InRange(ip)).ToList().Select(range => range.ID))
             {
                 var relations = _scanConfig.TsysIPRangeCredentials.GetData(iprange);
                 if (relations != null)

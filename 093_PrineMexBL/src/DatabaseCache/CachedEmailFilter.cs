@@ -8,7 +8,7 @@ namespace PrineMex.BL.DatabaseCache
     /// Cached mail filter entry holding the filter text and how the filter is applied; ID is the
     /// cache key.
     /// </summary>
-    public class CachedEmailFilter : ICachedData<int>
+    public partial class CachedEmailFilter : ICachedData<int>
     {
         private int _id;
         private MailFilterRegex.FilterType _type;

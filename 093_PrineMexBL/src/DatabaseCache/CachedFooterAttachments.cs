@@ -8,7 +8,7 @@ namespace PrineMex.BL.DatabaseCache
     /// Cached footer attachment entry; the constructor leaves ID at 0, so it must be set before the
     /// item is keyed in a cache.
     /// </summary>
-    public class CachedFooterAttachments : ICachedData<int>
+    public partial class CachedFooterAttachments : ICachedData<int>
     {
         private int _id;
         private MailFilterRegex.FilterType _type;

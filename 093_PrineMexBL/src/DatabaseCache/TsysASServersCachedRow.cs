@@ -1,5 +1,3 @@
-using PrineMex.Domain.DatabaseEntities;
-using PrineMex.Domain.DatabaseEntities.Singleton;
 using PrineMex.Domain.Enums;
 using PrineMex.IBL.DatabaseCache;
 using PrineMex.Utilities;

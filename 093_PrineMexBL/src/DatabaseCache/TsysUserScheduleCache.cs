@@ -3,7 +3,6 @@ using System.Data;
 using PrineMex.Utilities;
 using PrineMex.Utilities.Caching;
 using DB = PrineMex.DL.Infrastructure.DB;
-using PrineMex.DL.Queries.ScanTargetAndCredentials;
 
 namespace PrineMex.BL.DatabaseCache
 {

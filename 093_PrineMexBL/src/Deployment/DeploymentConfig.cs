@@ -40,7 +40,10 @@ namespace PrineMex.BL.Deployment
         public enum Type
         {
             Send = 1,
-            Receive = 2
+            Receive = 2,
+            // How a deployment was started, as its log entries record it.
+            Service = 3,
+            Scheduled = 4
         }
 
         #endregion
@@ -188,7 +191,7 @@ namespace PrineMex.BL.Deployment
                 db.NewDBParameter("@AssetID", depLog.AssetID),
                 db.NewDBParameter("@ErrorCode", depLog.Errorcode),
                 db.NewDBParameter("@ErrorMessage", depLog.Errormessage),
-                db.NewDBParameter("@LastStepID", depLog.LastStepID == null || depLog.LastStepID == string.Empty ? DBNull.Value : depLog.LastStepID),
+                db.NewDBParameter("@LastStepID", depLog.LastStepID == 0 ? DBNull.Value : depLog.LastStepID),
                 db.NewDBParameter("@PackageID", depLog.PackageID),
                 db.NewDBParameter("@Type", depLog.TypeID),
 
@@ -217,7 +220,7 @@ namespace PrineMex.BL.Deployment
                 db.NewDBParameter("@AssetID", depLog.AssetID),
                 db.NewDBParameter("@ErrorCode", depLog.Errorcode),
                 db.NewDBParameter("@ErrorMessage", depLog.Errormessage),
-                db.NewDBParameter("@LastStepID", depLog.LastStepID == null || depLog.LastStepID == string.Empty ? DBNull.Value : depLog.LastStepID),
+                db.NewDBParameter("@LastStepID", depLog.LastStepID == 0 ? DBNull.Value : depLog.LastStepID),
                 db.NewDBParameter("@PackageID", depLog.PackageID),
                 db.NewDBParameter("@Type", depLog.TypeID),
 

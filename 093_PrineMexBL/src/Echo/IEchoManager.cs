@@ -3,14 +3,12 @@ using System.IO;
 using EntityFramework.Toolkit;
 using log4net;
 using PrineMex.BL.Echo.Enums;
-using PrineMex.DL.Echo;
 using PrineMex.Domain.Echo;
 using PrineMex.Domain.Enums;
 using PrineMex.Utilities;
 using PrineMex.Utilities.BaseClasses;
 using PrineMex.Utilities.Exceptions;
 using PrineMex.Utilities.HttpMultipartParser;
-using PrineMex.Utilities.Xml;
 
 namespace PrineMex.BL.Echo
 {

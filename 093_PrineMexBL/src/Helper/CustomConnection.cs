@@ -20,7 +20,7 @@ namespace PrineMex.BL.Helper
             if (File.Exists(assemblyPath))
             {
                 ExeConfigurationFileMap fileMap = new ExeConfigurationFileMap { ExeConfigFilename = assemblyPath };
-                Configuration mappedCfg = ConfigurationManager.OpenMappedExeConfiguration(fileMap, ConfigurationUserLevel.None);
+                System.Configuration.Configuration mappedCfg = ConfigurationManager.OpenMappedExeConfiguration(fileMap, ConfigurationUserLevel.None);
 
                 // The mapped file must contain an "EntityContainer" entry. Without it, this line
                 // throws a null reference exception.

@@ -45,7 +45,7 @@ namespace PrineMex.BL.Helper
         /// <returns>
         ///   <c>true</c> if this device has internet access; otherwise, <c>false</c>;List of unreachable urls.
         /// </returns>
-        public static KeyValuePair<bool, List<string>> ServiceHasInternetAccessWithUnreachableUrls(string[] urlsToTest, LogSection logSection, LogLevel logLevel, string messagePrefix)
+        public static KeyValuePair<bool, List<string>> ServiceHasInternetAccessWithUnreachableUrls(this string[] urlsToTest, LogSection logSection, LogLevel logLevel = LogLevel.Debug, string messagePrefix = "")
         {
             var networkAvailable = NetworkInterface.GetIsNetworkAvailable();
             // A default KeyValuePair has Key false and Value null. When the network is

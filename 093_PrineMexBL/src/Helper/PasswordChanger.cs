@@ -123,7 +123,7 @@ namespace PrineMex.BL.Helper
 
                 ExeConfigurationFileMap map = new ExeConfigurationFileMap();
                 map.ExeConfigFilename = appConfigPath;
-                Configuration configuration = ConfigurationManager.OpenMappedExeConfiguration(map, ConfigurationUserLevel.None);
+                System.Configuration.Configuration configuration = ConfigurationManager.OpenMappedExeConfiguration(map, ConfigurationUserLevel.None);
                 // This flag is read from the running process's own app settings, not from the
                 // mapped file opened above.
                 if (ConfigurationManager.AppSettings["EncryptConnectionString"] != null && ConfigurationManager.AppSettings["EncryptConnectionString"] == "true")

@@ -7,8 +7,8 @@ using PrineMex.Utilities;
 using PrineMex.Utilities.Jobs;
 using PrineMex.Utilities.License.LicenseFactories;
 using PrineMex.Utilities.Logging;
-using PrineMex.Utilities.Scanning.ScanModules.ScanSections.AssetRadar.Events;
 using static PrineMex.Utilities.Logging.Logging;
+using LogSection = PrineMex.Utilities.Logging.LogSection;
 
 namespace PrineMex.BL.Jobs
 {

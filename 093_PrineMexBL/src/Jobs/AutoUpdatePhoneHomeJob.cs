@@ -22,6 +22,7 @@ using PrineMex.Utilities.License.LicenseFactories;
 using PrineMex.Utilities.Logging;
 
 using static PrineMex.Utilities.Logging.Logging;
+using LogSection = PrineMex.Utilities.Logging.LogSection;
 
 namespace PrineMex.BL.Jobs
 {

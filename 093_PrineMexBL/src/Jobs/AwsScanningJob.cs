@@ -110,17 +110,17 @@ namespace PrineMex.BL.Jobs
                 Logging.LogSection(LogSection.AwsScanningManager, LogLevel.Info, "Scanning of AWS started...");
                 
 
-                var scanningCredentials = scanConfiguration.CredentialManager.GetCredentialsForType(CredentialType.Aws).Where(x => x.AWSAccessKey.HasValue).ToList();
+                var scanningCredentials = scanConfiguration.CredentialManager.GetCredentialsForType(CredentialType.Aws).Where(x => !string.IsNullOrEmpty(x.Username)).ToList();
                 int apiRegionId = 0;
                 
                 bool addedAllRegionParentItem = false;
                 AwsScanningRegion parentScanningTarget = new AwsScanningRegion();      
                 
-                // A flagged target without a parent stands for "all regions". It is expanded into
+                // A flagged target of region 0 stands for "all regions". It is expanded into
                 // one target per active region, and those are scanned as sub-targets.
-                if (regionsToScan.Any(x => x.IsScanNow() && x.ParentTarget == null))
+                if (regionsToScan.Any(x => x.IsScanNow() && x.RegionId == apiRegionId))
                 {        
-                    parentScanningTarget = regionsToScan.First(x => x.IsScanNow() && x.ParentTarget == null);
+                    parentScanningTarget = regionsToScan.First(x => x.IsScanNow() && x.RegionId == apiRegionId);
                     addedAllRegionParentItem = true;       
                     using (var context = dbContextFactory.Create(105))
                     {

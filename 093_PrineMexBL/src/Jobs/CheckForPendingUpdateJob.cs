@@ -16,6 +16,7 @@ using PrineMex.Utilities;
 using PrineMex.Utilities.Exceptions;
 using PrineMex.Utilities.Jobs;
 using PrineMex.Utilities.Logging;
+using AutoUpdateTypeEnum = PrineMex.Domain.Enums.AutoUpdateType;
 
 #endregion
 
@@ -91,14 +92,13 @@ namespace PrineMex.BL.Jobs
                     using (var contextManager = new ContextManager(this.DbContextFactory, null, null))
                     {
                         pendingAutoUpdate = null;
-                        ServiceResult result = contextManager.ExecuteInTransactionScope(this.TransactionTimeoutInSeconds,
+                        ServiceResult result = contextManager.ExecuteInTransactionScope(TransactionTimeoutInSeconds,
                             delegate(EntityFramework.Toolkit.IDbContext context)
                             {
                                 // get server record
                                 updatedServer =
-                                    this.AsServerRepository.GetServerRecordByServerNameFromDb(
-                                        this.ScanConfig.TsysAsServersCache.ThisServer.Servername, context, true,
-                                        true, false, false, true);
+                                    this.AsServerRepository.GetAsServerByServerName(
+                                        this.ScanConfig.TsysAsServersCache.ThisServer.ID, context);
 
                                 if (updatedServer == null)
                                 {

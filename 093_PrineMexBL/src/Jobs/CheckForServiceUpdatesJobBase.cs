@@ -15,7 +15,6 @@ using PrineMex.BL.Helper;
 using PrineMex.Domain;
 using PrineMex.Domain.AutoUpdater;
 using PrineMex.Domain.Configuration;
-using PrineMex.Domain.DatabaseSize;
 using PrineMex.Domain.Enums;
 using PrineMex.DL.Toolkit;
 using PrineMex.IBL.AutoUpdater;

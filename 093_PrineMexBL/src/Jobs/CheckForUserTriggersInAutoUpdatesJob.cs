@@ -2,20 +2,16 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using PrineMex.BL.AutoUpdater;
-using PrineMex.BL.Configuration.ConfigSections;
 using PrineMex.DL.Infrastructure;
 using PrineMex.DL.Toolkit;
 using PrineMex.Domain;
 using PrineMex.Domain.AutoUpdater;
-using PrineMex.Domain.Connectors;
 using PrineMex.Domain.Enums;
 using PrineMex.IBL.AutoUpdater;
 using PrineMex.IBL.Configuration;
-using PrineMex.IBL.System;
 using PrineMex.IDL;
 using PrineMex.IDL.AutoUpdater;
 using PrineMex.IDL.Lec;
-using PrineMex.IDL.Licence;
 using PrineMex.IDL.Toolkit;
 using PrineMex.Utilities;
 using PrineMex.Utilities.Exceptions;
@@ -97,8 +93,8 @@ namespace PrineMex.BL.Jobs
                                 // The server row and its update record are read inside one
                                 // transaction scope so both come from the same state.
                                 server = AsServerRepository
-                                    .EnsureConfigCauseCacheIsOutdated(
-                                        ScanConfig.TsysAsServersCache.ThisServer, a);
+                                    .GetAsServerByServerName(
+                                        ScanConfig.TsysAsServersCache.ThisServer.ID, a);
                                 asServerAutoUpdate = AsServerAutoUpdateManager.GetAutoUpdateForServer(
                                     a, server.Servername);
                             });

@@ -4,7 +4,6 @@ using PrineMex.Utilities;
 using PrineMex.Utilities.Data;
 using PrineMex.Utilities.Jobs;
 using PrineMex.Utilities.Logging;
-using PrineMex.Utilities.Migrator;
 
 namespace PrineMex.BL.Jobs
 {

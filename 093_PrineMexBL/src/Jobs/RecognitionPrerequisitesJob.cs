@@ -5,14 +5,12 @@ using System.Net.Http;
 using PrineMex.BL.Configuration;
 using PrineMex.DL.Toolkit;
 using PrineMex.Domain.Enums;
-using PrineMex.Domain.Helpers;
 using PrineMex.IDL.Configuration;
 using PrineMex.IDL.Toolkit;
 using PrineMex.SA.Recognition;
 using PrineMex.Utilities.HttpClient;
 using PrineMex.Utilities.Jobs;
 using PrineMex.Utilities.Logging;
-using EntityFrameworkToolkitCore;
 
 namespace PrineMex.BL.Jobs {
 	/// <summary>

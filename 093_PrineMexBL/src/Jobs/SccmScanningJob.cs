@@ -14,7 +14,6 @@ using PrineMex.Utilities.Logging;
 using System.Collections.Generic;
 using PrineMex.Domain;
 using PrineMex.Utilities.Credentials;
-using EntityFrameworkToolkitCore;
 
 namespace PrineMex.BL.Jobs {
 
@@ -126,7 +125,7 @@ namespace PrineMex.BL.Jobs {
 						.CredentialManager
 						.GetCredentialsForSccmTarget(target.Id)
 						.Union(credentialsForType)
-						.Select(credential => new SystemCredential(credential.Name, credential.Username, credential.Password))
+						.Select(credential => new SystemCredential(credential.DisplayName, credential.Username, credential.Password))
 						.ToList();
 
 					// Cleared first so an error from a previous scan doesn't survive a successful

@@ -110,7 +110,7 @@ namespace PrineMex.BL.Mailing
         /// InsertHistory keeps these values instead of re-reading them. Optional values are added
         /// only when they have a value.
         /// </summary>
-        public static Dictionary<HistoryItem, object> AddHistoryItemsToDictionary(Ticket t, int? userId2, int? noteId, DateTime? date, int? status, bool fillAgentId2 = false)
+        public static Dictionary<HistoryItem, object> AddHistoryItemsToDictionary(Ticket t, int? userId2 = null, int? noteId = null, DateTime? date = null, int? status = null, bool fillAgentId2 = false)
         {
             Dictionary<HistoryItem, object> dictionary = new Dictionary<HistoryItem, object>
             {

@@ -28,5 +28,6 @@ namespace PrineMex.BL.Mailing
     NewValue,
     Date,
     LuceneAdded,
+    OldValue,
   }
 }

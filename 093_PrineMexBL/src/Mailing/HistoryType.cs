@@ -1,8 +1,9 @@
 namespace PrineMex.BL.Mailing
 {
   /// <summary>
-  /// Values are explicit, from 1 to 50 with no gaps, so a default of 0 matches no change type. Keep
-  /// existing numbers and give new members the next free value rather than renumbering.
+  /// Values are explicit, from 1 to 52 with no gaps, so a default of 0 matches no change type. Keep
+  /// existing numbers and give new members the next free value rather than renumbering. The mail
+  /// receiver's names for existing types share those types' values.
   /// </summary>
   public enum HistoryType
   {
@@ -56,5 +57,11 @@ namespace PrineMex.BL.Mailing
     TimeWorkedRemoved = 48,
     AttachmentRemoved = 49,
     InternalNoteAddedAndStateChanged = 50,
+    FollowedUp = 51,
+    ClosedAutomatically = 52,
+    TicketMailReceived = TicketCreated,
+    ClientReply = AddedPublicNote,
+    ClientReplyReactivatedTicket = NoteAddedAndStateChanged,
+    NewSubscriber = SubscriberAdded,
   }
 }

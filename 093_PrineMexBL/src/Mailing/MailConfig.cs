@@ -1,13 +1,7 @@
 using Ralvorix.Scanning;
 using PrineMex.BL.Credentials;
 using PrineMex.BL.DatabaseCache;
-using PrineMex.BL.Settings;
-using PrineMex.BL.SqlRepositories;
 using PrineMex.DL.Infrastructure;
-using PrineMex.DL.SqlRepositories;
-using PrineMex.Domain.Models;
-using PrineMex.Domain.Models.Dtos;
-using PrineMex.Domain.Models.Enums;
 using PrineMex.Utilities;
 using PrineMex.Utilities.BaseClasses;
 using PrineMex.Utilities.Caching;
@@ -37,7 +31,7 @@ using LogLevel = PrineMex.Utilities.Logging.LogLevel;
 
 namespace PrineMex.BL.Mailing
 {
-    public class MailConfig
+    public partial class MailConfig
 	{
 		/// <summary>
 		/// This object is used only as a Monitor lock. The boxed value is created once by the
@@ -435,7 +429,7 @@ namespace PrineMex.BL.Mailing
 						// In "no" mode only senders that already exist in adminEmail pass. The
 						// first lookup is exact and the second ignores case.
 						var user = Utils.FixDbNullInt(DB.Instance.ExecuteScalar("SELECT user_id FROM dbo.adminEmail WHERE Address = @Address",
-							DB.Instance.NewDBParameter("@Address", e.Sender)));
+							DB.Instance.NewDBParameter("@Address", e.Sender.FirstOrDefault())));
 
 						Logging.LogSection(LogSection.EmailFilter, LogLevel.Sensitive, "Found user_id by Address domain: " + user.ToString());
 
@@ -443,7 +437,7 @@ namespace PrineMex.BL.Mailing
 						if (user == 0)
 						{
 							user = Utils.FixDbNullInt(DB.Instance.ExecuteScalar("SELECT user_id FROM dbo.adminEmail WHERE lower(Address) = lower(@Address)",
-								DB.Instance.NewDBParameter("@Address", e.Sender)));
+								DB.Instance.NewDBParameter("@Address", e.Sender.FirstOrDefault())));
 						}
 
 						if (user == 0)
@@ -2036,7 +2030,7 @@ namespace PrineMex.BL.Mailing
 			public EwsFolderId TrashId { get; set; }
 		}
 
-		public class EmailAccountAlias
+		public partial class EmailAccountAlias
 		{
 			public EmailAccountAlias(string displayname, string email)
 			{
@@ -2589,7 +2583,7 @@ namespace PrineMex.BL.Mailing
 							}
 
 							t.SubscriberIdList.Add(t.AgentId.Value);
-							AddHistory(d, HistoryItem.SubscriberIdList, new KeyValuePair<HistoryType, int>(HistoryType.NewSubscriber, t.AgentId.Value));
+							AddHistory(d, HistoryItem.Type, new KeyValuePair<HistoryType, int>(HistoryType.NewSubscriber, t.AgentId.Value));
 						}
 						var assignAgent = Utils.FixDbNullInt(DB.Instance.ExecuteScalar("SELECT config_email_agentid FROM dbo.config_email INNER JOIN dbo.adminEmail ON config_email_agentid=adminEmail.user_id WHERE config_email_userid > @Userid AND adminEmail.aliasOfAgent = @AliasOfAgent", DB.Instance.NewDBParameter("@Userid", 1), DB.Instance.NewDBParameter("@AliasOfAgent", Utils.FixDbNullInt(TargetId()))));
 						if (assignAgent != 0)

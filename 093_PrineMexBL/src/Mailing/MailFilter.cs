@@ -11,7 +11,7 @@ namespace PrineMex.BL.Mailing
     /// Base for mail filters that answer yes, no or unknown (TriState) instead of a plain bool, so
     /// a missing message or pattern can be told apart from a non-match.
     /// </summary>
-    public abstract class MailFilter
+    public abstract partial class MailFilter
     {
         public abstract TriState IsMatch(MessageInfoWrapper info, string singleString = "");
 
@@ -27,7 +27,7 @@ namespace PrineMex.BL.Mailing
         }
     }
 
-    public class MailFilterRegex : MailFilter
+    public partial class MailFilterRegex : MailFilter
     {
 
         private readonly string _regex;

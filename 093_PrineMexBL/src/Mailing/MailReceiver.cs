@@ -525,7 +525,7 @@ namespace PrineMex.BL.Mailing
                     DB.Instance.ExecuteInsert(conn,
                         "INSERT INTO nt_notes (ticketid, userid, messageid, note, type, datemodified) VALUES " +
                         "(@ticketid, @userid, @messageid, @note, @type, @datemodified)",
-                        ref noteId,
+                        out noteId,
                         DB.Instance.NewDBParameter("ticketid", ticketId),
                         DB.Instance.NewDBParameter("userid", userid),
                         DB.Instance.NewDBParameter("messageid", messageId),
@@ -536,7 +536,7 @@ namespace PrineMex.BL.Mailing
                 else {
                     DB.Instance.ExecuteInsert(conn,
                         "INSERT INTO nt_notes (ticketid, userid, messageid, note, type, datemodified) VALUES " +
-                        "(@ticketid, @userid, @messageid, @note, @type, getutcdate())", ref noteId,
+                        "(@ticketid, @userid, @messageid, @note, @type, getutcdate())", out noteId,
                         DB.Instance.NewDBParameter("ticketid", ticketId),
                         DB.Instance.NewDBParameter("userid", userid),
                         DB.Instance.NewDBParameter("messageid", messageId),
@@ -760,7 +760,7 @@ namespace PrineMex.BL.Mailing
                                                   : mailMessage.To.First().Address
                                 };
             int ticketId;
-            using (DataTable dt = DB.Instance.ExecuteDataset(conn, "SELECT FullName, UserState FROM nt_users WHERE UserId = @userid", DB.Instance.NewDBParameter("userid",userid)))
+            using (DataTable dt = DB.Instance.ExecuteDataset(conn, "SELECT email1 AS useremail, FullName AS username, NULL AS ntname, NULL AS ntdomain, UserId AS id FROM nt_users WHERE UserId = @userid", DB.Instance.NewDBParameter("userid",userid)))
             {
 
                 User user = null;
@@ -820,7 +820,7 @@ namespace PrineMex.BL.Mailing
                 // The subject is unquoted just before the insert, so the rules above saw the raw
                 // subject.
                 newTicket.Subject = MailConfig.UnquoteString(newTicket.Subject);
-                DB.Instance.ExecuteInsert(conn, sql, ref ticketId,
+                DB.Instance.ExecuteInsert(conn, sql, out ticketId,
                                           DB.Instance.NewDBParameter("subject", newTicket.Subject),
                                           DB.Instance.NewDBParameter("body", newTicket.Subject),
                                           DB.Instance.NewDBParameter("priority",
@@ -837,7 +837,7 @@ namespace PrineMex.BL.Mailing
                                           DB.Instance.NewDBParameter("websiteChange", newTicket.WebsiteChange),
                                           DB.Instance.NewDBParameter("flaggedDate", newTicket.FlaggedDate),
                                           DB.Instance.NewDBParameter("isPersonal", newTicket.IsPersonal),
-                                          DB.Instance.NewDBParameter("dateadded", userid),
+                                          DB.Instance.NewDBParameter("dateadded", tempDate),
                                           DB.Instance.NewDBParameter("ipAddress", sendersIp),
                                           DB.Instance.NewDBParameter("aliasEmail", newTicket.AliasEmail));
 

@@ -33,5 +33,7 @@ namespace PrineMex.BL.Mailing
     UserUpdateSendToUser,
     /// <summary>End-user replied on the ticket and SettingsAutoReplyAgentAssigned is set to send a mail to the agent.</summary>
     UserUpdateSendToAgent,
+    /// <summary>The same reply as UserUpdateSendToAgent: an end-user (client) replied, mail to the agent.</summary>
+    ClientUpdateSendToAgent = UserUpdateSendToAgent,
   }
 }

@@ -68,7 +68,7 @@ namespace PrineMex.BL.PerformanceCounters
             // Metrics are grouped by identifier without regard to case, so one lookup covers the
             // whole group. For example, "CPU" and "cpu" share one id. Metrics that already have an
             // id are left alone.
-            foreach (var metricGroup in performanceCountersScan.Metrics.Where(m => !m.IdentifierId.HasValue).GroupBy(m => m.Identifier, StringComparer.InvariantCultureIgnoreCase))
+            foreach (var metricGroup in performanceCountersScan.Metrics.Where(m => !m.IdentifierId.HasValue).GroupBy(m => m.InternalIdentifierName, StringComparer.InvariantCultureIgnoreCase))
             {
                 var metricIdentifierId = GetIdentifierId(metricGroup.Key, connection);
                 foreach (var metric in metricGroup)

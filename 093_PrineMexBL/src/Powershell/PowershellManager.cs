@@ -9,12 +9,10 @@ using PrineMex.Domain.Powershell;
 using PrineMex.IDL;
 using PrineMex.IDL.Powershell;
 using PrineMex.Utilities.BaseClasses;
-using PrineMex.Utilities.BaseClasses.Exceptions;
 using PrineMex.IBL.Powershell;
 using PrineMex.Utilities;
 using PrineMex.IDL.Toolkit;
 using EntityFramework.Toolkit;
-using PrineMex.Utilities.Filters.Interfaces;
 using PrineMex.Utilities.Logging;
 using System.IO;
 
@@ -88,7 +86,7 @@ namespace PrineMex.BL.Powershell
                             : powershellDefinitions.Where(p =>
                                 !powershellLastScans.Any(l =>
                                     l.PowershellDefinitionId == p.PowershellDefinitionId &&
-                                    l.Created > start.AddDays(_waitTimeDays * -1))).ToList();
+                                    l.Lasttime > start.AddDays(_waitTimeDays * -1))).ToList();
 
                     if (filteredPowershellDefinitions.Count > 0)
                     {

@@ -129,7 +129,7 @@ namespace PrineMex.BL.Recognition
         {
             try
             {
-                using (var sqlCon = Infrastructure.DB.Instance.NewDbConnection(scanSettings.ConnectionString))
+                using (var sqlCon = DL.Infrastructure.DB.Instance.NewDbConnection(scanSettings.ConnectionString))
                 {
                     using (var context = dbContextFactory.Create(sqlCon))
                     {
@@ -174,7 +174,7 @@ namespace PrineMex.BL.Recognition
             Logging.Logging.LogSection(LogSection.Scanning, LogLevel.Debug, "*** Listen for new Asset Radar devices with all known macs ***");
 
             List<string> networkInterfacesMacAddresses;
-            using (var context = Infrastructure.DB.Instance.NewDbConnection(scanSettings.ConnectionString))
+            using (var context = DL.Infrastructure.DB.Instance.NewDbConnection(scanSettings.ConnectionString))
             {
                 // Only adapters flagged EnabledForAssetRadar are listened on. Adapters whose
                 // description contains "virtual ethernet" are stored with that flag off.
@@ -310,7 +310,7 @@ namespace PrineMex.BL.Recognition
                 // All fingerprints are fetched once and filtered in memory for each device. This
                 // costs the number of devices times the number of fingerprints in comparisons, but
                 // needs only one database query.
-                capturedetails.DetailsData.AddRange(deviceDetails.Where(x => x.DeviceMac == capturedetails.MacAddress).Select(DeviceFingerPrint.MapToCaptureDetails));
+                capturedetails.DetailsData.AddRange(deviceDetails.Where(x => x.MacAddress == capturedetails.MacAddress).Select(DeviceFingerPrint.MapToCaptureDetails));
             }
         }
 
@@ -418,7 +418,7 @@ namespace PrineMex.BL.Recognition
                 // InstallRadarDriverAndHandleSideEffects clears its own install request.
                 asServerManager.DisableCheckAssetRadarCompatibilityNow(scanSettings.ThisServer, context);
             }
-            systemUpdateRepository.UpdateCacheItems(context, SystemUpdate.AssetRadar);
+            systemUpdateRepository.UpdateCacheItems(context, Domain.Enums.SystemUpdate.AssetRadar);
             Logging.Logging.LogSection(LogSection.Scanning, LogLevel.Debug, "[PrerequisitesCheck] disable AssetRadar DONE");
         }
 
@@ -450,7 +450,7 @@ namespace PrineMex.BL.Recognition
             // The install request is cleared even when the install fails, so a failed install is
             // not retried on every check until it is requested again.
             asServerManager.DisableInstallRadarDriverNow(scanSettings.ThisServer, context);
-            systemUpdateRepository.UpdateCacheItems(context, SystemUpdate.AssetRadar);
+            systemUpdateRepository.UpdateCacheItems(context, Domain.Enums.SystemUpdate.AssetRadar);
             if (success)
             {
                 // Only after a successful install is the compatibility check run again and saved,
@@ -719,7 +719,7 @@ namespace PrineMex.BL.Recognition
                 // This path writes raw rows through the existing connection, and is used only when
                 // the server has no interface rows yet. The flag is worked out the same way as
                 // EnabledForAssetRadar. It throws if the description is null.
-                scanSettings.SqlRepository.InsertInitialNetworkInterface(Infrastructure.DB.Instance, connection, intf, !intf.Description.ToLowerInvariant().Contains("virtual ethernet"));
+                scanSettings.SqlRepository.InsertInitialNetworkInterface(DL.Infrastructure.DB.Instance, connection, intf, !intf.Description.ToLowerInvariant().Contains("virtual ethernet"));
             }
         }
 

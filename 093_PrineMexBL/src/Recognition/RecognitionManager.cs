@@ -169,7 +169,7 @@ namespace PrineMex.BL.Recognition
             if (!netbios.IsEmpty())
             {
                 fingerPrint.Data = JsonConvert.SerializeObject(netbios);
-                fingerPrint.Protocol = (int)DeviceFingerprintProtocol.Netbios;
+                fingerPrint.Protocol = (int)CaptureProtocol.Netbios;
             }
             return fingerPrint;
         }
@@ -300,7 +300,7 @@ namespace PrineMex.BL.Recognition
         {
             if (queueItems != null && queueItems.Any())
             {
-                using (var contextManager = new ContextManager(_dbContextFactory, context, methodTag: "RecognitionManager.SendToApiForRecognition"))
+                using (var contextManager = new ContextManager(_dbContextFactory, context, memberName: "RecognitionManager.SendToApiForRecognition"))
                 {
                     await Recognize(contextManager, config, queueItems);
                 }
@@ -334,7 +334,7 @@ namespace PrineMex.BL.Recognition
                 if (!CheckIfNegotiatedTermsAreSet())
                 {
                     Logging.LogSection(LogSection.RecognitionManager, LogLevel.Debug, "Adding device and fingerprint " + fingerprint.MacAddress + " to registration queue");
-                    _recognitionQueueManager.TryEnqueueDevice(fingerprint.MacAddress, RecognitionQueuePriority.Low, context);
+                    _recognitionQueueManager.TryEnqueueDevice(fingerprint.MacAddress, RecognitionQueuePriority.Rescan, context);
                 }
             }
             return newFingerPrint;
@@ -344,7 +344,7 @@ namespace PrineMex.BL.Recognition
         {
             // Opens its own context rather than using the caller's, so the negotiated-terms
             // updates below are saved independently of the fingerprint transaction.
-            using (var contextManager = new ContextManager(_dbContextFactory, methodTag: "RecognitionManager.SaveFingerPrint"))
+            using (var contextManager = new ContextManager(_dbContextFactory, memberName: "RecognitionManager.SaveFingerPrint"))
             {
                 // Finding negotiated terms already set also disables device recognition on every
                 // scan server as a side effect, so later saves on any server stop enqueueing once

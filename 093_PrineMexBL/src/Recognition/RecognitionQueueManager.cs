@@ -35,7 +35,7 @@ namespace PrineMex.BL.Recognition
         /// </summary>
         public IList<SystemRecognitionQueue> Peek(IDbContext context)
         {
-            return _systemRecognitionQueueRepository.Peek(numberOfEntries: 1000, context: context);
+            return _systemRecognitionQueueRepository.Peek(nrOfItems: 1000, context: context);
         }
 
         /// <summary>
@@ -44,7 +44,7 @@ namespace PrineMex.BL.Recognition
         /// </summary>
         public IList<SystemRecognitionQueue> Dequeue(IDbContext context)
         {
-            return _systemRecognitionQueueRepository.Dequeue(numberOfEntries: 1000, context: context);
+            return _systemRecognitionQueueRepository.Dequeue(nrOfItems: 1000, context: context);
         }
 
         /// <summary>
@@ -62,7 +62,7 @@ namespace PrineMex.BL.Recognition
         /// </summary>
         public void QueueNewDevices()
         {
-            using var ctxManager = new ContextManager(dbContextFactory: _dbContextFactory);
+            using var ctxManager = new ContextManager(contextFactory: _dbContextFactory);
 
             // Change detection is switched off because this path only adds new rows, which avoids
             // the cost of scanning tracked entities on SaveChanges.
@@ -75,18 +75,18 @@ namespace PrineMex.BL.Recognition
 
         public void QueueUpdatedDevices()
         {
-            using var ctxManager = new ContextManager(dbContextFactory: _dbContextFactory);
+            using var ctxManager = new ContextManager(contextFactory: _dbContextFactory);
 
             ctxManager.DisableChangeDetection();
 
             var macAddresses = _systemRecognitionQueueRepository.GetMacAddressesWithDirtyDataAndNotInQueue(ctxManager.Context);
 
-            QueueDevices(macAddresses, RecognitionQueuePriority.Updated, ctxManager.Context);
+            QueueDevices(macAddresses, RecognitionQueuePriority.IsDirty, ctxManager.Context);
         }
 
         public void QueueExpiredDevices(int recognitionRescanFrequencyInDays)
         {
-            using var ctxManager = new ContextManager(dbContextFactory: _dbContextFactory);
+            using var ctxManager = new ContextManager(contextFactory: _dbContextFactory);
 
             ctxManager.DisableChangeDetection();
 
@@ -96,14 +96,14 @@ namespace PrineMex.BL.Recognition
 
             var macAddresses = _systemRecognitionQueueRepository.GetMacAddressesWithoutRecentScan(rescanDateTimeLimit, ctxManager.Context);
 
-            QueueDevices(macAddresses, RecognitionQueuePriority.Expired, ctxManager.Context);
+            QueueDevices(macAddresses, RecognitionQueuePriority.Rescan, ctxManager.Context);
         }
 
         public bool TryEnqueueDevice(string mac, RecognitionQueuePriority priority, IDbContext context)
         {
             // Reuses the caller's context when one is given, so the SaveChanges below commits the
             // caller's other pending changes as well.
-            using var ctxManager = new ContextManager(dbContextFactory: _dbContextFactory, existingDbContext: context);
+            using var ctxManager = new ContextManager(contextFactory: _dbContextFactory, context: context);
 
             // Empty or whitespace addresses and addresses already queued are rejected. The check
             // and the insert are not atomic, so concurrent callers can still both add the same

@@ -98,14 +98,14 @@ namespace PrineMex.BL.Vmware
                 if (esxi.Asset == null)
                 {
                     LogSection("esxi.Asset was null " + esxi.FullHostName, null, LogLevel.Debug);
-                    esxi.Asset = _assetRepository.GetAsset(esxi.AssetId, contextManager.Context);
+                    esxi.Asset = _assetRepository.GetAsset(esxi.AssetId.GetValueOrDefault(), contextManager.Context);
                 }
 
                 // MemorySize is in bytes; dividing twice by 1024 gives megabytes, e.g. 8589934592
                 // becomes 8192. Integer division truncates any remainder before the cast.
                 esxi.Asset.Memory = (decimal?)(esxi.MemorySize / 1024 / 1024); // B-> KB-> MB
 
-                esxi.Asset.Processor = StringHelpers.RemoveJunk(esxi.CpuModel)?.Trim();
+                esxi.Asset.Processor = esxi.CpuModel.RemoveJunk()?.Trim();
                 // Counts comma-separated package descriptions, so "a,b" gives 2. A null
                 // description leaves NrProcessors null rather than zero.
                 esxi.Asset.NrProcessors = esxi.CpuPackagesDescriptions?.Split(',').ToList().Count;
@@ -202,7 +202,7 @@ namespace PrineMex.BL.Vmware
         /// </summary>
         private void LogEsxiMessageOutputs(Esxi esxi, IDbContext context)
         {
-            var localEsxi = _esxiRepository.GetEsxiByAssetIdOrEsxiId(esxi.AssetId, esxi.Id, context);
+            var localEsxi = _esxiRepository.GetEsxiByAssetIdOrEsxiId(esxi.AssetId.GetValueOrDefault(), esxi.Id, context);
             if (localEsxi == null)
             {
                 return;

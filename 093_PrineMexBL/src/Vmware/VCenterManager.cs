@@ -366,7 +366,7 @@ namespace PrineMex.BL.Vmware
                 // list, so First() below only runs on a non-empty list.
                 if (esxi.Asset.AssetCustom == null)
                 {
-                    AssetCustom assetCustom = esxi.AssetId == 0 ? null : _assetCustomRepository.GetByAssetId(esxi.AssetId, esxiContextManager.Context);
+                    AssetCustom assetCustom = esxi.AssetId == 0 ? null : _assetCustomRepository.GetByAssetId(esxi.AssetId.GetValueOrDefault(), esxiContextManager.Context);
                     esxi.Asset.AssetCustom = assetCustom != null ? [assetCustom] : [];
                 }
 

@@ -132,14 +132,14 @@ namespace PrineMex.BL.Vmware
             guest.Asset.AssetMacAddresses.RemoveAll(t => t.ManualMAC == false);
             // Incoming MACs already recorded on other assets are skipped, so one MAC never ends up
             // on two assets.
-            var macsBelongToDifferentAssets = assetMacAddressRepository.FilterOnMacsInUse(guest.AssetMacAddresses.Select(t => t.Macaddress).ToArray(), dbContext).ToList();
+            var macsBelongToDifferentAssets = assetMacAddressRepository.FilterOnMacsInUse(guest.AssetMacAddresses.Select(t => t.Mac).ToArray(), dbContext).ToList();
 
             foreach (var incommingMac in guest.AssetMacAddresses)
             {
                 // Also skips MACs that match a manual MAC kept on this asset, and duplicates
                 // within the incoming list.
-                var assetContainsIncommingMac = guest.Asset.AssetMacAddresses.Any(t => t.Macaddress == incommingMac.Macaddress);
-                var macBelongsToDifferentAsset = macsBelongToDifferentAssets.Any(t => t == incommingMac.Macaddress);
+                var assetContainsIncommingMac = guest.Asset.AssetMacAddresses.Any(t => t.Mac == incommingMac.Mac);
+                var macBelongsToDifferentAsset = macsBelongToDifferentAssets.Any(t => t == incommingMac.Mac);
                 if (!assetContainsIncommingMac && !macBelongsToDifferentAsset)
                 {
                     guest.Asset.AssetMacAddresses.Add(incommingMac);

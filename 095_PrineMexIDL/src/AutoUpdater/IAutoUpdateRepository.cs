@@ -10,7 +10,7 @@ namespace PrineMex.IDL.AutoUpdater
     /// </summary>
     public interface IAutoUpdateRepository
     {
-        IList<AutoUpdate> GetAllVersions(IDbContext context);
+        IList<AutoUpdate> GetAllVersions(IDbContext context = null);
 
         /// <summary>
         /// includeZipFile chooses whether the package payload is loaded along with the record.
@@ -19,7 +19,7 @@ namespace PrineMex.IDL.AutoUpdater
 
         AutoUpdate InsertNewVersion(AutoUpdate autoUpdate, IDbContext context);
 
-        AutoUpdate UpdateVersion(AutoUpdate autoUpdate, IDbContext context);
+        AutoUpdate UpdateVersion(AutoUpdate autoUpdate, IDbContext context = null);
 
         /// <summary>
         /// Returns an int count from the database call.
@@ -39,5 +39,9 @@ namespace PrineMex.IDL.AutoUpdater
         void RemoveAllEntriesAndSave(IDbContext context);
 
         bool IsZipFileEmpty(string version, IDbContext context);
+        /// <summary>
+        /// The update waiting to be downloaded to the server (its server entry is PendingDownloadToServer); null when none is.
+        /// </summary>
+        AutoUpdate GetPendingAutoUpdateForService(string serverName, IDbContext context);
     }
 }

@@ -12,7 +12,7 @@ namespace PrineMex.IDL.Recognition
         /// <summary>
         /// Returns one recognition record for a MAC address.
         /// </summary>
-        DeviceRecognition FindByMacAddress(string mac, EntityFramework.Toolkit.IDbContext context);
+        DeviceRecognition FindByMacAddress(string mac, EntityFramework.Toolkit.IDbContext context = null);
         IList<DeviceRecognition> FindByMacAddresses(List<string> macs, EntityFramework.Toolkit.IDbContext context);
     }
 }

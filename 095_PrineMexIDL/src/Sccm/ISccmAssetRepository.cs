@@ -9,8 +9,8 @@ namespace PrineMex.IDL.Sccm
     /// </summary>
     public interface ISccmAssetRepository : IRepositoryBase<SccmAsset>, ILsGenericRepository<SccmAsset>
     {
-        SccmAsset FindByAssetId(int id, EntityFramework.Toolkit.IDbContext context);
-        List<SccmAsset> GetAssetsByServer(int sccmServerId, EntityFramework.Toolkit.IDbContext context);
+        SccmAsset FindByAssetId(int id, EntityFramework.Toolkit.IDbContext context = null);
+        List<SccmAsset> GetAssetsByServer(int sccmServerId, EntityFramework.Toolkit.IDbContext context = null);
         /// <summary>
         /// Fills the child collections of the asset to save from the given context.
         /// </summary>

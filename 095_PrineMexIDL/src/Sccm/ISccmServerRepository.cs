@@ -12,6 +12,6 @@ namespace PrineMex.IDL.Sccm
         /// <summary>
         /// fetchType sets how much related data is loaded.
         /// </summary>
-        SccmServer GetByNameAndDomain(string name, string domain, FetchType fetchType, EntityFramework.Toolkit.IDbContext context);
+        SccmServer GetByNameAndDomain(string name, string domain, FetchType fetchType, EntityFramework.Toolkit.IDbContext context = null);
     }
 }

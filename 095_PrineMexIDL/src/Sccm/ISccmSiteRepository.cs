@@ -9,6 +9,6 @@ namespace PrineMex.IDL.Sccm
     /// </summary>
     public interface ISccmSiteRepository : IRepositoryBase<SccmSite>, ILsGenericRepository<SccmSite>
     {
-        List<SccmSite> GetSitesByServer(int sccmServerId, EntityFramework.Toolkit.IDbContext context);
+        List<SccmSite> GetSitesByServer(int sccmServerId, EntityFramework.Toolkit.IDbContext context = null);
     }
 }

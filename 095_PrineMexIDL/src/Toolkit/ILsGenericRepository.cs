@@ -13,7 +13,7 @@ namespace PrineMex.IDL.Toolkit
     public interface ILsGenericRepository<T> : ILsRepository where T : class
     {
         IQueryable<T> GetDbSet(IDbContext context);
-        IList<T> GetAll(IDbContext context);
+        IList<T> GetAll(IDbContext context = null);
         /// <summary>
         /// The ids hold the key values in key order, so a composite key needs every part.
         /// </summary>
@@ -32,7 +32,7 @@ namespace PrineMex.IDL.Toolkit
         T FirstOrDefault(IDbContext context);
         T FirstOrDefault(Expression<Func<T, bool>> predicate, IDbContext context);
         bool Any(Expression<Func<T, bool>> predicate, IDbContext context);
-        T Add(T entity, IDbContext context);
+        T Add(T entity, IDbContext context = null);
         /// <summary>
         /// Adds an entity of a derived type and returns it with that type.
         /// </summary>
@@ -58,7 +58,7 @@ namespace PrineMex.IDL.Toolkit
         /// <summary>
         /// RemoveBy and UpdateBy return the number of rows affected.
         /// </summary>
-        int RemoveBy(Expression<Func<T, bool>> predicate, IDbContext context);
+        int RemoveBy(Expression<Func<T, bool>> predicate, IDbContext context = null);
         int UpdateBy(Expression<Func<T, bool>> predicate, Expression<Func<T, T>> updateAction, IDbContext context);
         /// <summary>
         /// Loads one navigation property of an entity that is already loaded.

@@ -35,7 +35,7 @@ using PrineMex.Win32;
 using Microsoft.Win32;
 using LogLevel = PrineMex.Utilities.Logging.LogLevel;
 using LogSection = PrineMex.Utilities.Logging.LogSection;
-using Domain = PrineMex.Utilities.BaseClasses.Domain;
+using Domain = PrineMex.BL.ActiveDirectory.Domain;
 using SearchScope = System.DirectoryServices.SearchScope;
 using IADODBConnection = System.Data.IDbConnection;
 using IBLite = PrineMex.Utilities.Data.IDB;
@@ -353,7 +353,7 @@ namespace PrineMex
         {
             try
             {
-                Domain myDomain;
+                global::PrineMex.BL.ActiveDirectory.Domain myDomain;
                 var userSite = _scanConfig.TsysAsServersCache.ThisServer;
 
                 Logging.LogSection(LogSection.AD_Detailed_OU, LogLevel.Debug, "Getting LdapPath for user: " + adUserName);
@@ -376,7 +376,7 @@ namespace PrineMex
                     // the DNS name derived from the path.
                     var tsysDomainControllersCachedRow = ((AbstractDataCache<string, TsysDomainControllersCachedRow>)_scanConfig.TsysDomainControllers).GetData(adUserDomain.Trim());
                     var dnsControllerDns = tsysDomainControllersCachedRow != null ? tsysDomainControllersCachedRow.DomainControllerDns : currentOu.GetDnsDomainFromAdsiPath().Trim();
-                    myDomain = new Domain
+                    myDomain = new global::PrineMex.BL.ActiveDirectory.Domain
                     {
                         DnsName = dnsControllerDns,
                         NetbiosName = adUserDomain.Trim().ToLowerInvariant(),
@@ -499,7 +499,7 @@ namespace PrineMex
             Logging.LogSection(LogSection.TeamCity, LogLevel.Debug, $"Scanning scheduled user adsi {adsiPath} on domain {domainNetbiosName}");
 
             var noResults = true;
-            var myDomain = new Domain();
+            var myDomain = new global::PrineMex.BL.ActiveDirectory.Domain();
             var newCreds = new List<ICredential>();
             ADObject curADObject = null;
             var extraParameters = new Dictionary<string, object>();
@@ -700,7 +700,7 @@ namespace PrineMex
             }
         }
 
-        private static DirectoryEntry CreateDirectoryEntry(SearchResultEntry searchResultEntry, Domain domain)
+        private static DirectoryEntry CreateDirectoryEntry(SearchResultEntry searchResultEntry, global::PrineMex.BL.ActiveDirectory.Domain domain)
         {
             DirectoryEntry directoryEntry = null;
             try
@@ -888,7 +888,7 @@ namespace PrineMex
         /// container. Failures are reported through error, and any controllers found before an
         /// error are still returned.
         /// </summary>
-        public List<ActiveScanWindowsInfo> EnumerateDomainControllers(Domain myDomain, out string error)
+        public List<ActiveScanWindowsInfo> EnumerateDomainControllers(global::PrineMex.BL.ActiveDirectory.Domain myDomain, out string error)
         {
             var domainControllers = new List<ActiveScanWindowsInfo>();
             error = string.Empty;
@@ -1509,7 +1509,7 @@ namespace PrineMex
         /// Reads the domain controllers (name and writable flag) and the domain password age limits
         /// into a dictionary keyed by ExtraAdUserParameter descriptions.
         /// </summary>
-        private Dictionary<string, object> GetExtraAdData(string orgUnitLdapPath, string domainController, Domain domain, NetworkCredential credential, string contextUsername, AuthType authType)
+        private Dictionary<string, object> GetExtraAdData(string orgUnitLdapPath, string domainController, global::PrineMex.BL.ActiveDirectory.Domain domain, NetworkCredential credential, string contextUsername, AuthType authType)
         {   
             Logging.LogSection(LogSection.TeamCity, LogLevel.Debug, "Fetching extra AD data from domain controller " + domainController + ".");
             var activeDirectoryData = new Dictionary<string, object>();
@@ -1613,7 +1613,7 @@ namespace PrineMex
         private Dictionary<string, long> GetLastLogons(string ldapPath, string domainController, string netbiosName)
         {
             var logons = new Dictionary<string, long>();
-            var domain = new Domain()
+            var domain = new global::PrineMex.BL.ActiveDirectory.Domain()
             {
                 DnsName = domainController,
                 NetbiosName = netbiosName.Trim(),

@@ -10,8 +10,6 @@ using PrineMex.Domain.Enums;
 using PrineMex.IBL;
 using PrineMex.IBL.Citrix;
 using PrineMex.IDL;
-using PrineMex.IDL.Assets;
-using PrineMex.IDL.Assets.Hardware;
 using PrineMex.IDL.Toolkit;
 using PrineMex.ISA;
 using PrineMex.Utilities;
@@ -131,7 +129,7 @@ namespace PrineMex
             CitrixConnectionResult cr = default(CitrixConnectionResult);
             // Uses the static service configuration for the MAC blacklist, not the injected
             // _scanConfig.
-            CitrixPool citrixPool = _citrixClient.ScanCitrix(pool, username, password, (IFilter<string>)ServiceStarter.ScanConfig.MacAddressBlackListFilter, ref cr);
+            CitrixPool citrixPool = _citrixClient.ScanCitrix(pool, username, password, (IFilter<string>)ServiceStarter.ScanConfig.MacAddressBlackListFilter, out cr);
             // The pool is returned only on success, so callers may rely on Item2 being non-null
             // only then.
             if (cr != CitrixConnectionResult.Success)

@@ -40,6 +40,7 @@ using PrineMex.IBL.HyperV;
 using PrineMex.IBL.Intune;
 using PrineMex.IBL.Office365;
 using PrineMex.IBL.PerformanceCounters;
+using PrineMex.BL.PerformanceCounters;
 using PrineMex.IBL.Privacy;
 using PrineMex.IBL.Recognition;
 using PrineMex.IBL.Vmware;
@@ -137,6 +138,8 @@ namespace PrineMex
                 // explicit lifestyle is a single shared instance for the life of the container.
                 // Components that hold per-call state must not rely on this default.
                 _container.Options.DefaultLifestyle = Lifestyle.Singleton;
+                // The jobs are resolved by their class without a registration (SimpleInjector 5 refuses that by default).
+                _container.Options.ResolveUnregisteredConcreteTypes = true;
                 // Utilities
 
                 _container.RegisterInstance<ICredentialEncryptionManager>(new CredentialEncryptionManager(true));

@@ -6,7 +6,6 @@ using PrineMex.BL.DatabaseCache;
 using PrineMex.DL;
 using PrineMex.Utilities;
 using PrineMex.Utilities.BaseClasses;
-using PrineMex.Utilities.Builders;
 using PrineMex.Utilities.Data;
 using PrineMex.Utilities.Hashing;
 using PrineMex.Utilities.Logging;
@@ -125,7 +124,7 @@ namespace PrineMex
                             // as scanned below.
                             if (asset.AssetName != string.Empty)
                             {
-                                _scanProgressManager.AddComputerToQueue(asset, checkForOKtoScan: true);
+                                _scanProgressManager.AddComputerToQueue(asset);
                             }
                             asset = null;
                         }
@@ -171,7 +170,7 @@ namespace PrineMex
         public void EnqueueEventLogAdsiPath(string AdsiPath, string domainNetbiosname, ref string error)
         {
             string[] attributes = new string[2] { "cn", "DNShostname" };
-            Domain domain = new Domain();
+            global::PrineMex.BL.ActiveDirectory.Domain domain = new global::PrineMex.BL.ActiveDirectory.Domain();
             Asset asset = null;
             List<ICredential> triedCredentials = new List<ICredential>();
             NetworkCredential nc = new NetworkCredential();
@@ -195,7 +194,7 @@ namespace PrineMex
                     _scanConfig.CredentialManager.SetCorrectCredentialForDomain(domain.NetbiosName, CredentialFamily.Ad, credentials[0].ID);
                     // The filter excludes accounts whose userAccountControl has the disabled bit
                     // (2) set.
-                    searchResults = _activeDirectory.PerformPagedSearch(lsLdapConnection.Connection, AdsiPath, "(&(objectCategory=computer)(!userAccountControl:1.2.840.113556.1.4.803:=2))", attributes, domain.ADSIName, usecache: true);
+                    searchResults = _activeDirectory.PerformPagedSearch(lsLdapConnection.Connection, AdsiPath, "(&(objectCategory=computer)(!userAccountControl:1.2.840.113556.1.4.803:=2))", attributes, domain.ADSIName, checkDomain: true);
                 }
                 finally
                 {
@@ -243,7 +242,7 @@ namespace PrineMex
                             {
                                 // The OK-to-scan check is skipped for directory-sourced assets,
                                 // unlike single hosts.
-                                _scanProgressManager.AddComputerToQueue(asset, checkForOKtoScan: false);
+                                _scanProgressManager.AddComputerToQueue(asset);
                             }
                         }
                         catch (Exception ex)

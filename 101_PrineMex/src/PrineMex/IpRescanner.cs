@@ -5,7 +5,6 @@ using PrineMex.Utilities;
 using PrineMex.Utilities.BaseClasses;
 using PrineMex.Utilities.Caching;
 using PrineMex.Utilities.Logging;
-using PrineMex.Utilities.Parse;
 
 namespace PrineMex
 {

@@ -1,4 +1,5 @@
 <%@ Page Language="C#" MasterPageFile="~/asset.master" AutoEventWireup="true" Inherits="Asset_Intune_Device" %>
+<%@ Import Namespace="LS.Models.Intune" %>
 <asp:content id="Content1" contentplaceholderid="assethead" runat="Server"></asp:content>
 <asp:content id="Content2" contentplaceholderid="assetdetail" runat="server">
     <% LS.User.Current().CheckRoleRedirect(LS.Enums.Permission.AssetView); %>

@@ -1,4 +1,4 @@
-<%@ Page Language="C#" AutoEventWireup="true" ValidateRequest="false" Inherits="Scanning_ScanningMethods_ScanningServerActions" ResponseEncoding="utf-8" EnableViewState="false" EnableEventValidation="false" %><%@ Import Namespace="System.Data" %><%
+<%@ Page Language="C#" AutoEventWireup="true" ValidateRequest="false" Inherits="Scanning_ScanningMethods_ScanningServerActions" ResponseEncoding="utf-8" EnableViewState="false" EnableEventValidation="false" %><%@ Import Namespace="System.Data" %><%@ Import Namespace="LS.Enums" %><%@ Import Namespace="LS.Extensions" %><%
     Response.CacheControl = "no-cache";
     Response.AddHeader("Pragma", "no-cache");
     Response.Expires = -1;

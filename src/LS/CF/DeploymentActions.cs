@@ -6,13 +6,13 @@ namespace LS.CF
     public static class DeploymentActions
     {
         /// <summary>
-        /// Whether a default package share was entered ("True"/"False", as the pages' scripts
-        /// compare it).
+        /// Whether a default package share was entered (the pages' scripts compare its text,
+        /// "True" or "False").
         /// </summary>
-        public static string IsShareFilledIn()
+        public static bool IsShareFilledIn()
         {
             object share = DB.ExecuteScalar("SELECT TOP 1 default_package_share FROM tsysconfig");
-            return (share != null && share != System.DBNull.Value && share.ToString().Trim() != "").ToString();
+            return share != null && share != System.DBNull.Value && share.ToString().Trim() != "";
         }
     }
 }

@@ -22,11 +22,14 @@ namespace LS.Controllers
         }
 
         /// <summary>
-        /// The groups as rows (GroupID, Name, Default, ScheduleId, Status, Assets).
+        /// The groups as rows (GroupID, Name, Default, ScheduleId, Status, Assets) and as groups.
         /// </summary>
-        public DataTable GetLsAgentGroups()
+        public LsAgentGroupTable GetLsAgentGroups()
         {
-            return _repository.GetGroups();
+            var groups = new LsAgentGroupTable();
+            groups.Merge(_repository.GetGroups());
+            groups.Groups.AddRange(groups.Rows.Cast<DataRow>().Select(ToGroup));
+            return groups;
         }
 
         public List<LsAgentGroup> GetGroups()
@@ -142,7 +145,8 @@ namespace LS.Controllers
                 Name = row.Value<string>("Name"),
                 Default = row.Value<bool>("Default"),
                 ScheduleID = row.Value<int?>("ScheduleId"),
-                Status = row.Value<LsAgentGroupState>("Status")
+                Status = row.Value<LsAgentGroupState>("Status"),
+                NumberOfAssets = row.Value<int>("Assets")
             };
         }
     }

@@ -48,9 +48,17 @@ namespace LS.Controllers
             OIDTarget target = WithIcons(ModelLoader.Load<OIDTarget>(_repository.GetTarget(targetId))).FirstOrDefault();
             if (target != null && !withoutKeys)
             {
-                target.OidKeys = ModelLoader.Load<OidKey>(_repository.GetKeys(targetId));
+                target.OidKeys = GetOidTargetKeys(targetId);
             }
             return target;
+        }
+
+        /// <summary>
+        /// The OIDs scanned for a target.
+        /// </summary>
+        public List<OIDKey> GetOidTargetKeys(int targetId)
+        {
+            return ModelLoader.Load<OIDKey>(_repository.GetKeys(targetId));
         }
 
         /// <summary>
@@ -108,6 +116,7 @@ namespace LS.Controllers
             {
                 OIDTargetType type = types.FirstOrDefault(t => t.TargetTypeID == target.TargetTypeID);
                 target.Icon = type == null ? "" : type.Icon;
+                target.TargetTypeName = type == null ? "" : type.Name;
             }
             return targets;
         }

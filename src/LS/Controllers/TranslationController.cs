@@ -15,7 +15,7 @@ namespace LS.Controllers
     {
         internal static object Load()
         {
-            return Enum.GetValues(typeof(Enums.Language)).Cast<Enums.Language>().ToDictionary(l => (int)l, l => new LanguageModel { Id = (int)l, Name = l.GetDescription(), Code = CultureInfo.GetCultures(CultureTypes.NeutralCultures).Where(c => c.EnglishName == l.ToString()).Select(c => c.TwoLetterISOLanguageName).FirstOrDefault(), Enabled = true });
+            return Enum.GetValues(typeof(Enums.Language)).Cast<Enums.Language>().ToDictionary(l => (int)l, l => new LanguageModel { Id = (int)l, Name = l.GetDescription(), EnglishName = l.ToString(), Code = CultureInfo.GetCultures(CultureTypes.NeutralCultures).Where(c => c.EnglishName == l.ToString()).Select(c => c.TwoLetterISOLanguageName).FirstOrDefault(), Enabled = true });
         }
 
         public static Dictionary<int, LanguageModel> GetAllLanguages()

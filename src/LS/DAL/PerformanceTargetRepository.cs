@@ -27,8 +27,9 @@ LEFT OUTER JOIN tsysreports r ON r.Reportquery = t.ReportQuery";
 
         public DataTable GetTargetAssets(int id)
         {
-            return DB.ExecuteDataset(@"SELECT a.AssetId, tblAssets.AssetName FROM dbo.PerformanceCounterTargetAsset a
-INNER JOIN tblAssets ON tblAssets.AssetID = a.AssetId WHERE a.PerformanceCounterTargetId = @id ORDER BY tblAssets.AssetName", DB.NewDBParameter("@id", id));
+            return DB.ExecuteDataset(@"SELECT a.AssetId, tblAssets.AssetName, tsysAssetTypes.AssetTypeIcon16 FROM dbo.PerformanceCounterTargetAsset a
+INNER JOIN tblAssets ON tblAssets.AssetID = a.AssetId LEFT OUTER JOIN tsysAssetTypes ON tsysAssetTypes.AssetType = tblAssets.Assettype
+WHERE a.PerformanceCounterTargetId = @id ORDER BY tblAssets.AssetName", DB.NewDBParameter("@id", id));
         }
 
         public DataTable GetTargetScans(int id)

@@ -8,9 +8,13 @@ namespace LS.DAL
     /// </summary>
     public class ScanningTargetRepository
     {
+        // The names the columns are read under, in order; declared before the targets below,
+        // whose constructors use them.
+        private static readonly string[] Aliases = { "Id", "Enabled", "LastScanned", "ScanNow", "ErrorText", "ServerName", "ScheduleId", "Description", "CloudId", "Code", "Name", "RegionId" };
+
         public static readonly ScanningTargetRepository AwsRegions = new ScanningTargetRepository(
-            "dbo.AWSScanningRegions t LEFT OUTER JOIN dbo.AwsRegion r ON r.ID = t.Id",
-            "t.Id, t.Enabled, t.LastScan, t.ScanNow, t.ErrorText, t.ServerName, t.ScheduleID, t.Description, t.CloudId, r.Code, r.Name", "t.ServerName", "r.Name");
+            "dbo.AWSScanningRegions t LEFT OUTER JOIN dbo.AwsRegion r ON r.ID = t.Region_Id",
+            "t.Id, t.Enabled, t.LastScan, t.ScanNow, t.ErrorText, t.ServerName, t.ScheduleID, t.Description, t.CloudId, r.Code, r.Name, t.Region_Id", "t.ServerName", "r.Name");
 
         public static readonly ScanningTargetRepository Office365 = new ScanningTargetRepository("tecit.tblSSOffice365 t",
             "t.Id, t.Enabled, t.LastScanned, t.ScanNow, t.ErrorText, t.ServerName, t.ScheduleId, t.Description, t.CloudId", "t.ServerName", "t.Description");
@@ -29,8 +33,6 @@ namespace LS.DAL
 
         public static readonly ScanningTargetRepository Sccm = new ScanningTargetRepository("Sccm.ScanningTargets t",
             "t.Id, t.Enabled, t.LastScanned, t.ScanNow, t.ErrorText, t.ServerName, t.ScheduleId, t.Description, t.CloudId, t.Name", "t.ServerName", "t.Name");
-
-        private static readonly string[] Aliases = { "Id", "Enabled", "LastScanned", "ScanNow", "ErrorText", "ServerName", "ScheduleId", "Description", "CloudId", "Code", "Name" };
 
         private readonly string _from;
         private readonly string _select;

@@ -13,6 +13,10 @@ namespace LS.Enums
         PendingManualInstallation,
         Updating,
         Successful,
-        Failed
+        Failed,
+        // The names the server options page gives the states of an update it shows.
+        Installed = Successful,
+        ManualUpdateRequired = PendingManualInstallation,
+        Reverted = Failed
     }
 }

@@ -7,6 +7,8 @@ namespace LS.Enums
     {
         CLUSTER_INSTANCE_SCANNING = (int)FeatureErrorType.MsSQLClustersScanning,
         CredentialPriority = 36,
-        Office365Data = FeatureErrorType.Office365
+        Office365Data = FeatureErrorType.Office365,
+        AutoUpdate = (int)FeatureErrorType.SsAutoupgrade,
+        Limited = (int)FeatureErrorType.LsFeatureError
     }
 }

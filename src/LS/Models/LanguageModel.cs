@@ -12,6 +12,11 @@ namespace LS.Models
         public string Name { get; set; }
 
         /// <summary>
+        /// The language's name in English, shown where it has no name of its own.
+        /// </summary>
+        public string EnglishName { get; set; }
+
+        /// <summary>
         /// The language's code, e.g. "en".
         /// </summary>
         public string Code { get; set; }

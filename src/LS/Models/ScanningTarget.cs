@@ -18,5 +18,18 @@ namespace LS.Models
         public int? ScheduleId { get; set; }
         public string Description { get; set; }
         public string CloudId { get; set; }
+
+        /// <summary>
+        /// Id and ServerName under the names the credential pages give them.
+        /// </summary>
+        public int ScanningTargetId
+        {
+            get { return Id; }
+        }
+
+        public string Servername
+        {
+            get { return ServerName; }
+        }
     }
 }

@@ -82,7 +82,7 @@ namespace LS.WS
             ref DataTable DsMotherboard,
             ref DataTable DsGraphics,
             ref DataTable DsOptical,
-            ref List<OidKey> OIDKeys,
+            ref List<OIDKey> OIDKeys,
             ref CitrixPool DsPool,
             ref List<CitrixHost> DsHost,
             ref List<CitrixGuest> DsGuest,

@@ -67,7 +67,7 @@ namespace LS.WS
         private static FirstRunCredential Page(int page, string header, CredentialType type, string[] titles, params FirstRunCredentialField[] fields)
         {
             var credential = new FirstRunCredential { Page = page, Header = header, Type = type };
-            credential.Titles.AddRange(titles.Select(t => new FirstRunCredentialTitle { Name = t }));
+            credential.Titles.AddRange(titles.Select(t => new FirstRunCredentialTitle { Name = t, Icon = type.GetIcon() }));
             credential.Fields.AddRange(fields);
             return credential;
         }

@@ -18,6 +18,9 @@ namespace PrineMex.BL.ActiveDirectory
 
         public SecureString Password { get; set; }
 
+        /// <summary>The credentials to try on the domain, as the active scan gathers them.</summary>
+        public PrineMex.Utilities.Credentials.KeyRing credentials;
+
         public override string ToString()
         {
             return NetbiosName + " (" + DnsName + ")";

@@ -95,8 +95,8 @@ namespace PrineMex.DL.Mappings
                 }
             }
 
-            Alias("int", "Integer", "Int32", "System.Int32", "SqlInt32", "SqlInt", "Long Integer", "intdontuse");
-            Alias("bigint", "Int64", "System.Int64", "SqlInt64", "long");
+            Alias("int", "Integer", "Int32", "System.Int32", "SqlInt32", "SqlInt", "intdontuse");
+            Alias("bigint", "Int64", "System.Int64", "SqlInt64", "long", "Long Integer");
             Alias("smallint", "Int16", "System.Int16", "SqlInt16", "short");
             Alias("tinyint", "Byte", "System.Byte", "SqlByte");
             Alias("bit", "Boolean", "bool", "System.Boolean", "SqlBoolean", "Yes/No", "_bit");

@@ -48,5 +48,10 @@ namespace PrineMex.Domain.AirWatch
             Type = application.Type;
             IsManaged = application.IsManaged;
         }
+
+        public void SetLastChanged(DateTime lastChanged)
+        {
+            LastChanged = lastChanged;
+        }
     }
 }

@@ -168,5 +168,32 @@ namespace PrineMex.Domain.AirWatch
         {
             AirWatchApplications = applications ?? new List<AirWatchApplication>();
         }
+
+        /// <summary>
+        /// The credential the device was scanned with (not stored).
+        /// </summary>
+        [System.ComponentModel.DataAnnotations.Schema.NotMapped]
+        public int SystemCredentialId { get; set; }
+
+        public void SetAsset(Asset asset)
+        {
+            Asset = asset;
+            AssetId = asset?.Id ?? 0;
+        }
+
+        public void SetAirWatchUserId(int? airWatchUserId)
+        {
+            AirWatchUserId = airWatchUserId;
+        }
+
+        public void SetAirWatchOrganizationGroupId(int airWatchOrganizationGroupId)
+        {
+            AirWatchOrganizationGroupId = airWatchOrganizationGroupId;
+        }
+
+        public void SetLastChanged(DateTime lastChanged)
+        {
+            LastChanged = lastChanged;
+        }
     }
 }

@@ -71,5 +71,10 @@ namespace PrineMex.Domain.AirWatch
         {
             AirWatchUsers = users ?? new List<AirWatchUser>();
         }
+
+        public void SetLastChanged(DateTime lastChanged)
+        {
+            LastChanged = lastChanged;
+        }
     }
 }

@@ -101,5 +101,10 @@ namespace PrineMex.Domain.AirWatch
         {
             AirWatchDevices = devices ?? new List<AirWatchDevice>();
         }
+
+        public void SetLastChanged(DateTime lastChanged)
+        {
+            LastChanged = lastChanged;
+        }
     }
 }

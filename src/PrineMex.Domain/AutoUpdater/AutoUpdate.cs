@@ -22,8 +22,13 @@ namespace PrineMex.Domain.AutoUpdater
         public bool IsManualInstallationRequired { get; set; }
 
         /// <summary>
-        /// VersionInternal as a version number, for ordering; null when it is not one.
+        /// VersionInternal as a version number, for ordering; null when it is not one. Setting it sets VersionInternal.
         /// </summary>
-        public System.Version Version => System.Version.TryParse(VersionInternal, out var version) ? version : null;
+        [System.ComponentModel.DataAnnotations.Schema.NotMapped]
+        public System.Version Version
+        {
+            get => System.Version.TryParse(VersionInternal, out var version) ? version : null;
+            set => VersionInternal = value?.ToString();
+        }
     }
 }

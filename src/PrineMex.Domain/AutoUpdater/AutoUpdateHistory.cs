@@ -11,7 +11,7 @@ namespace PrineMex.Domain.AutoUpdater
 
         public DateTime InstallationDate { get; set; }
 
-        public int Status { get; set; }
+        public PrineMex.Domain.Enums.AutoUpdateStatus Status { get; set; }
 
         public string ScanServerName { get; set; }
 

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using PrineMex.Domain;
 
 namespace PrineMex.Domain.AzureScanning
@@ -129,5 +130,41 @@ namespace PrineMex.Domain.AzureScanning
         public virtual List<VirtualMachineExtension> Extensions { get; set; } = new List<VirtualMachineExtension>();
 
         public DiskImage DiskImage { get; set; } = new DiskImage();
+
+        /// <summary>
+        /// The machine's private IP address, else that of its primary network interface's primary configuration.
+        /// </summary>
+        public string GetIpAddress()
+        {
+            if (!string.IsNullOrWhiteSpace(VmPrivateIpAddress))
+            {
+                return VmPrivateIpAddress;
+            }
+
+            var configurations = GetPrimaryNetworkInterface()?.IpConfigurations;
+            return (configurations?.FirstOrDefault(c => c.IsPrimary) ?? configurations?.FirstOrDefault())?.PrivateIpAddress;
+        }
+
+        /// <summary>
+        /// The MAC address of the primary network interface (else of the first one that has one).
+        /// </summary>
+        public string GetMacAddress()
+        {
+            var primary = GetPrimaryNetworkInterface();
+            return !string.IsNullOrWhiteSpace(primary?.MacAddress) ? primary.MacAddress : GetMacAddresses().FirstOrDefault();
+        }
+
+        /// <summary>
+        /// The MAC addresses of all network interfaces, each once.
+        /// </summary>
+        public List<string> GetMacAddresses()
+        {
+            return (NetworkInterfaces ?? new List<NetworkInterface>()).Select(n => n.MacAddress).Where(m => !string.IsNullOrWhiteSpace(m)).Distinct(StringComparer.OrdinalIgnoreCase).ToList();
+        }
+
+        private NetworkInterface GetPrimaryNetworkInterface()
+        {
+            return NetworkInterfaces?.FirstOrDefault(n => n.IsPrimaryNetworkInterface) ?? NetworkInterfaces?.FirstOrDefault();
+        }
     }
 }

@@ -61,7 +61,7 @@ namespace PrineMex.Domain.ChromeOs
 
         public virtual ICollection<ChromeOsVolume> Volumes { get; set; } = new List<ChromeOsVolume>();
 
-        public virtual ICollection<ChromeOsActiveTimeRange> ActiveTimeRanges { get; set; } = new List<ChromeOsActiveTimeRange>();
+        public virtual List<ChromeOsActiveTimeRange> ActiveTimeRanges { get; set; } = new List<ChromeOsActiveTimeRange>();
 
         public virtual ICollection<ChromeOsRecentUser> RecentUsers { get; set; } = new List<ChromeOsRecentUser>();
 

@@ -75,5 +75,10 @@ namespace PrineMex.Domain.Citrix
         public virtual ICollection<CitrixNetwork> Networks { get; set; } = new List<CitrixNetwork>();
 
         public virtual CitrixPool Pool { get; set; }
+
+        /// <summary>
+        /// Whether the interface is plugged in (currently attached).
+        /// </summary>
+        public bool Enabled => CurrentlyAttached == true;
     }
 }

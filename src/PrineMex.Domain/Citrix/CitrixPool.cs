@@ -91,5 +91,14 @@ namespace PrineMex.Domain.Citrix
         /// </summary>
         [NotMapped]
         public List<CitrixAppliance> Appliances { get; set; } = new List<CitrixAppliance>();
+
+        /// <summary>
+        /// The pool's hosts with a physical interface of this MAC address (compared without case).
+        /// </summary>
+        public IEnumerable<CitrixHost> GetHostsByMac(string macAddress)
+        {
+            return System.Linq.Enumerable.Where(Hosts, h => h.PhysicalInterfaces != null
+                && System.Linq.Enumerable.Any(h.PhysicalInterfaces, pi => string.Equals(pi.Mac, macAddress, System.StringComparison.OrdinalIgnoreCase)));
+        }
     }
 }

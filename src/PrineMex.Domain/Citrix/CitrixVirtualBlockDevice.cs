@@ -40,5 +40,10 @@ namespace PrineMex.Domain.Citrix
         public string UserDevice { get; set; }
 
         public string VirtualBlockDeviceUuid { get; set; }
+
+        /// <summary>
+        /// The virtual disk image the device holds (CitrixVirtualDiskImage.DiskImageId).
+        /// </summary>
+        public int? DiskImageId { get; set; }
     }
 }

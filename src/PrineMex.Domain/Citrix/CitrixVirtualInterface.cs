@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Linq;
 
 namespace PrineMex.Domain.Citrix
 {
@@ -46,5 +47,20 @@ namespace PrineMex.Domain.Citrix
         public virtual CitrixPool Pool { get; set; }
 
         public virtual ICollection<CitrixVirtualInterfaceAddress> Addresses { get; set; } = new List<CitrixVirtualInterfaceAddress>();
+
+        /// <summary>
+        /// Whether the interface is plugged in (currently attached).
+        /// </summary>
+        public bool Enabled => CurrentlyAttached == true;
+
+        /// <summary>
+        /// The interface's IPv4 addresses.
+        /// </summary>
+        public IEnumerable<CitrixVirtualInterfaceAddress> Ipv4Addresses => (Addresses ?? new List<CitrixVirtualInterfaceAddress>()).Where(a => a.IpVersion == 4);
+
+        /// <summary>
+        /// The interface's first IPv4 address (else its first address); null when it has none.
+        /// </summary>
+        public string Ip => (Ipv4Addresses.FirstOrDefault() ?? Addresses?.FirstOrDefault())?.Ip;
     }
 }

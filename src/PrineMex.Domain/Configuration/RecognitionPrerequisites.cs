@@ -13,7 +13,7 @@ namespace PrineMex.Domain.Configuration
 
         public int IsServiceUp { get; set; }
 
-        public int HasInternetAccess { get; set; }
+        public PrineMex.Domain.Enums.PrerequisiteResultStatus HasInternetAccess { get; set; }
 
         public int HasValidRalvorixLicense { get; set; }
 

@@ -22,7 +22,7 @@ namespace PrineMex.Domain.Echo
 
         public int? ScheduleId { get; set; }
 
-        public int Status { get; set; }
+        public PrineMex.Domain.Enums.EchoAssetGroupStatus Status { get; set; }
 
         public virtual ScanSchedule Schedule { get; set; }
 

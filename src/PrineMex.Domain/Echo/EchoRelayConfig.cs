@@ -34,6 +34,16 @@ namespace PrineMex.Domain.Echo
 
         public string RelayErrorMessage { get; set; }
 
+        /// <summary>
+        /// The relay's key at the relay service (the RelayKey column).
+        /// </summary>
+        public Guid? RelayKey { get; set; }
+
+        /// <summary>
+        /// The agent key the relay service handed out when it verified the relay (the AgentKey column).
+        /// </summary>
+        public Guid? AgentKey { get; set; }
+
         public virtual AsServer ScanServer { get; set; }
     }
 }

@@ -3,7 +3,7 @@ namespace PrineMex.Domain.Enums
     /// <summary>
     /// How a scan server takes automatic updates (tsysASServers.AutoUpdateType).
     /// </summary>
-    public enum AutoUpdateType
+    public enum AutoUpdateType : short
     {
         None = 0,
         Disabled = None,

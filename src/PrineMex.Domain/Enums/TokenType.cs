@@ -5,6 +5,7 @@ namespace PrineMex.Domain.Enums
     /// </summary>
     public enum TokenType
     {
-        AssetRecognition = 0
+        AssetRecognition = 0,
+        AutoUpdate = 1
     }
 }

@@ -10,7 +10,7 @@ namespace PrineMex.Domain.HyperV
     {
         public int Id { get; set; }
 
-        public int? Action { get; set; }
+        public PrineMex.Domain.Enums.LogAction? Action { get; set; }
 
         public DateTime EventTimeCreated { get; set; }
 
@@ -21,6 +21,12 @@ namespace PrineMex.Domain.HyperV
         public DateTime LastChanged { get; set; }
 
         public virtual NtlogMessage NtlogMessage { get; set; }
+
+        /// <summary>
+        /// The event's message text as the scan read it, for an event whose message is not stored (not stored).
+        /// </summary>
+        [System.ComponentModel.DataAnnotations.Schema.NotMapped]
+        public string MessageContent { get; set; }
 
         public virtual Asset HyperVHostScanned { get; set; }
 

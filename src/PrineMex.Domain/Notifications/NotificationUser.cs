@@ -7,6 +7,18 @@ namespace PrineMex.Domain.Notifications
     /// </summary>
     public class NotificationUser
     {
+        public NotificationUser()
+        {
+        }
+
+        /// <summary>
+        /// The entry that shows a notification to the user.
+        /// </summary>
+        public NotificationUser(UserPermissionInfo userPermissionInfo)
+        {
+            UserId = userPermissionInfo.UserId;
+        }
+
         public int Id { get; set; }
 
         public Guid NotificationId { get; set; }

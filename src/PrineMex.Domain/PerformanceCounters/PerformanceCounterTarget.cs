@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using PrineMex.Domain;
 
 namespace PrineMex.Domain.PerformanceCounters
@@ -49,5 +50,20 @@ namespace PrineMex.Domain.PerformanceCounters
         public virtual SystemReport Report { get; set; }
 
         public virtual ICollection<PerformanceCounterTargetScan> PerformanceCounterTargetScans { get; set; } = new List<PerformanceCounterTargetScan>();
+
+        /// <summary>
+        /// Due on the scan server when the target is enabled and its interval has passed since
+        /// that server last scanned it (or it never did).
+        /// </summary>
+        public bool IsScanNow(string scanServer, DateTime now)
+        {
+            if (!Enabled)
+            {
+                return false;
+            }
+
+            PerformanceCounterTargetScan scan = PerformanceCounterTargetScans?.FirstOrDefault(s => string.Equals(s.ScanServer, scanServer, StringComparison.InvariantCultureIgnoreCase));
+            return scan?.Lastscanned == null || scan.Lastscanned.Value.AddMinutes(IntervalInMinutes) <= now;
+        }
     }
 }

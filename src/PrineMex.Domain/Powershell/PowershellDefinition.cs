@@ -22,6 +22,11 @@ namespace PrineMex.Domain.Powershell
 
         public bool SystemDefault { get; set; }
 
+        /// <summary>
+        /// What the definition's script gives (the PowershellDefinitionType column).
+        /// </summary>
+        public PowershellDefinitionType PowershellDefinitionType { get; set; }
+
         public virtual AssetType AssetType { get; set; }
 
         public virtual ICollection<PowershellColumnDefinition> PowershellColumnDefinitions { get; set; } = new List<PowershellColumnDefinition>();

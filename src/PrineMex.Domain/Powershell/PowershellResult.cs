@@ -20,5 +20,10 @@ namespace PrineMex.Domain.Powershell
         public virtual Asset Asset { get; set; }
 
         public virtual PowershellColumnDefinition PowershellColumnDefinition { get; set; }
+
+        /// <summary>
+        /// The definition whose column the result fills (through the loaded column definition).
+        /// </summary>
+        public int PowershellDefinitionId => PowershellColumnDefinition?.PowershellDefinitionId ?? 0;
     }
 }

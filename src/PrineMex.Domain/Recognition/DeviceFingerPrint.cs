@@ -7,6 +7,18 @@ namespace PrineMex.Domain.Recognition
     /// </summary>
     public class DeviceFingerPrint
     {
+        public DeviceFingerPrint()
+        {
+        }
+
+        /// <summary>
+        /// A print written now (database time).
+        /// </summary>
+        public DeviceFingerPrint(PrineMex.Utilities.IDateTimeService dateTimeService)
+        {
+            LastChanged = dateTimeService.GetDatabaseDateTime();
+        }
+
         public int Id { get; set; }
 
         public string MacAddress { get; set; }
@@ -21,7 +33,14 @@ namespace PrineMex.Domain.Recognition
 
         public DateTime LastChanged { get; set; }
 
-        public string Data { get; set; }
+        /// <summary>
+        /// The captured data; stored as DataInternal.
+        /// </summary>
+        public string Data
+        {
+            get => DataInternal;
+            set => DataInternal = value;
+        }
 
         /// <summary>
         /// What the data holds, read from the protocol the print was captured with (the values of
@@ -55,5 +74,32 @@ namespace PrineMex.Domain.Recognition
         /// When the print was written, as ticks (the print keeps no other date).
         /// </summary>
         public long CreatedDateTicks => LastChanged.Ticks;
+
+        /// <summary>
+        /// The print of captured data of the device with the MAC address, written now.
+        /// </summary>
+        public static DeviceFingerPrint MapFromCaptureDetails(PrineMex.Utilities.IDateTimeService dateTimeService, Ralvorix.PassiveScanning.Domain.CaptureDetailsData data, string macAddress)
+        {
+            return new DeviceFingerPrint(dateTimeService)
+            {
+                Id = data.Id,
+                MacAddress = macAddress,
+                Protocol = (int)data.Protocol,
+                MessageType = data.MessageType,
+                Data = data.Data,
+                IsDirty = data.IsDirty
+            };
+        }
+
+        /// <summary>
+        /// The print as the passive scanner keeps it.
+        /// </summary>
+        public static Ralvorix.PassiveScanning.Domain.CaptureDetailsData MapToCaptureDetails(DeviceFingerPrint print)
+        {
+            return new Ralvorix.PassiveScanning.Domain.CaptureDetailsData((Ralvorix.PassiveScanning.Domain.CaptureProtocol)print.Protocol, print.MessageType, print.Data, print.IsDirty)
+            {
+                Id = print.Id
+            };
+        }
     }
 }

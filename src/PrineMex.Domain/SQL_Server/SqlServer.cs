@@ -41,6 +41,8 @@ namespace PrineMex.Domain.SQL_Server
 
         public int? ClusterId { get; set; }
 
+        public virtual SqlServerCluster Cluster { get; set; }
+
         public string InstanceId { get; set; }
 
         public string InstanceName { get; set; }

@@ -21,6 +21,6 @@ namespace PrineMex.Domain.ScanningTargets
 
         public int ScheduleId { get; set; }
 
-        public virtual ICollection<AzureScanningFilter> FiltersAsObject { get; set; } = new List<AzureScanningFilter>();
+        public virtual List<AzureScanningFilter> FiltersAsObject { get; set; } = new List<AzureScanningFilter>();
     }
 }

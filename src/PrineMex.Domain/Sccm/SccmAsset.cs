@@ -63,7 +63,7 @@ namespace PrineMex.Domain.Sccm
 
         public decimal? IpNumeric { get; set; }
 
-        public int AssetType { get; set; }
+        public AssetTypes AssetType { get; set; }
 
         public bool HasClient { get; set; }
 
@@ -99,12 +99,74 @@ namespace PrineMex.Domain.Sccm
         /// The asset type code of the system: Windows when its operating system is Windows, unknown
         /// otherwise.
         /// </summary>
-        public int DetermineAssetType()
+        public AssetTypes DetermineAssetType()
         {
             var operatingSystem = OperatingSystemNameandVersion ?? OsCaption ?? OsName ?? string.Empty;
             return operatingSystem.IndexOf("Windows", StringComparison.OrdinalIgnoreCase) >= 0
-                ? (int)AssetTypes.Windows
-                : (int)AssetTypes.Unknown;
+                ? AssetTypes.Windows
+                : AssetTypes.Unknown;
+        }
+
+        /// <summary>
+        /// Copies what a scan reads of the system onto the stored record; its ids, site, asset link, scan date and
+        /// child lists stay.
+        /// </summary>
+        public void CopyScanDataTo(SccmAsset target)
+        {
+            target.Name = Name;
+            target.OperatingSystemNameandVersion = OperatingSystemNameandVersion;
+            target.ResourceDomainORWorkgroup = ResourceDomainORWorkgroup;
+            target.FullDomainName = FullDomainName;
+            target.PcManufacturer = PcManufacturer;
+            target.PcModel = PcModel;
+            target.NumberOfProcessors = NumberOfProcessors;
+            target.TotalPhysicalMemory = TotalPhysicalMemory;
+            target.BiosSerialNumber = BiosSerialNumber;
+            target.OsCaption = OsCaption;
+            target.OsName = OsName;
+            target.CsdVersion = CsdVersion;
+            target.OsManufacturer = OsManufacturer;
+            target.OsSerialNumber = OsSerialNumber;
+            target.OsVersion = OsVersion;
+            target.NormSpeed = NormSpeed;
+            target.NumberOfCores = NumberOfCores;
+            target.CpuManufacturer = CpuManufacturer;
+            target.IpAddress = IpAddress;
+            target.IpNumeric = IpNumeric;
+            target.AssetType = AssetType;
+            target.HasClient = HasClient;
+            target.ClientEdition = ClientEdition;
+            target.ClientVersion = ClientVersion;
+            target.CreationDate = CreationDate;
+            target.CpuType = CpuType;
+        }
+
+        /// <summary>
+        /// The MAC addresses of the system's network adapters, each once, in adapter order.
+        /// </summary>
+        public List<string> GetMacAddresses()
+        {
+            return (SccmNetworkAdapters ?? new List<SccmNetworkAdapter>())
+                .Select(a => a.MacAddress)
+                .Where(m => !string.IsNullOrWhiteSpace(m))
+                .Distinct(StringComparer.OrdinalIgnoreCase)
+                .ToList();
+        }
+
+        /// <summary>
+        /// The first MAC address of the system's network adapters; null when none has one.
+        /// </summary>
+        public string GetMacAddress()
+        {
+            return GetMacAddresses().FirstOrDefault();
+        }
+
+        /// <summary>
+        /// Whether the record names a system an asset can be made of (it has a name).
+        /// </summary>
+        public bool HasValidAssetData()
+        {
+            return !string.IsNullOrWhiteSpace(Name);
         }
     }
 }

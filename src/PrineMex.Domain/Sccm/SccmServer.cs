@@ -22,5 +22,13 @@ namespace PrineMex.Domain.Sccm
         public virtual Asset Asset { get; set; }
 
         public virtual ICollection<SccmSite> SccmSites { get; set; } = new List<SccmSite>();
+
+        /// <summary>
+        /// A new, unsaved server of the same name, domain and asset, without sites.
+        /// </summary>
+        public SccmServer Clone()
+        {
+            return new SccmServer { AssetId = AssetId, LastScanDate = LastScanDate, ServerName = ServerName, Domain = Domain };
+        }
     }
 }

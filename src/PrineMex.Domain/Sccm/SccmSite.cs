@@ -24,5 +24,18 @@ namespace PrineMex.Domain.Sccm
         public virtual List<SccmAsset> SccmAssets { get; set; } = new List<SccmAsset>();
 
         public virtual SccmServer SccmServer { get; set; }
+
+        /// <summary>
+        /// The number of clients (assets) the scan found on the site.
+        /// </summary>
+        public int ClientAmount => SccmAssets?.Count ?? 0;
+
+        /// <summary>
+        /// A new, unsaved site of the same code, name, version and status, without assets.
+        /// </summary>
+        public SccmSite Clone()
+        {
+            return new SccmSite { SccmServerId = SccmServerId, Code = Code, Name = Name, Version = Version, BuildNumber = BuildNumber, Status = Status };
+        }
     }
 }

@@ -11,7 +11,7 @@ namespace PrineMex.Domain.WindowsCluster
     {
         public int Id { get; set; }
 
-        public int? Action { get; set; }
+        public PrineMex.Domain.Enums.LogAction? Action { get; set; }
 
         public DateTime EventTimeCreated { get; set; }
 
@@ -24,6 +24,12 @@ namespace PrineMex.Domain.WindowsCluster
         public virtual WindowsCluster WindowsCluster { get; set; }
 
         public virtual NtlogMessage NtlogMessage { get; set; }
+
+        /// <summary>
+        /// The event's message text as the scan read it, for an event whose message is not stored (not stored).
+        /// </summary>
+        [System.ComponentModel.DataAnnotations.Schema.NotMapped]
+        public string MessageContent { get; set; }
 
         public virtual WindowsClusterNode WindowsClusterNode { get; set; }
 

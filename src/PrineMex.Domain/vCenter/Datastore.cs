@@ -8,6 +8,31 @@ namespace PrineMex.Domain.vCenter
     /// </summary>
     public class Datastore
     {
+        public Datastore()
+        {
+        }
+
+        /// <summary>
+        /// A new, unsaved copy of the datastore's own values, for another host; no host, disks or id.
+        /// </summary>
+        public Datastore(Datastore other)
+        {
+            InternalKey = other.InternalKey;
+            DatacenterId = other.DatacenterId;
+            DatastoreClusterId = other.DatastoreClusterId;
+            Uncommitted = other.Uncommitted;
+            Accessible = other.Accessible;
+            MultipleHostAccess = other.MultipleHostAccess;
+            Type = other.Type;
+            MaintenanceMode = other.MaintenanceMode;
+            MaxPhysicalRdmFileSize = other.MaxPhysicalRdmFileSize;
+            MaxVirtualRdmFileSize = other.MaxVirtualRdmFileSize;
+            MaxFileSize = other.MaxFileSize;
+            MaxVirtualDiskCapacity = other.MaxVirtualDiskCapacity;
+            MaxMemoryFileSize = other.MaxMemoryFileSize;
+            Timestamp = other.Timestamp;
+        }
+
         public int Id { get; set; }
 
         public int? HostId { get; set; }

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using PrineMex.Domain;
 
 namespace PrineMex.Domain.vCenter
@@ -91,6 +92,16 @@ namespace PrineMex.Domain.vCenter
 
         public virtual VmwareProductInfo ProductInfo { get; set; }
 
-        public virtual ICollection<VmwareNetwork> NetworkDevices { get; set; } = new List<VmwareNetwork>();
+        public virtual List<VmwareNetwork> NetworkDevices { get; set; } = new List<VmwareNetwork>();
+
+        /// <summary>
+        /// The host's name with its domain ("esx01.example.local"); the bare name when it has no domain.
+        /// </summary>
+        public string FullHostName => string.IsNullOrWhiteSpace(DomainName) ? Hostname : Hostname + "." + DomainName;
+
+        /// <summary>
+        /// The MAC address of the host's first network device that has one (not stored).
+        /// </summary>
+        public string GetMacAddress => NetworkDevices?.Select(n => n.Mac).FirstOrDefault(m => !string.IsNullOrWhiteSpace(m));
     }
 }

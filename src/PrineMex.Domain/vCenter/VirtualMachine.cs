@@ -71,7 +71,7 @@ namespace PrineMex.Domain.vCenter
 
         public string Fqdn { get; set; }
 
-        public bool? IsExcluded { get; set; }
+        public bool IsExcluded { get; set; }
 
         public virtual ICollection<Snapshot> Snapshots { get; set; } = new List<Snapshot>();
 
@@ -85,5 +85,18 @@ namespace PrineMex.Domain.vCenter
         /// The MAC address of the machine: its own, else the first of its network cards (not stored).
         /// </summary>
         public string GetMacAddress => !string.IsNullOrWhiteSpace(MacAddress) ? MacAddress : AssetMacAddresses?.Select(m => m.Mac).FirstOrDefault(m => !string.IsNullOrWhiteSpace(m));
+
+        /// <summary>
+        /// The IPv4 address of the machine: its own, else the first of its network cards (not stored).
+        /// </summary>
+        public string GetIpAddress => !string.IsNullOrWhiteSpace(Ipv4Address) ? Ipv4Address : NetworkDevices?.Select(n => n.IpAddress).FirstOrDefault(a => !string.IsNullOrWhiteSpace(a));
+
+        /// <summary>
+        /// The id vCenter knows the machine by: its BIOS UUID, else its instance UUID.
+        /// </summary>
+        public string GetUniqueIdentifier()
+        {
+            return !string.IsNullOrWhiteSpace(Uuid) ? Uuid : InstanceUuid;
+        }
     }
 }

@@ -5,6 +5,28 @@ namespace PrineMex.Domain.vCenter
     /// </summary>
     public class VmwareNetwork
     {
+        public VmwareNetwork()
+        {
+        }
+
+        /// <summary>
+        /// A new, unsaved copy of the network device's values; no id.
+        /// </summary>
+        public VmwareNetwork(VmwareNetwork other)
+        {
+            AssetId = other.AssetId;
+            Name = other.Name;
+            Mac = other.Mac;
+            IpAddress = other.IpAddress;
+            SubnetMask = other.SubnetMask;
+            HostId = other.HostId;
+            InternalKey = other.InternalKey;
+            NetworkType = other.NetworkType;
+            Ipv6Addresses = other.Ipv6Addresses;
+            Speed = other.Speed;
+            Mtu = other.Mtu;
+        }
+
         public int Id { get; set; }
 
         public int? AssetId { get; set; }

@@ -8,7 +8,7 @@ namespace PrineMex.Queue
 	/// <summary>
 	/// The queue of computers (assets) waiting to be scanned by the computer scan threads; callers lock LockObject around every use.
 	/// </summary>
-	public interface IComputerWaitQueue
+	public interface IComputerWaitQueue : IEnumerable<Asset>
 	{
 		object LockObject { get; }
 

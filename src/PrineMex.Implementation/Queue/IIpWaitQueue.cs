@@ -7,7 +7,7 @@ namespace PrineMex.Queue
 	/// <summary>
 	/// The queue of addresses waiting to be scanned by the IP scan; callers lock LockObject around every use.
 	/// </summary>
-	public interface IIpWaitQueue
+	public interface IIpWaitQueue : IEnumerable<IpAddressToScan>
 	{
 		object LockObject { get; }
 

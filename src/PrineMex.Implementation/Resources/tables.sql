@@ -907,6 +907,8 @@ CREATE TABLE [dbo].[_CN_TERM_EXFA] (
     [_CN_TERM_ATIZ] int NOT NULL,
     [_CN_TERM_EXFX] nvarchar(4000) NOT NULL,
     [_CN_TERM_EXFS] datetime NOT NULL,
+    [HasInternetAccess] bit NOT NULL DEFAULT 0,
+    [LastInternetAccessCheck] datetime NULL,
     PRIMARY KEY ([_CN_TERM_FCRU])
 )
 GO
@@ -1423,6 +1425,7 @@ CREATE TABLE [dbo].[AwsRegion] (
     [Name] nvarchar(100) NOT NULL,
     [Icon] nvarchar(50) NOT NULL,
     [LastChanged] datetime NOT NULL DEFAULT GETDATE(),
+    [Active] bit NOT NULL DEFAULT 1,
     PRIMARY KEY ([ID])
 )
 GO
@@ -1797,6 +1800,7 @@ CREATE TABLE [dbo].[CitrixVirtualBlockDevice] (
     [Type] nvarchar(50) NULL,
     [Unpluggable] bit NULL,
     [UserDevice] nvarchar(150) NULL,
+    [DiskImageId] int NULL,
     PRIMARY KEY ([DeviceId])
 )
 GO
@@ -2157,6 +2161,8 @@ CREATE TABLE [dbo].[EchoRelayConfig] (
     [EchoRelayConfigRequestDisable] bit NOT NULL,
     [EchoRelayConfigRelayErrorMessage] nvarchar(4000) NULL,
     [URN_Server_ID] nvarchar(60) NOT NULL,
+    [RelayKey] uniqueidentifier NULL,
+    [AgentKey] uniqueidentifier NULL,
     PRIMARY KEY ([EchoRelayConfigId])
 )
 GO
@@ -3961,6 +3967,7 @@ CREATE TABLE [dbo].[PowershellDefinition] (
     [Content] nvarchar(4000) NULL,
     [Enabled] bit NOT NULL,
     [SystemDefault] bit NOT NULL,
+    [PowershellDefinitionType] int NOT NULL DEFAULT 0,
     PRIMARY KEY ([PowershellDefintionID])
 )
 GO
@@ -4346,7 +4353,7 @@ CREATE TABLE [dbo].[System_Schedule] (
     [ScheduleID] int IDENTITY(1,1) NOT NULL,
     [ScheduleName] text NOT NULL,
     [StartTime] date NOT NULL,
-    [Interval] int NULL,
+    [Interval] bigint NULL,
     [WeekDays] tinyint NULL,
     [MonthDays] int NULL,
     [ExecutionMode] text NOT NULL,

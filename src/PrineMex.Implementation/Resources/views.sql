@@ -74,3 +74,9 @@ CREATE VIEW [dbo].[tblWindowsCluster]
 AS
 SELECT * FROM [DataHub].[tblWindowsCluster]
 GO
+
+-- The scanning servers the licence counts (ScanServerCounter): one row per scan server.
+CREATE VIEW [dbo].[Tblscanservers]
+AS
+SELECT Servername FROM [dbo].[tsysASServers]
+GO

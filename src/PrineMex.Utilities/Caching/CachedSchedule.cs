@@ -40,6 +40,15 @@ namespace PrineMex.Utilities.Caching
 
         protected abstract string ScheduleColumnNameSuffix { get; }
 
+        /// <summary>
+        /// The time of day the row is scheduled on the given day; null when that day is not enabled.
+        /// </summary>
+        public TimeSpan? GetSchedule(DayOfWeek day)
+        {
+            var index = day == DayOfWeek.Sunday ? 7 : (int)day;
+            return _enabled[index] ? _times[index] : null;
+        }
+
         public bool IsScheduledNow(DateTime now)
         {
             if (ScanNow)

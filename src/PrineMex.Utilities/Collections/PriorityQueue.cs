@@ -9,7 +9,7 @@ namespace PrineMex.Utilities.Collections
     /// A first-in first-out queue per priority, 0 the highest; Dequeue takes from the highest
     /// priority that holds items. Not thread-safe: callers lock LockObject.
     /// </summary>
-    public class PriorityQueue<T>
+    public class PriorityQueue<T> : IEnumerable<T>
     {
         private readonly Queue<T>[] _queues;
 
@@ -75,6 +75,19 @@ namespace PrineMex.Utilities.Collections
         public IEnumerable<T> GetEnumerator(ActiveQueueType type)
         {
             return Lane(type).SelectMany(q => q).ToList();
+        }
+
+        /// <summary>
+        /// All items, the highest priority first, each priority in queue order.
+        /// </summary>
+        public IEnumerator<T> GetEnumerator()
+        {
+            return _queues.SelectMany(q => q).GetEnumerator();
+        }
+
+        System.Collections.IEnumerator System.Collections.IEnumerable.GetEnumerator()
+        {
+            return GetEnumerator();
         }
 
         private IEnumerable<Queue<T>> Lane(ActiveQueueType type)

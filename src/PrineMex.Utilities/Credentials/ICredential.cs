@@ -38,5 +38,22 @@ namespace PrineMex.Utilities.Credentials
         string Context { get; }
 
         string CloudId { get; }
+
+        /// <summary>Whether the credential is in use; scans skip inactive ones.</summary>
+        bool Active { get; }
+
+        /// <summary>The scanning server the credential is bound to; empty for every server.</summary>
+        string ServerName { get; }
+
+        /// <summary>The order in which credentials of one kind are tried (lowest first).</summary>
+        int Priority { get; }
+
+        DateTime? LastChanged { get; }
+
+        /// <summary>Whether the credential is a service account that the key ring hands to every scan.</summary>
+        bool ServiceAccount { get; }
+
+        /// <summary>The cloud network a cloud credential is limited to (an AWS VPC, an Azure subscription); empty for none.</summary>
+        string NetAddress { get; }
     }
 }

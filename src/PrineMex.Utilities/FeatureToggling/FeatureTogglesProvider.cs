@@ -14,6 +14,23 @@ namespace PrineMex.Utilities.FeatureToggling
 
         public static bool IsAutoUpdatePhoneHomeEnabled => IsEnabled(nameof(IsAutoUpdatePhoneHomeEnabled));
 
+        /// <summary>
+        /// Every toggle with its current value, as a JSON object.
+        /// </summary>
+        public static string GetAsJson()
+        {
+            var toggles = new System.Collections.Generic.SortedDictionary<string, bool>();
+            foreach (var property in typeof(FeatureTogglesProvider).GetProperties(System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.Static))
+            {
+                if (property.PropertyType == typeof(bool))
+                {
+                    toggles[property.Name] = (bool)property.GetValue(null);
+                }
+            }
+
+            return Newtonsoft.Json.JsonConvert.SerializeObject(toggles, Newtonsoft.Json.Formatting.Indented);
+        }
+
         private static bool IsEnabled(string toggleName)
         {
             bool enabled;

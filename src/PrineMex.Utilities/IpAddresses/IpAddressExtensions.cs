@@ -75,6 +75,21 @@ namespace PrineMex.Utilities.IpAddresses
             return new IPAddress(a.Select((b, i) => (byte)(b & m[i])).ToArray());
         }
 
+        /// <summary>
+        /// The broadcast address of an address and mask given as text; null when either is no
+        /// IPv4 address.
+        /// </summary>
+        public static IPAddress GetBroadcastAddress(this string ipAddress, string subnetMask)
+        {
+            if (!IPAddress.TryParse(ipAddress ?? string.Empty, out var address) || address.AddressFamily != AddressFamily.InterNetwork
+                || !IPAddress.TryParse(subnetMask ?? string.Empty, out var mask) || mask.AddressFamily != AddressFamily.InterNetwork)
+            {
+                return null;
+            }
+
+            return address.GetBroadcastAddress(mask);
+        }
+
         /// <summary>The last address of the subnet (address OR NOT mask).</summary>
         public static IPAddress GetBroadcastAddress(this IPAddress address, IPAddress subnetMask)
         {

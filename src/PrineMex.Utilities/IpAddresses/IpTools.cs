@@ -14,7 +14,7 @@ namespace PrineMex.Utilities.IpAddresses
         /// The IPv4 address as the number the database sorts and compares on (a.b.c.d gives
         /// a*16777216 + b*65536 + c*256 + d); text that is no IPv4 address gives 0.
         /// </summary>
-        public static long IPtoIPnumeric(string ipAddress)
+        public static long IPtoIPnumeric(this string ipAddress)
         {
             if (string.IsNullOrWhiteSpace(ipAddress) || !IPAddress.TryParse(ipAddress.Trim(), out var address) ||
                 address.AddressFamily != AddressFamily.InterNetwork)
@@ -106,6 +106,76 @@ namespace PrineMex.Utilities.IpAddresses
                 return false;
             var b = address.GetAddressBytes();
             return b[0] != 0 && b[0] != 127 && !(b[0] == 169 && b[1] == 254) && b[0] < 224;
+        }
+
+        /// <summary>
+        /// The first IPv4 address of a host name (or the address itself), as text; empty text when
+        /// the name does not resolve.
+        /// </summary>
+        public static string GetIpAddress(string hostName)
+        {
+            return GetIpv4Address(hostName) ?? string.Empty;
+        }
+
+        /// <summary>
+        /// The first address of a host name, IPv4 before IPv6; null when the name does not resolve.
+        /// </summary>
+        public static IPAddress GetIpAddressFromHostName(string hostName)
+        {
+            if (string.IsNullOrWhiteSpace(hostName))
+            {
+                return null;
+            }
+
+            try
+            {
+                var addresses = Dns.GetHostAddresses(hostName.Trim());
+                return addresses.FirstOrDefault(a => a.AddressFamily == AddressFamily.InterNetwork) ?? addresses.FirstOrDefault();
+            }
+            catch (SocketException)
+            {
+                return null;
+            }
+            catch (ArgumentException)
+            {
+                return null;
+            }
+        }
+
+        /// <summary>
+        /// The DNS name of an address by reverse lookup; empty text when there is none, or when the
+        /// lookup only gives the scan server's own name (as resolvers do for addresses they do not
+        /// know).
+        /// </summary>
+        public static string GetDnsNameForIpAddressExcludeScanServerName(string ipAddress, string scanServerName)
+        {
+            if (string.IsNullOrWhiteSpace(ipAddress) || !IPAddress.TryParse(ipAddress.Trim(), out var address))
+            {
+                return string.Empty;
+            }
+
+            try
+            {
+                string name = Dns.GetHostEntry(address).HostName;
+                if (string.IsNullOrWhiteSpace(name) || name == address.ToString())
+                {
+                    return string.Empty;
+                }
+
+                string shortName = name.Split('.')[0];
+                return string.Equals(shortName, scanServerName, StringComparison.OrdinalIgnoreCase) && !IPAddress.IsLoopback(address)
+                    && !Dns.GetHostAddresses(Dns.GetHostName()).Contains(address)
+                    ? string.Empty
+                    : name;
+            }
+            catch (SocketException)
+            {
+                return string.Empty;
+            }
+            catch (ArgumentException)
+            {
+                return string.Empty;
+            }
         }
     }
 }

@@ -5,5 +5,22 @@ namespace PrineMex.Utilities.IpScanning
     /// </summary>
     public class SsdpDevice
     {
+        public string IpAddress { get; set; }
+
+        /// <summary>The URL of the device description (the LOCATION header).</summary>
+        public string Location { get; set; }
+
+        /// <summary>The SERVER header of the answer.</summary>
+        public string Server { get; set; }
+
+        public string DeviceType { get; set; }
+
+        public string FriendlyName { get; set; }
+
+        public string Manufacturer { get; set; }
+
+        public string ModelName { get; set; }
+
+        public System.Collections.Generic.List<string> ServiceTypes { get; set; } = new System.Collections.Generic.List<string>();
     }
 }

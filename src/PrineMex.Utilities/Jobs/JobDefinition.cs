@@ -16,7 +16,7 @@ namespace PrineMex.Utilities.Jobs
             EnableFailSafe = enableFailSafe;
         }
 
-        public TimeSpan Interval { get; }
+        public TimeSpan Interval { get; protected set; }
 
         public string Name { get; }
 

@@ -13,5 +13,6 @@ namespace PrineMex.Utilities.License
         Invalid,
         /// <summary>The order is on the blacklist: the service may not run.</summary>
         Blacklisted,
+        Blocked = Blacklisted,
     }
 }

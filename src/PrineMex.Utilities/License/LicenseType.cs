@@ -15,5 +15,9 @@ namespace PrineMex.Utilities.License
         Expired,
         Legacy,
         Repackaging,
+        /// <summary>A trial runs without a licence key.</summary>
+        Trial = Unlicensed,
+        /// <summary>A key of no known type.</summary>
+        Invalid = Unknown,
     }
 }

@@ -102,6 +102,30 @@ namespace PrineMex.Utilities.Logging
         }
 
         /// <summary>
+        /// Section numbers of the cloud and recognition scanners: each is the number of its <see cref="LogSection"/>.
+        /// </summary>
+        public enum Ids
+        {
+            SectionAzureScanning = PrineMex.Utilities.Logging.LogSection.AZURE,
+            SectionIntuneScanning = PrineMex.Utilities.Logging.LogSection.INTUNE,
+            SectionOffice365Scanning = PrineMex.Utilities.Logging.LogSection.Office365Manager,
+            SectionAssetRecognitionProcessing = PrineMex.Utilities.Logging.LogSection.Recognition
+        }
+
+        /// <summary>
+        /// Writes the message to the section with the given number.
+        /// </summary>
+        public static void LogSection(int section, LogLevel level, string message)
+        {
+            LogSection((LogSection)section, level, (Exception)null, message);
+        }
+
+        public static void LogSection(int section, LogLevel level, Exception exception, string message)
+        {
+            LogSection((LogSection)section, level, exception, message ?? exception?.Message);
+        }
+
+        /// <summary>
         /// Writes the exception alone (with its stack trace).
         /// </summary>
         public static void LogSection(LogSection section, LogLevel level, Exception exception)

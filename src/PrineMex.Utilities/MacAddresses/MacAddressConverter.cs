@@ -1,7 +1,7 @@
 using System.Linq;
 using PrineMex.Utilities.Collections.Chains;
 
-namespace PrineMex.Utilities.Converters
+namespace PrineMex.Utilities.MacAddresses
 {
     /// <summary>
     /// Brings a MAC address to the form AA:BB:CC:DD:EE:FF whatever separators it came with ("aa-bb-cc-dd-ee-ff",

@@ -5,5 +5,7 @@ namespace Ralvorix.Scanning.Linux
     /// </summary>
     public interface ILinux
     {
+        /// <summary>What the Linux scan (over SSH or by the agent) found.</summary>
+        LinuxScanResult LinuxScanResult { get; set; }
     }
 }

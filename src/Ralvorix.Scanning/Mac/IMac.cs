@@ -5,5 +5,7 @@ namespace Ralvorix.Scanning.Mac
     /// </summary>
     public interface IMac
     {
+        /// <summary>What the Mac scan (over SSH or by the agent) found.</summary>
+        MacScanResult MacScanResult { get; set; }
     }
 }

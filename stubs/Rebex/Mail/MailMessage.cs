@@ -42,6 +42,9 @@ namespace Rebex.Mail
 
         public MessageIdCollection InReplyTo { get; set; } = new MessageIdCollection();
 
+        /// <summary>The Message-ID header, null when the mail has none.</summary>
+        public MessageId MessageId { get; set; }
+
         public MimeHeaderCollection Headers { get; } = new MimeHeaderCollection();
 
         public AttachmentCollection Attachments { get; } = new AttachmentCollection();
@@ -77,6 +80,8 @@ namespace Rebex.Mail
             if (Sender != null)
                 message.Sender = Sender.ToMailbox();
             message.Subject = Subject ?? string.Empty;
+            if (MessageId != null)
+                message.MessageId = MessageId.Id;
             var inReplyTo = InReplyTo.FirstOrDefault();
             if (inReplyTo != null)
             {
@@ -120,6 +125,7 @@ namespace Rebex.Mail
             ReplyTo = MailAddressCollection.FromMimeKit(message.ReplyTo);
             Sender = message.Sender == null ? null : new MailAddress(message.Sender.Address, message.Sender.Name);
             Subject = message.Subject ?? string.Empty;
+            MessageId = string.IsNullOrEmpty(message.MessageId) ? null : new MessageId(message.MessageId);
             InReplyTo = new MessageIdCollection();
             if (!string.IsNullOrEmpty(message.InReplyTo))
                 InReplyTo.Add(new MessageId(message.InReplyTo));

@@ -7,7 +7,6 @@ using System.IO;
 using System;
 using System.Web;
 using System.Security.Authentication;
-using PrineMex.Utilities.WebProxyService;
 
 namespace PrineMex.BL.Echo.Comm
 {
@@ -37,7 +36,7 @@ namespace PrineMex.BL.Echo.Comm
             // A thin forwarder: all request building, cookie handling and parsing happen in
             // PrivateComm. Parameters, files and the cookie container default to null when
             // omitted.
-            return PrivateComm.Send(url, action, scanConfig, parameters, files, cookieJar);
+            return PrivateComm.SubmitData(url, action, scanConfig, parameters, files, cookieJar);
         }
 
         /// <summary>
@@ -69,7 +68,7 @@ namespace PrineMex.BL.Echo.Comm
         {
             // This overload takes no listener response; the response target is decided inside
             // PrivateComm. The overload below sends to a specific HttpListenerResponse instead.
-            PrivateComm.SendResponse(status, parameters, files, cookie);
+            PrivateComm.WriteFormResponse(status, parameters, files, cookie);
         }
 
         /// <summary>
@@ -84,7 +83,7 @@ namespace PrineMex.BL.Echo.Comm
         {
             // The caller supplies the HttpListenerResponse, so that object's lifetime and closing
             // are governed by the caller and by PrivateComm.
-            PrivateComm.SendResponse(response, status, parameters, files, cookie);
+            PrivateComm.WriteFormResponse(response, status, parameters, files, cookie);
         }
 
         /// <summary>
@@ -122,7 +121,7 @@ namespace PrineMex.BL.Echo.Comm
         public static bool UrlCheck(string url, IScanConfig scanConfig)
         {
             // Only the boolean result reaches the caller; no detail of a failed check is returned.
-            return PrivateComm.UrlCheck(url, scanConfig);
+            return PrivateComm.TestServerConnection(url, scanConfig);
         }
 
         /// <summary>

@@ -14,7 +14,7 @@ using PrineMex.Utilities.Strings;
 
 namespace PrineMex.BL.Echo.Comm
 {
-    public static class PrivateComm
+    public static partial class PrivateComm
     {
         /// <summary>
         /// Sends the form to postUrl and returns a parser over the response body, but only for a

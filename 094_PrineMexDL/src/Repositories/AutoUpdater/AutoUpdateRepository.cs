@@ -184,5 +184,17 @@ namespace PrineMex.DL.Repositories.AutoUpdater
             // version also returns false.
             return GetDbSet(context).Any(x => x.VersionInternal == version && x.ZipFile == null);
         }
+
+        public Domain.AutoUpdater.AutoUpdate GetPendingAutoUpdateForService(string serverName, EntityFramework.Toolkit.IDbContext context)
+        {
+            using (var contextManager = new ContextManager(DbContextFactory, context))
+            {
+                var pending = (int)Domain.Enums.AutoUpdateStatus.PendingDownloadToServer;
+                var updateIds = contextManager.Context.Set<AsServerAutoUpdate>()
+                    .Where(s => s.ScanServerName == serverName && s.Status == pending)
+                    .Select(s => s.AutoUpdateId);
+                return GetDbSet(contextManager.Context).FirstOrDefault(u => updateIds.Contains(u.Id));
+            }
+        }
     }
 }

@@ -1,6 +1,7 @@
 using Amazon.SQS;
 using Amazon.SQS.Model;
 using PrineMex.BL;
+using PrineMex.BL.DatabaseCache;
 using PrineMex.DL;
 using PrineMex.DL.Lec;
 using PrineMex.Domain;

@@ -5,7 +5,6 @@ using PrineMex.BaseClasses;
 using System.Collections.Concurrent;
 using PrineMex.Utilities;
 using PrineMex.Interfaces;
-using PrineMex.BL.Helpers;
 
 namespace PrineMex.Helper
 {
@@ -19,7 +18,7 @@ namespace PrineMex.Helper
         /// <summary>
         /// The priority flag lets a caller ask for the asset to be queued ahead of normal work.
         /// </summary>
-        void AddComputerToQueue(Asset myAsset, bool priority);
+        void AddComputerToQueue(Asset myAsset, bool priority = false);
 
     }
 

@@ -1,6 +1,5 @@
 using PrineMex.BL;
 using PrineMex.Domain;
-using PrineMex.DL.DTO;
 using PrineMex.DL.Infrastructure;
 using PrineMex.Utilities.BaseClasses;
 using PrineMex.Utilities.Collections;

@@ -5,7 +5,6 @@ using System.Net.Sockets;
 using System.Text.RegularExpressions;
 using PrineMex.Utilities.Logging;
 using PrineMex.Utilities.IpAddresses;
-using PrineMex.DL.DTO;
 using PrineMex.DL.Infrastructure;
 using PrineMex.BaseClasses;
 

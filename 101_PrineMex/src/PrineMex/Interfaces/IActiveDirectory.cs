@@ -37,7 +37,7 @@ namespace PrineMex.Interfaces
         /// </summary>
         void EnqueueScheduleUserAdsiPath(string adsiPath, string domainNetbiosName, IDbConnection sqlcon, out string error);
 
-        List<ActiveScanWindowsInfo> EnumerateDomainControllers(Domain myDomain, out string error);
+        List<ActiveScanWindowsInfo> EnumerateDomainControllers(global::PrineMex.BL.ActiveDirectory.Domain myDomain, out string error);
 
         string GetComputerFqdn(IAsset myAsset);
 

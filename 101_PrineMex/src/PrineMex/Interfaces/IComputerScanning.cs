@@ -5,7 +5,6 @@ using PrineMex.BaseClasses;
 using PrineMex.Helper;
 using PrineMex.Utilities.BaseClasses;
 using PrineMex.BL.Deployment;
-using Rebex.Security.Authentication;
 using PrineMex.BL;
 using Ralvorix.Scanning;
 

@@ -1,7 +1,6 @@
 using System;
 using System.Data;
 using PrineMex.Utilities;
-using PrineMex.Service.Implementation.Helper.Wmi;
 using PrineMex.BaseClasses;
 
 namespace PrineMex.Interfaces

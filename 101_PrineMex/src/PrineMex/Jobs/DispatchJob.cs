@@ -21,6 +21,7 @@ using PrineMex.Utilities.Threading;
 using PrineMex.Utilities.Logging;
 using PrineMex.Utilities.Jobs;
 using PrineMex.Interfaces;
+using Asset = PrineMex.BaseClasses.Asset;
 
 namespace PrineMex.Jobs
 {

@@ -48,7 +48,7 @@ public class CheckNegotiatedTerms : ICheckNegotiatedTerms, IUpgradeAction
     using (IDbConnection dbConnection = this.db.NewDbConnection())
     {
       dbConnection.Open();
-      using (ContextManager contextManager = new ContextManager(this.contextFactory, connection: dbConnection))
+      using (ContextManager contextManager = new ContextManager(this.contextFactory, dbConnection: dbConnection))
       {
         if (this.negotiatedTermsChecker.HasNegotiatedTerms(contextManager.Context))
           this.HandleExistingNegotiatedTerms(contextManager.Context, dbConnection);

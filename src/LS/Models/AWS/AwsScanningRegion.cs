@@ -1,7 +1,8 @@
 namespace LS.Models.AWS
 {
     /// <summary>
-    /// An AWS region scanned for EC2 instances (dbo.AWSScanningRegions); Id is the region's id in dbo.AwsRegion.
+    /// An AWS region scanned for EC2 instances (dbo.AWSScanningRegions); RegionId is the region's id
+    /// in dbo.AwsRegion.
     /// </summary>
     public class AwsScanningRegion : ScanningTarget
     {
@@ -11,5 +12,12 @@ namespace LS.Models.AWS
         public string Code { get; set; }
 
         public string Name { get; set; }
+
+        public int RegionId { get; set; }
+
+        public int ScanningRegionId
+        {
+            get { return Id; }
+        }
     }
 }

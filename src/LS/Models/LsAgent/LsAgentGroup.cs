@@ -20,6 +20,7 @@ namespace LS.Models.LsAgent
         public bool Default { get; set; }
         public int? ScheduleID { get; set; }
         public LsAgentGroupState Status { get; set; }
+        public int NumberOfAssets { get; set; }
         public List<ScanServer> Urls { get; set; }
     }
 }

@@ -10,7 +10,7 @@ namespace LS.Models.Oid
     {
         public OIDTarget()
         {
-            OidKeys = new List<OidKey>();
+            OidKeys = new List<OIDKey>();
             Enabled = true;
         }
 
@@ -18,6 +18,7 @@ namespace LS.Models.Oid
         public int TargetTypeID { get; set; }
         public string Target { get; set; }
         public string Icon { get; set; }
+        public string TargetTypeName { get; set; }
         public string Manufacturer { get; set; }
         public string Model { get; set; }
         public string Description { get; set; }
@@ -28,6 +29,6 @@ namespace LS.Models.Oid
         public int? AssetGroupId { get; set; }
         public int? IprangeId { get; set; }
         public string Reportquery { get; set; }
-        public List<OidKey> OidKeys { get; set; }
+        public List<OIDKey> OidKeys { get; set; }
     }
 }

@@ -22,7 +22,7 @@ namespace LS.Models.ViewModels
         public LsAgentRelayConfig RelayConfig { get; set; }
         public DataRow Config { get; set; }
         public DataTable Scanservers { get; set; }
-        public DataTable EchoAssetGroups { get; set; }
+        public LsAgentGroupTable EchoAssetGroups { get; set; }
         public DataTable Schedules { get; set; }
         public DataTable Assets { get; set; }
         public int TotalAssets { get; set; }

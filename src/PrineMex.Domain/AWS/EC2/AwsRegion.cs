@@ -16,5 +16,10 @@ namespace PrineMex.Domain.AWS.EC2
         public string Icon { get; set; }
 
         public DateTime LastChanged { get; set; }
+
+        /// <summary>
+        /// Whether the region is scanned when a target stands for all regions (the Active column).
+        /// </summary>
+        public bool Active { get; set; }
     }
 }

@@ -97,7 +97,7 @@ namespace PrineMex.Domain.AWS.EC2
 
         public string SubnetId { get; set; }
 
-        public virtual ICollection<AwsNetworkInterface> NetworkInterfaces { get; set; } = new List<AwsNetworkInterface>();
+        public virtual List<AwsNetworkInterface> NetworkInterfaces { get; set; } = new List<AwsNetworkInterface>();
 
         public virtual ICollection<Volume> Volumes { get; set; } = new List<Volume>();
 
@@ -108,6 +108,26 @@ namespace PrineMex.Domain.AWS.EC2
         public virtual ICollection<ProductCode> ProductCodes { get; set; } = new List<ProductCode>();
 
         public virtual Ami Ami { get; set; }
+
+        /// <summary>
+        /// The dedicated host the instance runs on; it is stored through the host's Instances (the HostId column),
+        /// which this keeps in step.
+        /// </summary>
+        [System.ComponentModel.DataAnnotations.Schema.NotMapped]
+        public Host Host
+        {
+            get => _host;
+            set
+            {
+                if (_host != null && _host != value)
+                    _host.Instances.Remove(this);
+                _host = value;
+                if (value != null && !value.Instances.Contains(this))
+                    value.Instances.Add(this);
+            }
+        }
+
+        private Host _host;
 
         public virtual Asset Asset { get; set; }
 

@@ -4,22 +4,13 @@ using System.Linq;
 using System.Net.NetworkInformation;
 using Ralvorix.Scanning;
 using PrineMex;
-using PrineMex.BL.Scanning.Network.Pings;
-using PrineMex.Domain.Categorization.Devices.Categorize;
-using PrineMex.Domain.Categorization.Devices.Server.Read.ReadHardware.ReadOs;
-using PrineMex.Domain.Custom;
-using PrineMex.Domain.Data.Asset;
 using PrineMex.Domain.Enums;
 using PrineMex.IBL.DatabaseCache;
-using PrineMex.IBL.Enums;
 using PrineMex.Utilities;
 using PrineMex.Utilities.BaseClasses;
 using PrineMex.Utilities.Caching;
 using PrineMex.Utilities.ELinq;
 using PrineMex.Utilities.Logging;
-using PrineMex.Utilities.Parse;
-using PrineMex.Utilities.Server;
-using ScanResult = PrineMex.IBL.Enums.ScanResult;
 
 namespace PrineMex.IpScanning.Hardware
 {

@@ -1,0 +1,10 @@
+namespace PrineMex.Domain.PhoneHome
+{
+    /// <summary>
+    /// The kind of component an update report comes from (AutoUpdatePhoneHome.ComponentType).
+    /// </summary>
+    public enum ConfigurationServerTypeOption
+    {
+        AssetState = 1
+    }
+}

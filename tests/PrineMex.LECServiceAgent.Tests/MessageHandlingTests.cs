@@ -1,0 +1,113 @@
+using System;
+using System.Collections.Generic;
+using System.Data;
+using System.Linq;
+using System.Linq.Expressions;
+using System.Threading.Tasks;
+using Amazon.Kinesis.Model;
+using EntityFramework.Toolkit;
+using Newtonsoft.Json;
+using Newtonsoft.Json.Linq;
+using PrineMex.BL;
+using PrineMex.Domain;
+using PrineMex.Domain.Lec;
+using PrineMex.Domain.Lec.Enums;
+using PrineMex.IDL;
+using PrineMex.IDL.Lec;
+using PrineMex.IDL.Toolkit;
+using PrineMex.LECServiceAgent.BL;
+using PrineMex.LECServiceAgent.BL.MessageHandling;
+using PrineMex.LECServiceAgent.DL.Infrastructure;
+using PrineMex.LECServiceAgent.Domain.LecListener;
+using PrineMex.LECServiceAgent.Interfaces.IBL;
+using PrineMex.LECServiceAgent.Interfaces.IBL.Factories;
+using PrineMex.LECServiceAgent.Interfaces.IBL.Licenses;
+using PrineMex.LECServiceAgent.Interfaces.IBL.MessageHandling;
+using PrineMex.LECServiceAgent.Interfaces.ISA;
+using PrineMex.Utilities;
+using PrineMex.Utilities.Data;
+using Xunit;
+
+namespace PrineMex.LECServiceAgent.Tests
+{
+    public class MessageHandlingTests
+    {
+        private static LecCommand Command(string messageType) => new LecCommand
+        {
+            TenantId = Guid.NewGuid(),
+            MessageId = Guid.NewGuid(),
+            TraceId = "trace-1",
+            MessageType = messageType,
+            EntityType = nameof(AssetMassEditMessageHandler),
+            Action = "create",
+            Payload = new JObject { ["cloudId"] = "cloud-1" }
+        };
+
+        private static AssetMassEditMessageHandler MassEditHandler(Fake<IAssetJournalRepository> journal) =>
+            new AssetMassEditMessageHandler(new Fake<IAssetRepository>().Object, new Fake<IDbContextFactory>().Object,
+                new Fake<ISystemUpdateRepository>().Object, journal.Object, new Fake<IDateTimeService>().Object,
+                new Fake<ICloudConfigurationRepository>().Object, new Fake<IRoundTripJobExecutorFactory>().Object);
+
+        [Fact]
+        public void UnsupportedAddIsAcknowledgedAsFailedInTheJournal()
+        {
+            var journal = new Fake<IAssetJournalRepository>();
+
+            MassEditHandler(journal).HandleMessage(Command("CRUD ACTION"), new Fake<IDbConnection>().Object);
+
+            var record = (AssetJournalRecord)Assert.Single(journal.Calls, c => c.Method == "AddAndSave").Args[0];
+            Assert.Equal(OnPremToLecMessageAction.Save, record.Action);
+            var result = Assert.Single(JsonConvert.DeserializeObject<LecAcknowledgement>(record.Object).Messages);
+            Assert.Equal(OnPremToLecMessageAction.DataCompare, result.Action);
+            Assert.False(result.Success);
+        }
+
+        [Fact]
+        public void CommandOfAnUnknownMessageTypeIsRejected()
+        {
+            var journal = new Fake<IAssetJournalRepository>();
+
+            Assert.Throws<ArgumentException>(() => MassEditHandler(journal).HandleMessage(Command("QUERY"), new Fake<IDbConnection>().Object));
+            Assert.Empty(journal.Calls);
+        }
+
+        [Fact]
+        public void FactoryPicksTheHandlerNamedByTheEntityType()
+        {
+            var handler = MassEditHandler(new Fake<IAssetJournalRepository>());
+            var factory = new LecMessageHandlerFactory(new IMessageHandler[] { handler });
+
+            Assert.Same(handler, factory.GetMessageHandler(Command("CRUD ACTION")));
+            Assert.Throws<NotImplementedException>(() => factory.GetMessageHandler(new LecCommand { EntityType = "AssetMessageHandler" }));
+        }
+
+        [Fact]
+        public void JournalProcessSkipsBlackListedTablesAndKeepsPingsInTheJournal()
+        {
+            var records = new List<AssetJournalRecord>
+            {
+                new AssetJournalRecord { Id = 1, Action = OnPremToLecMessageAction.Insert, EntityTable = "Empty_ActiveDirectory" },
+                new AssetJournalRecord { Id = 2, Action = OnPremToLecMessageAction.Insert, EntityTable = "Scanu" },
+                new AssetJournalRecord { Id = 3, Action = OnPremToLecMessageAction.Ping }
+            };
+            var repository = new Fake<IAssetJournalRepository>().On("Take", a => records);
+            var kinesis = new Fake<IAwsKinesisManager>()
+                .On("GetKinesisServiceAgent", a => new Fake<IKinesisServiceAgent>().Object)
+                .On("PrepareAwsRequestsAsync", a => Task.FromResult(new List<PutRecordsResponse>()));
+            var manager = new AssetJournalManager(repository.Object, new Fake<IDbContextFactory>().Object, new AssetJournalTrackerBlackList(),
+                kinesis.Object, new Fake<IEnterpriseServiceAgent>().Object, new Fake<ICloudConfigurationRepository>().Object,
+                new Fake<IAsServerRepository>().Object, new Fake<IDatabaseSqlServerManager>().Object, new Fake<IDB>().Object,
+                new Fake<IScanConfig>().Object, new Fake<ISystemConfig>().Object, new Fake<IDateTimeService>().Object,
+                new Fake<IScanningQueueStatusManager>().Object, new Fake<IInstallationDataManager>().Object, new Fake<ISystemReportRepository>().Object,
+                new Fake<ILecLicenseManager>().Object, new Fake<ILecAuthenticationManager>().Object, new Fake<ICloudSyncStatusManager>().Object,
+                new Fake<ISqsManager>().Object, new Fake<ICloudApiManager>().Object, new RefreshLicenseTokenManager());
+
+            manager.Process(new CloudConfiguration { ClientKey = Guid.NewGuid(), InstallKey = Guid.NewGuid() }, null);
+
+            var sent = (IList<LecObject>)Assert.Single(kinesis.Calls, c => c.Method == "PrepareAwsRequestsAsync").Args[3];
+            Assert.Equal(new long[] { 1, 3 }, sent.Cast<AssetJournalRecord>().Select(r => r.Id));
+            var removed = ((Expression<Func<AssetJournalRecord, bool>>)Assert.Single(repository.Calls, c => c.Method == "RemoveBy").Args[0]).Compile();
+            Assert.Equal(new long[] { 1, 2 }, records.Where(removed).Select(r => r.Id));
+        }
+    }
+}
