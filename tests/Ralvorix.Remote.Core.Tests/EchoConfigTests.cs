@@ -2,6 +2,10 @@ using System;
 using Microsoft.Win32;
 using Xunit;
 
+// The tests share Mono's file-based registry, whose values another test's keys can overwrite
+// while they run side by side.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
 namespace Ralvorix.Remote.Core.Tests
 {
     public class EchoConfigTests
