@@ -489,8 +489,8 @@ namespace PrineMex.LECServiceAgent.BL.MessageHandling
                         OnPremToLecMessageAction.Action,
                         probe.CloudId,
                         asset.Id.ToString(),
-                        Newtonsoft.Json.JsonConvert.SerializeObject(pingResult),
-                        this.TypeName);
+                        this.TypeName,
+                        Newtonsoft.Json.JsonConvert.SerializeObject(pingResult));
             }
 
             return result;
