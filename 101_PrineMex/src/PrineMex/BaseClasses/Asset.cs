@@ -635,7 +635,7 @@ namespace PrineMex.BaseClasses
 				// present.
 				if (ServiceStarter.ScanConfig != null)
 				{
-					var chain = new ConverterChain<string>(new MacAddressConverter(), new FilteredChain<string>(ServiceStarter.ScanConfig.MacAddressBlackListFilter, new OrderedSetChain<string>()));
+					var chain = new ConverterChain<string>(new MacAddressConverter(), new FilteredChain<string>(new InvertedFilter<string>(ServiceStarter.ScanConfig.MacAddressBlackListFilter), new OrderedSetChain<string>()));
 					MacAddresses = new MacAddressCollection(chain);
 					created = true;
 				}
