@@ -27,6 +27,10 @@ while IFS= read -r -d '' f; do
     printf '<preserve resultType="%s" virtualPath="%s" assembly="Web" type="%s"/>\n' "$result" "${f#.}" "$type" > "$site/bin/$n.compiled"
 done < <(cd "$site" && find -L . -path ./bin -prune -o -type f \( -name '*.aspx' -o -name '*.master' -o -name '*.asax' \) -size -200c -print0)
 
+# The site's own data folders, which the configuration pages list: the asset action icons
+# (actions/) and the uploaded login and helpdesk logos (customdata/).
+mkdir -p "$site/actions" "$site/customdata"
+
 cat > "$site/connectionStrings.config" <<CONF
 <connectionStrings>
   <add name="ralvorix" connectionString="Data Source=127.0.0.1,$SQLSERVER_PORT;Initial Catalog=ralvorix;User ID=sa;Password=x" providerName="System.Data.SqlClient" />

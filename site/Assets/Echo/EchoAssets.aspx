@@ -1,5 +1,5 @@
 <%@ Page Language="C#" MasterPageFile="Echo.master" AutoEventWireup="true" Inherits="Scanning_Echo_EchoAssets"
-    Culture="auto" meta:resourcekey="Page" UICulture="auto" Title="" %>
+    Culture="auto" UICulture="auto" Title="" %>
 <%@ MasterType VirtualPath="~/Assets/Echo/Echo.master" %>
 <asp:Content ID="Content1" ContentPlaceHolderID="HeadContent" runat="server">
     <title>LsAgent Assets | Scanning</title>

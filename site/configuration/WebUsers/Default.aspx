@@ -436,12 +436,12 @@ Specify <strong>Windows user groups</strong> to limit website access.</span></td
                         </tr>
                     </table>
                 </td>
-                <td valign="top" rowspan="6" style="min-width: 350px;"><div id="headerbgexample" style="<%=(!(bool)customlayout["showloginheader"] ? "display: none; " : "")%>width: 350px; height: <%=HttpUtility.HtmlEncode(customlayout["loginheaderheight"]) %>px; margin-top: 5px; background: <%if(customlayout["loginheaderimg"].ToString() != "") { %> url(<%=LS.General.PathPrefix() %>customdata/<%=HttpUtility.UrlEncode(customlayout["loginheaderimg"].ToString())%>) repeat<%} else {%><%=HttpUtility.HtmlEncode(customlayout["loginheadercolor"]) %><%} %>;"><img id="loginlogoexample" height="<%=HttpUtility.HtmlEncode(customlayout["loginheaderheight"]) %>" alt="" src="<%=LS.General.PathPrefix() %>customdata/<%=HttpUtility.HtmlEncode(customlayout["loginlogo"]) %>"/></div></td>
+                <td valign="top" rowspan="6" style="min-width: 350px;"><div id="headerbgexample" style="<%=(!(bool)customlayout["showloginheader"] ? "display: none; " : "")%>width: 350px; height: <%=HttpUtility.HtmlEncode(customlayout["loginheaderheight"]) %>px; margin-top: 5px; background: <%if(customlayout["loginheaderimg"].ToString() != "") { %> url(<%=LS.General.PathPrefix() %>customdata/<%=HttpUtility.UrlEncode(customlayout["loginheaderimg"].ToString())%>) repeat<%} else {%><%=HttpUtility.HtmlEncode(customlayout["loginheadercolor"]) %><%} %>;"><img id="loginlogoexample" height="<%=HttpUtility.HtmlEncode(customlayout["loginheaderheight"]) %>" alt="" src="<%=LS.General.PathPrefix() %>customdata/<%=HttpUtility.HtmlEncode(customlayout["logo"]) %>"/></div></td>
             </tr>
             <tr>
                 <td style="border-bottom: none;border-top: none;"></td>
                 <td valign="top" style="border-bottom: none;border-right:none;"><label>Logo</label></td>
-                <td valign="top" style="border-bottom: none;border-left:none;"><input style="width: 424px;" class="stylish" type="text" id="loginlogo" name="loginlogo" value="<%=HttpUtility.HtmlEncode(customlayout["loginlogo"]) %>"/></td>
+                <td valign="top" style="border-bottom: none;border-left:none;"><input style="width: 424px;" class="stylish" type="text" id="loginlogo" name="loginlogo" value="<%=HttpUtility.HtmlEncode(customlayout["logo"]) %>"/></td>
             </tr>
             <tr>
                 <td style="border-bottom: none;border-top: none;"></td>

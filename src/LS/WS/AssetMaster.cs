@@ -195,14 +195,19 @@ namespace LS.WS
 
         /// <summary>
         /// The asset's row: tblAssets and tblAssetCustom with its type (name and icons), its
-        /// operating system name (OS) and state name, and its IP address as "IP Address".
+        /// operating system name (OS) and state name, its IP address as "IP Address", whether its
+        /// computer account is enabled in Active Directory (IsEnabled, tblADComputers) and its
+        /// system type (tblComputersystem); no vendor logos are recorded (vendorlogo).
         /// </summary>
         private static DataTable LoadAsset(int assetId)
         {
             return DB.ExecuteDataset(@"SELECT tblAssets.*, tblAssetCustom.*, tsysAssetTypes.AssetTypename, tsysAssetTypes.AssetTypeIcon16, tsysAssetTypes.AssetTypeIcon48 AS AssettypeIcon48,
-                tsysOS.OSname AS OS, tblState.Statename, tblAssets.IPAddress AS [IP Address]
+                tsysOS.OSname AS OS, tblState.Statename, tblAssets.IPAddress AS [IP Address], tblADComputers.IsEnabled,
+                tblComputersystem.SystemType AS systemtype, NULL AS vendorlogo
                 FROM tblAssets
                 LEFT OUTER JOIN tblAssetCustom ON tblAssetCustom.AssetID = tblAssets.AssetID
+                LEFT OUTER JOIN tblADComputers ON tblADComputers.AssetId = tblAssets.AssetID
+                LEFT OUTER JOIN tblComputersystem ON tblComputersystem.assetid = tblAssets.AssetID
                 LEFT OUTER JOIN tsysAssetTypes ON tsysAssetTypes.AssetType = tblAssets.Assettype
                 LEFT OUTER JOIN tsysOS ON tsysOS.OScode = tblAssets.OScode
                 LEFT OUTER JOIN tblState ON tblState.State = tblAssetCustom.State

@@ -51,12 +51,16 @@ namespace LS.WS
         /// translations' version (tsysconfig.language_update, which the masters put on the
         /// translated scripts' URLs), whether the menus hide the cloud platform's tab (appSettings
         /// "HideCloudTab") and the helpdesk setup and look (Application["hdsetup"], ["hdlook"]) in
-        /// application state.
+        /// application state; the sessions refused access (by session id, with the lock the
+        /// no-access page takes on them) and that no reset of the reports is pending.
         /// </summary>
         public static void Application_Start(object sender, EventArgs e)
         {
             HttpContext context = HttpContext.Current;
             CacheController.SetCacheItem(CacheItem.License, License.Load());
+            CacheController.SetCacheItem(CacheItem.NoAccessOnSessionSessionList, new object());
+            CacheController.SetCacheItem(CacheItem.SessionIDToNoAccessOnSessionUsername, new Dictionary<string, string>());
+            CacheController.SetCacheItem(CacheItem.ReportsResetRequired, false);
             CF.HelpdeskSetupActions.Load(sender, e);
             CF.HelpdeskLookActions.Load();
             DataTable login = DB.ExecuteDataset("Select id,showbanner,adminlogin,banner, ForceHttps from weblogin");
