@@ -91,16 +91,15 @@ namespace PrineMex.DL
         }
 
         /// <summary>
-        /// T must be the repository's concrete class name as registered, e.g.
-        /// GetRepository&lt;AssetRepository&gt;(). An interface name such as
-        /// IWindowsClusterRepository finds no entry, and neither do the Windows cluster
-        /// repositories, which are not registered.
+        /// T is the repository's class or its interface (the class name with an I in front), e.g.
+        /// GetRepository&lt;IAssetRepository&gt;(). The Windows cluster repositories are not
+        /// registered and find no entry.
         /// </summary>
         public static T GetRepository<T>() where T : class
         {
             // A name that is not in the dictionary throws KeyNotFoundException. When the stored
             // object is not a T, the as-cast returns null instead of throwing.
-            return RepositoryDictionary[typeof(T).Name.GetHashCode()] as T;
+            return RepositoryDictionary[(typeof(T).IsInterface ? typeof(T).Name.Substring(1) : typeof(T).Name).GetHashCode()] as T;
         }
     }
 }

@@ -594,6 +594,7 @@ namespace SqlServer
                 case CreateProcedureStatement procedure: _schema.CreateModule(procedure.ProcedureReference.Name, "P", procedure, false, false); break;
                 case DropFunctionStatement drop: _schema.DropObjects(drop.Objects, drop.IsIfExists, "function", "FN", "IF", "TF"); break;
                 case DropProcedureStatement drop: _schema.DropObjects(drop.Objects, drop.IsIfExists, "procedure", "P"); break;
+                case CreateTypeTableStatement tableType: _schema.CreateModule(tableType.Name, "TT", tableType, false, false); break;
                 default: throw Translator.NotSupported(statement);
             }
             Catalog.Changed();

@@ -998,6 +998,9 @@ namespace SqlServer
                 case "object_id":
                     type = SqlType.Int;
                     return ObjectId(args[0], args.Count > 1 ? args[1] : null, scope);
+                case "type_id":
+                    type = SqlType.Int;
+                    return ObjectId(args[0], new StringLiteral { Value = "TT" }, scope);
                 case "object_name":
                     type = SqlType.SysName;
                     return "(SELECT name FROM __ss_objects WHERE object_id = " + Arg(0) + ")";

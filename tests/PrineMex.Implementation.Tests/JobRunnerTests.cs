@@ -1,3 +1,4 @@
+using System;
 using System.Threading;
 using PrineMex.BL.Jobs;
 using PrineMex.IBL;
@@ -28,6 +29,34 @@ namespace PrineMex.Implementation.Tests
 
             public void ProcessScanXml(string xmlString, LSScanInfo info, string filename = "")
             {
+            }
+        }
+
+        private sealed class CountingJob : JobDefinition
+        {
+            public int Runs;
+
+            public CountingJob(TimeSpan interval, TimeSpan initialDelay) : base(interval)
+            {
+                TriggerOnStartup = true;
+                InitialDelay = initialDelay;
+            }
+
+            public override void Execute(JobExecutionResultEventArgs e) => Interlocked.Increment(ref Runs);
+        }
+
+        [Fact]
+        public void AJobWaitsForItsInitialDelayAndAJobWithoutIntervalRunsOnce()
+        {
+            var delayed = new CountingJob(TimeSpan.FromSeconds(10), TimeSpan.FromSeconds(1));
+            var once = new CountingJob(TimeSpan.Zero, TimeSpan.Zero);
+            using (var runner = new JobRunner())
+            {
+                runner.AddJobs(new IJobDefinition[] { delayed, once });
+                Thread.Sleep(500);
+                Assert.Equal(0, delayed.Runs);
+                Assert.True(SpinWait.SpinUntil(() => delayed.Runs == 1, 2000));
+                Assert.Equal(1, once.Runs);
             }
         }
 

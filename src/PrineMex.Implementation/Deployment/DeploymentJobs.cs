@@ -1,6 +1,7 @@
 using System;
 using System.Linq;
 using System.Management;
+using System.Threading;
 using PrineMex.BL;
 using PrineMex.BL.Deployment;
 using PrineMex.Utilities;
@@ -14,7 +15,20 @@ using PrineMex.Utilities.Logging;
 /// </summary>
 internal static class DeploymentJobs
 {
+    /// <summary>
+    /// Follows the deployments once a second for as long as the service runs (its job runs once, with a zero
+    /// interval).
+    /// </summary>
     public static void DeploymentProcess(IDB db, IScanConfig scanConfig, IDateTimeService dateTimeService)
+    {
+        while (true)
+        {
+            FollowDeployments(db, scanConfig, dateTimeService);
+            Thread.Sleep(1000);
+        }
+    }
+
+    private static void FollowDeployments(IDB db, IScanConfig scanConfig, IDateTimeService dateTimeService)
     {
         DeploymentPackage[] packages;
         lock (scanConfig.PackageProcessList)

@@ -10,6 +10,12 @@ INSERT INTO [dbo].[TsysConfig] ([Config], [Schemaversion], [LastUpdateCheck], [r
 VALUES (N'', 295, GETDATE(), 0, 0, 0, 1, 0, 1, 0, 0, 0, 0, 0)
 GO
 
+-- The service's scan configuration row (TscanConfig, read as Rows[0] and by TOP 1 at start): the
+-- installation mode is not set yet and a new database has no cloud configuration.
+INSERT INTO [dbo].[TscanConfig] ([installationMode], [cloudConfigurationCount])
+VALUES (0, N'0')
+GO
+
 -- The asset types (tsysAssetTypes): the codes of PrineMex.Utilities.BaseClasses.AssetTypes up to
 -- AZURE_APP (the values above it are subtypes, kept in subtypecode) and the codes of the web's
 -- LS.Enums.AssetType that the first list has not. The pages join assets to this table by code.
@@ -265,6 +271,25 @@ VALUES (N'web50softwarescreen', N'SELECT u.SoftwareName AS Software, u.SoftwareP
        (N'web50hwfeatures', N'SELECT u.featureName, u.featureCaption FROM tblFeature f INNER JOIN tblfeatureUni u ON u.featuniid = f.featuniid WHERE f.AssetID = @assetid ORDER BY u.featureCaption')
 GO
 
+-- Stored queries of the asset pages and the dashboard widgets (DB.ExecuteObject): the last scan
+-- of each kind of scan of an asset (web50lastscancomp, @comp; web50getScantime, @comp and
+-- @CFGNAME, as LastScanRow.aspx's own cluster query reads them), the computers by manufacturer
+-- and their models (web50computervendortotal; web50Getmodels, @manufacturer) and the reports
+-- placed on the report dashboards (web50GetReportpages).
+INSERT INTO [dbo].[tsysDBobjects] ([DBobjName], [Query])
+VALUES (N'web50getScantime', N'SELECT TsysWaittime.Waitdays, TsysLastscan.Lasttime, TsysLastscan.Scantime FROM TsysWaittime INNER JOIN TsysLastscan ON TsysWaittime.CFGCode = TsysLastscan.CFGcode WHERE TsysWaittime.CFGname = @CFGNAME AND TsysLastscan.AssetID = @comp'),
+       (N'web50lastscancomp', N'SELECT TsysWaittime.CFGname, TsysWaittime.Waitdays, TsysLastscan.Lasttime, TsysLastscan.Scantime FROM TsysWaittime LEFT OUTER JOIN TsysLastscan ON TsysLastscan.CFGcode = TsysWaittime.CFGCode AND TsysLastscan.AssetID = @comp ORDER BY TsysWaittime.CFGname'),
+       (N'web50computervendortotal', N'SELECT ISNULL(tblAssetCustom.Manufacturer, N'''') AS Vendor, COUNT(tblAssets.AssetID) AS Total FROM tblAssets INNER JOIN tblAssetCustom ON tblAssetCustom.AssetID = tblAssets.AssetID WHERE tblAssets.Assettype = -1 GROUP BY ISNULL(tblAssetCustom.Manufacturer, N'''') ORDER BY Total DESC'),
+       (N'web50Getmodels', N'SELECT ISNULL(tblAssetCustom.Model, N'''') AS themodel, COUNT(tblAssets.AssetID) AS total FROM tblAssets INNER JOIN tblAssetCustom ON tblAssetCustom.AssetID = tblAssets.AssetID WHERE tblAssets.Assettype = -1 AND ISNULL(tblAssetCustom.Manufacturer, N'''') = @manufacturer GROUP BY ISNULL(tblAssetCustom.Model, N'''') ORDER BY total DESC'),
+       (N'web50GetReportpages', N'SELECT DISTINCT HomepageQuery, Reporttitle AS Homepagetitle FROM ralvorix_dash.pages_reports')
+GO
+
+-- The report dashboards' settings (configurations: name, value) that the dashboard
+-- configuration page reads as a whole: dashboard compliance on the asset pages is off.
+INSERT INTO [dbo].[configurations] ([configurationname], [configurationvalue])
+VALUES (N'assetdashboard', N'False')
+GO
+
 -- The web console's single rows, which its pages read as Rows[0]: the login page's settings
 -- (weblogin; the built-in admin may sign in, as under Mono there is no Windows sign-in, and the
 -- header and footer heights are the ones the login page's layout is made for) and the helpdesk
@@ -275,6 +300,11 @@ VALUES (1, N'False', 1, N'', 0, 60, 40, 0, 0, 0, N'1')
 GO
 
 INSERT INTO [dbo].[htblSystemSettings] DEFAULT VALUES
+GO
+
+-- The helpdesk's look (look 1, the one a session without its own look shows): the standard
+-- header, no custom colours or font.
+INSERT INTO [dbo].[look] DEFAULT VALUES
 GO
 
 -- The assets' 20 custom fields (Custom1 ... Custom20 of tblAssetCustom), unnamed and of type 0

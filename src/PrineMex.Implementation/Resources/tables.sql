@@ -1852,7 +1852,8 @@ CREATE TABLE [dbo].[config_user_exclude] (
 GO
 
 CREATE TABLE [dbo].[configurations] (
-    [configurationname] nvarchar(max) NULL
+    [configurationname] nvarchar(max) NULL,
+    [configurationvalue] nvarchar(max) NULL
 )
 GO
 
@@ -3054,7 +3055,11 @@ CREATE TABLE [dbo].[htblSystemSettings] (
     [assigntocreator] bit NOT NULL DEFAULT 0,
     [assigntoeditor] bit NOT NULL DEFAULT 0,
     [assigntype] int NOT NULL DEFAULT 1,
-    [TimeZone] nvarchar(10) NOT NULL DEFAULT '00:00:00'
+    [TimeZone] nvarchar(10) NOT NULL DEFAULT '00:00:00',
+    [defaultpriority] int NOT NULL DEFAULT 0,
+    [defaultsourceid] int NULL,
+    [allowattachments] bit NOT NULL DEFAULT 1,
+    [showagentnotes] bit NOT NULL DEFAULT 0
 )
 GO
 
@@ -3440,6 +3445,20 @@ GO
 
 CREATE TABLE [dbo].[look] (
     [lookid] int IDENTITY(1,1) NOT NULL,
+    [name] nvarchar(max) NULL,
+    [font] nvarchar(max) NULL,
+    [customheader] bit NOT NULL DEFAULT 0,
+    [showname] bit NOT NULL DEFAULT 1,
+    [nameshadow] bit NOT NULL DEFAULT 0,
+    [singlebg] bit NOT NULL DEFAULT 0,
+    [colorbg] nvarchar(50) NULL,
+    [colorgradient1] nvarchar(50) NULL,
+    [colorgradient2] nvarchar(50) NULL,
+    [colortext] nvarchar(50) NULL,
+    [tabcolor] nvarchar(50) NULL,
+    [tabtext] nvarchar(50) NULL,
+    [selectedtabcolor] nvarchar(50) NULL,
+    [selectedtabtext] nvarchar(50) NULL,
     PRIMARY KEY ([lookid])
 )
 GO
@@ -4563,6 +4582,7 @@ CREATE TABLE [dbo].[tblADComputers] (
     [Ou] nvarchar(500) NULL,
     [Description] nvarchar(max) NULL,
     [ManagerADObjectId] int NULL,
+    [IsEnabled] bit NULL,
     PRIMARY KEY ([Id])
 )
 GO
@@ -4666,7 +4686,31 @@ CREATE TABLE [dbo].[tblAssetCustom] (
     [custid] int NULL,
     [serialnumberlock] bit NULL DEFAULT 0,
     [modellock] bit NULL DEFAULT 0,
-    [LockSystemSKU] bit NULL DEFAULT 0
+    [LockSystemSKU] bit NULL DEFAULT 0,
+    [SnmpOid] nvarchar(150) NULL,
+    [DnsName] nvarchar(500) NULL,
+    [SSHServer] nvarchar(255) NULL,
+    [BarCode] nvarchar(100) NULL,
+    [Branchoffice] nvarchar(50) NULL,
+    [Building] nvarchar(300) NULL,
+    [Comments] nvarchar(max) NULL,
+    [Contact] nvarchar(300) NULL,
+    [ContactLock] bit NULL,
+    [Department] nvarchar(300) NULL,
+    [FTPheader] nvarchar(500) NULL,
+    [HttpServer] nvarchar(500) NULL,
+    [HttpsServer] nvarchar(500) NULL,
+    [HttpTitle] nvarchar(1000) NULL,
+    [LastFullbackup] datetime NULL,
+    [LastFullimage] datetime NULL,
+    [LastPatched] datetime NULL,
+    [LocationLock] bit NULL,
+    [OrderNumber] nvarchar(50) NULL,
+    [PurchaseDate] datetime NULL,
+    [PurchaseDateLock] bit NULL,
+    [SMTPheader] nvarchar(500) NULL,
+    [Warrantydate] datetime NULL,
+    [WarrantyDateLock] bit NULL
 )
 GO
 
@@ -4741,7 +4785,7 @@ GO
 CREATE TABLE [dbo].[tblAssets] (
     [AssetName] nvarchar(max) NULL,
     [Description] nvarchar(max) NULL,
-    [Assettype] nvarchar(max) NULL,
+    [Assettype] int NULL,
     [AssetID] int IDENTITY(1,1) NOT NULL,
     [Lastseen] datetime NULL,
     [LocationID] int NULL,
@@ -4780,6 +4824,9 @@ CREATE TABLE [dbo].[tblAssets] (
     [esxihostname] nvarchar(max) NULL,
     [esxiclusterid] int NULL,
     [siteid] int NULL,
+    [AssetTypeLock] bit NULL,
+    [AssetNameLock] bit NULL,
+    [ManualMAC] bit NOT NULL DEFAULT 0,
     PRIMARY KEY ([AssetID])
 )
 GO
@@ -5086,7 +5133,8 @@ GO
 CREATE TABLE [dbo].[tblComputersystem] (
     [Model] nvarchar(max) NULL,
     [assetid] int NULL,
-    [Domainrole] nvarchar(max) NULL
+    [Domainrole] nvarchar(max) NULL,
+    [SystemType] nvarchar(max) NULL
 )
 GO
 
@@ -7026,7 +7074,9 @@ CREATE TABLE [dbo].[TscanConfig] (
     [installationMode] int NULL,
     [cloudConfigurationCount] nvarchar(max) NULL,
     [value] nvarchar(max) NULL,
-    [key] nvarchar(max) NULL
+    [key] nvarchar(max) NULL,
+    [actionpath] nvarchar(max) NULL,
+    [DefaultPackageShare] nvarchar(max) NULL
 )
 GO
 
@@ -7491,6 +7541,10 @@ CREATE TABLE [dbo].[tsysconfig] (
     [DefaultSharePassword] nvarchar(max) NULL,
     [DefaultShareKeyHash] nvarchar(max) NULL,
     [assetstate] nvarchar(max) NULL,
+    [serverName] nvarchar(max) NULL,
+    [doNotShrinkLogFiles] bit NULL,
+    [renameWorkgroupCredential] bit NULL,
+    [installationMode] int NULL,
     PRIMARY KEY ([config])
 )
 GO
@@ -7615,6 +7669,7 @@ GO
 
 CREATE TABLE [dbo].[tsyserrors] (
     [Errorid] int IDENTITY(1,1) NOT NULL,
+    [added] datetime NULL,
     PRIMARY KEY ([Errorid])
 )
 GO
@@ -8061,7 +8116,52 @@ CREATE TABLE [dbo].[tsysupdate] (
     [DomainUserScanning] datetime NULL,
     [AsDomains] datetime NULL,
     [mail] nvarchar(max) NULL,
-    [LogSchedule] datetime NULL
+    [LogSchedule] datetime NULL,
+    [AdsiSchedule] datetime NULL,
+    [AgentOptions] datetime NULL,
+    [AirWatchScanningTarget] datetime NULL,
+    [AsOU] datetime NULL,
+    [AsWorkgroups] datetime NULL,
+    [AssetGroups] datetime NULL,
+    [AssetNamesExclude] datetime NULL,
+    [AssetTypeExclude] datetime NULL,
+    [AwsScanningRegion] datetime NULL,
+    [AzureScanningTarget] datetime NULL,
+    [ChromeOsScanningTarget] datetime NULL,
+    [Config] datetime NULL,
+    [Credentials] datetime NULL,
+    [Deployments] datetime NULL,
+    [DomainControllers] datetime NULL,
+    [DomainExclude] datetime NULL,
+    [EmailAccounts] datetime NULL,
+    [EmailFilters] datetime NULL,
+    [EmailTemplates] datetime NULL,
+    [EventIgnore] datetime NULL,
+    [EventScanTime] datetime NULL,
+    [Files] datetime NULL,
+    [FooterAttachements] datetime NULL,
+    [IPAddrLocations] datetime NULL,
+    [IPExclude] datetime NULL,
+    [InitialNetworkInterface] datetime NULL,
+    [IntuneScanningTarget] datetime NULL,
+    [License] datetime NULL,
+    [MacAddressBlacklist] datetime NULL,
+    [MailConfig] datetime NULL,
+    [ManufacturerTranslation] datetime NULL,
+    [ModelTranslation] datetime NULL,
+    [O365ScanningTarget] datetime NULL,
+    [OidLookup] datetime NULL,
+    [PerformanceCounterTarget] datetime NULL,
+    [Registry] datetime NULL,
+    [RemoteConfig] datetime NULL,
+    [SccmScanningTarget] datetime NULL,
+    [SerialTranslation] datetime NULL,
+    [Serials] datetime NULL,
+    [SiteFilter] datetime NULL,
+    [SystemSkuTranslation] datetime NULL,
+    [UserSchedule] datetime NULL,
+    [Wait] datetime NULL,
+    [MacBlacklist] datetime NULL
 )
 GO
 
@@ -8856,13 +8956,21 @@ CREATE TABLE [Ralvorix].[IntuneDeviceActionResults] (
 GO
 
 CREATE TABLE [ralvorix_dash].[pages] (
-    [pageid] nvarchar(max) NULL
+    [pageid] int NULL,
+    [Pagename] nvarchar(max) NULL,
+    [image] nvarchar(max) NULL
 )
 GO
 
 CREATE TABLE [ralvorix_dash].[pages_reports] (
+    [HomepageID] int IDENTITY(1,1) NOT NULL,
     [sortorder] int NULL,
-    [pageid] nvarchar(max) NULL
+    [pageid] int NULL,
+    [HomepageQuery] nvarchar(max) NULL,
+    [Reporttitle] nvarchar(max) NULL,
+    [Priority] int NULL,
+    [Showcolor] bit NULL DEFAULT 0,
+    PRIMARY KEY ([HomepageID])
 )
 GO
 

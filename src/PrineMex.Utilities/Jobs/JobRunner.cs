@@ -7,11 +7,12 @@ using PrineMex.Utilities.Logging;
 namespace PrineMex.Utilities.Jobs
 {
     /// <summary>
-    /// Runs each job on its own long-running task: the first run comes at once when the job
-    /// triggers on start-up, otherwise after one interval; each next run comes one interval after
-    /// the previous run ended, so a job never overlaps itself. A failing run is logged (as an error
-    /// for a critical job) and the job goes on; a job that reports Cancelled is not run again.
-    /// Disposing the runner stops all jobs.
+    /// Runs each job on its own long-running task: the first run comes after the job's initial
+    /// delay when it has one, else at once when the job triggers on start-up, else after one
+    /// interval; each next run comes one interval after the previous run ended, so a job never
+    /// overlaps itself. A job with a zero interval runs once (it keeps its own loop). A failing run
+    /// is logged (as an error for a critical job) and the job goes on; a job that reports Cancelled
+    /// is not run again. Disposing the runner stops all jobs.
     /// </summary>
     public sealed class JobRunner : IJobRunner, IDisposable
     {
@@ -33,12 +34,14 @@ namespace PrineMex.Utilities.Jobs
 
         private static void Run(IJobDefinition job, CancellationToken token)
         {
-            Logging.Logging.LogSection(LogSection.Job, LogLevel.Debug, "Job started: " + job.Name);
-            if (!job.TriggerOnStartup && token.WaitHandle.WaitOne(job.Interval))
+            var firstRun = job.InitialDelay > TimeSpan.Zero ? job.InitialDelay : job.TriggerOnStartup ? TimeSpan.Zero : job.Interval;
+            Logging.Logging.LogSection(LogSection.Job, LogLevel.Debug, "Job scheduled: " + job.Name + ", first run in " + firstRun + ", then every " + job.Interval);
+            if (token.WaitHandle.WaitOne(firstRun))
             {
                 return;
             }
 
+            Logging.Logging.LogSection(LogSection.Job, LogLevel.Debug, "Job started: " + job.Name);
             while (!token.IsCancellationRequested)
             {
                 var result = new JobExecutionResultEventArgs();
@@ -58,7 +61,7 @@ namespace PrineMex.Utilities.Jobs
                     return;
                 }
 
-                if (token.WaitHandle.WaitOne(job.Interval))
+                if (job.Interval == TimeSpan.Zero || token.WaitHandle.WaitOne(job.Interval))
                 {
                     return;
                 }
@@ -76,7 +79,7 @@ namespace PrineMex.Utilities.Jobs
 
             try
             {
-                Task.WaitAll(tasks, TimeSpan.FromSeconds(30));
+                Task.WaitAll(tasks, TimeSpan.FromSeconds(10));
             }
             catch (AggregateException)
             {

@@ -122,7 +122,16 @@ namespace PrineMex.Win32
 			IntPtr d = IntPtr.Zero;
 			// Get the join status of the computer what this
 			// application is running on.
-			int lResult = NetGetJoinInformation(null, out d, out s);
+			int lResult;
+			try
+			{
+				lResult = NetGetJoinInformation(null, out d, out s);
+			}
+			catch (DllNotFoundException)
+			{
+				// No netapi32 (not Windows): the computer is in no Windows domain.
+				return false;
+			}
 			// The name buffer is released before the status is checked, so it is freed on both
 			// success and failure.
 			if (d != IntPtr.Zero)

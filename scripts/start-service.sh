@@ -1,0 +1,21 @@
+#!/usr/bin/env bash
+# Builds the scanning service and runs it in the console until Ctrl+C or SIGTERM (then it stops cleanly). Its
+# database is the SQL Server stand-in on 127.0.0.1:$SQLSERVER_PORT; start that first. The log goes to the console
+# and to src/PrineMex/bin/Debug/Logs/PrineMex.log.
+set -euo pipefail
+root=$(cd "$(dirname "$0")/.." && pwd)
+bin=$root/src/PrineMex/bin/Debug
+SQLSERVER_PORT=${SQLSERVER_PORT:-1433}
+
+dotnet build "$root/src/PrineMex/PrineMex.csproj" -nologo -v q
+
+connection="Data Source=127.0.0.1,$SQLSERVER_PORT;Initial Catalog=ralvorix;User ID=sa;Password=x"
+cat > "$bin/connectionStrings.config" <<CONF
+<connectionStrings>
+  <add name="ralvorix" connectionString="$connection" providerName="System.Data.SqlClient" />
+  <add name="EntityContainer" connectionString="$connection" providerName="System.Data.SqlClient" />
+</connectionStrings>
+CONF
+
+cd "$bin"
+exec mono PrineMex.exe --console
