@@ -6,6 +6,7 @@ using PrineMex.DL.Infrastructure;
 using PrineMex.Utilities.License;
 using PrineMex.Utilities.License.LicenseFactories;
 using PrineMex.Utilities.License.TrialStart;
+using PrineMex.Implementation.Tests;
 using Xunit;
 
 // The test classes point the static DB.Instance at their own database stand-in, so they must not run at once.
@@ -19,7 +20,7 @@ namespace PrineMex.BL.Tests
     /// </summary>
     public sealed class LicenseTests : IDisposable
     {
-        private readonly ServiceDatabase _database = new ServiceDatabase();
+        private readonly SqlServerStandIn _database = new SqlServerStandIn().LoadSchema();
 
         public void Dispose()
         {

@@ -1,20 +1,15 @@
 using System;
 using System.Data;
-using System.Diagnostics;
-using System.IO;
-using System.Net;
-using System.Net.Sockets;
 using System.Reflection;
-using System.Runtime.CompilerServices;
 using System.Runtime.Remoting.Messaging;
 using System.Runtime.Remoting.Proxies;
-using System.Text.RegularExpressions;
 using PrineMex.BL.Mailing;
 using PrineMex.DL.Infrastructure;
 using PrineMex.Utilities;
 using Ralvorix.Scanning;
 using Rebex.Mail;
 using Rebex.Mime.Headers;
+using PrineMex.Implementation.Tests;
 using Xunit;
 
 namespace PrineMex.BL.Tests
@@ -24,44 +19,18 @@ namespace PrineMex.BL.Tests
     /// </summary>
     public sealed class MailReceiverTests : IDisposable
     {
-        private readonly Process _server;
+        private readonly SqlServerStandIn _database = new SqlServerStandIn().LoadSchema();
         private readonly IDbConnection _conn;
-        private readonly string _database = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".db");
 
         public MailReceiverTests()
         {
-            string root = Root();
-            var listener = new TcpListener(IPAddress.Loopback, 0);
-            listener.Start();
-            int port = ((IPEndPoint)listener.LocalEndpoint).Port;
-            listener.Stop();
-            _server = Process.Start(new ProcessStartInfo("dotnet", $"\"{Path.Combine(root, "stubs/SqlServer/bin/Debug/SqlServer.dll")}\" --port {port} --database \"{_database}\"")
-                { UseShellExecute = false, RedirectStandardOutput = true });
-            _server.StandardOutput.ReadLine();
-
-            DB.Instance.IsSqlServer = true;
-            DB.Instance.ConnectionString = $"Data Source=127.0.0.1,{port};Initial Catalog=ralvorix;User ID=sa;Password=x";
-            _conn = DB.Instance.NewDbConnection(DB.Instance.ConnectionString);
-            DB.Instance.OpenConn(_conn);
-            foreach (string file in Directory.GetFiles(Path.Combine(root, "src/PrineMex.Implementation/Resources"), "*.sql"))
-                foreach (string batch in Regex.Split(File.ReadAllText(file), @"^\s*GO\s*$", RegexOptions.Multiline | RegexOptions.IgnoreCase))
-                    if (batch.Trim().Length > 0)
-                        DB.Instance.ExecuteNonQuery(_conn, batch);
+            _conn = _database.Connection;
             MailConfig.TicketIdPrefix = "TCK";
-        }
-
-        private static string Root([CallerFilePath] string file = "")
-        {
-            return Path.GetFullPath(Path.Combine(Path.GetDirectoryName(file), "../.."));
         }
 
         public void Dispose()
         {
-            _conn.Dispose();
-            _server.Kill();
-            _server.WaitForExit();
-            foreach (string file in Directory.GetFiles(Path.GetTempPath(), Path.GetFileName(_database) + "*"))
-                File.Delete(file);
+            _database.Dispose();
         }
 
         [Fact]

@@ -5,6 +5,7 @@ using System.IO;
 using System.Net;
 using System.Net.Sockets;
 using System.Runtime.CompilerServices;
+using System.Text.RegularExpressions;
 using PrineMex.DL.Infrastructure;
 
 namespace PrineMex.Implementation.Tests
@@ -31,6 +32,19 @@ namespace PrineMex.Implementation.Tests
             DB.Instance.ConnectionString = $"Data Source=127.0.0.1,{port};Initial Catalog=ralvorix;User ID=sa;Password=x";
             Connection = DB.Instance.NewDbConnection(DB.Instance.ConnectionString);
             DB.Instance.OpenConn(Connection);
+        }
+
+        /// <summary>
+        /// Runs the service's schema (tables, views, procedures, data) split on GO lines, in the order the schema
+        /// upgrade runs them.
+        /// </summary>
+        public SqlServerStandIn LoadSchema()
+        {
+            foreach (var name in new[] { "tables", "views", "procedures", "populatedata" })
+                foreach (var batch in Regex.Split(File.ReadAllText(Path.Combine(Root, "src/PrineMex.Implementation/Resources", name + ".sql")), @"^\s*GO\s*$", RegexOptions.Multiline | RegexOptions.IgnoreCase))
+                    if (batch.Trim().Length > 0)
+                        DB.Instance.ExecuteNonQuery(Connection, batch);
+            return this;
         }
 
         public static string Root => Path.GetFullPath(Path.Combine(Path.GetDirectoryName(ThisFile()), "../.."));
