@@ -774,6 +774,7 @@ namespace SqlServer
             {
                 return;
             }
+            UpdatableView.Rewrite(statement, Catalog);
             Translator translator = NewTranslator(frame);
             List<ResultColumn> output;
             Catalog.Table table;

@@ -20,10 +20,7 @@ namespace PrineMex.Implementation.Tests
 
         public SqlServerStandIn()
         {
-            var listener = new TcpListener(IPAddress.Loopback, 0);
-            listener.Start();
-            var port = ((IPEndPoint)listener.LocalEndpoint).Port;
-            listener.Stop();
+            var port = FreePort();
             _server = Process.Start(new ProcessStartInfo("dotnet", $"\"{Path.Combine(Root, "stubs/SqlServer/bin/Debug/SqlServer.dll")}\" --port {port} --database \"{_database}\"")
                 { UseShellExecute = false, RedirectStandardOutput = true });
             _server.StandardOutput.ReadLine();
@@ -45,6 +42,15 @@ namespace PrineMex.Implementation.Tests
                     if (batch.Trim().Length > 0)
                         DB.Instance.ExecuteNonQuery(Connection, batch);
             return this;
+        }
+
+        public static int FreePort()
+        {
+            var listener = new TcpListener(IPAddress.Loopback, 0);
+            listener.Start();
+            var port = ((IPEndPoint)listener.LocalEndpoint).Port;
+            listener.Stop();
+            return port;
         }
 
         public static string Root => Path.GetFullPath(Path.Combine(Path.GetDirectoryName(ThisFile()), "../.."));

@@ -1,6 +1,7 @@
 using System;
 using System.Diagnostics;
 using System.IO;
+using System.Net;
 using System.Threading;
 using PrineMex.DL.Infrastructure;
 using PrineMex.Implementation.Tests;
@@ -23,7 +24,7 @@ namespace PrineMex.Tests
         }
 
         [Fact]
-        public void OnAnEmptyDatabaseTheServiceCreatesTheSchemaRunsItsJobsAndStopsOnSigterm()
+        public void OnAnEmptyDatabaseTheServiceCreatesTheSchemaRegistersItselfRunsItsJobsAndStopsOnSigterm()
         {
             // The exe's folder with this database's connection strings (the exe and its config are copied, so that
             // Mono takes this folder for the program's own).
@@ -43,6 +44,32 @@ namespace PrineMex.Tests
                 $"<add name=\"EntityContainer\" connectionString=\"{connection}\" providerName=\"System.Data.SqlClient\" /></connectionStrings>");
 
             var log = Path.Combine(_run, "Logs", "PrineMex.log");
+            RunService(log, () =>
+            {
+                Assert.Equal(295, Convert.ToInt32(DB.Instance.ExecuteScalar(_sql.Connection, "SELECT Schemaversion FROM TsysConfig")));
+                Assert.Contains("Starting update: Populate Data", Read(log));
+            });
+
+            // The service registered this machine as a scan server; its options (here the listen port) hold on the
+            // next start, which finds the schema and leaves it.
+            var server = Environment.MachineName.ToLowerInvariant();
+            var port = SqlServerStandIn.FreePort();
+            Assert.Equal(1, DB.Instance.ExecuteNonQuery(_sql.Connection, "UPDATE AsServers SET Listenport = @port WHERE Servername = @server",
+                DB.Instance.NewDBParameter("@port", port), DB.Instance.NewDBParameter("@server", server)));
+            File.Delete(log);
+            RunService(log, () =>
+            {
+                Assert.DoesNotContain("Starting update", Read(log));
+                Assert.Contains($"Started {server} v", Read(log));
+                Assert.Contains($"Port {port},", Read(log));
+                var request = (HttpWebRequest)WebRequest.Create($"http://127.0.0.1:{port}/");
+                using (var response = (HttpWebResponse)request.GetResponse())
+                    Assert.Equal(HttpStatusCode.OK, response.StatusCode);
+            });
+        }
+
+        private void RunService(string log, Action whileRunning)
+        {
             using (var service = Process.Start(new ProcessStartInfo("mono", "PrineMex.exe --console") { WorkingDirectory = _run, UseShellExecute = false, RedirectStandardOutput = true }))
             {
                 service.OutputDataReceived += (sender, e) => { };
@@ -50,9 +77,7 @@ namespace PrineMex.Tests
                 try
                 {
                     Assert.True(SpinWait.SpinUntil(() => Read(log).Contains("Service started successfully") && Read(log).Contains("Job started: ConfigRefreshJob"), 45000), Read(log));
-
-                    Assert.Equal(295, Convert.ToInt32(DB.Instance.ExecuteScalar(_sql.Connection, "SELECT Schemaversion FROM TsysConfig")));
-                    Assert.Contains("Starting update: Populate Data", Read(log));
+                    whileRunning();
 
                     Process.Start("kill", "-TERM " + service.Id).WaitForExit();
                     Assert.True(service.WaitForExit(30000));

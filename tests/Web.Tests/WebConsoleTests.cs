@@ -1,5 +1,4 @@
 using System;
-using System.Data.SqlClient;
 using System.Diagnostics;
 using System.IO;
 using System.Net;
@@ -25,6 +24,7 @@ namespace Web.Tests
             string run = Path.Combine(Path.GetTempPath(), "web-tests-" + _webPort);
             Directory.CreateDirectory(run);
             Process sql = Start("setsid", $"dotnet run --project \"{Root}/stubs/SqlServer\" -- --port {sqlPort} --database \"{run}/db.sqlite\"");
+            Process service = null;
             Process web = Start("setsid", $"\"{Root}/scripts/start-web.sh\"",
                 $"WEB_PORT={_webPort}", $"FASTCGI_PORT={FreePort()}", $"SQLSERVER_PORT={sqlPort}", $"WEB_RUN_DIR={run}", "WEB_CLIENT_FILES=0");
             try
@@ -34,8 +34,14 @@ namespace Web.Tests
                 Assert.Contains("UpgradeInProgress.aspx?action=schema", location);
                 Assert.Contains("Update in progress", Get("/UpgradeInProgress.aspx?action=schema", HttpStatusCode.OK));
 
-                CreateDatabase(sqlPort);
-                string login = WaitFor("/login.aspx", out HttpStatusCode status);
+                // The service creates the database and registers its machine as the scan server.
+                service = Start("setsid", $"sh -c '\"{Root}/scripts/start-service.sh\" > \"{run}/service.log\" 2>&1'", $"SQLSERVER_PORT={sqlPort}");
+                string login = null;
+                HttpStatusCode status = 0;
+                for (DateTime end = DateTime.UtcNow.AddMinutes(4); status != HttpStatusCode.OK && DateTime.UtcNow < end; Thread.Sleep(1000))
+                {
+                    login = Request("/login.aspx", null, out status, out _);
+                }
                 Assert.Equal(HttpStatusCode.OK, status);
                 Assert.Contains("id=\"loginform\"", login);
                 string validation = Regex.Match(login, "id=\"__EVENTVALIDATION\" value=\"([^\"]*)\"").Groups[1].Value;
@@ -44,47 +50,20 @@ namespace Web.Tests
 
                 Assert.Contains("WidgetHandler.ashx", Get("/Default.aspx", HttpStatusCode.OK));
                 Assert.Contains("id=\"colSerialnumber\"", Get("/Assets.aspx", HttpStatusCode.OK));
-                string options = Get("/configuration/ServerOptions/Default.aspx?server=WEBTEST", HttpStatusCode.OK);
-                Assert.Contains("Server Options: WEBTEST", options);
+                string server = Environment.MachineName.ToLowerInvariant();
+                string options = Get("/configuration/ServerOptions/Default.aspx?server=" + server, HttpStatusCode.OK);
+                Assert.Contains("Server Options: " + server, options);
                 Assert.Matches("<input type=\"text\" value=\"9524\" name=\"[^\"]*Listenport\"", options);
             }
             finally
             {
                 Stop(web);
+                if (service != null)
+                {
+                    Stop(service);
+                }
                 Stop(sql);
                 Directory.Delete(run, true);
-            }
-        }
-
-        // The database as the service creates it (its schema resources, GO-separated batches),
-        // and the heartbeat of its scan server, which the console waits for.
-        private static void CreateDatabase(int port)
-        {
-            using (var connection = new SqlConnection($"Data Source=127.0.0.1,{port};Initial Catalog=ralvorix;User ID=sa;Password=x;Pooling=false"))
-            {
-                for (int attempt = 0; connection.State != System.Data.ConnectionState.Open; attempt++)
-                {
-                    try
-                    {
-                        connection.Open();
-                    }
-                    catch (SqlException) when (attempt < 60)
-                    {
-                        Thread.Sleep(1000);
-                    }
-                }
-                foreach (string resource in new[] { "tables", "views", "procedures", "populatedata" })
-                {
-                    string script = File.ReadAllText(Path.Combine(Root, "src/PrineMex.Implementation/Resources", resource + ".sql"));
-                    foreach (string batch in Regex.Split(script, @"^\s*GO\s*$", RegexOptions.Multiline | RegexOptions.IgnoreCase))
-                    {
-                        if (batch.Trim().Length > 0)
-                        {
-                            new SqlCommand(batch, connection).ExecuteNonQuery();
-                        }
-                    }
-                }
-                new SqlCommand("INSERT INTO tsysASServers (Servername, Version, Servicelastpolled) VALUES ('WEBTEST', '1.0', GETDATE())", connection).ExecuteNonQuery();
             }
         }
 

@@ -41,3 +41,21 @@ RETURN
     FROM [dbo].[tblAssets] a
     LEFT OUTER JOIN [dbo].[tblAssetCustom] c ON c.[AssetID] = a.[AssetID]
 GO
+
+-- The scanning servers with their options and mail settings (TsysASServersCache, whose ThisServer is the first
+-- row). The cache runs the name as a batch, so @serviceType is not handed on: every server is listed, the one the
+-- calling machine is (HOST_NAME()) first. lastscan and scannow, which no table holds, are typed constants.
+CREATE PROCEDURE [dbo].[services_GetAssetServiceList] @serviceType nvarchar(60) = NULL
+AS
+SELECT s.[Servername] AS [ID], s.*,
+       s.[SaddUser] AS [saddusers], s.[DelAssetRadarDays] AS [delassetraderdays],
+       s.[WorkgroupScanning] AS [workgrouopscanning], s.[is64BitOs] AS [is64BitServer],
+       s.[ProxyPasswordKeyHash] AS [proxyPasswordEncryptionKeyHash],
+       CAST(NULL AS datetime) AS [lastscan], CAST(0 AS bit) AS [scannow],
+       m.[SMTPserver], CAST(m.[SMTPport] AS int) AS [SMTPport], m.[SMTPFrom], m.[SMTPFromDisplay],
+       m.[SMTPUsername], m.[SMTPPassword], CAST(m.[SMTPAuthenticate] AS bit) AS [SMTPAuthenticate]
+FROM [dbo].[tsysASServers] s
+LEFT JOIN [dbo].[tsysMailConfig] m ON m.[ServerName] = s.[Servername]
+WHERE @serviceType IS NULL OR s.[Servername] = @serviceType
+ORDER BY CASE WHEN s.[Servername] = HOST_NAME() THEN 0 ELSE 1 END, s.[Servername]
+GO

@@ -1,5 +1,46 @@
 -- Views that the code reads by name (resource "views", run by SchemaUpgrader on an empty database).
 
+-- PrineMex.DL's AsServerMap and the web's server options: a scanning server's options (table tsysASServers).
+CREATE VIEW [dbo].[AsServers]
+AS
+SELECT
+    [Servername], [ActiveScanning], [Listenport], [ConcurrentThreads], [IpScanThreads], [RmadComp], [NaadComp],
+    [RmadUser], [Makeactive], [DelHist], [DelHistDays], [DelComp], [DelCompDays], [NaComp], [NaCompDays],
+    [DelEventDays], [DelSysLogDays], [RefRadComp], [RefRadUsers], [SendAlertreports], [SendEventAlerts], [Mailnow],
+    [IpScannow], [Day1rep], [Day2rep], [Day3rep], [Day4rep], [Day5rep], [Day6rep], [Day7rep], [Day1timerep],
+    [Day2timerep], [Day3timerep], [Day4timerep], [Day5timerep], [Day6timerep], [Day7timerep], [RmdiUser],
+    [RmdiComp], [NadiComp], [EvInfo], [EvSuccess], [EvUptime], [DelUptimeDays], [EvWarning], [EvFailure],
+    [DelLogonInfo], [IsDomain], [DNSName], [SmtpUseSsl], [EnableProxy], [ProxyName], [ProxyPort],
+    [EnableProxyAuth], [EnableWarrantyScanning], [ProxyLogin], [ProxyPassword], [ProxyDomain],
+    [ProxyPasswordKeyHash], [CurrentUser], [RenamedComputerDetection], [LastActiveScan], [DelDeploymentLogDays],
+    [ScanHistoryDays], [DelWindowsClusterLogsDays], [DelHyperVLogsDays], [ActiveScanningMaxRescanTime],
+    [ActiveScanningMinRescanTime], [ActiveScanningInterval], [ClearQueue], [Mailserver], [Delconfigurationlogdays],
+    [Delloginlogdays], [ProxyTimeout], [DoFallbackScanning], [IsPerformanceCounterTargetCreated],
+    [IsAssetRadarCompatible], [IsAssetRadarEnabled], [AssetRadarCompatibleLastScanned],
+    [InstallAssetRadarDriverNow], [CheckAssetRadarCompatibilityNow], [DelAssetRadarComp],
+    [DelAssetRadarCompUnknownOnly], [DelAssetRadarLogDays], [DelAssetRadarDays], [EnableAssetRecognition],
+    [SaddComp], [SaddUser], [ScanLastLogon], [DelSccmComp], [DelSccmDataDays], [DelPerformanceCounterDays],
+    [MaxDeploymentThreads], [CloudId], [Version], [AvailableUpdateInstallationTimeFrameStart],
+    [AvailableUpdateInstallationTimeFrameEnd], [IsAutoUpdateFetcher], [AutoUpdateType],
+    [IsAutoUpdateTriggeredByUser], [IsCheckForUpdatesTriggeredByUser], [IsAutoUpdateInstalling],
+    [LastTimeCheckedForUpdates], [TriggerAutoUpdateJobs], [IsFetcherCheckingForUpdates], [AutoUpdateFeedbackMessage]
+FROM [dbo].[tsysASServers]
+GO
+
+-- The service's registration of a scanning server (SqlRepository: InsertAsServer, UpdateAsServer, WriteServiceStatus):
+-- its heartbeat lastResponse is the web's Servicelastpolled, serviceVersion its Version.
+CREATE VIEW [dbo].[TsysasServer]
+AS
+SELECT
+    [Servername] AS [server], [id], [Mailserver] AS [isMailServer], [serviceRunning], [lastStart],
+    [Servicelastpolled] AS [lastResponse], [IsDomain], [IPstart], [IPend], [CurrentUser], [currentDomain],
+    [currentDnsDomain], [Version] AS [serviceVersion], [maxInstance], [scheduledAdUsername], [is64BitOs],
+    [enabled], [ConcurrentThreads], [IpScanThreads], [MaxDeploymentThreads], [assetRadarMode],
+    [EnableAssetRecognition], [totalScans],
+    [adWarningSent], [adWarningSentDate], [appUpTimeWarningSent], [appUpTimeWarningSentDate]
+FROM [dbo].[tsysASServers]
+GO
+
 -- Read by the report page (002_ASP/src/report.aspx.cs): the name of a deployment package by its id.
 CREATE VIEW [dbo].[web4_commands]
 AS

@@ -553,10 +553,10 @@ namespace PrineMex.Config {
         private readonly object serviceVersionLock = new object();
         /// <summary>A tally of the total number of processed assets.</summary>
         private long totalProcessed;
-        /// <summary>The number of computer threads in use.</summary>
-        private int computerThreads;
-        /// <summary>The number of ipscan threads in use.</summary>
-        private int ipScanThreads;
+        /// <summary>The number of computer threads in use (the server options' default until they are loaded; a new server is registered with it).</summary>
+        private int computerThreads = 6;
+        /// <summary>The number of ipscan threads in use (likewise).</summary>
+        private int ipScanThreads = 5;
         /// <summary>The number of maximum deployment threads in use.</summary>
         private int maxDeploymentThreads;
         /// <summary>The number of threads in use by the deployer (effective number).</summary>
@@ -851,7 +851,16 @@ namespace PrineMex.Config {
                             {ConfigUpdateItem.ModelTranslation.ToString(), t => TsysModelTranslation.Update(sqlConn, t)},
                             {ConfigUpdateItem.SerialTranslation.ToString(), t => TsysSerialTranslation.Update(sqlConn, t)},
                             {ConfigUpdateItem.SystemSkuTranslation.ToString(), t => TsysSystemSkuTranslation.Update(sqlConn, t)},
-                            {ConfigUpdateItem.AsServers.ToString(), t => TsysAsServersCache.Update(sqlConn, t)},
+                            {ConfigUpdateItem.AsServers.ToString(), t => {
+                                // This server's options set the service's thread counts and listen port.
+                                if (TsysAsServersCache.Update(sqlConn, t)) {
+                                    var thisServer = TsysAsServersCache.ThisServer;
+                                    ComputerThreads = thisServer.ConcurrentThreads;
+                                    IpScanThreads = thisServer.IPScanThreads;
+                                    MaxDeploymentThreads = thisServer.MaxDeploymentThreads;
+                                    ListenPort = thisServer.Listenport;
+                                }
+                            }},
                             {ConfigUpdateItem.AssetGroups.ToString(), t => TblAssetGroups.Update(sqlConn, t)},
                             {ConfigUpdateItem.AssetGroupScan.ToString(), t => TsysAssetGroupScan.Update(sqlConn, t)},
                             {ConfigUpdateItem.AsOU.ToString(), t => TsysAsOU.Update(sqlConn, t)},
@@ -1387,6 +1396,7 @@ namespace PrineMex.Config {
             // a row before Refresh reads its first row.
             InitTsysConfig(conn, db, firstRunManager);
             InitTsysUpdate(conn, db);
+            InitAsServer(conn, db);
             // The remaining steps clean up or fill in rows for this scan server and shared
             // defaults. Each step runs independently of the others.
             RemoveOldCurrentScans(conn, db);
@@ -1472,6 +1482,17 @@ namespace PrineMex.Config {
                     SqlRepository.InsertTsysUpdate(db, conn);
                 }
             }
+        }
+        /// <summary>Registers this scan server on its first start; every start records its domain, IP range and version.</summary>
+        private void InitAsServer(IDbConnection conn, IDB db)
+        {
+            using (var dt = SqlRepository.GetTsysAsServer(db, conn, ThisServer)) {
+                if (dt.Rows.Count == 0) {
+                    SqlRepository.InsertAsServer(db, conn, ThisServer, ServiceVersion, ComputerThreads, IpScanThreads, IsDomain, CurrentUser,
+                        CurrentDomain, CurrentDnsDomain, StartIpRange, EndIpRange, AssetRadarMode.Disabled, false);
+                }
+            }
+            SqlRepository.UpdateAsServer(db, conn, ThisServer, IsDomain, CurrentUser, CurrentDomain, CurrentDnsDomain, StartIpRange, EndIpRange, ServiceVersion);
         }
         private void InsertMissingDefaultGroups(IDbConnection conn, IDB db)
         {
