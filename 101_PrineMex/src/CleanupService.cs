@@ -474,7 +474,7 @@ internal sealed class CleanupService : ICleanup
             var days = tsysASServersCachedRow.ScanHistoryDays;
             if (days > 0)
             {
-                _db.ExecuteDelete("tblScanHistory", "ScanHistoryId", "ScanTime < " + _scanConfig.SqlRepository.GetCurrentDateCondition(-tsysASServersCachedRow.ScanHistoryDays), dbconn);
+                _db.ExecuteDelete("tblScanHistory", "ScanHistoryId", "ScanDate < " + _scanConfig.SqlRepository.GetCurrentDateCondition(-tsysASServersCachedRow.ScanHistoryDays), dbconn);
             }
             else if (days == -1)
             {

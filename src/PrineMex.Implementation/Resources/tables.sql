@@ -2832,7 +2832,8 @@ CREATE TABLE [dbo].[htblHistory] (
     [fk_Agents] nvarchar(max) NULL,
     [emailstatus] nvarchar(max) NULL,
     [pk_history] int NULL,
-    [histid] int NULL
+    [histid] int NULL,
+    [date] datetime NULL
 )
 GO
 
@@ -2954,7 +2955,8 @@ CREATE TABLE [dbo].[htblpriorities] (
 GO
 
 CREATE TABLE [dbo].[htblscheduleinfo] (
-    [InfoID] int NULL
+    [InfoID] int NULL,
+    [datechanged] datetime NULL
 )
 GO
 
@@ -5699,6 +5701,7 @@ GO
 
 CREATE TABLE [dbo].[tblLoginLog] (
     [LogID] int IDENTITY(1,1) NOT NULL,
+    [Date] datetime NULL,
     PRIMARY KEY ([LogID])
 )
 GO
