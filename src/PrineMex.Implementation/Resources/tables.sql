@@ -1300,7 +1300,7 @@ CREATE TABLE [dbo].[tsysASServers] (
     [DelSccmComp] bit NOT NULL DEFAULT 0,
     [DelSccmDataDays] smallint NOT NULL DEFAULT 30,
     [DelPerformanceCounterDays] smallint NOT NULL DEFAULT 90,
-    [MaxDeploymentThreads] smallint NULL,
+    [MaxDeploymentThreads] smallint NULL DEFAULT 5,
     [CloudId] nvarchar(128) NULL,
     [Version] varchar(50) NULL,
     [AvailableUpdateInstallationTimeFrameStart] datetime NULL,
