@@ -23,7 +23,7 @@ namespace PrineMex.BL.DatabaseCache
         {
             // The join adds the target's columns (scantype, scantarget, netbiosdomain, cloudID) to
             // each schedule row, so the row class can read them from one DataRow.
-            return DB.Instance.ExecuteDataset(conn, "SELECT * FROM tsysADSISchedule s JOIN tsysADSI a ON a.ID = s.ADSIID", DB.Instance.NewDBParameter("?server", scanConfig.ThisServer));
+            return DB.Instance.ExecuteDataset(conn, "SELECT * FROM tsysADSISchedule s JOIN tsysADSI a ON a.ID = s.ADSIID", DB.Instance.NewDBParameter("@server", scanConfig.ThisServer));
         }
 
         protected override TsysAdsiScheduleCachedRow CreateData(DataRow data)

@@ -22,7 +22,7 @@ namespace PrineMex.BL.DatabaseCache
 
         protected override DataTable LoadData(IDbConnection conn)
         {
-            return DB.Instance.ExecuteDataset(conn, "SELECT * FROM tsysASDomains WHERE server = ?server", DB.Instance.NewDBParameter("?server", scanConfig.ThisServer));
+            return DB.Instance.ExecuteDataset(conn, "SELECT * FROM tsysASDomains WHERE server = @server", DB.Instance.NewDBParameter("@server", scanConfig.ThisServer));
         }
 
         protected override TsysAsDomainsCachedRow CreateData(DataRow data)

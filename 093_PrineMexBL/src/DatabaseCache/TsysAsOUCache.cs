@@ -22,7 +22,7 @@ namespace PrineMex.BL.DatabaseCache
 
         protected override DataTable LoadData(IDbConnection conn)
         {
-            DataTable aNextRows = DB.Instance.ExecuteDataset(conn, "SELECT * FROM tsysASOU WHERE server = ?server", DB.Instance.NewDBParameter("?server", scanConfig.ThisServer));
+            DataTable aNextRows = DB.Instance.ExecuteDataset(conn, "SELECT * FROM tsysASOU WHERE server = @server", DB.Instance.NewDBParameter("@server", scanConfig.ThisServer));
             if (aNextRows != null && aNextRows.Rows.Count > 0)
             {
                 foreach (DataRow aNextRow in aNextRows.Rows)

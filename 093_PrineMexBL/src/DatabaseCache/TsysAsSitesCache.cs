@@ -20,7 +20,7 @@ namespace PrineMex.BL.DatabaseCache
 
         protected override DataTable LoadData(IDbConnection conn)
         {
-            return DB.Instance.ExecuteDataset(conn, "SELECT * FROM tsysASSites WHERE server = ?server", DB.Instance.NewDBParameter("?server", scanConfig.ThisServer));
+            return DB.Instance.ExecuteDataset(conn, "SELECT * FROM tsysASSites WHERE server = @server", DB.Instance.NewDBParameter("@server", scanConfig.ThisServer));
         }
     }
 }

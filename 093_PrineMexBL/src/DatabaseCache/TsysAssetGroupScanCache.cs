@@ -23,7 +23,7 @@ namespace PrineMex.BL.DatabaseCache
 
         protected override DataTable LoadData(IDbConnection conn)
         {
-            return DB.Instance.ExecuteDataset(conn, "SELECT * FROM tsysAssetGroupScan WHERE server = ?server", DB.Instance.NewDBParameter("?server", scanConfig.ThisServer));
+            return DB.Instance.ExecuteDataset(conn, "SELECT * FROM tsysAssetGroupScan WHERE server = @server", DB.Instance.NewDBParameter("@server", scanConfig.ThisServer));
         }
 
         protected override TsysAssetGroupScanCachedRow CreateData(DataRow row)

@@ -21,7 +21,7 @@ namespace PrineMex.BL.DatabaseCache
 
         protected override DataTable LoadData(IDbConnection conn)
         {
-            return DB.Instance.ExecuteDataset(conn, "SELECT * FROM tsysDomainControllers WHERE server = ?server", DB.Instance.NewDBParameter("?server", scanConfig.ThisServer));
+            return DB.Instance.ExecuteDataset(conn, "SELECT * FROM tsysDomainControllers WHERE server = @server", DB.Instance.NewDBParameter("@server", scanConfig.ThisServer));
         }
 
         protected override TsysDomainControllersCachedRow CreateData(DataRow data)
