@@ -180,6 +180,13 @@ namespace PrineMex.DL.Infrastructure
                 dbCommand = null;
             }
 
+            // A command that is only a procedure's name calls that procedure with the command's parameters (as a
+            // text batch the procedure would be called without them).
+            if (dbCommand != null && System.Text.RegularExpressions.Regex.IsMatch(strCommandText ?? string.Empty, @"^[A-Za-z_]\w*(\.[A-Za-z_]\w*)?$"))
+            {
+                dbCommand.CommandType = CommandType.StoredProcedure;
+            }
+
             if (parameters != null)
             {
                 dbCommand.Parameters.AddRange(parameters);
