@@ -136,6 +136,11 @@ namespace SqlServer
                 column.Computed = "(" + Translator.Script(definition.ComputedColumnExpression) + ")";
                 column.Persisted = definition.IsPersisted;
                 _translator().Expression(definition.ComputedColumnExpression, out SqlType computedType);
+                if (computedType == null && definition.ComputedColumnExpression is ColumnReferenceExpression reference)
+                {
+                    // A column that stands for another column of the table has that column's type.
+                    computedType = table.Find(reference.MultiPartIdentifier.Identifiers.Last().Value)?.Type;
+                }
                 column.Type = computedType ?? SqlType.NVarCharMax;
             }
             else
