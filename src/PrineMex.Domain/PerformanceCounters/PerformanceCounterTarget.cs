@@ -47,6 +47,13 @@ namespace PrineMex.Domain.PerformanceCounters
 
         public virtual AssetGroup AssetGroup { get; set; }
 
+        /// <summary>
+        /// The asset the target was made for (the repository loads the target with it); none for a group or report target.
+        /// </summary>
+        public int? AssetId { get; set; }
+
+        public virtual Asset Asset { get; set; }
+
         public virtual SystemReport Report { get; set; }
 
         public virtual ICollection<PerformanceCounterTargetScan> PerformanceCounterTargetScans { get; set; } = new List<PerformanceCounterTargetScan>();
