@@ -41,3 +41,114 @@ RETURN
     FROM [dbo].[tblAssets] a
     LEFT OUTER JOIN [dbo].[tblAssetCustom] c ON c.[AssetID] = a.[AssetID]
 GO
+
+-- Procedures that the service's configuration caches (093_PrineMexBL/src/DatabaseCache) call by name, with the
+-- columns their rows read.
+CREATE PROCEDURE [dbo].[cgetTsysMacBlacklist]
+AS
+SELECT [ID], [Regex] FROM [dbo].[tsysMacBlacklist]
+GO
+
+-- Credential (first column) per SCCM scanning target (second column), in the order they are tried.
+CREATE PROCEDURE [dbo].[cgetTsysSccmScanningTargetCredential]
+AS
+SELECT [Credid], [ScanningTargetId] FROM [dbo].[SccmCredential] ORDER BY [Priority]
+GO
+
+CREATE PROCEDURE [dbo].[cgetTsysO365ScanningTargetCredential]
+AS
+SELECT [Credid], [ScanningTargetId] FROM [dbo].[Office365Credential] ORDER BY [Priority]
+GO
+
+CREATE PROCEDURE [dbo].[cgetTsysOidLookup]
+AS
+SELECT [OID], [ItemType], [Name] FROM [dbo].[tsysOidLookup]
+GO
+
+CREATE PROCEDURE [dbo].[cGetTsysSerialTranslation]
+AS
+SELECT [ID], [Regex], [Name] FROM [dbo].[tsysSerialTranslation]
+GO
+
+-- The registry values to scan: those the web console's custom scanning page has enabled.
+CREATE PROCEDURE [dbo].[cGetTsysRegistry]
+AS
+SELECT [ID], [Rootkey], [Regpath] AS [Path], [Regvalue] AS [Value] FROM [dbo].[tsysRegistry] WHERE [Enabled] = 1
+GO
+
+CREATE PROCEDURE [dbo].[cGetTsysModelTranslation]
+AS
+SELECT [ID], [Regex], [Name] FROM [dbo].[tsysModelTranslation]
+GO
+
+-- Read by position: ID, regex, name.
+CREATE PROCEDURE [dbo].[cGetTsysManufacturerTranslation]
+AS
+SELECT [ID], [Regex], [Name] FROM [dbo].[tsysManufacturerTranslation]
+GO
+
+-- The mail settings of one scanning server.
+CREATE PROCEDURE [dbo].[cGetTsysMailConfig]
+    @thisserver nvarchar(150)
+AS
+SELECT [ConfigID] AS [ID], [SMTPserver], [SMTPport], [SMTPFrom], [SMTPFromDisplay], [SMTPAuthenticate], [SMTPUsername],
+       [SMTPPassword], [SMTPPasswordKeyHash], CAST([SMTPUseSSL] AS tinyint) AS [SMTPSSL], [mailnow], [SendAlertReports],
+       [SendEventAlerts], [LastMailed], [Error], [LastTried], [Protocol]
+FROM [dbo].[tsysMailConfig]
+WHERE [ServerName] = @thisserver
+GO
+
+CREATE PROCEDURE [dbo].[services_sel_tblassetgroups]
+AS
+SELECT [AssetGroupID] AS [ID], [AssetGroup] AS [Name], [Dynamic] FROM [dbo].[tblAssetGroups]
+GO
+
+CREATE PROCEDURE [dbo].[services_GetRemoteConfigurationData]
+AS
+SELECT [Id], [Category], [Environment], [ConfigurationKey], [ConfigurationValue], [LastChanged] FROM [dbo].[RemoteConfiguration]
+GO
+
+CREATE PROCEDURE [dbo].[usp_HtblFooterAttachments_SelectCached]
+AS
+SELECT [FilePath] FROM [dbo].[htblfooterattachements]
+GO
+
+CREATE PROCEDURE [dbo].[usp_HtblEmailFilters_SelectCached]
+AS
+SELECT [idHtblEmailFilters], [type], [expression] FROM [dbo].[htblemailfilters]
+GO
+
+CREATE PROCEDURE [dbo].[usp_HtblEmailAlertTempl_elect_Cached]
+AS
+SELECT [idHtblSupportTTypesCustom], [idHtblSupportTStatesCustom], [idHtblEmailAlertTypesCustom], [Priority], [Language],
+       [Template], [TranslatedTemplate], [AddNoteHistory]
+FROM [dbo].[htblEmailAlertTempl]
+GO
+
+CREATE PROCEDURE [dbo].[usp_HtblEmailAlertTemplCustom_selectCached]
+AS
+SELECT [idHtblSupportTTypesCustom], [idHtblSupportTStatesCustom], [idHtblEmailAlertTypesCustom], [Priority], [Language],
+       [Template], [TranslatedTemplate], [AddNoteHistory]
+FROM [dbo].[htblEmailAlertTemplCustom]
+GO
+
+-- The enabled e-mail accounts (the service disables one whose passwords it cannot decrypt); the cache trims the
+-- address and passwords, so they come as empty text when not set.
+CREATE PROCEDURE [dbo].[usp_HtblEmailAccputWc_electCached]
+AS
+SELECT [ID], ISNULL([address], '') AS [address], [displayname] AS [DisplayName], [Protocol], [ServerIncoming],
+       [ServerPortIncoming], [SSLIncoming], [AuthenticationIncoming], [UsernameIncoming],
+       ISNULL([passwordincoming], '') AS [PasswordIncoming], [InboxFolder], [ArchiveFolder], [TrashFolder],
+       [ProtocolOutgoing], [ServerOutgoing], [ServerPortOutgoing], [SSLOutgoing], [AuthenticationOutgoing],
+       [UsernameOutgoing], ISNULL([passwordoutgoing], '') AS [PasswordOutgoing], [PasswordKeyHash], [Default],
+       [NoIncoming], [NoOutgoing]
+FROM [dbo].[htblemailaccounts]
+WHERE [Enabled] = 1
+GO
+
+-- The aliases of one e-mail account.
+CREATE PROCEDURE [dbo].[usp_HtblEmailAccountAliases_SelectByID]
+    @idHtblEmailAccounts int
+AS
+SELECT [ID], [email] AS [Alias], [accountid] AS [idHtblEmailAccounts] FROM [dbo].[htblemailaccountaliases] WHERE [accountid] = @idHtblEmailAccounts
+GO

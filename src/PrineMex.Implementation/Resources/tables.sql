@@ -1433,6 +1433,7 @@ GO
 CREATE TABLE [dbo].[AWSScanningRegions] (
     [Id] int IDENTITY(1,1) NOT NULL,
     [ScheduleID] int NOT NULL,
+    [RegionId] int NOT NULL,
     [ServerName] nvarchar(max) NOT NULL,
     [Enabled] bit NOT NULL,
     [ScanNow] bit NOT NULL,
@@ -2703,24 +2704,73 @@ CREATE TABLE [dbo].[htblcustomticketfilters] (
 GO
 
 CREATE TABLE [dbo].[htblemailaccountaliases] (
+    [ID] int IDENTITY(1,1) NOT NULL,
     [displayname] nvarchar(max) NULL,
     [email] nvarchar(max) NULL,
-    [accountid] int NULL
+    [accountid] int NULL,
+    PRIMARY KEY ([ID])
 )
 GO
 
+-- The service's HtblEmailAccountsCache reads an account's ID (the web console's accountid) and trims or splits its
+-- server, user name and folder texts, so those are never NULL.
 CREATE TABLE [dbo].[htblemailaccounts] (
-    [accountid] int NULL,
+    [accountid] int IDENTITY(1,1) NOT NULL,
     [Enabled] bit NULL DEFAULT 0,
     [sLastError] nvarchar(max) NULL,
     [sLastErrorDate] datetime NULL,
-    [ID] int NULL,
+    [ID] AS [accountid],
     [aliases] nvarchar(max) NULL,
     [displayname] nvarchar(max) NULL,
     [passwordoutgoing] nvarchar(max) NULL,
-    [PasswordKeyHash] nvarchar(max) NULL,
+    [PasswordKeyHash] int NULL,
     [passwordincoming] nvarchar(max) NULL,
-    [address] nvarchar(max) NULL
+    [address] nvarchar(max) NULL,
+    [Default] bit NOT NULL DEFAULT 0,
+    [NoIncoming] bit NOT NULL DEFAULT 0,
+    [NoOutgoing] bit NOT NULL DEFAULT 0,
+    [Protocol] tinyint NULL,
+    [ServerIncoming] nvarchar(max) NOT NULL DEFAULT '',
+    [ServerPortIncoming] int NULL,
+    [SSLIncoming] int NULL,
+    [AuthenticationIncoming] bit NOT NULL DEFAULT 0,
+    [UsernameIncoming] nvarchar(max) NOT NULL DEFAULT '',
+    [InboxFolder] nvarchar(max) NOT NULL DEFAULT '',
+    [ArchiveFolder] nvarchar(max) NOT NULL DEFAULT '',
+    [TrashFolder] nvarchar(max) NOT NULL DEFAULT '',
+    [ProtocolOutgoing] tinyint NULL,
+    [ServerOutgoing] nvarchar(max) NOT NULL DEFAULT '',
+    [ServerPortOutgoing] int NULL,
+    [SSLOutgoing] int NULL,
+    [AuthenticationOutgoing] bit NOT NULL DEFAULT 0,
+    [UsernameOutgoing] nvarchar(max) NOT NULL DEFAULT '',
+    PRIMARY KEY ([accountid])
+)
+GO
+
+-- The e-mail alert templates of the service's HtblEmailTemplateCache, the standard ones and the customised ones:
+-- per ticket type, ticket state, alert (reply) type, priority and language.
+CREATE TABLE [dbo].[htblEmailAlertTempl] (
+    [idHtblSupportTTypesCustom] int NULL,
+    [idHtblSupportTStatesCustom] int NULL,
+    [idHtblEmailAlertTypesCustom] int NOT NULL,
+    [Priority] int NULL,
+    [Language] int NULL,
+    [Template] nvarchar(max) NULL,
+    [TranslatedTemplate] nvarchar(max) NULL,
+    [AddNoteHistory] bit NOT NULL DEFAULT 0
+)
+GO
+
+CREATE TABLE [dbo].[htblEmailAlertTemplCustom] (
+    [idHtblSupportTTypesCustom] int NULL,
+    [idHtblSupportTStatesCustom] int NULL,
+    [idHtblEmailAlertTypesCustom] int NOT NULL,
+    [Priority] int NULL,
+    [Language] int NULL,
+    [Template] nvarchar(max) NULL,
+    [TranslatedTemplate] nvarchar(max) NULL,
+    [AddNoteHistory] bit NOT NULL DEFAULT 0
 )
 GO
 
@@ -2794,7 +2844,8 @@ GO
 CREATE TABLE [dbo].[htblfooterattachements] (
     [fileid] nvarchar(max) NULL,
     [contentid] nvarchar(max) NULL,
-    [userid] int NULL
+    [userid] int NULL,
+    [FilePath] nvarchar(max) NULL
 )
 GO
 
@@ -3937,6 +3988,7 @@ CREATE TABLE [dbo].[PerformanceCounterTarget] (
     [AssetGroupId] int NULL,
     [Enabled] bit NOT NULL,
     [Metrics] bigint NULL,
+    [AssetId] int NULL,
     PRIMARY KEY ([Id])
 )
 GO
@@ -4736,7 +4788,7 @@ CREATE TABLE [dbo].[tblassetgrouplink] (
 GO
 
 CREATE TABLE [dbo].[tblAssetGroups] (
-    [AssetGroup] int NULL,
+    [AssetGroup] nvarchar(max) NULL,
     [AssetGroupID] int NULL,
     [Dynamic] bit NULL DEFAULT 0,
     [Builtin] bit NULL DEFAULT 0,
@@ -7554,18 +7606,38 @@ CREATE TABLE [dbo].[TsysConfigUpdate] (
 )
 GO
 
+-- Credential(DataRow) of the service reads a credential's ID, Type, DisplayName and EncFormat (the key hash its
+-- secrets are encrypted under); the service's and the web console's SQL name them CredID, Credtype, Credname, KeyHash.
 CREATE TABLE [dbo].[tsysCredentials] (
     [KeyHash] int NULL,
     [Password] nvarchar(max) NULL,
     [Password2] nvarchar(max) NULL,
-    [CredID] int NULL,
-    [Credtype] int NULL,
+    [CredID] int IDENTITY(1,1) NOT NULL,
+    [Credtype] int NOT NULL,
     [SSHKey] nvarchar(max) NULL,
     [Credname] nvarchar(max) NULL,
     [KeyHashValid] int NULL,
     [ApiKey] nvarchar(max) NULL,
     [JsonKey] nvarchar(max) NULL,
-    [Username] nvarchar(150) NULL
+    [Username] nvarchar(150) NULL,
+    [ID] AS [CredID],
+    [Type] AS [Credtype],
+    [DisplayName] AS [Credname],
+    [EncFormat] AS [KeyHash],
+    [AzureApplicationId] uniqueidentifier NULL,
+    [IntuneApplicationId] uniqueidentifier NULL,
+    [ApiURL] nvarchar(max) NULL,
+    [Flags] tinyint NULL,
+    [IsGlobal] bit NULL DEFAULT 0,
+    [Context] nvarchar(max) NULL,
+    [CloudID] nvarchar(max) NULL,
+    [Active] bit NULL,
+    [ServerName] nvarchar(max) NULL,
+    [Priority] int NULL,
+    [LastChanged] datetime NULL,
+    [ServiceAccount] bit NULL DEFAULT 0,
+    [NetAddress] nvarchar(max) NULL,
+    PRIMARY KEY ([CredID])
 )
 GO
 
@@ -7885,24 +7957,34 @@ CREATE TABLE [dbo].[tsyslogschedule] (
 )
 GO
 
+CREATE TABLE [dbo].[tsysMacBlacklist] (
+    [ID] int IDENTITY(1,1) NOT NULL,
+    [Regex] nvarchar(max) NOT NULL,
+    PRIMARY KEY ([ID])
+)
+GO
+
 CREATE TABLE [dbo].[tsysMailConfig] (
     [ServerName] nvarchar(max) NULL,
     [SMTPserver] nvarchar(max) NULL,
-    [SMTPport] nvarchar(max) NULL,
+    [SMTPport] int NULL,
     [SMTPFrom] nvarchar(max) NULL,
     [SMTPFromDisplay] nvarchar(max) NULL,
-    [SMTPAuthenticate] nvarchar(max) NULL,
+    [SMTPAuthenticate] bit NULL DEFAULT 0,
     [SMTPUsername] nvarchar(max) NULL,
     [SMTPPassword] nvarchar(max) NULL,
     [SendAlertReports] bit NULL DEFAULT 0,
     [SendEventAlerts] bit NULL DEFAULT 0,
     [SMTPUseSSL] bit NULL DEFAULT 0,
-    [Error] nvarchar(max) NULL,
+    [Error] int NULL DEFAULT 0,
     [ErrorText] nvarchar(max) NULL,
     [LastTried] datetime NULL,
     [mailnow] bit NULL DEFAULT 0,
-    [ConfigID] int NULL,
-    [SMTPPasswordKeyHash] nvarchar(max) NULL
+    [ConfigID] int IDENTITY(1,1) NOT NULL,
+    [SMTPPasswordKeyHash] int NULL,
+    [LastMailed] datetime NULL,
+    [Protocol] int NOT NULL DEFAULT 1,
+    PRIMARY KEY ([ConfigID])
 )
 GO
 
@@ -7913,9 +7995,33 @@ CREATE TABLE [dbo].[tsysMailgroups] (
 )
 GO
 
+CREATE TABLE [dbo].[tsysManufacturerTranslation] (
+    [ID] int IDENTITY(1,1) NOT NULL,
+    [Regex] nvarchar(max) NULL,
+    [Name] nvarchar(max) NULL,
+    PRIMARY KEY ([ID])
+)
+GO
+
+CREATE TABLE [dbo].[tsysModelTranslation] (
+    [ID] int IDENTITY(1,1) NOT NULL,
+    [Regex] nvarchar(max) NULL,
+    [Name] nvarchar(max) NULL,
+    PRIMARY KEY ([ID])
+)
+GO
+
 CREATE TABLE [dbo].[tsysO365ScanningTarget] (
     [Lastscanned] datetime NULL,
     [Servername] nvarchar(max) NULL
+)
+GO
+
+CREATE TABLE [dbo].[tsysOidLookup] (
+    [OID] nvarchar(250) NOT NULL,
+    [ItemType] int NOT NULL,
+    [Name] nvarchar(max) NULL,
+    PRIMARY KEY ([OID])
 )
 GO
 
@@ -8012,10 +8118,12 @@ CREATE TABLE [dbo].[tsyspermissions] (
 GO
 
 CREATE TABLE [dbo].[tsysRegistry] (
+    [ID] int IDENTITY(1,1) NOT NULL,
     [Rootkey] nvarchar(max) NULL,
     [Regpath] nvarchar(max) NULL,
     [Regvalue] nvarchar(max) NULL,
-    [Enabled] bit NULL DEFAULT 0
+    [Enabled] bit NULL DEFAULT 0,
+    PRIMARY KEY ([ID])
 )
 GO
 
@@ -8077,6 +8185,14 @@ CREATE TABLE [dbo].[tsysSchedule] (
     [ScheduleId] int IDENTITY(1,1) NOT NULL,
     [ScheduleName] nvarchar(max) NULL,
     PRIMARY KEY ([ScheduleId])
+)
+GO
+
+CREATE TABLE [dbo].[tsysSerialTranslation] (
+    [ID] int IDENTITY(1,1) NOT NULL,
+    [Regex] nvarchar(max) NULL,
+    [Name] nvarchar(max) NULL,
+    PRIMARY KEY ([ID])
 )
 GO
 

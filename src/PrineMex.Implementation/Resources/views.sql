@@ -80,3 +80,11 @@ CREATE VIEW [dbo].[Tblscanservers]
 AS
 SELECT Servername FROM [dbo].[tsysASServers]
 GO
+
+-- The credentials of a domain or workgroup (TsysDomainCredentialsCache: credential first, domain second): the
+-- domain and workgroup credential mappings that the web console and the cloud sync keep.
+CREATE VIEW [dbo].[tsysDomainCredentials]
+AS
+SELECT [CredentialId] AS [CredID], [DomainName] AS [Domain]
+FROM [dbo].[DomainCredentialsView]
+GO
