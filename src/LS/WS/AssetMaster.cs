@@ -160,6 +160,9 @@ namespace LS.WS
             DsBasic = DB.ExecuteDataset("SELECT * FROM Tsysactions WHERE Sortorder > 0 ORDER BY Sortorder");
             DsAdvanced = DsBasic.Clone();
 
+            // The 20 custom fields (Custom1 ... Custom20) in order, which the edit form shows by row.
+            DsCustomNames = DB.ExecuteDataset("SELECT Customname, Type, Displayname, Info, [Values] FROM Tsyscustomnames ORDER BY LEN(Customname), Customname");
+
             // Scanning exclusions that hold the asset.
             DsDoNotScan = DB.ExecuteDataset("SELECT * FROM TsysDonotscan WHERE AssetName = @assetname", DB.NewDBParameter("@assetname", asset["AssetName"]));
             DsDomainExclude = DB.ExecuteDataset("SELECT * FROM tsysDomainExclude WHERE DomainName = @domainname", DB.NewDBParameter("@domainname", asset["Domain"]));

@@ -315,3 +315,19 @@ VALUES (N'Custom1', 0), (N'Custom2', 0), (N'Custom3', 0), (N'Custom4', 0), (N'Cu
        (N'Custom11', 0), (N'Custom12', 0), (N'Custom13', 0), (N'Custom14', 0), (N'Custom15', 0),
        (N'Custom16', 0), (N'Custom17', 0), (N'Custom18', 0), (N'Custom19', 0), (N'Custom20', 0)
 GO
+
+-- The notification categories the notifications refer to by id: -1, the system category, which
+-- is always shown and cannot be switched off (the notification options page shows it on its
+-- own), and 0, the category a notification of an unknown category falls back to (PrivacyManager).
+SET IDENTITY_INSERT [dbo].[NotificationCategories] ON
+INSERT INTO [dbo].[NotificationCategories] ([Id], [CategoryName], [IsSelected])
+VALUES (-1, N'System', 1),
+       (0, N'General', 1)
+SET IDENTITY_INSERT [dbo].[NotificationCategories] OFF
+GO
+
+-- The asset's scan times page (AssetScanTime.aspx, @assetid): each kind of scan with its wait
+-- days, last scan and scan time, as web50lastscancomp gives them.
+INSERT INTO [dbo].[tsysDBobjects] ([DBobjName], [Query])
+VALUES (N'web50scantime', N'SELECT TsysWaittime.CFGname, TsysWaittime.Waitdays, TsysLastscan.Lasttime, TsysLastscan.Scantime FROM TsysWaittime LEFT OUTER JOIN TsysLastscan ON TsysLastscan.CFGcode = TsysWaittime.CFGCode AND TsysLastscan.AssetID = @assetid ORDER BY TsysWaittime.CFGname')
+GO

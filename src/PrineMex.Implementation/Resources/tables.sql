@@ -4857,6 +4857,13 @@ CREATE TABLE [dbo].[tblAssets] (
     [AssetTypeLock] bit NULL,
     [AssetNameLock] bit NULL,
     [ManualMAC] bit NOT NULL DEFAULT 0,
+    [ServiceVersion] nvarchar(50) NULL,
+    [LsPushVersion] nvarchar(50) NULL,
+    [LsAgentVersion] nvarchar(50) NULL,
+    [LastLsAgent] datetime NULL,
+    [LastLsFallBack] datetime NULL,
+    [LastSccmScan] datetime NULL,
+    [LastAssetRadarScan] datetime NULL,
     PRIMARY KEY ([AssetID])
 )
 GO
