@@ -48,6 +48,22 @@ namespace PrineMex.BL.Tests
             Assert.Equal(new[] { 4 }, cache.GetData("corp").Relations);
         }
 
+        [Fact]
+        public void ThisServersCleanupSwitchesFollowTheDaysTheOptionsPageStores()
+        {
+            Insert("INSERT INTO TsysasServer (server, enabled, serviceRunning, concurrentThreads, ipScanThreads) VALUES ('scan01', 1, 1, 6, 5)");
+            Insert("INSERT INTO TsysasServer (server, enabled, serviceRunning, concurrentThreads, ipScanThreads) VALUES ('scan02', 1, 1, 6, 5)");
+            Insert("UPDATE AsServers SET NaCompDays = 30, Listenport = 9600 WHERE Servername = 'scan01'");
+            var cache = new TsysASServersCache(ScanConfig("scan01"));
+
+            cache.Update(_database.Connection);
+
+            Assert.Equal(9600, cache.ThisServer.Listenport);
+            Assert.True(cache.ThisServer.NACOMP);
+            Assert.Equal(30, cache.ThisServer.NACOMPDAYS);
+            Assert.False(cache.ThisServer.DELCOMP);
+        }
+
         private void Insert(string sql)
         {
             DB.Instance.ExecuteNonQuery(_database.Connection, sql);

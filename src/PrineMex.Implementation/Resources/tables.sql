@@ -1206,7 +1206,8 @@ GO
 
 -- One row a scanning server: its options (PrineMex.DL's AsServerMap, the web's server options) and its
 -- registration and heartbeat (written by the service under the names of the view TsysasServer). The views
--- AsServers and TsysasServer (views.sql) show it under the names their callers use.
+-- AsServers and TsysasServer (views.sql) show it under the names their callers use. The options page stores a
+-- cleanup as its days, 9999 meaning off; the switches the service reads follow from them.
 CREATE TABLE [dbo].[tsysASServers] (
     [Servername] nvarchar(60) NOT NULL,
     [ActiveScanning] bit NOT NULL DEFAULT 0,
@@ -1217,11 +1218,11 @@ CREATE TABLE [dbo].[tsysASServers] (
     [NaadComp] bit NOT NULL DEFAULT 0,
     [RmadUser] bit NOT NULL DEFAULT 0,
     [Makeactive] bit NOT NULL DEFAULT 0,
-    [DelHist] bit NOT NULL DEFAULT 0,
+    [DelHist] AS CAST(CASE WHEN [DelHistDays] <> 9999 THEN 1 ELSE 0 END AS bit),
     [DelHistDays] int NOT NULL DEFAULT 9999,
-    [DelComp] bit NOT NULL DEFAULT 0,
+    [DelComp] AS CAST(CASE WHEN [DelCompDays] <> 9999 THEN 1 ELSE 0 END AS bit),
     [DelCompDays] int NOT NULL DEFAULT 9999,
-    [NaComp] bit NOT NULL DEFAULT 0,
+    [NaComp] AS CAST(CASE WHEN [NaCompDays] <> 9999 THEN 1 ELSE 0 END AS bit),
     [NaCompDays] int NOT NULL DEFAULT 9999,
     [DelEventDays] int NOT NULL DEFAULT 90,
     [DelSysLogDays] int NOT NULL DEFAULT 90,
@@ -1289,8 +1290,8 @@ CREATE TABLE [dbo].[tsysASServers] (
     [AssetRadarCompatibleLastScanned] datetime NULL,
     [InstallAssetRadarDriverNow] bit NOT NULL DEFAULT 0,
     [CheckAssetRadarCompatibilityNow] bit NOT NULL DEFAULT 0,
-    [DelAssetRadarComp] bit NOT NULL DEFAULT 0,
-    [DelAssetRadarCompUnknownOnly] bit NOT NULL DEFAULT 0,
+    [DelAssetRadarComp] AS CAST(CASE WHEN [DelAssetRadarDays] <> 9999 THEN 1 ELSE 0 END AS bit),
+    [DelAssetRadarCompUnknownOnly] AS CAST(CASE WHEN [DelAssetRadarCompUnknownOnlyDays] <> 9999 THEN 1 ELSE 0 END AS bit),
     [DelAssetRadarLogDays] smallint NOT NULL DEFAULT 30,
     [DelAssetRadarDays] smallint NOT NULL DEFAULT 9999,
     [EnableAssetRecognition] bit NULL,
@@ -1330,9 +1331,9 @@ CREATE TABLE [dbo].[tsysASServers] (
     [assetRadarMode] int NOT NULL DEFAULT 0,
     [totalScans] float NULL,
     [WorkgroupScanning] bit NOT NULL DEFAULT 0,
-    [NonActiveAssetRadarComp] bit NOT NULL DEFAULT 0,
+    [NonActiveAssetRadarComp] AS CAST(CASE WHEN [NonActiveAssetRadarCompDays] <> 9999 THEN 1 ELSE 0 END AS bit),
     [NonActiveAssetRadarCompDays] int NOT NULL DEFAULT 9999,
-    [NonActiveAssetRadarCompUnknownOnly] bit NOT NULL DEFAULT 0,
+    [NonActiveAssetRadarCompUnknownOnly] AS CAST(CASE WHEN [NonActiveAssetRadarCompUnknownOnlyDays] <> 9999 THEN 1 ELSE 0 END AS bit),
     [NonActiveAssetRadarCompUnknownOnlyDays] int NOT NULL DEFAULT 9999,
     [DelAssetRadarCompUnknownOnlyDays] int NOT NULL DEFAULT 9999,
     [adWarningSent] bit NULL,

@@ -23,7 +23,8 @@ SELECT
     [MaxDeploymentThreads], [CloudId], [Version], [AvailableUpdateInstallationTimeFrameStart],
     [AvailableUpdateInstallationTimeFrameEnd], [IsAutoUpdateFetcher], [AutoUpdateType],
     [IsAutoUpdateTriggeredByUser], [IsCheckForUpdatesTriggeredByUser], [IsAutoUpdateInstalling],
-    [LastTimeCheckedForUpdates], [TriggerAutoUpdateJobs], [IsFetcherCheckingForUpdates], [AutoUpdateFeedbackMessage]
+    [LastTimeCheckedForUpdates], [TriggerAutoUpdateJobs], [IsFetcherCheckingForUpdates], [AutoUpdateFeedbackMessage],
+    [NonActiveAssetRadarCompDays], [NonActiveAssetRadarCompUnknownOnlyDays], [DelAssetRadarCompUnknownOnlyDays]
 FROM [dbo].[tsysASServers]
 GO
 
