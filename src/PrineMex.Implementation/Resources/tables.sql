@@ -3141,7 +3141,10 @@ CREATE TABLE [dbo].[htblSystemSettings] (
     [defaultpriority] int NOT NULL DEFAULT 0,
     [defaultsourceid] int NULL,
     [allowattachments] bit NOT NULL DEFAULT 1,
-    [showagentnotes] bit NOT NULL DEFAULT 0
+    [showagentnotes] bit NOT NULL DEFAULT 0,
+    [showkbembeddedimages] bit NOT NULL DEFAULT 0,
+    [kbattachmentstop] bit NOT NULL DEFAULT 0,
+    [kbsort] int NOT NULL DEFAULT 0
 )
 GO
 
