@@ -19,8 +19,8 @@ namespace LS.CF
             int.TryParse(request["type"], out type);
             IDbDataParameter[] filter = { DB.NewDBParameter("@name", request["name"] ?? ""), DB.NewDBParameter("@type", type) };
             const string select = "SELECT CredID, Credname, Credtype, Username, KeyHashValid FROM tsysCredentials WHERE Credname LIKE '%' + @name + '%' AND (@type = 0 OR Credtype = @type)";
-            credentials = DB.ExecuteDataset(select + " AND ISNULL(IsGlobalKey, 0) = 0 ORDER BY Credname", filter);
-            globalcredentials = DB.ExecuteDataset(select + " AND IsGlobalKey = 1 ORDER BY Credname",
+            credentials = DB.ExecuteDataset(select + " AND ISNULL(IsGlobal, 0) = 0 ORDER BY Credname", filter);
+            globalcredentials = DB.ExecuteDataset(select + " AND IsGlobal = 1 ORDER BY Credname",
                 DB.NewDBParameter("@name", request["name"] ?? ""), DB.NewDBParameter("@type", type));
             object broken = DB.ExecuteScalar("SELECT COUNT(1) FROM tsysCredentials WHERE KeyHashValid = 0");
             hasherror = broken != null && Convert.ToInt32(broken) > 0;

@@ -1,0 +1,1 @@
+CurrentCredentials.aspx
