@@ -42,6 +42,12 @@ namespace LS.WS
             {
                 file = context.Server.MapPath(fallback);
             }
+            if (!File.Exists(file))
+            {
+                // The product's images are not in the tree; as for the site's other images
+                // (scripts/nginx-web.conf), a missing one is the blank image.
+                file = context.Server.MapPath("~/images/blank.gif");
+            }
             context.Response.Clear();
             context.Response.Cache.SetCacheability(HttpCacheability.Private);
             context.Response.Cache.SetExpires(DateTime.Now.AddDays(1));
