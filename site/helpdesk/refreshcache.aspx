@@ -1,0 +1,1 @@
+RefreshCache.aspx
