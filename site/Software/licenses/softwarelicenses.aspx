@@ -1,0 +1,1 @@
+SoftwareLicenses.aspx
