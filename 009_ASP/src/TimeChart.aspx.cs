@@ -18,7 +18,7 @@ public partial class Widgets_TimeChart : WidgetPage {
     protected string Height = ""; 
     
     //define chart type
-    protected int Charttype = 1;   
+    protected int Charttype { get; set; } = 1;
     //define options
     protected Boolean Averages = false; 
     protected Boolean Totals = false;

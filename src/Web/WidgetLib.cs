@@ -4,10 +4,17 @@ using System.Web;
 /// <summary>
 /// The settings of one dashboard widget (Guid): the widget form's fields as the dashboard posts
 /// them (the query value Data, e.g. "Title=Assets&amp;ReportID=-3"), then the request's own
-/// values.
+/// values, then the values a time chart starts with (the last 7 days of all assets as columns,
+/// no custom dates).
 /// </summary>
 public class WidgetLib
 {
+    private static readonly Dictionary<string, string> Defaults = new Dictionary<string, string>(System.StringComparer.OrdinalIgnoreCase)
+    {
+        { "Limit", "0" }, { "Amount", "0" }, { "widgetWidth", "0" }, { "TimeRange", "5" }, { "StartDate", "0001-01-01" }, { "EndDate", "0001-01-01" },
+        { "Charttype", "1" }, { "Averages", "0" }, { "Totals", "0" }, { "Showlegend", "0" }, { "Legendposition", "east" }, { "ReportID", "-3" }
+    };
+
     private Dictionary<string, string> _settings;
 
     /// <summary>
@@ -18,7 +25,7 @@ public class WidgetLib
     }
 
     /// <summary>
-    /// The setting's value, or an empty string when the widget has none.
+    /// The setting's value, or an empty string when the widget has none and no default.
     /// </summary>
     public string Get(string name)
     {
@@ -44,7 +51,7 @@ public class WidgetLib
         {
             return value;
         }
-        return HttpContext.Current.Request[name] ?? "";
+        return HttpContext.Current.Request[name] ?? (Defaults.TryGetValue(name, out value) ? value : "");
     }
 
     /// <summary>
