@@ -31,6 +31,11 @@ public class ViewPage : LS.NoViewStatePage, System.Web.SessionState.IReadOnlySes
     public int tabID;
     public bool isGlobal;
 
+    protected void Page_Load(object sender, System.EventArgs e)
+    {
+        LS.WS.Dashboard.Init(false, ref tabID, ref TemplateID, ref isGlobal, ref NumberOfWidgets, ref Loadertext, template, listDiv, mainWidgets);
+    }
+
     /// <summary>
     /// Typed access to main.master. The cast throws if the page is ever given a different master.
     /// </summary>

@@ -41,8 +41,8 @@ namespace LS.CF
                     General.ValidateCsrf();
                     int category = (request["AssetManagement"] == "on" ? (int)WidgetCategory.AssetManagement : 0) | (request["Helpdesk"] == "on" ? (int)WidgetCategory.Helpdesk : 0);
                     object newId = DB.ExecuteScalar(@"INSERT INTO tsysWebControls (ControlName, Path, Icon, Category, CanEdit) VALUES (@name, @path, @icon, @category, 1);
-SELECT CAST(SCOPE_IDENTITY() AS int)", DB.NewDBParameter("@name", request["controlname"]), DB.NewDBParameter("@path", request["pagename"]),
-                        DB.NewDBParameter("@icon", "widgets/" + request["icon"]), DB.NewDBParameter("@category", category));
+SELECT CAST(SCOPE_IDENTITY() AS int)", DB.NewDBParameter("@name", request["controlname"]), DB.NewDBParameter("@path", "WidgetsCustom/" + request["pagename"]),
+                        DB.NewDBParameter("@icon", "images/widgets/" + request["icon"]), DB.NewDBParameter("@category", category));
                     result.AddedRows.Add(new[] { Convert.ToString(newId), HttpUtility.HtmlEncode(request["controlname"]), HttpUtility.HtmlEncode(request["pagename"]), HttpUtility.HtmlEncode(request["icon"]) });
                     break;
                 case "widgettable":
@@ -50,16 +50,16 @@ SELECT CAST(SCOPE_IDENTITY() AS int)", DB.NewDBParameter("@name", request["contr
                     if (int.TryParse(request["rid"], out id))
                     {
                         string icon = request["icon"];
-                        DB.ExecuteNonQuery("UPDATE tsysWebControls SET ControlName = @name, Path = @path, Icon = COALESCE(@icon, Icon) WHERE ControlID = @id AND CanEdit = 1",
-                            DB.NewDBParameter("@name", request["controlname"]), DB.NewDBParameter("@path", request["path"]),
-                            DB.NewDBParameter("@icon", string.IsNullOrEmpty(icon) ? null : "widgets/" + icon), DB.NewDBParameter("@id", id));
+                        DB.ExecuteNonQuery("UPDATE tsysWebControls SET ControlName = @name, Path = @path, Icon = COALESCE(@icon, Icon) WHERE ControlID = @id AND Path LIKE 'WidgetsCustom/%'",
+                            DB.NewDBParameter("@name", request["controlname"]), DB.NewDBParameter("@path", "WidgetsCustom/" + request["path"]),
+                            DB.NewDBParameter("@icon", string.IsNullOrEmpty(icon) ? null : "images/widgets/" + icon), DB.NewDBParameter("@id", id));
                     }
                     break;
                 case "delwidgets":
                     General.ValidateCsrf();
                     if (int.TryParse(request["rid"], out id))
                     {
-                        DB.ExecuteNonQuery("DELETE FROM tsysWebTabControls WHERE ControlID = @id; DELETE FROM tsysWebControls WHERE ControlID = @id AND CanEdit = 1", DB.NewDBParameter("@id", id));
+                        DB.ExecuteNonQuery("DELETE FROM tsysWebTabControls WHERE ControlID = @id; DELETE FROM tsysWebControls WHERE ControlID = @id AND Path LIKE 'WidgetsCustom/%'", DB.NewDBParameter("@id", id));
                     }
                     break;
                 default:

@@ -331,3 +331,52 @@ GO
 INSERT INTO [dbo].[tsysDBobjects] ([DBobjName], [Query])
 VALUES (N'web50scantime', N'SELECT TsysWaittime.CFGname, TsysWaittime.Waitdays, TsysLastscan.Lasttime, TsysLastscan.Scantime FROM TsysWaittime LEFT OUTER JOIN TsysLastscan ON TsysLastscan.CFGcode = TsysWaittime.CFGCode AND TsysLastscan.AssetID = @assetid ORDER BY TsysWaittime.CFGname')
 GO
+
+-- Dashboard widgets and tabs. The widgets to put on a dashboard tab (tsysWebControls, read by
+-- LS.WS.Dashboard and WidgetHandler.ashx): the Widgets/* pages with their titles and icons, the
+-- part of the product they belong to (Category: 1 assets, 2 helpdesk, LS.Enums.WidgetCategory)
+-- and whether they have a settings panel (CanEdit). The default dashboard: one shared tab
+-- (GlobalTabs) of the assets dashboard (Default.aspx) in layout 1, with the scan status, asset,
+-- OS, model, report and event widgets in its three columns.
+SET IDENTITY_INSERT [dbo].[tsysWebControls] ON
+INSERT INTO [dbo].[tsysWebControls] ([ControlID], [ControlName], [Path], [Icon], [Category], [CanEdit])
+VALUES (1, N'Scan Status', N'Widgets/scanstatus.aspx', N'images/widgets/scanstatus.png', 1, 0),
+       (2, N'Asset Overview', N'Widgets/assetoverview.aspx', N'images/widgets/assetoverview.png', 1, 0),
+       (3, N'OS Overview', N'Widgets/OSOverview.aspx', N'images/widgets/osoverview.png', 1, 0),
+       (4, N'Computer Models', N'Widgets/CompModel.aspx', N'images/widgets/compmodel.png', 1, 0),
+       (5, N'All Reports', N'Widgets/AllReports.aspx', N'images/widgets/allreports.png', 1, 1),
+       (6, N'Event Summary', N'Widgets/EventSummary.aspx', N'images/widgets/eventsummary.png', 1, 1),
+       (7, N'Alert Reports', N'Widgets/DashBoard.aspx', N'images/widgets/dashboard.png', 1, 1),
+       (8, N'Windows 10 Builds', N'Widgets/windows10os.aspx', N'images/widgets/windows10os.png', 1, 0),
+       (9, N'Windows OS', N'Widgets/windowsos.aspx', N'images/widgets/windowsos.png', 1, 0),
+       (10, N'Time Chart', N'Widgets/TimeChart.aspx', N'images/widgets/timechart.png', 1, 1),
+       (11, N'Chart', N'Widgets/Chart.aspx', N'images/widgets/chart.png', 1, 1),
+       (12, N'User Departments', N'Widgets/userdepartments.aspx', N'images/widgets/userdepartments.png', 1, 0),
+       (13, N'Exchange: Top Mailboxes', N'Widgets/exchangefullestmailboxes.aspx', N'images/widgets/exchange.png', 1, 1),
+       (14, N'vCenter Overview', N'Widgets/vCenterOverview.aspx', N'images/widgets/vcenter.png', 1, 1),
+       (15, N'Citrix Overview', N'Widgets/CitrixOverview.aspx', N'images/widgets/citrix.png', 1, 1),
+       (16, N'AWS Overview', N'Widgets/AwsOverview.aspx', N'images/widgets/aws.png', 1, 1),
+       (17, N'SCCM Overview', N'Widgets/sccmoverview.aspx', N'images/widgets/sccm.png', 1, 0),
+       (18, N'News', N'Widgets/RalvorixNews.aspx', N'images/widgets/news.png', 3, 0),
+       (19, N'Follow Ups', N'Widgets/FollowUp.aspx', N'images/widgets/followup.png', 2, 1),
+       (20, N'Helpdesk Report', N'Widgets/HelpdeskReport.aspx', N'images/widgets/helpdeskreport.png', 2, 1),
+       (21, N'Monthly Tickets', N'Widgets/MonthlyTickets.aspx', N'images/widgets/monthlytickets.png', 2, 1),
+       (22, N'New Ticket', N'Widgets/NewTicket.aspx', N'images/widgets/newticket.png', 2, 0),
+       (23, N'Tasks', N'Widgets/Tasks.aspx', N'images/widgets/tasks.png', 2, 0),
+       (24, N'Tickets', N'Widgets/tickets.aspx', N'images/widgets/tickets.png', 2, 1),
+       (25, N'Unresolved Tickets', N'Widgets/Unresolved.aspx', N'images/widgets/unresolved.png', 2, 1),
+       (26, N'Agent Tracker', N'Widgets/AgentTracker.aspx', N'images/widgets/agenttracker.png', 2, 1)
+SET IDENTITY_INSERT [dbo].[tsysWebControls] OFF
+GO
+
+SET IDENTITY_INSERT [dbo].[tsysWebTabs] ON
+INSERT INTO [dbo].[tsysWebTabs] ([TabID], [TabName], [UserID], [GlobalTabs], [Helpdesk], [Sortorder], [TemplateID])
+VALUES (1, N'Dashboard', NULL, 1, 0, 1, 1)
+SET IDENTITY_INSERT [dbo].[tsysWebTabs] OFF
+GO
+
+INSERT INTO [dbo].[tsysWebTabControls] ([TabID], [ControlID], [ColumnNr], [RowNr], [Settings])
+VALUES (1, 1, 1, 1, N''), (1, 2, 1, 2, N''),
+       (1, 3, 2, 1, N''), (1, 4, 2, 2, N''),
+       (1, 5, 3, 1, N''), (1, 6, 3, 2, N'')
+GO
