@@ -380,3 +380,66 @@ VALUES (1, 1, 1, 1, N''), (1, 2, 1, 2, N''),
        (1, 3, 2, 1, N''), (1, 4, 2, 2, N''),
        (1, 5, 3, 1, N''), (1, 6, 3, 2, N'')
 GO
+
+-- Helpdesk seed rows, as the new ticket page, the helpdesk master and the ticket content setup
+-- read them. The built-in agent: the helpdesk user of the built-in admin (user id 0, the id its
+-- session carries; agent lists leave a user id of 0 out of the choices) and its agent, in the
+-- helpdesk team. The ticket states: 1 closed and 2 open, the ids the service and the pages close
+-- and open tickets with (locked), and one pending state. The priorities (2, the service's default,
+-- is the helpdesk's default too), the sources (2 e-mail and 3 automatic, which the new ticket form
+-- does not offer; 1 the web, the default) and the ticket types, which start open in the helpdesk
+-- team with an optional description (1 required, 2 optional, 3 invisible).
+SET IDENTITY_INSERT [dbo].[htblusers] ON
+INSERT INTO [dbo].[htblusers] ([userid], [username], [userdomain], [name], [DisplayName])
+VALUES (0, N'Unauthenticated', N'..', N'Admin', N'Admin')
+SET IDENTITY_INSERT [dbo].[htblusers] OFF
+GO
+
+SET IDENTITY_INSERT [dbo].[htblteams] ON
+INSERT INTO [dbo].[htblteams] ([teamid], [teamname], [color], [teamemail], [isuserteam], [isagentteam])
+VALUES (1, N'Helpdesk', N'#1d72aa', 0, 0, 1)
+SET IDENTITY_INSERT [dbo].[htblteams] OFF
+GO
+
+SET IDENTITY_INSERT [dbo].[htblagents] ON
+INSERT INTO [dbo].[htblagents] ([agentid], [userid], [active], [footer])
+VALUES (1, 0, 1, N'')
+SET IDENTITY_INSERT [dbo].[htblagents] OFF
+INSERT INTO [dbo].[htblagentteam] ([agentid], [teamid]) VALUES (1, 1)
+GO
+
+SET IDENTITY_INSERT [dbo].[htblticketstates] ON
+INSERT INTO [dbo].[htblticketstates] ([ticketstateid], [statename], [color], [description], [active], [statuscode], [allowcustomeraccess],
+    [duedatetype], [itilclocktype], [htmltype], [locked], [csstype], [defaultagentteamid], [defaultuserteamid], [order])
+VALUES (1, N'Closed', N'#8cbb4e', N'The ticket is resolved', 1, 4, 1, 0, 3, 0, 1, N'cssclosed', 0, 0, 3),
+       (2, N'Open', N'#c44440', N'The ticket waits for an agent', 1, 1, 1, 0, 1, 0, 1, N'cssactive', 0, 0, 1),
+       (3, N'Pending', N'#f38533', N'The ticket waits for the user', 1, 2, 1, 0, 2, 0, 0, N'csspending', 0, 0, 2)
+SET IDENTITY_INSERT [dbo].[htblticketstates] OFF
+GO
+
+INSERT INTO [dbo].[htblpriorities] ([priority], [name], [sortorder], [color], [active])
+VALUES (1, N'Low', 1, N'#8cbb4e', 1),
+       (2, N'Medium', 2, N'#f38533', 1),
+       (3, N'High', 3, N'#c44440', 1)
+GO
+
+SET IDENTITY_INSERT [dbo].[htblsource] ON
+INSERT INTO [dbo].[htblsource] ([sourceid], [name], [icon], [position], [hide])
+VALUES (1, N'Web', N'web.png', 1, 0),
+       (2, N'E-mail', N'mail.png', 2, 0),
+       (3, N'Automatic', N'automatic.png', 3, 0),
+       (4, N'Phone', N'phone.png', 4, 0)
+SET IDENTITY_INSERT [dbo].[htblsource] OFF
+GO
+
+SET IDENTITY_INSERT [dbo].[htbltickettypes] ON
+INSERT INTO [dbo].[htbltickettypes] ([tickettypeid], [typename], [icon], [initialdescription], [enabled], [position], [defaultstate], [defaultteam],
+    [modifyagentteam], [modifyuserteam], [color])
+VALUES (1, N'Incident', N'incident.png', N'2', 1, 1, 2, 1, 0, 0, N'#c44440'),
+       (2, N'Request', N'request.png', N'2', 1, 2, 2, 1, 0, 0, N'#1d72aa'),
+       (3, N'Question', N'question.png', N'2', 1, 3, 2, 1, 0, 0, N'#795892')
+SET IDENTITY_INSERT [dbo].[htbltickettypes] OFF
+GO
+
+UPDATE [dbo].[htblSystemSettings] SET [defaultpriority] = 2, [defaultsourceid] = 1
+GO
