@@ -12,6 +12,8 @@ using System.Web;
 using System.Xml;
 using LS.Controllers;
 using LS.Enums;
+using LS.Models.Oid;
+using Newtonsoft.Json;
 
 namespace LS
 {
@@ -651,6 +653,32 @@ namespace LS
             if (user.UserId != userid || !user.IsInRole(Permission.Administrator))
             {
                 HttpContext.Current.Response.Redirect(PathPrefix());
+            }
+        }
+
+        /// <summary>
+        /// Sends a file of the given type as a download (exportfile.aspx?type=): "oid", the custom
+        /// OID scanning targets with the OIDs chosen in their export form (selectedTargets:
+        /// "targetid|oidkeyid" of each), as the .ls.oid file their import reads.
+        /// </summary>
+        public static void ExportFile(string type)
+        {
+            HttpContext context = HttpContext.Current;
+            switch ((type ?? "").ToLowerInvariant())
+            {
+                case "oid":
+                    List<string[]> chosen = (context.Request["selectedTargets"] ?? "").Split(',').Select(s => s.Split('|')).Where(p => p.Length == 2).ToList();
+                    List<OIDTarget> targets = new OIDTargetController().GetAllOidTargetsWithOidKeys(string.Join(",", chosen.Select(p => p[0]).Distinct()));
+                    foreach (OIDTarget target in targets)
+                    {
+                        string targetId = target.TargetID.ToString(CultureInfo.InvariantCulture);
+                        target.OidKeys = target.OidKeys.Where(k => chosen.Any(p => p[0] == targetId && p[1] == k.OIDKeyID.ToString(CultureInfo.InvariantCulture))).ToList();
+                    }
+                    context.Response.Clear();
+                    context.Response.ContentType = "application/octet-stream";
+                    context.Response.AddHeader("Content-Disposition", "attachment; filename=\"OidTargets.ls.oid\"");
+                    context.Response.Write(JsonConvert.SerializeObject(targets));
+                    break;
             }
         }
     }
