@@ -331,3 +331,115 @@ GO
 INSERT INTO [dbo].[tsysDBobjects] ([DBobjName], [Query])
 VALUES (N'web50scantime', N'SELECT TsysWaittime.CFGname, TsysWaittime.Waitdays, TsysLastscan.Lasttime, TsysLastscan.Scantime FROM TsysWaittime LEFT OUTER JOIN TsysLastscan ON TsysLastscan.CFGcode = TsysWaittime.CFGCode AND TsysLastscan.AssetID = @assetid ORDER BY TsysWaittime.CFGname')
 GO
+
+-- Dashboard widgets and tabs. The widgets to put on a dashboard tab (tsysWebControls, read by
+-- LS.WS.Dashboard and WidgetHandler.ashx): the Widgets/* pages with their titles and icons, the
+-- part of the product they belong to (Category: 1 assets, 2 helpdesk, LS.Enums.WidgetCategory)
+-- and whether they have a settings panel (CanEdit). The default dashboard: one shared tab
+-- (GlobalTabs) of the assets dashboard (Default.aspx) in layout 1, with the scan status, asset,
+-- OS, model, report and event widgets in its three columns.
+SET IDENTITY_INSERT [dbo].[tsysWebControls] ON
+INSERT INTO [dbo].[tsysWebControls] ([ControlID], [ControlName], [Path], [Icon], [Category], [CanEdit])
+VALUES (1, N'Scan Status', N'Widgets/scanstatus.aspx', N'images/widgets/scanstatus.png', 1, 0),
+       (2, N'Asset Overview', N'Widgets/assetoverview.aspx', N'images/widgets/assetoverview.png', 1, 0),
+       (3, N'OS Overview', N'Widgets/OSOverview.aspx', N'images/widgets/osoverview.png', 1, 0),
+       (4, N'Computer Models', N'Widgets/CompModel.aspx', N'images/widgets/compmodel.png', 1, 0),
+       (5, N'All Reports', N'Widgets/AllReports.aspx', N'images/widgets/allreports.png', 1, 1),
+       (6, N'Event Summary', N'Widgets/EventSummary.aspx', N'images/widgets/eventsummary.png', 1, 1),
+       (7, N'Alert Reports', N'Widgets/DashBoard.aspx', N'images/widgets/dashboard.png', 1, 1),
+       (8, N'Windows 10 Builds', N'Widgets/windows10os.aspx', N'images/widgets/windows10os.png', 1, 0),
+       (9, N'Windows OS', N'Widgets/windowsos.aspx', N'images/widgets/windowsos.png', 1, 0),
+       (10, N'Time Chart', N'Widgets/TimeChart.aspx', N'images/widgets/timechart.png', 1, 1),
+       (11, N'Chart', N'Widgets/Chart.aspx', N'images/widgets/chart.png', 1, 1),
+       (12, N'User Departments', N'Widgets/userdepartments.aspx', N'images/widgets/userdepartments.png', 1, 0),
+       (13, N'Exchange: Top Mailboxes', N'Widgets/exchangefullestmailboxes.aspx', N'images/widgets/exchange.png', 1, 1),
+       (14, N'vCenter Overview', N'Widgets/vCenterOverview.aspx', N'images/widgets/vcenter.png', 1, 1),
+       (15, N'Citrix Overview', N'Widgets/CitrixOverview.aspx', N'images/widgets/citrix.png', 1, 1),
+       (16, N'AWS Overview', N'Widgets/AwsOverview.aspx', N'images/widgets/aws.png', 1, 1),
+       (17, N'SCCM Overview', N'Widgets/sccmoverview.aspx', N'images/widgets/sccm.png', 1, 0),
+       (18, N'News', N'Widgets/RalvorixNews.aspx', N'images/widgets/news.png', 3, 0),
+       (19, N'Follow Ups', N'Widgets/FollowUp.aspx', N'images/widgets/followup.png', 2, 1),
+       (20, N'Helpdesk Report', N'Widgets/HelpdeskReport.aspx', N'images/widgets/helpdeskreport.png', 2, 1),
+       (21, N'Monthly Tickets', N'Widgets/MonthlyTickets.aspx', N'images/widgets/monthlytickets.png', 2, 1),
+       (22, N'New Ticket', N'Widgets/NewTicket.aspx', N'images/widgets/newticket.png', 2, 0),
+       (23, N'Tasks', N'Widgets/Tasks.aspx', N'images/widgets/tasks.png', 2, 0),
+       (24, N'Tickets', N'Widgets/tickets.aspx', N'images/widgets/tickets.png', 2, 1),
+       (25, N'Unresolved Tickets', N'Widgets/Unresolved.aspx', N'images/widgets/unresolved.png', 2, 1),
+       (26, N'Agent Tracker', N'Widgets/AgentTracker.aspx', N'images/widgets/agenttracker.png', 2, 1)
+SET IDENTITY_INSERT [dbo].[tsysWebControls] OFF
+GO
+
+SET IDENTITY_INSERT [dbo].[tsysWebTabs] ON
+INSERT INTO [dbo].[tsysWebTabs] ([TabID], [TabName], [UserID], [GlobalTabs], [Helpdesk], [Sortorder], [TemplateID])
+VALUES (1, N'Dashboard', NULL, 1, 0, 1, 1)
+SET IDENTITY_INSERT [dbo].[tsysWebTabs] OFF
+GO
+
+INSERT INTO [dbo].[tsysWebTabControls] ([TabID], [ControlID], [ColumnNr], [RowNr], [Settings])
+VALUES (1, 1, 1, 1, N''), (1, 2, 1, 2, N''),
+       (1, 3, 2, 1, N''), (1, 4, 2, 2, N''),
+       (1, 5, 3, 1, N''), (1, 6, 3, 2, N'')
+GO
+
+-- Helpdesk seed rows, as the new ticket page, the helpdesk master and the ticket content setup
+-- read them. The built-in agent: the helpdesk user of the built-in admin (user id 0, the id its
+-- session carries; agent lists leave a user id of 0 out of the choices) and its agent, in the
+-- helpdesk team. The ticket states: 1 closed and 2 open, the ids the service and the pages close
+-- and open tickets with (locked), and one pending state. The priorities (2, the service's default,
+-- is the helpdesk's default too), the sources (2 e-mail and 3 automatic, which the new ticket form
+-- does not offer; 1 the web, the default) and the ticket types, which start open in the helpdesk
+-- team with an optional description (1 required, 2 optional, 3 invisible).
+SET IDENTITY_INSERT [dbo].[htblusers] ON
+INSERT INTO [dbo].[htblusers] ([userid], [username], [userdomain], [name], [DisplayName])
+VALUES (0, N'Unauthenticated', N'..', N'Admin', N'Admin')
+SET IDENTITY_INSERT [dbo].[htblusers] OFF
+GO
+
+SET IDENTITY_INSERT [dbo].[htblteams] ON
+INSERT INTO [dbo].[htblteams] ([teamid], [teamname], [color], [teamemail], [isuserteam], [isagentteam])
+VALUES (1, N'Helpdesk', N'#1d72aa', 0, 0, 1)
+SET IDENTITY_INSERT [dbo].[htblteams] OFF
+GO
+
+SET IDENTITY_INSERT [dbo].[htblagents] ON
+INSERT INTO [dbo].[htblagents] ([agentid], [userid], [active], [footer])
+VALUES (1, 0, 1, N'')
+SET IDENTITY_INSERT [dbo].[htblagents] OFF
+INSERT INTO [dbo].[htblagentteam] ([agentid], [teamid]) VALUES (1, 1)
+GO
+
+SET IDENTITY_INSERT [dbo].[htblticketstates] ON
+INSERT INTO [dbo].[htblticketstates] ([ticketstateid], [statename], [color], [description], [active], [statuscode], [allowcustomeraccess],
+    [duedatetype], [itilclocktype], [htmltype], [locked], [csstype], [defaultagentteamid], [defaultuserteamid], [order])
+VALUES (1, N'Closed', N'#8cbb4e', N'The ticket is resolved', 1, 4, 1, 0, 3, 0, 1, N'cssclosed', 0, 0, 3),
+       (2, N'Open', N'#c44440', N'The ticket waits for an agent', 1, 1, 1, 0, 1, 0, 1, N'cssactive', 0, 0, 1),
+       (3, N'Pending', N'#f38533', N'The ticket waits for the user', 1, 2, 1, 0, 2, 0, 0, N'csspending', 0, 0, 2)
+SET IDENTITY_INSERT [dbo].[htblticketstates] OFF
+GO
+
+INSERT INTO [dbo].[htblpriorities] ([priority], [name], [sortorder], [color], [active])
+VALUES (1, N'Low', 1, N'#8cbb4e', 1),
+       (2, N'Medium', 2, N'#f38533', 1),
+       (3, N'High', 3, N'#c44440', 1)
+GO
+
+SET IDENTITY_INSERT [dbo].[htblsource] ON
+INSERT INTO [dbo].[htblsource] ([sourceid], [name], [icon], [position], [hide])
+VALUES (1, N'Web', N'web.png', 1, 0),
+       (2, N'E-mail', N'mail.png', 2, 0),
+       (3, N'Automatic', N'automatic.png', 3, 0),
+       (4, N'Phone', N'phone.png', 4, 0)
+SET IDENTITY_INSERT [dbo].[htblsource] OFF
+GO
+
+SET IDENTITY_INSERT [dbo].[htbltickettypes] ON
+INSERT INTO [dbo].[htbltickettypes] ([tickettypeid], [typename], [icon], [initialdescription], [enabled], [position], [defaultstate], [defaultteam],
+    [modifyagentteam], [modifyuserteam], [color])
+VALUES (1, N'Incident', N'incident.png', N'2', 1, 1, 2, 1, 0, 0, N'#c44440'),
+       (2, N'Request', N'request.png', N'2', 1, 2, 2, 1, 0, 0, N'#1d72aa'),
+       (3, N'Question', N'question.png', N'2', 1, 3, 2, 1, 0, 0, N'#795892')
+SET IDENTITY_INSERT [dbo].[htbltickettypes] OFF
+GO
+
+UPDATE [dbo].[htblSystemSettings] SET [defaultpriority] = 2, [defaultsourceid] = 1
+GO
