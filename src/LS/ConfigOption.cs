@@ -18,7 +18,7 @@ namespace LS
         {
             try
             {
-                using (var command = new SqlCommand("SELECT [" + ServerConfigColumns.For(option) + "] FROM AsServers WHERE Servername = @servername", connection))
+                using (var command = new SqlCommand(ServerConfigColumns.Select(option), connection))
                 {
                     command.Parameters.AddWithValue("@servername", server ?? "");
                     object value = command.ExecuteScalar();

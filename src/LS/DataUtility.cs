@@ -20,7 +20,7 @@ namespace LS
             {
                 stored = flag;
             }
-            using (var command = new SqlCommand("UPDATE AsServers SET [" + ServerConfigColumns.For(option) + "] = @value WHERE Servername = @servername", connection))
+            using (var command = new SqlCommand(ServerConfigColumns.Update(option), connection))
             {
                 command.Parameters.AddWithValue("@value", stored);
                 command.Parameters.AddWithValue("@servername", server ?? "");

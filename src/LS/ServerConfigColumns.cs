@@ -8,7 +8,8 @@ namespace LS
     /// Where a scanning server's option lives: a column of its AsServers row, which the
     /// scanning service reads (PrineMex.DL's AsServerMap). The server options page names options
     /// by its own names; those the service stores under another column name are mapped here, the
-    /// others are columns of the same name.
+    /// others are columns of the same name. Options of the whole installation live in the one
+    /// row of tsysconfig, where the service reads them.
     /// </summary>
     internal static class ServerConfigColumns
     {
@@ -54,12 +55,40 @@ namespace LS
             { "Threads", "ConcurrentThreads" },
             { "IPThreads", "IpScanThreads" },
             { "ScanRenamedComputerDetection", "RenamedComputerDetection" },
-            { "EnableFallbackScanning", "DoFallbackScanning" }
+            { "EnableFallbackScanning", "DoFallbackScanning" },
+            { "KeepScanLogsDays", "ScanHistoryDays" }
+        };
+
+        private static readonly Dictionary<string, string> InstallationColumns = new Dictionary<string, string>(StringComparer.OrdinalIgnoreCase)
+        {
+            { "UseFileEncyption", "UseFileEncryption" }
         };
 
         private static readonly Regex Identifier = new Regex(@"^[A-Za-z_][A-Za-z0-9_]*$");
 
-        public static string For(string option)
+        /// <summary>
+        /// The query of the option's value for the server @servername.
+        /// </summary>
+        public static string Select(string option)
+        {
+            string column;
+            return InstallationColumns.TryGetValue(option ?? "", out column)
+                ? "SELECT [" + column + "] FROM tsysconfig"
+                : "SELECT [" + For(option) + "] FROM AsServers WHERE Servername = @servername";
+        }
+
+        /// <summary>
+        /// The statement that stores @value as the option of the server @servername.
+        /// </summary>
+        public static string Update(string option)
+        {
+            string column;
+            return InstallationColumns.TryGetValue(option ?? "", out column)
+                ? "UPDATE tsysconfig SET [" + column + "] = @value"
+                : "UPDATE AsServers SET [" + For(option) + "] = @value WHERE Servername = @servername";
+        }
+
+        private static string For(string option)
         {
             string column;
             if (!Columns.TryGetValue(option ?? "", out column))

@@ -24,7 +24,8 @@ SELECT
     [AvailableUpdateInstallationTimeFrameEnd], [IsAutoUpdateFetcher], [AutoUpdateType],
     [IsAutoUpdateTriggeredByUser], [IsCheckForUpdatesTriggeredByUser], [IsAutoUpdateInstalling],
     [LastTimeCheckedForUpdates], [TriggerAutoUpdateJobs], [IsFetcherCheckingForUpdates], [AutoUpdateFeedbackMessage],
-    [NonActiveAssetRadarCompDays], [NonActiveAssetRadarCompUnknownOnlyDays], [DelAssetRadarCompUnknownOnlyDays]
+    [NonActiveAssetRadarCompDays], [NonActiveAssetRadarCompUnknownOnlyDays], [DelAssetRadarCompUnknownOnlyDays],
+    [KeepScanLogs_AssetScanLog], [KeepScanLogs_DeleteOldRecords], [AutoUpdateCriticalUpdates], [AutoUpdateNonCriticalUpdates]
 FROM [dbo].[tsysASServers]
 GO
 
