@@ -192,16 +192,16 @@ public partial class Configuration_UserPages_UserpagesActions : System.Web.UI.Pa
                     foreach (DataRow dr in table.Rows)
                     {
                         // Columns are read by position, following the '.0' to '.7' aliases; column
-                        // 0 of the query is Row, but SELECT * keeps it, so the index is shifted.
+                        // 0 of the query is Row, which SELECT * keeps, so alias '.n' is column n + 1.
                         // Keep the aliases and this order in step.
-                        var id = dr[0].ToString();
-                        var dom = dr[1].ToString();
-                        var username = dr[2].ToString();
-                        var name = dr[3].ToString();
-                        var lastname = dr[4].ToString();
-                        var company = dr[5].ToString();
-                        var title = dr[6].ToString();
-                        var department = dr[7].ToString();
+                        var id = dr[1].ToString();
+                        var dom = dr[2].ToString();
+                        var username = dr[3].ToString();
+                        var name = dr[4].ToString();
+                        var lastname = dr[5].ToString();
+                        var company = dr[6].ToString();
+                        var title = dr[7].ToString();
+                        var department = dr[8].ToString();
 
                         sb.AppendLine("<tr class='selectableRow'>");
                         sb.AppendLine("<td>");

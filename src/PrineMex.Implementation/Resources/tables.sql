@@ -7285,7 +7285,12 @@ GO
 CREATE TABLE [dbo].[TsysAllowedAdmin] (
     [IdDom] decimal(18,2) NULL,
     [Domain] nvarchar(max) NULL,
-    [SamAccountName] nvarchar(max) NULL
+    [SamAccountName] nvarchar(max) NULL,
+    [Name] nvarchar(max) NULL,
+    [lastname] nvarchar(max) NULL,
+    [Company] nvarchar(max) NULL,
+    [Title] nvarchar(max) NULL,
+    [Department] nvarchar(max) NULL
 )
 GO
 
