@@ -4,13 +4,18 @@ using System.Data;
 using System.Linq;
 using System.Web;
 using System.Web.UI;
+using LS.Enums;
+using LS.WS.Exclude;
+using Newtonsoft.Json;
+using PrineMex.Utilities.Encryption;
 
 namespace LS.CF
 {
     /// <summary>
     /// The credential dialogs: the credentials to choose from, one credential's details, and
-    /// the scanning servers the dialogs offer; a posted "delcred" removes a credential and its
-    /// mappings.
+    /// the scanning servers the dialogs offer; a posted "addcred" stores a new credential, a
+    /// posted "delcred" removes a credential and its mappings, and the posted selection of
+    /// credentials ("select", type mapping) maps them to a domain or an IP range.
     /// </summary>
     public static class Credentialsactions
     {
@@ -19,8 +24,14 @@ namespace LS.CF
         /// </summary>
         public static DataTable SelectLoad(object sender, EventArgs e)
         {
+            HttpRequest request = HttpContext.Current.Request;
+            var page = sender as Page;
+            if (page != null && page.IsPostBack && request["type"] == "mapping")
+            {
+                HttpContext.Current.Response.Write(SaveMapping(request).GetJson());
+            }
             int type;
-            int.TryParse(HttpContext.Current.Request["type"], out type);
+            int.TryParse(request["type"], out type);
             return DB.ExecuteDataset("SELECT CredID, Credname, Credtype FROM tsysCredentials WHERE @type = 0 OR Credtype = @type ORDER BY Credname", DB.NewDBParameter("@type", type));
         }
 
@@ -40,12 +51,120 @@ namespace LS.CF
             var page = sender as Page;
             HttpRequest request = HttpContext.Current.Request;
             int id;
+            if (page != null && page.IsPostBack && request["action"] == "addcred")
+            {
+                HttpContext.Current.Response.Write(AddCredential(request).GetJson());
+            }
             if (page != null && page.IsPostBack && request["action"] == "delcred" && int.TryParse(request["id"], out id))
             {
                 General.ValidateCsrf();
                 DB.ExecuteNonQuery("DELETE FROM tsysCredentialSettings WHERE CredentialID = @id", DB.NewDBParameter("@id", id));
                 DB.ExecuteNonQuery("DELETE FROM tsysCredentials WHERE CredID = @id", DB.NewDBParameter("@id", id));
             }
+        }
+
+        /// <summary>
+        /// Stores the add form's credential. Its secrets are stored under the static key with no
+        /// KeyHash: the scanning service encodes them with its own key when it starts. The reply
+        /// holds the row the dialogs add to their lists: id, type, name, login, icon.
+        /// </summary>
+        private static JsReturnObject AddCredential(HttpRequest request)
+        {
+            var reply = new JsReturnObject();
+            int typeValue;
+            // A dialog opened for a Windows target disables the type select, which then is not posted.
+            var type = int.TryParse(request.Form["type"], out typeValue) ? (CredentialType)typeValue : CredentialType.Windows;
+            var encoder = new XTeaEncryption(true);
+            Func<string, object> secret = field => string.IsNullOrWhiteSpace(request.Form[field]) ? null : encoder.EncodePassword(request.Form[field]);
+            Func<string, object> guid = field => { Guid value; return Guid.TryParse(request.Form[field], out value) ? (object)value : null; };
+            try
+            {
+                object id = DB.ExecuteScalarNoErrorHandling(@"INSERT INTO tsysCredentials (Credtype, Credname, Username, Password, Password2, SSHKey, ApiKey, JsonKey, ApiURL, Context, AzureApplicationId, IntuneApplicationId, LastChanged)
+VALUES (@type, @name, @login, @password, @password2, @sshkey, @apikey, @jsonkey, @apiurl, @context, @azureapp, @intuneapp, GETDATE());
+SELECT SCOPE_IDENTITY()",
+                    DB.NewDBParameter("@type", (int)type), DB.NewDBParameter("@name", request.Form["name"]), DB.NewDBParameter("@login", request.Form["login"] ?? ""),
+                    DB.NewDBParameter("@password", secret("password")), DB.NewDBParameter("@password2", secret("password2")), DB.NewDBParameter("@sshkey", secret("sshKey")),
+                    DB.NewDBParameter("@apikey", secret("apikey")), DB.NewDBParameter("@jsonkey", secret("jsonKey")), DB.NewDBParameter("@apiurl", request.Form["apiurl"]),
+                    DB.NewDBParameter("@context", request.Form["context"]), DB.NewDBParameter("@azureapp", guid("appId")), DB.NewDBParameter("@intuneapp", guid("intuneAppId")));
+                reply.AddedRows.Add(new[] { Convert.ToInt32(id).ToString(), type.ToString(), request.Form["name"], request.Form["login"] ?? "", type.GetIcon() });
+            }
+            catch (Exception ex)
+            {
+                ErrorLogging.LogToFile(ex, "Adding a credential");
+                reply.Error = true;
+                reply.Emsg = HttpUtility.HtmlEncode(ex.Message);
+            }
+            return reply;
+        }
+
+        /// <summary>
+        /// Maps the posted selection of credentials (JSON list of their ids) to the request's
+        /// target: mtype "dom" a domain or workgroup (the new mapping's newID, or the mapping id
+        /// "id"), which has one credential; mtype "ipr" an IP range (iprangeselect, or "id").
+        /// The reply lists the credentials mapped: id, type, name, login, mapping type, target,
+        /// icon.
+        /// </summary>
+        private static JsReturnObject SaveMapping(HttpRequest request)
+        {
+            var reply = new JsReturnObject();
+            string mtype = request["mtype"];
+            bool isNew = request.QueryString["new"] == "1";
+            List<int> selected;
+            try
+            {
+                selected = (JsonConvert.DeserializeObject<List<string>>(request.Form["selected"] ?? "[]") ?? new List<string>()).Select(int.Parse).ToList();
+            }
+            catch (FormatException)
+            {
+                selected = new List<int>();
+            }
+            string target;
+            if (mtype == "dom")
+            {
+                target = isNew ? (request.Form["newID"] ?? "").Trim() : Convert.ToString(DB.ExecuteScalar("SELECT DomainName FROM DomainCredentialsView WHERE ScanTargetId = @id", DB.NewDBParameter("@id", request.QueryString["id"])));
+                if (target == "" || selected.Count == 0)
+                {
+                    reply.Error = true;
+                    reply.Emsg = "Enter a domain or workgroup and select a credential.";
+                    return reply;
+                }
+                DB.ExecuteNonQuery("DELETE FROM DomainCredentialsView WHERE DomainName = @domain", DB.NewDBParameter("@domain", target));
+                DB.ExecuteNonQuery("INSERT INTO DomainCredentialsView (DomainName, CredentialId, IsWorkgroup, Priority) VALUES (@domain, @cred, 0, 0)",
+                    DB.NewDBParameter("@domain", target), DB.NewDBParameter("@cred", selected[0]));
+                selected = selected.Take(1).ToList();
+            }
+            else if (mtype == "ipr")
+            {
+                target = isNew ? request.Form["iprangeselect"] : request.QueryString["id"];
+                int range;
+                if (!int.TryParse(target, out range) || selected.Count == 0)
+                {
+                    reply.Error = true;
+                    reply.Emsg = "Select an IP range and a credential.";
+                    return reply;
+                }
+                foreach (int credId in selected)
+                {
+                    DB.ExecuteNonQuery(@"INSERT INTO tsysCredentialSettings (CredentialID, IPRangeID) SELECT @cred, @range
+WHERE NOT EXISTS (SELECT 1 FROM tsysCredentialSettings WHERE CredentialID = @cred AND IPRangeID = @range)", DB.NewDBParameter("@cred", credId), DB.NewDBParameter("@range", range));
+                }
+            }
+            else
+            {
+                reply.Error = true;
+                reply.Emsg = "Credentials cannot be mapped to this target here.";
+                return reply;
+            }
+            foreach (int credId in selected)
+            {
+                DataTable credential = Loadcreddetails(credId);
+                if (credential.Rows.Count > 0)
+                {
+                    var type = (CredentialType)Convert.ToInt32(credential.Rows[0]["Credtype"]);
+                    reply.AddedRows.Add(new[] { credId.ToString(), type.ToString(), credential.Rows[0]["Credname"].ToString(), credential.Rows[0]["Username"].ToString(), mtype, target, type.GetIcon() });
+                }
+            }
+            return reply;
         }
     }
 }

@@ -81,6 +81,7 @@ namespace LS.Controllers
             { CacheItem.HelpdeskReports, Helpdesk.HDReportController.Load },
             // The licence under its other names (CacheItem.License is read above).
             { CacheItem.CurrentLicense, License.Load },
+            { CacheItem.CACHE_LICENSE, License.Load },
             { CacheItem.LicenseInfo, License.Load },
             { CacheItem.LicenseDetails, License.Load },
             { CacheItem.UserLicense, License.Load },

@@ -3,14 +3,15 @@ using System.ComponentModel;
 namespace LS.Enums
 {
     /// <summary>
-    /// What scanning credentials are mapped to: a domain, a cloud scanning target, or all AWS
-    /// regions.
+    /// What scanning credentials are mapped to: a domain or workgroup, an IP range, a cloud
+    /// scanning target, or all AWS regions. The credentials page's script tells the types by their
+    /// description without spaces ("WorkgrouporDomain", "IPRange").
     /// </summary>
     public enum CredentialMappingType
     {
         [Description("None")]
         NotSectionType = 0,
-        [Description("Domain")]
+        [Description("Workgroup or Domain")]
         Domain = 1,
         [Description("AWS region")]
         AwsRegion = 2,
@@ -25,6 +26,8 @@ namespace LS.Enums
         [Description("Chrome OS")]
         ChromeOs = 7,
         [Description("AirWatch")]
-        AirWatch = 8
+        AirWatch = 8,
+        [Description("IP Range")]
+        IpRange = 9
     }
 }

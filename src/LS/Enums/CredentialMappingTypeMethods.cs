@@ -3,8 +3,8 @@ namespace LS.Enums
     public static class CredentialMappingTypeMethods
     {
         /// <summary>
-        /// The icon (under images/) of what credentials are mapped to: a domain, or the icon of
-        /// the cloud platform's credential type.
+        /// The icon (under images/) of what credentials are mapped to: a domain, an IP range, or
+        /// the icon of the cloud platform's credential type.
         /// </summary>
         public static string GetIcon(this CredentialMappingType type)
         {
@@ -12,6 +12,8 @@ namespace LS.Enums
             {
                 case CredentialMappingType.Domain:
                     return ScanningTargetType.ActiveDirectoryDomain.GetIcon();
+                case CredentialMappingType.IpRange:
+                    return "network.gif";
                 case CredentialMappingType.AwsRegion:
                 case CredentialMappingType.AwsGlobal:
                     return CredentialType.Aws.GetIcon();
