@@ -1336,6 +1336,10 @@ CREATE TABLE [dbo].[tsysASServers] (
     [NonActiveAssetRadarCompUnknownOnly] AS CAST(CASE WHEN [NonActiveAssetRadarCompUnknownOnlyDays] <> 9999 THEN 1 ELSE 0 END AS bit),
     [NonActiveAssetRadarCompUnknownOnlyDays] int NOT NULL DEFAULT 9999,
     [DelAssetRadarCompUnknownOnlyDays] int NOT NULL DEFAULT 9999,
+    [KeepScanLogs_AssetScanLog] bit NOT NULL DEFAULT 0,
+    [KeepScanLogs_DeleteOldRecords] bit NOT NULL DEFAULT 0,
+    [AutoUpdateCriticalUpdates] bit NOT NULL DEFAULT 0,
+    [AutoUpdateNonCriticalUpdates] bit NOT NULL DEFAULT 0,
     [adWarningSent] bit NULL,
     [adWarningSentDate] datetime NULL,
     [appUpTimeWarningSent] bit NULL,
@@ -7281,7 +7285,12 @@ GO
 CREATE TABLE [dbo].[TsysAllowedAdmin] (
     [IdDom] decimal(18,2) NULL,
     [Domain] nvarchar(max) NULL,
-    [SamAccountName] nvarchar(max) NULL
+    [SamAccountName] nvarchar(max) NULL,
+    [Name] nvarchar(max) NULL,
+    [lastname] nvarchar(max) NULL,
+    [Company] nvarchar(max) NULL,
+    [Title] nvarchar(max) NULL,
+    [Department] nvarchar(max) NULL
 )
 GO
 
