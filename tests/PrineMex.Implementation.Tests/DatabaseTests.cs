@@ -14,7 +14,8 @@ using Xunit;
 namespace PrineMex.Implementation.Tests
 {
     /// <summary>
-    /// The schema set-up of an empty database and the way scan sections store their rows, on the SQL Server stand-in.
+    /// The schema set-up of an empty database, the stored queries the pages run and the way scan sections store their rows,
+    /// on the SQL Server stand-in.
     /// </summary>
     public sealed class DatabaseTests : IDisposable
     {
@@ -52,6 +53,44 @@ namespace PrineMex.Implementation.Tests
             Assert.Equal(new[] { "a.exe", "c.exe" }, rows.Select(r => (string)r["Caption"]));
             Assert.All(rows, r => Assert.Equal(7, Convert.ToInt32(r["AssetID"])));
             Assert.Equal(Convert.ToInt32(keptId), Convert.ToInt32(rows[0]["ProcessesID"]));
+        }
+
+        [Fact]
+        public void EveryStoredQueryThePagesRunByNameIsThereAndRunsOnTheNewSchema()
+        {
+            SchemaUpgrader.RunUpgrade(_sql.Connection);
+            var queries = DB.Instance.ExecuteDataset(_sql.Connection, "SELECT DBobjName, Query FROM tsysDBobjects").Rows.Cast<System.Data.DataRow>()
+                .ToDictionary(r => (string)r["DBobjName"], r => (string)r["Query"], StringComparer.OrdinalIgnoreCase);
+
+            // The names the pages' code and links use; a name that only starts stored names is completed at run time (subdet).
+            var used = Directory.EnumerateDirectories(SqlServerStandIn.Root).Where(d => Regex.IsMatch(Path.GetFileName(d), @"^\d{3}_|^site$"))
+                .SelectMany(d => Directory.EnumerateFiles(d, "*.*", SearchOption.AllDirectories)).Where(f => !f.Contains("/bin/") && (f.EndsWith(".cs") || f.EndsWith(".aspx")))
+                .SelectMany(f => Regex.Matches(File.ReadAllText(f), @"(?:ExecuteObject\(\s*""|det=)([Ww]eb50\w+)").Cast<Match>().Select(m => m.Groups[1].Value))
+                .Distinct(StringComparer.OrdinalIgnoreCase).ToList();
+            Assert.Empty(used.Where(n => !queries.ContainsKey(n) && !queries.Keys.Any(k => k.StartsWith(n, StringComparison.OrdinalIgnoreCase))));
+
+            var failed = new List<string>();
+            foreach (var query in queries)
+            {
+                var command = _sql.Connection.CreateCommand();
+                command.CommandText = query.Value;
+                foreach (var name in Regex.Matches(query.Value, @"@\w+").Cast<Match>().Select(m => m.Value).Distinct(StringComparer.OrdinalIgnoreCase))
+                {
+                    var parameter = command.CreateParameter();
+                    parameter.ParameterName = name;
+                    parameter.Value = "0";
+                    command.Parameters.Add(parameter);
+                }
+                try
+                {
+                    command.ExecuteReader().Dispose();
+                }
+                catch (Exception ex)
+                {
+                    failed.Add(query.Key + ": " + ex.Message);
+                }
+            }
+            Assert.Empty(failed);
         }
 
         private static IDictionary<string, object> Process(string caption, string threads)

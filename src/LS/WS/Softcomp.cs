@@ -29,7 +29,7 @@ namespace LS.WS
                     software = DB.ExecuteObject("web50softwarescreen", false, DB.NewDBParameter("@assetid", assetId));
                     break;
                 case "licenses":
-                    serials = DB.ExecuteObject("web50hwSerials", false, DB.NewDBParameter("@assetid", assetId));
+                    serials = DB.ExecuteObject("web50hwSerials", false, DB.NewDBParameter("@comp", assetId));
                     break;
                 case "antivirus":
                     antivirus = DB.ExecuteObject("web50hwantivirus", false, DB.NewDBParameter("@assetid", assetId));

@@ -4705,7 +4705,10 @@ CREATE TABLE [dbo].[tblADusers] (
     [Description] nvarchar(1000) NULL,
     [IsEnabled] bit NULL DEFAULT 0,
     [whenCreated] datetime NULL,
-    [whenChanged] datetime NULL
+    [whenChanged] datetime NULL,
+    [Title] nvarchar(500) NULL,
+    [Department] nvarchar(500) NULL,
+    [Company] nvarchar(500) NULL
 )
 GO
 
@@ -4938,6 +4941,16 @@ CREATE TABLE [dbo].[tblAssetUserRelations] (
 )
 GO
 
+CREATE TABLE [dbo].[tblAutorun] (
+    [AssetID] int NOT NULL,
+    [lastchanged] datetime NULL DEFAULT GETDATE(),
+    [AutorunUNI] int NULL,
+    [LocationID] int NULL,
+    [AutorunID] int IDENTITY(1,1) NOT NULL,
+    PRIMARY KEY ([AutorunID])
+)
+GO
+
 CREATE TABLE [dbo].[tblAutorunhist] (
     [AssetID] int NULL,
     [Lastchanged] datetime NULL DEFAULT GETDATE(),
@@ -4949,15 +4962,17 @@ CREATE TABLE [dbo].[tblAutorunhist] (
 GO
 
 CREATE TABLE [dbo].[tblautorunloc] (
-    [LocationID] int NULL,
-    [Location] nvarchar(max) NULL
+    [LocationID] int IDENTITY(1,1) NOT NULL,
+    [Location] nvarchar(max) NULL,
+    PRIMARY KEY ([LocationID])
 )
 GO
 
 CREATE TABLE [dbo].[tblAutorunUni] (
     [Caption] nvarchar(max) NULL,
     [Command] nvarchar(max) NULL,
-    [AutorunUNI] nvarchar(max) NULL
+    [AutorunUNI] int IDENTITY(1,1) NOT NULL,
+    PRIMARY KEY ([AutorunUNI])
 )
 GO
 
@@ -5082,6 +5097,19 @@ CREATE TABLE [dbo].[tblBIOShist] (
     [Trackercode] int IDENTITY(1,1) NOT NULL,
     [lastchanged] datetime NULL DEFAULT GETDATE(),
     PRIMARY KEY ([Trackercode])
+)
+GO
+
+CREATE TABLE [dbo].[tblbootconfiguration] (
+    [AssetID] int NOT NULL,
+    [lastchanged] datetime NULL DEFAULT GETDATE(),
+    [BootDirectory] nvarchar(max) NULL,
+    [Caption] nvarchar(max) NULL,
+    [ConfigurationPath] nvarchar(max) NULL,
+    [ScratchDirectory] nvarchar(max) NULL,
+    [TempDirectory] nvarchar(max) NULL,
+    [bootconfigurationID] int IDENTITY(1,1) NOT NULL,
+    PRIMARY KEY ([bootconfigurationID])
 )
 GO
 
@@ -5223,8 +5251,42 @@ GO
 CREATE TABLE [dbo].[tblComputersystem] (
     [Model] nvarchar(max) NULL,
     [assetid] int NULL,
+    [lastchanged] datetime NULL DEFAULT GETDATE(),
     [Domainrole] nvarchar(max) NULL,
-    [SystemType] nvarchar(max) NULL
+    [SystemType] nvarchar(max) NULL,
+    [AdminPasswordStatus] nvarchar(max) NULL,
+    [AutomaticResetBootOption] nvarchar(max) NULL,
+    [AutomaticResetCapability] nvarchar(max) NULL,
+    [BootOptionOnLimit] nvarchar(max) NULL,
+    [BootOptionOnWatchDog] nvarchar(max) NULL,
+    [BootROMSupported] nvarchar(max) NULL,
+    [ChassisBootupState] nvarchar(max) NULL,
+    [CurrentTimeZone] nvarchar(max) NULL,
+    [DaylightInEffect] nvarchar(max) NULL,
+    [EnableDaylightSavingsTime] nvarchar(max) NULL,
+    [FrontPanelResetStatus] nvarchar(max) NULL,
+    [InfraredSupported] nvarchar(max) NULL,
+    [KeyboardPasswordStatus] nvarchar(max) NULL,
+    [Manufacturer] nvarchar(max) NULL,
+    [NetworkServerModeEnabled] nvarchar(max) NULL,
+    [NumberOfProcessors] int NULL,
+    [NumberOfLogicalProcessors] int NULL,
+    [PartOfDomain] bit NULL,
+    [PauseAfterReset] nvarchar(max) NULL,
+    [PowerOnPasswordStatus] nvarchar(max) NULL,
+    [PowerState] nvarchar(max) NULL,
+    [PowerSupplyState] nvarchar(max) NULL,
+    [ResetCapability] nvarchar(max) NULL,
+    [ResetCount] nvarchar(max) NULL,
+    [ResetLimit] nvarchar(max) NULL,
+    [Roles] nvarchar(max) NULL,
+    [SystemStartupDelay] nvarchar(max) NULL,
+    [SystemStartupSetting] nvarchar(max) NULL,
+    [ThermalState] nvarchar(max) NULL,
+    [TotalPhysicalMemory] bigint NULL,
+    [WakeUpType] nvarchar(max) NULL,
+    [ComputersystemID] int IDENTITY(1,1) NOT NULL,
+    PRIMARY KEY ([ComputersystemID])
 )
 GO
 
@@ -5232,6 +5294,17 @@ CREATE TABLE [dbo].[tblComputersystemhist] (
     [Trackercode] int IDENTITY(1,1) NOT NULL,
     [lastchanged] datetime NULL DEFAULT GETDATE(),
     PRIMARY KEY ([Trackercode])
+)
+GO
+
+CREATE TABLE [dbo].[tblComputerSystemProduct] (
+    [AssetID] int NOT NULL,
+    [lastchanged] datetime NULL DEFAULT GETDATE(),
+    [IdentifyingNumber] nvarchar(max) NULL,
+    [UUID] nvarchar(max) NULL,
+    [Version] nvarchar(max) NULL,
+    [ComputerSystemProductID] int IDENTITY(1,1) NOT NULL,
+    PRIMARY KEY ([ComputerSystemProductID])
 )
 GO
 
@@ -5470,6 +5543,7 @@ CREATE TABLE [dbo].[tblErrors] (
     [CFGname] nvarchar(max) NULL,
     [Type] int NOT NULL,
     [Errortext] nvarchar(max) NULL,
+    [Lastchanged] datetime NULL DEFAULT GETDATE(),
     PRIMARY KEY ([Id])
 )
 GO
@@ -5505,6 +5579,22 @@ GO
 CREATE TABLE [dbo].[tblFeature] (
     [AssetID] int NULL,
     [featuniid] int NULL
+)
+GO
+
+CREATE TABLE [dbo].[tblFileVersions] (
+    [AssetID] int NOT NULL,
+    [lastchanged] datetime NULL DEFAULT GETDATE(),
+    [FilePathFull] nvarchar(max) NULL,
+    [Found] nvarchar(max) NULL,
+    [FileVersion] nvarchar(max) NULL,
+    [CompanyName] nvarchar(max) NULL,
+    [Filesize] nvarchar(max) NULL,
+    [CreationDate] datetime NULL,
+    [LastAccessed] datetime NULL,
+    [LastModified] datetime NULL,
+    [FileVersionsID] int IDENTITY(1,1) NOT NULL,
+    PRIMARY KEY ([FileVersionsID])
 )
 GO
 
@@ -5557,10 +5647,20 @@ CREATE TABLE [dbo].[tblGroupsHist] (
 )
 GO
 
+CREATE TABLE [dbo].[tblGroups] (
+    [AssetID] int NOT NULL,
+    [lastchanged] datetime NULL DEFAULT GETDATE(),
+    [GroupID] uniqueidentifier NULL,
+    [GroupsID] int IDENTITY(1,1) NOT NULL,
+    PRIMARY KEY ([GroupsID])
+)
+GO
+
 CREATE TABLE [dbo].[tblGroupUni] (
     [Name] nvarchar(max) NULL,
-    [GroupID] uniqueidentifier NULL,
-    [sid] nvarchar(max) NULL
+    [GroupID] uniqueidentifier NOT NULL DEFAULT NEWID(),
+    [sid] nvarchar(max) NULL,
+    PRIMARY KEY ([GroupID])
 )
 GO
 
@@ -5607,7 +5707,14 @@ CREATE TABLE [dbo].[tblidecontrollerhist] (
 GO
 
 CREATE TABLE [dbo].[tblIEActiveX] (
-    [AssetID] int NULL
+    [AssetID] int NULL,
+    [lastchanged] datetime NULL DEFAULT GETDATE(),
+    [Control] nvarchar(max) NULL,
+    [Codebase] nvarchar(max) NULL,
+    [INF] nvarchar(max) NULL,
+    [OSD] nvarchar(max) NULL,
+    [IEActiveXID] int IDENTITY(1,1) NOT NULL,
+    PRIMARY KEY ([IEActiveXID])
 )
 GO
 
@@ -5620,7 +5727,11 @@ CREATE TABLE [dbo].[tblieactivexhist] (
 GO
 
 CREATE TABLE [dbo].[tblIEBars] (
-    [AssetID] int NULL
+    [AssetID] int NULL,
+    [lastchanged] datetime NULL DEFAULT GETDATE(),
+    [Control] nvarchar(max) NULL,
+    [IEBarsID] int IDENTITY(1,1) NOT NULL,
+    PRIMARY KEY ([IEBarsID])
 )
 GO
 
@@ -5633,7 +5744,11 @@ CREATE TABLE [dbo].[tblIEbarshist] (
 GO
 
 CREATE TABLE [dbo].[tblIEBHO] (
-    [AssetID] int NULL
+    [AssetID] int NULL,
+    [lastchanged] datetime NULL DEFAULT GETDATE(),
+    [Control] nvarchar(max) NULL,
+    [IEBHOID] int IDENTITY(1,1) NOT NULL,
+    PRIMARY KEY ([IEBHOID])
 )
 GO
 
@@ -5646,7 +5761,15 @@ CREATE TABLE [dbo].[tblIEbhohist] (
 GO
 
 CREATE TABLE [dbo].[tblIEExtensions] (
-    [AssetID] int NULL
+    [AssetID] int NULL,
+    [lastchanged] datetime NULL DEFAULT GETDATE(),
+    [Control] nvarchar(max) NULL,
+    [Buttontext] nvarchar(max) NULL,
+    [CLSID] nvarchar(max) NULL,
+    [Exec] nvarchar(max) NULL,
+    [Menutext] nvarchar(max) NULL,
+    [IEExtensionsID] int IDENTITY(1,1) NOT NULL,
+    PRIMARY KEY ([IEExtensionsID])
 )
 GO
 
@@ -5711,51 +5834,270 @@ CREATE TABLE [dbo].[tblKeyboardhist] (
 )
 GO
 
+CREATE TABLE [dbo].[tblLinuxBaseBoard] (
+    [AssetID] int NOT NULL,
+    [lastchanged] datetime NULL DEFAULT GETDATE(),
+    [Manufacturer] nvarchar(max) NULL,
+    [Product Name] nvarchar(max) NULL,
+    [Version] nvarchar(max) NULL,
+    [Serial Number] nvarchar(max) NULL,
+    [Asset Tag] nvarchar(max) NULL,
+    [Features] nvarchar(max) NULL,
+    [Location In Chassis] nvarchar(max) NULL,
+    [Type] nvarchar(max) NULL,
+    [LinuxBaseBoardID] int IDENTITY(1,1) NOT NULL,
+    PRIMARY KEY ([LinuxBaseBoardID])
+)
+GO
+
+CREATE TABLE [dbo].[tblLinuxBios] (
+    [AssetID] int NOT NULL,
+    [lastchanged] datetime NULL DEFAULT GETDATE(),
+    [Vendor] nvarchar(max) NULL,
+    [Version] nvarchar(max) NULL,
+    [Release Date] nvarchar(max) NULL,
+    [Address] nvarchar(max) NULL,
+    [Runtime Size] nvarchar(max) NULL,
+    [ROM Size] nvarchar(max) NULL,
+    [Characteristics] nvarchar(max) NULL,
+    [BIOS Revision] nvarchar(max) NULL,
+    [Firmware Revision] nvarchar(max) NULL,
+    [LinuxBiosID] int IDENTITY(1,1) NOT NULL,
+    PRIMARY KEY ([LinuxBiosID])
+)
+GO
+
+CREATE TABLE [dbo].[tblLinuxEnclosure] (
+    [AssetID] int NOT NULL,
+    [lastchanged] datetime NULL DEFAULT GETDATE(),
+    [Manufacturer] nvarchar(max) NULL,
+    [Type] nvarchar(max) NULL,
+    [Lock] nvarchar(max) NULL,
+    [Version] nvarchar(max) NULL,
+    [Serial Number] nvarchar(max) NULL,
+    [Asset Tag] nvarchar(max) NULL,
+    [Boot-up State] nvarchar(max) NULL,
+    [Power Supply State] nvarchar(max) NULL,
+    [Thermal State] nvarchar(max) NULL,
+    [Security Status] nvarchar(max) NULL,
+    [OEM Information] nvarchar(max) NULL,
+    [Height] nvarchar(max) NULL,
+    [Number Of Power Cords] nvarchar(max) NULL,
+    [SKU Number] nvarchar(max) NULL,
+    [LinuxEnclosureID] int IDENTITY(1,1) NOT NULL,
+    PRIMARY KEY ([LinuxEnclosureID])
+)
+GO
+
 CREATE TABLE [dbo].[tblLinuxGraphicsCards] (
-    [AssetID] int NULL
+    [AssetID] int NULL,
+    [lastchanged] datetime NULL DEFAULT GETDATE(),
+    [DeviceID] nvarchar(max) NULL,
+    [Manufacturer] nvarchar(max) NULL,
+    [Name] nvarchar(max) NULL,
+    [SubsystemManufacturer] nvarchar(max) NULL,
+    [SubsystemName] nvarchar(max) NULL,
+    [Type] nvarchar(max) NULL,
+    [LinuxGraphicsCardsID] int IDENTITY(1,1) NOT NULL,
+    PRIMARY KEY ([LinuxGraphicsCardsID])
 )
 GO
 
 CREATE TABLE [dbo].[tblLinuxHardDisks] (
-    [AssetID] int NULL
+    [AssetID] int NULL,
+    [lastchanged] datetime NULL DEFAULT GETDATE(),
+    [Available] nvarchar(max) NULL,
+    [Filesystem] nvarchar(max) NULL,
+    [MountedOn] nvarchar(max) NULL,
+    [Percentage] nvarchar(max) NULL,
+    [Size] nvarchar(max) NULL,
+    [Used] nvarchar(max) NULL,
+    [LinuxHardDisksID] int IDENTITY(1,1) NOT NULL,
+    PRIMARY KEY ([LinuxHardDisksID])
+)
+GO
+
+CREATE TABLE [dbo].[tblLinuxMemoryController] (
+    [AssetID] int NOT NULL,
+    [lastchanged] datetime NULL DEFAULT GETDATE(),
+    [Error Detecting Method] nvarchar(max) NULL,
+    [Error Correcting Capabilities] nvarchar(max) NULL,
+    [Supported Interleave] nvarchar(max) NULL,
+    [Current Interleave] nvarchar(max) NULL,
+    [Maximum Memory Module Size] nvarchar(max) NULL,
+    [Maximum Total Memory Size] nvarchar(max) NULL,
+    [Supported Speeds] nvarchar(max) NULL,
+    [Supported Memory Types] nvarchar(max) NULL,
+    [Memory Module Voltage] nvarchar(max) NULL,
+    [Associated Memory Slots] nvarchar(max) NULL,
+    [LinuxMemoryControllerID] int IDENTITY(1,1) NOT NULL,
+    PRIMARY KEY ([LinuxMemoryControllerID])
+)
+GO
+
+CREATE TABLE [dbo].[tblLinuxMemoryDevices] (
+    [AssetID] int NOT NULL,
+    [lastchanged] datetime NULL DEFAULT GETDATE(),
+    [Locator] nvarchar(max) NULL,
+    [Bank Locator] nvarchar(max) NULL,
+    [Size] nvarchar(max) NULL,
+    [Type] nvarchar(max) NULL,
+    [Type Detail] nvarchar(max) NULL,
+    [Speed] nvarchar(max) NULL,
+    [Configured Memory Speed] nvarchar(max) NULL,
+    [Form Factor] nvarchar(max) NULL,
+    [Total Width] nvarchar(max) NULL,
+    [Data Width] nvarchar(max) NULL,
+    [Rank] nvarchar(max) NULL,
+    [Manufacturer] nvarchar(max) NULL,
+    [Serial Number] nvarchar(max) NULL,
+    [Asset Tag] nvarchar(max) NULL,
+    [Part Number] nvarchar(max) NULL,
+    [LinuxMemoryDevicesID] int IDENTITY(1,1) NOT NULL,
+    PRIMARY KEY ([LinuxMemoryDevicesID])
+)
+GO
+
+CREATE TABLE [dbo].[tblLinuxMemoryModules] (
+    [AssetID] int NOT NULL,
+    [lastchanged] datetime NULL DEFAULT GETDATE(),
+    [Socket Designation] nvarchar(max) NULL,
+    [Bank Connections] nvarchar(max) NULL,
+    [Current Speed] nvarchar(max) NULL,
+    [Type] nvarchar(max) NULL,
+    [Installed Size] nvarchar(max) NULL,
+    [Enabled Size] nvarchar(max) NULL,
+    [Error Status] nvarchar(max) NULL,
+    [LinuxMemoryModulesID] int IDENTITY(1,1) NOT NULL,
+    PRIMARY KEY ([LinuxMemoryModulesID])
 )
 GO
 
 CREATE TABLE [dbo].[tblLinuxNetworkDetection] (
     [AssetID] int NULL,
+    [lastchanged] datetime NULL DEFAULT GETDATE(),
     [Ipv4] nvarchar(max) NULL,
     [Subnetmask] nvarchar(max) NULL,
-    [Mac] nvarchar(max) NULL
+    [Mac] nvarchar(max) NULL,
+    [Broadcast] nvarchar(max) NULL,
+    [Gateway] nvarchar(max) NULL,
+    [LinkEncap] nvarchar(max) NULL,
+    [Name] nvarchar(max) NULL,
+    [Scope] nvarchar(max) NULL,
+    [LinuxNetworkDetectionID] int IDENTITY(1,1) NOT NULL,
+    PRIMARY KEY ([LinuxNetworkDetectionID])
 )
 GO
 
 CREATE TABLE [dbo].[tblLinuxOpticalDrives] (
-    [AssetID] int NULL
+    [AssetID] int NULL,
+    [lastchanged] datetime NULL DEFAULT GETDATE(),
+    [Bus] nvarchar(max) NULL,
+    [Mount] nvarchar(max) NULL,
+    [Path] nvarchar(max) NULL,
+    [Product] nvarchar(max) NULL,
+    [Vendor] nvarchar(max) NULL,
+    [LinuxOpticalDrivesID] int IDENTITY(1,1) NOT NULL,
+    PRIMARY KEY ([LinuxOpticalDrivesID])
 )
 GO
 
 CREATE TABLE [dbo].[tblLinuxPciCards] (
-    [AssetID] int NULL
+    [AssetID] int NULL,
+    [lastchanged] datetime NULL DEFAULT GETDATE(),
+    [DeviceID] nvarchar(max) NULL,
+    [Manufacturer] nvarchar(max) NULL,
+    [Name] nvarchar(max) NULL,
+    [SubsystemManufacturer] nvarchar(max) NULL,
+    [SubsystemName] nvarchar(max) NULL,
+    [Type] nvarchar(max) NULL,
+    [LinuxPciCardsID] int IDENTITY(1,1) NOT NULL,
+    PRIMARY KEY ([LinuxPciCardsID])
+)
+GO
+
+CREATE TABLE [dbo].[tblLinuxProcessors] (
+    [AssetID] int NOT NULL,
+    [lastchanged] datetime NULL DEFAULT GETDATE(),
+    [Socket Designation] nvarchar(max) NULL,
+    [Type] nvarchar(max) NULL,
+    [Family] nvarchar(max) NULL,
+    [Manufacturer] nvarchar(max) NULL,
+    [ID] nvarchar(max) NULL,
+    [Signature] nvarchar(max) NULL,
+    [Version] nvarchar(max) NULL,
+    [Voltage] nvarchar(max) NULL,
+    [External Clock] nvarchar(max) NULL,
+    [Max Speed] nvarchar(max) NULL,
+    [Current Speed] nvarchar(max) NULL,
+    [Status] nvarchar(max) NULL,
+    [Upgrade] nvarchar(max) NULL,
+    [Core Count] nvarchar(max) NULL,
+    [Core Enabled] nvarchar(max) NULL,
+    [Thread Count] nvarchar(max) NULL,
+    [Serial Number] nvarchar(max) NULL,
+    [Asset Tag] nvarchar(max) NULL,
+    [Part Number] nvarchar(max) NULL,
+    [Characteristics] nvarchar(max) NULL,
+    [LinuxProcessorsID] int IDENTITY(1,1) NOT NULL,
+    PRIMARY KEY ([LinuxProcessorsID])
 )
 GO
 
 CREATE TABLE [dbo].[tblLinuxSoftware] (
-    [AssetID] int NULL
+    [AssetID] int NULL,
+    [lastchanged] datetime NULL DEFAULT GETDATE(),
+    [Version] nvarchar(max) NULL,
+    [Release] nvarchar(max) NULL,
+    [Architecture] nvarchar(max) NULL,
+    [InstallDate] nvarchar(max) NULL,
+    [SoftwareUniID] int NULL,
+    [LinuxSoftwareID] int IDENTITY(1,1) NOT NULL,
+    PRIMARY KEY ([LinuxSoftwareID])
 )
 GO
 
 CREATE TABLE [dbo].[tblLinuxSoundCards] (
-    [AssetID] int NULL
+    [AssetID] int NULL,
+    [lastchanged] datetime NULL DEFAULT GETDATE(),
+    [Card] nvarchar(max) NULL,
+    [Parent] nvarchar(max) NULL,
+    [Vendor] nvarchar(max) NULL,
+    [LinuxSoundCardsID] int IDENTITY(1,1) NOT NULL,
+    PRIMARY KEY ([LinuxSoundCardsID])
 )
 GO
 
 CREATE TABLE [dbo].[tblLinuxSystem] (
-    [AssetID] int NULL
+    [AssetID] int NULL,
+    [lastchanged] datetime NULL DEFAULT GETDATE(),
+    [HardwarePlatform] nvarchar(max) NULL,
+    [KernelName] nvarchar(max) NULL,
+    [KernelRelease] nvarchar(max) NULL,
+    [KernelVersion] nvarchar(max) NULL,
+    [MachineHardwareName] nvarchar(max) NULL,
+    [Manufacturer] nvarchar(max) NULL,
+    [NetworkNodeHostname] nvarchar(max) NULL,
+    [OSRelease] nvarchar(max) NULL,
+    [OperatingSystem] nvarchar(max) NULL,
+    [ProcessorType] nvarchar(max) NULL,
+    [Serial] nvarchar(max) NULL,
+    [LinuxSystemID] int IDENTITY(1,1) NOT NULL,
+    PRIMARY KEY ([LinuxSystemID])
 )
 GO
 
 CREATE TABLE [dbo].[tblLinuxVolumes] (
-    [AssetID] int NULL
+    [AssetID] int NULL,
+    [lastchanged] datetime NULL DEFAULT GETDATE(),
+    [Label] nvarchar(max) NULL,
+    [MountPoint] nvarchar(max) NULL,
+    [Mounted] nvarchar(max) NULL,
+    [Path] nvarchar(max) NULL,
+    [Size] nvarchar(max) NULL,
+    [Type] nvarchar(max) NULL,
+    [LinuxVolumesID] int IDENTITY(1,1) NOT NULL,
+    PRIMARY KEY ([LinuxVolumesID])
 )
 GO
 
@@ -5778,47 +6120,130 @@ CREATE TABLE [dbo].[tblMacApplications] (
 GO
 
 CREATE TABLE [dbo].[tblMacDiscBurning] (
-    [AssetID] int NULL
+    [AssetID] int NULL,
+    [lastchanged] datetime NULL DEFAULT GETDATE(),
+    [BurnSupport] nvarchar(max) NULL,
+    [BurnUnderrunProtection] nvarchar(max) NULL,
+    [CDWrite] nvarchar(max) NULL,
+    [Cache] nvarchar(max) NULL,
+    [DVDWrite] nvarchar(max) NULL,
+    [Firmware] nvarchar(max) NULL,
+    [Interconnect] nvarchar(max) NULL,
+    [Media] nvarchar(max) NULL,
+    [Name] nvarchar(max) NULL,
+    [ReadDVD] nvarchar(max) NULL,
+    [WriteStrategies] nvarchar(max) NULL,
+    [MacDiscBurningID] int IDENTITY(1,1) NOT NULL,
+    PRIMARY KEY ([MacDiscBurningID])
 )
 GO
 
 CREATE TABLE [dbo].[tblMacDisplays] (
-    [AssetID] int NULL
+    [AssetID] int NULL,
+    [lastchanged] datetime NULL DEFAULT GETDATE(),
+    [BuiltIn] nvarchar(max) NULL,
+    [CoreImage] nvarchar(max) NULL,
+    [Depth] nvarchar(max) NULL,
+    [DeviceType] nvarchar(max) NULL,
+    [DisplayType] nvarchar(max) NULL,
+    [Main] nvarchar(max) NULL,
+    [Mirror] nvarchar(max) NULL,
+    [Name] nvarchar(max) NULL,
+    [Online] nvarchar(max) NULL,
+    [QuartzExtreme] nvarchar(max) NULL,
+    [Resolution] nvarchar(max) NULL,
+    [MacDisplaysID] int IDENTITY(1,1) NOT NULL,
+    PRIMARY KEY ([MacDisplaysID])
 )
 GO
 
 CREATE TABLE [dbo].[tblMacFireWires] (
-    [AssetID] int NULL
+    [AssetID] int NULL,
+    [lastchanged] datetime NULL DEFAULT GETDATE(),
+    [MaxSpeed] nvarchar(max) NULL,
+    [Name] nvarchar(max) NULL,
+    [MacFireWiresID] int IDENTITY(1,1) NOT NULL,
+    PRIMARY KEY ([MacFireWiresID])
 )
 GO
 
 CREATE TABLE [dbo].[tblMacHwOverview] (
-    [AssetID] int NULL
+    [AssetID] int NULL,
+    [lastchanged] datetime NULL DEFAULT GETDATE(),
+    [BootROMVersion] nvarchar(max) NULL,
+    [BusSpeed] nvarchar(max) NULL,
+    [CPUSpeed] nvarchar(max) NULL,
+    [CPUType] nvarchar(max) NULL,
+    [L2CachePerCPU] nvarchar(max) NULL,
+    [MachineModel] nvarchar(max) NULL,
+    [MachineName] nvarchar(max) NULL,
+    [Memory] nvarchar(max) NULL,
+    [NrOfCPUs] nvarchar(max) NULL,
+    [Packages] nvarchar(max) NULL,
+    [PlatformUUID] nvarchar(max) NULL,
+    [SMCVersionSystem] nvarchar(max) NULL,
+    [SerialNumber] nvarchar(max) NULL,
+    [MacHwOverviewID] int IDENTITY(1,1) NOT NULL,
+    PRIMARY KEY ([MacHwOverviewID])
 )
 GO
 
 CREATE TABLE [dbo].[tblMacMemory] (
-    [AssetID] int NULL
+    [AssetID] int NULL,
+    [lastchanged] datetime NULL DEFAULT GETDATE(),
+    [Name] nvarchar(max) NULL,
+    [Size] nvarchar(max) NULL,
+    [Speed] nvarchar(max) NULL,
+    [Status] nvarchar(max) NULL,
+    [Type] nvarchar(max) NULL,
+    [MacMemoryID] int IDENTITY(1,1) NOT NULL,
+    PRIMARY KEY ([MacMemoryID])
 )
 GO
 
 CREATE TABLE [dbo].[tblMacModems] (
-    [AssetID] int NULL
+    [AssetID] int NULL,
+    [lastchanged] datetime NULL DEFAULT GETDATE(),
+    [CountryInfo] nvarchar(max) NULL,
+    [DriverInfo] nvarchar(max) NULL,
+    [HwVersion] nvarchar(max) NULL,
+    [InterfaceType] nvarchar(max) NULL,
+    [Model] nvarchar(max) NULL,
+    [Modulation] nvarchar(max) NULL,
+    [MacModemsID] int IDENTITY(1,1) NOT NULL,
+    PRIMARY KEY ([MacModemsID])
 )
 GO
 
 CREATE TABLE [dbo].[tblMacNetwork] (
     [AssetID] int NULL,
+    [lastchanged] datetime NULL DEFAULT GETDATE(),
     [Ipv4] nvarchar(max) NULL,
     [Ipv4Mask] nvarchar(max) NULL,
     [Mac] nvarchar(max) NULL,
     [Ipv6] nvarchar(max) NULL,
-    [Ipv6Prefix] nvarchar(max) NULL
+    [Ipv6Prefix] nvarchar(max) NULL,
+    [BSDDeviceName] nvarchar(max) NULL,
+    [Gateway] nvarchar(max) NULL,
+    [Hardware] nvarchar(max) NULL,
+    [Name] nvarchar(max) NULL,
+    [ServiceOrder] nvarchar(max) NULL,
+    [Type] nvarchar(max) NULL,
+    [MacNetworkID] int IDENTITY(1,1) NOT NULL,
+    PRIMARY KEY ([MacNetworkID])
 )
 GO
 
 CREATE TABLE [dbo].[tblMacNetworkVolumes] (
-    [AssetID] int NULL
+    [AssetID] int NULL,
+    [lastchanged] datetime NULL DEFAULT GETDATE(),
+    [AutoMounted] nvarchar(max) NULL,
+    [MountPoint] nvarchar(max) NULL,
+    [MountedFrom] nvarchar(max) NULL,
+    [Name] nvarchar(max) NULL,
+    [Type] nvarchar(max) NULL,
+    [MacNetworkVolumesID] int IDENTITY(1,1) NOT NULL,
+    PRIMARY KEY ([MacNetworkVolumesID])
 )
 GO
 
@@ -5827,17 +6252,39 @@ CREATE TABLE [dbo].[tblMacOSInfo] (
     [AssetId] int NOT NULL,
     [SystemVersion] varchar(50) NULL,
     [LastChanged] datetime NOT NULL DEFAULT GETDATE(),
+    [BootMode] nvarchar(max) NULL,
+    [BootVolume] nvarchar(max) NULL,
+    [ComputerName] nvarchar(max) NULL,
+    [KernelVersion] nvarchar(max) NULL,
+    [SecureVirtualMemory] nvarchar(max) NULL,
+    [SixtyFourBitKernelAndExts] nvarchar(max) NULL,
+    [UserName] nvarchar(max) NULL,
     PRIMARY KEY ([Id])
 )
 GO
 
 CREATE TABLE [dbo].[tblmacpartitions] (
-    [AssetID] int NULL
+    [AssetID] int NULL,
+    [lastchanged] datetime NULL DEFAULT GETDATE(),
+    [available] nvarchar(max) NULL,
+    [filesystem] nvarchar(max) NULL,
+    [mountedon] nvarchar(max) NULL,
+    [percentage] nvarchar(max) NULL,
+    [size] nvarchar(max) NULL,
+    [used] nvarchar(max) NULL,
+    [macpartitionsID] int IDENTITY(1,1) NOT NULL,
+    PRIMARY KEY ([macpartitionsID])
 )
 GO
 
 CREATE TABLE [dbo].[tblmappeddrives] (
-    [AssetID] int NULL
+    [AssetID] int NULL,
+    [lastchanged] datetime NULL DEFAULT GETDATE(),
+    [Driveletter] nvarchar(max) NULL,
+    [RemotePath] nvarchar(max) NULL,
+    [Username] nvarchar(max) NULL,
+    [mappeddrivesID] int IDENTITY(1,1) NOT NULL,
+    PRIMARY KEY ([mappeddrivesID])
 )
 GO
 
@@ -6142,6 +6589,31 @@ CREATE TABLE [dbo].[tblPerformanceCountersScan] (
 )
 GO
 
+CREATE TABLE [dbo].[tblPhysicalMemory] (
+    [AssetID] int NOT NULL,
+    [lastchanged] datetime NULL DEFAULT GETDATE(),
+    [Capacity] bigint NULL,
+    [DataWidth] nvarchar(max) NULL,
+    [DeviceLocator] nvarchar(max) NULL,
+    [FormFactor] nvarchar(max) NULL,
+    [InterleaveDataDepth] nvarchar(max) NULL,
+    [InterleavePosition] nvarchar(max) NULL,
+    [MemoryType] nvarchar(max) NULL,
+    [PositionInRow] nvarchar(max) NULL,
+    [Speed] nvarchar(max) NULL,
+    [TotalWidth] nvarchar(max) NULL,
+    [TypeDetail] nvarchar(max) NULL,
+    [Manufacturer] nvarchar(max) NULL,
+    [PartNumber] nvarchar(max) NULL,
+    [SerialNumber] nvarchar(max) NULL,
+    [SKU] nvarchar(max) NULL,
+    [ConfiguredClockSpeed] nvarchar(max) NULL,
+    [ConfiguredVoltage] nvarchar(max) NULL,
+    [PhysicalMemoryID] int IDENTITY(1,1) NOT NULL,
+    PRIMARY KEY ([PhysicalMemoryID])
+)
+GO
+
 CREATE TABLE [dbo].[tblPhysicalMemoryArray] (
     [AssetID] int NOT NULL,
     [lastchanged] datetime NULL DEFAULT GETDATE(),
@@ -6311,6 +6783,40 @@ CREATE TABLE [dbo].[tblProcesses] (
 )
 GO
 
+CREATE TABLE [dbo].[tblProcessor] (
+    [AssetID] int NOT NULL,
+    [lastchanged] datetime NULL DEFAULT GETDATE(),
+    [AddressWidth] nvarchar(max) NULL,
+    [Architecture] nvarchar(max) NULL,
+    [Availability] nvarchar(max) NULL,
+    [Caption] nvarchar(max) NULL,
+    [CpuStatus] nvarchar(max) NULL,
+    [DataWidth] nvarchar(max) NULL,
+    [DeviceID] nvarchar(max) NULL,
+    [ExtClock] nvarchar(max) NULL,
+    [Family] nvarchar(max) NULL,
+    [L2CacheSize] nvarchar(max) NULL,
+    [L2CacheSpeed] nvarchar(max) NULL,
+    [Level] nvarchar(max) NULL,
+    [Manufacturer] nvarchar(max) NULL,
+    [MaxClockSpeed] nvarchar(max) NULL,
+    [Name] nvarchar(max) NULL,
+    [NumberOfLogicalProcessors] nvarchar(max) NULL,
+    [NumberOfCores] nvarchar(max) NULL,
+    [ProcessorId] nvarchar(max) NULL,
+    [ProcessorType] nvarchar(max) NULL,
+    [Revision] nvarchar(max) NULL,
+    [SocketDesignation] nvarchar(max) NULL,
+    [Stepping] nvarchar(max) NULL,
+    [UniqueId] nvarchar(max) NULL,
+    [UpgradeMethod] nvarchar(max) NULL,
+    [Version] nvarchar(max) NULL,
+    [VoltageCaps] nvarchar(max) NULL,
+    [ProcessorKeyID] int IDENTITY(1,1) NOT NULL,
+    PRIMARY KEY ([ProcessorKeyID])
+)
+GO
+
 CREATE TABLE [dbo].[tblPROCESSORhist] (
     [Trackercode] int IDENTITY(1,1) NOT NULL,
     [lastchanged] datetime NULL DEFAULT GETDATE(),
@@ -6329,6 +6835,17 @@ CREATE TABLE [dbo].[tblProxy] (
 )
 GO
 
+CREATE TABLE [dbo].[tblQuickFixEngineering] (
+    [AssetID] int NOT NULL,
+    [lastchanged] datetime NULL DEFAULT GETDATE(),
+    [QFEID] int NULL,
+    [InstalledbyID] int NULL,
+    [InstalledOn] datetime NULL,
+    [QuickFixEngineeringID] int IDENTITY(1,1) NOT NULL,
+    PRIMARY KEY ([QuickFixEngineeringID])
+)
+GO
+
 CREATE TABLE [dbo].[tblQuickFixEngineeringhist] (
     [AssetID] int NULL,
     [Action] int NULL,
@@ -6340,23 +6857,31 @@ CREATE TABLE [dbo].[tblQuickFixEngineeringhist] (
 GO
 
 CREATE TABLE [dbo].[tblQuickFixEngineeringInstalledBy] (
-    [installedbyID] int NULL,
-    [installedby] nvarchar(max) NULL
+    [installedbyID] int IDENTITY(1,1) NOT NULL,
+    [installedby] nvarchar(max) NULL,
+    PRIMARY KEY ([installedbyID])
 )
 GO
 
 CREATE TABLE [dbo].[tblQuickFixEngineeringuni] (
     [Description] nvarchar(max) NULL,
     [HotFixID] nvarchar(max) NULL,
-    [QFEID] int NULL,
+    [QFEID] int IDENTITY(1,1) NOT NULL,
     [hash] nvarchar(max) NULL,
     [FixComments] nvarchar(max) NULL,
-    [ServicePackInEffect] nvarchar(max) NULL
+    [ServicePackInEffect] nvarchar(max) NULL,
+    PRIMARY KEY ([QFEID])
 )
 GO
 
 CREATE TABLE [dbo].[tblregistry] (
-    [AssetID] int NULL
+    [AssetID] int NULL,
+    [lastchanged] datetime NULL DEFAULT GETDATE(),
+    [Regkey] nvarchar(max) NULL,
+    [Valuename] nvarchar(max) NULL,
+    [Value] nvarchar(max) NULL,
+    [registryID] int IDENTITY(1,1) NOT NULL,
+    PRIMARY KEY ([registryID])
 )
 GO
 
@@ -6468,19 +6993,63 @@ CREATE TABLE [dbo].[tblSerialPorthist] (
 )
 GO
 
-CREATE TABLE [dbo].[tblservicesuni] (
+CREATE TABLE [dbo].[tblSerialnumber] (
+    [AssetID] int NOT NULL,
+    [lastchanged] datetime NULL DEFAULT GETDATE(),
+    [Product] nvarchar(max) NULL,
+    [SerialID] int NULL,
+    [ProductID] nvarchar(max) NULL,
+    [Productkey] nvarchar(max) NULL,
+    [SerialnumberID] int IDENTITY(1,1) NOT NULL,
+    PRIMARY KEY ([SerialnumberID])
+)
+GO
+
+CREATE TABLE [dbo].[tblServices] (
+    [AssetID] int NOT NULL,
+    [lastchanged] datetime NULL DEFAULT GETDATE(),
     [ServiceuniqueID] int NULL,
+    [AcceptPause] nvarchar(max) NULL,
+    [AcceptStop] nvarchar(max) NULL,
+    [DesktopInteract] nvarchar(max) NULL,
+    [Started] bit NULL,
+    [StartID] int NULL,
+    [StateID] int NULL,
+    [ServicesID] int IDENTITY(1,1) NOT NULL,
+    PRIMARY KEY ([ServicesID])
+)
+GO
+
+CREATE TABLE [dbo].[tblSharePermissions] (
+    [lastchanged] datetime NULL DEFAULT GETDATE(),
+    [ShareID] int NULL,
+    [Trustee] nvarchar(max) NULL,
+    [ReadAccess] bit NULL,
+    [WriteAccess] bit NULL,
+    [FullAccess] bit NULL,
+    [DenyAccess] int NULL,
+    [SharePermissionID] int IDENTITY(1,1) NOT NULL,
+    PRIMARY KEY ([SharePermissionID])
+)
+GO
+
+CREATE TABLE [dbo].[tblservicesuni] (
+    [ServiceuniqueID] int IDENTITY(1,1) NOT NULL,
     [hash] nvarchar(max) NULL,
     [Caption] nvarchar(max) NULL,
     [Name] nvarchar(max) NULL,
     [Pathname] varchar(max) NULL,
-    [startname] nvarchar(max) NULL
+    [startname] nvarchar(max) NULL,
+    PRIMARY KEY ([ServiceuniqueID])
 )
 GO
 
 CREATE TABLE [dbo].[tblShares] (
     [ShareUniqueID] int NULL,
-    [AssetId] int NULL
+    [AssetId] int NULL,
+    [lastchanged] datetime NULL DEFAULT GETDATE(),
+    [ShareID] int IDENTITY(1,1) NOT NULL,
+    PRIMARY KEY ([ShareID])
 )
 GO
 
@@ -6499,8 +7068,9 @@ CREATE TABLE [dbo].[tblSharesUni] (
     [Name] nvarchar(max) NULL,
     [Path] nvarchar(max) NULL,
     [Type] nvarchar(max) NULL,
-    [ShareUniqueID] int NULL,
-    [hash] nvarchar(max) NULL
+    [ShareUniqueID] int IDENTITY(1,1) NOT NULL,
+    [hash] nvarchar(max) NULL,
+    PRIMARY KEY ([ShareUniqueID])
 )
 GO
 
@@ -6549,9 +7119,10 @@ GO
 CREATE TABLE [dbo].[tblsoftwareuni] (
     [softwarename] nvarchar(max) NULL,
     [SoftwarePublisher] nvarchar(max) NULL,
-    [SoftID] int NULL,
+    [SoftID] int IDENTITY(1,1) NOT NULL,
     [approved] int NULL,
-    [ostype] nvarchar(max) NULL
+    [ostype] nvarchar(max) NULL,
+    PRIMARY KEY ([SoftID])
 )
 GO
 
@@ -6580,8 +7151,34 @@ CREATE TABLE [dbo].[tblSQLClusters] (
 GO
 
 CREATE TABLE [dbo].[tblSQLLicenses] (
-    [Name] nvarchar(max) NULL,
-    [LicenseID] nvarchar(max) NULL
+    [Name] nvarchar(300) NULL,
+    [LicenseID] int IDENTITY(1,1) NOT NULL,
+    [LicenseTypeID] int NULL,
+    [PricePerServer] decimal(18,2) NOT NULL DEFAULT 0,
+    [PricePerTerm] decimal(18,2) NOT NULL DEFAULT 0,
+    [Term] int NOT NULL DEFAULT 0,
+    [LicenseOwner] nvarchar(300) NULL,
+    [LicenseContact] nvarchar(300) NULL,
+    PRIMARY KEY ([LicenseID])
+)
+GO
+
+CREATE TABLE [dbo].[tblSQLLicenseOrders] (
+    [OrderID] int IDENTITY(1,1) NOT NULL,
+    [LicenseID] int NOT NULL,
+    [OrderDate] datetime NULL,
+    [OrderNumber] nvarchar(100) NULL,
+    [ServersPurchased] int NOT NULL DEFAULT 0,
+    [UnitsPurchased] int NOT NULL DEFAULT 0,
+    [Price] decimal(18,2) NULL,
+    PRIMARY KEY ([OrderID])
+)
+GO
+
+CREATE TABLE [dbo].[tblSQLLicenseServers] (
+    [LicenseID] int NOT NULL,
+    [AssetID] int NOT NULL,
+    PRIMARY KEY ([LicenseID], [AssetID])
 )
 GO
 
@@ -6725,6 +7322,14 @@ CREATE TABLE [dbo].[tblTpm] (
     [AssetID] int NOT NULL,
     [lastchanged] datetime NULL DEFAULT GETDATE(),
     [TpmID] int IDENTITY(1,1) NOT NULL,
+    [IsActivated_InitialValue] nvarchar(max) NULL,
+    [IsEnabled_InitialValue] nvarchar(max) NULL,
+    [IsOwned_InitialValue] nvarchar(max) NULL,
+    [ManufacturerId] nvarchar(max) NULL,
+    [ManufacturerVersion] nvarchar(max) NULL,
+    [ManufacturerVersionInfo] nvarchar(max) NULL,
+    [PhysicalPresenceVersionInfo] nvarchar(max) NULL,
+    [SpecVersion] nvarchar(max) NULL,
     PRIMARY KEY ([TpmID])
 )
 GO
@@ -6763,7 +7368,13 @@ CREATE TABLE [dbo].[tblUSBControllerhist] (
 GO
 
 CREATE TABLE [dbo].[tblUSBDevices] (
-    [AssetID] int NULL
+    [AssetID] int NULL,
+    [lastchanged] datetime NULL DEFAULT GETDATE(),
+    [Name] nvarchar(max) NULL,
+    [Manufacturer] nvarchar(max) NULL,
+    [DeviceID] nvarchar(max) NULL,
+    [USBDevicesID] int IDENTITY(1,1) NOT NULL,
+    PRIMARY KEY ([USBDevicesID])
 )
 GO
 
@@ -6786,7 +7397,15 @@ CREATE TABLE [dbo].[tblUsers] (
 GO
 
 CREATE TABLE [dbo].[tblUsersInGroup] (
-    [AssetID] int NULL
+    [AssetID] int NULL,
+    [lastchanged] datetime NULL DEFAULT GETDATE(),
+    [Admingroup] bit NULL,
+    [Groupname] nvarchar(max) NULL,
+    [Domainname] nvarchar(max) NULL,
+    [Username] nvarchar(max) NULL,
+    [Accounttype] nvarchar(max) NULL,
+    [UsersInGroupID] int IDENTITY(1,1) NOT NULL,
+    PRIMARY KEY ([UsersInGroupID])
 )
 GO
 
@@ -6985,6 +7604,14 @@ CREATE TABLE [dbo].[tblWinSAT] (
     [AssetID] int NOT NULL,
     [lastchanged] datetime NULL DEFAULT GETDATE(),
     [WinSATID] int IDENTITY(1,1) NOT NULL,
+    [CPUScore] nvarchar(max) NULL,
+    [D3DScore] nvarchar(max) NULL,
+    [DiskScore] nvarchar(max) NULL,
+    [GraphicsScore] nvarchar(max) NULL,
+    [MemoryScore] nvarchar(max) NULL,
+    [TimeTaken] nvarchar(max) NULL,
+    [WinSATAssessmentState] nvarchar(max) NULL,
+    [WinSPRLevel] nvarchar(max) NULL,
     PRIMARY KEY ([WinSATID])
 )
 GO
@@ -7903,6 +8530,14 @@ CREATE TABLE [dbo].[tsysIPScanRanges] (
     [scannow] bit NULL DEFAULT 0,
     [includeServer] nvarchar(max) NULL,
     [LastIPscan] datetime NULL
+)
+GO
+
+CREATE TABLE [dbo].[tsysLicenseTypes] (
+    [LicenseTypeID] int NOT NULL,
+    [SoftwareType] int NOT NULL,
+    [LicenseTypeName] nvarchar(100) NOT NULL,
+    PRIMARY KEY ([SoftwareType], [LicenseTypeID])
 )
 GO
 
