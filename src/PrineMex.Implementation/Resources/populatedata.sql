@@ -332,8 +332,8 @@ INSERT INTO [dbo].[tsysDBobjects] ([DBobjName], [Query])
 VALUES (N'web50scantime', N'SELECT TsysWaittime.CFGname, TsysWaittime.Waitdays, TsysLastscan.Lasttime, TsysLastscan.Scantime FROM TsysWaittime LEFT OUTER JOIN TsysLastscan ON TsysLastscan.CFGcode = TsysWaittime.CFGCode AND TsysLastscan.AssetID = @assetid ORDER BY TsysWaittime.CFGname')
 GO
 
--- ===== w16a: the stored queries of the asset pages, reports and menus (tsysDBobjects, run by name
--- through LS.DB.ExecuteObject), the chassis types they name and the SQL Server licence types.
+-- The stored queries of the asset pages, reports and menus (tsysDBobjects, run by name
+-- through LS.DB.ExecuteObject), with the chassis types they name and the SQL Server licence types.
 
 -- The chassis types of the SMBIOS system enclosure (tblSystemEnclosure.ChassisTypes holds the
 -- number), by name for the asset pages and the asset group filters.
