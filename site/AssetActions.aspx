@@ -1,4 +1,4 @@
-<%@ Page ResponseEncoding="utf-8" Language="C#" AutoEventWireup="false" Inherits="AssetActions" EnableViewState="false" EnableEventValidation="false" %>
+<%@ Page ResponseEncoding="utf-8" Language="C#" AutoEventWireup="true" Inherits="AssetActions" EnableViewState="false" EnableEventValidation="false" %>
 <% LS.General.CheckWebsiteAccess(); %><% if (!IsPostBack && Request["action"] == "addcomment")
    { %><form id="frmAddComment" runat="server" class="frmConfigPopup">
       <label>Comment:&nbsp;</label>

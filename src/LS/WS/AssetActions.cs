@@ -19,8 +19,9 @@ namespace LS.WS
     /// <summary>
     /// AssetActions.aspx: its markup shows the dialogs; this handles what they post and the AJAX
     /// calls of the asset pages and lists: comments (tblAssetComments), documents (tblAssetDocs,
-    /// files under assetdocuments/asset id), the asset picture (assetpictures/asset id.jpg),
-    /// deleting, rescanning and waking assets (AssetIDS: the selected assets as JSON), asset
+    /// files under assetdocuments/asset id), the picture of the asset being edited
+    /// (assetpictures/asset id(temp).jpg, which saving the edit form keeps), deleting,
+    /// rescanning and waking assets (AssetIDS: the selected assets as JSON), asset
     /// groups, locations and relations (tblAssetRelations), the user and asset pickers (the
     /// page's own queries) and the banner and asset limit flags.
     /// </summary>
@@ -187,13 +188,13 @@ namespace LS.WS
             string encoded = HttpUtility.HtmlEncode(text);
             if (commentId == 0)
             {
-                object id = DB.ExecuteScalar("INSERT INTO tblAssetComments (AssetID, Comment, DateEntered, UserID, AddedBy) VALUES (@assetid, @comment, GETDATE(), @userid, @addedby); SELECT CAST(SCOPE_IDENTITY() AS int)",
+                object id = DB.ExecuteScalar("INSERT INTO tblAssetComments (AssetID, Comment, Added, UserID, AddedBy) VALUES (@assetid, @comment, GETDATE(), @userid, @addedby); SELECT CAST(SCOPE_IDENTITY() AS int)",
                     DB.NewDBParameter("@assetid", request["assetId"]), DB.NewDBParameter("@comment", encoded), DB.NewDBParameter("@userid", user.UserId), DB.NewDBParameter("@addedby", user.Displayname));
                 commentId = id == null || id == DBNull.Value ? 0 : Convert.ToInt32(id, CultureInfo.InvariantCulture);
             }
             else
             {
-                DB.ExecuteNonQuery("UPDATE tblAssetComments SET Comment = @comment, DateEntered = GETDATE(), UserID = @userid, AddedBy = @addedby WHERE commentid = @id",
+                DB.ExecuteNonQuery("UPDATE tblAssetComments SET Comment = @comment, Added = GETDATE(), UserID = @userid, AddedBy = @addedby WHERE commentid = @id",
                     DB.NewDBParameter("@comment", encoded), DB.NewDBParameter("@userid", user.UserId), DB.NewDBParameter("@addedby", user.Displayname), DB.NewDBParameter("@id", commentId));
             }
             result.ReturnValues = new Dictionary<string, object>
@@ -239,28 +240,37 @@ namespace LS.WS
             }
             string folder = context.Server.MapPath("~/assetpictures");
             Directory.CreateDirectory(folder);
-            file.SaveAs(Path.Combine(folder, assetId + ".jpg"));
+            file.SaveAs(Path.Combine(folder, assetId + "(temp).jpg"));
             return result;
         }
 
         /// <summary>
-        /// Error when another asset has the same unique name (assetunique) and type, or the same
-        /// MAC address.
+        /// Error when another asset has the same unique name (assetunique) and type
+        /// (AssetUniqueExisting), or the same MAC address (MacExisting); ReturnValue is that
+        /// asset's id. Else ReturnValues hold the Checksum the edit form posts with a new asset:
+        /// the char codes of assetunique as one number, divided by 15, its first 10 digits.
         /// </summary>
         private static JsReturnObject CheckAssetValidity(HttpRequest request)
         {
             var result = new JsReturnObject();
             int assetId;
             int.TryParse(request["assetid"], out assetId);
-            object other = DB.ExecuteScalar(@"SELECT TOP 1 AssetName FROM tblAssets WHERE AssetID <> @assetid
-AND ((AssetUnique = @assetunique AND Assettype = @assettype) OR (@mac <> '' AND mac = @mac))",
-                DB.NewDBParameter("@assetid", assetId), DB.NewDBParameter("@assetunique", request["assetunique"] ?? ""), DB.NewDBParameter("@assettype", request["assettype"] ?? ""),
-                DB.NewDBParameter("@mac", request["mac"] ?? ""));
-            if (other != null && other != DBNull.Value)
+            string unique = request["assetunique"] ?? "";
+            string mac = request["mac"] ?? "";
+            DataTable other = DB.ExecuteDataset(@"SELECT TOP 1 AssetID, CASE WHEN AssetUnique = @assetunique AND Assettype = @assettype THEN 1 ELSE 0 END AS SameUnique
+FROM tblAssets WHERE AssetID <> @assetid AND ((AssetUnique = @assetunique AND Assettype = @assettype) OR (@mac <> '' AND mac = @mac)) ORDER BY SameUnique DESC",
+                DB.NewDBParameter("@assetid", assetId), DB.NewDBParameter("@assetunique", unique), DB.NewDBParameter("@assettype", request["assettype"] ?? ""),
+                DB.NewDBParameter("@mac", mac));
+            if (other.Rows.Count > 0)
             {
                 result.Error = true;
-                result.Emsg = Tr.Do("This asset already exists") + ": " + HttpUtility.HtmlEncode(other.ToString());
+                result.ErrorType = Convert.ToInt32(other.Rows[0]["SameUnique"], CultureInfo.InvariantCulture) == 1 ? "AssetUniqueExisting" : "MacExisting";
+                result.ReturnValue = other.Rows[0]["AssetID"];
+                return result;
             }
+            string codes = string.Concat(unique.Select(c => ((int)c).ToString(CultureInfo.InvariantCulture)));
+            string checksum = (double.Parse(codes == "" ? "0" : codes, CultureInfo.InvariantCulture) / 15).ToString("R", CultureInfo.InvariantCulture).Replace(".", "");
+            result.ReturnValues = new Dictionary<string, object> { { "Checksum", checksum.Substring(0, Math.Min(10, checksum.Length)) } };
             return result;
         }
 
@@ -302,7 +312,7 @@ AND ((AssetUnique = @assetunique AND Assettype = @assettype) OR (@mac <> '' AND 
             return result;
         }
 
-        private static object ParseDate(string value)
+        internal static object ParseDate(string value)
         {
             DateTime date;
             return DateTime.TryParseExact(value ?? "", User.Current().DateFormat, CultureInfo.InvariantCulture, DateTimeStyles.None, out date) ? (object)date : null;

@@ -27,10 +27,10 @@ namespace LS.WS
 {
     /// <summary>
     /// Loads the asset page master (asset.master) for the asset asked for (AssetID; new=1 for a
-    /// new asset, edit=1 to edit): the asset's row, its actions, scanning exclusions, location,
-    /// counts of comments, deployments and tickets, the Citrix host and Exchange server it is,
-    /// and the page menu. The other arguments keep the values the master gave them; the pages
-    /// that show that data load it themselves.
+    /// new asset; the edit form, editasset.aspx, edits): the asset's row, its actions, scanning
+    /// exclusions, location, counts of documents, comments, deployments and tickets, the Citrix
+    /// host and Exchange server it is, and the page menu. The other arguments keep the values the
+    /// master gave them; the pages that show that data load it themselves.
     /// </summary>
     public static class AssetMaster
     {
@@ -132,7 +132,7 @@ namespace LS.WS
             HttpRequest request = page.Request;
             Currentpage = page.GetType().FullName.ToLowerInvariant();
             newasset = request["new"] == "1";
-            Editing = request["edit"] == "1" || newasset;
+            Editing = Currentpage == "asp.editasset_aspx";
             if (Editing)
             {
                 User.Current().CheckRoleRedirect(Permission.AddEditAssets);
@@ -177,6 +177,7 @@ namespace LS.WS
                 relationoffset = Convert.ToString(location.Rows[0]["posX"], CultureInfo.InvariantCulture) + ";" + Convert.ToString(location.Rows[0]["posY"], CultureInfo.InvariantCulture);
             }
 
+            DocCount = Count("SELECT COUNT(1) FROM tblAssetDocs WHERE AssetId = @assetid", assetId);
             CommentCount = Count("SELECT COUNT(1) FROM tblAssetComments WHERE assetid = @assetid", assetId);
             DeploymentCount = Count("SELECT COUNT(1) FROM tsysPackageLogs WHERE AssetID = @assetid", assetId);
             tickets = Count("SELECT COUNT(DISTINCT ticketid) FROM htblticketasset WHERE assetid = @assetid", assetId);

@@ -331,3 +331,11 @@ GO
 INSERT INTO [dbo].[tsysDBobjects] ([DBobjName], [Query])
 VALUES (N'web50scantime', N'SELECT TsysWaittime.CFGname, TsysWaittime.Waitdays, TsysLastscan.Lasttime, TsysLastscan.Scantime FROM TsysWaittime LEFT OUTER JOIN TsysLastscan ON TsysLastscan.CFGcode = TsysWaittime.CFGCode AND TsysLastscan.AssetID = @assetid ORDER BY TsysWaittime.CFGname')
 GO
+
+-- The asset states the edit form offers (more are added under Configuration, Asset Pages): 1, the
+-- state of active assets, which the asset counts and lists select and the service gives the assets
+-- it finds (AssetCustomStateEnum), and 2, non-active.
+INSERT INTO [dbo].[tblState] ([State], [Statename])
+VALUES (N'1', N'Active'),
+       (N'2', N'Non-active')
+GO

@@ -4744,12 +4744,13 @@ CREATE TABLE [dbo].[tblantivirus] (
 GO
 
 CREATE TABLE [dbo].[tblAssetComments] (
-    [commentid] int NULL,
+    [commentid] int IDENTITY(1,1) NOT NULL,
     [assetid] int NULL,
     [Comment] nvarchar(max) NULL,
-    [DateEntered] datetime NULL,
+    [Added] datetime NULL DEFAULT GETDATE(),
     [UserID] int NULL,
-    [AddedBy] nvarchar(max) NULL
+    [AddedBy] nvarchar(max) NULL,
+    PRIMARY KEY ([commentid])
 )
 GO
 
@@ -4793,7 +4794,27 @@ CREATE TABLE [dbo].[tblAssetCustom] (
     [PurchaseDateLock] bit NULL,
     [SMTPheader] nvarchar(500) NULL,
     [Warrantydate] datetime NULL,
-    [WarrantyDateLock] bit NULL
+    [WarrantyDateLock] bit NULL,
+    [Custom1] nvarchar(255) NULL,
+    [Custom2] nvarchar(255) NULL,
+    [Custom3] nvarchar(255) NULL,
+    [Custom4] nvarchar(255) NULL,
+    [Custom5] nvarchar(255) NULL,
+    [Custom6] nvarchar(255) NULL,
+    [Custom7] nvarchar(255) NULL,
+    [Custom8] nvarchar(255) NULL,
+    [Custom9] nvarchar(255) NULL,
+    [Custom10] nvarchar(255) NULL,
+    [Custom11] nvarchar(255) NULL,
+    [Custom12] nvarchar(255) NULL,
+    [Custom13] nvarchar(255) NULL,
+    [Custom14] nvarchar(255) NULL,
+    [Custom15] nvarchar(255) NULL,
+    [Custom16] nvarchar(255) NULL,
+    [Custom17] nvarchar(255) NULL,
+    [Custom18] nvarchar(255) NULL,
+    [Custom19] nvarchar(255) NULL,
+    [Custom20] nvarchar(255) NULL
 )
 GO
 
