@@ -1,5 +1,7 @@
+using System;
 using System.Web.SessionState;
 using System.Web.UI;
+using System.Web.UI.HtmlControls;
 
 namespace LS
 {
@@ -26,6 +28,24 @@ namespace LS
         protected override object LoadPageStateFromPersistenceMedium()
         {
             return null;
+        }
+
+        /// <summary>
+        /// Mono hands a file input (HtmlInputFile) its posted file only when the page state lists the
+        /// control as one that takes posted data, and this page keeps no state: the posted files go to
+        /// their inputs here, before Load, as the .NET Framework's file input reads them itself.
+        /// </summary>
+        protected override void OnPreLoad(EventArgs e)
+        {
+            foreach (string key in IsPostBack ? Request.Files.AllKeys : new string[0])
+            {
+                var input = FindControl(key) as HtmlInputFile;
+                if (input != null)
+                {
+                    ((IPostBackDataHandler)input).LoadPostData(key, Request.Form);
+                }
+            }
+            base.OnPreLoad(e);
         }
     }
 }
