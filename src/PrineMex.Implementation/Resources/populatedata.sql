@@ -779,3 +779,11 @@ VALUES (N'web50fullsearch', N'SELECT TOP 100 r.type, r.searchfield, r.line1, r.l
        (N'web50hwSerials', N'SELECT Product, ProductID, Productkey, lastchanged FROM tblSerialnumber WHERE AssetID = @comp ORDER BY Product'),
        (N'web50OSlicenses', N'SELECT tsysOS.OSname AS family, ISNULL(tblAssets.Version, '''') AS Version, COUNT(tblAssets.AssetID) AS graph FROM tblAssets INNER JOIN tblAssetCustom ON tblAssetCustom.AssetID = tblAssets.AssetID INNER JOIN tsysOS ON tsysOS.OScode = tblAssets.OScode WHERE tblAssets.Assettype = -1 AND tblAssetCustom.State = 1 GROUP BY tsysOS.OSname, ISNULL(tblAssets.Version, '''') ORDER BY tsysOS.OSname, Version')
 GO
+
+-- The asset states the edit form offers (more are added under Configuration, Asset Pages): 1, the
+-- state of active assets, which the asset counts and lists select and the service gives the assets
+-- it finds (AssetCustomStateEnum), and 2, non-active.
+INSERT INTO [dbo].[tblState] ([State], [Statename])
+VALUES (N'1', N'Active'),
+       (N'2', N'Non-active')
+GO
