@@ -331,3 +331,10 @@ GO
 INSERT INTO [dbo].[tsysDBobjects] ([DBobjName], [Query])
 VALUES (N'web50scantime', N'SELECT TsysWaittime.CFGname, TsysWaittime.Waitdays, TsysLastscan.Lasttime, TsysLastscan.Scantime FROM TsysWaittime LEFT OUTER JOIN TsysLastscan ON TsysLastscan.CFGcode = TsysWaittime.CFGCode AND TsysLastscan.AssetID = @assetid ORDER BY TsysWaittime.CFGname')
 GO
+
+-- The kinds of deployment package step, in the order of the step dialog's sections (whose ids
+-- are these names; the dialog's edit mode knows 1 as the installer, 3 killing a process and 4 a
+-- script).
+INSERT INTO [dbo].[tsysPackageStepTypes] ([StepType], [StepTypeName])
+VALUES (1, 'Installer'), (2, 'Command'), (3, 'KillProcess'), (4, 'Script'), (5, 'Condition'), (6, 'MSIUninstaller')
+GO

@@ -4451,10 +4451,11 @@ CREATE TABLE [dbo].[System_Report] (
 )
 GO
 
+-- The deployment (and agent) schedules; StartTime holds the time of day the schedule starts at.
 CREATE TABLE [dbo].[System_Schedule] (
     [ScheduleID] int IDENTITY(1,1) NOT NULL,
     [ScheduleName] text NOT NULL,
-    [StartTime] date NOT NULL,
+    [StartTime] datetime NOT NULL,
     [Interval] bigint NULL,
     [WeekDays] tinyint NULL,
     [MonthDays] int NULL,
@@ -4496,35 +4497,6 @@ CREATE TABLE [dbo].[SystemLastCloudSyncDates] (
     [SystemId] int IDENTITY(1,1) NOT NULL,
     [LastScanSyncDate] datetime2 NULL,
     PRIMARY KEY ([SystemId])
-)
-GO
-
-CREATE TABLE [dbo].[SystemPackageSchedule] (
-    [PackageScheduleId] int IDENTITY(1,1) NOT NULL,
-    [LinkType] int NULL,
-    [ScheduleId] int NULL,
-    [CreationDate] datetime NULL,
-    [ModificationDate] datetime NULL,
-    [Executor] nvarchar(max) NULL,
-    [Creator] nvarchar(max) NULL,
-    [Modifier] nvarchar(max) NULL,
-    [RunNow] bit NULL,
-    [FK_PackageID] int NULL,
-    [Reportquery] nvarchar(max) NULL,
-    [FK_AssetGroupID] int NULL,
-    [Enabled] bit NOT NULL,
-    [Visible] bit NOT NULL,
-    [Wol] bit NULL,
-    [WolTime] int NULL,
-    [ReportParams] nvarchar(max) NULL,
-    [RetryDate] datetime NULL,
-    [RetryTime] int NULL,
-    [DeployAfterScan] bit NULL,
-    [RunMode] int NULL,
-    [PackageScheduleReference] int NULL,
-    [Filters] nvarchar(max) NULL,
-    [HasChanged] bit NOT NULL,
-    PRIMARY KEY ([PackageScheduleId])
 )
 GO
 
@@ -8057,26 +8029,64 @@ CREATE TABLE [dbo].[tsysPackages] (
 )
 GO
 
+-- The steps of a deployment package, run in StepNr order; OnSuccess and OnFailure are the StepNr
+-- to go on with, or -1 next, -2 stop (success), -3 stop (failure).
+CREATE TABLE [dbo].[tsysPackageSteps] (
+    [PackageStepID] int IDENTITY(1,1) NOT NULL,
+    [PackageID] int NOT NULL,
+    [StepNr] int NOT NULL,
+    [StepName] varchar(255) NULL,
+    [StepType] int NOT NULL,
+    [Commandline] varchar(1000) NULL,
+    [Path] varchar(2000) NULL,
+    [Parameters] varchar(1000) NULL,
+    [MSIParameters] varchar(100) NULL,
+    [MSIName] varchar(255) NULL,
+    [MSIVersion] varchar(50) NULL,
+    [Exitcodes] varchar(300) NULL,
+    [OnSuccess] int NOT NULL DEFAULT -1,
+    [OnFailure] int NOT NULL DEFAULT -1,
+    [editmode] bit NOT NULL DEFAULT 0,
+    PRIMARY KEY ([PackageStepID])
+)
+GO
+
+-- The kinds of package step; the step dialog has a section for each, named as the type.
+CREATE TABLE [dbo].[tsysPackageStepTypes] (
+    [StepType] int NOT NULL,
+    [StepTypeName] varchar(50) NOT NULL,
+    PRIMARY KEY ([StepType])
+)
+GO
+
+-- The deployment configurations: a package linked to a schedule and a target (LinkType 0 report,
+-- 1 asset group, 2 the assets in tsysPackageScheduleAsset); RunNow ones are "deploy now" requests.
+-- PrineMex.DL's SystemPackageScheduleMap names it SystemPackageSchedule (a view).
 CREATE TABLE [dbo].[TsysPackageSchedule] (
-    [visible] int NULL,
-    [HasChanged] int NULL,
     [PackageScheduleID] int IDENTITY(1,1) NOT NULL,
     [LinkType] int NULL,
     [ScheduleID] int NULL,
     [CreationDate] datetime NULL,
     [ModificationDate] datetime NULL,
+    [Executor] nvarchar(max) NULL,
     [Creator] nvarchar(max) NULL,
     [Modifier] nvarchar(max) NULL,
+    [RunNow] bit NULL,
     [FK_PackageID] int NULL,
     [Reportquery] nvarchar(max) NULL,
     [FK_AssetGroupID] int NULL,
-    [Enabled] bit NULL DEFAULT 0,
+    [Enabled] bit NOT NULL DEFAULT 1,
+    [Visible] bit NOT NULL DEFAULT 1,
     [Wol] bit NULL DEFAULT 0,
     [WolTime] int NULL,
+    [ReportParams] nvarchar(max) NULL,
     [RetryDate] datetime NULL,
     [RetryTime] int NULL,
     [DeployAfterScan] bit NULL DEFAULT 0,
     [RunMode] int NULL,
+    [PackageScheduleReference] int NULL,
+    [Filters] nvarchar(max) NULL,
+    [HasChanged] bit NOT NULL DEFAULT 0,
     PRIMARY KEY ([PackageScheduleID])
 )
 GO

@@ -42,6 +42,15 @@ SELECT
 FROM [dbo].[tsysASServers]
 GO
 
+-- PrineMex.DL's SystemPackageScheduleMap: the deployment configurations (table TsysPackageSchedule).
+CREATE VIEW [dbo].[SystemPackageSchedule]
+AS
+SELECT [PackageScheduleID] AS [PackageScheduleId], [LinkType], [ScheduleID] AS [ScheduleId], [CreationDate], [ModificationDate],
+    [Executor], [Creator], [Modifier], [RunNow], [FK_PackageID], [Reportquery], [FK_AssetGroupID], [Enabled], [Visible], [Wol],
+    [WolTime], [ReportParams], [RetryDate], [RetryTime], [DeployAfterScan], [RunMode], [PackageScheduleReference], [Filters], [HasChanged]
+FROM [dbo].[TsysPackageSchedule]
+GO
+
 -- Read by the report page (002_ASP/src/report.aspx.cs): the name of a deployment package by its id.
 CREATE VIEW [dbo].[web4_commands]
 AS
