@@ -1,21 +1,27 @@
 using System;
 using System.Collections.Generic;
 using System.Data;
+using System.Globalization;
 using System.Linq;
+using System.Web;
 using System.Web.UI.HtmlControls;
 using LS;
+using LS.WS.Exclude;
 
 /// <summary>
 /// Code-behind of ~/deployment/ScheduleActions.aspx: the deployment schedules (System_Schedule)
 /// and the deployment configurations that link a package to a schedule and a target (assets,
 /// an asset group or a report) (TsysPackageSchedule with its assets in
 /// tsysPackageScheduleAsset), with their last executions per scan server
-/// (PackageScheduleExecution).
+/// (PackageScheduleExecution). It stores the schedule dialog (addSchedule, editSchedule with
+/// scheduleID), the configuration dialog (addConfig, editConfig with configID) and the deploy
+/// dialogs, which post addConfig with a source: a package, an asset, a report or an asset group
+/// deployed now, or a configuration (configID) run now.
 /// </summary>
 public class deployment_ScheduleActions : LS.NoViewStatePage
 {
     private const string ConfigSelect = @"SELECT ps.PackageScheduleID AS ConfigID, ps.LinkType, ps.ScheduleID, ps.CreationDate, ps.ModificationDate, ps.Creator, ps.Modifier,
-        ps.FK_PackageID AS PackageID, p.PackageName, ps.Reportquery, r.ReportName AS Reporttitle, ps.FK_AssetGroupID AS AssetGroupID, g.AssetGroup, ps.Enabled,
+        ps.FK_PackageID AS PackageID, p.PackageName, ps.Reportquery, r.Reporttitle, ps.FK_AssetGroupID AS AssetGroupID, g.AssetGroup, ps.Enabled,
         ps.Wol AS WOL, ps.WolTime AS WOLTime, ps.RetryDate, ps.RetryTime, ps.DeployAfterScan, ps.RunMode, s.ScheduleName
         FROM TsysPackageSchedule ps
         LEFT OUTER JOIN tsysPackages p ON p.PackageID = ps.FK_PackageID
@@ -35,7 +41,8 @@ public class deployment_ScheduleActions : LS.NoViewStatePage
     public DataTable ScanningServers = new DataTable();
 
     /// <summary>
-    /// The deployment settings of tsysconfig (DeploymentRunMode).
+    /// The deployment settings of tsysconfig (DeploymentRunMode, 1 when none is set, as the
+    /// package shares page shows it).
     /// </summary>
     public DataRow Settings;
 
@@ -63,21 +70,37 @@ public class deployment_ScheduleActions : LS.NoViewStatePage
     {
         LS.User.Current().CheckRoleRedirect(LS.Enums.Permission.Deployment);
         string action = (Request["action"] ?? "").ToLowerInvariant();
+        if (Request.HttpMethod == "POST" && (action == "addschedule" || action == "editschedule" || action == "addconfig" || action == "editconfig" || action == "chkconfigtbl"))
+        {
+            JsReturnObject result;
+            try
+            {
+                result = action.EndsWith("schedule") ? StoreSchedule(action == "editschedule") : action == "chkconfigtbl" ? EnableConfig() : StoreConfig(action == "editconfig");
+                LS.CF.DeploymentActions.Changed();
+            }
+            catch (Exception ex)
+            {
+                result = new JsReturnObject { Error = true, Emsg = HttpUtility.HtmlEncode(ex.Message) };
+            }
+            Response.Write(result.GetJson());
+            Response.End();
+            return;
+        }
 
         Schedules = DB.ExecuteDataset("SELECT ScheduleID, ScheduleName, StartTime, Interval, WeekDays, MonthDays, ExecutionMode FROM System_Schedule ORDER BY ScheduleName");
         if (action == "editschedule")
         {
-            CurrentSchedule = Schedules.Rows.Cast<DataRow>().FirstOrDefault(s => s["ScheduleID"].ToString() == Request["id"]);
+            CurrentSchedule = Schedules.Rows.Cast<DataRow>().FirstOrDefault(s => s["ScheduleID"].ToString() == Request["scheduleID"]);
         }
 
         Packages = DB.ExecuteDataset("SELECT * FROM tsysPackages ORDER BY PackageName");
         AssetGroups = DB.ExecuteDataset("SELECT AssetGroupID, AssetGroup FROM tblAssetGroups ORDER BY AssetGroup ASC");
-        Reports = DB.ExecuteDataset("SELECT ReportName, Reportquery FROM tsysreports ORDER BY ReportName");
+        Reports = DB.ExecuteDataset("SELECT Reporttitle AS ReportName, Reportquery FROM tsysreports ORDER BY Reporttitle");
         ScanningServers = DB.ExecuteDataset("SELECT Servername FROM tsysASServers ORDER BY Servername");
-        DataTable config = DB.ExecuteDataset("SELECT TOP 1 deployment_run_mode AS DeploymentRunMode FROM tsysconfig");
+        DataTable config = DB.ExecuteDataset("SELECT TOP 1 COALESCE(deployment_run_mode, 1) AS DeploymentRunMode FROM tsysconfig");
         Settings = config.Rows.Count == 0 ? config.NewRow() : config.Rows[0];
 
-        Configs = DB.ExecuteDataset(ConfigSelect + " WHERE ps.visible = 1 ORDER BY p.PackageName");
+        Configs = DB.ExecuteDataset(ConfigSelect + " WHERE ps.Visible = 1 AND COALESCE(ps.RunNow, 0) = 0 ORDER BY p.PackageName");
         DataTable assets = DB.ExecuteDataset(@"SELECT tsysPackageScheduleAsset.ScheduleID, tblAssets.AssetID, tblAssets.AssetName FROM tsysPackageScheduleAsset
             INNER JOIN tblAssets ON tblAssets.AssetID = tsysPackageScheduleAsset.AssetID ORDER BY tblAssets.AssetName");
         foreach (DataRow row in Configs.Rows)
@@ -94,7 +117,7 @@ public class deployment_ScheduleActions : LS.NoViewStatePage
             {
                 Execution[id] = lastRun;
             }
-            if (action == "showlastexecuted" && id == Request["id"])
+            if (action == "showlastexecuted" && id == Request["configID"])
             {
                 Executions[run["server"].ToString()] = DateTime.TryParse(run["LastRun"].ToString(), out lastRun) ? lastRun : DateTime.MinValue;
             }
@@ -102,11 +125,184 @@ public class deployment_ScheduleActions : LS.NoViewStatePage
 
         if (action == "editconfig" || action == "addassets")
         {
-            DataTable current = DB.ExecuteDataset(ConfigSelect + " WHERE ps.PackageScheduleID = @id", DB.NewDBParameter("@id", Request["id"]));
+            DataTable current = DB.ExecuteDataset(ConfigSelect + " WHERE ps.PackageScheduleID = @id", DB.NewDBParameter("@id", Request["configID"]));
             CurrentConfig = current.Rows.Count == 0 ? null : current.Rows[0];
             SelectedAsset = DB.ExecuteDataset(@"SELECT tblAssets.AssetID, tblAssets.AssetName FROM tsysPackageScheduleAsset
                 INNER JOIN tblAssets ON tblAssets.AssetID = tsysPackageScheduleAsset.AssetID WHERE tsysPackageScheduleAsset.ScheduleID = @id ORDER BY tblAssets.AssetName",
-                DB.NewDBParameter("@id", Request["id"]));
+                DB.NewDBParameter("@id", Request["configID"]));
         }
+    }
+
+    /// <summary>
+    /// A schedule: its start (in the user's date format), its mode and what the mode repeats:
+    /// the interval of Interval (repeatDays, repeatHours, repeatMins), the hours between runs of a
+    /// day (the mode's ExecuteTimes "multiple" with its Interval), the week days (repeatWeekDays,
+    /// 1 Sunday to 7 Saturday) or the month days (repeatDays), each day a bit of its mask.
+    /// </summary>
+    private JsReturnObject StoreSchedule(bool edit)
+    {
+        var form = Request.Form;
+        string mode = form["executionMode"];
+        DateTime start;
+        if (!DateTime.TryParseExact(form["startTime"], new[] { LS.User.Current().DateTimeFormat, LS.User.Current().ShortDateTimeFormat }, CultureInfo.InvariantCulture, DateTimeStyles.None, out start)
+            && !DateTime.TryParse(form["startTime"], CultureInfo.InvariantCulture, DateTimeStyles.None, out start))
+        {
+            return new JsReturnObject { Error = true, Emsg = "Invalid start time." };
+        }
+        string[] repeatDays = form.GetValues("repeatDays") ?? new string[0];
+        long interval = 0;
+        int weekDays = 0;
+        int monthDays = 0;
+        if (mode == "Interval")
+        {
+            interval = new TimeSpan(Number(repeatDays.FirstOrDefault()), Number(form["repeatHours"]), Number(form["repeatMins"]), 0).Ticks;
+        }
+        else if (mode == "Daily" || mode == "Weekly" || mode == "Monthly")
+        {
+            string prefix = mode == "Daily" ? "Day" : mode == "Weekly" ? "Week" : "Month";
+            if (form[prefix + "ExecuteTimes"] == "multiple")
+            {
+                interval = TimeSpan.FromHours(Number(form[prefix + "Interval"])).Ticks;
+            }
+            weekDays = mode == "Weekly" ? Mask(form["repeatWeekDays"]) : 0;
+            monthDays = mode == "Monthly" ? Mask(repeatDays.LastOrDefault()) : 0;
+        }
+        IDbDataParameter[] values =
+        {
+            DB.NewDBParameter("@id", Request["scheduleID"]), DB.NewDBParameter("@name", form["name"]), DB.NewDBParameter("@start", start),
+            DB.NewDBParameter("@interval", interval), DB.NewDBParameter("@weekDays", weekDays), DB.NewDBParameter("@monthDays", monthDays),
+            DB.NewDBParameter("@mode", mode)
+        };
+        var result = new JsReturnObject();
+        if (edit)
+        {
+            DB.ExecuteScalarNoErrorHandling(@"UPDATE System_Schedule SET ScheduleName = @name, StartTime = @start, Interval = @interval, WeekDays = @weekDays,
+    MonthDays = @monthDays, ExecutionMode = @mode WHERE ScheduleID = @id; UPDATE TsysPackageSchedule SET HasChanged = 1 WHERE ScheduleID = @id", values);
+            return result;
+        }
+        object id = DB.ExecuteScalarNoErrorHandling(@"INSERT INTO System_Schedule (ScheduleName, StartTime, Interval, WeekDays, MonthDays, ExecutionMode)
+VALUES (@name, @start, @interval, @weekDays, @monthDays, @mode); SELECT CAST(SCOPE_IDENTITY() AS int)", values);
+        result.AddedRows.Add(new[]
+        {
+            HttpUtility.HtmlEncode(form["name"]), id.ToString(), HttpUtility.HtmlEncode(start.ToString(LS.User.Current().DateTimeFormat)), HttpUtility.HtmlEncode(mode), "", "", ""
+        });
+        return result;
+    }
+
+    /// <summary>
+    /// A configuration: the package deployed on a report's, a group's or the selected assets
+    /// (assetType 0, 1, 2) on a schedule or after scanning (executionPlan), with Wake-on-LAN, a
+    /// retry window and a run mode (the package's own unless it is chosen on deployment, -1).
+    /// With a source it is a deployment to run now: on the source's targets, or on those of the
+    /// configuration given (config), which it refers to.
+    /// </summary>
+    private JsReturnObject StoreConfig(bool edit)
+    {
+        var form = Request.Form;
+        string source = Request.QueryString["source"];
+        bool runNow = !string.IsNullOrEmpty(source);
+        string user = LS.User.Current().UserName;
+        string reference = source == "config" ? form["config"] : null;
+        int linkType = Number(form["assetType"]);
+        string assets = form["assets"];
+        string reportquery = form["report"];
+        object group = form["assetGroup"];
+        object reportParams = source == "report" ? Request.QueryString["params"] : null;
+        object filters = source == "report" || source == "group" ? Request.QueryString["filters"] : null;
+        if (Convert.ToInt32(DB.ExecuteScalarNoErrorHandling("SELECT COUNT(1) FROM tsysPackages WHERE PackageID = @package", DB.NewDBParameter("@package", Number(form["package"])))) == 0)
+        {
+            return new JsReturnObject { Error = true, Emsg = "Select a package." };
+        }
+        if (reference != null)
+        {
+            DataTable original = DB.ExecuteDataset("SELECT LinkType, Reportquery, FK_AssetGroupID, ReportParams, Filters FROM TsysPackageSchedule WHERE PackageScheduleID = @id",
+                DB.NewDBParameter("@id", reference));
+            if (original.Rows.Count == 0)
+            {
+                return new JsReturnObject { Error = true, Emsg = "The deployment configuration no longer exists." };
+            }
+            linkType = Convert.ToInt32(original.Rows[0]["LinkType"]);
+            reportquery = original.Rows[0]["Reportquery"] as string;
+            group = original.Rows[0]["FK_AssetGroupID"];
+            reportParams = original.Rows[0]["ReportParams"];
+            filters = original.Rows[0]["Filters"];
+            assets = string.Join(",", DB.ExecuteDataset("SELECT AssetID FROM tsysPackageScheduleAsset WHERE ScheduleID = @id", DB.NewDBParameter("@id", reference))
+                .Rows.Cast<DataRow>().Select(a => a["AssetID"].ToString()));
+        }
+        bool retry = form["retry"] == "1";
+        bool afterScan = !runNow && form["executionPlan"] == "1";
+        IDbDataParameter[] values =
+        {
+            DB.NewDBParameter("@id", Request["configID"]), DB.NewDBParameter("@linkType", linkType),
+            DB.NewDBParameter("@schedule", runNow || afterScan ? null : form["schedule"]), DB.NewDBParameter("@user", user),
+            DB.NewDBParameter("@runNow", runNow), DB.NewDBParameter("@package", Number(form["package"])),
+            DB.NewDBParameter("@report", linkType == 0 ? reportquery : null), DB.NewDBParameter("@group", linkType == 1 ? group : null),
+            DB.NewDBParameter("@visible", !runNow || form["visible"] == "true"), DB.NewDBParameter("@wol", form["WakeOnLan"] == "on"),
+            DB.NewDBParameter("@wolTime", form["WakeOnLan"] == "on" ? (object)Number(form["WakeOnLanTime"]) : null),
+            DB.NewDBParameter("@reportParams", reportParams), DB.NewDBParameter("@filters", filters),
+            DB.NewDBParameter("@retry", retry), DB.NewDBParameter("@retryTime", retry ? (object)Number(form["retryTime"]) : null),
+            DB.NewDBParameter("@afterScan", afterScan), DB.NewDBParameter("@runMode", Number(form["runMode"])),
+            DB.NewDBParameter("@reference", reference)
+        };
+        object configId;
+        if (edit)
+        {
+            DB.ExecuteScalarNoErrorHandling(@"UPDATE TsysPackageSchedule SET LinkType = @linkType, ScheduleID = @schedule, ModificationDate = GETDATE(), Modifier = @user,
+    FK_PackageID = @package, Reportquery = @report, FK_AssetGroupID = @group, Wol = @wol, WolTime = @wolTime,
+    RetryDate = CASE WHEN @retry = 1 THEN COALESCE(RetryDate, GETDATE()) END, RetryTime = @retryTime, DeployAfterScan = @afterScan,
+    RunMode = (SELECT CASE WHEN RunMode = -1 THEN @runMode ELSE RunMode END FROM tsysPackages WHERE PackageID = @package), HasChanged = 1
+WHERE PackageScheduleID = @id; DELETE FROM tsysPackageScheduleAsset WHERE ScheduleID = @id", values);
+            configId = Request["configID"];
+        }
+        else
+        {
+            configId = DB.ExecuteScalarNoErrorHandling(@"INSERT INTO TsysPackageSchedule (LinkType, ScheduleID, CreationDate, Executor, Creator, RunNow, FK_PackageID, Reportquery, FK_AssetGroupID,
+    Enabled, Visible, Wol, WolTime, ReportParams, RetryDate, RetryTime, DeployAfterScan, RunMode, PackageScheduleReference, Filters, HasChanged)
+SELECT @linkType, @schedule, GETDATE(), @user, @user, @runNow, PackageID, @report, @group, 1, @visible, @wol, @wolTime, @reportParams,
+    CASE WHEN @retry = 1 THEN GETDATE() END, @retryTime, @afterScan, CASE WHEN RunMode = -1 THEN @runMode ELSE RunMode END, @reference, @filters, 0
+FROM tsysPackages WHERE PackageID = @package; SELECT CAST(SCOPE_IDENTITY() AS int)", values);
+        }
+        if (linkType == 2)
+        {
+            foreach (string asset in (assets ?? "").Split(new[] { ',' }, StringSplitOptions.RemoveEmptyEntries))
+            {
+                DB.ExecuteScalarNoErrorHandling("INSERT INTO tsysPackageScheduleAsset (AssetID, ScheduleID) VALUES (@asset, @id)",
+                    DB.NewDBParameter("@asset", Number(asset)), DB.NewDBParameter("@id", configId));
+            }
+        }
+        var result = new JsReturnObject();
+        DataTable stored = DB.ExecuteDataset(ConfigSelect + " WHERE ps.PackageScheduleID = @id", DB.NewDBParameter("@id", configId));
+        foreach (DataRow config in stored.Rows)
+        {
+            result.AddedRows.Add(new[]
+            {
+                config["PackageID"].ToString(), HttpUtility.HtmlEncode(config["PackageName"]), config["ConfigID"].ToString(), "",
+                new[] { "Report", "Group", "Selection" }[Math.Max(0, Math.Min(2, linkType))], HttpUtility.HtmlEncode(afterScan ? "After Scanning" : config["ScheduleName"].ToString()),
+                (bool)config["WOL"] ? "Yes" : "No", config["WOLTime"].ToString(), "", HttpUtility.HtmlEncode(config["Creator"]), config["CreationDate"].ToString(),
+                HttpUtility.HtmlEncode(config["Modifier"]), config["ModificationDate"].ToString(), "", config["Enabled"].ToString(), config["RunMode"].ToString(), "", ""
+            });
+        }
+        return result;
+    }
+
+    /// <summary>
+    /// The configuration list's Enable box (its row's ID and the box's state, 1 or 0).
+    /// </summary>
+    private JsReturnObject EnableConfig()
+    {
+        DB.ExecuteScalarNoErrorHandling("UPDATE TsysPackageSchedule SET Enabled = @enabled, HasChanged = 1 WHERE PackageScheduleID = @id",
+            DB.NewDBParameter("@enabled", Request.Form["enabled"] == "1"), DB.NewDBParameter("@id", Request.Form["ID"]));
+        return new JsReturnObject();
+    }
+
+    private static int Mask(string days)
+    {
+        return (days ?? "").Split(',').Select(d => Number(d.Trim())).Where(d => d > 0 && d <= 31).Aggregate(0, (mask, d) => mask | 1 << (d - 1));
+    }
+
+    private static int Number(string value)
+    {
+        int number;
+        return int.TryParse(value, out number) ? number : 0;
     }
 }

@@ -14,5 +14,14 @@ namespace LS.CF
             object share = DB.ExecuteScalar("SELECT TOP 1 default_package_share FROM tsysconfig");
             return share != null && share != System.DBNull.Value && share.ToString().Trim() != "";
         }
+
+        /// <summary>
+        /// Tells the scanning servers that packages, schedules or deployments changed: they rebuild
+        /// their deployment lists when the Deployments time of tsysupdate moves.
+        /// </summary>
+        public static void Changed()
+        {
+            DB.ExecuteNonQuery("UPDATE tsysupdate SET Deployments = GETDATE()");
+        }
     }
 }

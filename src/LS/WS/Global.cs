@@ -50,8 +50,9 @@ namespace LS.WS
         /// Start-up work that needs the database: the licence, the login settings (weblogin), the
         /// translations' version (tsysconfig.language_update, which the masters put on the
         /// translated scripts' URLs), whether the menus hide the cloud platform's tab (appSettings
-        /// "HideCloudTab") and the helpdesk setup and look (Application["hdsetup"], ["hdlook"]) in
-        /// application state; the sessions refused access (by session id, with the lock the
+        /// "HideCloudTab"), the scanning servers' credential key (Application["CredentialEncryption"],
+        /// as the upgrade page sets it once ready) and the helpdesk setup and look
+        /// (Application["hdsetup"], ["hdlook"]) in application state; the sessions refused access (by session id, with the lock the
         /// no-access page takes on them) and that no reset of the reports is pending.
         /// </summary>
         public static void Application_Start(object sender, EventArgs e)
@@ -73,6 +74,7 @@ namespace LS.WS
                 bool hasLogin = login.Rows.Count > 0;
                 context.Application["banner"] = hasLogin && IsTrue(login.Rows[0]["showbanner"]) ? Convert.ToString(login.Rows[0]["banner"], CultureInfo.InvariantCulture) : "";
                 context.Application["forceHttps"] = hasLogin && IsTrue(login.Rows[0]["ForceHttps"]);
+                context.Application["CredentialEncryption"] = new CredentialEncryption();
             }
             finally
             {

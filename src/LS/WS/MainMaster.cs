@@ -49,9 +49,9 @@ namespace LS.WS
 
             dsTabs = new WebTabController().GetTabs(user.UserId, false);
             dsdomains = DB.ExecuteDataset("SELECT tblAssets.Domain AS domain, COUNT(tblAssets.AssetID) AS Total " + ActiveAssets + " GROUP BY tblAssets.Domain ORDER BY tblAssets.Domain");
-            dsdevices = DB.ExecuteDataset(@"SELECT tsysAssetTypes.AssetType, tsysAssetTypes.AssetTypename, COUNT(tblAssets.AssetID) AS Total
+            dsdevices = DB.ExecuteDataset(@"SELECT tsysAssetTypes.AssetType, tsysAssetTypes.AssetTypename, tsysAssetTypes.AssetTypeIcon16 AS Assettypeicon16, COUNT(tblAssets.AssetID) AS Total
 FROM tblAssets INNER JOIN tblAssetCustom ON tblAssetCustom.AssetID = tblAssets.AssetID INNER JOIN tsysAssetTypes ON tsysAssetTypes.AssetType = tblAssets.Assettype
-WHERE tblAssetCustom.State = 1 GROUP BY tsysAssetTypes.AssetType, tsysAssetTypes.AssetTypename ORDER BY tsysAssetTypes.AssetTypename");
+WHERE tblAssetCustom.State = 1 GROUP BY tsysAssetTypes.AssetType, tsysAssetTypes.AssetTypename, tsysAssetTypes.AssetTypeIcon16 ORDER BY tsysAssetTypes.AssetTypename");
             dsassetgroups = GetAssetGroups(false);
             dsassetgroupsDynamic = GetAssetGroups(true);
             dsstates = DB.ExecuteDataset(@"SELECT tblState.State, tblState.Statename, COUNT(tblAssetCustom.AssetID) AS Total
