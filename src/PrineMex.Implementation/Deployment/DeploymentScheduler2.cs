@@ -18,7 +18,8 @@ internal static class DeploymentScheduler2
     /// <summary>
     /// Takes the next package from the schedule list and starts its first step on the target over
     /// WMI (Win32_Process.Create) with the package's credential, after the deployer service has
-    /// been checked; the package then waits on the process list for DeploymentJobs.
+    /// been checked; the package then waits on the process list for DeploymentJobs. Its commands
+    /// are its steps' command lines (tsysPackageSteps) by step number.
     /// </summary>
     public static void ProcessDeploymentSchedule(IDB db, IScanConfig scanConfig, IFolderConnecter folderConnecter, IDateTimeService dateTimeService)
     {
@@ -47,6 +48,12 @@ internal static class DeploymentScheduler2
             {
                 Finish(package, log, db, scanConfig, dateTimeService);
                 return;
+            }
+
+            if (package.CommandDic == null || package.CommandDic.Count == 0)
+            {
+                package.CommandDic = db.ExecuteDataset("SELECT StepNr, Commandline FROM tsysPackageSteps WHERE PackageID = @id", db.NewDBParameter("@id", package.PackageID))
+                    .Rows.Cast<System.Data.DataRow>().ToDictionary(step => Convert.ToInt32(step["StepNr"]), step => step["Commandline"].ToString());
             }
 
             var run = new DeploymentRun { Log = log };
@@ -127,7 +134,7 @@ internal static class DeploymentScheduler2
                 }
 
                 run.ProcessId = Convert.ToUInt32(result["ProcessId"]);
-                run.TimeoutTicks = dateTimeService.GetDatabaseDateTime().AddMinutes(package.Timeout > 0 ? package.Timeout : 60).Ticks;
+                run.TimeoutTicks = dateTimeService.GetDatabaseDateTime().AddSeconds(package.Timeout > 0 ? package.Timeout : 3600).Ticks;
                 run.Log.Errormessage = "Running step " + next.Key + ".";
                 return true;
             }
