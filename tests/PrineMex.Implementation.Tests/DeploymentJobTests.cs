@@ -1,0 +1,84 @@
+using System;
+using System.Collections.Generic;
+using System.Reflection;
+using System.Runtime.Remoting.Messaging;
+using System.Runtime.Remoting.Proxies;
+using System.Threading.Tasks;
+using PrineMex.BL;
+using PrineMex.BL.Deployment;
+using PrineMex.Interfaces;
+using PrineMex.Jobs;
+using PrineMex.Utilities;
+using PrineMex.Utilities.Counters;
+using PrineMex.Utilities.Data;
+using PrineMex.Utilities.License;
+using Xunit;
+
+namespace PrineMex.Implementation.Tests
+{
+    /// <summary>
+    /// The service's deployment jobs as its job runner runs them, on the licence an install without a key has once
+    /// its trial has ended.
+    /// </summary>
+    public class DeploymentJobTests
+    {
+        [Fact]
+        public void WithoutADeploymentLicenceTheStarterJobStopsAtTheCheckAndTheRunNowDeploymentStaysQueued()
+        {
+            // The service's container, holding the one service the deployment scheduler takes from it.
+            var container = new SimpleInjector.Container();
+            container.RegisterInstance(Stub<IComputerScanning>(new Dictionary<string, object>()));
+            typeof(DiContainer).GetField("_container", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, container);
+            var counter = Stub<ICounter>(new Dictionary<string, object>());
+            var license = new RalvorixLicense(LicenseType.Unlicensed, LicenseStatus.Expired, "", "", DateTime.MinValue, 0, 1, counter, counter);
+            var runNow = new List<DeploymentPackage> { new DeploymentPackage { PackageID = 1, AssetID = 1, PackageName = "Notepad++" } };
+            var scanConfig = Stub<IScanConfig>(new Dictionary<string, object>
+            {
+                ["LicenseCache"] = Stub<ILicenseCache>(new Dictionary<string, object> { ["License"] = license }),
+                ["DeploymentRunNowList"] = runNow,
+                ["MaxDeploymentThreads"] = 10
+            });
+            var job = new DeploymentScheduleStarterJob(scanConfig, Stub<IDB>(new Dictionary<string, object>()), Stub<IDateTimeService>(new Dictionary<string, object>()));
+
+            var run = Task.Run(() => job.Execute(null));
+
+            // The job waits out its minute at the licence check; with the check passed it would have taken the
+            // deployment at once (threads free: 10 - 2 - 0).
+            Assert.False(run.Wait(TimeSpan.FromSeconds(2)));
+            Assert.Single(runNow);
+        }
+
+        /// <summary>An interface whose properties hold the given values (or their type's default).</summary>
+        private static T Stub<T>(Dictionary<string, object> properties) where T : class
+        {
+            return (T)new Properties(typeof(T), properties).GetTransparentProxy();
+        }
+
+        private sealed class Properties : RealProxy
+        {
+            private readonly Dictionary<string, object> _values;
+
+            public Properties(Type type, Dictionary<string, object> values) : base(type)
+            {
+                _values = values;
+            }
+
+            public override IMessage Invoke(IMessage message)
+            {
+                var call = (IMethodCallMessage)message;
+                var method = (MethodInfo)call.MethodBase;
+                string name = method.Name.StartsWith("get_") || method.Name.StartsWith("set_") ? method.Name.Substring(4) : method.Name;
+                if (method.Name.StartsWith("set_"))
+                {
+                    _values[name] = call.InArgs[0];
+                }
+                object result;
+                if (!_values.TryGetValue(name, out result))
+                {
+                    result = method.ReturnType.IsValueType && method.ReturnType != typeof(void) ? Activator.CreateInstance(method.ReturnType) : null;
+                }
+                return new ReturnMessage(method.ReturnType == typeof(void) ? null : result, null, 0, call.LogicalCallContext, call);
+            }
+        }
+    }
+}
