@@ -787,3 +787,10 @@ INSERT INTO [dbo].[tblState] ([State], [Statename])
 VALUES (N'1', N'Active'),
        (N'2', N'Non-active')
 GO
+
+-- The kinds of deployment package step, in the order of the step dialog's sections (whose ids
+-- are these names; the dialog's edit mode knows 1 as the installer, 3 killing a process and 4 a
+-- script).
+INSERT INTO [dbo].[tsysPackageStepTypes] ([StepType], [StepTypeName])
+VALUES (1, 'Installer'), (2, 'Command'), (3, 'KillProcess'), (4, 'Script'), (5, 'Condition'), (6, 'MSIUninstaller')
+GO
