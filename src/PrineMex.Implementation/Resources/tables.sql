@@ -2773,6 +2773,12 @@ CREATE TABLE [dbo].[htblemailaccounts] (
     [SSLOutgoing] int NULL,
     [AuthenticationOutgoing] bit NOT NULL DEFAULT 0,
     [UsernameOutgoing] nvarchar(max) NOT NULL DEFAULT '',
+    -- The names the console's e-mail account dialog reads the same settings by.
+    [incomingmailserver] AS [ServerIncoming],
+    [serverport] AS [ServerPortIncoming],
+    [SMTPserver] AS [ServerOutgoing],
+    [SMTPport] AS [ServerPortOutgoing],
+    [inboxfolders] AS [InboxFolder],
     PRIMARY KEY ([accountid])
 )
 GO
@@ -2957,15 +2963,18 @@ CREATE TABLE [dbo].[htblnotehistory] (
 )
 GO
 
+-- A ticket's notes; the service's mail receiver reads and writes them as the view nt_notes.
 CREATE TABLE [dbo].[htblnotes] (
     [date] datetime NULL,
-    [noteid] nvarchar(max) NULL,
+    [noteid] int IDENTITY(1,1) NOT NULL,
     [note] nvarchar(max) NULL,
     [ticketid] int NULL,
     [notetype] int NULL,
     [userid] int NULL,
     [timeworked] int NULL,
-    [Day] nvarchar(max) NULL
+    [Day] nvarchar(max) NULL,
+    [messageid] nvarchar(max) NULL,
+    PRIMARY KEY ([noteid])
 )
 GO
 
@@ -3183,11 +3192,12 @@ CREATE TABLE [dbo].[htbltemplates] (
 )
 GO
 
+-- The helpdesk tickets; the service's mail receiver reads and writes them as the view nt_tickets.
 CREATE TABLE [dbo].[htblticket] (
     [date] datetime NULL,
-    [fromuserid] nvarchar(max) NULL,
+    [fromuserid] int NULL,
     [ticketid] int IDENTITY(1,1) NOT NULL,
-    [spam] nvarchar(max) NULL,
+    [spam] bit NOT NULL DEFAULT 0,
     [subject] nvarchar(max) NULL,
     [tickettypeid] int NULL,
     [priority] int NULL,
@@ -3200,6 +3210,20 @@ CREATE TABLE [dbo].[htblticket] (
     [slaname] nvarchar(max) NULL,
     [slatime] datetime NULL,
     [agentinitiated] nvarchar(max) NULL,
+    [teamid] int NULL,
+    [IsPiggyBacker] bit NULL DEFAULT 0,
+    [lastmodified] int NULL,
+    [userid_modified] int NULL,
+    [Body] nvarchar(max) NULL,
+    [Flagged] nvarchar(max) NULL,
+    [AccountId] int NULL,
+    [ReplyAddress] nvarchar(max) NULL,
+    [ServiceChange] nvarchar(max) NULL,
+    [WebsiteChange] nvarchar(max) NULL,
+    [FlaggedDate] datetime NULL,
+    [IsPersonal] bit NULL DEFAULT 0,
+    [IpAddress] nvarchar(max) NULL,
+    [AliasEmail] nvarchar(max) NULL,
     PRIMARY KEY ([ticketid])
 )
 GO
@@ -3324,6 +3348,7 @@ CREATE TABLE [dbo].[htblticketuserrelation] (
 )
 GO
 
+-- The helpdesk users; the service's mail receiver reads and writes them as the view nt_users.
 CREATE TABLE [dbo].[htblusers] (
     [userid] int IDENTITY(1,1) NOT NULL,
     [username] nvarchar(max) NULL,
@@ -3346,6 +3371,13 @@ CREATE TABLE [dbo].[htblusers] (
     [PK_Users] int NULL,
     [DisplayName] nvarchar(max) NULL,
     [userflag] nvarchar(max) NULL,
+    [email2] nvarchar(max) NULL,
+    [UserState] nvarchar(max) NULL,
+    [ClientUserId] int NULL,
+    [ContactName] nvarchar(max) NULL,
+    [created] datetime NULL,
+    [agentid] int NULL,
+    [usergroupid] int NULL,
     PRIMARY KEY ([userid])
 )
 GO
@@ -3702,18 +3734,6 @@ CREATE TABLE [dbo].[nt_clients] (
 )
 GO
 
-CREATE TABLE [dbo].[nt_notes] (
-    [ticketid] int NULL,
-    [userid] int NULL,
-    [messageid] nvarchar(max) NULL,
-    [note] nvarchar(max) NULL,
-    [type] nvarchar(max) NULL,
-    [datemodified] datetime NULL,
-    [noteid] int IDENTITY(1,1) NOT NULL,
-    PRIMARY KEY ([noteid])
-)
-GO
-
 CREATE TABLE [dbo].[nt_teams_events] (
     [eventid] int NULL,
     [teamId] int NULL,
@@ -3724,34 +3744,6 @@ GO
 CREATE TABLE [dbo].[nt_ticket_users] (
     [ticketid] int NULL,
     [userid] int NULL
-)
-GO
-
-CREATE TABLE [dbo].[nt_tickets] (
-    [teamid] int NULL,
-    [statusid] int NULL,
-    [tickettypeid] int NULL,
-    [Priority] int NULL,
-    [agentid] int NULL,
-    [ticketid] int IDENTITY(1,1) NOT NULL,
-    [IsPiggyBacker] bit NULL DEFAULT 0,
-    [lastmodified] int NULL,
-    [userid_modified] int NULL,
-    [subject] nvarchar(max) NULL,
-    [Body] nvarchar(max) NULL,
-    [fromUserId] int NULL,
-    [SourceId] int NULL,
-    [Flagged] nvarchar(max) NULL,
-    [AccountId] int NULL,
-    [ReplyAddress] nvarchar(max) NULL,
-    [ServiceChange] nvarchar(max) NULL,
-    [WebsiteChange] nvarchar(max) NULL,
-    [FlaggedDate] datetime NULL,
-    [IsPersonal] bit NULL DEFAULT 0,
-    [DateSubmitted] datetime NULL,
-    [IpAddress] nvarchar(max) NULL,
-    [AliasEmail] nvarchar(max) NULL,
-    PRIMARY KEY ([ticketid])
 )
 GO
 
@@ -3774,21 +3766,6 @@ CREATE TABLE [dbo].[nt_tickets_events] (
     [ShowToTeam] bit NULL DEFAULT 0,
     [eventid] int IDENTITY(1,1) NOT NULL,
     PRIMARY KEY ([eventid])
-)
-GO
-
-CREATE TABLE [dbo].[nt_users] (
-    [FullName] nvarchar(max) NULL,
-    [UserState] nvarchar(max) NULL,
-    [UserId] int IDENTITY(1,1) NOT NULL,
-    [email1] nvarchar(max) NULL,
-    [email2] nvarchar(max) NULL,
-    [ClientUserId] int NULL,
-    [ContactName] nvarchar(max) NULL,
-    [created] datetime NULL,
-    [agentid] int NULL,
-    [usergroupid] int NULL,
-    PRIMARY KEY ([UserId])
 )
 GO
 
@@ -8214,7 +8191,7 @@ CREATE TABLE [dbo].[tsysupdate] (
     [proxy] datetime NULL,
     [DomainUserScanning] datetime NULL,
     [AsDomains] datetime NULL,
-    [mail] nvarchar(max) NULL,
+    [mail] datetime NULL,
     [LogSchedule] datetime NULL,
     [AdsiSchedule] datetime NULL,
     [AgentOptions] datetime NULL,
@@ -8245,7 +8222,8 @@ CREATE TABLE [dbo].[tsysupdate] (
     [IntuneScanningTarget] datetime NULL,
     [License] datetime NULL,
     [MacAddressBlacklist] datetime NULL,
-    [MailConfig] datetime NULL,
+    -- The mail settings' mark: AlertMailer sets it as "mail", ScanConfiguration reads it as "MailConfig".
+    [MailConfig] AS [mail],
     [ManufacturerTranslation] datetime NULL,
     [ModelTranslation] datetime NULL,
     [O365ScanningTarget] datetime NULL,

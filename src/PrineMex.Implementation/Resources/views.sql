@@ -130,3 +130,28 @@ AS
 SELECT [CredentialId] AS [CredID], [DomainName] AS [Domain]
 FROM [dbo].[DomainCredentialsView]
 GO
+
+-- The service's mail receiver (MailReceiver) names the helpdesk tickets, notes and users so.
+CREATE VIEW [dbo].[nt_tickets]
+AS
+SELECT
+    [teamid], [ticketstateid] AS [statusid], [tickettypeid], [priority] AS [Priority], [agentid], [ticketid], [IsPiggyBacker],
+    [lastmodified], [userid_modified], [subject], [Body], [fromuserid] AS [fromUserId], [sourceid] AS [SourceId], [Flagged],
+    [AccountId], [ReplyAddress], [ServiceChange], [WebsiteChange], [FlaggedDate], [IsPersonal], [date] AS [DateSubmitted],
+    [IpAddress], [AliasEmail]
+FROM [dbo].[htblticket]
+GO
+
+CREATE VIEW [dbo].[nt_notes]
+AS
+SELECT [ticketid], [userid], [messageid], [note], [notetype] AS [type], [date] AS [datemodified], [noteid]
+FROM [dbo].[htblnotes]
+GO
+
+CREATE VIEW [dbo].[nt_users]
+AS
+SELECT
+    [name] AS [FullName], [UserState], [userid] AS [UserId], [email] AS [email1], [email2], [ClientUserId], [ContactName], [created],
+    [agentid], [usergroupid]
+FROM [dbo].[htblusers]
+GO
