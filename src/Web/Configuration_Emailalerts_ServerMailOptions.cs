@@ -84,6 +84,8 @@ public class Configuration_Emailalerts_ServerMailOptions : NoViewStatePage
                 SaveServer(server);
             }
         }
+        // The scanning service reloads its mail settings when this mark changes.
+        DB.ExecuteNonQuery("UPDATE tsysupdate SET mail = GETDATE()");
         Response.Clear();
         Response.Write(result.GetJson());
         Response.End();
@@ -102,15 +104,16 @@ public class Configuration_Emailalerts_ServerMailOptions : NoViewStatePage
         };
         if (DB.ExecuteDataset("SELECT ServerName FROM tsysMailConfig WHERE ServerName = @server", DB.NewDBParameter("@server", server)).Rows.Count == 0)
         {
-            DB.ExecuteNonQuery(@"INSERT INTO tsysMailConfig (ServerName, SMTPserver, SMTPport, SMTPFrom, SMTPFromDisplay, SMTPAuthenticate, SMTPUsername, SMTPPassword, SendAlertReports, SendEventAlerts, SMTPUseSSL)
-VALUES (@server, @smtpserver, @port, @from, @fromdisplay, @authenticate, @username, @password, 0, 0, @ssl)", values);
+            DB.ExecuteNonQuery(@"INSERT INTO tsysMailConfig (ServerName, SMTPserver, SMTPport, SMTPFrom, SMTPFromDisplay, SMTPAuthenticate, SMTPUsername, SMTPPassword, SendAlertReports, SendEventAlerts, SMTPUseSSL, Error)
+VALUES (@server, @smtpserver, @port, @from, @fromdisplay, @authenticate, @username, @password, 0, 0, @ssl, -1)", values);
         }
         else
         {
             // An empty password field keeps the stored password; a new one needs a new key
-            // hash, which the scanning service sets when it finds none.
+            // hash, which the scanning service sets when it finds none. Error -1 asks the
+            // scanning service for a test mail (ReportMailing), whose result the page polls.
             DB.ExecuteNonQuery(@"UPDATE tsysMailConfig SET SMTPserver = @smtpserver, SMTPport = @port, SMTPFrom = @from, SMTPFromDisplay = @fromdisplay,
-    SMTPAuthenticate = @authenticate, SMTPUsername = @username, SMTPUseSSL = @ssl,
+    SMTPAuthenticate = @authenticate, SMTPUsername = @username, SMTPUseSSL = @ssl, Error = -1,
     SMTPPassword = COALESCE(@password, SMTPPassword), SMTPPasswordKeyHash = CASE WHEN @password IS NULL THEN SMTPPasswordKeyHash ELSE NULL END
 WHERE ServerName = @server", values);
         }
