@@ -1,6 +1,7 @@
 using System;
 using System.Diagnostics;
 using System.IO;
+using System.Linq;
 using System.Net;
 using System.Threading;
 using PrineMex.DL.Infrastructure;
@@ -26,24 +27,7 @@ namespace PrineMex.Tests
         [Fact]
         public void OnAnEmptyDatabaseTheServiceCreatesTheSchemaRegistersItselfRunsItsJobsAndStopsOnSigterm()
         {
-            // The exe's folder with this database's connection strings (the exe and its config are copied, so that
-            // Mono takes this folder for the program's own).
-            var bin = Path.Combine(SqlServerStandIn.Root, "src/PrineMex/bin/Debug");
-            Directory.CreateDirectory(_run);
-            foreach (var file in Directory.GetFiles(bin))
-            {
-                var name = Path.GetFileName(file);
-                if (name.StartsWith("PrineMex.exe"))
-                    File.Copy(file, Path.Combine(_run, name));
-                else if (name != "connectionStrings.config")
-                    Process.Start("ln", $"-s \"{file}\" \"{Path.Combine(_run, name)}\"").WaitForExit();
-            }
-            var connection = DB.Instance.ConnectionString;
-            File.WriteAllText(Path.Combine(_run, "connectionStrings.config"),
-                $"<connectionStrings><add name=\"ralvorix\" connectionString=\"{connection}\" providerName=\"System.Data.SqlClient\" />" +
-                $"<add name=\"EntityContainer\" connectionString=\"{connection}\" providerName=\"System.Data.SqlClient\" /></connectionStrings>");
-
-            var log = Path.Combine(_run, "Logs", "PrineMex.log");
+            var log = Install();
             RunService(log, () =>
             {
                 Assert.Equal(295, Convert.ToInt32(DB.Instance.ExecuteScalar(_sql.Connection, "SELECT Schemaversion FROM TsysConfig")));
@@ -68,6 +52,77 @@ namespace PrineMex.Tests
             });
         }
 
+        [Fact]
+        public void TheMailJobsSendTheSmtpTestMailAndTurnMailboxMailsIntoTicketsAndNotesOverImapAndPop3()
+        {
+            // The mail servers of scripts/start-mail.sh: one SMTP server, and two mailbox users, one read over IMAP
+            // and one over POP3 (two runs of the script, one mailbox user each).
+            int smtp = SqlServerStandIn.FreePort(), imap = SqlServerStandIn.FreePort(), pop3 = SqlServerStandIn.FreePort();
+            using (var imapServers = new MailServers(Path.Combine(_run, "mail-imap"), smtp, imap, SqlServerStandIn.FreePort()))
+            using (var pop3Servers = new MailServers(Path.Combine(_run, "mail-pop3"), SqlServerStandIn.FreePort(), SqlServerStandIn.FreePort(), pop3))
+            {
+                // The first start creates the database; then the settings are stored as the console stores them: this
+                // server polls the helpdesk mailboxes, its SMTP settings await their test mail (Error -1), and the two
+                // accounts' passwords are under the static key without key hash, which the service re-encrypts with
+                // its own key when it starts.
+                var log = Install();
+                RunService(log, () => Assert.True(SpinWait.SpinUntil(() => Read(log).Contains("Job started: MailReceiverJob"), 30000)));
+                var server = Environment.MachineName.ToLowerInvariant();
+                Execute("UPDATE AsServers SET Listenport = @port, Mailserver = 1 WHERE Servername = @server", ("@port", SqlServerStandIn.FreePort()), ("@server", server));
+                Execute("INSERT INTO tsysMailConfig (ServerName, SMTPserver, SMTPport, SMTPFrom, SMTPFromDisplay, Error) VALUES (@server, '127.0.0.1', @port, 'alerts@example.com', 'Alerts', -1)",
+                    ("@server", server), ("@port", smtp));
+                var password = new global::PrineMex.Utilities.Encryption.XTeaEncryption(true).EncodePassword("helpdesk");
+                foreach (var (protocol, port) in new[] { (2, imap), (1, pop3) })
+                    Execute(@"INSERT INTO htblemailaccounts (address, displayname, [Default], Protocol, ServerIncoming, ServerPortIncoming, SSLIncoming, AuthenticationIncoming,
+    UsernameIncoming, passwordincoming, InboxFolder, ArchiveFolder, TrashFolder, ProtocolOutgoing, ServerOutgoing, ServerPortOutgoing, Enabled)
+VALUES ('helpdesk@example.com', 'Helpdesk', 1, @protocol, '127.0.0.1', @port, 0, 1, 'helpdesk', @password, 'INBOX', 'Archive', 'Trash', 1, '127.0.0.1', @smtp, 1)",
+                        ("@protocol", protocol), ("@port", port), ("@password", password), ("@smtp", smtp));
+
+                // A mail and a reply naming its ticket in each mailbox; the first poll runs when the service starts.
+                imapServers.Deliver("jane@example.com", "Printer jams", "It jams on page 2.");
+                imapServers.Deliver("jane@example.com", "RE: [#1] Printer jams", "Still jams.");
+                pop3Servers.Deliver("bob@example.com", "Scanner offline", "No power.");
+                pop3Servers.Deliver("bob@example.com", "RE: [#2] Scanner offline", "Plugged in now.");
+                RunService(log, () =>
+                {
+                    Assert.True(SpinWait.SpinUntil(() => Read(log).Contains("added as note 4 to ticket 2") && imapServers.Received().Contains("Subject: Alert Test"), 60000),
+                        string.Join("\n", Read(log).Split('\n').Where(line => line.Contains(" Mail - ") || line.Contains("mail"))));
+                });
+            }
+
+            foreach (var (ticket, sender, subject, note, reply) in new[] { (1, "jane@example.com", "Printer jams", "It jams on page 2.", "Still jams."), (2, "bob@example.com", "Scanner offline", "No power.", "Plugged in now.") })
+            {
+                // The ticket is the console's: its sender is a helpdesk user, the mail its description, the reply a note.
+                Assert.Equal(subject, Scalar("SELECT t.subject FROM htblticket t INNER JOIN htblusers u ON u.userid = t.fromuserid WHERE t.ticketid = @id AND u.email = @sender",
+                    ("@id", ticket), ("@sender", sender)));
+                Assert.Equal(note, Scalar("SELECT note FROM htblnotes WHERE ticketid = @id AND notetype = 3", ("@id", ticket)).ToString().Trim());
+                Assert.Equal(reply, Scalar("SELECT note FROM htblnotes WHERE ticketid = @id AND notetype = 1", ("@id", ticket)).ToString().Trim());
+            }
+        }
+
+        /// <summary>
+        /// The exe's folder with this database's connection strings (the exe and its config are copied, so that Mono
+        /// takes this folder for the program's own); returns the path of its log.
+        /// </summary>
+        private string Install()
+        {
+            var bin = Path.Combine(SqlServerStandIn.Root, "src/PrineMex/bin/Debug");
+            Directory.CreateDirectory(_run);
+            foreach (var file in Directory.GetFiles(bin))
+            {
+                var name = Path.GetFileName(file);
+                if (name.StartsWith("PrineMex.exe"))
+                    File.Copy(file, Path.Combine(_run, name));
+                else if (name != "connectionStrings.config")
+                    Process.Start("ln", $"-s \"{file}\" \"{Path.Combine(_run, name)}\"").WaitForExit();
+            }
+            var connection = DB.Instance.ConnectionString;
+            File.WriteAllText(Path.Combine(_run, "connectionStrings.config"),
+                $"<connectionStrings><add name=\"ralvorix\" connectionString=\"{connection}\" providerName=\"System.Data.SqlClient\" />" +
+                $"<add name=\"EntityContainer\" connectionString=\"{connection}\" providerName=\"System.Data.SqlClient\" /></connectionStrings>");
+            return Path.Combine(_run, "Logs", "PrineMex.log");
+        }
+
         private void RunService(string log, Action whileRunning)
         {
             using (var service = Process.Start(new ProcessStartInfo("mono", "PrineMex.exe --console") { WorkingDirectory = _run, UseShellExecute = false, RedirectStandardOutput = true }))
@@ -90,6 +145,16 @@ namespace PrineMex.Tests
                         service.Kill();
                 }
             }
+        }
+
+        private int Execute(string sql, params (string Name, object Value)[] parameters)
+        {
+            return DB.Instance.ExecuteNonQuery(_sql.Connection, sql, Array.ConvertAll(parameters, p => DB.Instance.NewDBParameter(p.Name, p.Value)));
+        }
+
+        private object Scalar(string sql, params (string Name, object Value)[] parameters)
+        {
+            return DB.Instance.ExecuteScalar(_sql.Connection, sql, Array.ConvertAll(parameters, p => DB.Instance.NewDBParameter(p.Name, p.Value)));
         }
 
         private static string Read(string file)
