@@ -44,6 +44,13 @@ namespace Web.Tests
                 LoginPage = Request("/login.aspx", null, out status, out _);
             }
             Assert.True(status == HttpStatusCode.OK, "login.aspx answered " + status + ": " + LoginPage);
+
+            // As the upgrade page's script does until the service is ready: the console then takes the service's
+            // credential key (its hash), which the service records once it has started.
+            for (DateTime end = DateTime.UtcNow.AddMinutes(3); !ServiceLog.Contains("Service started successfully") && DateTime.UtcNow < end; Thread.Sleep(1000))
+            {
+            }
+            Request("/UpgradeInProgress.aspx?action=checkready", null, out _, out _);
             string validation = Regex.Match(LoginPage, "id=\"__EVENTVALIDATION\" value=\"([^\"]*)\"").Groups[1].Value;
             Request("/login.aspx", "__VIEWSTATE=&__EVENTVALIDATION=" + Uri.EscapeDataString(validation) + "&NameTextBox=&PasswordTextBox=&defaultuser=x", out SignInStatus, out _);
         }
@@ -59,6 +66,8 @@ namespace Web.Tests
         public string BeforeTheDatabase { get; }
 
         public string UpgradePage { get; }
+
+        public string ServiceLog => File.Exists(Path.Combine(Run, "service.log")) ? File.ReadAllText(Path.Combine(Run, "service.log")) : "";
 
         public string LoginPage { get; }
 
