@@ -83,7 +83,12 @@ namespace EntityFramework.Toolkit
             var entry = this.AttachIfDetached(entity);
             foreach (var propertyName in propertyNames ?? new string[0])
             {
-                entry.Property(propertyName).IsModified = true;
+                // A property outside the model stands for a mapped one (another name for its
+                // value): that one is written when the changes are detected on saving.
+                if (entry.CurrentValues.PropertyNames.Contains(propertyName))
+                {
+                    entry.Property(propertyName).IsModified = true;
+                }
             }
         }
 

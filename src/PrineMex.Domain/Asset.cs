@@ -115,7 +115,7 @@ namespace PrineMex.Domain
 
         public virtual List<Operatingsystem> Operatingsystems { get; set; } = new List<Operatingsystem>();
 
-        public virtual List<AssetCustom> AssetCustom { get; set; } = new List<AssetCustom>();
+        public virtual List<AssetCustom> AssetCustom { get; set; }
 
         public virtual ICollection<AssetUserRelation> AssetUserRelations { get; set; } = new List<AssetUserRelation>();
 

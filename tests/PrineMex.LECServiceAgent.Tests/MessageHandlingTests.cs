@@ -5,6 +5,7 @@ using System.Linq;
 using System.Linq.Expressions;
 using System.Threading.Tasks;
 using Amazon.Kinesis.Model;
+using Amazon.SQS.Model;
 using EntityFramework.Toolkit;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
@@ -24,6 +25,7 @@ using PrineMex.LECServiceAgent.Interfaces.IBL.Factories;
 using PrineMex.LECServiceAgent.Interfaces.IBL.Licenses;
 using PrineMex.LECServiceAgent.Interfaces.IBL.MessageHandling;
 using PrineMex.LECServiceAgent.Interfaces.ISA;
+using PrineMex.Roundtrip;
 using PrineMex.Utilities;
 using PrineMex.Utilities.Data;
 using Xunit;
@@ -43,23 +45,38 @@ namespace PrineMex.LECServiceAgent.Tests
             Payload = new JObject { ["cloudId"] = "cloud-1" }
         };
 
-        private static AssetMassEditMessageHandler MassEditHandler(Fake<IAssetJournalRepository> journal) =>
+        private static AssetMassEditMessageHandler MassEditHandler(Fake<IAssetJournalRepository> journal, IRoundTripJobExecutorFactory executors = null) =>
             new AssetMassEditMessageHandler(new Fake<IAssetRepository>().Object, new Fake<IDbContextFactory>().Object,
                 new Fake<ISystemUpdateRepository>().Object, journal.Object, new Fake<IDateTimeService>().Object,
-                new Fake<ICloudConfigurationRepository>().Object, new Fake<IRoundTripJobExecutorFactory>().Object);
+                new Fake<ICloudConfigurationRepository>().On("GetCloudConfiguration", a => new CloudConfiguration()).Object,
+                executors ?? new Fake<IRoundTripJobExecutorFactory>().Object);
 
         [Fact]
-        public void UnsupportedAddIsAcknowledgedAsFailedInTheJournal()
+        public void QueuedCommandIsJournaledAndItsResultSentBackBeforeTheMessageIsDeleted()
         {
             var journal = new Fake<IAssetJournalRepository>();
+            var sent = new List<RoundtripEntity>();
+            var executor = new Fake<IRoundtripJobExecutor>().On("SendRoundtripMessageAsync", a =>
+            {
+                sent.AddRange((IEnumerable<RoundtripEntity>)a[0]);
+                return Task.CompletedTask;
+            });
+            var executors = new Fake<IRoundTripJobExecutorFactory>().On("Create", a => executor.Object);
+            var sqs = new Fake<ISqsManager>();
+            var db = new Fake<IDB>().On("NewDbConnection", a => new Fake<IDbConnection>().Object);
+            var commands = new LecCommandManager(new LecMessageHandlerFactory(new IMessageHandler[] { MassEditHandler(journal, executors.Object) }), sqs.Object,
+                db.Object, journal.Object, new Fake<IDbContextFactory>().Object, new Fake<IDateTimeService>().Object);
+            var message = new Message { MessageId = "m1", ReceiptHandle = "receipt-1", Body = JsonConvert.SerializeObject(Command("CRUD ACTION")) };
 
-            MassEditHandler(journal).HandleMessage(Command("CRUD ACTION"), new Fake<IDbConnection>().Object);
+            commands.HandleSqsMessages(new ReceiveMessageResponse { Messages = new List<Message> { message } }, "scan01", null, "queue-url");
 
             var record = (AssetJournalRecord)Assert.Single(journal.Calls, c => c.Method == "AddAndSave").Args[0];
             Assert.Equal(OnPremToLecMessageAction.Save, record.Action);
             var result = Assert.Single(JsonConvert.DeserializeObject<LecAcknowledgement>(record.Object).Messages);
             Assert.Equal(OnPremToLecMessageAction.DataCompare, result.Action);
             Assert.False(result.Success);
+            Assert.False(Assert.Single(sent).IsSucces);
+            Assert.Equal("receipt-1", Assert.Single(sqs.Calls, c => c.Method == "DeleteSqsMessage").Args[2]);
         }
 
         [Fact]

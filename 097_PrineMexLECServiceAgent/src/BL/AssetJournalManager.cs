@@ -300,7 +300,8 @@ namespace PrineMex.LECServiceAgent.BL
 
         /// <summary>
         /// The gates run in a fixed order: SQL Server only, then the retry back-off, then the
-        /// in-memory flag, then the persisted flag, then the token check.
+        /// in-memory flag, then the persisted flag, then the token check; past them the initial
+        /// push starts.
         /// </summary>
         public void DoInitialPush(CloudConfiguration cloudConfig)
         {
@@ -354,7 +355,11 @@ namespace PrineMex.LECServiceAgent.BL
                 {
                     _cloudConfigurationRepository.UpdateMultipleConfigProperties(cloudConfig, lecObject, dbContext);
                 }
+
+                return;
             }
+
+            StartInitialPush(cloudConfig);
         }
 
         private IList<LecObject> GetViewDefinitions()

@@ -20,6 +20,10 @@ namespace PrineMex.Domain.Configuration
 
         public DateTime? LastChanged { get; set; }
 
-        public string ConfigurationValue { get; set; }
+        public string ConfigurationValue
+        {
+            get => ConfigurationValueInternal;
+            set => ConfigurationValueInternal = value;
+        }
     }
 }

@@ -143,22 +143,21 @@ namespace PrineMex.Domain.Lec
         /// </summary>
         public string QueueName => InstallKey?.ToString();
 
-        [NotMapped]
         public bool PushAssets { get; set; }
 
-        [NotMapped]
         public bool PushSoftware { get; set; }
 
         [NotMapped]
-        public DateTime? LastSyncDateTime { get; set; }
+        public DateTime? LastSyncDateTime
+        {
+            get => LastSyncedDateTime;
+            set => LastSyncedDateTime = value;
+        }
 
-        [NotMapped]
         public string ConnectionTest { get; set; }
 
-        [NotMapped]
         public DateTime? ServiceLastSuccessfulStep { get; set; }
 
-        [NotMapped]
         public int ServiceProcessedItems { get; set; }
 
         /// <summary>

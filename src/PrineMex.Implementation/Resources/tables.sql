@@ -7499,30 +7499,6 @@ CREATE TABLE [dbo].[tsysCitrixGuestExtra] (
 )
 GO
 
-CREATE TABLE [dbo].[tsyscloudconfiguration] (
-    [ScanningServerName] nvarchar(max) NULL,
-    [CloudConfigurationId] int IDENTITY(1,1) NOT NULL,
-    [InstallKey] nvarchar(max) NULL,
-    [ClientKey] nvarchar(max) NULL,
-    [ClientName] nvarchar(2000) NULL,
-    [UserName] nvarchar(150) NULL,
-    [UserDomain] nvarchar(150) NULL,
-    [FeedbackMessage] nvarchar(255) NULL,
-    [Status] int NULL,
-    [LastSyncedDateTime] datetime NULL,
-    [NumberOfLastSyncedRecords] int NULL,
-    [NumberOfFailedAttempts] int NULL,
-    [IsDeleted] bit NULL DEFAULT 0,
-    [RefreshLicenseTokenStatus] int NULL,
-    [JournalSyncBatch] int NULL,
-    [JournalSyncInterval] int NULL,
-    [InstallationName] nvarchar(40) NULL,
-    [InstallationDescription] nvarchar(1000) NULL,
-    [IsPushToCloudEnabled] bit NULL DEFAULT 0,
-    PRIMARY KEY ([CloudConfigurationId])
-)
-GO
-
 CREATE TABLE [dbo].[tsysconfig] (
     [config] nvarchar(50) NOT NULL,
     [licensekey] nvarchar(2000) NULL,
@@ -8705,6 +8681,11 @@ CREATE TABLE [extranet].[tsysCloudConfiguration] (
     [PushIdentifier] nvarchar(500) NULL,
     [IsInitialPushSuccessful] bit NOT NULL,
     [FirstGetInitialPushProgress] datetime NULL,
+    [PushAssets] bit NOT NULL DEFAULT 0,
+    [PushSoftware] bit NOT NULL DEFAULT 0,
+    [ConnectionTest] nvarchar(max) NULL,
+    [ServiceLastSuccessfulStep] datetime NULL,
+    [ServiceProcessedItems] int NOT NULL DEFAULT 0,
     PRIMARY KEY ([CloudConfigurationId])
 )
 GO

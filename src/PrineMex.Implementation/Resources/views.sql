@@ -130,3 +130,10 @@ AS
 SELECT [CredentialId] AS [CredID], [DomainName] AS [Domain]
 FROM [dbo].[DomainCredentialsView]
 GO
+
+-- PrineMex.Status's StatusDbContext reads the installation's keys from dbo.TsysCloudConfiguration; the link itself is
+-- the cloud agent's row in extranet.tsysCloudConfiguration.
+CREATE VIEW [dbo].[TsysCloudConfiguration]
+AS
+SELECT [CloudConfigurationId], [InstallKey], [ClientKey] FROM [extranet].[tsysCloudConfiguration]
+GO

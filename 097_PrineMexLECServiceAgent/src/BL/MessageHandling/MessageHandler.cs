@@ -200,6 +200,8 @@ namespace PrineMex.LECServiceAgent.BL.MessageHandling
                     LogError($"An error has occurred in the {Constants.CloudAbbreviation}-OnPrem message handler with action {action}, trace id {command.TraceId}", exception);
                 }
             }
+
+            SendAcknowledgmentMessage(lecAcknowledgement);
         }
 
         /// <summary>

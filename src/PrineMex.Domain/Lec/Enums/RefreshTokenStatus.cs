@@ -7,7 +7,7 @@ namespace PrineMex.Domain.Lec.Enums
     {
         Ok = 0,
         RefreshRequested = 1,
-        RequestError = 2,
-        CouldntConnect = 3
+        CouldntConnect = 3,
+        RequestError = 4
     }
 }
