@@ -66,6 +66,19 @@ namespace LS.Controllers
             }
         }
 
+        /// <summary>
+        /// Asks the scanning service for a new licence token (ManualRefreshLicenseTokenJob takes
+        /// the request).
+        /// </summary>
+        public void RequestLicenseTokenRefresh()
+        {
+            CloudConfiguration configuration = GetConfiguration();
+            if (configuration != null)
+            {
+                _repository.SetRefreshLicenseTokenStatus(configuration.CloudConfigurationId, (int)RefreshTokenStatus.RefreshRequested);
+            }
+        }
+
         public SiteMode GetInstallationMode()
         {
             object mode = _repository.GetSiteMode();

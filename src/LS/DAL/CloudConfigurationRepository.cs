@@ -3,7 +3,7 @@ using System.Data;
 namespace LS.DAL
 {
     /// <summary>
-    /// Reads and changes the installation's cloud link, table dbo.TsysCloudConfiguration (the
+    /// Reads and changes the installation's cloud link, table extranet.tsysCloudConfiguration (the
     /// scanning service's cloud agent works on the same row).
     /// </summary>
     public class CloudConfigurationRepository
@@ -14,19 +14,55 @@ namespace LS.DAL
     LastSyncedDateTime, NumberOfLastSyncedRecords, NumberOfFailedAttempts, IsDeleted, RefreshLicenseTokenStatus, JournalSyncBatch,
     JournalSyncInterval, InstallationName, InstallationDescription, IsPushToCloudEnabled,
     (SELECT COUNT(*) FROM tblAssetJournal) AS NumberOfRecordsInQueue
-FROM dbo.TsysCloudConfiguration ORDER BY CloudConfigurationId DESC");
+FROM extranet.tsysCloudConfiguration ORDER BY CloudConfigurationId DESC");
         }
 
         public int SetRefreshLicenseTokenStatus(int cloudConfigurationId, int status)
         {
-            return DB.ExecuteNonQuery("UPDATE dbo.TsysCloudConfiguration SET RefreshLicenseTokenStatus = @status WHERE CloudConfigurationId = @id",
+            return DB.ExecuteNonQuery("UPDATE extranet.tsysCloudConfiguration SET RefreshLicenseTokenStatus = @status WHERE CloudConfigurationId = @id",
                 DB.NewDBParameter("@status", status), DB.NewDBParameter("@id", cloudConfigurationId));
         }
 
         public int SetScanningServer(int cloudConfigurationId, string serverName)
         {
-            return DB.ExecuteNonQuery("UPDATE dbo.TsysCloudConfiguration SET ScanningServerName = @server WHERE CloudConfigurationId = @id",
+            return DB.ExecuteNonQuery("UPDATE extranet.tsysCloudConfiguration SET ScanningServerName = @server WHERE CloudConfigurationId = @id",
                 DB.NewDBParameter("@server", serverName), DB.NewDBParameter("@id", cloudConfigurationId));
+        }
+
+        /// <summary>
+        /// The link the platform made: the row the scanning service's cloud agent picks up,
+        /// asked to push to the cloud.
+        /// </summary>
+        public int AddConfiguration(string installKey, string clientKey, string clientName, string clientId, string clientSecret, string scanningServerName,
+            string userName, string userDomain, string installationName, string installationDescription, int status, string feedbackMessage)
+        {
+            return DB.ExecuteNonQuery(@"INSERT INTO extranet.tsysCloudConfiguration (EnablePushToCloud, IsPushToCloudEnabled, ClientKey, ClientId, ClientSecret, InstallKey,
+    ClientName, UserName, ScanningServerName, UserDomain, FeedbackMessage, Status, NumberOfFailedAttempts, IsDeleted, CloudConfiguration, InitialPushRetries,
+    RefreshLicenseTokenStatus, InstallationName, InstallationDescription, IsInitialPushSuccessful)
+VALUES (1, 0, @clientKey, @clientId, @clientSecret, @installKey, @clientName, @userName, @server, @userDomain, @feedback, @status, 0, 0, 0, 0, 0, @name, @description, 0)",
+                DB.NewDBParameter("@clientKey", clientKey), DB.NewDBParameter("@clientId", clientId), DB.NewDBParameter("@clientSecret", clientSecret),
+                DB.NewDBParameter("@installKey", installKey), DB.NewDBParameter("@clientName", clientName), DB.NewDBParameter("@userName", userName),
+                DB.NewDBParameter("@server", scanningServerName), DB.NewDBParameter("@userDomain", userDomain), DB.NewDBParameter("@feedback", feedbackMessage),
+                DB.NewDBParameter("@status", status), DB.NewDBParameter("@name", installationName), DB.NewDBParameter("@description", installationDescription));
+        }
+
+        /// <summary>
+        /// Asks the scanning service to check the server again (CloudPrerequisitesJob runs while
+        /// a result is -1).
+        /// </summary>
+        public void ResetPrerequisitesCheck(string serverName)
+        {
+            DB.ExecuteNonQuery(@"IF EXISTS (SELECT 1 FROM tLecCloudPrerequisitesCheck WHERE ServerName = @server)
+    UPDATE tLecCloudPrerequisitesCheck SET HasServiceTls1Dot2 = -1, HasServiceInternetAccess = -1 WHERE ServerName = @server
+ELSE
+    INSERT INTO tLecCloudPrerequisitesCheck (ServerName, HasServiceTls1Dot2, HasServiceInternetAccess) VALUES (@server, -1, -1)",
+                DB.NewDBParameter("@server", serverName));
+        }
+
+        public DataTable GetPrerequisitesCheck(string serverName)
+        {
+            return DB.ExecuteDataset("SELECT HasServiceTls1Dot2, HasServiceInternetAccess FROM tLecCloudPrerequisitesCheck WHERE ServerName = @server",
+                DB.NewDBParameter("@server", serverName));
         }
 
         /// <summary>

@@ -1,7 +1,8 @@
 /// <summary>
-/// The server controls of the compiled page that its code-behind does not declare.
+/// The server controls of the compiled page that its code-behind does not declare. The page
+/// reads the session's user (the asset count the master stores there for the link dialog).
 /// </summary>
-public partial class configuration_ITAssetDataPlatform_ITAssetDataPlatformActions
+public partial class configuration_ITAssetDataPlatform_ITAssetDataPlatformActions : System.Web.SessionState.IRequiresSessionState
 {
     protected global::System.Web.UI.HtmlControls.HtmlInputText login;
     protected global::System.Web.UI.HtmlControls.HtmlInputPassword password;
