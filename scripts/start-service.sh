@@ -17,5 +17,7 @@ cat > "$bin/connectionStrings.config" <<CONF
 </connectionStrings>
 CONF
 
+# gRPC (the cloud sync) trusts the certificate of the cloud platform stand-in, stubs/CloudPlatform.
+export GRPC_DEFAULT_SSL_ROOTS_FILE_PATH=${GRPC_DEFAULT_SSL_ROOTS_FILE_PATH:-$root/tests/PrineMex.Roundtrip.Tests/localhost.pem}
 cd "$bin"
 exec mono PrineMex.exe --console

@@ -48,7 +48,8 @@ var graphQl = new GraphQl(platform, queues);
 string stream = Option("stream", "ralvorix-journal");
 await queues.CreateStreamAsync(stream);
 
-var builder = WebApplication.CreateBuilder();
+// No configuration files are watched (the machine's inotify instances are shared and few).
+var builder = WebApplication.CreateBuilder(new[] { "--hostBuilder:reloadConfigOnChange=false" });
 builder.Logging.ClearProviders();
 builder.Services.AddGrpc();
 builder.Services.AddSingleton(platform);

@@ -1,5 +1,6 @@
 using System;
 using PrineMex.Domain.Enums;
+using PrineMex.Utilities.Encryption;
 
 namespace PrineMex.Domain.Configuration
 {
@@ -20,10 +21,16 @@ namespace PrineMex.Domain.Configuration
 
         public DateTime? LastChanged { get; set; }
 
+        /// <summary>
+        /// The plain value; it is stored encrypted in ConfigurationValueInternal, as the service's
+        /// remote configuration cache reads it.
+        /// </summary>
         public string ConfigurationValue
         {
-            get => ConfigurationValueInternal;
-            set => ConfigurationValueInternal = value;
+            get => string.IsNullOrWhiteSpace(ConfigurationValueInternal) ? null : Encryption.Decrypt(ConfigurationValueInternal);
+            set => ConfigurationValueInternal = string.IsNullOrEmpty(value) ? null : Encryption.Encrypt(value);
         }
+
+        private static readonly DataEncryption Encryption = new DataEncryption();
     }
 }
