@@ -10,6 +10,7 @@ using System.Web.UI.WebControls.WebParts;
 using LS;
 using LS.Controllers;
 using System.Collections.Generic;
+using System.Collections.Specialized;
 
 public class AssetsImport : LS.NoViewStatePage
 {
@@ -50,9 +51,36 @@ public class AssetsImport : LS.NoViewStatePage
             }
             FileImportAssets.Disabled = false;
         }
-        else
+        else if (Request.Form["import"] == null)
         {
             Session["IACSV"] = null;
+        }
+
+        // the import: the file's first line names the asset form's fields, each further line becomes an asset
+        var lines = Session["IACSV"] as List<string[]>;
+        if (IsPostBack && Request.Form["import"] != null && lines != null)
+        {
+            string failed = "";
+            for (int i = 1; i < lines.Count; i++)
+            {
+                var fields = new NameValueCollection();
+                for (int j = 0; j < lines[0].Length && j < lines[i].Length; j++)
+                {
+                    fields[lines[0][j].Trim()] = lines[i][j].Trim();
+                }
+                var result = LS.WS.EditAsset.Import(fields);
+                if (result.Error)
+                {
+                    failed += "<br /><span style=\"color:red;\">Line " + (i + 1) + ": " + HttpUtility.HtmlEncode(result.Emsg)
+                        + (result.ReturnValue == null ? "" : " <a href=\"" + General.PathPrefix() + "asset.aspx?AssetID=" + result.ReturnValue + "\">" + result.ReturnValue + "</a>") + "</span>";
+                }
+                else
+                {
+                    TotalAssets++;
+                }
+            }
+            Session["IACSV"] = null;
+            assetImportResults.InnerHtml = TotalAssets + " assets imported." + failed;
         }
     }
 }

@@ -81,8 +81,8 @@ namespace Web.Tests
             return body;
         }
 
-        /// <summary>A signed-in request: a POST of the url-encoded <paramref name="form"/>, or a GET where it is null.</summary>
-        public string Request(string path, string form, out HttpStatusCode status, out string location)
+        /// <summary>A signed-in request: a POST of the url-encoded (or <paramref name="contentType"/>) <paramref name="form"/>, or a GET where it is null.</summary>
+        public string Request(string path, string form, out HttpStatusCode status, out string location, string contentType = "application/x-www-form-urlencoded")
         {
             var request = (HttpWebRequest)WebRequest.Create($"http://127.0.0.1:{WebPort}{path}");
             request.AllowAutoRedirect = false;
@@ -91,7 +91,7 @@ namespace Web.Tests
             if (form != null)
             {
                 request.Method = "POST";
-                request.ContentType = "application/x-www-form-urlencoded";
+                request.ContentType = contentType;
                 byte[] data = Encoding.UTF8.GetBytes(form);
                 request.GetRequestStream().Write(data, 0, data.Length);
             }

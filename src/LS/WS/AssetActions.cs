@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Collections.Specialized;
 using System.Data;
 using System.Globalization;
 using System.IO;
@@ -92,7 +93,7 @@ namespace LS.WS
                     response.Write(JSONHelper.ToJSON(license.AboveAssetLimit(Reportaspx.GetActiveAssetCount())));
                     break;
                 case "checkAssetValidity":
-                    response.Write(CheckAssetValidity(request).GetJson());
+                    response.Write(CheckAssetValidity(request.Params).GetJson());
                     break;
                 case "delete":
                 case "remove":
@@ -250,7 +251,7 @@ namespace LS.WS
         /// asset's id. Else ReturnValues hold the Checksum the edit form posts with a new asset:
         /// the char codes of assetunique as one number, divided by 15, its first 10 digits.
         /// </summary>
-        private static JsReturnObject CheckAssetValidity(HttpRequest request)
+        internal static JsReturnObject CheckAssetValidity(NameValueCollection request)
         {
             var result = new JsReturnObject();
             int assetId;

@@ -7,6 +7,7 @@ using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Web;
+using LS.WS.Exclude;
 
 namespace LS.WS
 {
@@ -14,7 +15,8 @@ namespace LS.WS
     /// The asset edit form (query values assetid, and new=1 for a new asset): the lists it
     /// offers (asset states, types, scanning servers, asset groups, the manufacturers and models
     /// already in use) and the asset's own groups. The form posts to itself: the asset is saved
-    /// (tblAssets, tblAssetCustom, its groups and picture) and its page shown.
+    /// (tblAssets, tblAssetCustom, its groups and picture) and its page shown. The asset import saves
+    /// each line of its file the same way.
     /// </summary>
     public static class EditAsset
     {
@@ -28,7 +30,7 @@ namespace LS.WS
             }
             if (request.HttpMethod == "POST")
             {
-                HttpContext.Current.Response.Redirect(General.PathPrefix() + "asset.aspx?AssetID=" + Save(request, asid));
+                HttpContext.Current.Response.Redirect(General.PathPrefix() + "asset.aspx?AssetID=" + Save(request.Form, asid));
             }
             if (request["new"] != "1")
             {
@@ -52,28 +54,11 @@ WHERE tblAssetGroupLink.AssetID = @assetId AND tblAssetGroups.Dynamic = 0 ORDER 
         /// the MAC, else ip\1, for a monitor (208) "Mon:" manufacturer ":" serial; an asset with
         /// none of these keeps its key, a new one gets a unique one.
         /// </summary>
-        private static int Save(HttpRequest request, int assetId)
+        private static int Save(NameValueCollection form, int assetId)
         {
-            NameValueCollection form = request.Form;
             string type = form["assettype"] ?? "";
             string mac = (form["macaddress"] ?? "").Trim().ToUpperInvariant();
-            string unique = null;
-            if (type == "-1")
-            {
-                unique = form["domain"] + "\\" + form["assetname"] + "\\1";
-            }
-            else if (type != "208" && mac != "")
-            {
-                unique = mac;
-            }
-            else if (type != "208" && !string.IsNullOrEmpty(form["ipaddress"]))
-            {
-                unique = form["ipaddress"] + "\\1";
-            }
-            else if (type == "208" && (form["manufacturer"] ?? "").Length == 3 && !string.IsNullOrEmpty(form["serial"]))
-            {
-                unique = "Mon:" + form["manufacturer"] + ":" + form["serial"];
-            }
+            string unique = AssetUnique(form, type, mac);
             var asset = new List<SqlParameter>
             {
                 DB.NewDBParameter("@assetid", assetId), DB.NewDBParameter("@assetunique", unique ?? (assetId == 0 ? Guid.NewGuid().ToString() : null)),
@@ -138,6 +123,78 @@ WarrantyDateLock = @warrantydatelock, Lastchanged = GETDATE()" + customFields + 
             }
             SavePicture(form["tempid"], form["delimg"] == "1", assetId);
             return assetId;
+        }
+
+        /// <summary>
+        /// The asset's key by the form's rule (see Save); null when none applies.
+        /// </summary>
+        private static string AssetUnique(NameValueCollection form, string type, string mac)
+        {
+            if (type == "-1")
+            {
+                return form["domain"] + "\\" + form["assetname"] + "\\1";
+            }
+            if (type != "208" && mac != "")
+            {
+                return mac;
+            }
+            if (type != "208" && !string.IsNullOrEmpty(form["ipaddress"]))
+            {
+                return form["ipaddress"] + "\\1";
+            }
+            if (type == "208" && (form["manufacturer"] ?? "").Length == 3 && !string.IsNullOrEmpty(form["serial"]))
+            {
+                return "Mon:" + form["manufacturer"] + ":" + form["serial"];
+            }
+            return null;
+        }
+
+        /// <summary>
+        /// An imported line (AssetsImport.aspx; the file's first line names the form's fields) saved as a
+        /// new asset as the form saves it, after the form's checks: a name and a domain, a known asset
+        /// type and state (number or name; no state: the form's first, as its list preselects none) and no
+        /// other asset with its key or MAC (checkAssetValidity). ReturnValue: the new asset's id, or on an
+        /// error the other asset's.
+        /// </summary>
+        public static JsReturnObject Import(NameValueCollection form)
+        {
+            var result = new JsReturnObject { Error = true };
+            DataRow type = Find(DB.ExecuteDataset("SELECT AssetType, AssetTypename FROM tsysAssetTypes"), form["assettype"]);
+            DataTable states = DB.ExecuteDataset("SELECT State, Statename FROM tblState ORDER BY Statename");
+            DataRow state = string.IsNullOrEmpty(form["state"]) ? states.Rows.Cast<DataRow>().FirstOrDefault() : Find(states, form["state"]);
+            if (string.IsNullOrEmpty(form["assetname"]) || string.IsNullOrEmpty(form["domain"]))
+            {
+                result.Emsg = Tr.Do("An asset name and a domain are required.");
+            }
+            else if (type == null || state == null)
+            {
+                result.Emsg = Tr.Do(type == null ? "Unknown asset type." : "Unknown state.");
+            }
+            if (result.Emsg != "")
+            {
+                return result;
+            }
+            form["assettype"] = type[0].ToString();
+            form["state"] = state[0].ToString();
+            string mac = (form["macaddress"] ?? "").Trim().ToUpperInvariant();
+            form["assetunique"] = AssetUnique(form, form["assettype"], mac);
+            form["mac"] = mac;
+            result = AssetActions.CheckAssetValidity(form);
+            if (result.Error)
+            {
+                result.Emsg = Tr.Do(result.ErrorType == "MacExisting" ? "This MAC address is already in use." : "This asset already exists.");
+                return result;
+            }
+            result.ReturnValue = Save(form, 0);
+            return result;
+        }
+
+        /// <summary>
+        /// The row whose number (first column) or name (second) is the value.
+        /// </summary>
+        private static DataRow Find(DataTable table, string value)
+        {
+            return table.Rows.Cast<DataRow>().FirstOrDefault(row => value == row[0].ToString() || string.Equals(value, row[1].ToString(), StringComparison.OrdinalIgnoreCase));
         }
 
         private static SqlParameter Flag(NameValueCollection form, string field, string name)
