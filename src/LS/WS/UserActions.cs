@@ -46,7 +46,8 @@ namespace LS.WS
                     DB.ExecuteNonQuery("UPDATE htblusers SET [" + field + "] = @value WHERE userid = @userId", DB.NewDBParameter("@value", request.Form[field]), DB.NewDBParameter("@userId", userId));
                 }
             }
-            string picture = request["picture"];
+            // hduser.aspx posts picture=0 while no new picture was uploaded: the picture stays.
+            string picture = request["picture"] == "0" ? null : request["picture"];
             if (request.Form["delimg"] == "1")
             {
                 picture = "";
