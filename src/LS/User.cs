@@ -251,13 +251,23 @@ namespace LS
                                                 JOIN htblusers ON htblusers.roleid = tsysroles.roleid
                                                 WHERE htblusers.userid = @userId", DB.NewDBParameter("@userId", user.UserId));
                     user.WebRoles = permissions.Rows.Cast<DataRow>().Select(r => (Permission)Convert.ToInt32(r["permissionid"], CultureInfo.InvariantCulture)).ToList();
-                    DataTable agent = DB.ExecuteDataset("SELECT agentid, active FROM htblagents WHERE userid = @userId", DB.NewDBParameter("@userId", user.UserId));
-                    if (agent.Rows.Count > 0)
-                    {
-                        user.AgentId = Convert.ToInt32(agent.Rows[0]["agentid"], CultureInfo.InvariantCulture);
-                        user.Inactive = !Convert.ToBoolean(agent.Rows[0]["active"], CultureInfo.InvariantCulture);
-                    }
                 }
+            }
+            // The built-in admin is helpdesk user 0 (its UserId stays 0), the built-in agent.
+            if (user.IsBuiltInAdmin || user.UserId > 0)
+            {
+                DataTable agent = DB.ExecuteDataset("SELECT agentid, active FROM htblagents WHERE userid = @userId", DB.NewDBParameter("@userId", user.UserId));
+                if (agent.Rows.Count > 0)
+                {
+                    user.AgentId = Convert.ToInt32(agent.Rows[0]["agentid"], CultureInfo.InvariantCulture);
+                    user.Inactive = !Convert.ToBoolean(agent.Rows[0]["active"], CultureInfo.InvariantCulture);
+                }
+            }
+            HttpContext context = HttpContext.Current;
+            if (user.IsAgent() && context != null && context.Session != null)
+            {
+                // The agents' helpdesk settings (e-mails, shortcuts), which the helpdesk pages read.
+                context.Session["agentconfig"] = DB.ExecuteDataset("SELECT * FROM agentconfiguration");
             }
             user.ReadSettings();
             return user;

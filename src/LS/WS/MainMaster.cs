@@ -87,6 +87,9 @@ WHERE tblAssetCustom.State = 1 AND tblAssets.IPAddress <> '' AND tblAssets.IPAdd
 
             hdSettings = context.Application["hdsetup"] as DataTable ?? DB.ExecuteDataset("SELECT * FROM htblSystemSettings");
             context.Application["hdsetup"] = hdSettings;
+            // Agents keep a signature of their own with the mail footer types 2 (personal) and 3
+            // (global and personal), as the service's mailer reads adminEmail.FooterType.
+            context.Application["personalfooter"] = Utils.FixDbNull<int>(DB.ExecuteScalar("SELECT TOP 1 FooterType FROM adminEmail")) >= 2;
             kbenabled = hdSettings.Rows.Count > 0 && hdSettings.Columns.Contains("kbenabled") && Utils.FixDbNull<bool>(hdSettings.Rows[0]["kbenabled"]);
             hdshortcuts = HDShortcutController.GetClonedCachedShortcuts();
             hdcache = JsHelpdeskCache.Build(user);

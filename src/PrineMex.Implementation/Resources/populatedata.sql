@@ -443,3 +443,8 @@ GO
 
 UPDATE [dbo].[htblSystemSettings] SET [defaultpriority] = 2, [defaultsourceid] = 1
 GO
+
+-- The agents' helpdesk settings (e-mails on ticket changes, keyboard shortcuts), which an agent's
+-- session carries.
+INSERT INTO [dbo].[agentconfiguration] DEFAULT VALUES
+GO

@@ -1009,7 +1009,8 @@ CREATE TABLE [dbo].[adminEmail] (
     [user_id] int NULL,
     [Address] nvarchar(max) NULL,
     [emailreplytoid] int NULL,
-    [aliasOfAgent] int NULL
+    [aliasOfAgent] int NULL,
+    [FooterType] int NULL
 )
 GO
 
@@ -1039,14 +1040,14 @@ CREATE TABLE [dbo].[AdObject] (
 GO
 
 CREATE TABLE [dbo].[agentconfiguration] (
-    [emailoncreation] nvarchar(max) NULL,
-    [emailonassigned] nvarchar(max) NULL,
-    [emailonstatechange] nvarchar(max) NULL,
-    [emailonteamchange] nvarchar(max) NULL,
-    [emailonmyupdate] nvarchar(max) NULL,
-    [emailonagentupdate] nvarchar(max) NULL,
-    [emailonclientupdate] nvarchar(max) NULL,
-    [shortcuts] nvarchar(max) NULL
+    [emailoncreation] bit NOT NULL DEFAULT 1,
+    [emailonassigned] bit NOT NULL DEFAULT 1,
+    [emailonstatechange] bit NOT NULL DEFAULT 1,
+    [emailonteamchange] bit NOT NULL DEFAULT 1,
+    [emailonmyupdate] bit NOT NULL DEFAULT 1,
+    [emailonagentupdate] bit NOT NULL DEFAULT 1,
+    [emailonclientupdate] bit NOT NULL DEFAULT 1,
+    [shortcuts] bit NOT NULL DEFAULT 1
 )
 GO
 
