@@ -104,7 +104,7 @@ public class helpdesk_PrintPreview : LS.NoViewStatePage
             INNER JOIN nt_tickets_events ON nt_tickets_events.eventid = nt_agents_events.eventid
             INNER JOIN htblagents ON htblagents.agentid = nt_agents_events.agentid INNER JOIN htblusers ON htblusers.userid = htblagents.userid
             WHERE nt_tickets_events.TicketId = @tid", DB.NewDBParameter("@tid", Request["tid"]));
-        notes = DB.ExecuteDataset(@"SELECT htblnotes.*, htblusers.name, htblusers.username, htblusers.userdomain FROM htblnotes
+        notes = DB.ExecuteDataset(@"SELECT htblnotes.*, '' AS appendage, htblusers.name, htblusers.username, htblusers.userdomain FROM htblnotes
             INNER JOIN htblusers ON htblusers.userid = htblnotes.userid
             WHERE htblnotes.ticketid = @tid AND htblnotes.notetype <> 3 ORDER BY htblnotes.date DESC", DB.NewDBParameter("@tid", Request["tid"]));
         notes.Columns.Add("files", typeof(DataTable));

@@ -30,7 +30,9 @@ public class helpdesk_TicketNotes : LS.NoViewStatePage
         object subtype = DB.ExecuteScalar("SELECT type FROM htblticketsubscribers WHERE ticketid = @p1 AND agentid = @p2",
             DB.NewDBParameter("@p1", Request["tid"]), DB.NewDBParameter("@p2", user.AgentId));
         Subtype = subtype == null || subtype == DBNull.Value ? 0 : Convert.ToInt32(subtype);
+        // The note with its writer; dtype -2 is a note from outside, status 2 one whose e-mail failed.
         Notes = DB.ExecuteDataset(@"SELECT htblnotes.*, htblusers.name, htblusers.username, htblusers.userdomain, htblagents.agentid,
+            '' AS calendar, '' AS appendage, htblusers.name AS timeworkedname, htblnotes.date AS timeworkeddate,
             CASE WHEN EXISTS (SELECT htblnotehistory.noteid FROM htblnotehistory WHERE htblnotehistory.noteid = htblnotes.noteid) THEN 'True' ELSE 'False' END AS edited
             FROM htblnotes INNER JOIN htblusers ON htblusers.userid = htblnotes.userid
             LEFT OUTER JOIN htblagents ON htblagents.userid = htblnotes.userid
@@ -38,7 +40,7 @@ public class helpdesk_TicketNotes : LS.NoViewStatePage
         Notes.Columns.Add("files", typeof(DataTable));
         foreach (DataRow note in Notes.Rows)
         {
-            note["files"] = DB.ExecuteDataset(@"SELECT htblattachements.fileid, htblattachements.filename, htblfiles.uid FROM htblattachements
+            note["files"] = DB.ExecuteDataset(@"SELECT htblattachements.attachmentid, htblattachements.fileid, htblattachements.filename, htblfiles.uid FROM htblattachements
                 INNER JOIN htblfiles ON htblfiles.fileid = htblattachements.fileid WHERE htblattachements.noteid = @p1", DB.NewDBParameter("@p1", note["noteid"]));
         }
     }

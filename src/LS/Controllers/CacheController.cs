@@ -135,7 +135,8 @@ namespace LS.Controllers
                     }
                 }
             }
-            string propertyName = attribute == TranslationAttribute.COLORNAME ? "ColorName" : attribute.ToString();
+            // An entry's background colour (a ticket state's label) is its Color.
+            string propertyName = attribute == TranslationAttribute.COLORNAME ? "ColorName" : attribute == TranslationAttribute.BackgroundColor ? "Color" : attribute.ToString();
             PropertyInfo property = entry.GetType().GetProperty(propertyName, BindingFlags.Public | BindingFlags.Instance | BindingFlags.IgnoreCase);
             return property == null ? null : property.GetValue(entry, null);
         }

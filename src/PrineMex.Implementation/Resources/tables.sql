@@ -2960,13 +2960,16 @@ GO
 
 CREATE TABLE [dbo].[htblnotes] (
     [date] datetime NULL,
-    [noteid] nvarchar(max) NULL,
+    [noteid] int IDENTITY(1,1) NOT NULL,
     [note] nvarchar(max) NULL,
     [ticketid] int NULL,
     [notetype] int NULL,
     [userid] int NULL,
     [timeworked] int NULL,
-    [Day] nvarchar(max) NULL
+    [Day] nvarchar(max) NULL,
+    [dtype] int NULL DEFAULT 0,
+    [status] int NULL DEFAULT 0,
+    PRIMARY KEY ([noteid])
 )
 GO
 
@@ -3189,9 +3192,9 @@ GO
 
 CREATE TABLE [dbo].[htblticket] (
     [date] datetime NULL,
-    [fromuserid] nvarchar(max) NULL,
+    [fromuserid] int NULL,
     [ticketid] int IDENTITY(1,1) NOT NULL,
-    [spam] nvarchar(max) NULL,
+    [spam] bit NULL DEFAULT 0,
     [subject] nvarchar(max) NULL,
     [tickettypeid] int NULL,
     [priority] int NULL,
@@ -3203,7 +3206,9 @@ CREATE TABLE [dbo].[htblticket] (
     [sourceid] int NULL,
     [slaname] nvarchar(max) NULL,
     [slatime] datetime NULL,
-    [agentinitiated] nvarchar(max) NULL,
+    [agentinitiated] bit NULL DEFAULT 0,
+    [ispersonal] bit NULL DEFAULT 0,
+    [timeworked] bit NULL DEFAULT 0,
     PRIMARY KEY ([ticketid])
 )
 GO
