@@ -1,4 +1,4 @@
-<%@ Page Language="C#" Inherits="Knowledgebase_Knowledgebase_KnowledgebaseActions" ResponseEncoding="utf-8" EnableViewState="false" EnableEventValidation="false" %>
+<%@ Page Language="C#" Inherits="Knowledgebase_Knowledgebase_KnowledgebaseActions" ResponseEncoding="utf-8" EnableViewState="false" EnableEventValidation="false" ValidateRequest="false" %>
 <%@ Import Namespace="System.Data" %>
 <%@ Import Namespace="System.Linq" %>
 <%@ Import Namespace="LS" %>

@@ -2921,6 +2921,10 @@ CREATE TABLE [dbo].[htblknowledgebase] (
     [kbid] int IDENTITY(1,1) NOT NULL,
     [kbcategoryid] int NULL,
     [position] int NULL,
+    [createdby] int NULL,
+    [added] datetime NULL,
+    [alteredby] int NULL,
+    [altered] datetime NULL,
     PRIMARY KEY ([kbid])
 )
 GO
