@@ -445,6 +445,13 @@ UPDATE [dbo].[htblSystemSettings] SET [defaultpriority] = 2, [defaultsourceid] =
 GO
 
 -- The agents' helpdesk settings (e-mails on ticket changes, keyboard shortcuts), which an agent's
--- session carries.
+-- session carries, and the calendar's event types.
 INSERT INTO [dbo].[agentconfiguration] DEFAULT VALUES
+GO
+
+SET IDENTITY_INSERT [dbo].[htbleventtypes] ON
+INSERT INTO [dbo].[htbleventtypes] ([eventtypeid], [name], [color])
+VALUES (1, N'Appointment', N'#1d72aa'),
+       (2, N'Maintenance', N'#f38533')
+SET IDENTITY_INSERT [dbo].[htbleventtypes] OFF
 GO
