@@ -794,3 +794,16 @@ GO
 INSERT INTO [dbo].[tsysPackageStepTypes] ([StepType], [StepTypeName])
 VALUES (1, 'Installer'), (2, 'Command'), (3, 'KillProcess'), (4, 'Script'), (5, 'Condition'), (6, 'MSIUninstaller')
 GO
+
+-- The agents' helpdesk settings (e-mails on ticket changes, keyboard shortcuts), which an agent's
+-- session carries, and the calendar's event types.
+INSERT INTO [dbo].[agentconfiguration] DEFAULT VALUES
+GO
+
+SET IDENTITY_INSERT [dbo].[htbleventtypes] ON
+INSERT INTO [dbo].[htbleventtypes] ([eventtypeid], [name], [color])
+VALUES (1, N'Appointment', N'#1d72aa'),
+       (2, N'Maintenance', N'#f38533')
+SET IDENTITY_INSERT [dbo].[htbleventtypes] OFF
+
+GO

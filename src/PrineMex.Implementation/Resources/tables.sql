@@ -1009,7 +1009,8 @@ CREATE TABLE [dbo].[adminEmail] (
     [user_id] int NULL,
     [Address] nvarchar(max) NULL,
     [emailreplytoid] int NULL,
-    [aliasOfAgent] int NULL
+    [aliasOfAgent] int NULL,
+    [FooterType] int NULL
 )
 GO
 
@@ -1039,14 +1040,14 @@ CREATE TABLE [dbo].[AdObject] (
 GO
 
 CREATE TABLE [dbo].[agentconfiguration] (
-    [emailoncreation] nvarchar(max) NULL,
-    [emailonassigned] nvarchar(max) NULL,
-    [emailonstatechange] nvarchar(max) NULL,
-    [emailonteamchange] nvarchar(max) NULL,
-    [emailonmyupdate] nvarchar(max) NULL,
-    [emailonagentupdate] nvarchar(max) NULL,
-    [emailonclientupdate] nvarchar(max) NULL,
-    [shortcuts] nvarchar(max) NULL
+    [emailoncreation] bit NOT NULL DEFAULT 1,
+    [emailonassigned] bit NOT NULL DEFAULT 1,
+    [emailonstatechange] bit NOT NULL DEFAULT 1,
+    [emailonteamchange] bit NOT NULL DEFAULT 1,
+    [emailonmyupdate] bit NOT NULL DEFAULT 1,
+    [emailonagentupdate] bit NOT NULL DEFAULT 1,
+    [emailonclientupdate] bit NOT NULL DEFAULT 1,
+    [shortcuts] bit NOT NULL DEFAULT 1
 )
 GO
 
@@ -2930,6 +2931,10 @@ CREATE TABLE [dbo].[htblknowledgebase] (
     [kbid] int IDENTITY(1,1) NOT NULL,
     [kbcategoryid] int NULL,
     [position] int NULL,
+    [createdby] int NULL,
+    [added] datetime NULL,
+    [alteredby] int NULL,
+    [altered] datetime NULL,
     PRIMARY KEY ([kbid])
 )
 GO
@@ -2978,6 +2983,8 @@ CREATE TABLE [dbo].[htblnotes] (
     [timeworked] int NULL,
     [Day] nvarchar(max) NULL,
     [messageid] nvarchar(max) NULL,
+    [dtype] int NULL DEFAULT 0,
+    [status] int NULL DEFAULT 0,
     PRIMARY KEY ([noteid])
 )
 GO
@@ -3216,7 +3223,7 @@ CREATE TABLE [dbo].[htblticket] (
     [sourceid] int NULL,
     [slaname] nvarchar(max) NULL,
     [slatime] datetime NULL,
-    [agentinitiated] nvarchar(max) NULL,
+    [agentinitiated] bit NULL DEFAULT 0,
     [teamid] int NULL,
     [IsPiggyBacker] bit NULL DEFAULT 0,
     [lastmodified] int NULL,
@@ -3231,6 +3238,7 @@ CREATE TABLE [dbo].[htblticket] (
     [IsPersonal] bit NULL DEFAULT 0,
     [IpAddress] nvarchar(max) NULL,
     [AliasEmail] nvarchar(max) NULL,
+    [timeworked] bit NULL DEFAULT 0,
     PRIMARY KEY ([ticketid])
 )
 GO
