@@ -58,7 +58,7 @@ namespace PrineMex.BL.DatabaseCache
             SendNow = sendNow;
         }
 
-        public TsysReportsCachedRow(DataRow row) : this(Utils.FixDbNull<string>(row["reportquery"]), Utils.FixDbNullNullableInt(row["exporttype"]), Utils.FixDbNull<bool?>(row["alerttype"]), Utils.FixDbNull<string>(row["title"]), Utils.FixDbNull<bool?>(row["overwrite"]), Utils.FixDbNull<bool?>(row["sendnow"])) { }
+        public TsysReportsCachedRow(DataRow row) : this(Utils.FixDbNull<string>(row["reportquery"]), Utils.FixDbNullNullableInt(row["exporttype"]), Utils.FixDbNull<bool?>(row["alerttype"]), Utils.FixDbNull<string>(row["reporttitle"]), Utils.FixDbNull<bool?>(row["overwrite"]), Utils.FixDbNull<bool?>(row["sendnow"])) { }
 
         public string ID { get; private set; } // ReportQuery
 

@@ -8591,7 +8591,8 @@ GO
 CREATE TABLE [dbo].[tsysMailgroups] (
     [Members] nvarchar(max) NULL,
     [Mailgroup] nvarchar(max) NULL,
-    [MailgroupID] int NULL
+    [MailgroupID] int IDENTITY(1,1) NOT NULL,
+    PRIMARY KEY ([MailgroupID])
 )
 GO
 
@@ -8765,18 +8766,20 @@ CREATE TABLE [dbo].[tsysRegistry] (
 )
 GO
 
+-- A report and its alert (Sendmail): AlertType 1 mails it, 0 saves it to a directory; ExportType 1 Excel, 2 CSV,
+-- 3 HTML; SendNow asks the service's report mailing for it at once.
 CREATE TABLE [dbo].[tsysreports] (
     [Reporttitle] nvarchar(max) NULL,
     [Reportquery] nvarchar(max) NULL,
     [total] int NULL,
-    [AlertType] nvarchar(max) NULL,
-    [ExportType] nvarchar(max) NULL,
+    [AlertType] bit NULL,
+    [ExportType] int NULL,
     [Overwrite] bit NULL DEFAULT 0,
     [LastAlert] datetime NULL,
     [Mailgroup] nvarchar(max) NULL,
-    [SendNow] nvarchar(max) NULL,
+    [SendNow] bit NULL DEFAULT 0,
     [ExportError] nvarchar(max) NULL,
-    [Sendmail] nvarchar(max) NULL,
+    [Sendmail] bit NULL DEFAULT 0,
     [ErrorDate] nvarchar(max) NULL,
     [ReportName] nvarchar(max) NULL
 )
@@ -8811,18 +8814,6 @@ GO
 CREATE TABLE [dbo].[tsysSccmScanningTarget] (
     [LastScanned] datetime NULL,
     [ServerName] nvarchar(max) NULL
-)
-GO
-
-CREATE TABLE [dbo].[tsysSchedule] (
-    [StartTime] date NULL,
-    [Interval] bigint NULL,
-    [WeekDays] tinyint NULL,
-    [MonthDays] int NULL,
-    [ExecutionMode] nvarchar(max) NULL,
-    [ScheduleId] int IDENTITY(1,1) NOT NULL,
-    [ScheduleName] nvarchar(max) NULL,
-    PRIMARY KEY ([ScheduleId])
 )
 GO
 

@@ -43,6 +43,13 @@ SELECT
 FROM [dbo].[tsysASServers]
 GO
 
+-- The schedules (table System_Schedule) under the name the report alerts read them by (tsysAlertSchedule.ScheduleId).
+CREATE VIEW [dbo].[tsysSchedule]
+AS
+SELECT [ScheduleID] AS [ScheduleId], [ScheduleName], [StartTime], [Interval], [WeekDays], [MonthDays], [ExecutionMode]
+FROM [dbo].[System_Schedule]
+GO
+
 -- PrineMex.DL's SystemPackageScheduleMap: the deployment configurations (table TsysPackageSchedule).
 CREATE VIEW [dbo].[SystemPackageSchedule]
 AS
