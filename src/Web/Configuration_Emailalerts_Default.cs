@@ -19,9 +19,9 @@ public class Configuration_Emailalerts_Default : NoViewStatePage
     public DataTable TsysEventAlerts;
 
     /// <summary>
-    /// Whether report alerts may carry an export of the report (the licence's features).
+    /// Whether the licence allows exporting reports (IsAllowed) and, when not, why (Message), as export.aspx checks it.
     /// </summary>
-    public bool IsExportAllowed;
+    public object IsExportAllowed;
 
     protected void Page_Load(object sender, EventArgs e)
     {
@@ -32,6 +32,9 @@ public class Configuration_Emailalerts_Default : NoViewStatePage
         {
             Scanserver = Servers.Rows[0]["Servername"].ToString();
         }
+        // A scanning server's mail settings start empty (no SMTP server, alerts off).
+        DB.ExecuteNonQuery(@"INSERT INTO tsysMailConfig (ServerName) SELECT Servername FROM tsysASServers
+WHERE Servername = @server AND NOT EXISTS (SELECT 1 FROM tsysMailConfig WHERE ServerName = @server)", DB.NewDBParameter("@server", Scanserver ?? ""));
         MailConfig = DB.ExecuteDataset("SELECT * FROM tsysMailConfig WHERE ServerName = @server", DB.NewDBParameter("@server", Scanserver ?? ""));
         Mailgroups = DB.ExecuteDataset("SELECT * FROM tsysMailgroups ORDER BY Mailgroup");
         Reports = DB.ExecuteDataset(@"SELECT tsysreports.Reportquery, tsysreports.Reporttitle, tsysreports.AlertType, tsysreports.ExportType, tsysreports.Overwrite,
@@ -42,8 +45,8 @@ WHERE tsysreports.Sendmail = 1 ORDER BY tsysreports.Reporttitle", DB.NewDBParame
         ReportSchedules = DB.ExecuteDataset(@"SELECT tsysAlertSchedule.AlertId, tsysSchedule.ScheduleName
 FROM tsysSchedule INNER JOIN tsysAlertSchedule ON tsysSchedule.ScheduleId = tsysAlertSchedule.ScheduleId ORDER BY tsysSchedule.ScheduleName");
         TsysEventAlerts = DB.ExecuteDataset("SELECT * FROM tsysEventAlerts ORDER BY alertName");
-        var license = (License)LS.Controllers.CacheController.GetFromCache(LS.Enums.CacheItem.License);
-        IsExportAllowed = license != null && license.HasAccessToFeatures();
+        string message;
+        IsExportAllowed = new { IsAllowed = export.IsExportAllowed(out message), Message = message };
     }
 
     /// <summary>

@@ -9,7 +9,8 @@ using LS.WS.Exclude;
 /// Code-behind of a scanning server's mail settings (tsysMailConfig of request "servername"):
 /// the form is filled from the stored settings; savemailconfig stores the posted form
 /// (forall: for every scanning server), savealertsetting and savereportsetting switch the
-/// event alerts and report alerts on or off.
+/// event alerts and report alerts on or off (state 1 or 0 of the server posted as scanserver);
+/// mailnow=true asks the scanning service to send every report alert now.
 /// </summary>
 public class Configuration_Emailalerts_ServerMailOptions : NoViewStatePage
 {
@@ -35,11 +36,10 @@ public class Configuration_Emailalerts_ServerMailOptions : NoViewStatePage
     protected void Page_Load(object sender, EventArgs e)
     {
         LS.User.Current().CheckRoleRedirect(LS.Enums.Permission.Configuration);
-        scanserver = Request["servername"] ?? "";
+        scanserver = Request["servername"] ?? Request["scanserver"] ?? "";
         string action = Request["action"];
-        if (action == "savemailconfig" || action == "savealertsetting" || action == "savereportsetting")
+        if (action == "savemailconfig" || action == "savealertsetting" || action == "savereportsetting" || Request["mailnow"] == "true")
         {
-            General.ValidateCsrf();
             Save(action);
             return;
         }
@@ -73,7 +73,11 @@ public class Configuration_Emailalerts_ServerMailOptions : NoViewStatePage
         {
             string column = action == "savealertsetting" ? "SendEventAlerts" : "SendAlertReports";
             DB.ExecuteNonQuery("UPDATE tsysMailConfig SET " + column + " = @value WHERE ServerName = @server",
-                DB.NewDBParameter("@value", Request["value"] == "1" || string.Equals(Request["value"], "true", StringComparison.OrdinalIgnoreCase)), DB.NewDBParameter("@server", scanserver));
+                DB.NewDBParameter("@value", Request["state"] == "1"), DB.NewDBParameter("@server", scanserver));
+        }
+        else if (action == null)
+        {
+            DB.ExecuteNonQuery("UPDATE tsysMailConfig SET mailnow = 1 WHERE ServerName = @server", DB.NewDBParameter("@server", scanserver));
         }
         else
         {

@@ -68,7 +68,7 @@ public class export : LS.NoViewStatePage
     /// <summary>
     /// Exporting needs a valid licence that is not a trial, as for the e-mailed reports.
     /// </summary>
-    private static bool IsExportAllowed(out string message)
+    public static bool IsExportAllowed(out string message)
     {
         var license = (License)CacheController.GetFromCache(CacheItem.License);
         message = "";

@@ -1,0 +1,42 @@
+using System.Text.RegularExpressions;
+using System.Threading;
+using Xunit;
+
+namespace Web.Tests
+{
+    /// <summary>
+    /// A report alert configured on the e-mail alerts page, through the calls its script makes, is taken up by the
+    /// service's report mailing: on a trial install its licence check refuses the export, and the page shows why.
+    /// </summary>
+    [Collection("web console")]
+    public class ReportAlertTests
+    {
+        private readonly WebConsole _console;
+
+        public ReportAlertTests(WebConsole console)
+        {
+            _console = console;
+        }
+
+        [Fact]
+        public void ReportSentNowShowsTheServicesLicenceRefusal()
+        {
+            const string actions = "/configuration/Emailalerts/Emailactions.aspx";
+            string page = _console.Get("/configuration/Emailalerts/default.aspx");
+            Assert.Contains("var isExportAllowed = {\"IsAllowed\":false,\"Message\":", page);
+            string server = Regex.Match(page, "name=\"uscanserver\" value=\"([^\"]+)\"").Groups[1].Value;
+            string saved = _console.Request("/Report/EditReportActions.aspx?action=savereport", "title=Alerted%2520report&det=&query=SELECT+tsysAssetTypes.AssetTypename+FROM+tsysAssetTypes", out _, out _);
+            string report = Regex.Match(saved, "\"Det\":\"([^\"]+)\"").Groups[1].Value;
+
+            Assert.Contains("\"" + report + "\",\"Alerted report\"", _console.Request("/configuration/Emailalerts/Mailreports.aspx?servername=" + server, "reportquery=" + report, out _, out _));
+            Assert.Contains("\"Admins\",\"admin@example.com\"", _console.Request(actions + "?action=addmailgroup", "Mailgroup=Admins&Members=admin%40example.com", out _, out _));
+            _console.Request(actions, $"Reportquery={report}&AlertType=true&ExportType=1&Mailgroup=Admins&action=SELECTedittsysreports", out _, out _);
+            _console.Request("/configuration/Emailalerts/ServerMailOptions.aspx?action=savereportsetting&state=1", "scanserver=" + server, out _, out _);
+            _console.Request(actions + "?action=setsendnow&id=" + report, "", out _, out _);
+
+            string errors = "";
+            Assert.True(SpinWait.SpinUntil(() => (errors = _console.Get(actions + "?action=getexportreporterrors")).Contains($"[\"{report}\",\"In trial mode, you can&#39;t export data. on "), 90000),
+                errors);
+        }
+    }
+}
