@@ -38,6 +38,52 @@ namespace LS.WS
             { "showusers", "Showusers" }, { "getous", "AdGetous" }, { "getadgroups", "AdGetadgroups" }, { "getlocalusers", "Showlocalusers" }
         };
 
+        /// <summary>
+        /// The columns of the asset list (Assets.aspx) at the index its script reads each row's cell:
+        /// id, type icon, name, type, domain, OS, model, manufacturer, IP address, IP location, MAC, OU,
+        /// state, first and last seen, last tried, description, the asset's dates, names and places
+        /// (17-30), its key (31, the check box's name), the custom fields (32-51), the type and state
+        /// codes (57, 60), whether cleanup passes it by (65), its scan server (66), order number (67) and
+        /// last user (68-70). NULL where the list reads nothing, and for the SCCM scan and server
+        /// (71-73), whose tables are hidden-string markers.
+        /// </summary>
+        private static readonly string[] ListColumns =
+        {
+            "tblAssets.AssetID", "tsysAssetTypes.AssetTypeIcon10", "tblAssets.AssetName", "tsysAssetTypes.AssetTypename", "tblAssets.Domain", "tsysOS.OSname",
+            "tblAssetCustom.Model", "tblAssetCustom.Manufacturer", "tblAssets.IPAddress", "tsysIPLocations.IPLocation", "tblAssets.mac", "tblADComputers.Ou",
+            "tblState.Statename", "tblAssets.Firstseen", "tblAssets.Lastseen", "tblAssets.Lasttried", "tblAssets.Description", "tblAssetCustom.PurchaseDate",
+            "tblAssetCustom.Warrantydate", "tblAssets.fqdn", "tblAssetCustom.DnsName", "tblAssetCustom.LastPatched", "tblAssetCustom.LastFullbackup",
+            "tblAssetCustom.LastFullimage", "tblAssetCustom.Location", "tblAssetCustom.Building", "tblAssetCustom.Department", "tblAssetCustom.Branchoffice",
+            "tblAssetCustom.BarCode", "tblAssetCustom.Contact", "tblAssetCustom.Serialnumber", "tblAssets.AssetUnique",
+            "tblAssetCustom.Custom1", "tblAssetCustom.Custom2", "tblAssetCustom.Custom3", "tblAssetCustom.Custom4", "tblAssetCustom.Custom5", "tblAssetCustom.Custom6",
+            "tblAssetCustom.Custom7", "tblAssetCustom.Custom8", "tblAssetCustom.Custom9", "tblAssetCustom.Custom10", "tblAssetCustom.Custom11", "tblAssetCustom.Custom12",
+            "tblAssetCustom.Custom13", "tblAssetCustom.Custom14", "tblAssetCustom.Custom15", "tblAssetCustom.Custom16", "tblAssetCustom.Custom17", "tblAssetCustom.Custom18",
+            "tblAssetCustom.Custom19", "tblAssetCustom.Custom20", null, null, null, null, null, "tblAssets.Assettype", null, null, "tblAssetCustom.State", null, null, null, null,
+            "CASE WHEN tblAssetCustom.PreventCleanup = 1 THEN 'yes' ELSE 'no' END", "tblAssets.Scanserver", "tblAssetCustom.OrderNumber", "tblAssets.Username",
+            "tblAssets.Userdomain", "tblAssets.Userdomain + '\\' + tblAssets.Username", null, null, null
+        };
+
+        /// <summary>
+        /// The column (in ListColumns) of each of the list's filters and sort orders, s1 (the name) to
+        /// s55 (the scan server), in the order of its head.
+        /// </summary>
+        private static readonly int[] FilterColumns =
+        {
+            -1, 2, 3, 4, 70, 5, 6, 7, 8, 9, 10, 11, 12, 13, 14, 15, 16, 17, 18, 19, 20, 21, 22, 23, 24, 25, 26, 27, 28, 29, 30, 67,
+            32, 33, 34, 35, 36, 37, 38, 39, 40, 41, 42, 43, 44, 45, 46, 47, 48, 49, 50, 51, 71, 72, 65, 66
+        };
+
+        private static readonly int[] DateColumns = { 13, 14, 15, 17, 18, 21, 22, 23 };
+
+        private const string ListTables = @" FROM tblAssets
+LEFT OUTER JOIN tblAssetCustom ON tblAssetCustom.AssetID = tblAssets.AssetID
+LEFT OUTER JOIN tsysAssetTypes ON tsysAssetTypes.AssetType = tblAssets.Assettype
+LEFT OUTER JOIN tsysOS ON tsysOS.OScode = tblAssets.OScode
+LEFT OUTER JOIN tblState ON tblState.State = tblAssetCustom.State
+LEFT OUTER JOIN tsysIPLocations ON tsysIPLocations.LocationID = tblAssets.LocationID
+LEFT OUTER JOIN tblADComputers ON tblADComputers.AssetId = tblAssets.AssetID
+WHERE 1 = 1";
+
         public static void Load(object sender, EventArgs e, FileUpload fileup, TextBox txtdocname, ref string comment, ref DataTable CustomFieldValues)
         {
             HttpContext context = HttpContext.Current;
@@ -158,8 +204,10 @@ namespace LS.WS
                     }
                     break;
                 case "getassets":
-                case "getallassets":
                     response.Write(JsonConvert.SerializeObject(InvokePage(sender, "GetAssetsNotInGroup")));
+                    break;
+                case "getallassets":
+                    response.Write(GetAllAssets(request).GetJson());
                     break;
                 default:
                     string method;
@@ -355,6 +403,60 @@ FROM tblAssets WHERE AssetID <> @assetid AND ((AssetUnique = @assetunique AND As
                 }
             }
             return assets;
+        }
+
+        /// <summary>
+        /// A page of the asset list (getallassets): the assets whose column starts with each filter's
+        /// value (s1-s55 as FilterColumns; dates as yyyy-MM-dd HH:mm:ss; s54 1 or 0 for yes or no, -1
+        /// for all), sorted by the column of filter orderby in order (asc, desc), the page-th top rows;
+        /// Emsg holds how many assets the filters leave.
+        /// </summary>
+        private static JsReturnObject GetAllAssets(HttpRequest request)
+        {
+            var result = new JsReturnObject();
+            var values = new Dictionary<string, object>();
+            string where = "";
+            for (int s = 1; s < FilterColumns.Length; s++)
+            {
+                string value = s == 54 ? (request["s54"] == "1" ? "yes" : request["s54"] == "0" ? "no" : "") : request["s" + s] ?? "";
+                string column = ListColumns[FilterColumns[s]];
+                if (value != "" && column != null)
+                {
+                    where += " AND " + (DateColumns.Contains(FilterColumns[s]) ? "CONVERT(nvarchar(30), " + column + ", 120)" : column) + " LIKE @s" + s;
+                    values.Add("@s" + s, value + "%");
+                }
+            }
+            int orderby, page, top;
+            int.TryParse(request["orderby"], out orderby);
+            string sort = orderby > 0 && orderby < FilterColumns.Length ? ListColumns[FilterColumns[orderby]] : null;
+            string order = " ORDER BY " + (sort ?? ListColumns[2]) + (request["order"] == "desc" ? " DESC" : "") + ", tblAssets.AssetID";
+            page = int.TryParse(request["page"], out page) ? page : 1;
+            top = int.TryParse(request["top"], out top) ? top : 250;
+            try
+            {
+                result.Emsg = Convert.ToString(DB.ExecuteScalarNoErrorHandling("SELECT COUNT(1)" + ListTables + where, Parameters(values)), CultureInfo.InvariantCulture);
+                values.Add("@skip", (page - 1) * top);
+                values.Add("@top", top);
+                DataTable assets = DB.ExecuteDataset("SELECT " + string.Join(", ", ListColumns.Select((c, i) => (c ?? "NULL") + " AS c" + i)) + ListTables + where + order
+                    + " OFFSET @skip ROWS FETCH NEXT @top ROWS ONLY", true, Parameters(values));
+                User user = User.Current();
+                foreach (DataRow row in assets.Rows)
+                {
+                    result.AddedRows.Add(row.ItemArray.Select((v, i) => v is DateTime ? ((DateTime)v).ToString(i > 15 ? user.DateFormat : user.DateTimeFormat, CultureInfo.InvariantCulture)
+                        : HttpUtility.HtmlEncode(Convert.ToString(v, CultureInfo.InvariantCulture))).ToArray());
+                }
+            }
+            catch (Exception ex)
+            {
+                result.Error = true;
+                result.Emsg = ex.Message;
+            }
+            return result;
+        }
+
+        private static IDbDataParameter[] Parameters(Dictionary<string, object> values)
+        {
+            return values.Select(v => (IDbDataParameter)DB.NewDBParameter(v.Key, v.Value)).ToArray();
         }
 
         /// <summary>
