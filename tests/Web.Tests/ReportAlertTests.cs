@@ -19,7 +19,7 @@ namespace Web.Tests
         }
 
         [Fact]
-        public void ReportSentNowShowsTheServicesLicenceRefusal()
+        public void ScheduledReportAlertShowsTheServicesLicenceRefusal()
         {
             const string actions = "/configuration/Emailalerts/Emailactions.aspx";
             string page = _console.Get("/configuration/Emailalerts/default.aspx");
@@ -32,7 +32,13 @@ namespace Web.Tests
             Assert.Contains("\"Admins\",\"admin@example.com\"", _console.Request(actions + "?action=addmailgroup", "Mailgroup=Admins&Members=admin%40example.com", out _, out _));
             _console.Request(actions, $"Reportquery={report}&AlertType=true&ExportType=1&Mailgroup=Admins&action=SELECTedittsysreports", out _, out _);
             _console.Request("/configuration/Emailalerts/ServerMailOptions.aspx?action=savereportsetting&state=1", "scanserver=" + server, out _, out _);
-            _console.Request(actions + "?action=setsendnow&id=" + report, "", out _, out _);
+            // The page's own licence check keeps "Send now" from a browser (isExportAllowed above); a time schedule
+            // (made on the deployment schedules page) is how the alert reaches the service.
+            string schedule = Regex.Match(_console.Request("/deployment/ScheduleActions.aspx?action=addSchedule",
+                "__VIEWSTATE=&name=Hourly&startTime=01%2F12%2F2026+00%3A00%3A00&executionMode=Interval&repeatDays=0&repeatHours=1&repeatMins=0", out _, out _),
+                "\"AddedRows\":\\[\\[\"[^\"]*\",\"(\\d+)\"").Groups[1].Value;
+            Assert.NotEmpty(schedule);
+            _console.Request(actions + "?action=addalerttimeschedules&reportquery=" + report, "selectedtimeschedules=" + schedule, out _, out _);
 
             string errors = "";
             Assert.True(SpinWait.SpinUntil(() => (errors = _console.Get(actions + "?action=getexportreporterrors")).Contains($"[\"{report}\",\"In trial mode, you can&#39;t export data. on "), 90000),
