@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 
 namespace PrineMex.Domain
 {
@@ -18,5 +19,7 @@ namespace PrineMex.Domain
         public string AssetTypeIcon48 { get; set; }
 
         public DateTime LastChanged { get; set; }
+
+        public virtual ICollection<AssetTypesFieldsConnection> AssetTypesFieldsConnections { get; set; } = new List<AssetTypesFieldsConnection>();
     }
 }

@@ -20,12 +20,12 @@ namespace PrineMex.BL.DatabaseCache
 
         protected override DataTable LoadData(IDbConnection conn)
         {
-            return DB.Instance.ExecuteDataset(conn, "SELECT [startIP], [endIP], [scanTime], [scanEnabled], [zenPingTimeout], [ignoreKnownWindows], [ignoreWindows], [savePingedIps], [recurring], [dontping], [noSSH], [sshport], [scannow] FROM tsysIPScanRanges WHERE ([includeServer] = @includeServer) OR ([includeServer] IS NULL)", DB.Instance.NewDBParameter("includeServer", _scanConfig.ThisServer));
+            return DB.Instance.ExecuteDataset(conn, "SELECT * FROM tsysIPScanRanges WHERE ([includeServer] = @includeServer) OR ([includeServer] IS NULL)", DB.Instance.NewDBParameter("includeServer", _scanConfig.ThisServer));
         }
 
         /// <summary>
-        /// All parsing happens in the row constructor, which reads columns such as id, sipPort and
-        /// cloudId that the query here does not select.
+        /// All parsing happens in the row constructor, which reads the range's columns and its
+        /// schedule columns by name.
         /// </summary>
         protected override TsysIPScanRangesCachedRow CreateData(DataRow row)
         {

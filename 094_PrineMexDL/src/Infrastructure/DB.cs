@@ -181,8 +181,8 @@ namespace PrineMex.DL.Infrastructure
             }
 
             // A command that is only a procedure's name calls that procedure with the command's parameters (as a
-            // text batch the procedure would be called without them).
-            if (dbCommand != null && System.Text.RegularExpressions.Regex.IsMatch(strCommandText ?? string.Empty, @"^[A-Za-z_]\w*(\.[A-Za-z_]\w*)?$"))
+            // text batch the procedure would be called without them); the one-word statement CHECKPOINT stays a batch.
+            if (dbCommand != null && System.Text.RegularExpressions.Regex.IsMatch(strCommandText ?? string.Empty, @"^(?!checkpoint$)[A-Za-z_]\w*(\.[A-Za-z_]\w*)?$", System.Text.RegularExpressions.RegexOptions.IgnoreCase))
             {
                 dbCommand.CommandType = CommandType.StoredProcedure;
             }

@@ -52,6 +52,8 @@ namespace PrineMex.DL.Mappings
                 .HasColumnName(DbColumns.M_AssetTypes_LastChanged)
                 .HasColumnType(GetDbType(DbDataTypes.LongDate))
                 .IsRequired();
+
+            HasMany(t => t.AssetTypesFieldsConnections).WithRequired().HasForeignKey(t => t.AssetTypeId);
         }
     }
 }

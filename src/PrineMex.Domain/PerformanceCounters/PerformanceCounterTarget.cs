@@ -52,7 +52,7 @@ namespace PrineMex.Domain.PerformanceCounters
         /// </summary>
         public int? AssetId { get; set; }
 
-        public virtual Asset Asset { get; set; }
+        public virtual TargetedAsset Asset { get; set; }
 
         public virtual SystemReport Report { get; set; }
 

@@ -1,16 +1,17 @@
 namespace PrineMex.Domain.PerformanceCounters
 {
     /// <summary>
-    /// What a performance counter target scans (the TargetGroupType column): chosen assets, an
-    /// asset group, the assets of a report, a dynamic asset group or the target list.
+    /// What a performance counter target scans (the TargetGroupType column, as the console stores it): chosen
+    /// assets (the scanning job's target list, which a scan server's default target holds too), an asset group
+    /// (the scanning job tells dynamic groups from static ones) or the assets of a report.
     /// </summary>
     public enum TargetGroupType
     {
         Unknown = 0,
         Asset = 1,
+        Targets = Asset,
         AssetGroup = 2,
-        Report = 3,
-        DynamicAssetGroup = 4,
-        Targets = 5
+        DynamicAssetGroup = AssetGroup,
+        Report = 3
     }
 }

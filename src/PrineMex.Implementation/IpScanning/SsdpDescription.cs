@@ -36,18 +36,25 @@ namespace PrineMex.IpScanning
                 DateTime until = DateTime.UtcNow.AddSeconds(waitSeconds);
                 while (DateTime.UtcNow < until)
                 {
-                    udp.Client.ReceiveTimeout = Math.Max(1, (int)(until - DateTime.UtcNow).TotalMilliseconds);
-                    var remote = new IPEndPoint(IPAddress.Any, 0);
-                    byte[] answer;
+                    // Waits for an answer no longer than the search lasts (a blocking receive's timeout restarts
+                    // under Mono whenever the call is interrupted, so it may never end); closing the client ends
+                    // a receive still pending.
+                    var receive = udp.ReceiveAsync();
+                    TimeSpan left = until - DateTime.UtcNow;
                     try
                     {
-                        answer = udp.Receive(ref remote);
+                        if (left <= TimeSpan.Zero || !receive.Wait(left))
+                        {
+                            break;
+                        }
                     }
-                    catch (SocketException)
+                    catch (AggregateException)
                     {
                         break;
                     }
 
+                    var remote = receive.Result.RemoteEndPoint;
+                    byte[] answer = receive.Result.Buffer;
                     string ip = remote.Address.ToString();
                     if (devices.ContainsKey(ip))
                     {
@@ -92,6 +99,7 @@ namespace PrineMex.IpScanning
             {
                 var request = (HttpWebRequest)WebRequest.Create(device.Location);
                 request.Timeout = 3000;
+                request.ReadWriteTimeout = 3000;
                 using (var response = request.GetResponse())
                 {
                     var root = XDocument.Load(response.GetResponseStream()).Root;

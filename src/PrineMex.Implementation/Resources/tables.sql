@@ -1431,6 +1431,14 @@ CREATE TABLE [dbo].[AssetServices] (
 )
 GO
 
+CREATE TABLE [dbo].[AssetTypesFieldsConnection] (
+    [Id] int IDENTITY(1,1) NOT NULL,
+    [AssetTypeId] int NOT NULL,
+    [FieldId] int NOT NULL,
+    PRIMARY KEY ([Id])
+)
+GO
+
 CREATE TABLE [dbo].[assettypeselection] (
     [name] nvarchar(max) NULL,
     [query] nvarchar(max) NULL
@@ -2507,6 +2515,13 @@ CREATE TABLE [dbo].[ExchangeServers] (
     [OriginatingServer] varchar(256) NULL,
     [LastScanned] datetimeoffset NULL DEFAULT SYSDATETIMEOFFSET(),
     PRIMARY KEY ([ID])
+)
+GO
+
+CREATE TABLE [dbo].[Field] (
+    [Id] int IDENTITY(1,1) NOT NULL,
+    [Name] nvarchar(100) NOT NULL,
+    PRIMARY KEY ([Id])
 )
 GO
 
@@ -7879,30 +7894,6 @@ CREATE TABLE [dbo].[tsysIPLocations] (
     [endIP] decimal(18,2) NULL,
     [ShareKeyHash] int NULL,
     [SharePassword] nvarchar(max) NULL
-)
-GO
-
-CREATE TABLE [dbo].[tsysIPScanRanges] (
-    [Ipstart] varchar(max) NULL,
-    [Servername] nvarchar(max) NULL,
-    [Ipend] varchar(max) NULL,
-    [IprangeID] int NULL,
-    [Target] nvarchar(max) NULL,
-    [startIP] decimal(18,2) NULL,
-    [endIP] decimal(18,2) NULL,
-    [scanTime] decimal(18,2) NULL,
-    [scanEnabled] nvarchar(max) NULL,
-    [zenPingTimeout] int NULL,
-    [ignoreKnownWindows] nvarchar(max) NULL,
-    [ignoreWindows] nvarchar(max) NULL,
-    [savePingedIps] nvarchar(max) NULL,
-    [recurring] bit NULL DEFAULT 0,
-    [dontping] bit NULL DEFAULT 0,
-    [noSSH] bit NULL DEFAULT 0,
-    [sshport] int NULL,
-    [scannow] bit NULL DEFAULT 0,
-    [includeServer] nvarchar(max) NULL,
-    [LastIPscan] datetime NULL
 )
 GO
 

@@ -42,6 +42,30 @@ SELECT
 FROM [dbo].[tsysASServers]
 GO
 
+-- The IP ranges to scan (tblScanningTargets, which the cloud sync writes through IpRangeScanningTargetMap), under the
+-- names the service's range cache (TsysIPScanRangesCachedRow: the schedule of each day as any<day> and
+-- any<day>Scan), IpScanMaster and the web console read them by.
+CREATE VIEW [dbo].[tsysIPScanRanges]
+AS
+SELECT
+    [IPTargetId] AS [IprangeID], [IPTargetId] AS [id], [ServerName] AS [Servername], [ServerName] AS [includeServer],
+    [IPStart] AS [Ipstart], [IPStart] AS [startIP], [IPEnd] AS [Ipend], [IPEnd] AS [endIP], [Description],
+    [Enabled], [Enabled] AS [scanEnabled], [ScanNow], [LastIPScan], [LastIPScan] AS [scanTime],
+    [PingTimeout], [PingTimeout] AS [zenPingTimeout], [DontPingTarget] AS [DontPing],
+    [IPiWindows] AS [IPIgnoreWindows], [IPiWindows] AS [ignoreWindows], [IPIgnoreKnownWindows],
+    [IPIgnoreKnownWindows] AS [ignoreKnownWindows], [NoSsh], [SSHPort], [SipPort], [SavePingedIP],
+    [SavePingedIP] AS [savePingedIps], [Recurring], [Minutes], [Minutes] AS [recurringMinutes], [WaitTime],
+    [WaitTime] AS [recurringSeconds], [CloudAgentId] AS [cloudId],
+    [Day1], [Day1] AS [any1], [Time1] AS [Day1Time], [Time1] AS [any1Scan],
+    [Day2], [Day2] AS [any2], [Time2] AS [Day2Time], [Time2] AS [any2Scan],
+    [Day3], [Day3] AS [any3], [Time3] AS [Day3Time], [Time3] AS [any3Scan],
+    [Day4], [Day4] AS [any4], [Time4] AS [Day4Time], [Time4] AS [any4Scan],
+    [Day5], [Day5] AS [any5], [Time5] AS [Day5Time], [Time5] AS [any5Scan],
+    [Day6], [Day6] AS [any6], [Time6] AS [Day6Time], [Time6] AS [any6Scan],
+    [Day7], [Day7] AS [any7], [Time7] AS [Day7Time], [Time7] AS [any7Scan]
+FROM [dbo].[tblScanningTargets]
+GO
+
 -- Read by the report page (002_ASP/src/report.aspx.cs): the name of a deployment package by its id.
 CREATE VIEW [dbo].[web4_commands]
 AS
