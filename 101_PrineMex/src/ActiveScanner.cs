@@ -122,6 +122,7 @@ internal sealed class ActiveScanner : IActiveScanning
 			//do not do active scanning if we don't have a full license
 			if (!_scanConfig.LicenseCache.HasLicense)
 			{
+				Logging.LogOnce(LogSection.ActiveScanning, LogLevel.Debug, "Active scanning: no license, no domain is scanned");
 				return;
 			}
 

@@ -106,6 +106,7 @@ internal sealed class AdsiScheduleScanner : IAdsiScheduleScanning
             // Without a license nothing is scanned and no schedule row is updated.
             if (!_scanConfig.LicenseCache.HasLicense)
             {
+                Logging.LogOnce(LogSection.ScanningAD, LogLevel.Debug, "Active Directory computer scanning: no license, no schedule is scanned");
                 return;
             }
 

@@ -113,6 +113,7 @@ internal sealed class AssetRescanner
     {
         if (!ServiceStarter.ScanConfig.LicenseCache.HasLicense)
         {
+            Logging.LogOnce(LogSection.Scanning, LogLevel.Debug, "Rescan queue: no license, nothing is rescanned");
             return; // Don't scan anymore without the correct license
         }
 

@@ -94,6 +94,10 @@ internal sealed class IpScanMaster
                     HandleAssetGroups(scanConfig, dbFunctions, dateTimeService);
                 }
             }
+            else
+            {
+                Logging.LogOnce(LogSection.IPMaster, LogLevel.Debug, "IP range and asset group scanning: no license, nothing is scanned");
+            }
         }
         catch (Exception ex)
         {

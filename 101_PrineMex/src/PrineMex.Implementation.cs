@@ -141,6 +141,10 @@ internal sealed class UserScanning : IUserScanning
 							}
 						}
 					}
+					else
+					{
+						Logging.LogOnce(LogSection.ScanningAD, LogLevel.Debug, "Active Directory user scanning: no license, no user path is scanned");
+					}
 				}
 				catch (Exception ex3)
 				{

@@ -89,6 +89,7 @@ internal sealed class WarrantyScanService : IWarrantyScanning
         Thread.CurrentThread.CurrentCulture = CultureInfo.InvariantCulture;
         if (!scanConfig.LicenseCache.HasLicense)
         {
+            Logging.LogOnce(LogSection.WarrantyScanning, LogLevel.Debug, "Warranty scanning: no license, no warranty is looked up");
             return;
         }
 

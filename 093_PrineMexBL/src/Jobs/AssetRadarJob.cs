@@ -70,6 +70,10 @@ namespace PrineMex.BL.Jobs
 
                 return true;
             }
+            if (!m_ScanConfiguration.LicenseCache.HasLicense)
+            {
+                Logging.LogOnce(LogSection.AssetRadar, LogLevel.Debug, "Asset Radar: no license, nothing is listened for");
+            }
             return false;
         }
 

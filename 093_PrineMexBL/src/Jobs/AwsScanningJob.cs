@@ -69,6 +69,7 @@ namespace PrineMex.BL.Jobs
 
             if (!scanConfiguration.LicenseCache.HasLicense)
             {
+                Logging.LogOnce(LogSection.AwsScanningManager, LogLevel.Debug, "AWS scanning: no license, no region is scanned");
                 return;
             }
 

@@ -66,6 +66,7 @@ namespace PrineMex.BL.Jobs
 
             if (!scanConfiguration.LicenseCache.HasLicense)
             {
+                Logging.LogOnce(LogSection.AzureScanningManager, LogLevel.Debug, "Azure scanning: no license, no target is scanned");
                 return;
             }
             

@@ -101,6 +101,7 @@ namespace PrineMex.BL.Jobs
 
             if (scanConfiguration.LicenseCache.HasLicense == false)
             {
+                Logging.LogOnce(LogSection.INTUNE, LogLevel.Debug, "Intune scanning: no license, no target is scanned");
                 return;
             }
 

@@ -84,6 +84,7 @@ namespace PrineMex.BL.Jobs
 
             if (scanConfiguration.LicenseCache.HasLicense == false)
             {
+                Logging.LogOnce(LogSection.Office365Manager, LogLevel.Debug, "Office 365 scanning: no license, no target is scanned");
                 return;
             }
 

@@ -74,6 +74,7 @@ namespace PrineMex.BL.Jobs {
 			}
 
 			if (!this.config.LicenseCache.HasLicense) {
+				Logging.LogOnce(LogSection.SccmScanning, LogLevel.Debug, "SCCM scanning: no license, no target is scanned");
 				return;
 			}
 

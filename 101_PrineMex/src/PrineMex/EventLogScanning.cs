@@ -85,6 +85,7 @@ namespace PrineMex
             {
                 if (!_scanConfig.LicenseCache.HasLicense)
                 {
+                    Logging.LogOnce(LogSection.EventlogSchedule, LogLevel.Debug, "Event log scanning: no license, no event log is scanned");
                     return;
                 }
                 Logging.LogSection(LogSection.EventlogSchedule, LogLevel.Informational, "Starting eventlog scan");

@@ -2,6 +2,8 @@ using System;
 using System.Collections.Generic;
 using System.Data;
 using System.Linq;
+using System.Web;
+using System.Collections.Specialized;
 using LS.DAL;
 using LS.Enums;
 using LS.Models;
@@ -16,6 +18,10 @@ namespace LS.WS
     {
         public static void Load(object sender, EventArgs e, out bool is64bit, out bool isLicenseFilledIn)
         {
+            if (HttpContext.Current.Request.HttpMethod == "POST")
+            {
+                Finish(HttpContext.Current.Request.Form);
+            }
             is64bit = Environment.Is64BitOperatingSystem;
             object key = DB.ExecuteScalar("SELECT Tsysconfig.licensekey FROM Tsysconfig");
             isLicenseFilledIn = key != null && key != DBNull.Value && key.ToString().Trim() != "";
@@ -62,6 +68,79 @@ namespace LS.WS
                 Page(8, "Chrome OS", CredentialType.ChromeOS, new[] { "Chrome OS (Google Workspace)" }, Field("chromeOsAdminEmail", "Admin e-mail:", "admin@example.com", false)),
                 Page(9, "AirWatch", CredentialType.AirWatch, new[] { "VMware AirWatch" }, Field("AirWatchServer", "Server:", "https://server", false), User("AirWatchUsername", "username"), Password("AirWatchPassword"))
             };
+        }
+
+        /// <summary>
+        /// The finished wizard (its form posted): Asset Radar on or off for the scan servers of the interfaces, an IP
+        /// range (scanned now) for each interface chosen while IP range scanning is on, a credential for each asset
+        /// type chosen (those of IP scans mapped to the new ranges), the licence key if one was entered; then the
+        /// first run is over. The scanning service picks it all up through tsysupdate.
+        /// </summary>
+        private static void Finish(NameValueCollection form)
+        {
+            List<InitialNetworkInterface> interfaces = GetInterfaces();
+            foreach (string server in interfaces.Select(i => i.ScanServer).Distinct())
+            {
+                DB.ExecuteNonQuery("UPDATE tsysASServers SET IsAssetRadarEnabled = @enabled WHERE Servername = @server",
+                    DB.NewDBParameter("@enabled", form["cbAssetRadarEnabled"] == "on" ? 2 : 0), DB.NewDBParameter("@server", server));
+            }
+
+            var ranges = new List<int>();
+            if (form["cbScanIP"] == "on")
+            {
+                foreach (InitialNetworkInterface networkInterface in interfaces.Where(i => form["firstrunInterface" + i.InterfaceId] == "on"))
+                {
+                    ranges.Add((int)DB.ExecuteScalar(@"INSERT INTO tblScanningTargets (IPStart, IPEnd, PingTimeout, IPiWindows, DontPingTarget, NoSsh, SSHPort, SavePingedIP,
+    IPIgnoreKnownWindows, SipPort, Day1, Day2, Day3, Day4, Day5, Day6, Day7, Time1, Time2, Time3, Time4, Time5, Time6, Time7, Recurring, Minutes, WaitTime,
+    ServerName, Enabled, ScanNow, Description)
+VALUES (@start, @end, 2, 0, 0, 0, 22, 1, 0, 5060, 0, 0, 0, 0, 0, 0, 0, @time, @time, @time, @time, @time, @time, @time, 0, 0, 0, @server, 1, 1, @description);
+SELECT CAST(SCOPE_IDENTITY() AS int)",
+                        DB.NewDBParameter("@start", (form["txtIPStart" + networkInterface.InterfaceId] ?? networkInterface.IpStart).Trim()),
+                        DB.NewDBParameter("@end", (form["txtIPEnd" + networkInterface.InterfaceId] ?? networkInterface.IpEnd).Trim()),
+                        DB.NewDBParameter("@time", new DateTime(1900, 1, 1)), DB.NewDBParameter("@server", networkInterface.ScanServer),
+                        DB.NewDBParameter("@description", networkInterface.Name)));
+                }
+            }
+
+            List<FirstRunCredential> credentials;
+            bool is64Bit;
+            string serverName;
+            GetFirstRunCredentials(out credentials, out is64Bit, out serverName);
+            foreach (FirstRunCredential credential in credentials.Where(c => form["selectedCredential" + c.Page] == "on"))
+            {
+                string[] values = credential.Fields.Select(f => form[f.Name] ?? "").ToArray();
+                string secret = credential.Fields.Where(f => f.IsPassword).Select(f => form[f.Name]).FirstOrDefault();
+                string user = credential.Fields.Where(f => !f.IsPassword).Select(f => form[f.Name]).LastOrDefault();
+                int id = (int)DB.ExecuteScalar(@"INSERT INTO tsysCredentials (Credname, Credtype, Username, Password, ApiKey, JsonKey, ApiURL, Context)
+VALUES (@name, @type, @user, @password, @apiKey, @jsonKey, @url, @context); SELECT CAST(SCOPE_IDENTITY() AS int)",
+                    DB.NewDBParameter("@name", credential.Header + " (first run)"), DB.NewDBParameter("@type", (int)credential.Type),
+                    DB.NewDBParameter("@user", user ?? ""), DB.NewDBParameter("@password", Encoded(secret)),
+                    DB.NewDBParameter("@apiKey", Encoded(form["AirWatchApiKey"] == null || credential.Type != CredentialType.AirWatch ? null : form["AirWatchApiKey"])),
+                    DB.NewDBParameter("@jsonKey", Encoded(form["jsonKey"] == null || credential.Type != CredentialType.ChromeOS ? null : form["jsonKey"])),
+                    DB.NewDBParameter("@url", credential.Type == CredentialType.AirWatch ? (object)form["AirWatchServer"] : DBNull.Value),
+                    DB.NewDBParameter("@context", values.Length > 2 ? (object)values[0] : DBNull.Value));
+                if (credential.Type == CredentialType.Windows || credential.Type == CredentialType.SSH || credential.Type == CredentialType.Vsphere || credential.Type == CredentialType.Community)
+                {
+                    foreach (int range in ranges)
+                    {
+                        DB.ExecuteNonQuery("INSERT INTO tsysCredentialSettings (CredentialID, IPRangeID) VALUES (@credential, @range)",
+                            DB.NewDBParameter("@credential", id), DB.NewDBParameter("@range", range));
+                    }
+                }
+            }
+
+            string license = form["license"];
+            if (!string.IsNullOrWhiteSpace(license))
+            {
+                DB.ExecuteNonQuery("UPDATE tsysconfig SET licensekey = @key", DB.NewDBParameter("@key", license.Trim()));
+            }
+            DB.ExecuteNonQuery("UPDATE tsysconfig SET firstrun = 0");
+            DB.ExecuteNonQuery("UPDATE tsysupdate SET Config = GETDATE(), AsServers = GETDATE(), IpScanRanges = GETDATE(), Credentials = GETDATE(), License = GETDATE()");
+        }
+
+        private static object Encoded(string secret)
+        {
+            return secret == null ? (object)DBNull.Value : CredentialEncryption.EncodeWithStaticKey(secret);
         }
 
         private static FirstRunCredential Page(int page, string header, CredentialType type, string[] titles, params FirstRunCredentialField[] fields)

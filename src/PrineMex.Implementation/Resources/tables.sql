@@ -4500,7 +4500,7 @@ CREATE TABLE [dbo].[SystemInitialNetworkInterface] (
     [SystemInterfaceId] nvarchar(50) NULL,
     [Mac] nvarchar(20) NULL,
     [enabledForAssetRadar] bit NOT NULL,
-    [dateLastChanged] datetime2 NOT NULL,
+    [dateLastChanged] datetime2 NOT NULL DEFAULT GETUTCDATE(),
     [ScanServer] nvarchar(150) NULL,
     [CloudId] nvarchar(128) NULL,
     PRIMARY KEY ([SystemInitialNetworkInterfaceId])
@@ -7850,20 +7850,6 @@ CREATE TABLE [dbo].[tsysFiles] (
     [path] nvarchar(max) NULL,
     [Searchfile] nvarchar(max) NULL,
     [Enabled] bit NULL DEFAULT 0
-)
-GO
-
-CREATE TABLE [dbo].[TsysInitialNetworkInterfaces] (
-    [subnetName] nvarchar(max) NULL,
-    [description] nvarchar(max) NULL,
-    [IPstart] varchar(max) NULL,
-    [IPend] varchar(max) NULL,
-    [subnetMask] nvarchar(max) NULL,
-    [machineIP] nvarchar(max) NULL,
-    [systemInterfaceId] nvarchar(max) NULL,
-    [macAddress] nvarchar(max) NULL,
-    [enabled] bit NULL DEFAULT 0,
-    [scanServer] nvarchar(max) NULL
 )
 GO
 

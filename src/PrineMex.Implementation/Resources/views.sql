@@ -66,6 +66,17 @@ SELECT
 FROM [dbo].[tblScanningTargets]
 GO
 
+-- The network interfaces of the scan servers (SystemInitialNetworkInterface, which the EF map, the service's cache, the
+-- cloud sync and the console read) under the names SqlRepository.InsertInitialNetworkInterface writes them by.
+CREATE VIEW [dbo].[TsysInitialNetworkInterfaces]
+AS
+SELECT
+    [Name] AS [subnetName], [Description] AS [description], [IpFrom] AS [IPstart], [IpTo] AS [IPend],
+    [Subnet] AS [subnetMask], [Machine] AS [machineIP], [SystemInterfaceId] AS [systemInterfaceId],
+    [Mac] AS [macAddress], [enabledForAssetRadar] AS [enabled], [ScanServer] AS [scanServer]
+FROM [dbo].[SystemInitialNetworkInterface]
+GO
+
 -- Read by the report page (002_ASP/src/report.aspx.cs): the name of a deployment package by its id.
 CREATE VIEW [dbo].[web4_commands]
 AS

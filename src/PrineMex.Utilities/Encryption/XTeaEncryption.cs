@@ -57,12 +57,15 @@ namespace PrineMex.Utilities.Encryption
 
         /// <summary>
         /// The password, or empty text when it was stored under another key (keyHash given and
-        /// not this key's) or when there is none.
+        /// not this key's) or when there is none. A value stored without a key hash is under the
+        /// static key (as the web console stores it until a service start re-encodes it).
         /// </summary>
         public string DecodePassword(string encodedPassword, int? keyHash = null)
         {
             if (string.IsNullOrEmpty(encodedPassword) || (keyHash.HasValue && keyHash.Value != KeyHash))
                 return string.Empty;
+            if (!keyHash.HasValue && KeyHash != StaticKeyHash)
+                return new XTeaEncryption(true).DecodePassword(encodedPassword);
             var input = Convert.FromBase64String(encodedPassword);
             if (input.Length < 16 || input.Length % 8 != 0)
                 throw new CryptographicException("The value is no encoded password.");
@@ -103,6 +106,8 @@ namespace PrineMex.Utilities.Encryption
             }
             return v0 | ((ulong)v1 << 32);
         }
+
+        private static readonly int StaticKeyHash = ComputeKeyHash(StaticKey());
 
         private static byte[] StaticKey()
         {

@@ -35,6 +35,19 @@ namespace PrineMex.Utilities.Logging
             LogSection(section, level, (Exception)null, text);
         }
 
+        private static readonly System.Collections.Concurrent.ConcurrentDictionary<string, bool> LoggedOnce = new System.Collections.Concurrent.ConcurrentDictionary<string, bool>();
+
+        /// <summary>
+        /// Writes the message the first time it is given only (e.g. a job that stops at the same check on every run).
+        /// </summary>
+        public static void LogOnce(LogSection section, LogLevel level, string message)
+        {
+            if (LoggedOnce.TryAdd(message, true))
+            {
+                LogSection(section, level, message);
+            }
+        }
+
         /// <summary>
         /// Writes a debugging line to the DBG section.
         /// </summary>

@@ -142,6 +142,7 @@ namespace PrineMex.Helper
                     return;
                 }
                 if (!scanConfig.LicenseCache.HasLicense) {
+                    Logging.LogOnce(LogSection.Scanning, LogLevel.Debug, "Scan queue: no license, the queue is not processed");
                     System.Threading.Thread.Sleep((int)TimeSpan.FromSeconds(5).TotalMilliseconds);
                     return;
                 }

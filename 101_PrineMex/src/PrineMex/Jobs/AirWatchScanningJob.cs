@@ -94,6 +94,7 @@ namespace PrineMex.Jobs
 
       if (!scanConfiguration.LicenseCache.HasLicense)
       {
+        Logging.LogOnce(LogSection.AirWatch, LogLevel.Debug, "AirWatch scanning: no license, no target is scanned");
         return;
       }
 

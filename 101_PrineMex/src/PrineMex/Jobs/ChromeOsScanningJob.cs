@@ -97,6 +97,7 @@ namespace PrineMex.Jobs
 
             if (!this.scanConfiguration.LicenseCache.HasLicense)
             {
+                Logging.LogOnce(LogSection.ChromeOs, LogLevel.Debug, "Chrome OS scanning: no license, no target is scanned");
                 return;
             }
 

@@ -92,6 +92,7 @@ namespace PrineMex.Jobs
 			// their entries stay in the lists until a licensed run.
 			if (!this.scanConfig.LicenseCache.HasLicense)
 			{
+				Logging.LogOnce(LogSection.DISPATCH_WMI, LogLevel.Debug, "Dispatch of IP and computer scans: no license, nothing is dispatched");
 				return;
 			}
 			
