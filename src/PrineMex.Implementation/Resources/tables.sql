@@ -7245,22 +7245,6 @@ CREATE TABLE [dbo].[TsysADrelation] (
 )
 GO
 
-CREATE TABLE [dbo].[tsysADSI] (
-    [ID] int NULL
-)
-GO
-
-CREATE TABLE [dbo].[tsysAdsischedule] (
-    [ADSIID] int NULL,
-    [LastScanned] datetime NULL,
-    [scantype] int NULL,
-    [Servername] nvarchar(max) NULL,
-    [ScanNow] bit NULL DEFAULT 0,
-    [ErrorText] nvarchar(max) NULL,
-    [scheduleid] int NULL
-)
-GO
-
 CREATE TABLE [dbo].[tsysAirWatch] (
     [ID] int NULL
 )
@@ -7300,16 +7284,6 @@ GO
 CREATE TABLE [dbo].[TsysASassets] (
     [adObjectId] int NULL,
     [assetid] int NULL
-)
-GO
-
-CREATE TABLE [dbo].[tsysASDomains] (
-    [server] nvarchar(max) NULL,
-    [LastScanned] datetime NULL,
-    [Servername] nvarchar(max) NULL,
-    [ScanNow] bit NULL DEFAULT 0,
-    [ErrorText] nvarchar(max) NULL,
-    [DomainName] nvarchar(max) NULL
 )
 GO
 
@@ -7898,22 +7872,6 @@ CREATE TABLE [dbo].[TsysLastscan] (
     [Scantime] decimal(18,2) NULL,
     [AssetID] nvarchar(max) NULL,
     [CFGcode] int NULL
-)
-GO
-
-CREATE TABLE [dbo].[tsyslogschedule] (
-    [id] int NULL,
-    [scanType] int NULL,
-    [scanTarget] nvarchar(max) NULL,
-    [netBIOSDomain] nvarchar(max) NULL,
-    [interval_Value] nvarchar(max) NULL,
-    [interval_Combo] nvarchar(max) NULL,
-    [lastScanned] datetime NULL,
-    [scanNow] bit NULL DEFAULT 0,
-    [includeServer] nvarchar(max) NULL,
-    [Servername] nvarchar(max) NULL,
-    [ErrorText] nvarchar(max) NULL,
-    [ScheduleID] int NULL
 )
 GO
 

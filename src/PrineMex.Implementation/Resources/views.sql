@@ -77,6 +77,55 @@ SELECT
 FROM [dbo].[SystemInitialNetworkInterface]
 GO
 
+-- The Active Directory domains to scan (passive.adDomains, which the cloud sync and the web console keep) under the
+-- names the service's active scanning reads and updates them by.
+CREATE VIEW [dbo].[tsysASDomains]
+AS
+SELECT
+    [adDomainId] AS [ASDomainID], [domainname] AS [ID], [domainname] AS [DomainName], [netbiosName] AS [netBIOSName],
+    [serverName] AS [server], [serverName] AS [Servername], [enabled], [scanNow], [dateLastScanned],
+    [dateLastScanned] AS [LastScanned], [errorText], [cloudId]
+FROM [passive].[adDomains]
+GO
+
+-- The Windows computers and AD computer paths to scan on schedule (AssetsComputer/WindowsComputer, which the cloud sync
+-- keeps): their schedule under the names AdsiScheduleScanner updates and its cache reads (the day's flag as
+-- sched<day>, its time as sched<day>json), their target as tsysADSI (enabled ones only).
+CREATE VIEW [dbo].[tsysAdsischedule]
+AS
+SELECT
+    [AssetID] AS [ADSIID], [AssetID] AS [scheduleid], [scantype], [ServerName] AS [Servername], [scannow],
+    [lastscanned], [lastscanned] AS [dateLastScanned], [errorText],
+    [snday1] AS [sched1], [sntime1] AS [sched1json],
+    [snday2] AS [sched2], [sntime2] AS [sched2json],
+    [snday3] AS [sched3], [sntime3] AS [sched3json],
+    [snday4] AS [sched4], [sntime4] AS [sched4json],
+    [snday5] AS [sched5], [sntime5] AS [sched5json],
+    [snday6] AS [sched6], [sntime6] AS [sched6json],
+    [snday7] AS [sched7], [sntime7] AS [sched7json]
+FROM [dbo].[AssetsComputer/WindowsComputer]
+GO
+
+CREATE VIEW [dbo].[tsysADSI]
+AS
+SELECT [AssetID] AS [ID], [scantarget], [netbiosdomain], [CloudId] AS [cloudID]
+FROM [dbo].[AssetsComputer/WindowsComputer]
+WHERE [enabled] = 1
+GO
+
+-- The computers whose event logs are scanned (BaseEventLogScanningTarget, which the cloud sync keeps) under the names
+-- the service's event log schedule cache reads and EventLogScanning updates (enabled ones only).
+CREATE VIEW [dbo].[tsyslogschedule]
+AS
+SELECT
+    [ID] AS [id], [ID] AS [ScheduleID], [Scantype] AS [scanType], [Scantarget] AS [scanTarget],
+    [Netbiosdomain] AS [netBIOSDomain], [Schedule] AS [interval_Value], [Every] AS [interval_Combo],
+    [Lastscanned] AS [lastScanned], [ScanNow], [ServerName] AS [includeServer], [ServerName] AS [Servername],
+    [Errortext] AS [ErrorText]
+FROM [dbo].[BaseEventLogScanningTarget]
+WHERE [Enabled] = 1
+GO
+
 -- Read by the report page (002_ASP/src/report.aspx.cs): the name of a deployment package by its id.
 CREATE VIEW [dbo].[web4_commands]
 AS
