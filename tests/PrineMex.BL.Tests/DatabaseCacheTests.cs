@@ -64,6 +64,84 @@ namespace PrineMex.BL.Tests
             Assert.False(cache.ThisServer.DELCOMP);
         }
 
+        [Fact]
+        public void TheIpRangeCacheHoldsThisServersRangesWithTheirScheduleAsTheScanningTargetsTableKeepsThem()
+        {
+            Insert(@"INSERT INTO tblScanningTargets (IPStart, IPEnd, PingTimeout, IPiWindows, DontPingTarget, NoSsh, SSHPort, SavePingedIP, IPIgnoreKnownWindows,
+    SipPort, Day1, Day2, Day3, Day4, Day5, Day6, Day7, Time1, Time2, Time3, Time4, Time5, Time6, Time7, Recurring, Minutes, WaitTime, ServerName, Enabled, ScanNow, CloudAgentId)
+VALUES ('10.0.0.1', '10.0.0.2', 2, 0, 1, 0, 2222, 1, 0, 5070, 0, 1, 0, 0, 0, 0, 0, '1900-01-01', '1900-01-01 03:15', '1900-01-01', '1900-01-01', '1900-01-01',
+    '1900-01-01', '1900-01-01', 1, 1, 30, 'scan01', 1, 0, 'cloud-1')");
+            Insert(@"INSERT INTO tblScanningTargets (IPStart, IPEnd, PingTimeout, IPiWindows, DontPingTarget, NoSsh, SavePingedIP, IPIgnoreKnownWindows, SipPort,
+    Day1, Day2, Day3, Day4, Day5, Day6, Day7, Time1, Time2, Time3, Time4, Time5, Time6, Time7, Recurring, Minutes, WaitTime, ServerName, Enabled, ScanNow)
+VALUES ('10.1.0.1', '10.1.0.1', 2, 0, 0, 0, 0, 0, 5060, 0, 0, 0, 0, 0, 0, 0, '1900-01-01', '1900-01-01', '1900-01-01', '1900-01-01', '1900-01-01',
+    '1900-01-01', '1900-01-01', 0, 0, 0, 'scan02', 1, 0)");
+            var cache = new TsysIPScanRangesCache(ScanConfig("scan01"));
+
+            cache.Update(_database.Connection);
+
+            var range = Assert.Single(cache.GetData());
+            Assert.Equal(new[] { "10.0.0.1", "10.0.0.2" }, range.getRange());
+            Assert.True(range.Enabled && range.DontPing && range.Recurring);
+            Assert.Equal(1800, range.RecurringSeconds);
+            Assert.Equal(new TimeSpan(3, 15, 0), range.GetSchedule(DayOfWeek.Tuesday));
+            Assert.Null(range.GetSchedule(DayOfWeek.Monday));
+            Assert.Equal(2222, range.SshPort);
+            Assert.Equal(5070, range.SipPort);
+            Assert.Equal("cloud-1", range.CloudId);
+            Assert.Same(range, cache.GetData(range.ID));
+        }
+
+        [Fact]
+        public void TheActiveScanningCacheHoldsThisServersDomainsAsTheDomainTargetsTableKeepsThem()
+        {
+            Insert("INSERT INTO passive.adDomains (domainname, netbiosName, serverName, enabled, scanNow) VALUES ('corp.example', 'CORP', 'scan01', 1, 1)");
+            Insert("INSERT INTO passive.adDomains (domainname, netbiosName, serverName, enabled, scanNow) VALUES ('other.example', 'OTHER', 'scan02', 1, 0)");
+            var cache = new TsysAsDomainsCache(ScanConfig("scan01"));
+
+            cache.Update(_database.Connection);
+
+            var domain = Assert.Single(cache.GetData());
+            Assert.Equal("corp.example", domain.ID);
+            Assert.Equal("CORP", domain.NetBiosName);
+            Assert.True(domain.Enabled && domain.ScanNow);
+        }
+
+        [Fact]
+        public void TheScheduledComputersCacheHoldsTheEnabledComputerTargetsWithTheirSchedule()
+        {
+            const string insert = @"INSERT INTO [AssetsComputer/WindowsComputer] (scantype, scantarget, netbiosdomain, snday1, snday2, snday3, snday4, snday5, snday6, snday7,
+    sntime1, sntime2, sntime3, sntime4, sntime5, sntime6, sntime7, ServerName, enabled, scannow)
+VALUES (1, '{0}', 'CORP', 0, 0, 0, 0, 0, 0, 1, '1900-01-01', '1900-01-01', '1900-01-01', '1900-01-01', '1900-01-01', '1900-01-01', '1900-01-01 22:30', 'scan01', {1}, 0)";
+            Insert(string.Format(insert, "pc1", 1));
+            Insert(string.Format(insert, "pc2", 0));
+            var cache = new TsysAdsiScheduleCache(ScanConfig("scan01"));
+
+            cache.Update(_database.Connection);
+
+            var computer = Assert.Single(cache.GetData());
+            Assert.Equal("pc1", computer.ScanTarget);
+            Assert.Equal("CORP", computer.NetbiosDomain);
+            Assert.Equal(new TimeSpan(22, 30, 0), computer.GetSchedule(DayOfWeek.Sunday));
+        }
+
+        [Fact]
+        public void TheEventLogCacheHoldsTheEnabledEventLogTargetsWithTheirInterval()
+        {
+            const string insert = @"INSERT INTO BaseEventLogScanningTarget (Scantype, Scantarget, Netbiosdomain, ScanSchedule_Day1, ScanSchedule_Day2, ScanSchedule_Day3,
+    ScanSchedule_Day4, ScanSchedule_Day5, ScanSchedule_Day6, ScanSchedule_Day7, Every, Schedule, ServerName, Enabled, ScanNow)
+VALUES (1, '{0}', 'CORP', 0, 0, 0, 0, 0, 0, 0, 'M', 45, 'scan01', {1}, 1)";
+            Insert(string.Format(insert, "pc1", 1));
+            Insert(string.Format(insert, "pc2", 0));
+            var cache = new TsysLogScheduleCache(ScanConfig("scan01"));
+
+            cache.Update(_database.Connection);
+
+            var target = Assert.Single(cache.GetData());
+            Assert.Equal("pc1", target.ScanTarget);
+            Assert.Equal(TimeSpan.FromMinutes(45), target.Interval);
+            Assert.True(target.ScanNow);
+        }
+
         private void Insert(string sql)
         {
             DB.Instance.ExecuteNonQuery(_database.Connection, sql);

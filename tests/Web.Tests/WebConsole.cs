@@ -154,8 +154,15 @@ namespace Web.Tests
             process.WaitForExit(20000);
         }
 
+        private static int _nextPort = int.TryParse(Environment.GetEnvironmentVariable("TEST_PORT_BASE"), out int port) ? port : 0;
+
+        // A free port; the next one from TEST_PORT_BASE on when that is set (a range of ports one may use).
         private static int FreePort()
         {
+            if (_nextPort > 0)
+            {
+                return _nextPort++;
+            }
             var listener = new TcpListener(IPAddress.Loopback, 0);
             listener.Start();
             int port = ((IPEndPoint)listener.LocalEndpoint).Port;
