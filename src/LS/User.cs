@@ -201,11 +201,17 @@ namespace LS
 
         /// <summary>
         /// Loads the request's Windows user (or the built-in admin when the request is not
-        /// authenticated) and stores it in the session.
+        /// authenticated) and stores it in the session; a user signed in through the login page
+        /// stays the session's user.
         /// </summary>
         public static User Create()
         {
             HttpContext context = HttpContext.Current;
+            User signedIn = context != null && context.Session != null ? context.Session[SessionKey] as User : null;
+            if (signedIn != null && signedIn.CustomAuth)
+            {
+                return signedIn;
+            }
             string logon = context == null || context.User == null || !context.User.Identity.IsAuthenticated ? "" : context.User.Identity.Name;
             User user;
             if (string.IsNullOrEmpty(logon))
