@@ -5727,50 +5727,131 @@ CREATE TABLE [dbo].[tblKeyboardhist] (
 GO
 
 CREATE TABLE [dbo].[tblLinuxGraphicsCards] (
-    [AssetID] int NULL
+    [LinuxGraphicsCardsID] int IDENTITY(1,1) NOT NULL,
+    [AssetID] int NOT NULL,
+    [Name] nvarchar(max) NULL,
+    [Manufacturer] nvarchar(max) NULL,
+    [SubsystemName] nvarchar(max) NULL,
+    [SubsystemManufacturer] nvarchar(max) NULL,
+    [Type] nvarchar(max) NULL,
+    [DeviceID] nvarchar(max) NULL,
+    [lastchanged] datetime NULL DEFAULT GETDATE(),
+    PRIMARY KEY ([LinuxGraphicsCardsID])
 )
 GO
 
 CREATE TABLE [dbo].[tblLinuxHardDisks] (
-    [AssetID] int NULL
+    [LinuxHardDisksID] int IDENTITY(1,1) NOT NULL,
+    [AssetID] int NOT NULL,
+    [Filesystem] nvarchar(max) NULL,
+    [Size] nvarchar(max) NULL,
+    [Used] nvarchar(max) NULL,
+    [Available] nvarchar(max) NULL,
+    [Percentage] nvarchar(max) NULL,
+    [MountedOn] nvarchar(max) NULL,
+    [lastchanged] datetime NULL DEFAULT GETDATE(),
+    PRIMARY KEY ([LinuxHardDisksID])
 )
 GO
 
 CREATE TABLE [dbo].[tblLinuxNetworkDetection] (
-    [AssetID] int NULL,
+    [LinuxNetworkDetectionID] int IDENTITY(1,1) NOT NULL,
+    [AssetID] int NOT NULL,
+    [Name] nvarchar(max) NULL,
+    [LinkEncap] nvarchar(max) NULL,
+    [Mac] nvarchar(max) NULL,
     [Ipv4] nvarchar(max) NULL,
+    [Ipv6] nvarchar(max) NULL,
+    [Broadcast] nvarchar(max) NULL,
     [Subnetmask] nvarchar(max) NULL,
-    [Mac] nvarchar(max) NULL
+    [Scope] nvarchar(max) NULL,
+    [Gateway] nvarchar(max) NULL,
+    [lastchanged] datetime NULL DEFAULT GETDATE(),
+    PRIMARY KEY ([LinuxNetworkDetectionID])
 )
 GO
 
 CREATE TABLE [dbo].[tblLinuxOpticalDrives] (
-    [AssetID] int NULL
+    [LinuxOpticalDrivesID] int IDENTITY(1,1) NOT NULL,
+    [AssetID] int NOT NULL,
+    [Vendor] nvarchar(max) NULL,
+    [Path] nvarchar(max) NULL,
+    [Product] nvarchar(max) NULL,
+    [Bus] nvarchar(max) NULL,
+    [Mount] nvarchar(max) NULL,
+    [lastchanged] datetime NULL DEFAULT GETDATE(),
+    PRIMARY KEY ([LinuxOpticalDrivesID])
 )
 GO
 
 CREATE TABLE [dbo].[tblLinuxPciCards] (
-    [AssetID] int NULL
+    [LinuxPciCardsID] int IDENTITY(1,1) NOT NULL,
+    [AssetID] int NOT NULL,
+    [Name] nvarchar(max) NULL,
+    [Manufacturer] nvarchar(max) NULL,
+    [SubsystemName] nvarchar(max) NULL,
+    [SubsystemManufacturer] nvarchar(max) NULL,
+    [Type] nvarchar(max) NULL,
+    [DeviceID] nvarchar(max) NULL,
+    [lastchanged] datetime NULL DEFAULT GETDATE(),
+    PRIMARY KEY ([LinuxPciCardsID])
 )
 GO
 
 CREATE TABLE [dbo].[tblLinuxSoftware] (
-    [AssetID] int NULL
+    [LinuxSoftwareID] int IDENTITY(1,1) NOT NULL,
+    [AssetID] int NOT NULL,
+    [SoftwareUniID] int NULL,
+    [Version] nvarchar(max) NULL,
+    [Release] nvarchar(max) NULL,
+    [Architecture] nvarchar(max) NULL,
+    [InstallDate] nvarchar(max) NULL,
+    [lastchanged] datetime NULL DEFAULT GETDATE(),
+    PRIMARY KEY ([LinuxSoftwareID])
 )
 GO
 
 CREATE TABLE [dbo].[tblLinuxSoundCards] (
-    [AssetID] int NULL
+    [LinuxSoundCardsID] int IDENTITY(1,1) NOT NULL,
+    [AssetID] int NOT NULL,
+    [Card] nvarchar(max) NULL,
+    [Vendor] nvarchar(max) NULL,
+    [Parent] nvarchar(max) NULL,
+    [lastchanged] datetime NULL DEFAULT GETDATE(),
+    PRIMARY KEY ([LinuxSoundCardsID])
 )
 GO
 
 CREATE TABLE [dbo].[tblLinuxSystem] (
-    [AssetID] int NULL
+    [LinuxSystemID] int IDENTITY(1,1) NOT NULL,
+    [AssetID] int NOT NULL,
+    [NetworkNodeHostname] nvarchar(max) NULL,
+    [KernelName] nvarchar(max) NULL,
+    [KernelRelease] nvarchar(max) NULL,
+    [KernelVersion] nvarchar(max) NULL,
+    [MachineHardwareName] nvarchar(max) NULL,
+    [ProcessorType] nvarchar(max) NULL,
+    [HardwarePlatform] nvarchar(max) NULL,
+    [OperatingSystem] nvarchar(max) NULL,
+    [OSRelease] nvarchar(max) NULL,
+    [Serial] nvarchar(max) NULL,
+    [Manufacturer] nvarchar(max) NULL,
+    [lastchanged] datetime NULL DEFAULT GETDATE(),
+    PRIMARY KEY ([LinuxSystemID])
 )
 GO
 
 CREATE TABLE [dbo].[tblLinuxVolumes] (
-    [AssetID] int NULL
+    [LinuxVolumesID] int IDENTITY(1,1) NOT NULL,
+    [AssetID] int NOT NULL,
+    [Type] nvarchar(max) NULL,
+    [Size] nvarchar(max) NULL,
+    [Mounted] nvarchar(max) NULL,
+    [Path] nvarchar(max) NULL,
+    [MountPoint] nvarchar(max) NULL,
+    [Label] nvarchar(max) NULL,
+    [lastchanged] datetime NULL DEFAULT GETDATE(),
+    PRIMARY KEY ([LinuxVolumesID])
 )
 GO
 
@@ -6976,12 +7057,22 @@ CREATE TABLE [dbo].[tblWarranty] (
     [WarrantyId] int IDENTITY(1,1) NOT NULL,
     [LastWarrantySuccess] datetime NULL,
     [ForceUpdate] bit NULL DEFAULT 0,
+    [ShipDate] datetime NULL,
+    [PurchaseCountry] nvarchar(255) NULL,
     PRIMARY KEY ([WarrantyId])
 )
 GO
 
 CREATE TABLE [dbo].[tblWarrantyDetails] (
-    [WarrantyId] int NULL
+    [WarrantyDetailsID] int IDENTITY(1,1) NOT NULL,
+    [WarrantyId] int NULL,
+    [warrantyStartDate] datetime NULL,
+    [warrantyEndDate] datetime NULL,
+    [serviceType] nvarchar(1024) NULL,
+    [PurchaseCountry] nvarchar(255) NULL,
+    [ShipDate] datetime NULL,
+    [lastchanged] datetime NULL DEFAULT GETDATE(),
+    PRIMARY KEY ([WarrantyDetailsID])
 )
 GO
 
@@ -8082,9 +8173,11 @@ CREATE TABLE [dbo].[tsysRoles] (
 GO
 
 CREATE TABLE [dbo].[tsysscanqueue] (
+    [ID] bigint IDENTITY(1,1) NOT NULL,
     [servername] nvarchar(max) NULL,
     [Type] int NULL,
-    [Scantarget] nvarchar(max) NULL
+    [Scantarget] nvarchar(max) NULL,
+    PRIMARY KEY ([ID])
 )
 GO
 
