@@ -1436,6 +1436,14 @@ CREATE TABLE [dbo].[AssetServices] (
 )
 GO
 
+CREATE TABLE [dbo].[AssetTypesFieldsConnection] (
+    [Id] int IDENTITY(1,1) NOT NULL,
+    [AssetTypeId] int NOT NULL,
+    [FieldId] int NOT NULL,
+    PRIMARY KEY ([Id])
+)
+GO
+
 CREATE TABLE [dbo].[assettypeselection] (
     [name] nvarchar(max) NULL,
     [query] nvarchar(max) NULL
@@ -2512,6 +2520,13 @@ CREATE TABLE [dbo].[ExchangeServers] (
     [OriginatingServer] varchar(256) NULL,
     [LastScanned] datetimeoffset NULL DEFAULT SYSDATETIMEOFFSET(),
     PRIMARY KEY ([ID])
+)
+GO
+
+CREATE TABLE [dbo].[Field] (
+    [Id] int IDENTITY(1,1) NOT NULL,
+    [Name] nvarchar(100) NOT NULL,
+    PRIMARY KEY ([Id])
 )
 GO
 
@@ -4478,7 +4493,7 @@ CREATE TABLE [dbo].[SystemInitialNetworkInterface] (
     [SystemInterfaceId] nvarchar(50) NULL,
     [Mac] nvarchar(20) NULL,
     [enabledForAssetRadar] bit NOT NULL,
-    [dateLastChanged] datetime2 NOT NULL,
+    [dateLastChanged] datetime2 NOT NULL DEFAULT GETUTCDATE(),
     [ScanServer] nvarchar(150) NULL,
     [CloudId] nvarchar(128) NULL,
     PRIMARY KEY ([SystemInitialNetworkInterfaceId])
@@ -5962,6 +5977,8 @@ CREATE TABLE [dbo].[tblLinuxNetworkDetection] (
     [AssetID] int NULL,
     [lastchanged] datetime NULL DEFAULT GETDATE(),
     [Ipv4] nvarchar(max) NULL,
+    [Ipv6] nvarchar(max) NULL,
+    [Broadcast] nvarchar(max) NULL,
     [Subnetmask] nvarchar(max) NULL,
     [Mac] nvarchar(max) NULL,
     [Broadcast] nvarchar(max) NULL,
@@ -7565,12 +7582,22 @@ CREATE TABLE [dbo].[tblWarranty] (
     [WarrantyId] int IDENTITY(1,1) NOT NULL,
     [LastWarrantySuccess] datetime NULL,
     [ForceUpdate] bit NULL DEFAULT 0,
+    [ShipDate] datetime NULL,
+    [PurchaseCountry] nvarchar(255) NULL,
     PRIMARY KEY ([WarrantyId])
 )
 GO
 
 CREATE TABLE [dbo].[tblWarrantyDetails] (
-    [WarrantyId] int NULL
+    [WarrantyDetailsID] int IDENTITY(1,1) NOT NULL,
+    [WarrantyId] int NULL,
+    [warrantyStartDate] datetime NULL,
+    [warrantyEndDate] datetime NULL,
+    [serviceType] nvarchar(1024) NULL,
+    [PurchaseCountry] nvarchar(255) NULL,
+    [ShipDate] datetime NULL,
+    [lastchanged] datetime NULL DEFAULT GETDATE(),
+    PRIMARY KEY ([WarrantyDetailsID])
 )
 GO
 
@@ -7842,22 +7869,6 @@ CREATE TABLE [dbo].[TsysADrelation] (
 )
 GO
 
-CREATE TABLE [dbo].[tsysADSI] (
-    [ID] int NULL
-)
-GO
-
-CREATE TABLE [dbo].[tsysAdsischedule] (
-    [ADSIID] int NULL,
-    [LastScanned] datetime NULL,
-    [scantype] int NULL,
-    [Servername] nvarchar(max) NULL,
-    [ScanNow] bit NULL DEFAULT 0,
-    [ErrorText] nvarchar(max) NULL,
-    [scheduleid] int NULL
-)
-GO
-
 CREATE TABLE [dbo].[tsysAirWatch] (
     [ID] int NULL
 )
@@ -7902,16 +7913,6 @@ GO
 CREATE TABLE [dbo].[TsysASassets] (
     [adObjectId] int NULL,
     [assetid] int NULL
-)
-GO
-
-CREATE TABLE [dbo].[tsysASDomains] (
-    [server] nvarchar(max) NULL,
-    [LastScanned] datetime NULL,
-    [Servername] nvarchar(max) NULL,
-    [ScanNow] bit NULL DEFAULT 0,
-    [ErrorText] nvarchar(max) NULL,
-    [DomainName] nvarchar(max) NULL
 )
 GO
 
@@ -8431,20 +8432,6 @@ CREATE TABLE [dbo].[tsysFiles] (
 )
 GO
 
-CREATE TABLE [dbo].[TsysInitialNetworkInterfaces] (
-    [subnetName] nvarchar(max) NULL,
-    [description] nvarchar(max) NULL,
-    [IPstart] varchar(max) NULL,
-    [IPend] varchar(max) NULL,
-    [subnetMask] nvarchar(max) NULL,
-    [machineIP] nvarchar(max) NULL,
-    [systemInterfaceId] nvarchar(max) NULL,
-    [macAddress] nvarchar(max) NULL,
-    [enabled] bit NULL DEFAULT 0,
-    [scanServer] nvarchar(max) NULL
-)
-GO
-
 CREATE TABLE [dbo].[tsysIntuneScanningTarget] (
     [Lastscanned] datetime NULL,
     [Servername] nvarchar(max) NULL
@@ -8475,30 +8462,6 @@ CREATE TABLE [dbo].[tsysIPLocations] (
 )
 GO
 
-CREATE TABLE [dbo].[tsysIPScanRanges] (
-    [Ipstart] varchar(max) NULL,
-    [Servername] nvarchar(max) NULL,
-    [Ipend] varchar(max) NULL,
-    [IprangeID] int NULL,
-    [Target] nvarchar(max) NULL,
-    [startIP] decimal(18,2) NULL,
-    [endIP] decimal(18,2) NULL,
-    [scanTime] decimal(18,2) NULL,
-    [scanEnabled] nvarchar(max) NULL,
-    [zenPingTimeout] int NULL,
-    [ignoreKnownWindows] nvarchar(max) NULL,
-    [ignoreWindows] nvarchar(max) NULL,
-    [savePingedIps] nvarchar(max) NULL,
-    [recurring] bit NULL DEFAULT 0,
-    [dontping] bit NULL DEFAULT 0,
-    [noSSH] bit NULL DEFAULT 0,
-    [sshport] int NULL,
-    [scannow] bit NULL DEFAULT 0,
-    [includeServer] nvarchar(max) NULL,
-    [LastIPscan] datetime NULL
-)
-GO
-
 CREATE TABLE [dbo].[tsysLicenseTypes] (
     [LicenseTypeID] int NOT NULL,
     [SoftwareType] int NOT NULL,
@@ -8522,22 +8485,6 @@ CREATE TABLE [dbo].[TsysLastscan] (
     [Scantime] decimal(18,2) NULL,
     [AssetID] nvarchar(max) NULL,
     [CFGcode] int NULL
-)
-GO
-
-CREATE TABLE [dbo].[tsyslogschedule] (
-    [id] int NULL,
-    [scanType] int NULL,
-    [scanTarget] nvarchar(max) NULL,
-    [netBIOSDomain] nvarchar(max) NULL,
-    [interval_Value] nvarchar(max) NULL,
-    [interval_Combo] nvarchar(max) NULL,
-    [lastScanned] datetime NULL,
-    [scanNow] bit NULL DEFAULT 0,
-    [includeServer] nvarchar(max) NULL,
-    [Servername] nvarchar(max) NULL,
-    [ErrorText] nvarchar(max) NULL,
-    [ScheduleID] int NULL
 )
 GO
 
@@ -8789,9 +8736,11 @@ CREATE TABLE [dbo].[tsysRoles] (
 GO
 
 CREATE TABLE [dbo].[tsysscanqueue] (
+    [ID] bigint IDENTITY(1,1) NOT NULL,
     [servername] nvarchar(max) NULL,
     [Type] int NULL,
-    [Scantarget] nvarchar(max) NULL
+    [Scantarget] nvarchar(max) NULL,
+    PRIMARY KEY ([ID])
 )
 GO
 

@@ -59,6 +59,90 @@ SELECT [PackageScheduleID] AS [PackageScheduleId], [LinkType], [ScheduleID] AS [
 FROM [dbo].[TsysPackageSchedule]
 GO
 
+-- The IP ranges to scan (tblScanningTargets, which the cloud sync writes through IpRangeScanningTargetMap), under the
+-- names the service's range cache (TsysIPScanRangesCachedRow: the schedule of each day as any<day> and
+-- any<day>Scan), IpScanMaster and the web console read them by.
+CREATE VIEW [dbo].[tsysIPScanRanges]
+AS
+SELECT
+    [IPTargetId] AS [IprangeID], [IPTargetId] AS [id], [ServerName] AS [Servername], [ServerName] AS [includeServer],
+    [IPStart] AS [Ipstart], [IPStart] AS [startIP], [IPEnd] AS [Ipend], [IPEnd] AS [endIP], [Description],
+    [Enabled], [Enabled] AS [scanEnabled], [ScanNow], [LastIPScan], [LastIPScan] AS [scanTime],
+    [PingTimeout], [PingTimeout] AS [zenPingTimeout], [DontPingTarget] AS [DontPing],
+    [IPiWindows] AS [IPIgnoreWindows], [IPiWindows] AS [ignoreWindows], [IPIgnoreKnownWindows],
+    [IPIgnoreKnownWindows] AS [ignoreKnownWindows], [NoSsh], [SSHPort], [SipPort], [SavePingedIP],
+    [SavePingedIP] AS [savePingedIps], [Recurring], [Minutes], [Minutes] AS [recurringMinutes], [WaitTime],
+    [WaitTime] AS [recurringSeconds], [CloudAgentId] AS [cloudId],
+    [Day1], [Day1] AS [any1], [Time1] AS [Day1Time], [Time1] AS [any1Scan],
+    [Day2], [Day2] AS [any2], [Time2] AS [Day2Time], [Time2] AS [any2Scan],
+    [Day3], [Day3] AS [any3], [Time3] AS [Day3Time], [Time3] AS [any3Scan],
+    [Day4], [Day4] AS [any4], [Time4] AS [Day4Time], [Time4] AS [any4Scan],
+    [Day5], [Day5] AS [any5], [Time5] AS [Day5Time], [Time5] AS [any5Scan],
+    [Day6], [Day6] AS [any6], [Time6] AS [Day6Time], [Time6] AS [any6Scan],
+    [Day7], [Day7] AS [any7], [Time7] AS [Day7Time], [Time7] AS [any7Scan]
+FROM [dbo].[tblScanningTargets]
+GO
+
+-- The network interfaces of the scan servers (SystemInitialNetworkInterface, which the EF map, the service's cache, the
+-- cloud sync and the console read) under the names SqlRepository.InsertInitialNetworkInterface writes them by.
+CREATE VIEW [dbo].[TsysInitialNetworkInterfaces]
+AS
+SELECT
+    [Name] AS [subnetName], [Description] AS [description], [IpFrom] AS [IPstart], [IpTo] AS [IPend],
+    [Subnet] AS [subnetMask], [Machine] AS [machineIP], [SystemInterfaceId] AS [systemInterfaceId],
+    [Mac] AS [macAddress], [enabledForAssetRadar] AS [enabled], [ScanServer] AS [scanServer]
+FROM [dbo].[SystemInitialNetworkInterface]
+GO
+
+-- The Active Directory domains to scan (passive.adDomains, which the cloud sync and the web console keep) under the
+-- names the service's active scanning reads and updates them by.
+CREATE VIEW [dbo].[tsysASDomains]
+AS
+SELECT
+    [adDomainId] AS [ASDomainID], [domainname] AS [ID], [domainname] AS [DomainName], [netbiosName] AS [netBIOSName],
+    [serverName] AS [server], [serverName] AS [Servername], [enabled], [scanNow], [dateLastScanned],
+    [dateLastScanned] AS [LastScanned], [errorText], [cloudId]
+FROM [passive].[adDomains]
+GO
+
+-- The Windows computers and AD computer paths to scan on schedule (AssetsComputer/WindowsComputer, which the cloud sync
+-- keeps): their schedule under the names AdsiScheduleScanner updates and its cache reads (the day's flag as
+-- sched<day>, its time as sched<day>json), their target as tsysADSI (enabled ones only).
+CREATE VIEW [dbo].[tsysAdsischedule]
+AS
+SELECT
+    [AssetID] AS [ADSIID], [AssetID] AS [scheduleid], [scantype], [ServerName] AS [Servername], [scannow],
+    [lastscanned], [lastscanned] AS [dateLastScanned], [errorText],
+    [snday1] AS [sched1], [sntime1] AS [sched1json],
+    [snday2] AS [sched2], [sntime2] AS [sched2json],
+    [snday3] AS [sched3], [sntime3] AS [sched3json],
+    [snday4] AS [sched4], [sntime4] AS [sched4json],
+    [snday5] AS [sched5], [sntime5] AS [sched5json],
+    [snday6] AS [sched6], [sntime6] AS [sched6json],
+    [snday7] AS [sched7], [sntime7] AS [sched7json]
+FROM [dbo].[AssetsComputer/WindowsComputer]
+GO
+
+CREATE VIEW [dbo].[tsysADSI]
+AS
+SELECT [AssetID] AS [ID], [scantarget], [netbiosdomain], [CloudId] AS [cloudID]
+FROM [dbo].[AssetsComputer/WindowsComputer]
+WHERE [enabled] = 1
+GO
+
+-- The computers whose event logs are scanned (BaseEventLogScanningTarget, which the cloud sync keeps) under the names
+-- the service's event log schedule cache reads and EventLogScanning updates (enabled ones only).
+CREATE VIEW [dbo].[tsyslogschedule]
+AS
+SELECT
+    [ID] AS [id], [ID] AS [ScheduleID], [Scantype] AS [scanType], [Scantarget] AS [scanTarget],
+    [Netbiosdomain] AS [netBIOSDomain], [Schedule] AS [interval_Value], [Every] AS [interval_Combo],
+    [Lastscanned] AS [lastScanned], [ScanNow], [ServerName] AS [includeServer], [ServerName] AS [Servername],
+    [Errortext] AS [ErrorText]
+FROM [dbo].[BaseEventLogScanningTarget]
+WHERE [Enabled] = 1
+GO
+
 -- Read by the report page (002_ASP/src/report.aspx.cs): the name of a deployment package by its id.
 CREATE VIEW [dbo].[web4_commands]
 AS
