@@ -5977,8 +5977,6 @@ CREATE TABLE [dbo].[tblLinuxNetworkDetection] (
     [AssetID] int NULL,
     [lastchanged] datetime NULL DEFAULT GETDATE(),
     [Ipv4] nvarchar(max) NULL,
-    [Ipv6] nvarchar(max) NULL,
-    [Broadcast] nvarchar(max) NULL,
     [Subnetmask] nvarchar(max) NULL,
     [Mac] nvarchar(max) NULL,
     [Broadcast] nvarchar(max) NULL,
@@ -5987,6 +5985,7 @@ CREATE TABLE [dbo].[tblLinuxNetworkDetection] (
     [Name] nvarchar(max) NULL,
     [Scope] nvarchar(max) NULL,
     [LinuxNetworkDetectionID] int IDENTITY(1,1) NOT NULL,
+    [Ipv6] nvarchar(max) NULL,
     PRIMARY KEY ([LinuxNetworkDetectionID])
 )
 GO
