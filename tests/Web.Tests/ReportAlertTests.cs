@@ -1,3 +1,4 @@
+using System;
 using System.Text.RegularExpressions;
 using System.Threading;
 using Xunit;
@@ -33,9 +34,9 @@ namespace Web.Tests
             _console.Request(actions, $"Reportquery={report}&AlertType=true&ExportType=1&Mailgroup=Admins&action=SELECTedittsysreports", out _, out _);
             _console.Request("/configuration/Emailalerts/ServerMailOptions.aspx?action=savereportsetting&state=1", "scanserver=" + server, out _, out _);
             // The page's own licence check keeps "Send now" from a browser (isExportAllowed above); a time schedule
-            // (made on the deployment schedules page) is how the alert reaches the service.
+            // (made on the deployment schedules page, its first run a minute ago) is how the alert reaches the service.
             string schedule = Regex.Match(_console.Request("/deployment/ScheduleActions.aspx?action=addSchedule",
-                "__VIEWSTATE=&name=Hourly&startTime=01%2F12%2F2026+00%3A00%3A00&executionMode=Interval&repeatDays=0&repeatHours=1&repeatMins=0", out _, out _),
+                "__VIEWSTATE=&name=Hourly&startTime=" + Uri.EscapeDataString(DateTime.Now.AddMinutes(-1).ToString("dd/MM/yyyy HH:mm:ss")) + "&executionMode=Interval&repeatDays=0&repeatHours=1&repeatMins=0", out _, out _),
                 "\"AddedRows\":\\[\\[\"[^\"]*\",\"(\\d+)\"").Groups[1].Value;
             Assert.NotEmpty(schedule);
             _console.Request(actions + "?action=addalerttimeschedules&reportquery=" + report, "selectedtimeschedules=" + schedule, out _, out _);
