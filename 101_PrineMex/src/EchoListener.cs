@@ -94,6 +94,7 @@ internal sealed class EchoListener : IScanParser
         {
             if (!scanConfig.LicenseCache.HasLicense)
             {
+                Logging.LogSection(LogSection.SCAN_MAIN, LogLevel.DEBUG, text + " " + request.HttpMethod + " " + request.Url.AbsolutePath + ": no license, the request is not handled.");
                 return;
             }
             if (!isFallback && !request.IsSecureConnection)
