@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Data;
+using System.Linq;
 using LS;
 using LS.DAL;
 using LS.Enums;
@@ -108,7 +109,7 @@ public partial class Scanning_ScanningMethods_ScanningTargets
     private DataRow NewRow(DataTable table, ScanningTargetType targetType, string name)
     {
         DataRow row = table.NewRow();
-        foreach (string column in Columns)
+        foreach (string column in Columns.Where(c => c != "Targettype"))
         {
             row[column] = "";
         }
