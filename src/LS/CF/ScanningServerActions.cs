@@ -1,6 +1,8 @@
 using System;
 using System.Collections.Generic;
+using System.Collections.Specialized;
 using System.Data;
+using System.Data.SqlClient;
 using System.Linq;
 using System.Web;
 using LS.Controllers;
@@ -10,13 +12,16 @@ using LS.Enums;
 using LS.Models;
 using LS.Models.AWS;
 using LS.Models.Azure;
+using LS.WS.Exclude;
 
 namespace LS.CF
 {
     /// <summary>
     /// The add and edit dialogs of the scanning targets of a scanning server (request
-    /// "server"): the choices (asset types, asset groups, reports, AWS regions) and, when
-    /// editing (request "id" with "type"), the target's current settings.
+    /// "server", or "Servername" as the list's links name it): the choices (asset types, asset
+    /// groups, reports, AWS regions) and, when editing (request "id" with "type"; an IP range also
+    /// by "UniqueInfo"), the target's current settings. The dialogs' forms, posted back, store an
+    /// IP range (scanning type 3).
     /// </summary>
     public static class ScanningServerActions
     {
@@ -26,15 +31,23 @@ namespace LS.CF
             ref ScanServer currentScanServer, ref DataTable assetExclusionReason)
         {
             HttpRequest request = HttpContext.Current.Request;
-            string server = request["server"] ?? "";
+            string server = request["server"] ?? request["Servername"] ?? "";
             int id;
             int.TryParse(request["id"], out id);
             int type;
             int.TryParse(request["type"], out type);
+            string action = request["action"] ?? "";
+            bool add = action.Equals("actaddscanningtarget", StringComparison.OrdinalIgnoreCase);
+            if (request.HttpMethod == "POST" && (add || action.Equals("actEditScanTarget", StringComparison.OrdinalIgnoreCase)))
+            {
+                HttpContext.Current.Response.Write(SaveScanningTarget(request.Form, server, add ? request.Form["ScanningTarget"] : request["type"],
+                    add ? null : IpRange(id, server, request["UniqueInfo"])).GetJson());
+                HttpContext.Current.Response.End();
+            }
 
-            assetTypes = DB.ExecuteDataset("SELECT AssetType, AssetTypename, AssetTypeIcon10 FROM tsysAssetTypes ORDER BY AssetTypename");
+            assetTypes = DB.ExecuteDataset("SELECT AssetType, AssetTypename, AssetTypeIcon16, AssetTypeIcon16 AS Icon FROM tsysAssetTypes ORDER BY AssetTypename");
             assetGroups = DB.ExecuteDataset("SELECT AssetGroupID, AssetGroup FROM tblAssetGroups ORDER BY AssetGroup");
-            reports = DB.ExecuteDataset("SELECT Reportquery, Reporttitle FROM tsysreports ORDER BY Reporttitle");
+            reports = DB.ExecuteDataset("SELECT Reportquery, Reporttitle AS ReportName FROM tsysreports ORDER BY Reporttitle");
             ouFilters = new DataTable();
             siteFilters = new DataTable();
             resourceGroupFilter = new AzureFilter();
@@ -47,9 +60,9 @@ namespace LS.CF
             awsRegions = AwsConfigController.GetAllRegions(server, type == (int)ScanningTargetType.AwsRegion ? id : -1);
             serverHasAllAwsRegions = awsRegions.Count == 0;
 
-            if (type == (int)ScanningTargetType.IpRange && id > 0)
+            if (type == (int)ScanningTargetType.IpRange)
             {
-                currentInformation = FirstRow(DB.ExecuteDataset("SELECT * FROM tsysIPScanRanges WHERE IprangeID = @id", DB.NewDBParameter("@id", id)));
+                currentInformation = IpRange(id, server, request["UniqueInfo"]);
             }
             else if (type == (int)ScanningTargetType.ActiveDirectoryDomain && id > 0)
             {
@@ -61,6 +74,96 @@ FROM passive.adDomains WHERE adDomainId = @id", DB.NewDBParameter("@id", id)));
             {
                 currentInformation = CloudTarget((ScanningTargetType)type, id);
             }
+        }
+
+        /// <summary>
+        /// An IP range by its id, or by its addresses on the scanning server as the list's links
+        /// name it ("start-end").
+        /// </summary>
+        private static DataRow IpRange(int id, string server, string range)
+        {
+            return FirstRow(DB.ExecuteDataset("SELECT * FROM tsysIPScanRanges WHERE IprangeID = @id OR (Servername = @server AND Ipstart + '-' + Ipend = @range)",
+                DB.NewDBParameter("@id", id), DB.NewDBParameter("@server", server), DB.NewDBParameter("@range", (object)range ?? DBNull.Value)));
+        }
+
+        /// <summary>
+        /// Stores the add dialog's IP range for the scanning server, or the edit dialog's changes
+        /// to the range, and has the scanning service reload its ranges (tsysupdate.IpScanRanges).
+        /// The add dialog names the fields txtIpStart, txtIpend, txtPingTimeout and enabledcheck
+        /// that the edit dialog names IpStart, Ipend, PingTimeout and enabled.
+        /// </summary>
+        private static JsReturnObject SaveScanningTarget(NameValueCollection form, string server, string type, DataRow range)
+        {
+            var reply = new JsReturnObject();
+            if (type != ((int)ScanningTargetType.IpRange).ToString())
+            {
+                reply.Error = true;
+                reply.Emsg = "This scanning type cannot be stored here.";
+                return reply;
+            }
+            try
+            {
+                string field = range == null ? "txt" : "";
+                string[] days = { "Mon", "Tue", "Wed", "Thu", "Fri", "Sat", "Sun" };
+                SaveIpRange(range == null ? 0 : (int)range["IprangeID"], server, form[field + "IpStart"].Trim(), form[field + "Ipend"].Trim(), form["Description"],
+                    form[range == null ? "enabledcheck" : "enabled"] == "on", false, int.Parse(form[field + "PingTimeout"]), form["chPing"] == "on",
+                    form["savePingedId"] == "on", form["chWindows"] == "on", form["chNewWindowsOnly"] == "on", form["chNoSSH"] == "on",
+                    int.Parse(form["SSHPort"]), int.Parse(form["SIPPort"]), days.Select(d => form["ch" + d] == "on").ToArray(),
+                    days.Select(d => TimeSpan.Parse(form["txt" + d] ?? "00:00")).ToArray(), form["chRecurring"] == "on", form["minhourip"] == "Minutes",
+                    int.Parse(form["txtRecurr"] ?? "0"));
+                DB.ExecuteNonQuery("UPDATE tsysupdate SET IpScanRanges = GETDATE()");
+            }
+            catch (Exception ex)
+            {
+                reply.Error = true;
+                reply.Emsg = HttpUtility.HtmlEncode(ex.Message);
+            }
+            return reply;
+        }
+
+        /// <summary>
+        /// Stores an IP range of a scanning server in tblScanningTargets, where the scanning
+        /// service reads it (the view tsysIPScanRanges): a new one (id 0; the server and scanNow
+        /// are taken only then), or the changes to range id. Returns the range's id. Its schedule:
+        /// the days from Monday on (Day1 to Day7) with their times of day, or recurring every
+        /// waitTime minutes (minutes) or hours.
+        /// </summary>
+        public static int SaveIpRange(int id, string server, string start, string end, string description, bool enabled, bool scanNow, int pingTimeout,
+            bool dontPing, bool savePingedIp, bool ignoreWindows, bool ignoreKnownWindows, bool noSsh, int sshPort, int sipPort,
+            bool[] days, TimeSpan[] times, bool recurring, bool minutes, int waitTime)
+        {
+            var parameters = new List<SqlParameter>
+            {
+                DB.NewDBParameter("@id", id), DB.NewDBParameter("@start", start), DB.NewDBParameter("@end", end),
+                DB.NewDBParameter("@pingTimeout", pingTimeout), DB.NewDBParameter("@ignoreWindows", ignoreWindows), DB.NewDBParameter("@dontPing", dontPing),
+                DB.NewDBParameter("@noSsh", noSsh), DB.NewDBParameter("@sshPort", sshPort), DB.NewDBParameter("@savePingedIp", savePingedIp),
+                DB.NewDBParameter("@ignoreKnownWindows", ignoreKnownWindows), DB.NewDBParameter("@sipPort", sipPort),
+                DB.NewDBParameter("@recurring", recurring), DB.NewDBParameter("@minutes", minutes), DB.NewDBParameter("@waitTime", waitTime),
+                DB.NewDBParameter("@server", server), DB.NewDBParameter("@enabled", enabled), DB.NewDBParameter("@scanNow", scanNow),
+                DB.NewDBParameter("@description", (object)description ?? DBNull.Value)
+            };
+            for (int day = 0; day < 7; day++)
+            {
+                parameters.Add(DB.NewDBParameter("@day" + (day + 1), days[day]));
+                parameters.Add(DB.NewDBParameter("@time" + (day + 1), new DateTime(1900, 1, 1).Add(times[day])));
+            }
+            if (id != 0)
+            {
+                DB.ExecuteNonQuery(@"UPDATE tblScanningTargets SET IPStart = @start, IPEnd = @end, PingTimeout = @pingTimeout, IPiWindows = @ignoreWindows,
+    DontPingTarget = @dontPing, NoSsh = @noSsh, SSHPort = @sshPort, SavePingedIP = @savePingedIp, IPIgnoreKnownWindows = @ignoreKnownWindows, SipPort = @sipPort,
+    Day1 = @day1, Day2 = @day2, Day3 = @day3, Day4 = @day4, Day5 = @day5, Day6 = @day6, Day7 = @day7, Time1 = @time1, Time2 = @time2, Time3 = @time3,
+    Time4 = @time4, Time5 = @time5, Time6 = @time6, Time7 = @time7, Recurring = @recurring, Minutes = @minutes, WaitTime = @waitTime, Enabled = @enabled,
+    Description = @description
+WHERE IPTargetId = @id", parameters.ToArray());
+                return id;
+            }
+            return (int)DB.ExecuteScalar(@"INSERT INTO tblScanningTargets (IPStart, IPEnd, PingTimeout, IPiWindows, DontPingTarget, NoSsh, SSHPort, SavePingedIP,
+    IPIgnoreKnownWindows, SipPort, Day1, Day2, Day3, Day4, Day5, Day6, Day7, Time1, Time2, Time3, Time4, Time5, Time6, Time7, Recurring, Minutes, WaitTime,
+    ServerName, Enabled, ScanNow, Description)
+VALUES (@start, @end, @pingTimeout, @ignoreWindows, @dontPing, @noSsh, @sshPort, @savePingedIp, @ignoreKnownWindows, @sipPort,
+    @day1, @day2, @day3, @day4, @day5, @day6, @day7, @time1, @time2, @time3, @time4, @time5, @time6, @time7, @recurring, @minutes, @waitTime,
+    @server, @enabled, @scanNow, @description);
+SELECT CAST(SCOPE_IDENTITY() AS int)", parameters.ToArray());
         }
 
         /// <summary>

@@ -91,15 +91,10 @@ namespace LS.WS
             {
                 foreach (InitialNetworkInterface networkInterface in interfaces.Where(i => form["firstrunInterface" + i.InterfaceId] == "on"))
                 {
-                    ranges.Add((int)DB.ExecuteScalar(@"INSERT INTO tblScanningTargets (IPStart, IPEnd, PingTimeout, IPiWindows, DontPingTarget, NoSsh, SSHPort, SavePingedIP,
-    IPIgnoreKnownWindows, SipPort, Day1, Day2, Day3, Day4, Day5, Day6, Day7, Time1, Time2, Time3, Time4, Time5, Time6, Time7, Recurring, Minutes, WaitTime,
-    ServerName, Enabled, ScanNow, Description)
-VALUES (@start, @end, 2, 0, 0, 0, 22, 1, 0, 5060, 0, 0, 0, 0, 0, 0, 0, @time, @time, @time, @time, @time, @time, @time, 0, 0, 0, @server, 1, 1, @description);
-SELECT CAST(SCOPE_IDENTITY() AS int)",
-                        DB.NewDBParameter("@start", (form["txtIPStart" + networkInterface.InterfaceId] ?? networkInterface.IpStart).Trim()),
-                        DB.NewDBParameter("@end", (form["txtIPEnd" + networkInterface.InterfaceId] ?? networkInterface.IpEnd).Trim()),
-                        DB.NewDBParameter("@time", new DateTime(1900, 1, 1)), DB.NewDBParameter("@server", networkInterface.ScanServer),
-                        DB.NewDBParameter("@description", networkInterface.Name)));
+                    ranges.Add(CF.ScanningServerActions.SaveIpRange(0, networkInterface.ScanServer,
+                        (form["txtIPStart" + networkInterface.InterfaceId] ?? networkInterface.IpStart).Trim(),
+                        (form["txtIPEnd" + networkInterface.InterfaceId] ?? networkInterface.IpEnd).Trim(), networkInterface.Name, true, true,
+                        2, false, true, false, false, false, 22, 5060, new bool[7], new TimeSpan[7], false, false, 0));
                 }
             }
 
