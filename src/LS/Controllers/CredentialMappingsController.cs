@@ -8,39 +8,56 @@ using LS.Models;
 namespace LS.Controllers
 {
     /// <summary>
-    /// The credential mappings of the domain scanning targets (DomainCredentialsView), keyed by
-    /// "type|target id", with their credentials in priority order. The web console keeps no cache
-    /// of them: they are read on each call.
+    /// The credential mappings of the domain scanning targets (DomainCredentialsView) and of the
+    /// IP ranges (tsysCredentialSettings), keyed by "type|target id", with their credentials in
+    /// priority order. The web console keeps no cache of them: they are read on each call.
     /// </summary>
     public static class CredentialMappingsController
     {
         public static Dictionary<string, CredentialMapping> GetClonedCachedCredentialMappings()
         {
-            DataTable rows = DB.ExecuteDataset(@"SELECT v.ScanTargetId, v.DomainName, v.CredentialId, v.Priority, c.Credname, c.Credtype
+            DataTable rows = DB.ExecuteDataset(@"SELECT v.ScanTargetId, v.DomainName, v.CredentialId, v.IsWorkgroup, v.Priority, c.Credname, c.Credtype
 FROM DomainCredentialsView v INNER JOIN tsysCredentials c ON c.CredID = v.CredentialId ORDER BY v.DomainName, v.Priority");
             var mappings = new Dictionary<string, CredentialMapping>();
             foreach (DataRow row in rows.Rows)
             {
-                string key = CredentialMappingType.Domain + "|" + row["ScanTargetId"];
-                CredentialMapping mapping;
-                if (!mappings.TryGetValue(key, out mapping))
-                {
-                    mapping = new CredentialMapping { ItemID = row["ScanTargetId"].ToString(), Type = CredentialMappingType.Domain, Mapping = row["DomainName"].ToString() };
-                    mappings[key] = mapping;
-                }
-                int priority = row["Priority"] == DBNull.Value ? mapping.Credentials.Count : Convert.ToInt32(row["Priority"]);
-                while (mapping.Credentials.ContainsKey(priority))
-                {
-                    priority++;
-                }
-                mapping.Credentials[priority] = new MappedCredential
-                {
-                    CredID = Convert.ToInt32(row["CredentialId"]),
-                    Name = row["Credname"].ToString(),
-                    Icon = row["Credtype"] == DBNull.Value ? "" : ((CredentialType)Convert.ToInt32(row["Credtype"])).GetIcon()
-                };
+                Add(mappings, CredentialMappingType.Domain, row["ScanTargetId"].ToString(), row["DomainName"].ToString(), row);
+            }
+            // The IP ranges' credentials (tsysCredentialSettings), which the scanning service tries
+            // on the range's addresses.
+            rows = DB.ExecuteDataset(@"SELECT s.IPRangeID, r.Ipstart, r.Ipend, s.CredentialID AS CredentialId, NULL AS Priority, c.Credname, c.Credtype
+FROM tsysCredentialSettings s INNER JOIN tsysIPScanRanges r ON r.IprangeID = s.IPRangeID INNER JOIN tsysCredentials c ON c.CredID = s.CredentialID ORDER BY r.Ipstart");
+            foreach (DataRow row in rows.Rows)
+            {
+                Add(mappings, CredentialMappingType.IpRange, row["IPRangeID"].ToString(), row["Ipstart"] + " - " + row["Ipend"], row);
             }
             return mappings;
+        }
+
+        /// <summary>
+        /// Adds a credential row (CredentialId, Priority, Credname, Credtype) to the mapping of
+        /// the target it is mapped to.
+        /// </summary>
+        private static void Add(Dictionary<string, CredentialMapping> mappings, CredentialMappingType type, string itemId, string target, DataRow row)
+        {
+            string key = type + "|" + itemId;
+            CredentialMapping mapping;
+            if (!mappings.TryGetValue(key, out mapping))
+            {
+                mapping = new CredentialMapping { ItemID = itemId, Type = type, Mapping = target };
+                mappings[key] = mapping;
+            }
+            int priority = row["Priority"] == DBNull.Value ? mapping.Credentials.Count : Convert.ToInt32(row["Priority"]);
+            while (mapping.Credentials.ContainsKey(priority))
+            {
+                priority++;
+            }
+            mapping.Credentials[priority] = new MappedCredential
+            {
+                CredID = Convert.ToInt32(row["CredentialId"]),
+                Name = row["Credname"].ToString(),
+                Icon = row["Credtype"] == DBNull.Value ? "" : ((CredentialType)Convert.ToInt32(row["Credtype"])).GetIcon()
+            };
         }
     }
 }
