@@ -29,22 +29,30 @@ namespace PrineMex.Tests
             _script.OutputDataReceived += (sender, e) => { };
             _script.BeginOutputReadLine();
             if (!SpinWait.SpinUntil(() => new[] { smtp, imap, pop3 }.All(Listens), 30000))
-                throw new InvalidOperationException("The mail servers did not start: " + (File.Exists(Path.Combine(run, "dovecot.log")) ? File.ReadAllText(Path.Combine(run, "dovecot.log")) : ""));
+                throw new InvalidOperationException("The mail servers did not start: " + Log());
         }
 
         /// <summary>Delivers a plain-text mail into the mailbox with Dovecot's LDA, as README shows.</summary>
         public void Deliver(string from, string subject, string body)
         {
             var lda = new ProcessStartInfo("/usr/lib/dovecot/dovecot-lda", $"-c \"{Path.Combine(_run, "dovecot.conf")}\" -d helpdesk -f {from}")
-                { UseShellExecute = false, RedirectStandardInput = true };
+                { UseShellExecute = false, RedirectStandardInput = true, RedirectStandardError = true };
             using (var process = Process.Start(lda))
             {
+                var error = process.StandardError.ReadToEndAsync();
                 process.StandardInput.Write($"From: {from}\r\nTo: helpdesk@example.com\r\nSubject: {subject}\r\nMessage-ID: <{Guid.NewGuid()}@example.com>\r\n\r\n{body}\r\n");
                 process.StandardInput.Close();
                 process.WaitForExit();
                 if (process.ExitCode != 0)
-                    throw new InvalidOperationException("dovecot-lda failed with " + process.ExitCode);
+                    throw new InvalidOperationException($"dovecot-lda failed with {process.ExitCode}: {error.Result}\n{Log()}");
             }
+        }
+
+        /// <summary>Dovecot's log in the run directory.</summary>
+        private string Log()
+        {
+            var log = Path.Combine(_run, "dovecot.log");
+            return File.Exists(log) ? File.ReadAllText(log) : "";
         }
 
         /// <summary>The mails the SMTP server took, one after another.</summary>
