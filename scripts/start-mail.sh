@@ -8,6 +8,9 @@
 # A mail is delivered into the mailbox with Dovecot's LDA:
 #   /usr/lib/dovecot/dovecot-lda -c $MAIL_RUN_DIR/dovecot.conf -d $MAIL_USER < mail.eml
 set -euo pipefail
+# Dovecot's auth process runs as its own user and reads the run directory's users file: what is made here stays
+# readable to it whatever the caller's umask.
+umask 022
 SMTP_PORT=${SMTP_PORT:-2525}
 IMAP_PORT=${IMAP_PORT:-1143}
 POP3_PORT=${POP3_PORT:-1110}
@@ -75,5 +78,10 @@ dovecot -F -c "$run/dovecot.conf" &
 pids+=($!)
 aiosmtpd "${smtp_flags[@]}" -l "127.0.0.1:$SMTP_PORT" -c aiosmtpd.handlers.Mailbox "$run/mail/smtp" &
 pids+=($!)
+# Ready when Dovecot's auth service answers the mailbox user's userdb lookup, which each delivery makes first.
+until doveadm -c "$run/dovecot.conf" user "$MAIL_USER" >/dev/null 2>&1; do
+    kill -0 "${pids[@]}" 2>/dev/null || exit 1
+    sleep 0.2
+done
 echo "mail servers: SMTP 127.0.0.1:$SMTP_PORT, IMAP 127.0.0.1:$IMAP_PORT, POP3 127.0.0.1:$POP3_PORT, user $MAIL_USER, run directory $run"
 wait -n "${pids[@]}"

@@ -26,25 +26,37 @@ namespace PrineMex.Tests
             start.EnvironmentVariables["POP3_PORT"] = pop3.ToString();
             start.EnvironmentVariables["MAIL_RUN_DIR"] = run;
             _script = Process.Start(start);
-            _script.OutputDataReceived += (sender, e) => { };
+            // The script says so once Dovecot's auth service answers the mailbox user's lookup.
+            var ready = new ManualResetEventSlim();
+            _script.OutputDataReceived += (sender, e) => { if (e.Data != null && e.Data.StartsWith("mail servers:")) ready.Set(); };
             _script.BeginOutputReadLine();
-            if (!SpinWait.SpinUntil(() => new[] { smtp, imap, pop3 }.All(Listens), 30000))
+            if (!ready.Wait(60000) || !SpinWait.SpinUntil(() => new[] { smtp, imap, pop3 }.All(Listens), 30000))
                 throw new InvalidOperationException("The mail servers did not start: " + Log());
         }
 
-        /// <summary>Delivers a plain-text mail into the mailbox with Dovecot's LDA, as README shows.</summary>
+        /// <summary>
+        /// Delivers a plain-text mail into the mailbox with Dovecot's LDA, as README shows; a temporary failure
+        /// (EX_TEMPFAIL, 75) is tried again, as a mail transfer agent does.
+        /// </summary>
         public void Deliver(string from, string subject, string body)
         {
-            var lda = new ProcessStartInfo("/usr/lib/dovecot/dovecot-lda", $"-c \"{Path.Combine(_run, "dovecot.conf")}\" -d helpdesk -f {from}")
-                { UseShellExecute = false, RedirectStandardInput = true, RedirectStandardError = true };
-            using (var process = Process.Start(lda))
+            var mail = $"From: {from}\r\nTo: helpdesk@example.com\r\nSubject: {subject}\r\nMessage-ID: <{Guid.NewGuid()}@example.com>\r\n\r\n{body}\r\n";
+            for (var attempt = 1; ; attempt++)
             {
-                var error = process.StandardError.ReadToEndAsync();
-                process.StandardInput.Write($"From: {from}\r\nTo: helpdesk@example.com\r\nSubject: {subject}\r\nMessage-ID: <{Guid.NewGuid()}@example.com>\r\n\r\n{body}\r\n");
-                process.StandardInput.Close();
-                process.WaitForExit();
-                if (process.ExitCode != 0)
-                    throw new InvalidOperationException($"dovecot-lda failed with {process.ExitCode}: {error.Result}\n{Log()}");
+                var lda = new ProcessStartInfo("/usr/lib/dovecot/dovecot-lda", $"-c \"{Path.Combine(_run, "dovecot.conf")}\" -d helpdesk -f {from}")
+                    { UseShellExecute = false, RedirectStandardInput = true, RedirectStandardError = true };
+                using (var process = Process.Start(lda))
+                {
+                    var error = process.StandardError.ReadToEndAsync();
+                    process.StandardInput.Write(mail);
+                    process.StandardInput.Close();
+                    process.WaitForExit();
+                    if (process.ExitCode == 0)
+                        return;
+                    if (process.ExitCode != 75 || attempt == 5)
+                        throw new InvalidOperationException($"dovecot-lda failed with {process.ExitCode} ({attempt} tries): {error.Result}\n{Log()}");
+                }
+                Thread.Sleep(2000);
             }
         }
 
