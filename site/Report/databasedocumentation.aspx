@@ -1,0 +1,1 @@
+DatabaseDocumentation.aspx

@@ -1,0 +1,1 @@
+../licenseSaveKey.aspx
