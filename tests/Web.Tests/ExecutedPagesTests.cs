@@ -1,3 +1,6 @@
+using System;
+using System.Net;
+using System.Text.RegularExpressions;
 using Xunit;
 
 namespace Web.Tests
@@ -22,6 +25,40 @@ namespace Web.Tests
             Assert.Contains("Configuration report", _console.Get("/configrep.aspx?AssetID=1"));
             _console.Get("/User/General.aspx?username=jdoe&userdomain=corp");
             Assert.Contains("id=\"reptable\"", _console.Get("/Report/report.aspx?det=all"));
+        }
+
+        /// <summary>
+        /// The pages written from the links, scripts and Server.Execute calls that name them answer the query strings those
+        /// callers pass (a crawl): the asset tabs of an asset added through the asset form, the language dialog of a category.
+        /// </summary>
+        [Fact]
+        public void PagesWrittenFromTheirCallersAnswer()
+        {
+            _console.Request("/editasset.aspx?new=1", "__VIEWSTATE=&state=1&assettype=-1&assetname=crawled&domain=CRAWLDOM&serial=CRAWL-1&tempid=-8", out HttpStatusCode status, out _);
+            string asset = Regex.Match(_console.Get("/AssetActions.aspx?action=getallassets&page=1&top=250&order=asc&orderby=1&s3=CRAWLDOM"), "\"AddedRows\":\\[\\[\"(\\d+)\"").Groups[1].Value;
+            const string Kb = "/Knowledgebase/KnowledgebaseOptions/KnowledgebaseActions.aspx?action=addkbcategory";
+            string category = Regex.Match(_console.Request(Kb, "__VIEWSTATE=&title=Crawled&color=%23000000", out status, out _), "\"Crawled\",\"(\\d+)\"").Groups[1].Value;
+            string server = Environment.MachineName.ToLowerInvariant();
+            foreach (string path in new[]
+            {
+                "/Knowledgebase/Default.aspx", "/Knowledgebase/Default.aspx?srch=1", "/Knowledgebase/Default.aspx?kbid=1", "/Knowledgebase/Default.aspx?new=1",
+                "/Knowledgebase/Default.aspx?tickart=1", "/report/databasedocumentation.aspx", "/helpdesk/SessionHeartbeat.ashx",
+                "/configuration/HdConfigActions.aspx?action=alteritemlanguages&type=kbcategory&id=" + category,
+                "/Scanning/AssetRadar/AssetRadarActions.aspx?action=getdataforservers&servername=" + server, "/Scanning/AssetRadar/AssetRadarActions.aspx?action=deletelogs&assets=1",
+                "/Scanning/ScanningMethods/", "/Scanning/ScanningMethods/Default.aspx?server=" + server,
+                "/Scanning/ScanningMethods/ShowSchedule.aspx?type=IPrange&servername=" + server + "&IprangeID=1", "/Scanning/ScanningMethods/ShowSchedule.aspx?type=azure&at=1&targetId=1",
+                "/configuration/AssetGroups/AssetGroupsJson.aspx?action=getassetsingroup&top=100&id=1&s0=&orderby=2&page=1", "/configuration/Assetgroups/AssetgroupsJson.aspx?action=addassets&to=1",
+                "/configuration/HelpdeskLicensesActions.aspx?action=addagentlicense", "/configuration/licenseSaveKey.aspx",
+                "/configuration/updateConfig.aspx?action=update&description=undefined&value=true",
+                "/Asset/Bitlocker.aspx?AssetID=" + asset, "/AssetTickets.aspx?AssetID=" + asset, "/events.aspx?AssetID=" + asset
+            })
+            {
+                _console.Get(path);
+            }
+            Assert.Contains("dbo.tblAssets", _console.Get("/Report/DatabaseDocumentation.aspx"));
+            Assert.Contains("This license key is not valid.", _console.Request("/configuration/licenseSaveKey.aspx", "licensekey=ABC&__csrftoken=" +
+                Uri.EscapeDataString(Regex.Match(_console.Get("/configuration/licenseSaveKey.aspx"), "name=\"__csrftoken\" value=\"([^\"]*)\"").Groups[1].Value), out status, out _));
+            _console.Get("/configuration.aspx", HttpStatusCode.Found);
         }
     }
 }

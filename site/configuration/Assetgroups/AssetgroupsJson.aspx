@@ -1,0 +1,1 @@
+AssetGroupsJson.aspx
