@@ -960,7 +960,7 @@ __w.Write("helpdesk/HelpdeskActions.aspx?action=getcustomfilter&istab=\' + (isfi
 "\'checked\') || $(\'input[name=followupfilter][value=2]\').prop(\'checked\') || $(\'input[name=followupf" +
 "ilter][value=3]\').prop(\'checked\'))) $(\'input[name=followupfilter][value=0]\').prop(\'checked\', true" +
 ");\r\n                    \r\n        if((parseInt(data.AddedRows[0][3].substring(1)) > 0 && $(\'#otherf" +
-"ilters\').parent().css(\'display\') == \'none\') || (parseInt(data.AddedRows[0][3].substring(1)) == 0 & " +
+"ilters\').parent().css(\'display\') == \'none\') || (parseInt(data.AddedRows[0][3].substring(1)) == 0 &" +
 "& $(\'#otherfilters\').parent().css(\'display\') != \'none\')) $(\'#otherfilters\').parent().prev().trig" +
 "ger(\'click\');\r\n        $(\'#otherfilters #assigned\').prop(\'checked\', data.AddedRows[0][3].substring" +
 "(1,2) == \'1\' ? true : false);\r\n        $(\'#otherfilters #unassigned\').prop(\'checked\', data.AddedRo" +

@@ -497,8 +497,9 @@ namespace LS
         }
 
         /// <summary>
-        /// The agent's ticket tabs (the custom ticket filters of htblcustomticketfilters), by
-        /// filter id; read once per session. Guarded by TabsLock.
+        /// The agent's ticket tabs (helpdesk/Tickets.aspx?fid=), by tab id: tab 0 lists all tickets, the agent's saved
+        /// filters (htblcustomticketfilters) follow; each holds the filter it shows (filterid, -2 for none), its title
+        /// and its filter options. Read once per session. Guarded by TabsLock.
         /// </summary>
         public Dictionary<int, DataRow> Tabs
         {
@@ -509,9 +510,14 @@ namespace LS
                     _tabs = new Dictionary<int, DataRow>();
                     if (AgentId > 0)
                     {
-                        foreach (DataRow row in DB.ExecuteDataset("SELECT filterid, title FROM htblcustomticketfilters WHERE agentid = @agentId ORDER BY filterid", DB.NewDBParameter("@agentId", AgentId)).Rows)
+                        DataTable filters = DB.ExecuteDataset("SELECT filterid, title, options FROM htblcustomticketfilters WHERE agentid = @agentId ORDER BY filterid", DB.NewDBParameter("@agentId", AgentId));
+                        DataRow all = filters.NewRow();
+                        all["filterid"] = -2;
+                        all["title"] = Tr.Do("All tickets");
+                        filters.Rows.InsertAt(all, 0);
+                        for (int i = 0; i < filters.Rows.Count; i++)
                         {
-                            _tabs[Convert.ToInt32(row["filterid"], CultureInfo.InvariantCulture)] = row;
+                            _tabs[i] = filters.Rows[i];
                         }
                     }
                 }

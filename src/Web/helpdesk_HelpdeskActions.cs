@@ -1,10 +1,15 @@
 using System;
+using System.Collections.Generic;
 using System.Data;
+using System.Globalization;
+using System.Linq;
+using System.Web;
 using System.Web.UI;
 using LS;
 using LS.Controllers.Helpdesk;
 using LS.Models.Helpdesk;
 using LS.WS.Exclude;
+using Newtonsoft.Json;
 
 public partial class helpdesk_HelpdeskActions
 {
@@ -21,6 +26,47 @@ public partial class helpdesk_HelpdeskActions
             Response.Write(SaveNewTicket().GetJson());
             return;
         }
+        switch (Request["action"])
+        {
+            case "alltickets":
+            case "fullsearch":
+                int page;
+                int total;
+                var list = new JsReturnObject();
+                list.AddedRows = TicketListController.GetTickets(TicketListController.ReadOptions(Request), int.TryParse(Request["page"], out page) ? page : 1, out total);
+                list.Emsg = total.ToString(CultureInfo.InvariantCulture);
+                Reply(list.GetJson());
+                return;
+            case "getcustomfilter":
+                Reply(GetCustomFilter().GetJson());
+                return;
+            case "OpenRequiredFields":
+                // Whether a ticket to close has fields that must be filled first: ticket fields have no such setting.
+                Reply("False");
+                return;
+            case "getdescription":
+                Reply(GetDescription().GetJson());
+                return;
+            case "getdateinfo":
+                DateTime now = DateTime.Now;
+                var date = new JsReturnObject();
+                date.AddedRows.Add(new[] { now.ToString("o", CultureInfo.InvariantCulture), now.ToString(LS.User.Current().DateFormat ?? "yyyy-MM-dd", CultureInfo.InvariantCulture), now.ToString("HH:mm", CultureInfo.InvariantCulture) });
+                Reply(date.GetJson());
+                return;
+            case "clientslist":
+                Reply(ClientsList().GetJson());
+                return;
+        }
+        if (Request.HttpMethod == "POST" && Request["action"] == "assigntickets")
+        {
+            Reply(AssignTickets().GetJson());
+            return;
+        }
+        if (Request.HttpMethod == "POST" && Request["action"] == "renamefiler")
+        {
+            Reply(RenameFilter().GetJson());
+            return;
+        }
         if (IsPostBack)
         {
             return;
@@ -33,6 +79,122 @@ public partial class helpdesk_HelpdeskActions
         {
             strdata = Convert.ToString(DB.ExecuteScalar("SELECT note FROM htblnotes WHERE ticketid = @p1 AND notetype = 3", DB.NewDBParameter("@p1", Request["id"])));
         }
+    }
+
+    /// <summary>The whole answer of an action the ticket list's script posts.</summary>
+    private void Reply(string text)
+    {
+        Response.Write(text);
+        Response.End();
+    }
+
+    /// <summary>
+    /// getcustomfilter&amp;istab=1&amp;id=...: the filter options a tab of the ticket list shows; istab=0: a saved filter's
+    /// (0: none), as the list fills its filter menu from them (TicketListController.GetFilterRows).
+    /// </summary>
+    private JsReturnObject GetCustomFilter()
+    {
+        var result = new JsReturnObject();
+        int id;
+        int.TryParse(Request["id"], out id);
+        Dictionary<string, string> options = new Dictionary<string, string>();
+        int filterId = id;
+        if (Request["istab"] == "1")
+        {
+            DataRow tab = TicketListController.GetTab(id);
+            options = tab == null ? options : TicketListController.ParseOptions(Convert.ToString(tab["options"], CultureInfo.InvariantCulture));
+            filterId = tab == null ? -2 : Convert.ToInt32(tab["filterid"], CultureInfo.InvariantCulture);
+        }
+        else if (id > 0)
+        {
+            DataRow saved = TicketListController.GetFilters().Rows.Cast<DataRow>().FirstOrDefault(r => Convert.ToInt32(r["filterid"], CultureInfo.InvariantCulture) == id);
+            if (saved == null)
+            {
+                result.Error = true;
+                result.Emsg = Tr.Do("The filter was not found");
+                return result;
+            }
+            options = TicketListController.ParseOptions(Convert.ToString(saved["options"], CultureInfo.InvariantCulture));
+        }
+        result.AddedRows = TicketListController.GetFilterRows(filterId, options);
+        return result;
+    }
+
+    /// <summary>getdescription&amp;tid=...: the ticket's description, which the list shows on hovering its subject.</summary>
+    private JsReturnObject GetDescription()
+    {
+        var result = new JsReturnObject();
+        int ticketId;
+        if (!int.TryParse(Request["tid"], out ticketId) || !TicketController.HasTicketAccess(ticketId))
+        {
+            result.Error = true;
+            return result;
+        }
+        result.AddedRows.Add(new[] { Convert.ToString(DB.ExecuteScalar("SELECT note FROM htblnotes WHERE ticketid = @tid AND notetype = 3", DB.NewDBParameter("@tid", ticketId))) });
+        result.Emsg = "1";
+        return result;
+    }
+
+    /// <summary>clientslist: the names of the users (agent=1: the agents) that contain srch, for the list's name filters.</summary>
+    private JsReturnObject ClientsList()
+    {
+        var result = new JsReturnObject();
+        DataTable names = DB.ExecuteDataset("SELECT DISTINCT htblusers.name FROM htblusers" + (Request["agent"] == "1" ? " INNER JOIN htblagents ON htblagents.userid = htblusers.userid" : "")
+            + " WHERE htblusers.name LIKE @srch ORDER BY htblusers.name", DB.NewDBParameter("@srch", "%" + (Request["srch"] ?? "") + "%"));
+        foreach (DataRow name in names.Rows)
+        {
+            result.AddedRows.Add(new[] { Convert.ToString(name[0]) });
+        }
+        return result;
+    }
+
+    /// <summary>
+    /// The assign dialog (assigntickets, me=1 for oneself) posted: the tickets (a JSON object keyed by ticket id,
+    /// posted under the dialog's button name, "Assign") that the user may edit are assigned to the chosen agent
+    /// (agentid).
+    /// </summary>
+    private JsReturnObject AssignTickets()
+    {
+        var result = new JsReturnObject();
+        int agentId;
+        Agent agent = int.TryParse(Request.Form["agentid"], out agentId) ? AgentController.GetCachedAgent(agentId) : null;
+        if (agent == null || !agent.Active)
+        {
+            result.Error = true;
+            result.Emsg = Tr.Do("Select an agent");
+            return result;
+        }
+        foreach (string ticket in JsonConvert.DeserializeObject<Dictionary<string, string>>(Request.Form[Tr.Do("Assign")] ?? "{}").Keys)
+        {
+            int ticketId;
+            if (int.TryParse(ticket, out ticketId) && TicketController.HasEditRights(ticketId))
+            {
+                DB.ExecuteNonQuery("UPDATE htblticket SET agentid = @agentid WHERE ticketid = @ticketid", DB.NewDBParameter("@agentid", agentId), DB.NewDBParameter("@ticketid", ticketId));
+            }
+        }
+        return result;
+    }
+
+    /// <summary>The rename dialog of a saved ticket filter (renamefiler&amp;fid=...) posted: its new title (newtitle) in Emsg.</summary>
+    private JsReturnObject RenameFilter()
+    {
+        var result = new JsReturnObject();
+        string title = (Request.Form["newtitle"] ?? "").Trim();
+        int filterId;
+        if (title == "" || !int.TryParse(Request["fid"], out filterId) || DB.ExecuteNonQuery("UPDATE htblcustomticketfilters SET title = @title WHERE filterid = @filterid AND agentid = @agentid",
+            DB.NewDBParameter("@title", title), DB.NewDBParameter("@filterid", filterId), DB.NewDBParameter("@agentid", LS.User.Current().AgentId)) < 1)
+        {
+            result.Error = true;
+            result.Emsg = Tr.Do("Please fill in a title");
+            return result;
+        }
+        int tab = TicketListController.FindTab(filterId);
+        if (tab >= 0)
+        {
+            TicketListController.GetTab(tab)["title"] = title;
+        }
+        result.Emsg = HttpUtility.HtmlEncode(title);
+        return result;
     }
 
     /// <summary>

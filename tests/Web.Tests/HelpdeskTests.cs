@@ -57,6 +57,29 @@ namespace Web.Tests
         }
 
         [Fact]
+        public void TicketListNarrowsByTheLinksFiltersAndShowsItsBulkStateChangeAndAssignment()
+        {
+            string[] tickets = new string[2];
+            for (int i = 0; i < 2; i++)
+            {
+                string reply = Post("/helpdesk/HelpdeskActions.aspx?action=savenewticket", "tsubject=Badge+reader+" + i + "&ttype=1&tpriority=2&sourceselect=1&clientconcerning=0" +
+                    "&agentassign=0&tdescription=Broken&__csrftoken=" + Token(_console.Get("/helpdesk/NewTicket.aspx")));
+                tickets[i] = Regex.Match(reply, "\"Emsg\":\"(\\d+)\"").Groups[1].Value;
+            }
+            Post("/helpdesk/HelpdeskActions2.aspx?action=changestates&onlyown=0&state=3", "change=" + Uri.EscapeDataString("{\"" + tickets[0] + "\":" + tickets[0] + "}"));
+            string agent = Regex.Match(_console.Get("/helpdesk/HelpdeskActions.aspx?action=assigntickets&me=1&isLoad=true"), "name=\"agentid\" value=\"(\\d+)\"").Groups[1].Value;
+            Assert.Contains("\"Error\":false", Post("/helpdesk/HelpdeskActions.aspx?action=assigntickets&me=1",
+                "__VIEWSTATE=&agentid=" + agent + "&subscr=0&Assign=" + Uri.EscapeDataString("{\"" + tickets[1] + "\":" + tickets[1] + "}")));
+
+            string pending = _console.Get("/helpdesk/Tickets.aspx?tst=3");
+            Assert.Contains("tid=" + tickets[0] + "\">#" + tickets[0] + ": Badge reader 0</a></td><td><span class=\"ticketstate\" style=\"color: #f38533;\">Pending</span>", pending);
+            Assert.DoesNotContain("tid=" + tickets[1] + "\">#", pending);
+            string mine = _console.Get("/helpdesk/Tickets.aspx?uid=0");
+            Assert.Matches("tid=" + tickets[1] + "\">#" + tickets[1] + ": Badge reader 1</a>.*<td class=\"ticketagent\">Admin</td>", mine);
+            Assert.DoesNotContain("tid=" + tickets[0] + "\">#", mine);
+        }
+
+        [Fact]
         public void KnowledgeBaseArticleAndCalendarEventAreSavedAndShown()
         {
             const string Actions = "/Knowledgebase/KnowledgebaseOptions/KnowledgebaseActions.aspx?action=";

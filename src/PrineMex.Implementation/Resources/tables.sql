@@ -2744,10 +2744,12 @@ CREATE TABLE [dbo].[htblcustomfieldvalues] (
 )
 GO
 
+-- An agent's saved ticket filters; options holds what the ticket list posts for the filter (JSON).
 CREATE TABLE [dbo].[htblcustomticketfilters] (
     [title] nvarchar(max) NULL,
     [filterid] int IDENTITY(1,1) NOT NULL,
     [agentid] int NULL,
+    [options] nvarchar(max) NULL,
     PRIMARY KEY ([filterid])
 )
 GO
