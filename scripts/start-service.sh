@@ -17,7 +17,12 @@ cat > "$bin/connectionStrings.config" <<CONF
 </connectionStrings>
 CONF
 
-# gRPC (the cloud sync) trusts the certificate of the cloud platform stand-in, stubs/CloudPlatform.
-export GRPC_DEFAULT_SSL_ROOTS_FILE_PATH=${GRPC_DEFAULT_SSL_ROOTS_FILE_PATH:-$root/tests/PrineMex.Roundtrip.Tests/localhost.pem}
+# gRPC (the cloud sync) trusts the certificate of the cloud platform stand-in (stubs/CloudPlatform/localhost.pem)
+# beside the roots GRPC_DEFAULT_SSL_ROOTS_FILE_PATH already names: both go into one bundle in the bin directory.
+roots=$bin/grpc-roots.pem
+{ [ -z "${GRPC_DEFAULT_SSL_ROOTS_FILE_PATH:-}" ] || [ "$GRPC_DEFAULT_SSL_ROOTS_FILE_PATH" = "$roots" ] || { cat "$GRPC_DEFAULT_SSL_ROOTS_FILE_PATH"; echo; }
+  cat "$root/stubs/CloudPlatform/localhost.pem"; } > "$roots.new"
+mv "$roots.new" "$roots"
+export GRPC_DEFAULT_SSL_ROOTS_FILE_PATH=$roots
 cd "$bin"
 exec mono PrineMex.exe --console

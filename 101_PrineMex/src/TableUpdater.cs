@@ -273,7 +273,7 @@ sealed class TableUpdater
                 if (c.ColumnName.ToLower() != "lastchanged")
                 {
                     sInsert1 = $"{sInsert1}[{c.ColumnName}],";
-                    sInsert2 = $"{sInsert2}@{c.ColumnName},";
+                    sInsert2 = $"{sInsert2}{ParameterName(c)},";
                     AddParameter(adapter.InsertCommand, c, dt.TableName, conn);
                 }
             }
@@ -311,7 +311,7 @@ sealed class TableUpdater
                 {
                     // Example: Name and Qty with key Id give UPDATE [T] SET
                     // [Name]=@Name,[Qty]=@Qty WHERE [Id]=@Id.
-                    sUpdate1 = $"{sUpdate1}[{c.ColumnName}]=@{c.ColumnName},";
+                    sUpdate1 = $"{sUpdate1}[{c.ColumnName}]={ParameterName(c)},";
                     AddParameter(adapter.UpdateCommand, c, dt.TableName, conn);
                 }
             }
@@ -321,7 +321,7 @@ sealed class TableUpdater
         // column, joined with "and".
         foreach (DataColumn c in dcPK)
         {
-            sWhere = $"{sWhere}[{c.ColumnName}]=@{c.ColumnName} and ";
+            sWhere = $"{sWhere}[{c.ColumnName}]={ParameterName(c)} and ";
             AddParameter(adapter.UpdateCommand, c, dt.TableName, conn);
         }
 
@@ -346,7 +346,7 @@ sealed class TableUpdater
         foreach (DataColumn c in dcPK)
         {
             // Example: key (A,B) gives DELETE FROM [T] WHERE [A]=@A and [B]=@B.
-            sDelete1 = $"{sDelete1}[{c.ColumnName}]=@{c.ColumnName} and ";
+            sDelete1 = $"{sDelete1}[{c.ColumnName}]={ParameterName(c)} and ";
             AddParameter(adapter.DeleteCommand, c, dt.TableName, conn);
         }
 
@@ -364,13 +364,19 @@ sealed class TableUpdater
             var p = new SqlParameter();
             {
                 p.Direction = ParameterDirection.Input;
-                p.ParameterName = "@" + dc.ColumnName;
+                p.ParameterName = ParameterName(dc);
                 p.SourceColumn = dc.ColumnName;
                 p.SqlDbType = GetSqlDbType(table, dc.ColumnName, conn);
                 c.Parameters.Add(p);
             }
         }
     }
+
+    /// <summary>
+    /// The column's parameter: a bracketed column name may hold characters a parameter name cannot
+    /// (the Linux SMBIOS columns, e.g. "Product Name", "Wake-up Type"); those become "_".
+    /// </summary>
+    static string ParameterName(DataColumn c) => "@" + System.Text.RegularExpressions.Regex.Replace(c.ColumnName, @"\W", "_");
 
     public static bool IsPrimaryKeyColumn(string val, DataColumn[] dr)
     {

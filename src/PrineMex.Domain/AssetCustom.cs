@@ -63,7 +63,8 @@ namespace PrineMex.Domain
 
         public string FtPheader { get; set; }
 
-        public DateTime Lastchanged { get; set; }
+        /// <summary>Required: a new row (the cloud's asset handler, the vCenter and Azure scans) is stamped when it is made.</summary>
+        public DateTime Lastchanged { get; set; } = DateTime.Now;
 
         public string Serialnumber { get; set; }
 

@@ -5,7 +5,12 @@ using System.Linq;
 using System.Runtime.Serialization;
 using System.Text.RegularExpressions;
 using PrineMex.Config;
+using Newtonsoft.Json;
+using PrineMex.BaseClasses;
 using PrineMex.DL.Infrastructure;
+using PrineMex.Echo;
+using PrineMex.Linux;
+using Ralvorix.Scanning.Linux;
 using Xunit;
 
 // The tests point the static DB.Instance at their own database stand-in, so they must not run at once.
@@ -91,6 +96,23 @@ namespace PrineMex.Implementation.Tests
                 }
             }
             Assert.Empty(failed);
+        }
+
+        [Fact]
+        public void ALinuxAgentsScanIsSavedWithItsSystemRowAndTheAssetsMemory()
+        {
+            _sql.LoadSchema();
+            DB.Instance.ExecuteNonQuery(_sql.Connection, "INSERT INTO tblAssets (AssetName, Assettype) VALUES ('lin1', 103)");
+            const string scan = @"{""ScanResultType"": 1, ""MacAddresses"": [], ""SystemInfo"": {""NetworkNodeHostname"": ""lin1"", ""KernelName"": ""Linux"", ""TotalMemory"": ""8 GB"", ""CpuCount"": 2},
+                ""SmBiosInfo"": {""SystemInfo"": {""Manufacturer"": {""Value"": ""QEMU"", ""MaxLength"": 150}, ""Product Name"": {""Value"": ""Standard PC"", ""MaxLength"": 150}, ""UUID"": ""4c4c-1"", ""Wake-up Type"": ""Power Switch""},
+                ""BootStatus"": {""Status"": ""No errors detected""}}}";
+            var asset = new Asset { AssetID = "1", LinuxScanResult = JsonConvert.DeserializeObject<LinuxScanResult>(scan, EchoManager.JsonDeserializationSettings) };
+
+            new LinuxScanningRepository().SaveLinuxInfo(asset, _sql.Connection);
+
+            var system = DB.Instance.ExecuteDataset(_sql.Connection, "SELECT * FROM tblLinuxSystem WHERE AssetID = 1").Rows.Cast<System.Data.DataRow>().Single();
+            Assert.Equal(new object[] { "lin1", "Standard PC", "4c4c-1", "Power Switch", "No errors detected" }, new[] { "NetworkNodeHostname", "Product Name", "UUID", "Wake-up Type", "Status" }.Select(c => system[c]));
+            Assert.Equal(8192.0, Convert.ToDouble(DB.Instance.ExecuteScalar(_sql.Connection, "SELECT memory FROM tblAssets WHERE AssetID = 1")));
         }
 
         private static IDictionary<string, object> Process(string caption, string threads)

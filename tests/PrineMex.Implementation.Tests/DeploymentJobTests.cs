@@ -48,10 +48,15 @@ namespace PrineMex.Implementation.Tests
             Assert.Single(runNow);
         }
 
-        /// <summary>An interface whose properties hold the given values (or their type's default).</summary>
-        private static T Stub<T>(Dictionary<string, object> properties) where T : class
+        /// <summary>An interface whose properties and methods answer the values given by their names (or their type's default).</summary>
+        internal static T Stub<T>(Dictionary<string, object> properties) where T : class
         {
-            return (T)new Properties(typeof(T), properties).GetTransparentProxy();
+            return (T)Stub(typeof(T), properties);
+        }
+
+        internal static object Stub(Type type, Dictionary<string, object> properties)
+        {
+            return new Properties(type, properties).GetTransparentProxy();
         }
 
         private sealed class Properties : RealProxy

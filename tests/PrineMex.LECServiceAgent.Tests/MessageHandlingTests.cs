@@ -13,6 +13,9 @@ using PrineMex.BL;
 using PrineMex.Domain;
 using PrineMex.Domain.Lec;
 using PrineMex.Domain.Lec.Enums;
+using PrineMex.DL.Repositories;
+using PrineMex.DL.Toolkit;
+using PrineMex.Implementation.Tests;
 using PrineMex.IDL;
 using PrineMex.IDL.Lec;
 using PrineMex.IDL.Toolkit;
@@ -77,6 +80,36 @@ namespace PrineMex.LECServiceAgent.Tests
             Assert.False(result.Success);
             Assert.False(Assert.Single(sent).IsSucces);
             Assert.Equal("receipt-1", Assert.Single(sqs.Calls, c => c.Method == "DeleteSqsMessage").Args[2]);
+        }
+
+        [Fact]
+        public void MassEditOfAnAssetTheAssetHandlerCreatedStoresTheValue()
+        {
+            using var sql = new SqlServerStandIn().LoadSchema();
+            var contexts = new DbContextFactory();
+            var assets = new AssetRepository(contexts);
+            var clock = new Fake<IDateTimeService>().On("GetDatabaseDateTime", a => DateTime.Now);
+            var config = new Fake<ICloudConfigurationRepository>().On("GetCloudConfiguration", a => new CloudConfiguration());
+            var journal = new Fake<IAssetJournalRepository>();
+            var sent = new List<RoundtripEntity>();
+            var executors = new Fake<IRoundTripJobExecutorFactory>().On("Create", a => new Fake<IRoundtripJobExecutor>().On("SendRoundtripMessageAsync", m =>
+            {
+                sent.AddRange((IEnumerable<RoundtripEntity>)m[0]);
+                return Task.CompletedTask;
+            }).Object);
+            new AssetMessageHandler(assets, new Fake<IScanConfig>().Object, new AssetCustomRepository(contexts), new Fake<PrineMex.IBL.ICleanup>().Object, contexts,
+                    new Fake<ISystemUpdateRepository>().Object, journal.Object, new Fake<IDB>().Object, clock.Object, config.Object, executors.Object)
+                .HandleMessage(new LecCommand { TenantId = Guid.NewGuid(), MessageId = Guid.NewGuid(), TraceId = "t1", MessageType = "CRUD ACTION", EntityType = nameof(AssetMessageHandler), Action = "create",
+                    Payload = JObject.FromObject(new { cloudId = "cloud-7", assetName = "pc7", assetType = 4, assetCustom = new { state = 1 } }) }, sql.Connection);
+
+            new AssetMassEditMessageHandler(assets, contexts, new Fake<ISystemUpdateRepository>().Object, journal.Object, clock.Object, config.Object, executors.Object)
+                .HandleMessage(new LecCommand { TenantId = Guid.NewGuid(), MessageId = Guid.NewGuid(), TraceId = "t2", MessageType = "CRUD ACTION", EntityType = nameof(AssetMassEditMessageHandler), Action = "update",
+                    Payload = JObject.FromObject(new { cloudId = "edit-1", assetList = new[] { new { assetId = 0, cloudId = "cloud-7" } }, setFields = new { Custom1 = "rack 4" } }) }, sql.Connection);
+
+            // The add's result and the edit's, both successful.
+            Assert.Equal(2, sent.Count);
+            Assert.All(sent, result => Assert.True(result.IsSucces, result.Message));
+            Assert.Equal("rack 4", PrineMex.DL.Infrastructure.DB.Instance.ExecuteScalar(sql.Connection, "SELECT Custom1 FROM [dbo.tAssetCustom]"));
         }
 
         [Fact]

@@ -6083,6 +6083,14 @@ CREATE TABLE [dbo].[tblLinuxSystem] (
     [OperatingSystem] nvarchar(max) NULL,
     [ProcessorType] nvarchar(max) NULL,
     [Serial] nvarchar(max) NULL,
+    [Product Name] nvarchar(max) NULL,
+    [Version] nvarchar(max) NULL,
+    [Serial Number] nvarchar(max) NULL,
+    [UUID] nvarchar(max) NULL,
+    [Wake-up Type] nvarchar(max) NULL,
+    [SKU Number] nvarchar(max) NULL,
+    [Family] nvarchar(max) NULL,
+    [Status] nvarchar(max) NULL,
     [LinuxSystemID] int IDENTITY(1,1) NOT NULL,
     PRIMARY KEY ([LinuxSystemID])
 )

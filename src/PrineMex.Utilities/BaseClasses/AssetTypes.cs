@@ -60,7 +60,8 @@ namespace PrineMex.Utilities.BaseClasses
         NotRecognized = 0x104,
         // Types the IP scan, SNMP and SSDP classifiers give.
         NetworkDevice = 132,
-        VmwareCenter = 133,
+        // The console's LS.Enums.AssetType.VMwareVCenter and the seeded tsysAssetTypes row.
+        VmwareCenter = 202,
         OutOfBandManagement = 134,
         Unix = 135,
         Chromecast = 136,

@@ -14,7 +14,8 @@ namespace PrineMex.IpScanning.Protocols
     /// <summary>
     /// Reads a device's web server: the Server header, page title, cookies, authentication
     /// schemes and, for HTTPS, the certificate's issuer and subject. The answer goes into the
-    /// asset's HTTP data; a Microsoft web server marks the device as Windows.
+    /// asset's HTTP data; a Microsoft web server marks the device as Windows, a page titled
+    /// vCenter makes it a VMware vCenter.
     /// </summary>
     public static class HttpScanner
     {
@@ -82,6 +83,13 @@ namespace PrineMex.IpScanning.Protocols
             if (string.IsNullOrWhiteSpace(asset.HttpServer) && !string.IsNullOrWhiteSpace(info.HttpServer))
             {
                 asset.HttpServer = info.HttpServer;
+            }
+
+            // A vCenter names itself in its page's title: the IP scan then skips HTTPS and runs the
+            // vCenter scan.
+            if (info.HttpTitle != null && info.HttpTitle.IndexOf("vCenter", StringComparison.OrdinalIgnoreCase) >= 0)
+            {
+                asset.AssetType = AssetTypes.VmwareCenter;
             }
 
             if (info.HttpServer != null && (info.HttpServer.StartsWith("Microsoft-IIS", StringComparison.OrdinalIgnoreCase) || info.HttpServer.StartsWith("Microsoft-HTTPAPI", StringComparison.OrdinalIgnoreCase)))

@@ -41,7 +41,9 @@ namespace Ralvorix.Scanning.Linux.JSON
                 }
                 else
                 {
-                    item[property.Name] = new SMBiosField { Value = property.Value.Type == JTokenType.Null ? null : property.Value.ToString() };
+                    // A plain value names no length: it is kept whole.
+                    string value = property.Value.Type == JTokenType.Null ? null : property.Value.ToString();
+                    item[property.Name] = new SMBiosField { Value = value, MaxLength = value?.Length ?? 0 };
                 }
             }
 
