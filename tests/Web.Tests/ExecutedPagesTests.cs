@@ -50,7 +50,8 @@ namespace Web.Tests
                 "/configuration/AssetGroups/AssetGroupsJson.aspx?action=getassetsingroup&top=100&id=1&s0=&orderby=2&page=1", "/configuration/Assetgroups/AssetgroupsJson.aspx?action=addassets&to=1",
                 "/configuration/HelpdeskLicensesActions.aspx?action=addagentlicense", "/configuration/licenseSaveKey.aspx",
                 "/configuration/updateConfig.aspx?action=update&description=undefined&value=true",
-                "/Asset/Bitlocker.aspx?AssetID=" + asset, "/AssetTickets.aspx?AssetID=" + asset, "/events.aspx?AssetID=" + asset
+                "/Asset/Bitlocker.aspx?AssetID=" + asset, "/AssetTickets.aspx?AssetID=" + asset, "/events.aspx?AssetID=" + asset,
+                "/Configuration/Assetmapping/getJson.aspx?action=getassettypes", "/Configuration/AssetMapping/AssetMappingActions.aspx?action=addassettype"
             })
             {
                 _console.Get(path);
@@ -59,6 +60,17 @@ namespace Web.Tests
             Assert.Contains("This license key is not valid.", _console.Request("/configuration/licenseSaveKey.aspx", "licensekey=ABC&__csrftoken=" +
                 Uri.EscapeDataString(Regex.Match(_console.Get("/configuration/licenseSaveKey.aspx"), "name=\"__csrftoken\" value=\"([^\"]*)\"").Groups[1].Value), out status, out _));
             _console.Get("/configuration.aspx", HttpStatusCode.Found);
+            // The asset mapping page's OID lookup (added, listed with its filters, removed) and asset types (added, removed).
+            const string Mapping = "/Configuration/Assetmapping/AssetMappingActions.aspx?action=", Oid = "1.3.6.1.4.1.9.1.1";
+            _console.Request(Mapping + "adddevice", "oid=" + Oid + "&itemtype=9&model=Crawled", out status, out _);
+            string list = Mapping + "getassetmapping&sEcho=1&iDisplayStart=0&iDisplayLength=40&sSearch_0=9.1.1&sSearch_1=Router&sSearch_2=Crawl&iSortCol_0=0";
+            Assert.Contains("\"DT_RowId\":\"" + Oid + "\"", _console.Get(list));
+            _console.Get(Mapping + "removesnmp&id=" + Oid);
+            Assert.Contains("\"aaData\":[]", _console.Get(list));
+            string type = Regex.Match(_console.Request(Mapping + "addassettype", "AssetTypename=Crawled&AssetTypeIcon16=c.png", out status, out _), "\"Crawled\",\"(\\d+)\"").Groups[1].Value;
+            Assert.Contains("id=\"" + type + "\"", _console.Get("/configuration/AssetMapping/Default.aspx"));
+            _console.Request("/Configuration/Assetmapping/Emailactions.aspx", "action=removeassettype&AssetType=" + type, out status, out _);
+            Assert.DoesNotContain("id=\"" + type + "\"", _console.Get("/configuration/AssetMapping/Default.aspx"));
         }
     }
 }

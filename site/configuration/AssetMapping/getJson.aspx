@@ -1,0 +1,1 @@
+<%@ Page Language="C#" AutoEventWireup="true" Inherits="Configuration_AssetMapping_AssetMappingActions" EnableViewState="false" EnableEventValidation="false" ResponseEncoding="utf-8" %>
