@@ -51,7 +51,8 @@ namespace Web.Tests
                 "/configuration/HelpdeskLicensesActions.aspx?action=addagentlicense", "/configuration/licenseSaveKey.aspx",
                 "/configuration/updateConfig.aspx?action=update&description=undefined&value=true",
                 "/Asset/Bitlocker.aspx?AssetID=" + asset, "/AssetTickets.aspx?AssetID=" + asset, "/events.aspx?AssetID=" + asset,
-                "/Configuration/Assetmapping/getJson.aspx?action=getassettypes", "/Configuration/AssetMapping/AssetMappingActions.aspx?action=addassettype"
+                "/Configuration/Assetmapping/getJson.aspx?action=getassettypes", "/Configuration/AssetMapping/AssetMappingActions.aspx?action=addassettype",
+                "/AssetActions.aspx?action=qrcodesingle", "/AssetActions.aspx?action=qrcodes"
             })
             {
                 _console.Get(path);
@@ -60,6 +61,10 @@ namespace Web.Tests
             Assert.Contains("This license key is not valid.", _console.Request("/configuration/licenseSaveKey.aspx", "licensekey=ABC&__csrftoken=" +
                 Uri.EscapeDataString(Regex.Match(_console.Get("/configuration/licenseSaveKey.aspx"), "name=\"__csrftoken\" value=\"([^\"]*)\"").Groups[1].Value), out status, out _));
             _console.Get("/configuration.aspx", HttpStatusCode.Found);
+            // The QR codes of the assets the dialog posts: a label sheet (PDF) with the asset's link, and its JPG.
+            _console.Request("/AssetActions.aspx?action=qrcodes", "__VIEWSTATE=&hostname=http%3A%2F%2Fh%2F&typeselect=2&ToAppend=5x3&url=on&Ok=%5B%22" + asset + "%22%5D", out status, out _);
+            Assert.Contains("(http://h/asset.aspx?AssetID=" + asset + ") Tj", _console.Get("/QRCodes.aspx?type=2&orientation=1&document=5x3&color=000000&papertype=1&url=1&textalign=1&titleposition=0"));
+            _console.Get("/QRCodes.aspx?single=1&type=2&color=000000&size=3&showname=1");
             // The asset mapping page's OID lookup (added, listed with its filters, removed) and asset types (added, removed).
             const string Mapping = "/Configuration/Assetmapping/AssetMappingActions.aspx?action=", Oid = "1.3.6.1.4.1.9.1.1";
             _console.Request(Mapping + "adddevice", "oid=" + Oid + "&itemtype=9&model=Crawled", out status, out _);

@@ -24,7 +24,7 @@ namespace LS.WS
     /// (assetpictures/asset id(temp).jpg, which saving the edit form keeps), deleting,
     /// rescanning and waking assets (AssetIDS: the selected assets as JSON), asset
     /// groups, locations and relations (tblAssetRelations), the user and asset pickers (the
-    /// page's own queries) and the banner and asset limit flags.
+    /// page's own queries), the banner and asset limit flags and the QR code dialogs (for QRCodes.aspx).
     /// </summary>
     public static class AssetActions
     {
@@ -130,6 +130,21 @@ WHERE 1 = 1";
                     break;
                 case "assetfieldschange":
                     CustomFieldValues = DB.ExecuteDataset("SELECT Customname, Displayname, Type, Info, '' AS [Values] FROM Tsyscustomnames WHERE Displayname IS NOT NULL AND Displayname <> '' ORDER BY Customname");
+                    break;
+                case "qrcodesingle":
+                case "qrcodes":
+                    if (posted)
+                    {
+                        // The dialog's choices go on to QRCodes.aspx in its query string, in the order the callers read
+                        // them; the assets (the extra value Ok: their ids as JSON) and the hostname stay in the session.
+                        context.Session["qrcodeassets"] = JsonConvert.DeserializeObject<List<int>>(request.Form["Ok"] ?? "[]");
+                        context.Session["qrcodehostname"] = request.Form["hostname"] ?? "";
+                        Func<string, string> check = name => request.Form[name] == null ? "0" : "1";
+                        response.Write(JSONHelper.ToJSON(action == "qrcodesingle"
+                            ? new[] { request.Form["typeselect"], request.Form["color"], request.Form["sizeselect"], check("showname") }
+                            : new[] { request.Form["typeselect"], request.Form["orientation"], request.Form["ToAppend"], request.Form["color"], request.Form["papertype"],
+                                check("url"), check("textalign"), check("titleposition") }));
+                    }
                     break;
                 case "bannershown":
                     context.Session["bannershown"] = true;

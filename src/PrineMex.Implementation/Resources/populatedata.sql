@@ -2,12 +2,13 @@
 -- database). The schema version is the one this service's upgrader stops at, so no upgrade
 -- script runs after the database is created. firstrun is set so that the service runs its
 -- first-run actions once (ServiceStart.InitFirstRunActions); updatecheck and showrolechanges
--- take the values the web console assumes when they are not set (LS.WS.MainMaster).
+-- take the values the web console assumes when they are not set (LS.WS.MainMaster). Config is the
+-- row's key, 'LSW', by which the asset pages' QR code dialogs read it.
 
 INSERT INTO [dbo].[TsysConfig] ([Config], [Schemaversion], [LastUpdateCheck], [reportrefresh], [wolport], [default_language],
     [firstrun], [assetdashboard], [updatecheck], [mass_edit_info], [rename_workgroup_credential], [do_not_shrink_log_files],
     [showrolechanges], [use_file_encryption])
-VALUES (N'', 295, GETDATE(), 0, 0, 0, 1, 0, 1, 0, 0, 0, 0, 0)
+VALUES (N'LSW', 295, GETDATE(), 0, 0, 0, 1, 0, 1, 0, 0, 0, 0, 0)
 GO
 
 -- The service's scan configuration row (TscanConfig, read as Rows[0] and by TOP 1 at start): the
