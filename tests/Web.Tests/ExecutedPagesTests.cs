@@ -50,7 +50,9 @@ namespace Web.Tests
                 "/configuration/AssetGroups/AssetGroupsJson.aspx?action=getassetsingroup&top=100&id=1&s0=&orderby=2&page=1", "/configuration/Assetgroups/AssetgroupsJson.aspx?action=addassets&to=1",
                 "/configuration/HelpdeskLicensesActions.aspx?action=addagentlicense", "/configuration/licenseSaveKey.aspx",
                 "/configuration/updateConfig.aspx?action=update&description=undefined&value=true",
-                "/Asset/Bitlocker.aspx?AssetID=" + asset, "/AssetTickets.aspx?AssetID=" + asset, "/events.aspx?AssetID=" + asset
+                "/Asset/Bitlocker.aspx?AssetID=" + asset, "/AssetTickets.aspx?AssetID=" + asset, "/events.aspx?AssetID=" + asset,
+                "/Configuration/Assetmapping/getJson.aspx?action=getassettypes", "/Configuration/AssetMapping/AssetMappingActions.aspx?action=addassettype",
+                "/AssetActions.aspx?action=qrcodesingle", "/AssetActions.aspx?action=qrcodes"
             })
             {
                 _console.Get(path);
@@ -59,6 +61,21 @@ namespace Web.Tests
             Assert.Contains("This license key is not valid.", _console.Request("/configuration/licenseSaveKey.aspx", "licensekey=ABC&__csrftoken=" +
                 Uri.EscapeDataString(Regex.Match(_console.Get("/configuration/licenseSaveKey.aspx"), "name=\"__csrftoken\" value=\"([^\"]*)\"").Groups[1].Value), out status, out _));
             _console.Get("/configuration.aspx", HttpStatusCode.Found);
+            // The QR codes of the assets the dialog posts: a label sheet (PDF) with the asset's link, and its JPG.
+            _console.Request("/AssetActions.aspx?action=qrcodes", "__VIEWSTATE=&hostname=http%3A%2F%2Fh%2F&typeselect=2&ToAppend=5x3&url=on&Ok=%5B%22" + asset + "%22%5D", out status, out _);
+            Assert.Contains("(http://h/asset.aspx?AssetID=" + asset + ") Tj", _console.Get("/QRCodes.aspx?type=2&orientation=1&document=5x3&color=000000&papertype=1&url=1&textalign=1&titleposition=0"));
+            _console.Get("/QRCodes.aspx?single=1&type=2&color=000000&size=3&showname=1");
+            // The asset mapping page's OID lookup (added, listed with its filters, removed) and asset types (added, removed).
+            const string Mapping = "/Configuration/Assetmapping/AssetMappingActions.aspx?action=", Oid = "1.3.6.1.4.1.9.1.1";
+            _console.Request(Mapping + "adddevice", "oid=" + Oid + "&itemtype=9&model=Crawled", out status, out _);
+            string list = Mapping + "getassetmapping&sEcho=1&iDisplayStart=0&iDisplayLength=40&sSearch_0=9.1.1&sSearch_1=Router&sSearch_2=Crawl&iSortCol_0=0";
+            Assert.Contains("\"DT_RowId\":\"" + Oid + "\"", _console.Get(list));
+            _console.Get(Mapping + "removesnmp&id=" + Oid);
+            Assert.Contains("\"aaData\":[]", _console.Get(list));
+            string type = Regex.Match(_console.Request(Mapping + "addassettype", "AssetTypename=Crawled&AssetTypeIcon16=c.png", out status, out _), "\"Crawled\",\"(\\d+)\"").Groups[1].Value;
+            Assert.Contains("id=\"" + type + "\"", _console.Get("/configuration/AssetMapping/Default.aspx"));
+            _console.Request("/Configuration/Assetmapping/Emailactions.aspx", "action=removeassettype&AssetType=" + type, out status, out _);
+            Assert.DoesNotContain("id=\"" + type + "\"", _console.Get("/configuration/AssetMapping/Default.aspx"));
         }
     }
 }
