@@ -10,8 +10,10 @@ using LS.Enums;
 /// The data half of the scanning targets list (its rendering is in
 /// 011_PLATFORM/src/ScanningTargets.aspx.cs): the targets of a scanning server (request
 /// "server"), filtered (enabled, type, target, description; "selected" is the filter box that
-/// had focus) and paged (page, 100 a page). The list holds the IP ranges (tsysIPScanRanges),
-/// the Active Directory domains (passive.adDomains) and the cloud scanning targets.
+/// had focus) and paged (page, 100 a page). The list holds the targets of every type where
+/// ScanningTargetStore stores them: the IP ranges (tsysIPScanRanges), the Active Directory domains
+/// (passive.adDomains), the workgroups (tsysASWorkgroups), the asset group, asset type and report
+/// targets (T_SCANNINGTARGET), the computer, user and event log targets and the cloud scanning targets.
 /// </summary>
 public partial class Scanning_ScanningMethods_ScanningTargets
 {
@@ -60,6 +62,9 @@ public partial class Scanning_ScanningMethods_ScanningTargets
         DataTable all = NewTable();
         AddIpRanges(all);
         AddDomains(all);
+        AddWorkgroups(all);
+        AddAssetGroupScans(all);
+        AddDirectoryTargets(all);
         AddCloud(all, ScanningTargetType.AwsRegion, ScanningTargetRepository.AwsRegions);
         AddCloud(all, ScanningTargetType.Office365, ScanningTargetRepository.Office365);
         AddCloud(all, ScanningTargetType.Azure, ScanningTargetRepository.Azure);
@@ -145,14 +150,83 @@ public partial class Scanning_ScanningMethods_ScanningTargets
         }
     }
 
+    private void AddWorkgroups(DataTable table)
+    {
+        foreach (DataRow workgroup in DB.ExecuteDataset(@"SELECT workgroup AS Workgroup, description AS Description, enabled AS Enabled, scanNow AS ScanNow,
+    errorText AS ErrorText, dateLastScanned AS LastScanned FROM tsysASWorkgroups WHERE server = @server", DB.NewDBParameter("@server", Scanserver)).Rows)
+        {
+            DataRow row = NewRow(table, ScanningTargetType.Workgroup, workgroup["Workgroup"].ToString());
+            Copy(workgroup, row, "Workgroup", "Description", "Enabled", "ScanNow", "ErrorText", "LastScanned");
+        }
+    }
+
+    /// <summary>
+    /// The asset group, asset type and report targets (T_SCANNINGTARGET Type 1, 2 and 3) with the
+    /// group, type or report they scan.
+    /// </summary>
+    private void AddAssetGroupScans(DataTable table)
+    {
+        foreach (DataRow scan in DB.ExecuteDataset(@"SELECT t.T_SCANNINGTARGET_ID AS AssetGroupScanID, t.T_SCANNINGTARGET_TYPE_ID AS Type, t.AssetGroupId AS AssetGroupID,
+    g.AssetGroup, g.Dynamic, t.T_SCANNINGTARGET_TYPEOFASSET AS AssetType, a.AssetTypename, a.AssetTypeIcon16 AS Icon, CAST(t.Report AS nvarchar(max)) AS Report,
+    r.Reporttitle AS ReportTitle, t.T_SCANNINGTARGET_DESCRIPTION AS Description, t.T_SCANNINGTARGET_ISENABLED AS Enabled, t.T_SCANNINGTARGET_SCANOVERRIDE AS ScanNow,
+    t.ErrorText, t.T_SCANNINGTARGET_LASTRAN AS LastScanned
+FROM T_SCANNINGTARGET t LEFT OUTER JOIN tblAssetGroups g ON g.AssetGroupID = t.AssetGroupId LEFT OUTER JOIN tsysAssetTypes a ON a.AssetType = t.T_SCANNINGTARGET_TYPEOFASSET
+    LEFT OUTER JOIN tsysreports r ON r.Reportquery = CAST(t.Report AS nvarchar(max))
+WHERE t.ServerName = @server", DB.NewDBParameter("@server", Scanserver)).Rows)
+        {
+            var targetType = (ScanningTargetType)(Convert.ToInt32(scan["Type"]) + 3);
+            DataRow row = NewRow(table, targetType, (targetType == ScanningTargetType.AssetGroup ? scan["AssetGroup"]
+                : targetType == ScanningTargetType.AssetType ? scan["AssetTypename"] : scan["ReportTitle"]).ToString());
+            Copy(scan, row, "AssetGroupScanID", "AssetGroupID", "AssetGroup", "Dynamic", "AssetType", "AssetTypename", "Icon", "Report", "ReportTitle", "Description",
+                "Enabled", "ScanNow", "ErrorText", "LastScanned");
+        }
+    }
+
+    /// <summary>
+    /// The Windows computers and AD computer paths (scantype 1, 2), the AD user paths and the event
+    /// log computers and AD paths (Scantype 1, 2) with the domain they are in.
+    /// </summary>
+    private void AddDirectoryTargets(DataTable table)
+    {
+        const string columns = "Scantarget, Netbiosname, ScheduleID, Description, Enabled, ScanNow, ErrorText, LastScanned";
+        var sources = new[]
+        {
+            new { Sql = @"SELECT scantype AS Kind, scantarget AS Scantarget, netbiosdomain AS Netbiosname, AssetID AS ScheduleID, Description, enabled AS Enabled,
+    scannow AS ScanNow, errorText AS ErrorText, lastscanned AS LastScanned FROM [AssetsComputer/WindowsComputer] WHERE ServerName = @server", Type = ScanningTargetType.WindowsComputer },
+            new { Sql = @"SELECT 1 AS Kind, scantarget AS Scantarget, netbiosdomain AS Netbiosname, id AS ScheduleID, description AS Description, enabled AS Enabled,
+    run AS ScanNow, errortext AS ErrorText, lastscanned AS LastScanned FROM Scanning.AdUserPathScanningTarget WHERE servername = @server", Type = ScanningTargetType.AdUserPath },
+            new { Sql = @"SELECT CAST(Scantype AS int) AS Kind, Scantarget, Netbiosdomain AS Netbiosname, ID AS ScheduleID, Description, Enabled, ScanNow, Errortext AS ErrorText,
+    Lastscanned AS LastScanned FROM BaseEventLogScanningTarget WHERE ServerName = @server", Type = ScanningTargetType.EventlogComputer }
+        };
+        foreach (var source in sources)
+        {
+            foreach (DataRow target in DB.ExecuteDataset(source.Sql, DB.NewDBParameter("@server", Scanserver)).Rows)
+            {
+                // The second kind of a source (scantype 2) is the type after it: AD computer path, event log AD path.
+                DataRow row = NewRow(table, source.Type + (Convert.ToInt32(target["Kind"]) == 2 ? 1 : 0), target["Scantarget"].ToString());
+                Copy(target, row, columns.Split(new[] { ", " }, StringSplitOptions.None));
+                row["Scantype"] = Convert.ToInt32(target["Kind"]).ToString();
+            }
+        }
+    }
+
+    /// <summary>
+    /// The cloud targets; the target column shows the AWS region, the Azure subscription, the SCCM
+    /// server or the name of the credential the target scans with. A cloud target's links name it
+    /// by its id (ScheduleID, ScheduleId and TargetId).
+    /// </summary>
     private void AddCloud(DataTable table, ScanningTargetType targetType, ScanningTargetRepository repository)
     {
+        DataTable credentials = repository.GetCredentials();
         foreach (DataRow cloud in repository.GetTargets(Scanserver).Rows)
         {
-            string name = cloud.Table.Columns.Contains("Name") && cloud["Name"] != DBNull.Value ? cloud["Name"].ToString() : cloud["Description"].ToString();
+            DataRow credential = credentials.Select("TargetId = " + cloud["Id"]).FirstOrDefault();
+            string name = cloud.Table.Columns.Contains("Name") && cloud["Name"] != DBNull.Value ? cloud["Name"].ToString()
+                : credential != null ? credential["Credname"].ToString() : cloud["Description"].ToString();
             DataRow row = NewRow(table, targetType, name);
-            row["TargetId"] = cloud["Id"].ToString();
-            Copy(cloud, row, "Description", "Enabled", "ScanNow", "ErrorText", "ScheduleId", "LastScanned");
+            row["TargetId"] = row["ScheduleID"] = row["ScheduleId"] = cloud["Id"].ToString();
+            row["ScanTarget"] = row["Scantarget"] = name;
+            Copy(cloud, row, "Description", "Enabled", "ScanNow", "ErrorText", "LastScanned");
         }
     }
 

@@ -1,5 +1,6 @@
 // SQL Server stand-in: INSERT, UPDATE and DELETE through a view, as SQL Server allows on a view that selects the
-// columns of one base table. The statement is rewritten to name the base table and its columns before translation.
+// columns of one base table (its computed columns are not written through it). The statement is rewritten to name the
+// base table and its columns before translation.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -43,10 +44,6 @@ namespace SqlServer
                 {
                     string baseName = column.MultiPartIdentifier.Identifiers.Last().Value;
                     columns[scalar.ColumnName?.Value ?? baseName] = baseName;
-                }
-                else if (!(element is SelectStarExpression))
-                {
-                    return;
                 }
             }
             string alias = named.Alias?.Value ?? view.Name;

@@ -142,6 +142,57 @@ VALUES (1, '{0}', 'CORP', 0, 0, 0, 0, 0, 0, 0, 'M', 45, 'scan01', {1}, 1)";
             Assert.True(target.ScanNow);
         }
 
+        [Fact]
+        public void TheTargetCachesReadTheAssetGroupScansWorkgroupsFiltersAndCredentialsWhereTheyAreWritten()
+        {
+            Insert(@"INSERT INTO T_SCANNINGTARGET (T_SCANNINGTARGET_TYPE_ID, AssetGroupId, T_SCANNINGTARGET_DNS, T_SCANNINGTARGET_ISDAY1, T_SCANNINGTARGET_ISDAY2,
+    T_SCANNINGTARGET_ISDAY3, T_SCANNINGTARGET_ISDAY4, T_SCANNINGTARGET_ISDAY5, T_SCANNINGTARGET_ISDAY6, T_SCANNINGTARGET_ISDAY7, T_SCANNINGTARGET_TIME1,
+    T_SCANNINGTARGET_TIME2, T_SCANNINGTARGET_TIME3, T_SCANNINGTARGET_TIME4, T_SCANNINGTARGET_TIME5, T_SCANNINGTARGET_TIME6, T_SCANNINGTARGET_TIME7,
+    T_SCANNINGTARGET_IS_RECURRING, T_SCANNINGTARGET_RECURRING_MINUTES, T_SCANNINGTARGET_RECURRING_WAITTIME, ServerName, T_SCANNINGTARGET_ISENABLED,
+    T_SCANNINGTARGET_SCANOVERRIDE)
+VALUES (1, 7, 1, 0, 0, 1, 0, 0, 0, 0, '1900-01-01', '1900-01-01', '1900-01-01 06:45', '1900-01-01', '1900-01-01', '1900-01-01', '1900-01-01', 1, 1, 15, 'scan01', 1, 1)");
+            Insert("INSERT INTO tsysASWorkgroups (workgroup, server, enabled, scanNow) VALUES ('HOME', 'scan01', 1, 1)");
+            Insert("INSERT INTO passive.adDomains (domainname, netbiosName, serverName, enabled, scanNow) VALUES ('corp.example', 'CORP', 'scan01', 1, 0)");
+            Insert("INSERT INTO AdDomainOu (AdDomainId, Ou) VALUES (1, 'OU=PCs,DC=corp'); INSERT INTO AdDomainSite (AdDomainId, SiteName) VALUES (1, 'Head office')");
+            Insert(@"INSERT INTO CredentialXAwsScanningSources (CredID, ComputerRegionID, Priority) VALUES (4, 1, 0);
+INSERT INTO AWSScanningRegions (ScheduleID, RegionId, Region_Id, ServerName, Enabled, ScanNow) VALUES (1, 7, 7, 'scan01', 1, 0);
+INSERT INTO CustomCredentialXAzure (Credid, ScanningTargetId, Priority) VALUES (5, 1, 0);
+INSERT INTO AzureScanningTargets (Name, ScheduleID, ServerName, Enabled, ScanNow) VALUES ('subscription', 2, 'scan01', 1, 0);
+INSERT INTO ChromeOsCredential (Credid, ScanningTargetId, Priority) VALUES (6, 1, 0);
+INSERT INTO qtpluginLc_d.Yk (ScheduleId, ServerName, Enabled) VALUES (3, 'scan01', 1);
+INSERT INTO CustomCredentialXAirWatch (Credid, ScanningTargetId, Priority) VALUES (7, 1, 0);
+INSERT INTO EZC3.lscs_ScanningTargetAirWatch (PTR_4340a317, PTR_342afb8c, OPT_5a80d6e8) VALUES (4, 'scan01', 1);
+INSERT INTO IntuneCredential (Credid, ScanningTargetId, Priority) VALUES (8, 1, 0);
+INSERT INTO IpRangeScanningTargetCredential (CredId, ScanningTargetId, Priority) VALUES (9, 1, 0)");
+            var groups = new TsysAssetGroupScanCache(ScanConfig("scan01"));
+            var workgroups = new TsysAsWorkgroupsCache(ScanConfig("scan01"));
+            var ous = new TsysAsOUCache(ScanConfig("scan01"));
+            var sites = new TsysAsSitesCache(ScanConfig("scan01"));
+
+            groups.Update(_database.Connection);
+            workgroups.Update(_database.Connection);
+            ous.Update(_database.Connection);
+            sites.Update(_database.Connection);
+
+            var group = Assert.Single(groups.GetData());
+            Assert.True(group.ScanNow && group.Recurring && group.UseDns);
+            Assert.Equal(900, group.RecurringSeconds);
+            Assert.Equal(new TimeSpan(6, 45, 0), group.GetSchedule(DayOfWeek.Wednesday));
+            Assert.True(Assert.Single(workgroups.GetData()).ScanNow);
+            Assert.Equal(new[] { "OU=PCs,DC=corp" }, ous.GetData(1).Relations);
+            Assert.Equal(new[] { "Head office" }, sites.GetData("corp").Relations);
+            var credentials = new PrineMex.Utilities.Caching.RelationsCache<int, int>[]
+            {
+                new TsysAwsScanningRegionCredentialCache(), new TsysAzureScanningTargetCredentialCache(), new TsysChromeOsScanningTargetCredentialCache(),
+                new TsysAirWatchScanningTargetCredentialCache(), new TsysIntuneScanningTargetCredentialCache(), new TsysIPRangeCredentialsCache()
+            };
+            foreach (var cache in credentials)
+            {
+                cache.Update(_database.Connection);
+            }
+            Assert.Equal(new[] { 4, 5, 6, 7, 8, 9 }, credentials.Select(c => Assert.Single(c.GetData(1).Relations)));
+        }
+
         private void Insert(string sql)
         {
             DB.Instance.ExecuteNonQuery(_database.Connection, sql);

@@ -4,6 +4,7 @@ using System.Data;
 using System.Linq;
 using System.Web;
 using System.Web.UI;
+using LS.DAL;
 using LS.Enums;
 using LS.WS.Exclude;
 using Newtonsoft.Json;
@@ -58,7 +59,11 @@ namespace LS.CF
             if (page != null && page.IsPostBack && request["action"] == "delcred" && int.TryParse(request["id"], out id))
             {
                 General.ValidateCsrf();
-                DB.ExecuteNonQuery("DELETE FROM tsysCredentialSettings WHERE CredentialID = @id", DB.NewDBParameter("@id", id));
+                DB.ExecuteNonQuery("DELETE FROM IpRangeScanningTargetCredential WHERE CredId = @id", DB.NewDBParameter("@id", id));
+                foreach (ScanningTargetRepository repository in ScanningTargetRepository.Cloud)
+                {
+                    repository.UnmapCredentials(id, true);
+                }
                 DB.ExecuteNonQuery("DELETE FROM tsysCredentials WHERE CredID = @id", DB.NewDBParameter("@id", id));
             }
         }
@@ -100,7 +105,10 @@ SELECT SCOPE_IDENTITY()",
         /// <summary>
         /// Maps the posted selection of credentials (JSON list of their ids) to the request's
         /// target: mtype "dom" a domain or workgroup (the new mapping's newID, or the mapping id
-        /// "id"), which has one credential; mtype "ipr" an IP range (iprangeselect, or "id").
+        /// "id"), which has one credential; mtype "ipr" an IP range (iprangeselect, or "id"); mtype
+        /// "aws" an AWS scanning region (awsregionselect, or "id"); mtype "azure" an Azure target
+        /// (azureselect, or "id"), which has one credential. Each is mapped where the cloud sync maps
+        /// it and the scanning service reads it.
         /// The reply lists the credentials mapped: id, type, name, login, mapping type, target,
         /// icon.
         /// </summary>
@@ -145,8 +153,30 @@ SELECT SCOPE_IDENTITY()",
                 }
                 foreach (int credId in selected)
                 {
-                    DB.ExecuteNonQuery(@"INSERT INTO tsysCredentialSettings (CredentialID, IPRangeID) SELECT @cred, @range
-WHERE NOT EXISTS (SELECT 1 FROM tsysCredentialSettings WHERE CredentialID = @cred AND IPRangeID = @range)", DB.NewDBParameter("@cred", credId), DB.NewDBParameter("@range", range));
+                    DB.ExecuteNonQuery(@"INSERT INTO IpRangeScanningTargetCredential (CredId, ScanningTargetId, Priority)
+SELECT @cred, @range, (SELECT COUNT(*) FROM IpRangeScanningTargetCredential WHERE ScanningTargetId = @range)
+WHERE NOT EXISTS (SELECT 1 FROM IpRangeScanningTargetCredential WHERE CredId = @cred AND ScanningTargetId = @range)", DB.NewDBParameter("@cred", credId), DB.NewDBParameter("@range", range));
+                }
+            }
+            else if (mtype == "aws" || mtype == "azure")
+            {
+                target = isNew ? request.Form[mtype == "aws" ? "awsregionselect" : "azureselect"] : request.QueryString["id"];
+                int targetId;
+                if (!int.TryParse(target, out targetId) || selected.Count == 0)
+                {
+                    reply.Error = true;
+                    reply.Emsg = "Select a scanning target and a credential.";
+                    return reply;
+                }
+                ScanningTargetRepository repository = mtype == "aws" ? ScanningTargetRepository.AwsRegions : ScanningTargetRepository.Azure;
+                if (mtype == "azure")
+                {
+                    repository.UnmapCredentials(targetId);
+                    selected = selected.Take(1).ToList();
+                }
+                foreach (int credId in selected)
+                {
+                    repository.MapCredential(targetId, credId);
                 }
             }
             else
@@ -155,6 +185,8 @@ WHERE NOT EXISTS (SELECT 1 FROM tsysCredentialSettings WHERE CredentialID = @cre
                 reply.Emsg = "Credentials cannot be mapped to this target here.";
                 return reply;
             }
+            // The scanning service reloads the credentials and their mappings when this mark moves.
+            DB.ExecuteNonQuery("UPDATE tsysupdate SET Credentials = GETDATE()");
             foreach (int credId in selected)
             {
                 DataTable credential = Loadcreddetails(credId);

@@ -19,9 +19,9 @@ namespace LS.CF
     /// <summary>
     /// The add and edit dialogs of the scanning targets of a scanning server (request
     /// "server", or "Servername" as the list's links name it): the choices (asset types, asset
-    /// groups, reports, AWS regions) and, when editing (request "id" with "type"; an IP range also
-    /// by "UniqueInfo"), the target's current settings. The dialogs' forms, posted back, store an
-    /// IP range (scanning type 3).
+    /// groups, reports, AWS regions) and, when editing (request "type" with "UniqueInfo" as the
+    /// list's edit link names the target; an IP range also by "id"), the target's current settings.
+    /// The dialogs' forms, posted back, store the target (ScanningTargetStore).
     /// </summary>
     public static class ScanningServerActions
     {
@@ -34,23 +34,33 @@ namespace LS.CF
             string server = request["server"] ?? request["Servername"] ?? "";
             int id;
             int.TryParse(request["id"], out id);
-            int type;
-            int.TryParse(request["type"], out type);
             string action = request["action"] ?? "";
             bool add = action.Equals("actaddscanningtarget", StringComparison.OrdinalIgnoreCase);
+            int type;
+            int.TryParse(add && request.HttpMethod == "POST" ? request.Form["ScanningTarget"] : request["type"], out type);
+            var targetType = (ScanningTargetType)type;
+            if (type != (int)ScanningTargetType.IpRange)
+            {
+                id = ScanningTargetStore.FindId(targetType, server, request["UniqueInfo"]);
+            }
             if (request.HttpMethod == "POST" && (add || action.Equals("actEditScanTarget", StringComparison.OrdinalIgnoreCase)))
             {
-                HttpContext.Current.Response.Write(SaveScanningTarget(request.Form, server, add ? request.Form["ScanningTarget"] : request["type"],
-                    add ? null : IpRange(id, server, request["UniqueInfo"])).GetJson());
+                HttpContext.Current.Response.Write(SaveScanningTarget(request.Form, server, targetType, add, id,
+                    add || type != (int)ScanningTargetType.IpRange ? null : IpRange(id, server, request["UniqueInfo"])).GetJson());
                 HttpContext.Current.Response.End();
             }
 
             assetTypes = DB.ExecuteDataset("SELECT AssetType, AssetTypename, AssetTypeIcon16, AssetTypeIcon16 AS Icon FROM tsysAssetTypes ORDER BY AssetTypename");
             assetGroups = DB.ExecuteDataset("SELECT AssetGroupID, AssetGroup FROM tblAssetGroups ORDER BY AssetGroup");
             reports = DB.ExecuteDataset("SELECT Reportquery, Reporttitle AS ReportName FROM tsysreports ORDER BY Reporttitle");
-            ouFilters = new DataTable();
-            siteFilters = new DataTable();
+            ouFilters = DB.ExecuteDataset("SELECT Ou AS OU FROM AdDomainOu WHERE AdDomainId = @id", DB.NewDBParameter("@id", type == (int)ScanningTargetType.ActiveDirectoryDomain ? id : 0));
+            siteFilters = DB.ExecuteDataset("SELECT SiteName AS Sitename FROM AdDomainSite WHERE AdDomainId = @id", DB.NewDBParameter("@id", type == (int)ScanningTargetType.ActiveDirectoryDomain ? id : 0));
             resourceGroupFilter = new AzureFilter();
+            foreach (DataRow filter in DB.ExecuteDataset("SELECT AI_Filter FROM Rest.AzureScanningFilter WHERE AI_AST_ID = @id AND AI_Type = 1",
+                DB.NewDBParameter("@id", type == (int)ScanningTargetType.Azure ? id : 0)).Rows)
+            {
+                resourceGroupFilter.Filters.Add(filter[0].ToString());
+            }
             assetExclusionReason = DB.ExecuteDataset("SELECT AssetExclusionReasonId, Reason FROM tsysAssetExclusionReasons ORDER BY Reason");
             currentScanServer = new ScanServerController(new ScanServerRepository()).GetScanServers(0, 0)
                 .FirstOrDefault(s => string.Equals(s.ServerName, server, StringComparison.OrdinalIgnoreCase));
@@ -64,15 +74,13 @@ namespace LS.CF
             {
                 currentInformation = IpRange(id, server, request["UniqueInfo"]);
             }
-            else if (type == (int)ScanningTargetType.ActiveDirectoryDomain && id > 0)
+            else if (type > 0 && !add)
             {
-                currentInformation = FirstRow(DB.ExecuteDataset(@"SELECT adDomainId, serverName, domainname AS Domainname, netbiosName, description, scanNow, dateLastScanned, enabled, errorText
-FROM passive.adDomains WHERE adDomainId = @id", DB.NewDBParameter("@id", id)));
-                currentDomainController = currentInformation;
-            }
-            else if (type >= (int)ScanningTargetType.AwsRegion && id > 0)
-            {
-                currentInformation = CloudTarget((ScanningTargetType)type, id);
+                currentInformation = ScanningTargetStore.Find(targetType, server, request["UniqueInfo"]);
+                if (type == (int)ScanningTargetType.ActiveDirectoryDomain)
+                {
+                    currentDomainController = currentInformation;
+                }
             }
         }
 
@@ -87,22 +95,24 @@ FROM passive.adDomains WHERE adDomainId = @id", DB.NewDBParameter("@id", id)));
         }
 
         /// <summary>
-        /// Stores the add dialog's IP range for the scanning server, or the edit dialog's changes
-        /// to the range, and has the scanning service reload its ranges (tsysupdate.IpScanRanges).
-        /// The add dialog names the fields txtIpStart, txtIpend, txtPingTimeout and enabledcheck
-        /// that the edit dialog names IpStart, Ipend, PingTimeout and enabled.
+        /// Stores the add dialog's target for the scanning server, or the edit dialog's changes to the target with
+        /// this id (an IP range: range). An IP range's fields are named txtIpStart, txtIpend, txtPingTimeout and
+        /// enabledcheck in the add dialog, IpStart, Ipend, PingTimeout and enabled in the edit dialog.
         /// </summary>
-        private static JsReturnObject SaveScanningTarget(NameValueCollection form, string server, string type, DataRow range)
+        private static JsReturnObject SaveScanningTarget(NameValueCollection form, string server, ScanningTargetType type, bool add, int id, DataRow range)
         {
             var reply = new JsReturnObject();
-            if (type != ((int)ScanningTargetType.IpRange).ToString())
-            {
-                reply.Error = true;
-                reply.Emsg = "This scanning type cannot be stored here.";
-                return reply;
-            }
             try
             {
+                if (type != ScanningTargetType.IpRange)
+                {
+                    if (!Enum.IsDefined(typeof(ScanningTargetType), type) || !add && id == 0)
+                    {
+                        throw new ArgumentException("This scanning target was not found.");
+                    }
+                    ScanningTargetStore.Save(type, form, server, add ? 0 : id);
+                    return reply;
+                }
                 string field = range == null ? "txt" : "";
                 string[] days = { "Mon", "Tue", "Wed", "Thu", "Fri", "Sat", "Sun" };
                 SaveIpRange(range == null ? 0 : (int)range["IprangeID"], server, form[field + "IpStart"].Trim(), form[field + "Ipend"].Trim(), form["Description"],
@@ -164,54 +174,6 @@ VALUES (@start, @end, @pingTimeout, @ignoreWindows, @dontPing, @noSsh, @sshPort,
     @day1, @day2, @day3, @day4, @day5, @day6, @day7, @time1, @time2, @time3, @time4, @time5, @time6, @time7, @recurring, @minutes, @waitTime,
     @server, @enabled, @scanNow, @description);
 SELECT CAST(SCOPE_IDENTITY() AS int)", parameters.ToArray());
-        }
-
-        /// <summary>
-        /// A cloud scanning target as the edit dialog reads it: its schedule (ScheduleID), name,
-        /// region (RegionId) and the name of its first mapped credential (Credname).
-        /// </summary>
-        private static DataRow CloudTarget(ScanningTargetType type, int id)
-        {
-            ScanningTargetRepository repository;
-            switch (type)
-            {
-                case ScanningTargetType.AwsRegion:
-                    repository = ScanningTargetRepository.AwsRegions;
-                    break;
-                case ScanningTargetType.Office365:
-                    repository = ScanningTargetRepository.Office365;
-                    break;
-                case ScanningTargetType.Azure:
-                    repository = ScanningTargetRepository.Azure;
-                    break;
-                case ScanningTargetType.Intune:
-                    repository = ScanningTargetRepository.Intune;
-                    break;
-                case ScanningTargetType.ChromeOs:
-                    repository = ScanningTargetRepository.ChromeOs;
-                    break;
-                case ScanningTargetType.AirWatch:
-                    repository = ScanningTargetRepository.AirWatch;
-                    break;
-                default:
-                    repository = ScanningTargetRepository.Sccm;
-                    break;
-            }
-            DataTable target = repository.GetTarget(id);
-            if (target.Rows.Count == 0)
-            {
-                return null;
-            }
-            target.Columns.Add("ScheduleID", typeof(int));
-            target.Columns.Add("RegionId", typeof(int));
-            target.Columns.Add("Credname", typeof(string));
-            DataRow row = target.Rows[0];
-            row["ScheduleID"] = row["ScheduleId"];
-            row["RegionId"] = row["Id"];
-            object credential = DB.ExecuteScalar(@"SELECT TOP 1 c.Credname FROM tsysCredentialSettings s INNER JOIN tsysCredentials c ON c.CredID = s.CredentialID
-WHERE s.ScanningTargetID = @id", DB.NewDBParameter("@id", id));
-            row["Credname"] = credential == null ? "" : credential.ToString();
-            return row;
         }
 
         /// <summary>

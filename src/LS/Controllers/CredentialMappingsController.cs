@@ -1,6 +1,8 @@
 using System;
 using System.Collections.Generic;
 using System.Data;
+using System.Linq;
+using LS.DAL;
 using LS.Enums;
 using LS.Extensions;
 using LS.Models;
@@ -8,8 +10,9 @@ using LS.Models;
 namespace LS.Controllers
 {
     /// <summary>
-    /// The credential mappings of the domain scanning targets (DomainCredentialsView) and of the
-    /// IP ranges (tsysCredentialSettings), keyed by "type|target id", with their credentials in
+    /// The credential mappings of the domain scanning targets (DomainCredentialsView), of the
+    /// IP ranges (tsysCredentialSettings) and of the cloud scanning targets (where
+    /// ScanningTargetRepository maps them), keyed by "type|target id", with their credentials in
     /// priority order. The web console keeps no cache of them: they are read on each call.
     /// </summary>
     public static class CredentialMappingsController
@@ -30,6 +33,24 @@ FROM tsysCredentialSettings s INNER JOIN tsysIPScanRanges r ON r.IprangeID = s.I
             foreach (DataRow row in rows.Rows)
             {
                 Add(mappings, CredentialMappingType.IpRange, row["IPRangeID"].ToString(), row["Ipstart"] + " - " + row["Ipend"], row);
+            }
+            var cloud = new[]
+            {
+                Tuple.Create(CredentialMappingType.AwsRegion, ScanningTargetRepository.AwsRegions), Tuple.Create(CredentialMappingType.Azure, ScanningTargetRepository.Azure),
+                Tuple.Create(CredentialMappingType.Office365, ScanningTargetRepository.Office365), Tuple.Create(CredentialMappingType.Intune, ScanningTargetRepository.Intune),
+                Tuple.Create(CredentialMappingType.ChromeOs, ScanningTargetRepository.ChromeOs), Tuple.Create(CredentialMappingType.AirWatch, ScanningTargetRepository.AirWatch)
+            };
+            foreach (var kind in cloud)
+            {
+                DataTable targets = kind.Item2.GetTargets("");
+                foreach (DataRow row in kind.Item2.GetCredentials().Rows)
+                {
+                    DataRow target = targets.Select("Id = " + row["TargetId"]).FirstOrDefault();
+                    if (target != null)
+                    {
+                        Add(mappings, kind.Item1, row["TargetId"].ToString(), (targets.Columns.Contains("Name") ? target["Name"] : target["Description"]).ToString(), row);
+                    }
+                }
             }
             return mappings;
         }

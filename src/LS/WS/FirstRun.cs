@@ -119,7 +119,7 @@ VALUES (@name, @type, @user, @password, @apiKey, @jsonKey, @url, @context); SELE
                 {
                     foreach (int range in ranges)
                     {
-                        DB.ExecuteNonQuery("INSERT INTO tsysCredentialSettings (CredentialID, IPRangeID) VALUES (@credential, @range)",
+                        DB.ExecuteNonQuery("INSERT INTO IpRangeScanningTargetCredential (CredId, ScanningTargetId, Priority) VALUES (@credential, @range, 0)",
                             DB.NewDBParameter("@credential", id), DB.NewDBParameter("@range", range));
                     }
                 }

@@ -807,3 +807,27 @@ VALUES (1, N'Appointment', N'#1d72aa'),
 SET IDENTITY_INSERT [dbo].[htbleventtypes] OFF
 
 GO
+
+-- The AWS regions a scanning target scans (AwsRegion, read by the scanning targets dialog and the AWS scanning job):
+-- 0 stands for all regions (the job expands it into one target per active region), the others by their region code.
+SET IDENTITY_INSERT [dbo].[AwsRegion] ON
+INSERT INTO [dbo].[AwsRegion] ([ID], [Code], [Name], [Icon], [Active])
+VALUES (0, N'all', N'All regions', N'aws16.png', 0),
+       (1, N'us-east-1', N'US East (N. Virginia)', N'aws16.png', 1),
+       (2, N'us-east-2', N'US East (Ohio)', N'aws16.png', 1),
+       (3, N'us-west-1', N'US West (N. California)', N'aws16.png', 1),
+       (4, N'us-west-2', N'US West (Oregon)', N'aws16.png', 1),
+       (5, N'ca-central-1', N'Canada (Central)', N'aws16.png', 1),
+       (6, N'eu-central-1', N'EU (Frankfurt)', N'aws16.png', 1),
+       (7, N'eu-west-1', N'EU (Ireland)', N'aws16.png', 1),
+       (8, N'eu-west-2', N'EU (London)', N'aws16.png', 1),
+       (9, N'eu-west-3', N'EU (Paris)', N'aws16.png', 1),
+       (10, N'eu-north-1', N'EU (Stockholm)', N'aws16.png', 1),
+       (11, N'ap-northeast-1', N'Asia Pacific (Tokyo)', N'aws16.png', 1),
+       (12, N'ap-northeast-2', N'Asia Pacific (Seoul)', N'aws16.png', 1),
+       (13, N'ap-southeast-1', N'Asia Pacific (Singapore)', N'aws16.png', 1),
+       (14, N'ap-southeast-2', N'Asia Pacific (Sydney)', N'aws16.png', 1),
+       (15, N'ap-south-1', N'Asia Pacific (Mumbai)', N'aws16.png', 1),
+       (16, N'sa-east-1', N'South America (Sao Paulo)', N'aws16.png', 1)
+SET IDENTITY_INSERT [dbo].[AwsRegion] OFF
+GO

@@ -7868,26 +7868,6 @@ CREATE TABLE [dbo].[TsysADrelation] (
 )
 GO
 
-CREATE TABLE [dbo].[tsysAirWatch] (
-    [ID] int NULL
-)
-GO
-
-CREATE TABLE [dbo].[tsysAirWatchScanningTarget] (
-    [Lastscanned] datetime NULL,
-    [Servername] nvarchar(max) NULL
-)
-GO
-
-CREATE TABLE [dbo].[tsysAirWatchScanningTargetCredential] (
-    [scanningTargetID] int NOT NULL,
-    [CredentialScanningTargetId] int IDENTITY(1,1) NOT NULL,
-    [Credid] int NOT NULL,
-    [Priority] int NOT NULL,
-    PRIMARY KEY ([CredentialScanningTargetId])
-)
-GO
-
 CREATE TABLE [dbo].[tsysAlertSchedule] (
     [LastRun] datetime NULL,
     [AlertScheduleId] int IDENTITY(1,1) NOT NULL,
@@ -7912,11 +7892,6 @@ GO
 CREATE TABLE [dbo].[TsysASassets] (
     [adObjectId] int NULL,
     [assetid] int NULL
-)
-GO
-
-CREATE TABLE [dbo].[tsysASOU] (
-    [server] nvarchar(max) NULL
 )
 GO
 
@@ -7946,18 +7921,6 @@ CREATE TABLE [dbo].[tsysAssetGroupFilter] (
     [FilterID] int IDENTITY(1,1) NOT NULL,
     [AssetGroupID] int NULL,
     PRIMARY KEY ([FilterID])
-)
-GO
-
-CREATE TABLE [dbo].[tsysAssetGroupScan] (
-    [report] int NULL,
-    [server] nvarchar(max) NULL,
-    [LastAssetTypescan] nvarchar(max) NULL,
-    [Type] nvarchar(max) NULL,
-    [Servername] nvarchar(max) NULL,
-    [ScanNow] bit NULL DEFAULT 0,
-    [AssetGroupScanID] int IDENTITY(1,1) NOT NULL,
-    PRIMARY KEY ([AssetGroupScanID])
 )
 GO
 
@@ -8003,18 +7966,6 @@ CREATE TABLE [dbo].[tsysAssetTypesExclude] (
 )
 GO
 
-CREATE TABLE [dbo].[tsysASSites] (
-    [server] nvarchar(max) NULL
-)
-GO
-
-CREATE TABLE [dbo].[tsysASWorkgroups] (
-    [server] nvarchar(max) NULL,
-    [LastScanned] datetime NULL,
-    [Servername] nvarchar(max) NULL
-)
-GO
-
 CREATE TABLE [dbo].[tsysAutoUpdate] (
     [Version] nvarchar(max) NULL
 )
@@ -8026,64 +7977,10 @@ CREATE TABLE [dbo].[tsysAutoUpdateHistory] (
 )
 GO
 
-CREATE TABLE [dbo].[tsysAwsScanningRegion] (
-    [ID] int NULL,
-    [Lastscanned] datetime NULL,
-    [Servername] nvarchar(max) NULL
-)
-GO
-
-CREATE TABLE [dbo].[tsysAwsScanningRegionCredential] (
-    [awsScannigRegionID] int NULL,
-    [credentialID] int NULL,
-    [CredentialScanningTargetId] int IDENTITY(1,1) NOT NULL,
-    [Credid] int NOT NULL,
-    [ScanningTargetId] int NOT NULL,
-    [Priority] int NOT NULL,
-    PRIMARY KEY ([CredentialScanningTargetId])
-)
-GO
-
-CREATE TABLE [dbo].[tsysAzureScanningTarget] (
-    [ID] int NULL,
-    [Lastscanned] datetime NULL,
-    [Servername] nvarchar(max) NULL
-)
-GO
-
-CREATE TABLE [dbo].[tsysAzureScanningTargetCredential] (
-    [azureScanningTargetID] int NULL,
-    [credentialID] int NULL,
-    [CredentialScanningTargetId] int IDENTITY(1,1) NOT NULL,
-    [Credid] int NOT NULL,
-    [ScanningTargetId] int NOT NULL,
-    [Priority] int NOT NULL,
-    PRIMARY KEY ([CredentialScanningTargetId])
-)
-GO
-
 CREATE TABLE [dbo].[tsysChassisTypes] (
     [ChassisName] nvarchar(max) NULL,
     [Chassistype] int NOT NULL,
     PRIMARY KEY ([Chassistype])
-)
-GO
-
-CREATE TABLE [dbo].[tsysChromeOSScanningTarget] (
-    [LastScanned] datetime NULL,
-    [ServerName] nvarchar(max) NULL
-)
-GO
-
-CREATE TABLE [dbo].[tsysChromeOSScanningTargetCredential] (
-    [ID] int NULL,
-    [chromeOsScanningTargetID] int NULL,
-    [credentialID] int NULL,
-    [CredentialScanningTargetId] int IDENTITY(1,1) NOT NULL,
-    [Credid] int NOT NULL,
-    [ScanningTargetId] int NOT NULL,
-    [Priority] int NOT NULL,
-    PRIMARY KEY ([CredentialScanningTargetId])
 )
 GO
 
@@ -8214,13 +8111,6 @@ CREATE TABLE [dbo].[tsysCredentials] (
     [ServiceAccount] bit NULL DEFAULT 0,
     [NetAddress] nvarchar(max) NULL,
     PRIMARY KEY ([CredID])
-)
-GO
-
-CREATE TABLE [dbo].[tsysCredentialSettings] (
-    [CredentialID] int NULL,
-    [IPRangeID] int NULL,
-    [ScanningTargetID] int NULL
 )
 GO
 
@@ -8431,12 +8321,6 @@ CREATE TABLE [dbo].[tsysFiles] (
 )
 GO
 
-CREATE TABLE [dbo].[tsysIntuneScanningTarget] (
-    [Lastscanned] datetime NULL,
-    [Servername] nvarchar(max) NULL
-)
-GO
-
 CREATE TABLE [dbo].[tsysIPExclude] (
     [Id] int IDENTITY(1,1) NOT NULL,
     [IpAddress] nvarchar(50) NOT NULL,
@@ -8539,12 +8423,6 @@ CREATE TABLE [dbo].[tsysModelTranslation] (
     [Regex] nvarchar(max) NULL,
     [Name] nvarchar(max) NULL,
     PRIMARY KEY ([ID])
-)
-GO
-
-CREATE TABLE [dbo].[tsysO365ScanningTarget] (
-    [Lastscanned] datetime NULL,
-    [Servername] nvarchar(max) NULL
 )
 GO
 
@@ -8743,12 +8621,6 @@ CREATE TABLE [dbo].[tsysscanqueue] (
 )
 GO
 
-CREATE TABLE [dbo].[tsysSccmScanningTarget] (
-    [LastScanned] datetime NULL,
-    [ServerName] nvarchar(max) NULL
-)
-GO
-
 CREATE TABLE [dbo].[tsysSerialTranslation] (
     [ID] int IDENTITY(1,1) NOT NULL,
     [Regex] nvarchar(max) NULL,
@@ -8847,15 +8719,6 @@ CREATE TABLE [dbo].[Tsysuseractions] (
     [sortorder] int NULL,
     [Action] nvarchar(max) NULL,
     [ActionID] int NULL
-)
-GO
-
-CREATE TABLE [dbo].[tsysUserSchedule] (
-    [LastScanned] datetime NULL,
-    [Servername] nvarchar(max) NULL,
-    [scannow] bit NULL DEFAULT 0,
-    [ErrorText] nvarchar(max) NULL,
-    [scheduleid] int NULL
 )
 GO
 

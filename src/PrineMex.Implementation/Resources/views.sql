@@ -263,3 +263,137 @@ CREATE VIEW [dbo].[TsysCloudConfiguration]
 AS
 SELECT [CloudConfigurationId], [InstallKey], [ClientKey] FROM [extranet].[tsysCloudConfiguration]
 GO
+
+-- The OU and site filters of the Active Directory domains (AdDomainOu, AdDomainSite, which the cloud sync and the web
+-- console keep) as the service's active scanning reads them: the domain (its id, its NetBIOS name) in the second
+-- column, the filter in the third.
+CREATE VIEW [dbo].[tsysASOU]
+AS
+SELECT o.[Id], o.[AdDomainId] AS [ASDomainID], o.[Ou] AS [OU], d.[serverName] AS [server]
+FROM [dbo].[AdDomainOu] o INNER JOIN [passive].[adDomains] d ON d.[adDomainId] = o.[AdDomainId]
+GO
+
+CREATE VIEW [dbo].[tsysASSites]
+AS
+SELECT s.[AdDomainSiteId] AS [Id], d.[netbiosName] AS [Netbiosname], s.[SiteName] AS [Sitename], d.[serverName] AS [server]
+FROM [dbo].[AdDomainSite] s INNER JOIN [passive].[adDomains] d ON d.[adDomainId] = s.[AdDomainId]
+GO
+
+-- The workgroups to scan (WorkgroupScanningTarget, which the cloud sync and the web console keep; its table and column
+-- names are hidden strings) under the names the service's workgroup cache and the status page read them by.
+CREATE VIEW [dbo].[tsysASWorkgroups]
+AS
+SELECT
+    [_544638143] AS [ASWorkgroupID], [_544638162] AS [workgroup], [_544610357] AS [server], [_544610357] AS [Servername],
+    [_544610551] AS [enabled], [_544610327] AS [scanNow], [_544616933] AS [dateLastScanned], [_544616933] AS [LastScanned],
+    [_544606211] AS [description], [_544610341] AS [errorText], [_544610391] AS [cloudId]
+FROM [_544606364].[_544638118]
+GO
+
+-- The asset group, asset type and report targets (T_SCANNINGTARGET, which the cloud sync and the web console keep;
+-- Type 1 asset group, 2 asset type, 3 report) under the names the service's asset group scan cache reads (the day's
+-- flag as sched<day>, its time as sched<day>json; cmdtype 2 scans an asset group) and IpScanMaster updates (enabled
+-- ones only).
+CREATE VIEW [dbo].[tsysAssetGroupScan]
+AS
+SELECT
+    [T_SCANNINGTARGET_ID] AS [AssetGroupScanID], [ServerName] AS [server], [ServerName] AS [Servername],
+    [T_SCANNINGTARGET_TYPE_ID] AS [Type], CASE [T_SCANNINGTARGET_TYPE_ID] WHEN 1 THEN 2 END AS [cmdtype],
+    [AssetGroupId] AS [assetgroupID], [T_SCANNINGTARGET_TYPEOFASSET] AS [AssetType], [Report] AS [report],
+    [T_SCANNINGTARGET_LASTRAN] AS [LastAssetTypescan], [T_SCANNINGTARGET_LASTRAN] AS [dateLastScan],
+    [T_SCANNINGTARGET_SCANOVERRIDE] AS [ScanNow], [T_SCANNINGTARGET_DNS] AS [usedns],
+    [T_SCANNINGTARGET_IS_RECURRING] AS [recurring], [T_SCANNINGTARGET_RECURRING_MINUTES] AS [recurrenceIsSeconds],
+    [T_SCANNINGTARGET_RECURRING_WAITTIME] AS [recurrence], [T_SCANNINGTARGET_CLOUDID] AS [cloudID],
+    [T_SCANNINGTARGET_ISDAY1] AS [sched1], [T_SCANNINGTARGET_TIME1] AS [sched1json],
+    [T_SCANNINGTARGET_ISDAY2] AS [sched2], [T_SCANNINGTARGET_TIME2] AS [sched2json],
+    [T_SCANNINGTARGET_ISDAY3] AS [sched3], [T_SCANNINGTARGET_TIME3] AS [sched3json],
+    [T_SCANNINGTARGET_ISDAY4] AS [sched4], [T_SCANNINGTARGET_TIME4] AS [sched4json],
+    [T_SCANNINGTARGET_ISDAY5] AS [sched5], [T_SCANNINGTARGET_TIME5] AS [sched5json],
+    [T_SCANNINGTARGET_ISDAY6] AS [sched6], [T_SCANNINGTARGET_TIME6] AS [sched6json],
+    [T_SCANNINGTARGET_ISDAY7] AS [sched7], [T_SCANNINGTARGET_TIME7] AS [sched7json]
+FROM [dbo].[T_SCANNINGTARGET]
+WHERE [T_SCANNINGTARGET_ISENABLED] = 1
+GO
+
+-- The Active Directory user paths to scan (AdUserPathScanningTarget, which the cloud sync and the web console keep)
+-- under the names the user schedule cache and the status page read them by.
+CREATE VIEW [dbo].[tsysUserSchedule]
+AS
+SELECT
+    [id] AS [scheduleid], [servername] AS [Servername], [run] AS [scannow], [lastscanned] AS [LastScanned],
+    [errortext] AS [ErrorText], [scantarget] AS [ScanTarget], [netbiosdomain] AS [NetbiosDomain]
+FROM [Scanning].[AdUserPathScanningTarget]
+WHERE [enabled] = 1
+GO
+
+-- The cloud and MDM targets (which the cloud sync and the web console keep through their EF maps) and their credential
+-- mappings under the names the service's credential caches and the status page read them by.
+CREATE VIEW [dbo].[tsysAwsScanningRegion]
+AS
+SELECT [Id] AS [ID], [LastScan] AS [Lastscanned], [ServerName] AS [Servername] FROM [dbo].[AWSScanningRegions]
+GO
+
+CREATE VIEW [dbo].[tsysAwsScanningRegionCredential]
+AS
+SELECT [ComputerRegionID] AS [awsScannigRegionID], [CredID] AS [credentialID], [Priority] FROM [dbo].[CredentialXAwsScanningSources]
+GO
+
+CREATE VIEW [dbo].[tsysAzureScanningTarget]
+AS
+SELECT [Id] AS [ID], [LastScan] AS [Lastscanned], [ServerName] AS [Servername] FROM [dbo].[AzureScanningTargets]
+GO
+
+CREATE VIEW [dbo].[tsysAzureScanningTargetCredential]
+AS
+SELECT [ScanningTargetId] AS [azureScanningTargetID], [Credid] AS [credentialID], [Priority] FROM [dbo].[CustomCredentialXAzure]
+GO
+
+CREATE VIEW [dbo].[tsysChromeOSScanningTarget]
+AS
+SELECT [Id] AS [ID], [LastScanned], [ServerName] FROM [qtpluginLc_d].[Yk]
+GO
+
+CREATE VIEW [dbo].[tsysChromeOSScanningTargetCredential]
+AS
+SELECT [ScanningTargetId] AS [chromeOsScanningTargetID], [Credid] AS [credentialID], [Priority] FROM [dbo].[ChromeOsCredential]
+GO
+
+CREATE VIEW [dbo].[tsysAirWatch]
+AS
+SELECT [ID_32164e6d] AS [ID] FROM [EZC3].[lscs_ScanningTargetAirWatch]
+GO
+
+CREATE VIEW [dbo].[tsysAirWatchScanningTarget]
+AS
+SELECT [ID_32164e6d] AS [ID], [DTE_3a44a0aa] AS [Lastscanned], [PTR_342afb8c] AS [Servername] FROM [EZC3].[lscs_ScanningTargetAirWatch]
+GO
+
+-- Read with SELECT * beside tsysAirWatch: the target in the second column, the credential in the third.
+CREATE VIEW [dbo].[tsysAirWatchScanningTargetCredential]
+AS
+SELECT [CredentialScanningTargetId], [ScanningTargetId] AS [scanningTargetID], [Credid] AS [credentialID], [Priority] FROM [dbo].[CustomCredentialXAirWatch]
+GO
+
+CREATE VIEW [dbo].[tsysO365ScanningTarget]
+AS
+SELECT [Id] AS [ID], [LastScanned] AS [Lastscanned], [ServerName] AS [Servername] FROM [tecit].[tblSSOffice365]
+GO
+
+CREATE VIEW [dbo].[tsysIntuneScanningTarget]
+AS
+SELECT [ID], [Lastscanned], [ServerName] AS [Servername] FROM [dbo].[IntuneScanningTarget]
+GO
+
+CREATE VIEW [dbo].[tsysSccmScanningTarget]
+AS
+SELECT [ScanningTargetId] AS [ID], [LastScanned], [ServerName] FROM [Sccm].[ScanningTargets]
+GO
+
+-- The credentials of the IP ranges (IpRangeScanningTargetCredential) and of the Intune targets (IntuneCredential), which
+-- the cloud sync and the web console keep, as the service's range and Intune credential caches read them.
+CREATE VIEW [dbo].[tsysCredentialSettings]
+AS
+SELECT [CredId] AS [CredentialID], [ScanningTargetId] AS [IPRangeID], NULL AS [ScanningTargetID], [Priority] FROM [dbo].[IpRangeScanningTargetCredential]
+UNION ALL
+SELECT [Credid], NULL, [ScanningTargetId], [Priority] FROM [dbo].[IntuneCredential]
+GO

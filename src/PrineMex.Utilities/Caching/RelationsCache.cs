@@ -5,8 +5,8 @@ using System.Data;
 namespace PrineMex.Utilities.Caching
 {
     /// <summary>
-    /// A cache of relations read from a two-column result: the first column holds the related value, the second the
-    /// key it belongs to. Rows with a null in either column are skipped.
+    /// A cache of relations read from a result whose second column holds the key: of two columns the first holds the
+    /// related value, of more (an id, the key, the related value, ...) the third. Rows with a null in either are skipped.
     /// </summary>
     public abstract class RelationsCache<TKey, TValue> : AbstractDataCache<TKey, CachedRelation<TKey, TValue>>
     {
@@ -27,12 +27,13 @@ namespace PrineMex.Utilities.Caching
         {
             var relations = new Dictionary<TKey, CachedRelation<TKey, TValue>>(_comparer);
             var items = new List<CachedRelation<TKey, TValue>>();
+            int valueColumn = table.Columns.Count > 2 ? 2 : 0;
             foreach (DataRow row in table.Rows)
             {
-                if (row[0] == DBNull.Value || row[1] == DBNull.Value)
+                if (row[valueColumn] == DBNull.Value || row[1] == DBNull.Value)
                     continue;
                 var key = (TKey)Convert.ChangeType(row[1], typeof(TKey));
-                var value = (TValue)Convert.ChangeType(row[0], typeof(TValue));
+                var value = (TValue)Convert.ChangeType(row[valueColumn], typeof(TValue));
                 if (!relations.TryGetValue(key, out var relation))
                 {
                     relation = new CachedRelation<TKey, TValue>(key);
