@@ -1,4 +1,5 @@
 using System;
+using System.ComponentModel.DataAnnotations.Schema;
 
 namespace PrineMex.Domain
 {
@@ -136,5 +137,49 @@ namespace PrineMex.Domain
         public DateTime? SccmScanningTargets { get; set; }
 
         public DateTime? AssetRadarInterfaces { get; set; }
+
+        // The marks of the scanning targets under the names their cloud sync handlers mark them by (SystemUpdate enum).
+
+        [NotMapped]
+        public DateTime? AssetTypeScanningTargetList { get => AssetGroupScan; set => AssetGroupScan = value; }
+
+        [NotMapped]
+        public DateTime? Report { get => AssetGroupScan; set => AssetGroupScan = value; }
+
+        [NotMapped]
+        public DateTime? IpRange { get => IpScanRanges; set => IpScanRanges = value; }
+
+        [NotMapped]
+        public DateTime? ScanningTargetsAd { get => AsDomains; set => AsDomains = value; }
+
+        [NotMapped]
+        public DateTime? WorkgroupScanningTarget { get => AsWorkgroups; set => AsWorkgroups = value; }
+
+        [NotMapped]
+        public DateTime? ScanningTargetsEventLog { get => LogSchedule; set => LogSchedule = value; }
+
+        [NotMapped]
+        public DateTime? WindowsComputerEventLogScanningTargetSettings { get => LogSchedule; set => LogSchedule = value; }
+
+        [NotMapped]
+        public DateTime? AwsScanningRegionList { get => AwsScanningRegions; set => AwsScanningRegions = value; }
+
+        [NotMapped]
+        public DateTime? Office365ScanningTarget { get => Office365ScanningTargets; set => Office365ScanningTargets = value; }
+
+        [NotMapped]
+        public DateTime? AzureScanningTargetSettingsTriggerInformation { get => AzureScanningTargets; set => AzureScanningTargets = value; }
+
+        [NotMapped]
+        public DateTime? IntuneScanningTarget { get => IntuneScanningTargets; set => IntuneScanningTargets = value; }
+
+        [NotMapped]
+        public DateTime? ChromeOsScanningTargetSettingsTriggerInformation { get => ChromeOsScanningTargets; set => ChromeOsScanningTargets = value; }
+
+        [NotMapped]
+        public DateTime? AirWatchScanningTargetList { get => AirWatchScanningTargets; set => AirWatchScanningTargets = value; }
+
+        [NotMapped]
+        public DateTime? SccmScanningTargetSettings { get => SccmScanningTargets; set => SccmScanningTargets = value; }
     }
 }

@@ -10,6 +10,16 @@ using EntityFramework.Toolkit;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using PrineMex.BL;
+using PrineMex.BL.DatabaseCache;
+using PrineMex.DL.Infrastructure;
+using PrineMex.DL.Repositories;
+using PrineMex.DL.Repositories.ScanningTargetCredentials;
+using PrineMex.DL.Repositories.ScanningTargets;
+using PrineMex.DL.Toolkit;
+using PrineMex.Domain.ScanningTargets;
+using PrineMex.Implementation.Tests;
+using PrineMex.LECServiceAgent.BL.MessageHandling.ScanningTargetCredentialMapping;
+using PrineMex.LECServiceAgent.BL.MessageHandling.ScanningTargets;
 using PrineMex.Domain;
 using PrineMex.Domain.Lec;
 using PrineMex.Domain.Lec.Enums;
@@ -77,6 +87,49 @@ namespace PrineMex.LECServiceAgent.Tests
             Assert.False(result.Success);
             Assert.False(Assert.Single(sent).IsSucces);
             Assert.Equal("receipt-1", Assert.Single(sqs.Calls, c => c.Method == "DeleteSqsMessage").Args[2]);
+        }
+
+        /// <summary>
+        /// A cloud command's Intune target and the credential mapped to it are stored where the service's target and
+        /// credential caches read them, and the handler moves the mark the service reloads Intune targets by. The
+        /// cloud queue of a fresh install waits for the licence token, so the test hands the commands to the handlers.
+        /// </summary>
+        [Fact]
+        public void IntuneTargetAndItsCredentialFromTheCloudAreReadByTheServicesCaches()
+        {
+            using (var database = new SqlServerStandIn().LoadSchema())
+            {
+                DB.Instance.ExecuteNonQuery(database.Connection, "INSERT INTO tsysupdate (installationMode) VALUES (0); INSERT INTO tsysCredentials (Credtype, Credname) VALUES (13, 'Intune')");
+                var contexts = new DbContextFactory();
+                var clock = new Fake<IDateTimeService>().On("GetDatabaseDateTime", a => DateTime.Now).Object;
+                var updates = new SystemUpdateRepository(clock, contexts);
+                var targets = new IntuneScanningTargetRepository(contexts);
+                var journal = new Fake<IAssetJournalRepository>().Object;
+                var cloud = new Fake<ICloudConfigurationRepository>().On("GetCloudConfiguration", a => new CloudConfiguration()).Object;
+                var executor = new Fake<IRoundtripJobExecutor>().On("SendRoundtripMessageAsync", a => Task.CompletedTask).Object;
+                var executors = new Fake<IRoundTripJobExecutorFactory>().On("Create", a => executor).Object;
+                LecCommand command = Command("CRUD ACTION");
+                command.Payload = JObject.FromObject(new
+                {
+                    ServerName = "scan01", Enabled = true, Description = "Tenant", CloudId = "cloud-7",
+                    ScanSchedule = new { Day1Time = "1900-01-01T00:00:00", Day2Time = "1900-01-01T00:00:00", Day3Time = "1900-01-01T00:00:00", Day4Time = "1900-01-01T00:00:00",
+                        Day5Time = "1900-01-01T00:00:00", Day6Time = "1900-01-01T00:00:00", Day7Time = "1900-01-01T00:00:00", Recurring = true, Waittime = 30 }
+                });
+                new IntuneScanningTargetMessageHandler(targets, new ScanScheduleRepository(contexts), contexts, updates, journal, clock, cloud, executors).HandleMessage(command, database.Connection);
+                command.Payload = JObject.FromObject(new { ScanningTargetId = 1, CloudId = "mapping-7", Credentials = new[] { new { CredId = 1, Priority = 0 } } });
+                new IntuneScanningCredentialMappingMessageHandler(new IntuneScanningTargetCredentialRepository(contexts), targets, contexts, updates,
+                    new SystemCredentialRepository(contexts), journal, clock, cloud, executors).HandleMessage(command, database.Connection);
+
+                var cache = new IntuneScanningTargetCache(contexts, targets, new Fake<IScanConfig>().On("get_ThisServer", a => "scan01").Object);
+                var credentials = new TsysIntuneScanningTargetCredentialCache();
+                cache.Update(null, database.Connection);
+                credentials.Update(database.Connection);
+
+                IntuneScanningTarget target = Assert.Single(cache.CachedItems);
+                Assert.Equal("Tenant", target.Description);
+                Assert.Equal(new[] { 1 }, credentials.GetData(target.Id).Relations);
+                Assert.IsType<DateTime>(DB.Instance.ExecuteScalar(database.Connection, "SELECT IntuneScanningTarget FROM tsysupdate"));
+            }
         }
 
         [Fact]

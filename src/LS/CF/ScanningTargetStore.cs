@@ -209,6 +209,9 @@ WHERE T_SCANNINGTARGET_ID = @id");
             }
         }
 
+        /// <summary>
+        /// An Azure target's filters: its subscription and the dialog's resource groups.
+        /// </summary>
         private static void SaveFilters(ScanningTargetType type, NameValueCollection form, int id, Dictionary<string, object> extra)
         {
             if (type != ScanningTargetType.Azure)

@@ -397,3 +397,26 @@ SELECT [CredId] AS [CredentialID], [ScanningTargetId] AS [IPRangeID], NULL AS [S
 UNION ALL
 SELECT [Credid], NULL, [ScanningTargetId], [Priority] FROM [dbo].[IntuneCredential]
 GO
+
+-- The cloud sync's SystemUpdateMap: the row of tsysupdate, each area under the name of the map and, where the service
+-- reloads a cache by it, on the mark the service reads (tsysupdate's own Config mark is the map's TsysConfig).
+CREATE VIEW [dbo].[tblSystemUpdate]
+AS
+SELECT
+    [SystemUpdateId] AS [Config], [Credentials], [License], [Wait] AS [WaitTime], [Files], [Registry], [ProductKeys],
+    [EventIgnore] AS [EventsIgnore], [EventScanTime] AS [EventAlert], [mail] AS [Mail], [EventScan], [proxy] AS [Proxy],
+    [MacBlacklist], [ManufacturerTranslation], [IpExclusions], [RenamedComputerDetection], [Deployment], [AssetTypeExclusions],
+    [DomainExclude] AS [DomainExclusions], [ScanHistory], [DomainUserScanning], [ScheduledComputerScanning], [AssetGroups],
+    [AsDomains], [AsOU] AS [AsOu], [AssetGroupScan], [AsWorkgroups], [AssetNamesExclude] AS [DoNotScan], [IpScanRanges],
+    [LogSchedule], [MacVendor], [OidLookup], [VendorOid], [AsServers], [Config] AS [TsysConfig], [DomainControllers],
+    [SiteFilter] AS [AsSites], [ModelTranslation], [SerialTranslation], [SystemSkuTranslation], [HelpDeskMailConfig],
+    [IPAddrLocations] AS [IpLocations], [EmailTemplates] AS [OutgoingEmailTemplates], [AgentOptions], [HelpdeskConfig],
+    [HelpDeskMailFilterConfig], [HelpDeskFooterAttachmentsConfig], [LsAgentAsset], [LsAgentGroup], [LsAgentUrl],
+    [LsAgentScanOption], [LsAgentServerConfig], [LsAgentConfiguration], [OidTargets], [PowerShellDefinition],
+    [AwsScanningRegion] AS [AwsScanningRegions], [O365ScanningTarget] AS [Office365ScanningTargets],
+    [AzureScanningTarget] AS [AzureScanningTargets], [IntuneScanningTarget] AS [IntuneScanningTargets],
+    [PerformanceCounterTarget] AS [PerformanceCounterScanningTargets], [CloudConfig],
+    [ChromeOsScanningTarget] AS [ChromeOsScanningTargets], [AirWatchScanningTarget] AS [AirWatchScanningTargets],
+    [SccmScanningTarget] AS [SccmScanningTargets], [AssetRadarInterfaces]
+FROM [dbo].[tsysupdate]
+GO
