@@ -7229,76 +7229,6 @@ CREATE TABLE [dbo].[tblSystemEnclosurehist] (
 )
 GO
 
-CREATE TABLE [dbo].[tblSystemUpdate] (
-    [Config] int IDENTITY(1,1) NOT NULL,
-    [Credentials] datetime NULL,
-    [License] datetime NULL,
-    [WaitTime] datetime NULL,
-    [Files] datetime NULL,
-    [Registry] datetime NULL,
-    [ProductKeys] datetime NULL,
-    [EventsIgnore] datetime NULL,
-    [EventAlert] datetime NULL,
-    [Mail] datetime NULL,
-    [EventScan] datetime NULL,
-    [Proxy] datetime NOT NULL,
-    [MacBlacklist] datetime NULL,
-    [ManufacturerTranslation] datetime NULL,
-    [IpExclusions] datetime NOT NULL,
-    [RenamedComputerDetection] datetime NOT NULL,
-    [Deployment] datetime NOT NULL,
-    [AssetTypeExclusions] datetime NOT NULL,
-    [DomainExclusions] datetime NULL,
-    [ScanHistory] datetime NOT NULL,
-    [DomainUserScanning] datetime NOT NULL,
-    [ScheduledComputerScanning] datetime NOT NULL,
-    [AssetGroups] datetime NULL,
-    [AsDomains] datetime NULL,
-    [AsOu] datetime NULL,
-    [AssetGroupScan] datetime NULL,
-    [AsWorkgroups] datetime NULL,
-    [DoNotScan] datetime NULL,
-    [IpScanRanges] datetime NULL,
-    [LogSchedule] datetime NULL,
-    [MacVendor] datetime NULL,
-    [OidLookup] datetime NULL,
-    [VendorOid] datetime NULL,
-    [AsServers] datetime NULL,
-    [TsysConfig] datetime NULL,
-    [DomainControllers] datetime NULL,
-    [AsSites] datetime NULL,
-    [ModelTranslation] datetime NULL,
-    [SerialTranslation] datetime NULL,
-    [SystemSkuTranslation] datetime NULL,
-    [HelpDeskMailConfig] datetime NOT NULL,
-    [IpLocations] datetime NULL,
-    [OutgoingEmailTemplates] datetime NULL,
-    [AgentOptions] datetime NULL,
-    [HelpdeskConfig] datetime NULL,
-    [HelpDeskMailFilterConfig] datetime NOT NULL,
-    [HelpDeskFooterAttachmentsConfig] datetime NOT NULL,
-    [LsAgentAsset] datetime NULL,
-    [LsAgentGroup] datetime NULL,
-    [LsAgentUrl] datetime NULL,
-    [LsAgentScanOption] datetime NULL,
-    [LsAgentServerConfig] datetime NULL,
-    [LsAgentConfiguration] datetime NULL,
-    [OidTargets] datetime NULL,
-    [PowerShellDefinition] datetime NULL,
-    [AwsScanningRegions] datetime NULL,
-    [Office365ScanningTargets] datetime NULL,
-    [AzureScanningTargets] datetime NULL,
-    [IntuneScanningTargets] datetime NULL,
-    [PerformanceCounterScanningTargets] datetime NULL,
-    [CloudConfig] datetime NULL,
-    [ChromeOsScanningTargets] datetime NULL,
-    [AirWatchScanningTargets] datetime NULL,
-    [SccmScanningTargets] datetime NULL,
-    [AssetRadarInterfaces] datetime NULL,
-    PRIMARY KEY ([Config])
-)
-GO
-
 CREATE TABLE [dbo].[tblTapeDrive] (
     [AssetID] int NOT NULL,
     [lastchanged] datetime NULL DEFAULT GETDATE(),
@@ -7878,26 +7808,6 @@ CREATE TABLE [dbo].[TsysADrelation] (
 )
 GO
 
-CREATE TABLE [dbo].[tsysAirWatch] (
-    [ID] int NULL
-)
-GO
-
-CREATE TABLE [dbo].[tsysAirWatchScanningTarget] (
-    [Lastscanned] datetime NULL,
-    [Servername] nvarchar(max) NULL
-)
-GO
-
-CREATE TABLE [dbo].[tsysAirWatchScanningTargetCredential] (
-    [scanningTargetID] int NOT NULL,
-    [CredentialScanningTargetId] int IDENTITY(1,1) NOT NULL,
-    [Credid] int NOT NULL,
-    [Priority] int NOT NULL,
-    PRIMARY KEY ([CredentialScanningTargetId])
-)
-GO
-
 CREATE TABLE [dbo].[tsysAlertSchedule] (
     [LastRun] datetime NULL,
     [AlertScheduleId] int IDENTITY(1,1) NOT NULL,
@@ -7922,11 +7832,6 @@ GO
 CREATE TABLE [dbo].[TsysASassets] (
     [adObjectId] int NULL,
     [assetid] int NULL
-)
-GO
-
-CREATE TABLE [dbo].[tsysASOU] (
-    [server] nvarchar(max) NULL
 )
 GO
 
@@ -7956,18 +7861,6 @@ CREATE TABLE [dbo].[tsysAssetGroupFilter] (
     [FilterID] int IDENTITY(1,1) NOT NULL,
     [AssetGroupID] int NULL,
     PRIMARY KEY ([FilterID])
-)
-GO
-
-CREATE TABLE [dbo].[tsysAssetGroupScan] (
-    [report] int NULL,
-    [server] nvarchar(max) NULL,
-    [LastAssetTypescan] nvarchar(max) NULL,
-    [Type] nvarchar(max) NULL,
-    [Servername] nvarchar(max) NULL,
-    [ScanNow] bit NULL DEFAULT 0,
-    [AssetGroupScanID] int IDENTITY(1,1) NOT NULL,
-    PRIMARY KEY ([AssetGroupScanID])
 )
 GO
 
@@ -8013,18 +7906,6 @@ CREATE TABLE [dbo].[tsysAssetTypesExclude] (
 )
 GO
 
-CREATE TABLE [dbo].[tsysASSites] (
-    [server] nvarchar(max) NULL
-)
-GO
-
-CREATE TABLE [dbo].[tsysASWorkgroups] (
-    [server] nvarchar(max) NULL,
-    [LastScanned] datetime NULL,
-    [Servername] nvarchar(max) NULL
-)
-GO
-
 CREATE TABLE [dbo].[tsysAutoUpdate] (
     [Version] nvarchar(max) NULL
 )
@@ -8036,64 +7917,10 @@ CREATE TABLE [dbo].[tsysAutoUpdateHistory] (
 )
 GO
 
-CREATE TABLE [dbo].[tsysAwsScanningRegion] (
-    [ID] int NULL,
-    [Lastscanned] datetime NULL,
-    [Servername] nvarchar(max) NULL
-)
-GO
-
-CREATE TABLE [dbo].[tsysAwsScanningRegionCredential] (
-    [awsScannigRegionID] int NULL,
-    [credentialID] int NULL,
-    [CredentialScanningTargetId] int IDENTITY(1,1) NOT NULL,
-    [Credid] int NOT NULL,
-    [ScanningTargetId] int NOT NULL,
-    [Priority] int NOT NULL,
-    PRIMARY KEY ([CredentialScanningTargetId])
-)
-GO
-
-CREATE TABLE [dbo].[tsysAzureScanningTarget] (
-    [ID] int NULL,
-    [Lastscanned] datetime NULL,
-    [Servername] nvarchar(max) NULL
-)
-GO
-
-CREATE TABLE [dbo].[tsysAzureScanningTargetCredential] (
-    [azureScanningTargetID] int NULL,
-    [credentialID] int NULL,
-    [CredentialScanningTargetId] int IDENTITY(1,1) NOT NULL,
-    [Credid] int NOT NULL,
-    [ScanningTargetId] int NOT NULL,
-    [Priority] int NOT NULL,
-    PRIMARY KEY ([CredentialScanningTargetId])
-)
-GO
-
 CREATE TABLE [dbo].[tsysChassisTypes] (
     [ChassisName] nvarchar(max) NULL,
     [Chassistype] int NOT NULL,
     PRIMARY KEY ([Chassistype])
-)
-GO
-
-CREATE TABLE [dbo].[tsysChromeOSScanningTarget] (
-    [LastScanned] datetime NULL,
-    [ServerName] nvarchar(max) NULL
-)
-GO
-
-CREATE TABLE [dbo].[tsysChromeOSScanningTargetCredential] (
-    [ID] int NULL,
-    [chromeOsScanningTargetID] int NULL,
-    [credentialID] int NULL,
-    [CredentialScanningTargetId] int IDENTITY(1,1) NOT NULL,
-    [Credid] int NOT NULL,
-    [ScanningTargetId] int NOT NULL,
-    [Priority] int NOT NULL,
-    PRIMARY KEY ([CredentialScanningTargetId])
 )
 GO
 
@@ -8224,13 +8051,6 @@ CREATE TABLE [dbo].[tsysCredentials] (
     [ServiceAccount] bit NULL DEFAULT 0,
     [NetAddress] nvarchar(max) NULL,
     PRIMARY KEY ([CredID])
-)
-GO
-
-CREATE TABLE [dbo].[tsysCredentialSettings] (
-    [CredentialID] int NULL,
-    [IPRangeID] int NULL,
-    [ScanningTargetID] int NULL
 )
 GO
 
@@ -8441,12 +8261,6 @@ CREATE TABLE [dbo].[tsysFiles] (
 )
 GO
 
-CREATE TABLE [dbo].[tsysIntuneScanningTarget] (
-    [Lastscanned] datetime NULL,
-    [Servername] nvarchar(max) NULL
-)
-GO
-
 CREATE TABLE [dbo].[tsysIPExclude] (
     [Id] int IDENTITY(1,1) NOT NULL,
     [IpAddress] nvarchar(50) NOT NULL,
@@ -8549,12 +8363,6 @@ CREATE TABLE [dbo].[tsysModelTranslation] (
     [Regex] nvarchar(max) NULL,
     [Name] nvarchar(max) NULL,
     PRIMARY KEY ([ID])
-)
-GO
-
-CREATE TABLE [dbo].[tsysO365ScanningTarget] (
-    [Lastscanned] datetime NULL,
-    [Servername] nvarchar(max) NULL
 )
 GO
 
@@ -8753,12 +8561,6 @@ CREATE TABLE [dbo].[tsysscanqueue] (
 )
 GO
 
-CREATE TABLE [dbo].[tsysSccmScanningTarget] (
-    [LastScanned] datetime NULL,
-    [ServerName] nvarchar(max) NULL
-)
-GO
-
 CREATE TABLE [dbo].[tsysSerialTranslation] (
     [ID] int IDENTITY(1,1) NOT NULL,
     [Regex] nvarchar(max) NULL,
@@ -8793,14 +8595,40 @@ CREATE TABLE [dbo].[tSystemCredential] (
 GO
 
 CREATE TABLE [dbo].[tsysupdate] (
+    -- The row's key and the columns besides the service's marks that the cloud sync's SystemUpdateMap maps (it writes
+    -- this row as the view tblSystemUpdate; the map requires the columns with a default).
+    [SystemUpdateId] int IDENTITY(1,1) NOT NULL,
+    [ProductKeys] datetime NULL,
+    [EventScan] datetime NULL,
+    [IpExclusions] datetime NOT NULL DEFAULT GETDATE(),
+    [RenamedComputerDetection] datetime NOT NULL DEFAULT GETDATE(),
+    [Deployment] datetime NOT NULL DEFAULT GETDATE(),
+    [AssetTypeExclusions] datetime NOT NULL DEFAULT GETDATE(),
+    [ScanHistory] datetime NOT NULL DEFAULT GETDATE(),
+    [MacVendor] datetime NULL,
+    [VendorOid] datetime NULL,
+    [HelpDeskMailConfig] datetime NOT NULL DEFAULT GETDATE(),
+    [HelpdeskConfig] datetime NULL,
+    [HelpDeskMailFilterConfig] datetime NOT NULL DEFAULT GETDATE(),
+    [HelpDeskFooterAttachmentsConfig] datetime NOT NULL DEFAULT GETDATE(),
+    [LsAgentAsset] datetime NULL,
+    [LsAgentGroup] datetime NULL,
+    [LsAgentUrl] datetime NULL,
+    [LsAgentScanOption] datetime NULL,
+    [LsAgentServerConfig] datetime NULL,
+    [LsAgentConfiguration] datetime NULL,
+    [OidTargets] datetime NULL,
+    [PowerShellDefinition] datetime NULL,
+    [CloudConfig] datetime NULL,
+    [AssetRadarInterfaces] datetime NULL,
     [installationMode] nvarchar(max) NULL,
-    [ScheduledComputerScanning] datetime NULL,
+    [ScheduledComputerScanning] datetime NOT NULL DEFAULT GETDATE(),
     [AsServers] datetime NULL,
     [IpScanRanges] datetime NULL,
     [AssetGroupScan] datetime NULL,
     [Waittime] datetime NULL,
-    [proxy] datetime NULL,
-    [DomainUserScanning] datetime NULL,
+    [proxy] datetime NOT NULL DEFAULT GETDATE(),
+    [DomainUserScanning] datetime NOT NULL DEFAULT GETDATE(),
     [AsDomains] datetime NULL,
     [mail] datetime NULL,
     [LogSchedule] datetime NULL,
@@ -8857,15 +8685,6 @@ CREATE TABLE [dbo].[Tsysuseractions] (
     [sortorder] int NULL,
     [Action] nvarchar(max) NULL,
     [ActionID] int NULL
-)
-GO
-
-CREATE TABLE [dbo].[tsysUserSchedule] (
-    [LastScanned] datetime NULL,
-    [Servername] nvarchar(max) NULL,
-    [scannow] bit NULL DEFAULT 0,
-    [ErrorText] nvarchar(max) NULL,
-    [scheduleid] int NULL
 )
 GO
 
