@@ -46,8 +46,9 @@ public partial class helpdesk_HelpdeskActions
     /// The new ticket form (helpdesk/NewTicket.aspx) posted: the ticket of the user concerning
     /// (clientconcerning) with its subject, type, priority and source, opened in its type's default
     /// state and team; its description is its note of type 3; the assets concerning (";"-separated)
-    /// are linked to it and the agent chosen (agentassign) takes it. Emsg carries the new ticket's
-    /// id, which the form's script opens.
+    /// are linked to it and the agent chosen (agentassign) takes it; its history row has the service
+    /// mail it (to the user concerning when the agent initiated it, agentinit). Emsg carries the new
+    /// ticket's id, which the form's script opens.
     /// </summary>
     private JsReturnObject SaveNewTicket()
     {
@@ -82,8 +83,8 @@ public partial class helpdesk_HelpdeskActions
             DB.NewDBParameter("@fromuserid", fromUser), DB.NewDBParameter("@subject", subject), DB.NewDBParameter("@tickettypeid", type.TicketTypeID),
             DB.NewDBParameter("@priority", priority), DB.NewDBParameter("@ticketstateid", type.DefaultState), DB.NewDBParameter("@agentid", agentId),
             DB.NewDBParameter("@sourceid", source), DB.NewDBParameter("@agentinitiated", user.IsAgent() && Request.Form["agentinit"] != null)));
-        DB.ExecuteNonQuery("INSERT INTO htblnotes (date, note, ticketid, notetype, userid) VALUES (GETDATE(), @note, @ticketid, 3, @userid)",
-            DB.NewDBParameter("@note", Request.Form["tdescription"] ?? ""), DB.NewDBParameter("@ticketid", ticketId), DB.NewDBParameter("@userid", user.UserId));
+        int noteId = Convert.ToInt32(DB.ExecuteScalar("INSERT INTO htblnotes (date, note, ticketid, notetype, userid) VALUES (GETDATE(), @note, @ticketid, 3, @userid); SELECT CAST(SCOPE_IDENTITY() AS int)",
+            DB.NewDBParameter("@note", Request.Form["tdescription"] ?? ""), DB.NewDBParameter("@ticketid", ticketId), DB.NewDBParameter("@userid", user.UserId)));
         if (type.DefaultTeam > 0)
         {
             DB.ExecuteNonQuery("INSERT INTO htblticketteam (teamid, ticketid) VALUES (@teamid, @ticketid)", DB.NewDBParameter("@teamid", type.DefaultTeam), DB.NewDBParameter("@ticketid", ticketId));
@@ -92,6 +93,7 @@ public partial class helpdesk_HelpdeskActions
         {
             DB.ExecuteNonQuery("INSERT INTO htblticketasset (assetid, ticketid) VALUES (@assetid, @ticketid)", DB.NewDBParameter("@assetid", int.Parse(asset)), DB.NewDBParameter("@ticketid", ticketId));
         }
+        TicketController.AddHistory(ticketId, agentId == DBNull.Value ? LS.Enums.HistoryType.TicketCreated : LS.Enums.HistoryType.TicketCreatedAndAgentAssigned, noteId);
         result.Emsg = ticketId.ToString();
         return result;
     }

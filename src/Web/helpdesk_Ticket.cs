@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Data;
 using LS;
 using LS.Controllers.Helpdesk;
+using LS.Enums;
 using LS.Models.Helpdesk;
 using LS.WS.Exclude;
 
@@ -42,6 +43,7 @@ public class helpdesk_Ticket : LS.NoViewStatePage
 
     /// <summary>
     /// Adds the posted note; an agent may make it internal and change the ticket's state with it.
+    /// Its history row has the service mail it (a public note to the ticket's user).
     /// AddedRows[0] is the new state's colour and name when the state changed.
     /// </summary>
     private JsReturnObject SaveNote(int ticketId)
@@ -57,8 +59,9 @@ public class helpdesk_Ticket : LS.NoViewStatePage
         }
         User user = LS.User.Current();
         int noteType = isagent && Request.Form["notetype"] == "2" ? 2 : 1;
-        DB.ExecuteNonQuery("INSERT INTO htblnotes (date, note, ticketid, notetype, userid) VALUES (GETDATE(), @note, @tid, @notetype, @userid)",
-            DB.NewDBParameter("@note", note), DB.NewDBParameter("@tid", ticketId), DB.NewDBParameter("@notetype", noteType), DB.NewDBParameter("@userid", user.UserId));
+        int noteId = Convert.ToInt32(DB.ExecuteScalar("INSERT INTO htblnotes (date, note, ticketid, notetype, userid) VALUES (GETDATE(), @note, @tid, @notetype, @userid); SELECT CAST(SCOPE_IDENTITY() AS int)",
+            DB.NewDBParameter("@note", note), DB.NewDBParameter("@tid", ticketId), DB.NewDBParameter("@notetype", noteType), DB.NewDBParameter("@userid", user.UserId)));
+        bool stateChanged = false;
         int stateId;
         State state = int.TryParse(Request.Form["notestatechange"], out stateId) ? StateController.GetCachedState(stateId) : null;
         if (state != null && TicketController.HasEditRights(ticketId)
@@ -66,7 +69,10 @@ public class helpdesk_Ticket : LS.NoViewStatePage
         {
             DB.ExecuteNonQuery("UPDATE htblticket SET ticketstateid = @state WHERE ticketid = @tid", DB.NewDBParameter("@state", stateId), DB.NewDBParameter("@tid", ticketId));
             result.AddedRows.Add(new[] { state.Color, state.GetNameTranslation(user.Lang) });
+            stateChanged = true;
         }
+        TicketController.AddHistory(ticketId, noteType == 2 ? (stateChanged ? HistoryType.InternalNoteAddedAndStateChanged : HistoryType.AddedInternalNote)
+            : stateChanged ? HistoryType.NoteAddedAndStateChanged : HistoryType.AddedPublicNote, noteId);
         return result;
     }
 }

@@ -3,6 +3,7 @@ using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using System.Net;
+using System.Text.RegularExpressions;
 using System.Threading;
 using PrineMex.DL.Infrastructure;
 using PrineMex.Implementation.Tests;
@@ -53,7 +54,7 @@ namespace PrineMex.Tests
         }
 
         [Fact]
-        public void TheMailJobsSendTheSmtpTestMailAndTurnMailboxMailsIntoTicketsAndNotesOverImapAndPop3()
+        public void TheMailJobsSendTheSmtpTestMailTurnMailboxMailsIntoTicketsAndNotesOverImapAndPop3AndMailTicketsAndNotesToTheirUsers()
         {
             // The mail servers of scripts/start-mail.sh: one SMTP server, and two mailbox users, one read over IMAP
             // and one over POP3 (two runs of the script, one mailbox user each).
@@ -87,8 +88,27 @@ VALUES ('helpdesk@example.com', 'Helpdesk', 1, @protocol, '127.0.0.1', @port, 0,
                 {
                     Assert.True(SpinWait.SpinUntil(() => Read(log).Contains("added as note 4 to ticket 2") && imapServers.Received().Contains("Subject: Alert Test"), 60000),
                         string.Join("\n", Read(log).Split('\n').Where(line => line.Contains(" Mail - ") || line.Contains("mail"))));
+
+                    // As the console stores them, each with its history row: a ticket for bob that the built-in admin
+                    // opens as agent-initiated, and a public note of the agent ann on jane's ticket. The service mails
+                    // the description to bob and the note, below jane's notes, to jane.
+                    Execute("INSERT INTO htblusers (name, email) VALUES ('Ann', 'ann@example.com')");
+                    var ann = Convert.ToInt32(Scalar("SELECT userid FROM htblusers WHERE email = 'ann@example.com'"));
+                    Execute("INSERT INTO htblagents (userid, active) VALUES (@ann, 1)", ("@ann", ann));
+                    Execute("INSERT INTO htblticket (date, fromuserid, subject, tickettypeid, priority, ticketstateid, sourceid, agentinitiated) VALUES (GETDATE(), 2, 'Toner low', 1, 2, 2, 1, 1)");
+                    foreach (var (ticket, type, noteType, user, note) in new[] { (3, 13, 3, 0, "Order toner."), (1, 11, 1, ann, "Cleaned the rollers.") })
+                        Execute(@"INSERT INTO htblnotes (date, note, ticketid, notetype, userid) VALUES (GETDATE(), @note, @ticket, @notetype, @user);
+INSERT INTO Histories (TypeID, UserID, TicketID, NoteID, Date) VALUES (@type, @user, @ticket, SCOPE_IDENTITY(), GETDATE())",
+                            ("@note", note), ("@ticket", ticket), ("@notetype", noteType), ("@user", user), ("@type", type));
+                    Assert.True(SpinWait.SpinUntil(() => imapServers.Received().Contains("Subject: RE: [#1] Printer jams") && imapServers.Received().Contains("Subject: [#3] Toner low"), 150000),
+                        imapServers.Received());
+                    Assert.DoesNotMatch(@"ERROR PrineMex\.DL\.Infrastructure\.DB - (usp_|\[)", Read(log));
                 });
+                var mails = Regex.Split(imapServers.Received(), "(?=^From: )", RegexOptions.Multiline);
+                Assert.Matches("(?s)X-RcptTo: bob@example.com.*Order toner.", mails.Single(mail => mail.Contains("Subject: [#3] Toner low")));
+                Assert.Matches("(?s)X-RcptTo: jane@example.com.*Cleaned the rollers.*Still jams.*It jams on page 2.", mails.Single(mail => mail.Contains("Subject: RE: [#1] Printer jams")));
             }
+            Assert.Equal(0, Convert.ToInt32(Scalar("SELECT COUNT(*) FROM htblHistory WHERE ISNULL(emailstatus, 0) <> 1")));
 
             foreach (var (ticket, sender, subject, note, reply) in new[] { (1, "jane@example.com", "Printer jams", "It jams on page 2.", "Still jams."), (2, "bob@example.com", "Scanner offline", "No power.", "Plugged in now.") })
             {
@@ -96,7 +116,7 @@ VALUES ('helpdesk@example.com', 'Helpdesk', 1, @protocol, '127.0.0.1', @port, 0,
                 Assert.Equal(subject, Scalar("SELECT t.subject FROM htblticket t INNER JOIN htblusers u ON u.userid = t.fromuserid WHERE t.ticketid = @id AND u.email = @sender",
                     ("@id", ticket), ("@sender", sender)));
                 Assert.Equal(note, Scalar("SELECT note FROM htblnotes WHERE ticketid = @id AND notetype = 3", ("@id", ticket)).ToString().Trim());
-                Assert.Equal(reply, Scalar("SELECT note FROM htblnotes WHERE ticketid = @id AND notetype = 1", ("@id", ticket)).ToString().Trim());
+                Assert.Equal(reply, Scalar("SELECT TOP 1 note FROM htblnotes WHERE ticketid = @id AND notetype = 1 ORDER BY noteid", ("@id", ticket)).ToString().Trim());
             }
         }
 

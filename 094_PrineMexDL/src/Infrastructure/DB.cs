@@ -180,9 +180,10 @@ namespace PrineMex.DL.Infrastructure
                 dbCommand = null;
             }
 
-            // A command that is only a procedure's name calls that procedure with the command's parameters (as a
-            // text batch the procedure would be called without them); the one-word statement CHECKPOINT stays a batch.
-            if (dbCommand != null && System.Text.RegularExpressions.Regex.IsMatch(strCommandText ?? string.Empty, @"^(?!checkpoint$)[A-Za-z_]\w*(\.[A-Za-z_]\w*)?$", System.Text.RegularExpressions.RegexOptions.IgnoreCase))
+            // A command that is only a procedure's name, bracketed or not, calls that procedure with the command's
+            // parameters (as a text batch the procedure would be called without them); the one-word statement
+            // CHECKPOINT stays a batch.
+            if (dbCommand != null && System.Text.RegularExpressions.Regex.IsMatch(strCommandText ?? string.Empty, @"^(?!checkpoint$)(\[?[A-Za-z_]\w*\]?)(\.\[?[A-Za-z_]\w*\]?)?$", System.Text.RegularExpressions.RegexOptions.IgnoreCase))
             {
                 dbCommand.CommandType = CommandType.StoredProcedure;
             }

@@ -55,8 +55,8 @@ namespace LS.WS
 
         /// <summary>
         /// changestates&amp;state=...: the tickets posted as the keys of "change" (a JSON object)
-        /// that the user may edit get the state. AddedRows[0] is the state's name, style and id,
-        /// which the pages show on the changed tickets.
+        /// that the user may edit get the state, each with its history row. AddedRows[0] is the
+        /// state's name, style and id, which the pages show on the changed tickets.
         /// </summary>
         private static JsReturnObject ChangeStates(HttpRequest request)
         {
@@ -76,6 +76,7 @@ namespace LS.WS
                 if (int.TryParse(ticket, out ticketId) && TicketController.HasEditRights(ticketId))
                 {
                     DB.ExecuteNonQuery("UPDATE htblticket SET ticketstateid = @state WHERE ticketid = @ticketid", DB.NewDBParameter("@state", stateId), DB.NewDBParameter("@ticketid", ticketId));
+                    TicketController.AddHistory(ticketId, Enums.HistoryType.StatusChanged, null);
                 }
             }
             result.AddedRows.Add(new[] { state.GetNameTranslation(User.Current().Lang), HelpdeskActions.GetStateStyle(stateId.ToString(), ""), stateId.ToString() });

@@ -390,8 +390,8 @@ GO
 -- does not offer; 1 the web, the default) and the ticket types, which start open in the helpdesk
 -- team with an optional description (1 required, 2 optional, 3 invisible).
 SET IDENTITY_INSERT [dbo].[htblusers] ON
-INSERT INTO [dbo].[htblusers] ([userid], [username], [userdomain], [name], [DisplayName])
-VALUES (0, N'Unauthenticated', N'..', N'Admin', N'Admin')
+INSERT INTO [dbo].[htblusers] ([userid], [username], [userdomain], [name])
+VALUES (0, N'Unauthenticated', N'..', N'Admin')
 SET IDENTITY_INSERT [dbo].[htblusers] OFF
 GO
 

@@ -168,3 +168,149 @@ FROM [dbo].[tsysASServers] s
 LEFT JOIN [dbo].[tsysMailConfig] m ON m.[ServerName] = s.[Servername]
 WHERE s.[Servername] = @serviceType
 GO
+
+-- Procedures of the helpdesk's ticket mails (093_PrineMexBL/src/Mailing/MailSender.cs), over the tables the console
+-- and the service's mail receiver write, with the columns MailSender reads.
+
+-- The history rows whose e-mails are still to be sent (their status neither sent nor failed; "type" is that status),
+-- with their ticket: the updater (Fk_Users), the ticket's user (fs_Clients), agent, team, type, state and priority,
+-- the agent a subscription names (fsubscribedorexecutedid), spam (unauthorized: no mail to the user), and the
+-- subject tagged with the ticket number as the mail receiver reads it in replies ([#1]).
+CREATE PROCEDURE [dbo].[usp_getTicketsToMail]
+    @resolvedStatus int,
+    @errorStatus int
+AS
+SELECT h.[HistoryID] AS [Hid], h.[NoteID] AS [nid], h.[TicketID] AS [fs_Tickets], h.[UserID] AS [Fk_Users],
+       h.[TypeID] AS [fk_tickethistorytype], h.[Date] AS [date_changed], ISNULL(h.[Status], 0) AS [type],
+       CASE WHEN h.[TypeID] = 32 THEN CAST(h.[OldValue] AS int) END AS [fsubscribedorexecutedid],
+       t.[fromuserid] AS [fs_Clients], t.[agentid] AS [Pk_Agents], t.[teamid] AS [Pk_Teams],
+       t.[tickettypeid] AS [fk_ticketstypes], t.[ticketstateid] AS [fk_ticketsstates], t.[priority] AS [ftpriority],
+       t.[spam] AS [unauthorized], t.[agentinitiated], t.[IsPersonal] AS [fpersonal], t.[subject] AS [Subject],
+       '[#' + CAST(t.[ticketid] AS nvarchar(10)) + '] ' + t.[subject] AS [AdditionalTicketDetails],
+       t.[AccountId] AS [fs_emailaccounts], t.[AliasEmail] AS [StoredAlias]
+FROM [dbo].[Histories] h
+INNER JOIN [dbo].[htblticket] t ON t.[ticketid] = h.[TicketID]
+WHERE ISNULL(h.[Status], 0) NOT IN (@resolvedStatus, @errorStatus)
+ORDER BY h.[HistoryID]
+GO
+
+-- The ticket's user.
+CREATE PROCEDURE [dbo].[usp_getTicketsRelationData]
+    @fs_Tickets int
+AS
+SELECT [fromuserid] AS [fs_Clients] FROM [dbo].[htblticket] WHERE [ticketid] = @fs_Tickets
+GO
+
+-- The ticket's CC users (the console's "Add CC user").
+CREATE PROCEDURE [dbo].[usp_getTicketsCCData]
+    @fs_Tickets int
+AS
+SELECT [userid] AS [fs_Clients] FROM [dbo].[htblticketuserrelation] WHERE [ticketid] = @fs_Tickets
+GO
+
+-- The agents of the ticket, its agent and its subscribers, except the built-in admin's agent.
+CREATE PROCEDURE [dbo].[usp_getTicketsRelatedAgentsData]
+    @fs_Tickets int,
+    @systemsUserId int
+AS
+SELECT [agentid] AS [Pk_Agents] FROM [dbo].[htblticket] WHERE [ticketid] = @fs_Tickets AND [agentid] <> @systemsUserId
+UNION
+SELECT [agentid] FROM [dbo].[htblticketsubscribers] WHERE [ticketid] = @fs_Tickets AND [agentid] <> @systemsUserId
+GO
+
+-- The name an agent's mails show for a user.
+CREATE PROCEDURE [dbo].[usp_getAliasIdByUserId]
+    @Fk_Users int
+AS
+SELECT [name] AS [Displayname] FROM [dbo].[htblusers] WHERE [userid] = @Fk_Users
+GO
+
+-- The users of a team's agents.
+CREATE PROCEDURE [dbo].[usp_teamsSelectTeamTechs]
+    @teamId int
+AS
+SELECT a.[userid] AS [fs_Users]
+FROM [dbo].[htblagentteam] at
+INNER JOIN [dbo].[htblagents] a ON a.[agentid] = at.[agentid]
+WHERE at.[teamid] = @teamId
+GO
+
+-- The users of a team's active agents, except the built-in admin's agent; no agent's e-mails are switched off here,
+-- so @disableEmailAutoSwitchOff changes nothing.
+CREATE PROCEDURE [dbo].[usp_ticketsSelectTeamTechs]
+    @teamId int,
+    @systemsUserId int,
+    @disableEmailAutoSwitchOff bit
+AS
+SELECT a.[userid] AS [fs_Users]
+FROM [dbo].[htblagentteam] at
+INNER JOIN [dbo].[htblagents] a ON a.[agentid] = at.[agentid]
+WHERE at.[teamid] = @teamId AND a.[active] = 1 AND a.[agentid] <> @systemsUserId
+GO
+
+-- The files attached to a note (htblattachements), as Mailing.AddAttachments reads them: the file's uid names it in
+-- the attachments folder, its name is the attachment's.
+CREATE PROCEDURE [dbo].[usp_getAttachmentsByNoteIDPublic]
+    @nid int
+AS
+SELECT f.[uid] AS [GUID], f.[uid] AS [SavedName], a.[filename] AS [OrgPath], a.[contentid] AS [ReferenceId]
+FROM [dbo].[htblattachements] a
+INNER JOIN [dbo].[htblfiles] f ON f.[fileid] = a.[fileid]
+WHERE a.[noteid] = @nid
+GO
+
+-- The images of the templates of a reply type (their content ids), which the mail shows inline.
+CREATE PROCEDURE [dbo].[usp_getAttachmentsByReplyTypeTemplateAgent]
+    @replyType int
+AS
+SELECT f.[uid] AS [GUID], f.[uid] AS [SavedName], f.[uid] AS [OrgPath], a.[contentid] AS [ReferenceId]
+FROM [dbo].[htblemailtemplatesattachements] a
+INNER JOIN [dbo].[htblemailtemplates] t ON t.[templateid] = a.[templateid]
+INNER JOIN [dbo].[htblfiles] f ON f.[fileid] = a.[fileid]
+WHERE t.[replytype] = @replyType AND ISNULL(a.[contentid], '') <> ''
+GO
+
+-- The other files of the templates of a reply type, which the mail carries as attachments.
+CREATE PROCEDURE [dbo].[usp_getAttachmentsByReplyTypeTemplatePublic]
+    @replyType int
+AS
+SELECT f.[uid] AS [GUID], f.[uid] AS [SavedName], f.[uid] AS [OrgPath], a.[contentid] AS [ReferenceId]
+FROM [dbo].[htblemailtemplatesattachements] a
+INNER JOIN [dbo].[htblemailtemplates] t ON t.[templateid] = a.[templateid]
+INNER JOIN [dbo].[htblfiles] f ON f.[fileid] = a.[fileid]
+WHERE t.[replytype] = @replyType AND ISNULL(a.[contentid], '') = ''
+GO
+
+-- The notes a mail quotes (MailSender.BuildHistory), oldest first, with their writer: fk_Alias is the writer's agent
+-- (0 for a user), fs_Emailtype 2 for an agent's note. mailnoteidentify: the ticket's notes up to the change (@Hid)
+-- except the internal ones (@NoteType); ncnotetemplate: the one note @nid.
+CREATE PROCEDURE [dbo].[mailnoteidentify]
+    @Hid datetime,
+    @fsTickets int,
+    @NoteType int,
+    @nid int
+AS
+SELECT n.[noteid] AS [nid], n.[note], n.[date] AS [date_changed], n.[messageid], n.[userid] AS [fk_Users],
+       u.[email] AS [Address], u.[name] AS [Displayname], ISNULL(a.[agentid], 0) AS [fk_Alias],
+       CASE WHEN a.[agentid] IS NULL THEN 1 ELSE 2 END AS [fs_Emailtype]
+FROM [dbo].[htblnotes] n
+LEFT JOIN [dbo].[htblusers] u ON u.[userid] = n.[userid]
+LEFT JOIN [dbo].[htblagents] a ON a.[userid] = n.[userid]
+WHERE n.[ticketid] = @fsTickets AND n.[date] <= @Hid AND n.[notetype] <> @NoteType
+ORDER BY n.[date], n.[noteid]
+GO
+
+CREATE PROCEDURE [dbo].[ncnotetemplate]
+    @Hid datetime,
+    @fsTickets int,
+    @NoteType int,
+    @nid int
+AS
+SELECT n.[noteid] AS [nid], n.[note], n.[date] AS [date_changed], n.[messageid], n.[userid] AS [fk_Users],
+       u.[email] AS [Address], u.[name] AS [Displayname], ISNULL(a.[agentid], 0) AS [fk_Alias],
+       CASE WHEN a.[agentid] IS NULL THEN 1 ELSE 2 END AS [fs_Emailtype]
+FROM [dbo].[htblnotes] n
+LEFT JOIN [dbo].[htblusers] u ON u.[userid] = n.[userid]
+LEFT JOIN [dbo].[htblagents] a ON a.[userid] = n.[userid]
+WHERE n.[ticketid] = @fsTickets AND n.[noteid] = @nid
+GO

@@ -2621,6 +2621,9 @@ CREATE TABLE [dbo].[helpticketstates] (
 )
 GO
 
+-- The helpdesk tickets' history, which the console and the service's mail receiver write; Status is the row's
+-- e-mail status (NULL or 0 to be mailed, 1 mailed, 2 failed, 3 mailed on retry runs only), which the service's mail
+-- sender reads and sets as htblHistory.
 CREATE TABLE [dbo].[Histories] (
     [HistoryID] int IDENTITY(1,1) NOT NULL,
     [TypeID] int NULL,
@@ -2672,8 +2675,9 @@ CREATE TABLE [dbo].[htblagents] (
     [agentid] int IDENTITY(1,1) NOT NULL,
     [userid] int NULL,
     [footer] nvarchar(max) NULL,
-    [PK_Agents] int NULL,
-    [fs_Users] int NULL,
+    -- The names the service's mail sender reads them by.
+    [PK_Agents] AS [agentid],
+    [fs_Users] AS [userid],
     PRIMARY KEY ([agentid])
 )
 GO
@@ -2901,17 +2905,6 @@ CREATE TABLE [dbo].[htblfooterattachements] (
     [contentid] nvarchar(max) NULL,
     [userid] int NULL,
     [FilePath] nvarchar(max) NULL
-)
-GO
-
-CREATE TABLE [dbo].[htblHistory] (
-    [fk_Users] int NULL,
-    [fk_Tickets] nvarchar(max) NULL,
-    [fk_Agents] nvarchar(max) NULL,
-    [emailstatus] nvarchar(max) NULL,
-    [pk_history] int NULL,
-    [histid] int NULL,
-    [date] datetime NULL
 )
 GO
 
@@ -3398,9 +3391,10 @@ CREATE TABLE [dbo].[htblusers] (
     [upn] nvarchar(max) NULL,
     [info] nvarchar(max) NULL,
     [SystemLanguageID] int NULL,
-    [PK_Users] int NULL,
-    [DisplayName] nvarchar(max) NULL,
-    [userflag] nvarchar(max) NULL,
+    -- The names the service's mail sender reads them by; its flags are bits (524288: sent no ticket mails).
+    [PK_Users] AS [userid],
+    [DisplayName] AS [name],
+    [userflag] int NOT NULL DEFAULT 0,
     [email2] nvarchar(max) NULL,
     [UserState] nvarchar(max) NULL,
     [ClientUserId] int NULL,
@@ -8915,13 +8909,6 @@ GO
 
 CREATE TABLE [dbo].[tsysWebUsers] (
     [Username] nvarchar(max) NULL
-)
-GO
-
-CREATE TABLE [dbo].[Ttickets] (
-    [startDate] datetime2 NULL,
-    [longDescr] nvarchar(max) NULL,
-    [id] int NULL
 )
 GO
 

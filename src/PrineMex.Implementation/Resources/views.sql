@@ -257,6 +257,37 @@ SELECT
 FROM [dbo].[htblusers]
 GO
 
+-- The e-mail history of the service's mail sender (MailSender): the ticket history rows with their e-mail status.
+CREATE VIEW [dbo].[htblHistory]
+AS
+SELECT [HistoryID] AS [pk_history], [HistoryID] AS [histid], [Status] AS [emailstatus], [UserID] AS [fk_Users],
+    [TicketID] AS [fk_Tickets], [AgentID] AS [fk_Agents], [Date] AS [date]
+FROM [dbo].[Histories]
+GO
+
+-- A helpdesk ticket with the names its mails fill in (SqlRepository.GetDataForTicket for Mailing.GetRc): its user,
+-- agent and last updater with their e-mail addresses, its type and state, its description. No type or state has
+-- a user template (TypeOnwer, StateOnwer).
+CREATE VIEW [dbo].[Ttickets]
+AS
+SELECT t.[ticketid] AS [id], t.[date] AS [startDate], d.[note] AS [longDescr], t.[subject] AS [SUBJECT],
+    t.[fromuserid] AS [TicketUserId], u.[name] AS [ukn], u.[email] AS [ukemail],
+    t.[agentid] AS [TicketAgentId], au.[name] AS [agn], au.[email] AS [agnemail],
+    t.[userid_modified] AS [PersonID], m.[name] AS [unn], m.[email] AS [unemail],
+    t.[tickettypeid] AS [TypeIdFromAgent], ty.[typename] AS [TYPENAME], CAST(NULL AS int) AS [TypeOnwer],
+    CAST(NULL AS nvarchar(max)) AS [TicketTypeFromUserTemplate],
+    t.[ticketstateid] AS [StateIDFromAgent], st.[statename] AS [STATENAME], CAST(NULL AS int) AS [StateOnwer],
+    CAST(NULL AS nvarchar(max)) AS [TicketStateFromUserTemplate]
+FROM [dbo].[htblticket] t
+LEFT JOIN [dbo].[htblnotes] d ON d.[ticketid] = t.[ticketid] AND d.[notetype] = 3
+LEFT JOIN [dbo].[htblusers] u ON u.[userid] = t.[fromuserid]
+LEFT JOIN [dbo].[htblagents] a ON a.[agentid] = t.[agentid]
+LEFT JOIN [dbo].[htblusers] au ON au.[userid] = a.[userid]
+LEFT JOIN [dbo].[htblusers] m ON m.[userid] = t.[userid_modified]
+LEFT JOIN [dbo].[htbltickettypes] ty ON ty.[tickettypeid] = t.[tickettypeid]
+LEFT JOIN [dbo].[htblticketstates] st ON st.[ticketstateid] = t.[ticketstateid]
+GO
+
 -- PrineMex.Status's StatusDbContext reads the installation's keys from dbo.TsysCloudConfiguration; the link itself is
 -- the cloud agent's row in extranet.tsysCloudConfiguration.
 CREATE VIEW [dbo].[TsysCloudConfiguration]

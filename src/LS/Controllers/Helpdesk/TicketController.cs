@@ -73,6 +73,19 @@ namespace LS.Controllers.Helpdesk
         }
 
         /// <summary>
+        /// Records a change of the ticket by the current user in its history (Histories) with the ticket's state,
+        /// type, priority, team and agent after it; the service's mail sender mails the ticket's people about the
+        /// rows whose e-mail status (Status) is not yet set.
+        /// </summary>
+        public static void AddHistory(int ticketId, HistoryType type, int? noteId)
+        {
+            DB.ExecuteNonQuery(@"INSERT INTO Histories (TypeID, UserID, TicketID, NoteID, TicketStateID, TicketTypeID, Priority, TeamID, AgentID, Date)
+                SELECT @type, @userid, ticketid, @noteid, ticketstateid, tickettypeid, priority, teamid, agentid, GETDATE() FROM htblticket WHERE ticketid = @ticketid",
+                DB.NewDBParameter("@type", (int)type), DB.NewDBParameter("@userid", User.Current().UserId), DB.NewDBParameter("@noteid", (object)noteId ?? DBNull.Value),
+                DB.NewDBParameter("@ticketid", ticketId));
+        }
+
+        /// <summary>
         /// Whether the current user may see the ticket: agents who may see all tickets, the
         /// ticket's agent, agents of one of the ticket's teams and agents subscribed to it; other
         /// users when they reported it or are linked to it.
