@@ -1,6 +1,10 @@
 using System;
+using System.Collections.Generic;
 using System.Data;
 using System.Data.SqlClient;
+using System.Linq;
+using LS.Controllers;
+using LS.Controllers.Helpdesk;
 using LS.WS.Exclude;
 
 public partial class configuration_HelpdeskEmail_HelpdeskEmailActions
@@ -21,14 +25,18 @@ public partial class configuration_HelpdeskEmail_HelpdeskEmailActions
     }
 
     /// <summary>
-    /// The e-mail account dialogs post their form back to the address they were loaded from
-    /// (StandardDialog's saveDialog): action addemailaccount adds the account to htblemailaccounts,
-    /// editemailaccount (with id) stores it; the answer is a JsReturnObject.
+    /// The e-mail account and e-mail template dialogs post their form back to the address they were
+    /// loaded from (StandardDialog's saveDialog): action addemailaccount adds the account to
+    /// htblemailaccounts, editemailaccount (with id) stores it, addtemplate and changetemplatetext
+    /// (with id) the template; the template dialogs' scripts read the states, types and priorities
+    /// they offer (unfilledstates, typesnotinstate, prioritynotused). The answer is a JsReturnObject.
     /// </summary>
     protected override void OnLoad(EventArgs e)
     {
         string action = Request["action"];
-        if (Request.HttpMethod != "POST" || (action != "addemailaccount" && action != "editemailaccount"))
+        bool template = action == "addtemplate" || action == "changetemplatetext";
+        bool options = action == "unfilledstates" || action == "typesnotinstate" || action == "prioritynotused";
+        if (!options && (Request.HttpMethod != "POST" || (action != "addemailaccount" && action != "editemailaccount" && !template)))
         {
             base.OnLoad(e);
             return;
@@ -37,9 +45,22 @@ public partial class configuration_HelpdeskEmail_HelpdeskEmailActions
         var result = new JsReturnObject();
         try
         {
-            SaveEmailAccount(action == "editemailaccount");
-            // The scanning service reloads its e-mail accounts when this mark changes.
-            LS.DB.ExecuteNonQuery("UPDATE tsysupdate SET EmailAccounts = GETDATE()");
+            if (options)
+            {
+                result.AddedRows.AddRange(TemplateOptions(action));
+            }
+            else if (template)
+            {
+                SaveEmailTemplate(action == "changetemplatetext");
+                // The scanning service reloads its e-mail templates when this mark changes.
+                LS.DB.ExecuteNonQuery("UPDATE tsysupdate SET EmailTemplates = GETDATE()");
+            }
+            else
+            {
+                SaveEmailAccount(action == "editemailaccount");
+                // The scanning service reloads its e-mail accounts when this mark changes.
+                LS.DB.ExecuteNonQuery("UPDATE tsysupdate SET EmailAccounts = GETDATE()");
+            }
         }
         catch (Exception ex)
         {
@@ -111,5 +132,74 @@ WHERE accountid = @id", values);
 VALUES (@displayname, @address, CASE WHEN EXISTS (SELECT accountid FROM htblemailaccounts WHERE [Default] = 1) THEN 0 ELSE 1 END, @noincoming, @protocol,
     @serverincoming, @portincoming, @sslincoming, @authincoming, @userincoming, @passwordincoming, @inbox, @archive, @trash, @nooutgoing,
     @protocoloutgoing, @serveroutgoing, @portoutgoing, @ssloutgoing, @authoutgoing, @useroutgoing, @passwordoutgoing, @keyhash, 1)", values);
+    }
+
+    /// <summary>
+    /// The states (id, name, colour), types (id, name, icon) or priorities (id, name, colour) a
+    /// template of the reply type (art) may still answer: those with a combination of state, type
+    /// and priority, within the states (stateid) and types (typeid) chosen, that no other template
+    /// (than origid) of the reply type answers.
+    /// </summary>
+    private IEnumerable<string[]> TemplateOptions(string action)
+    {
+        Func<string, IEnumerable<int>> ids = name => (Request[name] ?? "").Split(',').Where(x => int.TryParse(x, out int n)).Select(int.Parse).ToList();
+        var used = new HashSet<string>(LS.DB.ExecuteDataset(@"SELECT s.ticketstateid, y.tickettypeid, p.priority FROM htblemailtemplates t
+    INNER JOIN htblemailtemplatesticketstates s ON s.templateid = t.templateid INNER JOIN htblemailtemplatestickettypes y ON y.templateid = t.templateid
+    INNER JOIN htblemailtemplatespriorities p ON p.templateid = t.templateid WHERE t.replytype = @art AND t.templateid <> @id",
+            LS.DB.NewDBParameter("@art", int.TryParse(Request["art"], out int art) ? art : 0),
+            LS.DB.NewDBParameter("@id", int.TryParse(Request["origid"], out int origId) ? origId : 0)).Rows.Cast<DataRow>().Select(r => r[0] + "," + r[1] + "," + r[2]));
+        var states = StateController.GetClonedCachedStates().Values;
+        var types = TicketTypeController.GetClonedCachedTicketTypes().Values;
+        var priorities = PriorityController.GetClonedCachedPriorities().Values;
+        Func<int, int, int, bool> free = (state, type, priority) => !used.Contains(state + "," + type + "," + priority);
+        var lang = LS.User.Current().Lang;
+        if (action == "unfilledstates")
+            return states.Where(s => types.Any(y => priorities.Any(p => free(s.TicketStateID, y.TicketTypeID, p.PriorityID))))
+                .Select(s => new[] { s.TicketStateID.ToString(), s.GetNameTranslation(lang), s.Color });
+        if (action == "typesnotinstate")
+            return types.Where(y => ids("stateid").Any(s => priorities.Any(p => free(s, y.TicketTypeID, p.PriorityID))))
+                .Select(y => new[] { y.TicketTypeID.ToString(), y.GetNameTranslation(lang), y.Icon });
+        return priorities.Where(p => ids("stateid").Any(s => ids("typeid").Any(y => free(s, y, p.PriorityID))))
+            .Select(p => new[] { p.PriorityID.ToString(), p.GetNameTranslation(lang), p.Color });
+    }
+
+    /// <summary>
+    /// Stores the posted template in htblemailtemplates (its reply type is autoreplyoptions, its text
+    /// templatetext) with the ticket types, states and priorities it answers (showntypes,
+    /// shownstates, shownpriorities: comma lists).
+    /// </summary>
+    private void SaveEmailTemplate(bool edit)
+    {
+        int id = edit ? int.Parse(Request["id"]) : 0;
+        IDbDataParameter[] values =
+        {
+            LS.DB.NewDBParameter("@id", id),
+            LS.DB.NewDBParameter("@name", (Request.Form["name"] ?? "").Trim()),
+            LS.DB.NewDBParameter("@text", Request.Form["templatetext"] ?? ""),
+            LS.DB.NewDBParameter("@replytype", int.Parse(Request.Form["autoreplyoptions"])),
+            LS.DB.NewDBParameter("@addnotehistory", Request.Form["addnotehistory"] == "on"),
+            LS.DB.NewDBParameter("@enabled", Request.Form["enabled"] == "on")
+        };
+        if (edit)
+        {
+            LS.DB.ExecuteNonQuery(@"UPDATE htblemailtemplates SET name = @name, text = @text, replytype = @replytype, addnotehistory = @addnotehistory, enabled = @enabled WHERE templateid = @id;
+DELETE FROM htblemailtemplatestickettypes WHERE templateid = @id; DELETE FROM htblemailtemplatesticketstates WHERE templateid = @id;
+DELETE FROM htblemailtemplatespriorities WHERE templateid = @id", values);
+        }
+        else
+        {
+            id = Convert.ToInt32(LS.DB.ExecuteScalar(@"INSERT INTO htblemailtemplates (name, text, replytype, addnotehistory, enabled)
+VALUES (@name, @text, @replytype, @addnotehistory, @enabled); SELECT CAST(SCOPE_IDENTITY() AS int)", values));
+        }
+        foreach (var (table, column, field) in new[] { ("htblemailtemplatestickettypes", "tickettypeid", "showntypes"),
+            ("htblemailtemplatesticketstates", "ticketstateid", "shownstates"), ("htblemailtemplatespriorities", "priority", "shownpriorities") })
+        {
+            foreach (string value in (Request.Form[field] ?? "").Split(new[] { ',' }, StringSplitOptions.RemoveEmptyEntries))
+            {
+                LS.DB.ExecuteNonQuery("INSERT INTO " + table + " (templateid, " + column + ") VALUES (@id, @value)",
+                    LS.DB.NewDBParameter("@id", id), LS.DB.NewDBParameter("@value", int.Parse(value)));
+            }
+        }
+        CacheController.SetCacheItem(LS.Enums.CacheItem.EmailTemplates, null);
     }
 }

@@ -78,6 +78,12 @@ namespace PrineMex.Tests
     UsernameIncoming, passwordincoming, InboxFolder, ArchiveFolder, TrashFolder, ProtocolOutgoing, ServerOutgoing, ServerPortOutgoing, Enabled)
 VALUES ('helpdesk@example.com', 'Helpdesk', 1, @protocol, '127.0.0.1', @port, 0, 1, 'helpdesk', @password, 'INBOX', 'Archive', 'Trash', 1, '127.0.0.1', @smtp, 1)",
                         ("@protocol", protocol), ("@port", port), ("@password", password), ("@smtp", smtp));
+                // An e-mail template as the console's template dialog stores it: for a user's update mailed to the user
+                // (reply type 13), with its note history, for every ticket type, state and priority.
+                Execute(@"INSERT INTO htblemailtemplates (name, text, replytype, addnotehistory, enabled) VALUES ('Note', '<p>Hello [username], ticket [ticketid] has a new note:</p>', 13, 1, 1);
+INSERT INTO htblemailtemplatestickettypes (templateid, tickettypeid) SELECT 1, tickettypeid FROM htbltickettypes;
+INSERT INTO htblemailtemplatesticketstates (templateid, ticketstateid) SELECT 1, ticketstateid FROM htblticketstates;
+INSERT INTO htblemailtemplatespriorities (templateid, priority) SELECT 1, priority FROM htblpriorities");
 
                 // A mail and a reply naming its ticket in each mailbox; the first poll runs when the service starts.
                 imapServers.Deliver("jane@example.com", "Printer jams", "It jams on page 2.");
@@ -90,23 +96,22 @@ VALUES ('helpdesk@example.com', 'Helpdesk', 1, @protocol, '127.0.0.1', @port, 0,
                         string.Join("\n", Read(log).Split('\n').Where(line => line.Contains(" Mail - ") || line.Contains("mail"))));
 
                     // As the console stores them, each with its history row: a ticket for bob that the built-in admin
-                    // opens as agent-initiated, and a public note of the agent ann on jane's ticket. The service mails
-                    // the description to bob and the note, below jane's notes, to jane.
-                    Execute("INSERT INTO htblusers (name, email) VALUES ('Ann', 'ann@example.com')");
-                    var ann = Convert.ToInt32(Scalar("SELECT userid FROM htblusers WHERE email = 'ann@example.com'"));
-                    Execute("INSERT INTO htblagents (userid, active) VALUES (@ann, 1)", ("@ann", ann));
+                    // opens as agent-initiated, and a public note of the built-in admin (no agent to the mail sender)
+                    // on jane's ticket. The service mails the description to bob and the template with the note,
+                    // below jane's notes, to jane.
                     Execute("INSERT INTO htblticket (date, fromuserid, subject, tickettypeid, priority, ticketstateid, sourceid, agentinitiated) VALUES (GETDATE(), 2, 'Toner low', 1, 2, 2, 1, 1)");
-                    foreach (var (ticket, type, noteType, user, note) in new[] { (3, 13, 3, 0, "Order toner."), (1, 11, 1, ann, "Cleaned the rollers.") })
-                        Execute(@"INSERT INTO htblnotes (date, note, ticketid, notetype, userid) VALUES (GETDATE(), @note, @ticket, @notetype, @user);
-INSERT INTO Histories (TypeID, UserID, TicketID, NoteID, Date) VALUES (@type, @user, @ticket, SCOPE_IDENTITY(), GETDATE())",
-                            ("@note", note), ("@ticket", ticket), ("@notetype", noteType), ("@user", user), ("@type", type));
-                    Assert.True(SpinWait.SpinUntil(() => imapServers.Received().Contains("Subject: RE: [#1] Printer jams") && imapServers.Received().Contains("Subject: [#3] Toner low"), 150000),
+                    foreach (var (ticket, type, noteType, note) in new[] { (3, 13, 3, "Order toner."), (1, 11, 1, "Cleaned the rollers.") })
+                        Execute(@"INSERT INTO htblnotes (date, note, ticketid, notetype, userid) VALUES (GETDATE(), @note, @ticket, @notetype, 0);
+INSERT INTO Histories (TypeID, UserID, TicketID, NoteID, Date) VALUES (@type, 0, @ticket, SCOPE_IDENTITY(), GETDATE())",
+                            ("@note", note), ("@ticket", ticket), ("@notetype", noteType), ("@type", type));
+                    Assert.True(SpinWait.SpinUntil(() => imapServers.Received().Contains("Cleaned the rollers.") && imapServers.Received().Contains("Subject: [#3] Toner low"), 150000),
                         imapServers.Received());
-                    Assert.DoesNotMatch(@"ERROR PrineMex\.DL\.Infrastructure\.DB - (usp_|\[)", Read(log));
+                    Assert.DoesNotMatch(@"ERROR PrineMex\.DL\.Infrastructure\.DB - (usp_|\[|SELECT H\.)", Read(log));
                 });
                 var mails = Regex.Split(imapServers.Received(), "(?=^From: )", RegexOptions.Multiline);
                 Assert.Matches("(?s)X-RcptTo: bob@example.com.*Order toner.", mails.Single(mail => mail.Contains("Subject: [#3] Toner low")));
-                Assert.Matches("(?s)X-RcptTo: jane@example.com.*Cleaned the rollers.*Still jams.*It jams on page 2.", mails.Single(mail => mail.Contains("Subject: RE: [#1] Printer jams")));
+                Assert.Matches("(?s)Subject: RE: \\[#1\\] Printer jams.*X-RcptTo: jane@example.com.*Hello jane@example.com, ticket 1 has a new note:.*Cleaned the rollers.*Still jams.*It jams on page 2.",
+                    mails.Single(mail => mail.Contains("Cleaned the rollers.")));
             }
             Assert.Equal(0, Convert.ToInt32(Scalar("SELECT COUNT(*) FROM htblHistory WHERE ISNULL(emailstatus, 0) <> 1")));
 

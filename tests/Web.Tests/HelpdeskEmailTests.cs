@@ -1,5 +1,6 @@
 using System;
 using System.Data.SqlClient;
+using System.Text.RegularExpressions;
 using System.Threading;
 using Xunit;
 
@@ -39,6 +40,20 @@ namespace Web.Tests
                     Assert.NotEqual("secret", row[2]);
                 }
             }
+        }
+
+        [Fact]
+        public void ATemplateSavedByItsDialogIsListedOnTheHelpdeskSetupAndReadBackByItsEditDialog()
+        {
+            const string Actions = "/configuration/HelpdeskEmail/HelpdeskEmailActions.aspx?action=";
+            Assert.Contains("[\"2\",\"Open\",\"#c44440\"]", _console.Get(Actions + "unfilledstates&art=13"));
+            Assert.Contains("\"Error\":false", _console.Request(Actions + "addtemplate", "name=Note+to+the+user&enabled=on&addnotehistory=on&autoreplyoptions=13" +
+                "&templatetext=%3Cp%3EHello+%5Busername%5D%3C%2Fp%3E&subject=&showntypes=1&shownstates=2%2C3&shownpriorities=2&chksm=undefined", out _, out _));
+            string setup = _console.Get("/configuration/HelpdeskSetup/default.aspx");
+            Assert.Matches("<td>Note to the user</td>\\s*<td>User replied, to the user</td>", setup);
+            string edit = _console.Get(Actions + "changetemplatetext&id=" + Regex.Match(setup, "class=\"editemailtemplate\" rel=\"(\\d+)\"").Groups[1].Value);
+            Assert.Contains("value=\"13\" selected=\"selected\"", edit);
+            Assert.Contains("name=\"shownstates\" value=\"2,3\"", edit);
         }
 
         private SqlConnection Open()

@@ -900,10 +900,8 @@ namespace PrineMex.BL.Mailing
                 {
                     //Attachments
                     DataTable dt;
-                    // The history-attachment query uses @Hid but gets only @fsTickets as a
-                    // parameter.
                     if (addNotes)
-                        dt = DB.Instance.ExecuteDataset(conn, "SELECT H.fk_ticketAttachments, T.type, T.data, T.extension FROM htblHistory_Attachments AS H INNER JOIN htblTicketAttachments AS T ON H.fk_ticketAttachments=T.PK_ticketAttachments AND H.fs_Tickets=T.fs_Tickets WHERE H.fk_History=@Hid AND H.fs_Tickets=@fsTickets", DB.Instance.NewDBParameter("@fsTickets", emailInfo.TicketId));
+                        dt = DB.Instance.ExecuteDataset(conn, "SELECT H.fk_ticketAttachments, T.type, T.data, T.extension FROM htblHistory_Attachments AS H INNER JOIN htblTicketAttachments AS T ON H.fk_ticketAttachments=T.PK_ticketAttachments AND H.fs_Tickets=T.fs_Tickets WHERE H.fk_History=@Hid AND H.fs_Tickets=@fsTickets", DB.Instance.NewDBParameter("@Hid", emailInfo.HistId), DB.Instance.NewDBParameter("@fsTickets", emailInfo.TicketId));
                     else
                         dt = DB.Instance.ExecuteDataset(conn, "SELECT D.fk_noteAttachment, T.type, T.data,  T.extension FROM htblTicketNotes_Attachments D INNER JOIN htblTicketAttachments T ON D.fk_noteAttachment=T.PK_ticketAttachments AND  D.fs_Tickets=T.fs_Tickets WHERE D.fk_ticketnote=@nid AND D.fs_Tickets=@fsTickets ", DB.Instance.NewDBParameter("@nid", emailInfo.NoteId), DB.Instance.NewDBParameter("@fsTickets", emailInfo.TicketId));
                 

@@ -20,6 +20,16 @@ $(document).ready(function () {
         StandardDialog("<%=LS.General.PathPrefix()%>configuration/HelpdeskEmail/HelpdeskEmailActions.aspx?action=editemailaccount&id=" + $(this).attr("rel"), "Edit e-mail account", reloadOnSuccess);
     });
 
+    $(document).on("click", "#addemailtemplate", function (event) {
+        event.preventDefault();
+        StandardDialog("<%=LS.General.PathPrefix()%>configuration/HelpdeskEmail/HelpdeskEmailActions.aspx?action=addtemplate", "Add e-mail template", reloadOnSuccess);
+    });
+
+    $(document).on("click", ".editemailtemplate", function (event) {
+        event.preventDefault();
+        StandardDialog("<%=LS.General.PathPrefix()%>configuration/HelpdeskEmail/HelpdeskEmailActions.aspx?action=changetemplatetext&id=" + $(this).attr("rel"), "Edit e-mail template", reloadOnSuccess);
+    });
+
     $(document).on("click", "#savemailserver", function (event) {
         event.preventDefault();
         $.post("<%=LS.General.PathPrefix()%>configuration/HelpdeskSetup/HelpdeskSetupActions.aspx?action=savemailserver", { server: $("#mailserver").val() }, reloadOnSuccess);
@@ -68,6 +78,22 @@ $(document).ready(function () {
             <td><%= Convert.ToBoolean(account["NoOutgoing"]) ? "none" : HttpUtility.HtmlEncode(account["ServerOutgoing"]) + ":" + account["ServerPortOutgoing"] %></td>
             <td><%= HttpUtility.HtmlEncode(account["sLastError"]) %></td>
             <td><a href="#" class="editemailaccount" rel="<%= account["accountid"] %>"><img alt="Edit" src="<%=LS.General.PathPrefix()%>images/edit.png" width="16" height="16"/></a></td>
+        </tr>
+    <% } %>
+    </tbody>
+</table>
+
+<div class="configbar">E-mail templates</div>
+<a href="#" id="addemailtemplate" class="btn"><img alt="" src="<%=LS.General.PathPrefix()%>images/add.png" align="absbottom" width="16" height="16"/>&nbsp;Add e-mail template</a>
+<table id="emailtemplates" class="configtable" style="width: 760px;">
+    <thead><tr><th>Name</th><th>Auto-reply option</th><th>Enabled</th><th></th></tr></thead>
+    <tbody>
+    <% foreach (LS.Models.Helpdesk.EmailTemplate template in DsTemplates.Values) { %>
+        <tr>
+            <td><%= HttpUtility.HtmlEncode(template.Name) %></td>
+            <td><%= HttpUtility.HtmlEncode(LS.Extensions.EnumExtension.GetDescription((LS.Enums.ReplyType)template.ReplyType)) %></td>
+            <td><%= template.Enabled ? "yes" : "no" %></td>
+            <td><a href="#" class="editemailtemplate" rel="<%= template.TemplateID %>"><img alt="Edit" src="<%=LS.General.PathPrefix()%>images/edit.png" width="16" height="16"/></a></td>
         </tr>
     <% } %>
     </tbody>

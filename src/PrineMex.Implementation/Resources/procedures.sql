@@ -118,11 +118,23 @@ AS
 SELECT [idHtblEmailFilters], [type], [expression] FROM [dbo].[htblemailfilters]
 GO
 
+-- The standard templates are the console's e-mail templates (htblemailtemplates, saved on configuration/HelpdeskSetup/),
+-- the enabled ones, a row for each ticket type, state and priority the template is set for; they have no translation.
+-- The tags the console's template dialog offers ([username], ...) become the placeholders Mailing.Replace fills in.
 CREATE PROCEDURE [dbo].[usp_HtblEmailAlertTempl_elect_Cached]
 AS
-SELECT [idHtblSupportTTypesCustom], [idHtblSupportTStatesCustom], [idHtblEmailAlertTypesCustom], [Priority], [Language],
-       [Template], [TranslatedTemplate], [AddNoteHistory]
-FROM [dbo].[htblEmailAlertTempl]
+SELECT y.[tickettypeid] AS [idHtblSupportTTypesCustom], s.[ticketstateid] AS [idHtblSupportTStatesCustom],
+       t.[replytype] AS [idHtblEmailAlertTypesCustom], p.[priority] AS [Priority], 0 AS [Language],
+       REPLACE(REPLACE(REPLACE(REPLACE(REPLACE(REPLACE(REPLACE(REPLACE(REPLACE(REPLACE(REPLACE(REPLACE(REPLACE(t.[text],
+           '[useremail]', '%uke%'), '[userid]', '%ukd%'), '[username]', '%ukn%'), '[ticketid]', '%tid%'), '[subject]', '%sbj%'),
+           '[state]', '%tst%'), '[tickettype]', '%ttn%'), '[agentemail]', '%age%'), '[agentid]', '%agd%'), '[agentname]', '%agn%'),
+           '[updateremail]', '%une%'), '[updaterid]', '%und%'), '[updatername]', '%unn%') AS [Template],
+       CAST(NULL AS nvarchar(max)) AS [TranslatedTemplate], t.[addnotehistory] AS [AddNoteHistory]
+FROM [dbo].[htblemailtemplates] t
+INNER JOIN [dbo].[htblemailtemplatestickettypes] y ON y.[templateid] = t.[templateid]
+INNER JOIN [dbo].[htblemailtemplatesticketstates] s ON s.[templateid] = t.[templateid]
+INNER JOIN [dbo].[htblemailtemplatespriorities] p ON p.[templateid] = t.[templateid]
+WHERE t.[enabled] = 1
 GO
 
 CREATE PROCEDURE [dbo].[usp_HtblEmailAlertTemplCustom_selectCached]

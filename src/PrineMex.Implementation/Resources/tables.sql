@@ -2807,20 +2807,8 @@ CREATE TABLE [dbo].[htblemailaccounts] (
 )
 GO
 
--- The e-mail alert templates of the service's HtblEmailTemplateCache, the standard ones and the customised ones:
--- per ticket type, ticket state, alert (reply) type, priority and language.
-CREATE TABLE [dbo].[htblEmailAlertTempl] (
-    [idHtblSupportTTypesCustom] int NULL,
-    [idHtblSupportTStatesCustom] int NULL,
-    [idHtblEmailAlertTypesCustom] int NOT NULL,
-    [Priority] int NULL,
-    [Language] int NULL,
-    [Template] nvarchar(max) NULL,
-    [TranslatedTemplate] nvarchar(max) NULL,
-    [AddNoteHistory] bit NOT NULL DEFAULT 0
-)
-GO
-
+-- The customised e-mail alert templates of the service's HtblEmailTemplateCache (its standard ones are the console's
+-- htblemailtemplates): per ticket type, ticket state, alert (reply) type, priority and language.
 CREATE TABLE [dbo].[htblEmailAlertTemplCustom] (
     [idHtblSupportTTypesCustom] int NULL,
     [idHtblSupportTStatesCustom] int NULL,
@@ -2862,13 +2850,13 @@ GO
 
 CREATE TABLE [dbo].[htblemailtemplatespriorities] (
     [priority] int NULL,
-    [templateid] nvarchar(max) NULL
+    [templateid] int NULL
 )
 GO
 
 CREATE TABLE [dbo].[htblemailtemplatesticketstates] (
     [ticketstateid] int NULL,
-    [templateid] nvarchar(max) NULL
+    [templateid] int NULL
 )
 GO
 
