@@ -3,7 +3,8 @@
 # npm registry (scripts/client/package.json). Where the registry has no package of the version a
 # page names, the nearest served one stands in (jQuery UI 1.12 for the 1.10 custom build,
 # fullcalendar 2.3's print styles, jquery-validation 1.14 for 1.11.1, the first built one); files it has no
-# package for stay missing (CLEditor, cleditor/jquery.cleditor.min.js.aspx, is on no registry here).
+# package for stay missing. CLEditor (cleditor/jquery.cleditor.min.js.aspx) is on no registry here: its stand-in
+# stubs/CLEditor takes its place.
 set -euo pipefail
 root=$(cd "$(dirname "$0")/.." && pwd)
 client=$root/scripts/client
@@ -32,6 +33,7 @@ fullcalendar/fullcalendar.print.css fullcalendar/dist/fullcalendar.print.css
 MAP
 # The scripts the master pages load as pages (.js.aspx): the script beside a page that answers with it as JavaScript.
 while read -r to from; do
+    mkdir -p "$(dirname "$site/$to")"
     cp "$m/$from" "$site/${to%.aspx}"
     printf '%s\n%s' '<%@ Page Language="C#" ContentType="text/javascript" EnableViewState="false" EnableSessionState="false" %>' \
         "<% Response.WriteFile(Server.MapPath(\"$(basename "${to%.aspx}")\")); %>" > "$site/$to"
@@ -41,6 +43,7 @@ js/jquery-ui-timepicker-addon.js.aspx jquery-ui-timepicker-addon/dist/jquery-ui-
 js/jquery.validate_1-11-1.js.aspx jquery-validation/dist/jquery.validate.js
 js/bootstrap-select.js.aspx bootstrap-select/dist/js/bootstrap-select.js
 js/jquery.blockUI.js.aspx block-ui/jquery.blockUI.js
+cleditor/jquery.cleditor.min.js.aspx ../../../stubs/CLEditor/jquery.cleditor.js
 MAP
 mkdir -p "$site/css/ralvorix/images"
 cp "$m"/jquery-ui-dist/images/*.png "$site/css/ralvorix/images/"
