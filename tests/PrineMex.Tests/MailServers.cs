@@ -31,7 +31,11 @@ namespace PrineMex.Tests
             _script.OutputDataReceived += (sender, e) => { if (e.Data != null && e.Data.StartsWith("mail servers:")) ready.Set(); };
             _script.BeginOutputReadLine();
             if (!ready.Wait(60000) || !SpinWait.SpinUntil(() => new[] { smtp, imap, pop3 }.All(Listens), 30000))
-                throw new InvalidOperationException("The mail servers did not start: " + Log());
+            {
+                var log = Log();
+                Dispose();
+                throw new InvalidOperationException("The mail servers did not start: " + log);
+            }
         }
 
         /// <summary>
