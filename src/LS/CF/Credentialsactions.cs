@@ -79,19 +79,12 @@ namespace LS.CF
             int typeValue;
             // A dialog opened for a Windows target disables the type select, which then is not posted.
             var type = int.TryParse(request.Form["type"], out typeValue) ? (CredentialType)typeValue : CredentialType.Windows;
-            var encoder = new XTeaEncryption(true);
-            Func<string, object> secret = field => string.IsNullOrWhiteSpace(request.Form[field]) ? null : encoder.EncodePassword(request.Form[field]);
-            Func<string, object> guid = field => { Guid value; return Guid.TryParse(request.Form[field], out value) ? (object)value : null; };
+            Func<string, Guid?> guid = field => { Guid value; return Guid.TryParse(request.Form[field], out value) ? value : (Guid?)null; };
             try
             {
-                object id = DB.ExecuteScalarNoErrorHandling(@"INSERT INTO tsysCredentials (Credtype, Credname, Username, Password, Password2, SSHKey, ApiKey, JsonKey, ApiURL, Context, AzureApplicationId, IntuneApplicationId, LastChanged)
-VALUES (@type, @name, @login, @password, @password2, @sshkey, @apikey, @jsonkey, @apiurl, @context, @azureapp, @intuneapp, GETDATE());
-SELECT SCOPE_IDENTITY()",
-                    DB.NewDBParameter("@type", (int)type), DB.NewDBParameter("@name", request.Form["name"]), DB.NewDBParameter("@login", request.Form["login"] ?? ""),
-                    DB.NewDBParameter("@password", secret("password")), DB.NewDBParameter("@password2", secret("password2")), DB.NewDBParameter("@sshkey", secret("sshKey")),
-                    DB.NewDBParameter("@apikey", secret("apikey")), DB.NewDBParameter("@jsonkey", secret("jsonKey")), DB.NewDBParameter("@apiurl", request.Form["apiurl"]),
-                    DB.NewDBParameter("@context", request.Form["context"]), DB.NewDBParameter("@azureapp", guid("appId")), DB.NewDBParameter("@intuneapp", guid("intuneAppId")));
-                reply.AddedRows.Add(new[] { Convert.ToInt32(id).ToString(), type.ToString(), request.Form["name"], request.Form["login"] ?? "", type.GetIcon() });
+                int id = StoreCredential(type, request.Form["name"], request.Form["login"], request.Form["password"], request.Form["password2"], request.Form["sshKey"],
+                    request.Form["apikey"], request.Form["jsonKey"], request.Form["apiurl"], request.Form["context"], guid("appId"), guid("intuneAppId"));
+                reply.AddedRows.Add(new[] { id.ToString(), type.ToString(), request.Form["name"], request.Form["login"] ?? "", type.GetIcon() });
             }
             catch (Exception ex)
             {
@@ -100,6 +93,24 @@ SELECT SCOPE_IDENTITY()",
                 reply.Emsg = HttpUtility.HtmlEncode(ex.Message);
             }
             return reply;
+        }
+
+        /// <summary>
+        /// Stores a credential with its secrets under the static key and no KeyHash (the scanning service encodes them
+        /// with its own key when it starts); returns its id. Its errors are the caller's.
+        /// </summary>
+        public static int StoreCredential(CredentialType type, string name, string login, string password, string password2, string sshKey, string apiKey,
+            string jsonKey, string apiUrl, string context, Guid? azureApplication, Guid? intuneApplication)
+        {
+            var encoder = new XTeaEncryption(true);
+            Func<string, object> secret = value => string.IsNullOrWhiteSpace(value) ? null : encoder.EncodePassword(value);
+            return Convert.ToInt32(DB.ExecuteScalarNoErrorHandling(@"INSERT INTO tsysCredentials (Credtype, Credname, Username, Password, Password2, SSHKey, ApiKey, JsonKey, ApiURL, Context, AzureApplicationId, IntuneApplicationId, LastChanged)
+VALUES (@type, @name, @login, @password, @password2, @sshkey, @apikey, @jsonkey, @apiurl, @context, @azureapp, @intuneapp, GETDATE());
+SELECT SCOPE_IDENTITY()",
+                DB.NewDBParameter("@type", (int)type), DB.NewDBParameter("@name", name), DB.NewDBParameter("@login", login ?? ""),
+                DB.NewDBParameter("@password", secret(password)), DB.NewDBParameter("@password2", secret(password2)), DB.NewDBParameter("@sshkey", secret(sshKey)),
+                DB.NewDBParameter("@apikey", secret(apiKey)), DB.NewDBParameter("@jsonkey", secret(jsonKey)), DB.NewDBParameter("@apiurl", apiUrl),
+                DB.NewDBParameter("@context", context), DB.NewDBParameter("@azureapp", azureApplication), DB.NewDBParameter("@intuneapp", intuneApplication)));
         }
 
         /// <summary>

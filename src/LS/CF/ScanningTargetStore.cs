@@ -5,7 +5,6 @@ using System.Data;
 using System.Linq;
 using LS.DAL;
 using LS.Enums;
-using PrineMex.Utilities.Encryption;
 
 namespace LS.CF
 {
@@ -232,15 +231,11 @@ WHERE T_SCANNINGTARGET_ID = @id");
         /// </summary>
         private static int AddCredential(ScanningTargetType type, NameValueCollection form)
         {
-            var encoder = new XTeaEncryption(true);
-            Func<string, object> secret = field => string.IsNullOrWhiteSpace(form[field]) ? null : encoder.EncodePassword(form[field]);
             Guid application;
             CredentialType credentialType = type == ScanningTargetType.Office365 ? CredentialType.Office365 : type == ScanningTargetType.Intune ? CredentialType.Intune
                 : type == ScanningTargetType.ChromeOs ? CredentialType.ChromeOs : type == ScanningTargetType.AirWatch ? CredentialType.AirWatch : CredentialType.Sccm;
-            return Insert(@"INSERT INTO tsysCredentials (Credtype, Credname, Username, Password, ApiKey, JsonKey, ApiURL, IntuneApplicationId, LastChanged)
-VALUES (@type, @name, @login, @password, @apikey, @jsonkey, @apiurl, @application, GETDATE())",
-                "@type", (int)credentialType, "@name", form["credname"], "@login", form["username"] ?? "", "@password", secret("password"), "@apikey", secret("apikey"),
-                "@jsonkey", secret("jsonKey"), "@apiurl", form["apiurl"], "@application", Guid.TryParse(form["applicationId"], out application) ? (object)application : null);
+            return Credentialsactions.StoreCredential(credentialType, form["credname"], form["username"], form["password"], null, null, form["apikey"], form["jsonKey"],
+                form["apiurl"], null, null, Guid.TryParse(form["applicationId"], out application) ? application : (Guid?)null);
         }
 
         /// <summary>
