@@ -293,23 +293,17 @@ INNER JOIN [dbo].[htblfiles] f ON f.[fileid] = a.[fileid]
 WHERE t.[replytype] = @replyType AND ISNULL(a.[contentid], '') = ''
 GO
 
--- The notes a mail quotes (MailSender.BuildHistory), oldest first, with their writer: fk_Alias is the writer's agent
--- (0 for a user), fs_Emailtype 2 for an agent's note. mailnoteidentify: the ticket's notes up to the change (@Hid)
--- except the internal ones (@NoteType); ncnotetemplate: the one note @nid.
+-- The notes a mail quotes (MailSender.BuildHistory), oldest first, from htblnotesmail. mailnoteidentify: the ticket's
+-- notes up to the change (@Hid) except the internal ones (@NoteType); ncnotetemplate: the one note @nid.
 CREATE PROCEDURE [dbo].[mailnoteidentify]
     @Hid datetime,
     @fsTickets int,
     @NoteType int,
     @nid int
 AS
-SELECT n.[noteid] AS [nid], n.[note], n.[date] AS [date_changed], n.[messageid], n.[userid] AS [fk_Users],
-       u.[email] AS [Address], u.[name] AS [Displayname], ISNULL(a.[agentid], 0) AS [fk_Alias],
-       CASE WHEN a.[agentid] IS NULL THEN 1 ELSE 2 END AS [fs_Emailtype]
-FROM [dbo].[htblnotes] n
-LEFT JOIN [dbo].[htblusers] u ON u.[userid] = n.[userid]
-LEFT JOIN [dbo].[htblagents] a ON a.[userid] = n.[userid]
-WHERE n.[ticketid] = @fsTickets AND n.[date] <= @Hid AND n.[notetype] <> @NoteType
-ORDER BY n.[date], n.[noteid]
+SELECT * FROM [dbo].[htblnotesmail]
+WHERE [ticketid] = @fsTickets AND [date_changed] <= @Hid AND [notetype] <> @NoteType
+ORDER BY [date_changed], [nid]
 GO
 
 CREATE PROCEDURE [dbo].[ncnotetemplate]
@@ -318,11 +312,6 @@ CREATE PROCEDURE [dbo].[ncnotetemplate]
     @NoteType int,
     @nid int
 AS
-SELECT n.[noteid] AS [nid], n.[note], n.[date] AS [date_changed], n.[messageid], n.[userid] AS [fk_Users],
-       u.[email] AS [Address], u.[name] AS [Displayname], ISNULL(a.[agentid], 0) AS [fk_Alias],
-       CASE WHEN a.[agentid] IS NULL THEN 1 ELSE 2 END AS [fs_Emailtype]
-FROM [dbo].[htblnotes] n
-LEFT JOIN [dbo].[htblusers] u ON u.[userid] = n.[userid]
-LEFT JOIN [dbo].[htblagents] a ON a.[userid] = n.[userid]
-WHERE n.[ticketid] = @fsTickets AND n.[noteid] = @nid
+SELECT * FROM [dbo].[htblnotesmail]
+WHERE [ticketid] = @fsTickets AND [nid] = @nid
 GO

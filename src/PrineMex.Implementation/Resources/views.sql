@@ -451,3 +451,15 @@ SELECT
     [SccmScanningTarget] AS [SccmScanningTargets], [AssetRadarInterfaces]
 FROM [dbo].[tsysupdate]
 GO
+
+-- A ticket's note as the mails quote it (mailnoteidentify, ncnotetemplate), with its writer: fk_Alias is the writer's
+-- agent (0 for a user), fs_Emailtype 2 for an agent's note.
+CREATE VIEW [dbo].[htblnotesmail]
+AS
+SELECT n.[noteid] AS [nid], n.[ticketid], n.[notetype], n.[note], n.[date] AS [date_changed], n.[messageid], n.[userid] AS [fk_Users],
+       u.[email] AS [Address], u.[name] AS [Displayname], ISNULL(a.[agentid], 0) AS [fk_Alias],
+       CASE WHEN a.[agentid] IS NULL THEN 1 ELSE 2 END AS [fs_Emailtype]
+FROM [dbo].[htblnotes] n
+LEFT JOIN [dbo].[htblusers] u ON u.[userid] = n.[userid]
+LEFT JOIN [dbo].[htblagents] a ON a.[userid] = n.[userid]
+GO
