@@ -24,7 +24,7 @@ namespace LS
     public static class General
     {
         private const string CsrfSessionKey = "CsrfToken";
-        private const string CsrfFieldName = "__csrftoken";
+        private const string CsrfFieldName = "__RequestVerificationToken";
         private static string _iisExpressVersion = "";
 
         /// <summary>

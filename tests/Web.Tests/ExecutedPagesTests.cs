@@ -58,8 +58,8 @@ namespace Web.Tests
                 _console.Get(path);
             }
             Assert.Contains("dbo.tblAssets", _console.Get("/Report/DatabaseDocumentation.aspx"));
-            Assert.Contains("This license key is not valid.", _console.Request("/configuration/licenseSaveKey.aspx", "licensekey=ABC&__csrftoken=" +
-                Uri.EscapeDataString(Regex.Match(_console.Get("/configuration/licenseSaveKey.aspx"), "name=\"__csrftoken\" value=\"([^\"]*)\"").Groups[1].Value), out status, out _));
+            Assert.Contains("This license key is not valid.", _console.Request("/configuration/licenseSaveKey.aspx", "licensekey=ABC&__RequestVerificationToken=" +
+                Uri.EscapeDataString(Regex.Match(_console.Get("/configuration/licenseSaveKey.aspx"), "name=\"__RequestVerificationToken\" value=\"([^\"]*)\"").Groups[1].Value), out status, out _));
             _console.Get("/configuration.aspx", HttpStatusCode.Found);
             // The QR codes of the assets the dialog posts: a label sheet (PDF) with the asset's link, and its JPG.
             _console.Request("/AssetActions.aspx?action=qrcodes", "__VIEWSTATE=&hostname=http%3A%2F%2Fh%2F&typeselect=2&ToAppend=5x3&url=on&Ok=%5B%22" + asset + "%22%5D", out status, out _);

@@ -37,7 +37,7 @@ namespace Web.Tests
         public void TicketFromTheNewTicketFormTakesANoteChangesStateAndPrints()
         {
             string reply = Post("/helpdesk/HelpdeskActions.aspx?action=savenewticket", "tsubject=Printer+jams&ttype=1&tpriority=3&sourceselect=4&clientconcerning=0" +
-                "&agentassign=0&tdescription=%3Cp%3EJams+on+every+job.%3C%2Fp%3E&__csrftoken=" + Token(_console.Get("/helpdesk/NewTicket.aspx")));
+                "&agentassign=0&tdescription=%3Cp%3EJams+on+every+job.%3C%2Fp%3E&__RequestVerificationToken=" + Token(_console.Get("/helpdesk/NewTicket.aspx")));
             string ticket = Regex.Match(reply, "\"Error\":false,\"Emsg\":\"(\\d+)\"").Groups[1].Value;
             Assert.True(ticket != "", reply);
             Assert.Contains("helpdesk/ticket.aspx?tid=" + ticket + "\">Printer jams</a>", _console.Get("/hduser.aspx?uid=0"));
@@ -45,7 +45,7 @@ namespace Web.Tests
             string page = _console.Get("/helpdesk/Ticket.aspx?tid=" + ticket);
             Assert.Contains("class=\"Cstate\" style=\"color: #c44440;\">Open", page);
             Assert.Contains("[[\"#f38533\",\"Pending\"]]", Post("/helpdesk/Ticket.aspx?tid=" + ticket,
-                "txtmail=%3Cp%3EReplaced+the+fuser.%3C%2Fp%3E&notetype=1&notestatechange=3&__csrftoken=" + Token(page)));
+                "txtmail=%3Cp%3EReplaced+the+fuser.%3C%2Fp%3E&notetype=1&notestatechange=3&__RequestVerificationToken=" + Token(page)));
             Assert.Contains("Replaced the fuser.", _console.Get("/helpdesk/TicketNotes.aspx?tid=" + ticket));
 
             Assert.Contains("[[\"Closed\",\"color: #8cbb4e;\",\"1\"]]",
@@ -63,7 +63,7 @@ namespace Web.Tests
             for (int i = 0; i < 2; i++)
             {
                 string reply = Post("/helpdesk/HelpdeskActions.aspx?action=savenewticket", "tsubject=Badge+reader+" + i + "&ttype=1&tpriority=2&sourceselect=1&clientconcerning=0" +
-                    "&agentassign=0&tdescription=Broken&__csrftoken=" + Token(_console.Get("/helpdesk/NewTicket.aspx")));
+                    "&agentassign=0&tdescription=Broken&__RequestVerificationToken=" + Token(_console.Get("/helpdesk/NewTicket.aspx")));
                 tickets[i] = Regex.Match(reply, "\"Emsg\":\"(\\d+)\"").Groups[1].Value;
             }
             Post("/helpdesk/HelpdeskActions2.aspx?action=changestates&onlyown=0&state=3", "change=" + Uri.EscapeDataString("{\"" + tickets[0] + "\":" + tickets[0] + "}"));
@@ -87,7 +87,7 @@ namespace Web.Tests
             string category = Regex.Match(Post(Actions + "addkbcategory", "__VIEWSTATE=&title=Printers&color=%231d72aa"), "\"AddedRows\":\\[\\[\"Printers\",\"(\\d+)\"").Groups[1].Value;
             Assert.NotEqual("", category);
             string reply = Post(Actions + "addkbarticle&id=" + category, "__VIEWSTATE=&title=Clearing+a+paper+jam&kbtext=%3Cp%3EOpen+tray+2.%3C%2Fp%3E&catid=" + category +
-                "&__csrftoken=" + Token(_console.Get(Actions + "addkbarticle&id=" + category)));
+                "&__RequestVerificationToken=" + Token(_console.Get(Actions + "addkbarticle&id=" + category)));
             string article = Regex.Match(reply, "\"AddedRows\":\\[\\[\"Clearing a paper jam\",\"(\\d+)\"").Groups[1].Value;
             Assert.True(article != "", reply);
             Assert.Contains("Clearing a paper jam", _console.Get(Actions + "getkbcategory&id=" + category));
@@ -97,7 +97,7 @@ namespace Web.Tests
             string dialog = _console.Get(Event);
             string date = Regex.Match(dialog, "id=\"startdate\" name=\"startdate\" class=\"required\" value=\"([^\"]+)\"").Groups[1].Value;
             reply = Post(Event, "__VIEWSTATE=&title=Replace+fuser&eventtype=2&startdate=" + Uri.EscapeDataString(date) + "&txtStart=10%3A00&enddate=" +
-                Uri.EscapeDataString(date) + "&txtEnd=11%3A30&description=Floor+2&__csrftoken=" + Token(dialog));
+                Uri.EscapeDataString(date) + "&txtEnd=11%3A30&description=Floor+2&__RequestVerificationToken=" + Token(dialog));
             string id = Regex.Match(reply, "\"AddedRows\":\\[\\[\"Replace fuser\"\\],\\[\"Floor 2\"\\],\\[\"(\\d+)\"\\],\\[\"2026-12-15T10:00:00\"\\],\\[\"2026-12-15T11:30:00\"\\]").Groups[1].Value;
             Assert.True(id != "", reply);
             Assert.Contains("{\"id\":" + id + ",\"title\":\"Replace fuser\",\"description\":\"Floor 2\",\"start\":\"2026-12-15T10:00:00\"",
@@ -114,7 +114,7 @@ namespace Web.Tests
 
         private static string Token(string page)
         {
-            return Uri.EscapeDataString(Regex.Match(page, "name=\"__csrftoken\" value=\"([^\"]*)\"").Groups[1].Value);
+            return Uri.EscapeDataString(Regex.Match(page, "name=\"__RequestVerificationToken\" value=\"([^\"]*)\"").Groups[1].Value);
         }
     }
 }

@@ -1,7 +1,8 @@
 /// <summary>
-/// The server controls of the compiled page that its code-behind does not declare.
+/// The server controls of the compiled page that its code-behind does not declare; the session, read-only, as the
+/// other action pages have it (its actions check the session's CSRF token).
 /// </summary>
-public partial class Scanning_Echo_EchoActions
+public partial class Scanning_Echo_EchoActions : System.Web.SessionState.IReadOnlySessionState
 {
     protected global::System.Web.UI.HtmlControls.HtmlForm frmselectgroupurls;
     protected global::System.Web.UI.HtmlControls.HtmlForm frmdeleteasset;
