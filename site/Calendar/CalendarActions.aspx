@@ -1,6 +1,6 @@
 <%@ Page Language="C#" AutoEventWireup="true" Inherits="calendar_CalendarActions" EnableViewState="false" EnableEventValidation="false" %>
 <%@ Import Namespace="LS" %>
-<% if (Request["action"] == "scheduleinfo" && !IsPostBack) { %>
+<% if ((Request["action"] == "scheduleinfo" || Request["action"] == "cloneevent") && !IsPostBack) { %>
     <form id="scheduleinfofrm" runat="server" method="post" class="frmConfigPopup">
         <table>
             <tr>

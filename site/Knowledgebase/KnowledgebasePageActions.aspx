@@ -1,4 +1,4 @@
-<%@ Page Language="c#" AutoEventWireup="false" Inherits="Knowledgebase_KnowledgebasePageActions" ResponseEncoding="utf-8" EnableViewState="false" EnableEventValidation="false" %>
+<%@ Page Language="c#" AutoEventWireup="false" Inherits="Knowledgebase_KnowledgebasePageActions" ResponseEncoding="utf-8" EnableViewState="false" EnableEventValidation="false" ValidateRequest="false" %>
 <%@ Import namespace="System.Data"%>
 <%@ Import namespace="LS"%>
 <%@ Import namespace="System.Linq"%>

@@ -18,6 +18,21 @@ public partial class usersettings
         get { return LS.User.Current(); }
     }
 
+    /// <summary>
+    /// The dashboards' layout choice (action savetemplate: tabID, template) is stored as the tab's
+    /// TemplateID (WidgetHandler.SaveTemplate), which the dashboard reads; the page answers nothing.
+    /// </summary>
+    protected override void OnLoad(EventArgs e)
+    {
+        if (Request["action"] == "savetemplate")
+        {
+            LS.WS.WidgetHandler.SaveTemplate(Context);
+            Response.End();
+            return;
+        }
+        base.OnLoad(e);
+    }
+
     public string dateformat = "";
     public LS.Enums.Language language;
 

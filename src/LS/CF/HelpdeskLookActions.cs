@@ -11,7 +11,7 @@ namespace LS.CF
     /// <summary>
     /// The request handler of the helpdesk look actions page: "editlook" stores one setting of
     /// the look (id: the look's column, color: its value), "deletelogo" removes the helpdesk
-    /// logo; both answer in JSON.
+    /// logo; both answer in JSON. "hdlogo" is the logo upload frame (UploadLogo).
     /// </summary>
     public static class HelpdeskLookActions
     {
@@ -35,6 +35,10 @@ namespace LS.CF
             {
                 context.Response.Write(EditLook(context.Request["id"], context.Request["color"]).GetJson());
             }
+            else if (action == "hdlogo")
+            {
+                UploadLogo(context);
+            }
             else if (action == "deletelogo")
             {
                 var reply = new JsReturnObject();
@@ -53,6 +57,54 @@ namespace LS.CF
                 context.Response.Write(reply.GetJson());
             }
             context.Application["hdlook"] = DB.ExecuteDataset("SELECT * FROM look WHERE look.lookid = @lookid", DB.NewDBParameter("@lookid", User.LookId));
+        }
+
+        private static readonly string[] ImageExtensions = { ".jpg", ".jpeg", ".png", ".gif", ".bmp" };
+
+        /// <summary>
+        /// The logo dialog's frame: the upload form (its hidden #btnOK is what the dialog's Ok
+        /// clicks), and on its post the logo stored as the only file of the logo folder, which
+        /// the header example and the client master show; the answer calls the page's closeIframe.
+        /// </summary>
+        private static void UploadLogo(HttpContext context)
+        {
+            if (context.Request.HttpMethod != "POST")
+            {
+                context.Response.Write("<html><body style=\"font-family: Arial, Helvetica, sans-serif; font-size: 12px;\"><form method=\"post\" enctype=\"multipart/form-data\" action=\""
+                    + HttpUtility.HtmlAttributeEncode(context.Request.RawUrl) + "\">" + General.GetCsrfHtml()
+                    + Tr.Do("Accepted file extensions") + ": .jpg, .png, .gif and .bmp<br/><br/><input type=\"file\" name=\"logo\" id=\"logo\"/>"
+                    + "<div style=\"visibility: hidden\"><input type=\"submit\" id=\"btnOK\" value=\"OK\"/></div>"
+                    + "<div style=\"visibility: hidden; text-align: center;\" id=\"loading\"><img src=\"" + General.PathPrefix() + "images/loading.gif\" width=\"24\" height=\"24\"/></div>"
+                    + "</form></body></html>");
+                return;
+            }
+            General.ValidateCsrf();
+            HttpPostedFile file = context.Request.Files["logo"];
+            string answer;
+            if (file == null || file.ContentLength == 0)
+            {
+                answer = "error: no file selected";
+            }
+            else if (file.ContentLength > 4 * 1024 * 1024)
+            {
+                answer = "Error: filesize exeeded";
+            }
+            else if (!ImageExtensions.Contains(Path.GetExtension(file.FileName).ToLowerInvariant()))
+            {
+                answer = "Error: during uploading script";
+            }
+            else
+            {
+                string folder = FolderMethods.GetPath(LSFolder.HelpdeskLogo);
+                Directory.CreateDirectory(folder);
+                foreach (FileInfo logo in new DirectoryInfo(folder).GetFiles())
+                {
+                    logo.Delete();
+                }
+                answer = Path.GetFileName(file.FileName);
+                file.SaveAs(Path.Combine(folder, answer));
+            }
+            context.Response.Write("<script type=\"text/javascript\">parent.closeIframe(" + HttpUtility.JavaScriptStringEncode(answer, true) + ");</script>");
         }
 
         private static JsReturnObject EditLook(string setting, string value)

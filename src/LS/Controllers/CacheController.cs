@@ -77,6 +77,7 @@ namespace LS.Controllers
             { CacheItem.EmailTemplates, Helpdesk.EmailTemplateController.Load },
             { CacheItem.AutomaticClosingRules, Helpdesk.AutomaticClosingRuleController.Load },
             { CacheItem.WebRoles, WebroleController.Load },
+            { CacheItem.Permissions, WebroleController.LoadPermissions },
             { CacheItem.HelpdeskEvents, Helpdesk.EventController.Load },
             { CacheItem.HelpdeskReports, Helpdesk.HDReportController.Load },
             // The licence under its other names (CacheItem.License is read above).

@@ -26,6 +26,16 @@ namespace LS.Controllers
             return roles;
         }
 
+        /// <summary>
+        /// The permissions of each role (tsysRolePermissions), by role id: the cache entry
+        /// Permissions, which the knowledge base dialogs lock while they list the categories.
+        /// </summary>
+        internal static object LoadPermissions()
+        {
+            return DB.ExecuteDataset("SELECT RoleID, PermissionID FROM tsysRolePermissions").Rows.Cast<DataRow>()
+                .GroupBy(r => Convert.ToInt32(r["RoleID"])).ToDictionary(g => g.Key, g => g.Select(r => Convert.ToInt32(r["PermissionID"])).ToList());
+        }
+
         public static Dictionary<int, WebRole> GetCachedWebRoles()
         {
             return ((Dictionary<int, WebRole>)(object)CacheController.GetFromCache(CacheItem.WebRoles) ?? new Dictionary<int, WebRole>()).ToDictionary(r => r.Key, r => r.Value.Clone());

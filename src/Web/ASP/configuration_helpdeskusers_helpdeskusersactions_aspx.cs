@@ -10,6 +10,14 @@ namespace ASP {
     // them as children 4 to 10).
     public partial class configuration_helpdeskusers_helpdeskusersactions_aspx {
         
+        // Builds the page's forms (__BuildControlTree), which its render writes per action;
+        // without it the page answers nothing, e.g. for uploadhduserimage.
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+        protected override void FrameworkInitialize() {
+            base.FrameworkInitialize();
+            this.__BuildControlTree(this);
+        }
+        
         private void __Renderfrmaddpermission(System.Web.UI.HtmlTextWriter __w, System.Web.UI.Control parameterContainer) {
             this.@__RenderPermissionRows(__w, "", new DataTable());
         }
