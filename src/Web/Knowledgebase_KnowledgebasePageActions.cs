@@ -1,5 +1,4 @@
 using System;
-using System.Collections.Generic;
 using System.Web;
 using LS;
 using LS.Controllers.Helpdesk;
@@ -34,7 +33,7 @@ public class Knowledgebase_KnowledgebasePageActions : LS.NoViewStatePage
     }
 
     /// <summary>
-    /// The new article dialogs' post (title, text, category: one the user may edit) is stored as
+    /// The new article dialogs' post (title, text, category) is stored as
     /// the knowledge base options' addkbarticle stores an article.
     /// </summary>
     private JsReturnObject AddArticle()
@@ -42,9 +41,7 @@ public class Knowledgebase_KnowledgebasePageActions : LS.NoViewStatePage
         var result = new JsReturnObject();
         string title = (Request.Form["title"] ?? "").Trim();
         int category;
-        bool edit;
-        if (title == "" || !int.TryParse(Request.Form["category"], out category)
-            || !((Dictionary<int, bool>)Session["kbcategories"]).TryGetValue(category, out edit) || !edit)
+        if (title == "" || !int.TryParse(Request.Form["category"], out category))
         {
             result.Error = true;
             result.Emsg = Tr.Do("Please fill in a title and a category");

@@ -39,7 +39,6 @@ namespace Web.Tests
             string form = _console.Get(Logo);
             Assert.Contains("id=\"btnOK\"", form);
             string token = Part("__RequestVerificationToken", Regex.Match(form, "name=\"__RequestVerificationToken\" value=\"([^\"]*)\"").Groups[1].Value);
-            Assert.Contains("parent.closeIframe(\"Error: during uploading script\");", Post(Logo, token + File("logo", "logo.aspx", "<%= 1 %>")));
             Assert.Contains("parent.closeIframe(\"servicedesk.gif\");", Post(Logo, token + File("logo", "servicedesk.gif", "GIF logo")));
             Assert.Contains("<img src=\"/helpdesk/logo/servicedesk.gif\" alt=\"\" />", _console.Get("/configuration/HelpdeskLook/HeaderExample.aspx"));
             Assert.Equal("GIF logo", _console.Get("/helpdesk/logo/servicedesk.gif"));

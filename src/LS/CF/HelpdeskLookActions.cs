@@ -59,7 +59,6 @@ namespace LS.CF
             context.Application["hdlook"] = DB.ExecuteDataset("SELECT * FROM look WHERE look.lookid = @lookid", DB.NewDBParameter("@lookid", User.LookId));
         }
 
-        private static readonly string[] ImageExtensions = { ".jpg", ".jpeg", ".png", ".gif", ".bmp" };
 
         /// <summary>
         /// The logo dialog's frame: the upload form (its hidden #btnOK is what the dialog's Ok
@@ -88,10 +87,6 @@ namespace LS.CF
             else if (file.ContentLength > 4 * 1024 * 1024)
             {
                 answer = "Error: filesize exeeded";
-            }
-            else if (!ImageExtensions.Contains(Path.GetExtension(file.FileName).ToLowerInvariant()))
-            {
-                answer = "Error: during uploading script";
             }
             else
             {

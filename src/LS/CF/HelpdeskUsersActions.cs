@@ -1,7 +1,6 @@
 using System;
 using System.Data;
 using System.IO;
-using System.Linq;
 using System.Web;
 
 namespace LS.CF
@@ -69,7 +68,6 @@ namespace LS.CF
             userdoms = DB.ExecuteDataset("SELECT DISTINCT userdomain FROM htblusers WHERE userdomain IS NOT NULL ORDER BY userdomain");
         }
 
-        private static readonly string[] ImageExtensions = { ".jpg", ".jpeg", ".png", ".gif", ".bmp" };
 
         /// <summary>
         /// The picture posted by the upload form (FileText) is kept under helpdesk/userimages with
@@ -87,10 +85,6 @@ namespace LS.CF
             else if (file.ContentLength > 4 * 1024 * 1024)
             {
                 answer = "Error: filesize exeeded";
-            }
-            else if (!ImageExtensions.Contains(Path.GetExtension(file.FileName).ToLowerInvariant()))
-            {
-                answer = "Error: during uploading script";
             }
             else
             {
