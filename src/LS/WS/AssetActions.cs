@@ -129,7 +129,39 @@ WHERE 1 = 1";
                     }
                     break;
                 case "assetfieldschange":
-                    CustomFieldValues = DB.ExecuteDataset("SELECT Customname, Displayname, Type, Info, '' AS [Values] FROM Tsyscustomnames WHERE Displayname IS NOT NULL AND Displayname <> '' ORDER BY Customname");
+                    if (posted)
+                    {
+                        response.Write(ChangeFields(request, true).GetJson());
+                        break;
+                    }
+                    // The fields the dialog offers: the state and the named custom fields, with their choices.
+                    CustomFieldValues = DB.ExecuteDataset("SELECT 0 AS Sortorder, 'State' AS Customname, @state AS Displayname, 'state' AS Type, '' AS Info, '' AS [Values] UNION ALL SELECT LEN(Customname), " +
+                        "Customname, Displayname, CAST(Type AS nvarchar(10)), Info, ISNULL([Values], '') FROM Tsyscustomnames WHERE Displayname IS NOT NULL AND Displayname <> '' ORDER BY Sortorder, Customname",
+                        DB.NewDBParameter("@state", Tr.Do("State")));
+                    break;
+                case "testfieldschange":
+                    response.Write(ChangeFields(request, false).GetJson());
+                    break;
+                case "editcustomfield":
+                    response.Write(EditField(request).GetJson());
+                    break;
+                case "masseditinfo":
+                    if (posted && request.Form["seenit"] != null)
+                    {
+                        // "Do not show this in the future": the list reads masseditinfo from the user's settings cookie.
+                        HttpCookie cookie = General.GetUserCookie();
+                        cookie.Values["masseditinfo"] = "0";
+                        cookie.Expires = DateTime.Now.AddYears(1);
+                        response.Cookies.Add(cookie);
+                    }
+                    break;
+                case "labeldocs":
+                    if (posted)
+                    {
+                        // The chosen document type goes into the QR code dialog's field as it is.
+                        response.Write(request.Form["LabelDocSelect"] ?? "");
+                        response.End();
+                    }
                     break;
                 case "qrcodesingle":
                 case "qrcodes":
@@ -215,11 +247,47 @@ WHERE 1 = 1";
                 case "addrelation":
                     if (posted)
                     {
-                        response.Write(AddRelation(request).GetJson());
+                        response.Write(AddRelation(request));
+                        response.End();
                     }
                     break;
                 case "getassets":
-                    response.Write(JsonConvert.SerializeObject(InvokePage(sender, "GetAssetsNotInGroup")));
+                    response.Write(GetAssets(request).GetJson());
+                    break;
+                case "selectasset":
+                    if (posted)
+                    {
+                        response.Write(SelectAsset(request));
+                    }
+                    break;
+                case "selectuser":
+                    if (posted)
+                    {
+                        response.Write(JSONHelper.ToJSON(SelectUser(request)));
+                    }
+                    break;
+                case "rescanwarranty":
+                    // Queued as the service's warranty scan queues an asset; its job takes it from there.
+                    int queued = DB.ExecuteNonQuery("INSERT INTO TsysWarrantyQueue (AssetId) SELECT AssetId FROM tblAssets WHERE AssetId = @assetid AND NOT EXISTS (SELECT 1 FROM TsysWarrantyQueue WHERE AssetId = @assetid)",
+                        DB.NewDBParameter("@assetid", request["id"]));
+                    response.Write(JSONHelper.ToJSON(new { error = queued < 0 }));
+                    break;
+                case "removeDisconnected":
+                    // The devices the switch's last scan no longer saw on a port (kept by the scan as Online 0).
+                    DB.ExecuteNonQuery("DELETE FROM tblSNMPAssetMac WHERE Assetid = @assetid AND Online = 0", DB.NewDBParameter("@assetid", request["assetid"]));
+                    response.Write(new JsReturnObject().GetJson());
+                    break;
+                case "editportname":
+                    response.Write(EditPortName(request).GetJson());
+                    break;
+                case "savemap":
+                case "savemap2":
+                    response.Write(SaveMap(request, action == "savemap").GetJson());
+                    break;
+                case "deletemap":
+                    DB.ExecuteNonQuery("DELETE FROM tblAssetRelations WHERE ParentAssetID = @assetid AND Type = @type; DELETE FROM tblAssetCustom WHERE AssetID = @assetid AND AssetID IN (SELECT AssetID FROM tblAssets WHERE Assettype = 66); DELETE FROM tblAssets WHERE AssetID = @assetid AND Assettype = 66",
+                        DB.NewDBParameter("@assetid", request["assetid"]), DB.NewDBParameter("@type", LocationRelationType));
+                    response.Write(new JsReturnObject().GetJson());
                     break;
                 case "getallassets":
                     response.Write(GetAllAssets(request).GetJson());
@@ -339,40 +407,397 @@ FROM tblAssets WHERE AssetID <> @assetid AND ((AssetUnique = @assetunique AND As
         }
 
         /// <summary>
-        /// Relates the asset (assetid) to the chosen asset (assetOrUser "asset") or user, OU or
-        /// AD group, with the relation type, dates and comments of the form.
+        /// Add Relations of the asset list: relates each checked asset (AddRelation(s), their ids and names as JSON) to the asset
+        /// chosen in the asset picker (assetOrUser 1, assetOrUserData its id; the checked asset is the parent), to the user, OU or
+        /// AD group chosen in the user picker (2; assetUserRelationType 1 a user "user|||domain", 2 an OU, 3 an AD group's object
+        /// id, 4 a local user "user|||domain") or to its own last user (-1, Top Console User), with the form's relation type,
+        /// dates and comments. "ok", else the message the list shows.
         /// </summary>
-        private static JsReturnObject AddRelation(HttpRequest request)
+        private static string AddRelation(HttpRequest request)
+        {
+            int type, otherAssetId = 0, adObjectId = 0;
+            int.TryParse(request.Form["typeSelect"], out type);
+            string mode = request.Form["assetOrUser"] ?? "", target = request.Form["assetOrUserData"] ?? "", userType = request.Form["assetUserRelationType"] ?? "";
+            if ((mode == "1" && !int.TryParse(target, out otherAssetId)) || (mode == "2" && userType == "3" && !int.TryParse(target, out adObjectId)) || (mode != "1" && mode != "2" && mode != "-1"))
+            {
+                return Tr.Do("Please select an asset or a user.");
+            }
+            string[] user = target.Split(new[] { "|||" }, StringSplitOptions.None);
+            object start = ParseDate(request.Form["startdate"]), end = ParseDate(request.Form["enddate"]);
+            foreach (int assetId in DialogAssets(request.Form["AddRelation(s)"]))
+            {
+                var values = new List<IDbDataParameter>
+                {
+                    DB.NewDBParameter("@assetid", assetId), DB.NewDBParameter("@type", type), DB.NewDBParameter("@comments", request.Form["comments"] ?? ""),
+                    DB.NewDBParameter("@start", start), DB.NewDBParameter("@end", end)
+                };
+                if (mode == "1")
+                {
+                    if (otherAssetId != assetId)
+                    {
+                        values.Add(DB.NewDBParameter("@other", otherAssetId));
+                        DB.ExecuteNonQuery("INSERT INTO tblAssetRelations (ParentAssetID, ChildAssetID, Type, Comments, StartDate, EndDate) VALUES (@assetid, @other, @type, @comments, @start, @end)", values.ToArray());
+                    }
+                    continue;
+                }
+                string username = null, domain = null;
+                if (mode == "-1")
+                {
+                    DataTable last = DB.ExecuteDataset("SELECT Username, Userdomain FROM tblAssets WHERE AssetID = @assetid AND Username IS NOT NULL AND Username <> ''", DB.NewDBParameter("@assetid", assetId));
+                    if (last.Rows.Count == 0)
+                    {
+                        continue;
+                    }
+                    username = last.Rows[0]["Username"].ToString();
+                    domain = last.Rows[0]["Userdomain"].ToString();
+                }
+                else if (userType == "1" || userType == "4")
+                {
+                    username = user[0];
+                    domain = user.Length > 1 ? user[1] : "";
+                }
+                values.AddRange(new IDbDataParameter[]
+                {
+                    DB.NewDBParameter("@user", username), DB.NewDBParameter("@domain", domain), DB.NewDBParameter("@ou", mode == "2" && userType == "2" ? target : null),
+                    DB.NewDBParameter("@adobject", userType == "3" ? (object)adObjectId : null), DB.NewDBParameter("@local", mode == "2" && userType == "4")
+                });
+                DB.ExecuteNonQuery("INSERT INTO tblAssetUserRelations (AssetId, Username, Userdomain, Ou, AdObjectId, IsLocalUser, Type, Comments, StartDate, EndDate) " +
+                    "VALUES (@assetid, @user, @domain, @ou, @adobject, @local, @type, @comments, @start, @end)", values.ToArray());
+            }
+            return "ok";
+        }
+
+        /// <summary>
+        /// The assets a list dialog was opened for: the ids (keys) of its JSON object of checked assets.
+        /// </summary>
+        private static List<int> DialogAssets(string json)
+        {
+            var assets = new List<int>();
+            foreach (string key in (string.IsNullOrEmpty(json) ? new Dictionary<string, object>() : JsonConvert.DeserializeObject<Dictionary<string, object>>(json)).Keys)
+            {
+                int id;
+                if (int.TryParse(key, out id))
+                {
+                    assets.Add(id);
+                }
+            }
+            return assets;
+        }
+
+        /// <summary>
+        /// The "Select asset" picker's list (getassets): rows [id, type icon, name, domain, type, state, OU, IP address, model,
+        /// manufacturer, OS] of the page-th top assets, filtered by the head's fields s0-s8 (a prefix of the column's text; s3 the
+        /// state's number), sorted by the column (orderby, its index; dir=desc), without the type typeexclusion; Emsg the total.
+        /// </summary>
+        private static JsReturnObject GetAssets(HttpRequest request)
+        {
+            string[] columns =
+            {
+                "tblAssets.AssetID", "tsysAssetTypes.AssetTypeIcon16", "tblAssets.AssetName", "tblAssets.Domain", "tsysAssetTypes.AssetTypename", "tblState.Statename",
+                "tblADComputers.Ou", "tblAssets.IPAddress", "tblAssetCustom.Model", "tblAssetCustom.Manufacturer", "tsysOS.OSname"
+            };
+            var result = new JsReturnObject();
+            var values = new Dictionary<string, object>();
+            string where = "";
+            for (int s = 0; s < 9; s++)
+            {
+                string value = request["s" + s] ?? "";
+                if (value != "")
+                {
+                    where += " AND " + (s == 3 ? "tblAssetCustom.State = @s3" : columns[s + 2] + " LIKE @s" + s);
+                    values.Add("@s" + s, s == 3 ? value : value + "%");
+                }
+            }
+            if (!string.IsNullOrEmpty(request["typeexclusion"]))
+            {
+                where += " AND tblAssets.Assettype <> @typeexclusion";
+                values.Add("@typeexclusion", request["typeexclusion"]);
+            }
+            int orderby, page, top;
+            int.TryParse(request["orderby"], out orderby);
+            string order = " ORDER BY " + columns[orderby > 1 && orderby < columns.Length ? orderby : 2] + (request["dir"] == "desc" ? " DESC" : "") + ", tblAssets.AssetID";
+            page = int.TryParse(request["page"], out page) && page > 0 ? page : 1;
+            top = int.TryParse(request["top"], out top) && top > 0 ? top : 100;
+            result.Emsg = Convert.ToString(DB.ExecuteScalar("SELECT COUNT(1)" + ListTables + where, Parameters(values)), CultureInfo.InvariantCulture);
+            values.Add("@skip", (page - 1) * top);
+            values.Add("@top", top);
+            foreach (DataRow row in DB.ExecuteDataset("SELECT " + string.Join(", ", columns) + ListTables + where + order + " OFFSET @skip ROWS FETCH NEXT @top ROWS ONLY", Parameters(values)).Rows)
+            {
+                result.AddedRows.Add(row.ItemArray.Select(v => HttpUtility.HtmlEncode(Convert.ToString(v, CultureInfo.InvariantCulture))).ToArray());
+            }
+            return result;
+        }
+
+        /// <summary>
+        /// The "Select asset" picker's Ok (addingassets: the checked ids): [id, name, type icon] of the asset, or with multiple=1
+        /// AddedRows of [id, name, type icon, last user, its domain, its display name, the asset's user relations
+        /// ("user|||domain|||display name|||picture version", joined by "|||||"), the last user's picture version].
+        /// </summary>
+        private static string SelectAsset(HttpRequest request)
         {
             var result = new JsReturnObject();
-            int assetId;
-            int type;
-            int.TryParse(request["assetid"], out assetId);
-            int.TryParse(request.Form["typeSelect"], out type);
-            string target = request.Form["assetOrUserData"] ?? "";
-            object start = ParseDate(request.Form["startdate"]);
-            object end = ParseDate(request.Form["enddate"]);
-            if (request.Form["assetOrUser"] == "asset")
+            var relations = new AssetRelationController(new AssetRelationRepository());
+            foreach (string value in (request.Form["addingassets"] ?? "").Split(','))
             {
-                int otherAssetId;
-                if (!int.TryParse(target, out otherAssetId))
+                int assetId;
+                DataTable asset = int.TryParse(value, out assetId) ? DB.ExecuteDataset(@"SELECT tblAssets.AssetID, tblAssets.AssetName, tsysAssetTypes.AssetTypeIcon16, tblAssets.Username, tblAssets.Userdomain, tblADusers.Displayname
+FROM tblAssets LEFT OUTER JOIN tsysAssetTypes ON tsysAssetTypes.AssetType = tblAssets.Assettype
+LEFT OUTER JOIN tblADusers ON tblADusers.Username = tblAssets.Username AND tblADusers.Userdomain = tblAssets.Userdomain WHERE tblAssets.AssetID = @assetid", DB.NewDBParameter("@assetid", assetId)) : new DataTable();
+                if (asset.Rows.Count == 0)
+                {
+                    continue;
+                }
+                string[] row = asset.Rows[0].ItemArray.Select(v => Convert.ToString(v, CultureInfo.InvariantCulture)).ToArray();
+                if (request["multiple"] != "1")
+                {
+                    return JSONHelper.ToJSON(row.Take(3));
+                }
+                string users = string.Join("|||||", relations.GetAssetUserRelations(assetId, (RelationType)(-1), false, "").Where(r => !string.IsNullOrEmpty(r.Username))
+                    .Select(r => r.Username + "|||" + r.Userdomain + "|||" + r.User + "|||" + HelpdeskActions.GetUserImageVersion(null, r.Userdomain, r.Username)));
+                result.AddedRows.Add(new[] { row[0], row[1], row[2], row[3], row[4], row[5] == "" ? row[3] : row[5], users,
+                    row[3] == "" ? "" : HelpdeskActions.GetUserImageVersion(null, row[4], row[3]) });
+            }
+            return result.GetJson();
+        }
+
+        /// <summary>
+        /// The "Select user, OU or AD group" picker's Ok, by its tab (selectedType): 1 [1, user, display name, domain], 2 [2, OU],
+        /// 3 [3, the AD group's object id, its name], 4 [4, domain, user] (a local user).
+        /// </summary>
+        private static string[] SelectUser(HttpRequest request)
+        {
+            string type = request.Form["selectedType"] ?? "1";
+            Func<string, string> chosen = name => (request.Form[name] ?? "").Replace("&#94;", "^");
+            switch (type)
+            {
+                case "2":
+                    return new[] { type, chosen("ouSelect") };
+                case "3":
+                    string[] group = chosen("adgroupSelect").Split(new[] { '#' }, 2);
+                    object id = DB.ExecuteScalar("SELECT ADObjectID FROM tblADObjects WHERE DistinguishedName = @dn", DB.NewDBParameter("@dn", group[0]));
+                    return new[] { type, Convert.ToString(id, CultureInfo.InvariantCulture), group.Length > 1 ? group[1] : group[0] };
+                case "4":
+                    string[] local = chosen("localusersSelect").Split(new[] { '\\' }, 2);
+                    return new[] { type, local[0], local.Length > 1 ? local[1] : "" };
+                default:
+                    string[] user = chosen("userSelect").Split(new[] { "|||" }, StringSplitOptions.None);
+                    string domain = user.Length > 1 ? user[1] : "";
+                    object name = DB.ExecuteScalar("SELECT Displayname FROM tblADusers WHERE Username = @user AND Userdomain = @domain", DB.NewDBParameter("@user", user[0]), DB.NewDBParameter("@domain", domain));
+                    string display = Convert.ToString(name, CultureInfo.InvariantCulture);
+                    return new[] { "1", user[0], display == "" ? user[0] : display, domain };
+            }
+        }
+
+        /// <summary>
+        /// Mass Edit Assets (assetfieldschange; testfieldschange first checks the same form without saving): each chosen field
+        /// (fieldSelect: State or a named custom field, Tsyscustomnames) gets its value (xx + field) on each checked asset
+        /// (ChangeField(s), or assets for the check). AddedRows: [field, value as the list shows it, "", ""] per field.
+        /// </summary>
+        private static JsReturnObject ChangeFields(HttpRequest request, bool save)
+        {
+            var result = new JsReturnObject();
+            DataTable customNames = DB.ExecuteDataset("SELECT Customname, CAST(Type AS nvarchar(10)) AS Type, Displayname FROM Tsyscustomnames");
+            var fields = new List<KeyValuePair<string, object>>();
+            foreach (string field in (request.Form.GetValues("fieldSelect") ?? new string[0]).Where(f => f != "-1").Distinct())
+            {
+                DataRow custom = customNames.Rows.Cast<DataRow>().FirstOrDefault(r => r["Customname"].ToString() == field);
+                string type = field == "State" ? "state" : custom == null ? null : custom["Type"].ToString();
+                object value;
+                if (type == null || !System.Text.RegularExpressions.Regex.IsMatch(field, "^(State|Custom[0-9]{1,2})$") || !FieldValue(type, request.Form["xx" + field], out value))
                 {
                     result.Error = true;
-                    result.Emsg = Tr.Do("Please select an asset.");
+                    result.Emsg = string.Format(Tr.Do("Invalid value for {0}."), custom == null ? Tr.Do("State") : custom["Displayname"]);
                     return result;
                 }
-                DB.ExecuteNonQuery("INSERT INTO tblAssetRelations (ParentAssetID, ChildAssetID, Type, Comments, StartDate, EndDate) VALUES (@parent, @child, @type, @comments, @start, @end)",
-                    DB.NewDBParameter("@parent", assetId), DB.NewDBParameter("@child", otherAssetId), DB.NewDBParameter("@type", type),
-                    DB.NewDBParameter("@comments", request.Form["comments"] ?? ""), DB.NewDBParameter("@start", start), DB.NewDBParameter("@end", end));
+                fields.Add(new KeyValuePair<string, object>(field, value));
             }
-            else
+            if (fields.Count == 0)
             {
-                string[] user = target.Split('\\');
-                int.TryParse(request.Form["assetUserRelationType"], out type);
-                DB.ExecuteNonQuery("INSERT INTO tblAssetUserRelations (AssetID, Userdomain, Username, Type, Comments, StartDate, EndDate) VALUES (@assetid, @domain, @user, @type, @comments, @start, @end)",
-                    DB.NewDBParameter("@assetid", assetId), DB.NewDBParameter("@domain", user.Length > 1 ? user[0] : ""), DB.NewDBParameter("@user", user[user.Length - 1]),
-                    DB.NewDBParameter("@type", type), DB.NewDBParameter("@comments", request.Form["comments"] ?? ""), DB.NewDBParameter("@start", start), DB.NewDBParameter("@end", end));
+                result.Error = true;
+                result.Emsg = Tr.Do("No field selected.");
+                return result;
             }
+            foreach (KeyValuePair<string, object> field in fields)
+            {
+                if (save)
+                {
+                    foreach (int assetId in DialogAssets(request.Form["ChangeField(s)"]))
+                    {
+                        DB.ExecuteNonQuery("UPDATE tblAssetCustom SET " + field.Key + " = @value, Lastchanged = GETDATE() WHERE AssetID = @assetid",
+                            DB.NewDBParameter("@value", field.Value), DB.NewDBParameter("@assetid", assetId));
+                    }
+                }
+                string shown = field.Key == "State" ? Convert.ToString(DB.ExecuteScalar("SELECT Statename FROM tblState WHERE State = @state", DB.NewDBParameter("@state", field.Value)), CultureInfo.InvariantCulture)
+                    : Convert.ToString(field.Value, CultureInfo.InvariantCulture);
+                result.AddedRows.Add(new[] { field.Key, HttpUtility.HtmlEncode(shown), "", "" });
+            }
+            return result;
+        }
+
+        /// <summary>
+        /// A field's value as stored from what a form posts, by the field's type: a state (one of tblState), a custom field's
+        /// date (2, as yyyy-MM-dd), checkbox (3, "yes"/"no"), choice (4, -1 none) or number (7, 8); false when it is none of those.
+        /// </summary>
+        private static bool FieldValue(string type, string posted, out object value)
+        {
+            double number;
+            value = type == "4" && posted == "-1" ? null : EditAsset.CustomValue(posted, type);
+            switch (type)
+            {
+                case "state":
+                    return DB.ExecuteScalar("SELECT State FROM tblState WHERE State = @state", DB.NewDBParameter("@state", posted ?? "")) != null;
+                case "2":
+                    return value != null || string.IsNullOrEmpty(posted);
+                case "7":
+                case "8":
+                    return string.IsNullOrEmpty(posted) || double.TryParse(posted.Replace(',', '.'), NumberStyles.Float, CultureInfo.InvariantCulture, out number);
+                default:
+                    return true;
+            }
+        }
+
+        /// <summary>
+        /// The asset list's editing mode (editcustomfield; data: JSON of data, field, type and assetid): the column of the list's
+        /// head field (data-field) on the asset. ReturnValue: the type icon after a type change.
+        /// </summary>
+        private static JsReturnObject EditField(HttpRequest request)
+        {
+            var result = new JsReturnObject();
+            Dictionary<string, string> data = JsonConvert.DeserializeObject<Dictionary<string, string>>(request.Form["data"] ?? "{}");
+            string field, type, posted, assetId;
+            data.TryGetValue("field", out field);
+            data.TryGetValue("type", out type);
+            data.TryGetValue("data", out posted);
+            data.TryGetValue("assetid", out assetId);
+            var assetColumns = new Dictionary<string, string>(StringComparer.OrdinalIgnoreCase)
+            {
+                { "Assettype", "Assettype" }, { "Domain", "Domain" }, { "IPAddress", "IPAddress" }, { "Mac", "mac" }, { "Description", "Description" }, { "FQDN", "fqdn" },
+                { "Scanserver", "Scanserver" }
+            };
+            var customColumns = new Dictionary<string, string>(StringComparer.OrdinalIgnoreCase)
+            {
+                { "Model", "Model" }, { "Manufacturer", "Manufacturer" }, { "State", "State" }, { "PurchaseDate", "PurchaseDate" }, { "WarrantyDate", "Warrantydate" },
+                { "DNSName", "DnsName" }, { "LastPatched", "LastPatched" }, { "LastFullBackup", "LastFullbackup" }, { "LastFullimage", "LastFullimage" },
+                { "Location", "Location" }, { "Building", "Building" }, { "Department", "Department" }, { "Branchoffice", "Branchoffice" }, { "BarCode", "BarCode" },
+                { "Contact", "Contact" }, { "Serialnumber", "Serialnumber" }, { "OrderNumber", "OrderNumber" }, { "PreventCleanup", "PreventCleanup" }
+            };
+            for (int i = 1; i <= 20; i++)
+            {
+                customColumns.Add("Custom" + i, "Custom" + i);
+            }
+            object value = string.IsNullOrEmpty(posted) ? null : posted.Trim();
+            bool valid = true;
+            if (field == "PreventCleanup")
+            {
+                value = posted == "on";
+            }
+            else if (type == "mac" && value != null)
+            {
+                value = posted.ToUpperInvariant();
+            }
+            else if (type == "2" && !(field ?? "").StartsWith("Custom", StringComparison.Ordinal))
+            {
+                value = ParseDate(posted);
+                valid = value != null || string.IsNullOrEmpty(posted);
+            }
+            else if ((field ?? "").StartsWith("Custom", StringComparison.Ordinal))
+            {
+                valid = FieldValue(type, type == "3" && posted != "on" ? null : posted, out value);
+            }
+            string column;
+            bool custom = customColumns.TryGetValue(field ?? "", out column);
+            if (!valid || (!custom && !assetColumns.TryGetValue(field ?? "", out column)))
+            {
+                result.Error = true;
+                result.Emsg = Tr.Do(valid ? "This field can not be edited." : "Invalid value.");
+                return result;
+            }
+            DB.ExecuteNonQuery("UPDATE " + (custom ? "tblAssetCustom" : "tblAssets") + " SET " + column + " = @value, Lastchanged = GETDATE() WHERE AssetID = @assetid",
+                DB.NewDBParameter("@value", value), DB.NewDBParameter("@assetid", assetId));
+            if (type == "assettype")
+            {
+                result.ReturnValue = DB.ExecuteScalar("SELECT AssetTypeIcon10 FROM tsysAssetTypes WHERE AssetType = @type", DB.NewDBParameter("@type", value));
+            }
+            return result;
+        }
+
+        /// <summary>
+        /// A switch port's name (editportname; ports: JSON of interface index and name), kept in tblSNMPInfo where the SNMP scan
+        /// keeps it across rescans. AddedRows[0][0]: the name.
+        /// </summary>
+        private static JsReturnObject EditPortName(HttpRequest request)
+        {
+            var result = new JsReturnObject();
+            foreach (KeyValuePair<string, string> port in JsonConvert.DeserializeObject<Dictionary<string, string>>(request.Form["ports"] ?? "{}"))
+            {
+                DB.ExecuteNonQuery("UPDATE tblSNMPInfo SET PortName = @name WHERE Assetid = @assetid AND IfIndex = @ifindex",
+                    DB.NewDBParameter("@name", port.Value), DB.NewDBParameter("@assetid", request["assetid"]), DB.NewDBParameter("@ifindex", port.Key));
+                result.AddedRows.Add(new[] { HttpUtility.HtmlEncode(port.Value) });
+            }
+            return result;
+        }
+
+        /// <summary>
+        /// Saves a location map: Map.aspx (savemap, also the location itself: a new one for an id below 1, an asset of type 66
+        /// named location with description and the picture uploaded under that id) and the location tab (savemap2). The pins are
+        /// relations of type 63 from the location: relationsadd adds them ("pin|asset" joined by ";", the pin a number below 0 until
+        /// saved; an asset has one location), delete removes them (JSON list of pins) and Relations places them (JSON of pin and
+        /// "x;y"). AddedRows[0][0]: the location's id.
+        /// </summary>
+        private static JsReturnObject SaveMap(HttpRequest request, bool location)
+        {
+            var result = new JsReturnObject();
+            int locationId;
+            int.TryParse(request["assetid"], out locationId);
+            if (location)
+            {
+                if (string.IsNullOrWhiteSpace(request.Form["location"]))
+                {
+                    result.Error = true;
+                    result.Emsg = Tr.Do("No location name entered.");
+                    return result;
+                }
+                IDbDataParameter[] details = { DB.NewDBParameter("@assetid", locationId), DB.NewDBParameter("@name", request.Form["location"].Trim()),
+                    DB.NewDBParameter("@description", request.Form["description"] ?? ""), DB.NewDBParameter("@unique", Guid.NewGuid().ToString()) };
+                if (DB.ExecuteNonQuery("UPDATE tblAssets SET AssetName = @name, Description = @description, Lastchanged = GETDATE() WHERE AssetID = @assetid AND Assettype = 66", details) < 1)
+                {
+                    locationId = Convert.ToInt32(DB.ExecuteScalar(@"INSERT INTO tblAssets (AssetUnique, AssetName, Assettype, Description, Firstseen, Lastseen) VALUES (@unique, @name, 66, @description, GETDATE(), GETDATE());
+INSERT INTO tblAssetCustom (AssetID, State) VALUES (SCOPE_IDENTITY(), 1);
+SELECT CAST(SCOPE_IDENTITY() AS int)", details), CultureInfo.InvariantCulture);
+                }
+                EditAsset.SavePicture(request["assetid"], false, locationId);
+            }
+            List<string> deleted = JsonConvert.DeserializeObject<List<string>>(request.Form["delete"] ?? "[]");
+            var pins = new Dictionary<string, object>();
+            foreach (string[] pin in (request.Form["relationsadd"] ?? "").Split(new[] { ';' }, StringSplitOptions.RemoveEmptyEntries).Select(p => p.Split('|')))
+            {
+                int assetId;
+                if (pin.Length == 2 && int.TryParse(pin[1], out assetId) && !deleted.Contains(pin[0]) && assetId != locationId)
+                {
+                    IDbDataParameter[] relation = { DB.NewDBParameter("@location", locationId), DB.NewDBParameter("@assetid", assetId), DB.NewDBParameter("@type", LocationRelationType) };
+                    pins[pin[0]] = DB.ExecuteScalar(@"DELETE FROM tblAssetRelations WHERE ChildAssetID = @assetid AND Type = @type;
+INSERT INTO tblAssetRelations (ParentAssetID, ChildAssetID, Type) VALUES (@location, @assetid, @type);
+SELECT CAST(SCOPE_IDENTITY() AS int)", relation);
+                }
+            }
+            foreach (string pin in deleted)
+            {
+                DB.ExecuteNonQuery("DELETE FROM tblAssetRelations WHERE ID = @id AND ParentAssetID = @location AND Type = @type",
+                    DB.NewDBParameter("@id", pin), DB.NewDBParameter("@location", locationId), DB.NewDBParameter("@type", LocationRelationType));
+            }
+            foreach (KeyValuePair<string, string> place in JsonConvert.DeserializeObject<Dictionary<string, string>>(request.Form["Relations"] ?? "{}"))
+            {
+                object id;
+                string[] position = (place.Value ?? "").Split(';');
+                int x, y;
+                if (position.Length == 2 && int.TryParse(position[0], out x) && int.TryParse(position[1], out y))
+                {
+                    DB.ExecuteNonQuery("UPDATE tblAssetRelations SET posX = @x, posY = @y WHERE ID = @id AND ParentAssetID = @location AND Type = @type",
+                        DB.NewDBParameter("@x", x), DB.NewDBParameter("@y", y), DB.NewDBParameter("@id", pins.TryGetValue(place.Key, out id) ? id : place.Key),
+                        DB.NewDBParameter("@location", locationId), DB.NewDBParameter("@type", LocationRelationType));
+                }
+            }
+            result.AddedRows.Add(new[] { locationId.ToString(CultureInfo.InvariantCulture) });
             return result;
         }
 

@@ -192,6 +192,9 @@ namespace LS.WS
                     DsHost.Add(host);
                 }
             }
+            // The custom OIDs the service's SNMP scan stored for the asset (OidData): the "Scanned OIDs" tab and its count.
+            OIDKeys = ModelLoader.Load<OIDKey>(DB.ExecuteDataset("SELECT OidDataId AS OIDKeyID, TargetId, Label, [Key] FROM OidData WHERE AssetId = @assetid",
+                DB.NewDBParameter("@assetid", assetId)));
             ExchangeServerData = ModelLoader.Load<ExchangeServer>(DB.ExecuteDataset("SELECT * FROM ExchangeServers WHERE assetID = @assetid", DB.NewDBParameter("@assetid", assetId))).FirstOrDefault();
 
             MenuItems = GetMenuItems(assetId, assetType, Currentpage);

@@ -205,7 +205,7 @@ WarrantyDateLock = @warrantydatelock, Lastchanged = GETDATE()" + customFields + 
         /// <summary>
         /// A custom field as stored: a date (type 2) as yyyy-MM-dd, a checkbox (type 3) as "yes" or "no".
         /// </summary>
-        private static string CustomValue(string value, string type)
+        internal static string CustomValue(string value, string type)
         {
             if (type == "2")
             {
@@ -223,7 +223,7 @@ WarrantyDateLock = @warrantydatelock, Lastchanged = GETDATE()" + customFields + 
         /// The picture uploaded while editing (AssetActions imgupload: "(temp)" under the form's
         /// tempid, the asset id or a negative one for a new asset) becomes the asset's; delimg removes it.
         /// </summary>
-        private static void SavePicture(string tempId, bool delete, int assetId)
+        internal static void SavePicture(string tempId, bool delete, int assetId)
         {
             string picture = HttpContext.Current.Server.MapPath("~/assetpictures/" + assetId + ".jpg");
             int id;

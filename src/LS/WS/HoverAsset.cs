@@ -110,6 +110,13 @@ WHERE htblticket.ticketid = @id";
                             DB.NewDBParameter("@domain", domain), DB.NewDBParameter("@user", user));
                     }
                     lastlogon = new ActiveDirectoryRepository().GetLastComputerLogons(domain, user);
+                    // The assets related to the user, directly or through the user's OU (as the user's Relations tab lists them).
+                    AssetUserRelations = new AssetRelationController(new AssetRelationRepository()).GetAssetUserRelations(user, domain,
+                        Convert.ToString(ItemData.Rows[0]["OU"], CultureInfo.InvariantCulture), null);
+                    if (userrelationsdiv != null)
+                    {
+                        userrelationsdiv.Visible = AssetUserRelations.Count > 0;
+                    }
                     break;
                 case "hdu":
                     type = HoverType.Contact;

@@ -789,6 +789,12 @@ VALUES (N'1', N'Active'),
        (N'2', N'Non-active')
 GO
 
+-- The label sheets of the QR code dialog ("Select Document Type"; columns x rows a page): the default 5 x 3 and those
+-- its script lays out.
+INSERT INTO [dbo].[tsysLabelDocs] ([type])
+VALUES (N'2 x 2'), (N'4 x 3'), (N'5 x 3'), (N'5 x 4'), (N'7 x 3'), (N'8 x 2'), (N'8 x 3')
+GO
+
 -- The kinds of deployment package step, in the order of the step dialog's sections (whose ids
 -- are these names; the dialog's edit mode knows 1 as the installer, 3 killing a process and 4 a
 -- script).

@@ -4846,7 +4846,7 @@ CREATE TABLE [dbo].[tblAssetRelations] (
     [Comments] varchar(max) NULL,
     [StartDate] datetime NULL,
     [EndDate] datetime NULL,
-    [ID] int NULL,
+    [ID] int IDENTITY(1,1) NOT NULL,
     [posX] int NULL,
     [posY] int NULL
 )
@@ -7081,7 +7081,8 @@ CREATE TABLE [dbo].[tblSNMPAssetMac] (
     [Assetid] int NULL,
     [LastSeen] datetime NULL,
     [IfIndex] int NULL,
-    [AssetMacaddress] nvarchar(max) NULL
+    [AssetMacaddress] nvarchar(max) NULL,
+    [Online] bit NULL
 )
 GO
 
@@ -7093,7 +7094,8 @@ CREATE TABLE [dbo].[tblSNMPInfo] (
     [IfDescription] nvarchar(255) NULL,
     [IfName] nvarchar(255) NULL,
     [IfAlias] nvarchar(255) NULL,
-    [IfIndex] int NULL
+    [IfIndex] int NULL,
+    [PortName] nvarchar(50) NULL
 )
 GO
 
@@ -7849,7 +7851,7 @@ GO
 CREATE TABLE [dbo].[tsysAssetRelationTypes] (
     [ReverseName] nvarchar(max) NULL,
     [RelationTypeIcon10] nvarchar(max) NULL,
-    [RelationTypeID] int NULL,
+    [RelationTypeID] int IDENTITY(1,1) NOT NULL,
     [RelationTypeIcon16] nvarchar(max) NULL,
     [Name] nvarchar(max) NULL,
     [Standard] bit NULL DEFAULT 0
