@@ -266,6 +266,12 @@ WHERE 1 = 1";
                         response.Write(JSONHelper.ToJSON(SelectUser(request)));
                     }
                     break;
+                case "showusers":
+                case "getlocalusers":
+                    // The page's user lists join each user's values with "|||"; the picker's script reads each user as an array.
+                    List<string> users = JsonConvert.DeserializeObject<List<string>>(Convert.ToString(InvokePage(sender, PageQueries[action]), CultureInfo.InvariantCulture));
+                    response.Write(JsonConvert.SerializeObject(users.Select((user, i) => i == 0 ? (object)user : user.Split(new[] { "|||" }, StringSplitOptions.None))));
+                    break;
                 case "rescanwarranty":
                     // Queued as the service's warranty scan queues an asset; its job takes it from there.
                     int queued = DB.ExecuteNonQuery("INSERT INTO TsysWarrantyQueue (AssetId) SELECT AssetId FROM tblAssets WHERE AssetId = @assetid AND NOT EXISTS (SELECT 1 FROM TsysWarrantyQueue WHERE AssetId = @assetid)",
@@ -468,20 +474,13 @@ FROM tblAssets WHERE AssetID <> @assetid AND ((AssetUnique = @assetunique AND As
         }
 
         /// <summary>
-        /// The assets a list dialog was opened for: the ids (keys) of its JSON object of checked assets.
+        /// The assets a list dialog was opened for: the ids (keys) of its JSON object of checked assets and their names, which
+        /// the dialog posts without encoding it.
         /// </summary>
         private static List<int> DialogAssets(string json)
         {
-            var assets = new List<int>();
-            foreach (string key in (string.IsNullOrEmpty(json) ? new Dictionary<string, object>() : JsonConvert.DeserializeObject<Dictionary<string, object>>(json)).Keys)
-            {
-                int id;
-                if (int.TryParse(key, out id))
-                {
-                    assets.Add(id);
-                }
-            }
-            return assets;
+            return System.Text.RegularExpressions.Regex.Matches(json ?? "", "\"(\\d+)\"\\s*:").Cast<System.Text.RegularExpressions.Match>()
+                .Select(m => int.Parse(m.Groups[1].Value, CultureInfo.InvariantCulture)).ToList();
         }
 
         /// <summary>
