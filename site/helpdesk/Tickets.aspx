@@ -9,7 +9,7 @@
     </style>
     <script type="text/javascript">
         var filtertabid = <%= tabid %>;
-        var customfieldsshown = '';
+        var customfieldsshown = '<%= HttpUtility.JavaScriptStringEncode(LS.Controllers.Helpdesk.TicketListController.Option(options, "customfieldsshown")) %>';
         var HIGHLIGHT = 0;
         window.currentpage = 1;
         window.isActive = true;
@@ -48,12 +48,19 @@
             <%= Category("sourcefilters", "source", Tr.Do("Source"), sources.Select(s => new KeyValuePair<int, string>(s.SourceID, s.GetNameTranslation(User.Lang)))) %>
             <% if (isagent) { %>
             <%= Names("agent", Tr.Do("Agent")) + Names("client", Tr.Do("User")) %>
-            <% bool other = options.ContainsKey("assigned") || options.ContainsKey("unassigned") || options.ContainsKey("isspam"); %>
+            <% string followup = LS.Controllers.Helpdesk.TicketListController.Option(options, "flagged"); %>
+            <dt class="filtercategory"><span<%= followup != "" ? "" : " class=\"collapsed\"" %>><%= followup != "" ? "&#x25BE;" : "&#x25B4;" %></span> <%= Tr.Do("Follow up", Tr.TranslationEncoding.Html) %></dt>
+            <dd<%= followup != "" ? "" : " style=\"display: none;\"" %>><ul id="followupfilters">
+                <% string[] followups = { Tr.Do("All"), Tr.Do("Followed up"), Tr.Do("Follow-up due"), Tr.Do("Not followed up") }; %>
+                <% for (int i = 0; i < followups.Length; i++) { %><li><label><input type="radio" name="followupfilter" value="<%= i %>"<%= followup == i.ToString() || (followup == "" && i == 0) ? " checked=\"checked\"" : "" %>/> <%: followups[i] %></label></li><% } %>
+            </ul></dd>
+            <% bool other = options.ContainsKey("assigned") || options.ContainsKey("unassigned") || options.ContainsKey("isspam") || options.ContainsKey("subscribed"); %>
             <dt class="filtercategory"><span<%= other ? "" : " class=\"collapsed\"" %>><%= other ? "&#x25BE;" : "&#x25B4;" %></span> <%= Tr.Do("Other", Tr.TranslationEncoding.Html) %></dt>
             <dd<%= other ? "" : " style=\"display: none;\"" %>><ul id="otherfilters">
                 <li><label><input type="checkbox" id="assigned"<%= options.ContainsKey("assigned") ? " checked=\"checked\"" : "" %>/> <%= Tr.Do("Assigned to me", Tr.TranslationEncoding.Html) %></label></li>
                 <li><label><input type="checkbox" id="unassigned"<%= options.ContainsKey("unassigned") ? " checked=\"checked\"" : "" %>/> <%= Tr.Do("Unassigned", Tr.TranslationEncoding.Html) %></label></li>
                 <li><label><input type="checkbox" id="isspam"<%= options.ContainsKey("isspam") ? " checked=\"checked\"" : "" %>/> <%= Tr.Do("Ignored", Tr.TranslationEncoding.Html) %></label></li>
+                <li><label><input type="checkbox" id="subscribedfilter"<%= options.ContainsKey("subscribed") ? " checked=\"checked\"" : "" %>/> <%= Tr.Do("Subscribed", Tr.TranslationEncoding.Html) %></label></li>
             </ul></dd>
             <% } %>
         </dl>
@@ -84,6 +91,27 @@
                     <li id="assigntoself"><span><%= Tr.Do("Assign to me", Tr.TranslationEncoding.Html) %></span></li>
                     <% foreach (var state in states) { %><li class="closeticketsli" data-id="<%= state.TicketStateID %>"><span><%= Tr.Do("Set state", Tr.TranslationEncoding.Html) %>: <%: state.GetNameTranslation(User.Lang) %></span></li><% } %>
                     <li id="mergetickets"><span><%= Tr.Do("Merge", Tr.TranslationEncoding.Html) %></span></li>
+                    <li id="unassignall"><span><%= Tr.Do("Unassign", Tr.TranslationEncoding.Html) %></span></li>
+                    <li id="changetypes"><span><%= Tr.Do("Change type", Tr.TranslationEncoding.Html) %></span></li>
+                    <li id="changepriorities"><span><%= Tr.Do("Change priority", Tr.TranslationEncoding.Html) %></span></li>
+                    <li id="changeteams"><span><%= Tr.Do("Change team", Tr.TranslationEncoding.Html) %></span></li>
+                    <% foreach (var length in new[] { new KeyValuePair<int, string>(0, "today"), new KeyValuePair<int, string>(1, "tomorrow"), new KeyValuePair<int, string>(7, "in a week"),
+                           new KeyValuePair<int, string>(-1, "without a date"), new KeyValuePair<int, string>(-2, "custom"), new KeyValuePair<int, string>(-3, "none") }) { %>
+                    <li class="followupedit" data-length="<%= length.Key %>"><span><%= Tr.Do("Follow up", Tr.TranslationEncoding.Html) %>: <%= Tr.Do(length.Value, Tr.TranslationEncoding.Html) %></span></li>
+                    <% } %>
+                    <li id="increaseslatime"><span><%= Tr.Do("Alter SLA", Tr.TranslationEncoding.Html) %></span></li>
+                    <li id="addcustomsla"><span><%= Tr.Do("Custom SLA", Tr.TranslationEncoding.Html) %></span></li>
+                    <li id="removesla"><span><%= Tr.Do("Remove SLA", Tr.TranslationEncoding.Html) %></span></li>
+                    <% foreach (var type in new[] { new KeyValuePair<int, string>(-1, "Myself"), new KeyValuePair<int, string>(1, "Secondary agent"),
+                           new KeyValuePair<int, string>(2, "Limited to internal notes"), new KeyValuePair<int, string>(3, "Can only view tickets") }) { %>
+                    <li class="addsubscriber" data-type="<%= type.Key %>"><span><%= Tr.Do("Subscribe", Tr.TranslationEncoding.Html) %>: <%= Tr.Do(type.Value, Tr.TranslationEncoding.Html) %></span></li>
+                    <% } %>
+                    <li id="removesubscriptions"><span><%= Tr.Do("Remove my subscriptions", Tr.TranslationEncoding.Html) %></span></li>
+                    <li id="addasset"><span><%= Tr.Do("Add asset", Tr.TranslationEncoding.Html) %></span></li>
+                    <li id="setpersonalon"><span><%= Tr.Do("Set personal", Tr.TranslationEncoding.Html) %></span></li>
+                    <li id="setpersonaloff"><span><%= Tr.Do("Unset personal", Tr.TranslationEncoding.Html) %></span></li>
+                    <li id="spamtickets"><span><%= Tr.Do("Ignore", Tr.TranslationEncoding.Html) %></span></li>
+                    <li id="deletetickets"><span><%= Tr.Do("Delete", Tr.TranslationEncoding.Html) %></span></li>
                 </ul>
             </div>
             <% } %>
@@ -96,6 +124,7 @@
             <a href="#" class="btn disabled" id="prevtickets">&#x25C2;</a>
             <span id="pagetickets">1&nbsp;/&nbsp;<%= Math.Max(1, (total + top - 1) / top) %></span>
             <a href="#" class="btn<%= total > top ? "" : " disabled" %>" id="nexttickets">&#x25B8;</a>
+            <% if (isagent) { %><a href="#" id="showncustomfields"><%= Tr.Do("Columns", Tr.TranslationEncoding.Html) %> (<span><%= LS.Controllers.Helpdesk.TicketListController.Option(options, "customfieldsshown").Split(new[] { '|' }, StringSplitOptions.RemoveEmptyEntries).Length %></span>)</a><% } %>
             <select id="ticketsperpage"><% foreach (int size in new[] { 25, 50, 100, 250 }) { %><option value="<%= size %>"<%= size == top ? " selected=\"selected\"" : "" %>><%= size %></option><% } %></select>
         </div>
         <div id="loadingDialog"><img alt="" src="<%= General.PathPrefix() %>images/loading.gif"/></div>

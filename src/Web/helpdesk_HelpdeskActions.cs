@@ -8,6 +8,7 @@ using System.Web.UI;
 using LS;
 using LS.Controllers.Helpdesk;
 using LS.Models.Helpdesk;
+using LS.WS;
 using LS.WS.Exclude;
 using Newtonsoft.Json;
 
@@ -56,11 +57,21 @@ public partial class helpdesk_HelpdeskActions
             case "clientslist":
                 Reply(ClientsList().GetJson());
                 return;
+            case "lastupdatedtickets":
+                Reply(LastUpdatedTickets().GetJson());
+                return;
+            case "getassets":
+                Reply(TicketActions.GetAssets(Request["s"], Int("page"), Math.Max(Int("length"), 1)).GetJson());
+                return;
         }
-        if (Request.HttpMethod == "POST" && Request["action"] == "assigntickets")
+        if (Request.HttpMethod == "POST")
         {
-            Reply(AssignTickets().GetJson());
-            return;
+            JsReturnObject changed = ChangeTickets(Request["action"]);
+            if (changed != null)
+            {
+                Reply(changed.GetJson());
+                return;
+            }
         }
         if (Request.HttpMethod == "POST" && Request["action"] == "renamefiler")
         {
@@ -149,30 +160,141 @@ public partial class helpdesk_HelpdeskActions
     }
 
     /// <summary>
-    /// The assign dialog (assigntickets, me=1 for oneself) posted: the tickets (a JSON object keyed by ticket id,
-    /// posted under the dialog's button name, "Assign") that the user may edit are assigned to the chosen agent
-    /// (agentid).
+    /// lastupdatedtickets, which the list's script posts each minute with its filter options, the ids it shows
+    /// (currenttickets) and when it got them (lastupdated, a JSON date): AddedRows are the rows to put in (html, id,
+    /// the id of the row before it or "0"), ErrorType the ids to drop, Emsg the number of tickets the filter selects.
     /// </summary>
-    private JsReturnObject AssignTickets()
+    private JsReturnObject LastUpdatedTickets()
     {
         var result = new JsReturnObject();
-        int agentId;
-        Agent agent = int.TryParse(Request.Form["agentid"], out agentId) ? AgentController.GetCachedAgent(agentId) : null;
-        if (agent == null || !agent.Active)
+        DateTime since;
+        if (!DateTime.TryParse(Request["lastupdated"], CultureInfo.InvariantCulture, DateTimeStyles.AdjustToUniversal | DateTimeStyles.AssumeUniversal, out since))
         {
-            result.Error = true;
-            result.Emsg = Tr.Do("Select an agent");
-            return result;
+            since = DateTime.UtcNow;
         }
-        foreach (string ticket in JsonConvert.DeserializeObject<Dictionary<string, string>>(Request.Form[Tr.Do("Assign")] ?? "{}").Keys)
+        var shown = new List<int>();
+        foreach (string id in (Request["currenttickets"] ?? "").Split(','))
         {
             int ticketId;
-            if (int.TryParse(ticket, out ticketId) && TicketController.HasEditRights(ticketId))
+            if (int.TryParse(id, NumberStyles.Integer, CultureInfo.InvariantCulture, out ticketId))
             {
-                DB.ExecuteNonQuery("UPDATE htblticket SET agentid = @agentid WHERE ticketid = @ticketid", DB.NewDBParameter("@agentid", agentId), DB.NewDBParameter("@ticketid", ticketId));
+                shown.Add(ticketId);
             }
         }
+        int total;
+        List<int> drop;
+        result.AddedRows = TicketListController.GetUpdatedTickets(TicketListController.ReadOptions(Request), Math.Max(Int("page"), 1), shown, since.ToLocalTime(), out total, out drop);
+        result.ErrorType = string.Join(",", drop);
+        result.Emsg = total.ToString(CultureInfo.InvariantCulture);
         return result;
+    }
+
+    private int Int(string name)
+    {
+        int value;
+        return int.TryParse(Request[name], NumberStyles.Integer, CultureInfo.InvariantCulture, out value) ? value : 0;
+    }
+
+    /// <summary>
+    /// The tickets an action posts that the user may edit: the list's "ids" or "ticks" (7|8) or the keys of the JSON
+    /// object its dialogs post under their button's name; else the ticket page's one ticket (the field idField of
+    /// the URL).
+    /// </summary>
+    private List<int> Tickets(string button, string idField)
+    {
+        var ids = new List<string> { Request.Form["ids"], Request.Form["ticks"] };
+        string posted = button == null ? null : Request.Form[Strings.UCaseFirst(Tr.Do(button))];
+        if (!string.IsNullOrEmpty(posted))
+        {
+            ids.AddRange(JsonConvert.DeserializeObject<Dictionary<string, object>>(posted).Keys);
+        }
+        if (ids.All(string.IsNullOrEmpty) && idField != null)
+        {
+            ids.Add(Request.QueryString[idField]);
+        }
+        return TicketActions.Editable(ids);
+    }
+
+    /// <summary>
+    /// The posted changes to tickets (TicketActions) of the ticket list's bulk actions and of the ticket page;
+    /// null for another action.
+    /// </summary>
+    private JsReturnObject ChangeTickets(string action)
+    {
+        switch (action)
+        {
+            case "flag": case "unflag": case "addmultifollowup": case "addfollowup": case "addmulticustomfollowup": case "addcustomfollowup":
+            case "changesla": case "customsla": case "removesla": case "spamtickets": case "despamify": case "deletetickets":
+            case "subscribeself": case "addmultiplesubscription": case "addsubscription": case "removesubscriptions": case "altersubscription":
+            case "maychangeteam": case "changeteams": case "changetypes": case "changepriorities": case "setpersonal": case "unassignall": case "unassign":
+            case "addasset": case "addassettoticket": case "assigntickets": case "checkticketagent": case "assignone": case "assignself": case "selectcustomfields":
+                General.ValidateCsrf();
+                break;
+            default:
+                return null;
+        }
+        switch (action)
+        {
+            case "flag":
+            case "unflag":
+                return TicketActions.Flag(Tickets(null, "id"), action == "flag");
+            case "addmultifollowup":
+            case "addfollowup":
+                return TicketActions.FollowUp(Tickets(null, "id"), Int("length"));
+            case "addmulticustomfollowup":
+            case "addcustomfollowup":
+                return TicketActions.FollowUp(Tickets("Ok", "id"), Math.Max(Int("custfol"), 0));
+            case "changesla":
+                return TicketActions.ChangeSla(Tickets("Alter", "id"), new TimeSpan(Int("sladay"), Int("slahour"), Int("slaminute"), 0));
+            case "customsla":
+                return TicketActions.CustomSla(Tickets("Ok", "id"), Request.Form["slaname"], new TimeSpan(Int("sladay1"), Int("slahour1"), Int("slaminute1"), 0),
+                    new TimeSpan(Int("sladay2"), Int("slahour2"), Int("slaminute2"), 0), Request.Form["nowdate"] != null);
+            case "removesla":
+                return TicketActions.RemoveSla(Tickets(null, "id"));
+            case "spamtickets":
+            case "despamify":
+                return TicketActions.SetSpam(Tickets(null, "tid"), action == "spamtickets");
+            case "deletetickets":
+                return TicketActions.Delete(Tickets(null, null));
+            case "subscribeself":
+                return TicketActions.Subscribe(Tickets(null, null), new[] { LS.User.Current().AgentId }, 1);
+            case "addmultiplesubscription":
+            case "addsubscription":
+                return TicketActions.Subscribe(Tickets("Ok", "id"), (Request.Form["agentid"] ?? "").Split(',').Select(a => { int id; return int.TryParse(a, out id) ? id : 0; }), Int("type"));
+            case "removesubscriptions":
+                return TicketActions.Unsubscribe(Tickets(null, null), LS.User.Current().AgentId);
+            case "altersubscription":
+                return TicketActions.AlterSubscription(Int("id"), Int("type"));
+            case "maychangeteam":
+                return TicketActions.MayChangeTeam(Tickets(null, null), (Request.Form["ids"] ?? "").Split('|').Length);
+            case "changeteams":
+                return TicketActions.ChangeTeam(Tickets("Ok", "tid"), Int("teamid"), Int("subscr"));
+            case "changetypes":
+                return TicketActions.ChangeType(Tickets("Alter", "tid"), Int("typeid"), Request.Form["adjustteam"] != null);
+            case "changepriorities":
+                return TicketActions.ChangePriority(Tickets("Alter", "tid"), Int("priority"));
+            case "setpersonal":
+                return TicketActions.SetPersonal(Tickets(null, null), Request["type"] == "1");
+            case "unassignall":
+            case "unassign":
+                return TicketActions.Unassign(Tickets(null, "id"));
+            case "addasset":
+                return TicketActions.AddAssets(Tickets("Add", "tid"), JsonConvert.DeserializeObject<List<int>>(Request.Form["agentid"] ?? "[]"));
+            case "addassettoticket":
+                return TicketActions.AddAssets(Tickets(null, "tid"), new[] { Int("id") });
+            case "assigntickets":
+                return TicketActions.Assign(Tickets("Assign", "id"), Int("agentid"), Int("subscr"), Int("subscr2"));
+            case "checkticketagent":
+                return TicketActions.CheckAgent(Int("id"));
+            case "assignone":
+            case "assignself":
+                Reply(TicketActions.AssignSelf(Int("id")));
+                return null;
+            default:
+                string columns = Request.Form["selectedcustomfields"] ?? "";
+                return System.Text.RegularExpressions.Regex.IsMatch(columns, "^([12][0-9]+(\\|[12][0-9]+)*)?$")
+                    ? new JsReturnObject { AddedRows = { new[] { columns } } } : new JsReturnObject { Error = true, Emsg = Tr.Do("Unknown column") };
+        }
     }
 
     /// <summary>The rename dialog of a saved ticket filter (renamefiler&amp;fid=...) posted: its new title (newtitle) in Emsg.</summary>

@@ -762,6 +762,12 @@ namespace SqlServer
                     }
                     return "ss_add(" + left + ", " + right + ")";
                 case BinaryExpressionType.Subtract:
+                    if (leftType != null && leftType.IsDateTime && rightType != null && rightType.IsDateTime)
+                    {
+                        // datetime - datetime: the difference as a datetime counted from 1900-01-01 (to the second).
+                        type = SqlType.DateTime;
+                        return "ss_dateadd('second', ss_datediff('second', " + right + ", " + left + "), '1900-01-01 00:00:00.000')";
+                    }
                     if (leftType != null && leftType.IsDateTime && (rightType == null || rightType.IsNumeric))
                     {
                         type = leftType;

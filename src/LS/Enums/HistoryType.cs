@@ -6,11 +6,29 @@ namespace LS.Enums
     public enum HistoryType
     {
         StatusChanged = 1,
+        TypeChanged = 2,
+        PriorityChanged = 3,
+        TeamChanged = 4,
+        AgentAssigned = 5,
+        AssetAdded = 7,
+        Flagged = 10,
         AddedPublicNote = 11,
         AddedInternalNote = 12,
         TicketCreated = 13,
+        DeclaredAsSpam = 20,
+        NotSpam = 21,
+        TicketSLAtimeincreased = 27,
+        CustomSLAadded = 28,
+        SLARemoved = 29,
         NoteAddedAndStateChanged = 30,
         TicketCreatedAndAgentAssigned = 31,
-        InternalNoteAddedAndStateChanged = 50
+        SubscriberAdded = 32,
+        Subscribertypealtered = 33,
+        Subscriberremoved = 34,
+        Unassigned = 35,
+        SetPersonal = 42,
+        UnsetPersonal = 43,
+        InternalNoteAddedAndStateChanged = 50,
+        FollowedUp = 51
     }
 }

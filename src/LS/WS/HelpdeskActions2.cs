@@ -74,6 +74,10 @@ namespace LS.WS
                 case "mergetickets":
                     context.Response.Write(request.HttpMethod == "POST" ? MergeTickets(request).GetJson() : MergeForm(request));
                     break;
+                case "declarespam":
+                    General.ValidateCsrf();
+                    context.Response.Write(TicketActions.SetSpam(TicketActions.Editable(new[] { request["tid"] }), true).GetJson());
+                    break;
             }
         }
 

@@ -3213,9 +3213,9 @@ CREATE TABLE [dbo].[htblticket] (
     [subject] nvarchar(max) NULL,
     [tickettypeid] int NULL,
     [priority] int NULL,
-    [resolvecalc] nvarchar(max) NULL,
-    [slainitial] nvarchar(max) NULL,
-    [slaresolved] nvarchar(max) NULL,
+    [resolvecalc] bit NULL,
+    [slainitial] datetime NULL,
+    [slaresolved] datetime NULL,
     [ticketstateid] int NULL,
     [agentid] int NULL,
     [sourceid] int NULL,
@@ -3227,7 +3227,7 @@ CREATE TABLE [dbo].[htblticket] (
     [lastmodified] int NULL,
     [userid_modified] int NULL,
     [Body] nvarchar(max) NULL,
-    [Flagged] nvarchar(max) NULL,
+    [Flagged] bit NULL DEFAULT 0,
     [AccountId] int NULL,
     [ReplyAddress] nvarchar(max) NULL,
     [ServiceChange] nvarchar(max) NULL,
@@ -3299,10 +3299,11 @@ CREATE TABLE [dbo].[htblticketstates] (
 GO
 
 CREATE TABLE [dbo].[htblticketsubscribers] (
-    [type] nvarchar(max) NULL,
+    [type] int NULL,
     [agentid] int NULL,
     [ticketid] int NULL,
-    [subscriberid] int NULL
+    [subscriberid] int IDENTITY(1,1) NOT NULL,
+    PRIMARY KEY ([subscriberid])
 )
 GO
 

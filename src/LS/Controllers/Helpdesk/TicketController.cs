@@ -86,6 +86,18 @@ namespace LS.Controllers.Helpdesk
         }
 
         /// <summary>
+        /// AddHistory with what the change was about in one more column of the row: AgentID2 (an agent assigned or
+        /// subscribed), AssetID (an asset added) or NewValue (a flag, date or SLA name).
+        /// </summary>
+        public static void AddHistory(int ticketId, HistoryType type, string column, object value)
+        {
+            DB.ExecuteNonQuery(@"INSERT INTO Histories (TypeID, UserID, TicketID, TicketStateID, TicketTypeID, Priority, TeamID, AgentID, Date, " + column + @")
+                SELECT @type, @userid, ticketid, ticketstateid, tickettypeid, priority, teamid, agentid, GETDATE(), @value FROM htblticket WHERE ticketid = @ticketid",
+                DB.NewDBParameter("@type", (int)type), DB.NewDBParameter("@userid", User.Current().UserId), DB.NewDBParameter("@value", value ?? DBNull.Value),
+                DB.NewDBParameter("@ticketid", ticketId));
+        }
+
+        /// <summary>
         /// Whether the current user may see the ticket: agents who may see all tickets, the
         /// ticket's agent, agents of one of the ticket's teams and agents subscribed to it; other
         /// users when they reported it or are linked to it.

@@ -21,11 +21,13 @@ namespace LS.Controllers.Helpdesk
     {
         /// <summary>
         /// The options the list applies: the checked ids (states, types, priorities, teams, sources) and names (agents,
-        /// users) as JSON objects keyed by id or name, the boxes assigned (to me), unassigned and isspam ("1"), the
-        /// search text (HTML-encoded as the script posts it), and the sort column (1-6), order and page size.
+        /// users) as JSON objects keyed by id or name, the boxes assigned (to me), unassigned, isspam and subscribed
+        /// ("1"), the follow-up choice flagged (1 followed up, 2 follow-up due, 3 not followed up), the search text
+        /// (HTML-encoded as the script posts it), the sort column (1-6), order and page size, and the columns shown
+        /// (customfieldsshown: "2" and a custom field's id, "|"-separated).
         /// </summary>
         private static readonly string[] OptionNames = { "statusfilters", "typefilters", "priorityfilters", "teamfilters", "sourcefilters",
-            "agentfilters", "clientfilters", "assigned", "unassigned", "isspam", "search", "sort", "order", "top" };
+            "agentfilters", "clientfilters", "assigned", "unassigned", "isspam", "search", "sort", "order", "top", "flagged", "subscribed", "customfieldsshown" };
 
         private static readonly string[] ListNames = { "statusfilters", "typefilters", "priorityfilters", "teamfilters", "sourcefilters", "agentfilters", "clientfilters" };
 
@@ -108,6 +110,36 @@ namespace LS.Controllers.Helpdesk
         /// </summary>
         public static List<string[]> GetTickets(Dictionary<string, string> options, int page, out int total)
         {
+            List<int> ids;
+            return GetTickets(options, page, out total, out ids);
+        }
+
+        /// <summary>
+        /// lastupdatedtickets: the rows of the page that the list does not show (currenttickets) or that changed since
+        /// it was shown (a history row or the ticket's date after since), each as its html, its id and the id of the
+        /// row it follows ("0" the first); drop are the ids shown that the page no longer holds.
+        /// </summary>
+        public static List<string[]> GetUpdatedTickets(Dictionary<string, string> options, int page, IEnumerable<int> shown, DateTime since, out int total, out List<int> drop)
+        {
+            List<int> ids;
+            List<string[]> rows = GetTickets(options, page, out total, out ids);
+            var changed = new HashSet<int>(DB.ExecuteDataset("SELECT TicketID FROM Histories WHERE Date > @since UNION SELECT ticketid FROM htblticket WHERE date > @since",
+                DB.NewDBParameter("@since", since)).Rows.Cast<DataRow>().Select(r => Convert.ToInt32(r[0], CultureInfo.InvariantCulture)));
+            var current = new HashSet<int>(shown);
+            var updated = new List<string[]>();
+            for (int i = 0; i < ids.Count; i++)
+            {
+                if (!current.Contains(ids[i]) || changed.Contains(ids[i]))
+                {
+                    updated.Add(new[] { rows[i + 1][0], ids[i].ToString(CultureInfo.InvariantCulture), i == 0 ? "0" : ids[i - 1].ToString(CultureInfo.InvariantCulture) });
+                }
+            }
+            drop = current.Where(id => !ids.Contains(id)).ToList();
+            return updated;
+        }
+
+        private static List<string[]> GetTickets(Dictionary<string, string> options, int page, out int total, out List<int> ids)
+        {
             int sort, top;
             sort = int.TryParse(Option(options, "sort"), out sort) && sort >= 1 && sort <= SortColumns.Length ? sort : 1;
             top = int.TryParse(Option(options, "top"), out top) && top > 0 ? Math.Min(top, 500) : 25;
@@ -121,41 +153,75 @@ namespace LS.Controllers.Helpdesk
             parameters.Add(DB.NewDBParameter("@skip", (Math.Max(page, 1) - 1) * top));
             parameters.Add(DB.NewDBParameter("@top", top));
             string orderBy = SortColumns[sort - 1] + " " + order + (sort == 2 ? "" : ", t.ticketid DESC");
+            Dictionary<int, HDCustomField> fields = CustomFieldsShown(options);
+            string columns = "";
+            foreach (int field in fields.Keys)
+            {
+                columns += ", (SELECT MAX(value) FROM htblticketcustomfield WHERE ticketid = t.ticketid AND fieldid = @cf" + field + ") AS cf" + field;
+                parameters.Add(DB.NewDBParameter("@cf" + field, field));
+            }
             DataTable tickets = DB.ExecuteDataset(@"SELECT t.ticketid, t.subject, t.date, t.ticketstateid, t.tickettypeid, t.priority, fu.name AS fromname,
-    au.name AS agentname, (SELECT MIN(teamid) FROM htblticketteam WHERE ticketid = t.ticketid) AS teamid
+    au.name AS agentname, (SELECT MIN(teamid) FROM htblticketteam WHERE ticketid = t.ticketid) AS teamid, t.agentid, t.Flagged, t.FlaggedDate, t.IsPersonal,
+    t.slaname, CASE WHEN t.resolvecalc = 0 THEN t.slainitial ELSE t.slaresolved END AS sladeadline" + columns + @"
 FROM htblticket t LEFT OUTER JOIN htblusers fu ON fu.userid = t.fromuserid
     LEFT OUTER JOIN htblagents a ON a.agentid = t.agentid LEFT OUTER JOIN htblusers au ON au.userid = a.userid" + where
                 + " ORDER BY " + orderBy + " OFFSET @skip ROWS FETCH NEXT @top ROWS ONLY", parameters.ToArray());
 
-            var rows = new List<string[]> { new[] { HeaderRow() } };
             User user = User.Current();
+            var rows = new List<string[]> { new[] { HeaderRow(fields, user) } };
             Dictionary<int, State> states = StateController.GetClonedCachedStates();
             Dictionary<int, TicketType> types = TicketTypeController.GetClonedCachedTicketTypes();
             Dictionary<int, Priority> priorities = PriorityController.GetClonedCachedPriorities();
             Dictionary<int, Team> teams = TeamController.GetClonedCachedTeams();
+            ids = tickets.Rows.Cast<DataRow>().Select(t => Convert.ToInt32(t["ticketid"], CultureInfo.InvariantCulture)).ToList();
+            var assets = new List<IDbDataParameter>();
+            var assetNames = new List<string>();
+            In(assetNames, assets, "htblticketasset.ticketid IN (", ids.Cast<object>(), "ti", ")");
+            ILookup<int, string> ticketAssets = (assetNames.Count == 0 ? new DataTable() : DB.ExecuteDataset("SELECT htblticketasset.ticketid, tblAssets.AssetName FROM htblticketasset"
+                + " INNER JOIN tblAssets ON tblAssets.AssetID = htblticketasset.assetid WHERE " + assetNames[0] + " ORDER BY tblAssets.AssetName", assets.ToArray())).Rows.Cast<DataRow>()
+                .ToLookup(a => Convert.ToInt32(a["ticketid"], CultureInfo.InvariantCulture), a => Convert.ToString(a["AssetName"], CultureInfo.InvariantCulture));
             foreach (DataRow ticket in tickets.Rows)
             {
-                rows.Add(new[] { TicketRow(ticket, user, states, types, priorities, teams) });
+                rows.Add(new[] { TicketRow(ticket, user, states, types, priorities, teams, fields, ticketAssets) });
             }
             return rows;
         }
 
-        private static string HeaderRow()
+        /// <summary>The custom fields the options show as columns (customfieldsshown), in their order.</summary>
+        private static Dictionary<int, HDCustomField> CustomFieldsShown(Dictionary<string, string> options)
+        {
+            Dictionary<int, HDCustomField> fields = HDCustomFieldController.GetClonedCachedCustomFields();
+            var shown = new Dictionary<int, HDCustomField>();
+            foreach (string column in Option(options, "customfieldsshown").Split('|'))
+            {
+                int id;
+                if (column.StartsWith("2", StringComparison.Ordinal) && int.TryParse(column.Substring(1), NumberStyles.Integer, CultureInfo.InvariantCulture, out id) && fields.ContainsKey(id))
+                {
+                    shown[id] = fields[id];
+                }
+            }
+            return shown;
+        }
+
+        private static string HeaderRow(Dictionary<int, HDCustomField> fields, User user)
         {
             return "<tr><th class=\"checktickettd\"><input type=\"checkbox\" id=\"selectalltickets\"/></th><th>" + Tr.Do("Subject", Tr.TranslationEncoding.Html)
                 + "</th><th>" + Tr.Do("State", Tr.TranslationEncoding.Html) + "</th><th>" + Tr.Do("Type", Tr.TranslationEncoding.Html)
                 + "</th><th>" + Tr.Do("Priority", Tr.TranslationEncoding.Html) + "</th><th>" + Tr.Do("User", Tr.TranslationEncoding.Html)
                 + "</th><th>" + Tr.Do("Agent", Tr.TranslationEncoding.Html) + "</th><th>" + Tr.Do("Team", Tr.TranslationEncoding.Html)
-                + "</th><th>" + Tr.Do("Date", Tr.TranslationEncoding.Html) + "</th></tr>";
+                + "</th><th>" + Tr.Do("Assets", Tr.TranslationEncoding.Html) + "</th><th>" + Tr.Do("Date", Tr.TranslationEncoding.Html) + "</th>"
+                + string.Concat(fields.Values.Select(f => "<th>" + HttpUtility.HtmlEncode(f.GetNameTranslation(user.Lang)) + "</th>")) + "</tr>";
         }
 
         /// <summary>
         /// A ticket's row as the list's script reads it: the row's data-id, the box .checkticket two levels under
         /// its cell, the state (.ticketstate) two cells further, the link .subject, and the type, priority and team
-        /// elements the bulk actions update.
+        /// elements the bulk actions update; beside the box the flag (.flagticket, .unflagticket) and follow-up date,
+        /// under the subject the SLA, in the agent's cell a link that assigns an unassigned ticket to oneself
+        /// (.selfassign), under the team whether the ticket is personal, then its assets and the custom field columns.
         /// </summary>
         private static string TicketRow(DataRow ticket, User user, Dictionary<int, State> states, Dictionary<int, TicketType> types,
-            Dictionary<int, Priority> priorities, Dictionary<int, Team> teams)
+            Dictionary<int, Priority> priorities, Dictionary<int, Team> teams, Dictionary<int, HDCustomField> fields, ILookup<int, string> assets)
         {
             string id = Convert.ToString(ticket["ticketid"], CultureInfo.InvariantCulture);
             State state = Lookup(states, ticket["ticketstateid"]);
@@ -165,8 +231,19 @@ FROM htblticket t LEFT OUTER JOIN htblusers fu ON fu.userid = t.fromuserid
             string prefix = General.PathPrefix();
             var row = new StringBuilder();
             row.Append("<tr data-id=\"" + id + "\" data-descr=\"\">");
-            row.Append("<td class=\"checktickettd\"><div><input type=\"checkbox\" class=\"checkticket\" data-id=\"" + id + "\"/></div></td>");
-            row.Append("<td><a class=\"subject\" href=\"" + prefix + "helpdesk/Ticket.aspx?tid=" + id + "\">#" + id + ": " + HttpUtility.HtmlEncode(ticket["subject"]) + "</a></td>");
+            bool flagged = ticket["Flagged"] != DBNull.Value && Convert.ToBoolean(ticket["Flagged"], CultureInfo.InvariantCulture);
+            DateTime followUp = ticket["FlaggedDate"] == DBNull.Value ? DateTime.MinValue : Convert.ToDateTime(ticket["FlaggedDate"], CultureInfo.InvariantCulture);
+            row.Append("<td class=\"checktickettd\"><div><input type=\"checkbox\" class=\"checkticket\" data-id=\"" + id + "\"/> <a href=\"#\" class=\"" + (flagged ? "unflagticket" : "flagticket")
+                + "\" title=\"" + Tr.Do("Follow up", Tr.TranslationEncoding.Html) + "\"><img alt=\"\" src=\"" + prefix + "images/" + (flagged ? "redflag10.png" : "greyflag10.png") + "\" width=\"10\" height=\"10\"/></a>"
+                + (flagged && followUp.Year > 1900 ? " <span class=\"followupdate\">" + HttpUtility.HtmlEncode(followUp.ToString(user.DateFormat ?? "yyyy-MM-dd", CultureInfo.InvariantCulture)) + "</span>" : "") + "</div></td>");
+            row.Append("<td><a class=\"subject\" href=\"" + prefix + "helpdesk/Ticket.aspx?tid=" + id + "\">#" + id + ": " + HttpUtility.HtmlEncode(ticket["subject"]) + "</a>");
+            if (!string.IsNullOrEmpty(Convert.ToString(ticket["slaname"], CultureInfo.InvariantCulture)))
+            {
+                DateTime deadline = ticket["sladeadline"] == DBNull.Value ? DateTime.MinValue : Convert.ToDateTime(ticket["sladeadline"], CultureInfo.InvariantCulture);
+                row.Append(" <span class=\"ticketsla\" style=\"color: " + (deadline < DateTime.Now ? "#ff0000" : "#000000") + ";\">" + HttpUtility.HtmlEncode(ticket["slaname"]) + ": "
+                    + HttpUtility.HtmlEncode(deadline.ToString((user.DateFormat ?? "yyyy-MM-dd") + " HH:mm", CultureInfo.InvariantCulture)) + "</span>");
+            }
+            row.Append("</td>");
             row.Append("<td><span class=\"ticketstate\" style=\"" + HttpUtility.HtmlAttributeEncode(state == null ? "" : WS.HelpdeskActions.GetStateStyle(state.TicketStateID.ToString(CultureInfo.InvariantCulture), ""))
                 + "\">" + HttpUtility.HtmlEncode(state == null ? "" : state.GetNameTranslation(user.Lang)) + "</span></td>");
             row.Append("<td class=\"tickettype\" style=\"color: " + HttpUtility.HtmlAttributeEncode(type == null ? "" : type.Color) + ";\">");
@@ -179,12 +256,22 @@ FROM htblticket t LEFT OUTER JOIN htblusers fu ON fu.userid = t.fromuserid
             row.Append("<td><span class=\"ticketpriority\" title=\"" + HttpUtility.HtmlAttributeEncode(priorityName) + "\" style=\"background-color: "
                 + HttpUtility.HtmlAttributeEncode(priority == null ? "" : priority.Color) + ";\">&nbsp;&nbsp;</span> " + HttpUtility.HtmlEncode(priorityName) + "</td>");
             row.Append("<td class=\"clientname\">" + HttpUtility.HtmlEncode(ticket["fromname"]) + "</td>");
-            row.Append("<td class=\"ticketagent\">" + HttpUtility.HtmlEncode(ticket["agentname"]) + "</td>");
+            row.Append("<td class=\"ticketagent\">" + (ticket["agentid"] == DBNull.Value && user.IsAgent() ? "<a href=\"#\" class=\"selfassign\" data-id=\"" + id + "\">"
+                + Tr.Do("Assign to me", Tr.TranslationEncoding.Html) + "</a>" : HttpUtility.HtmlEncode(ticket["agentname"])) + "</td>");
             row.Append("<td><span class=\"ticketteamname\" style=\"color: " + HttpUtility.HtmlAttributeEncode(team == null ? "" : team.Color) + ";\">"
-                + HttpUtility.HtmlEncode(team == null ? "" : team.GetNameTranslation(user.Lang)) + "</span></td>");
+                + HttpUtility.HtmlEncode(team == null ? "" : team.GetNameTranslation(user.Lang)) + "</span>");
+            if (ticket["IsPersonal"] != DBNull.Value && Convert.ToBoolean(ticket["IsPersonal"], CultureInfo.InvariantCulture))
+            {
+                row.Append("<div class=\"tickispersonal\"><b style=\"color: #aa0000;\">" + Tr.Do("personal", Tr.TranslationEncoding.Html) + "</b></div>");
+            }
+            row.Append("</td><td class=\"ticketassets\"><span class=\"ticketassetslist\">" + HttpUtility.HtmlEncode(string.Join(", ", assets[Convert.ToInt32(id, CultureInfo.InvariantCulture)])) + "</span></td>");
             DateTime date = ticket["date"] == DBNull.Value ? DateTime.MinValue : Convert.ToDateTime(ticket["date"], CultureInfo.InvariantCulture);
             row.Append("<td><span class=\"updateddate\">" + HttpUtility.HtmlEncode(date.ToString(user.DateFormat ?? "yyyy-MM-dd", CultureInfo.InvariantCulture))
                 + "</span> <span class=\"updatedtime\">" + date.ToString("HH:mm", CultureInfo.InvariantCulture) + "</span></td>");
+            foreach (int field in fields.Keys)
+            {
+                row.Append("<td class=\"customfield\">" + HttpUtility.HtmlEncode(ticket["cf" + field]) + "</td>");
+            }
             row.Append("</tr>");
             return row.ToString();
         }
@@ -216,6 +303,25 @@ FROM htblticket t LEFT OUTER JOIN htblusers fu ON fu.userid = t.fromuserid
             if (Option(options, "unassigned") == "1")
             {
                 where.Add("(t.agentid IS NULL OR t.agentid = 0)");
+            }
+            if (Option(options, "subscribed") == "1")
+            {
+                where.Add("t.ticketid IN (SELECT ticketid FROM htblticketsubscribers WHERE agentid = @subscriber)");
+                parameters.Add(DB.NewDBParameter("@subscriber", user.AgentId));
+            }
+            switch (Option(options, "flagged"))
+            {
+                case "1":
+                    where.Add("t.Flagged = 1");
+                    break;
+                case "2":
+                    where.Add("t.Flagged = 1 AND t.FlaggedDate > @nodate AND t.FlaggedDate < @tomorrow");
+                    parameters.Add(DB.NewDBParameter("@nodate", new DateTime(1900, 1, 2)));
+                    parameters.Add(DB.NewDBParameter("@tomorrow", DateTime.Today.AddDays(1)));
+                    break;
+                case "3":
+                    where.Add("(t.Flagged IS NULL OR t.Flagged = 0)");
+                    break;
             }
             string search = HttpUtility.HtmlDecode(Option(options, "search")).Trim();
             if (search != "")
@@ -338,7 +444,7 @@ FROM htblticket t LEFT OUTER JOIN htblusers fu ON fu.userid = t.fromuserid
 
         private static Dictionary<string, string> Criteria(Dictionary<string, string> options)
         {
-            return options.Where(o => o.Key != "sort" && o.Key != "order" && o.Key != "top").OrderBy(o => o.Key, StringComparer.Ordinal).ToDictionary(o => o.Key, o => o.Value);
+            return options.Where(o => o.Key != "sort" && o.Key != "order" && o.Key != "top" && o.Key != "customfieldsshown").OrderBy(o => o.Key, StringComparer.Ordinal).ToDictionary(o => o.Key, o => o.Value);
         }
 
         /// <summary>The current agent's saved filters: filterid, title and options, by title.</summary>
@@ -363,8 +469,8 @@ FROM htblticket t LEFT OUTER JOIN htblusers fu ON fu.userid = t.fromuserid
         /// </summary>
         public static List<string[]> GetFilterRows(int filterId, Dictionary<string, string> options)
         {
-            string flags = "0" + (Option(options, "assigned") == "1" ? "1" : "0") + (Option(options, "unassigned") == "1" ? "1" : "0") + "0"
-                + (Option(options, "isspam") == "1" ? "1" : "0") + "0000";
+            string flags = (Option(options, "flagged") == "" ? "0" : Option(options, "flagged").Substring(0, 1)) + (Option(options, "assigned") == "1" ? "1" : "0")
+                + (Option(options, "unassigned") == "1" ? "1" : "0") + "0" + (Option(options, "isspam") == "1" ? "1" : "0") + "0" + (Option(options, "subscribed") == "1" ? "1" : "0") + "00";
             string sort = Option(options, "sort") == "" ? "1" : Option(options, "sort");
             string order = Option(options, "order") == "asc" ? "asc" : "desc";
             string top = Option(options, "top") == "" ? "25" : Option(options, "top");
@@ -382,7 +488,7 @@ FROM htblticket t LEFT OUTER JOIN htblusers fu ON fu.userid = t.fromuserid
                 Keys(Option(options, "clientfilters")).ToArray(),
                 new string[0],
                 search == "" ? new string[0] : new[] { search },
-                new[] { "" }
+                new[] { Option(options, "customfieldsshown") }
             };
         }
     }
