@@ -233,8 +233,9 @@ FROM htblticket t LEFT OUTER JOIN htblusers fu ON fu.userid = t.fromuserid
             row.Append("<tr data-id=\"" + id + "\" data-descr=\"\">");
             bool flagged = ticket["Flagged"] != DBNull.Value && Convert.ToBoolean(ticket["Flagged"], CultureInfo.InvariantCulture);
             DateTime followUp = ticket["FlaggedDate"] == DBNull.Value ? DateTime.MinValue : Convert.ToDateTime(ticket["FlaggedDate"], CultureInfo.InvariantCulture);
-            row.Append("<td class=\"checktickettd\"><div><input type=\"checkbox\" class=\"checkticket\" data-id=\"" + id + "\"/> <a href=\"#\" class=\"" + (flagged ? "unflagticket" : "flagticket")
-                + "\" title=\"" + Tr.Do("Follow up", Tr.TranslationEncoding.Html) + "\"><img alt=\"\" src=\"" + prefix + "images/" + (flagged ? "redflag10.png" : "greyflag10.png") + "\" width=\"10\" height=\"10\"/></a>"
+            row.Append("<td class=\"checktickettd\"><div><input type=\"checkbox\" class=\"checkticket\" data-id=\"" + id + "\"/>" + (!user.IsAgent() ? "" : " <a href=\"#\" class=\""
+                + (flagged ? "unflagticket" : "flagticket") + "\" title=\"" + Tr.Do("Follow up", Tr.TranslationEncoding.Html) + "\"><img alt=\"\" src=\"" + prefix + "images/"
+                + (flagged ? "redflag10.png" : "greyflag10.png") + "\" width=\"10\" height=\"10\"/></a>")
                 + (flagged && followUp.Year > 1900 ? " <span class=\"followupdate\">" + HttpUtility.HtmlEncode(followUp.ToString(user.DateFormat ?? "yyyy-MM-dd", CultureInfo.InvariantCulture)) + "</span>" : "") + "</div></td>");
             row.Append("<td><a class=\"subject\" href=\"" + prefix + "helpdesk/Ticket.aspx?tid=" + id + "\">#" + id + ": " + HttpUtility.HtmlEncode(ticket["subject"]) + "</a>");
             if (!string.IsNullOrEmpty(Convert.ToString(ticket["slaname"], CultureInfo.InvariantCulture)))
