@@ -227,8 +227,10 @@ public partial class helpdesk_HelpdeskActions
             case "changesla": case "customsla": case "removesla": case "spamtickets": case "despamify": case "deletetickets":
             case "subscribeself": case "addmultiplesubscription": case "addsubscription": case "removesubscriptions": case "altersubscription":
             case "maychangeteam": case "changeteams": case "changetypes": case "changepriorities": case "setpersonal": case "unassignall": case "unassign":
-            case "addasset": case "addassettoticket": case "assigntickets": case "checkticketagent": case "assignone": case "assignself": case "selectcustomfields":
+            case "addasset": case "addassettoticket": case "checkticketagent": case "assignone": case "assignself": case "selectcustomfields":
                 General.ValidateCsrf();
+                break;
+            case "assigntickets":
                 break;
             default:
                 return null;
