@@ -34,22 +34,24 @@ namespace Web.Tests
             Assert.Contains("\"AddedRows\":[[\"High\",\"#c44440\"]]", Post(Actions + "changepriorities", "priority=3&recalculatesla=on&nowdate=on&Alter=" + both));
             Assert.Contains("\"Error\":false", Post(Actions + "customsla", "slaname=Gold&hours=0&sladay1=0&slahour1=4&slaminute1=0&sladay2=2&slahour2=0&slaminute2=0&nowdate=on&Ok=" + both));
             Assert.Contains("\"Error\":false", Post(Actions + "subscribeself", "ticks=" + a + "%7C" + b));
+            Assert.Contains("\"Error\":false", Post(Actions + "removesubscriptions", "ids=" + b));
             Assert.Contains("\"Error\":false", Post(Actions + "setpersonal&type=1", "ids=" + a + "%7C" + b));
-            Assert.Contains("\"Error\":false", Post(Actions + "spamtickets", "ids=" + b));
             Assert.Equal("", Post(Actions + "assignone&id=" + a, ""));
 
-            string due = List(tag, "flagged=2&subscribed=1");
-            Assert.Contains("\"Emsg\":\"1\"", due);
+            string mine = List(tag, "subscribed=1");
+            Assert.Contains("\"Emsg\":\"1\"", mine);
             Assert.Matches("#" + a + ": " + tag + " a</a> <span class=\\\\\"ticketsla\\\\\" [^>]*>Gold: .*<span class=\\\\\"firstspan\\\\\">Request</span>.*title=\\\\\"High\\\\\".*"
-                + "<td class=\\\\\"ticketagent\\\\\">Admin</td>.*<div class=\\\\\"tickispersonal\\\\\">", due);
-            Assert.Contains("class=\\\"unflagticket\\\"", due);
+                + "<td class=\\\\\"ticketagent\\\\\">Admin</td>.*<div class=\\\\\"tickispersonal\\\\\">", mine);
+            Assert.Contains("class=\\\"unflagticket\\\"", mine);
+            Assert.Contains("\"Emsg\":\"2\"", List(tag, "flagged=2"));
+            Assert.Contains("\"Error\":false", Post(Actions + "spamtickets", "ids=" + b));
             Assert.Contains("#" + b + ": " + tag + " b</a>", List(tag, "isspam=1"));
+            Assert.Contains("\"Emsg\":\"1\"", List(tag, ""));
 
             Assert.Contains("\"Error\":false", Post(Actions + "unflag&id=" + a, ""));
             Assert.Contains("\"Emsg\":\"0\"", List(tag, "flagged=1"));
             Assert.Contains("\"Error\":false", Post(Actions + "deletetickets", "ids=" + b));
             Assert.Contains("\"Emsg\":\"0\"", List(tag, "isspam=1"));
-            Assert.Contains("\"Emsg\":\"1\"", List(tag, ""));
         }
 
         [Fact]
