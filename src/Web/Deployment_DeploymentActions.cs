@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Data;
+using System.Linq;
 using System.Web;
 using System.Web.UI.HtmlControls;
 using LS;
@@ -14,7 +15,11 @@ using LS.WS.Exclude;
 /// packageTbl and CHKpackageTbl, editPackageDescription, editTimeout, editShutdownTime,
 /// editShutdownOption, editEnabled, editRescan, editRunMode), its steps (addStep, editStep,
 /// changeStepNr) and the default run mode (changeRunMode), and answers the deploy dialogs
-/// (IsShutDownPackage, GetPackageRunMode).
+/// (IsShutDownPackage, GetPackageRunMode). A package is deleted with its steps and deployment
+/// configurations (delPackage) or duplicated with its steps (duplicatePackage); a step is deleted
+/// (delStep) after the list asks whether another step goes on with it (isReferenced), and such
+/// references become "Next". getsoftwarelist lists the MSI-installed software (name, version) for
+/// the MSI uninstaller step.
 /// </summary>
 public class Deployment_DeploymentActions : LS.NoViewStatePage
 {
@@ -160,6 +165,49 @@ VALUES (@name, @description, @user, 1, @shutdownOption, @shutdownTime, @timeout,
                 case "changeRunMode":
                     DB.ExecuteNonQuery("UPDATE tsysconfig SET deployment_run_mode = @runMode", DB.NewDBParameter("@runMode", Number("runMode")));
                     break;
+                case "delPackage":
+                    DB.ExecuteScalarNoErrorHandling(@"DELETE FROM tsysPackageScheduleAsset WHERE ScheduleID IN (SELECT PackageScheduleID FROM TsysPackageSchedule WHERE FK_PackageID = @id);
+DELETE FROM TsysPackageSchedule WHERE FK_PackageID = @id; DELETE FROM tsysPackageSteps WHERE PackageID = @id; DELETE FROM tsysPackages WHERE PackageID = @id",
+                        DB.NewDBParameter("@id", Request.Form["packageID"]));
+                    LS.CF.DeploymentActions.Changed();
+                    break;
+                case "delStep":
+                    foreach (DataRow step in DB.ExecuteDataset("SELECT PackageID, StepNr FROM tsysPackageSteps WHERE PackageStepID = @step", DB.NewDBParameter("@step", Request.Form["stepID"])).Rows)
+                    {
+                        DB.ExecuteScalarNoErrorHandling(@"UPDATE tsysPackageSteps SET OnSuccess = CASE WHEN OnSuccess = @nr THEN -1 ELSE OnSuccess END,
+    OnFailure = CASE WHEN OnFailure = @nr THEN -1 ELSE OnFailure END WHERE PackageID = @id; DELETE FROM tsysPackageSteps WHERE PackageStepID = @step",
+                            DB.NewDBParameter("@nr", step["StepNr"]), DB.NewDBParameter("@id", step["PackageID"]), DB.NewDBParameter("@step", Request.Form["stepID"]));
+                        Touch(step["PackageID"].ToString(), user);
+                    }
+                    break;
+                case "isReferenced":
+                    Response.Write(Convert.ToInt32(DB.ExecuteScalar(@"SELECT COUNT(1) FROM tsysPackageSteps o INNER JOIN tsysPackageSteps s ON s.PackageID = o.PackageID AND s.PackageStepID <> o.PackageStepID
+WHERE s.PackageStepID = @step AND (o.OnSuccess = s.StepNr OR o.OnFailure = s.StepNr)", DB.NewDBParameter("@step", id))) > 0);
+                    return true;
+                case "duplicatePackage":
+                    object copy = DB.ExecuteScalarNoErrorHandling(@"INSERT INTO tsysPackages (PackageName, Description, Createdby, Enabled, ShutdownOption, ShutdownTime, Timeout, Rescan, RunMode)
+SELECT 'Copy of ' + PackageName, Description, @user, Enabled, ShutdownOption, ShutdownTime, Timeout, Rescan, RunMode FROM tsysPackages WHERE PackageID = @id; SELECT CAST(SCOPE_IDENTITY() AS int)",
+                        DB.NewDBParameter("@user", user), DB.NewDBParameter("@id", id));
+                    DB.ExecuteScalarNoErrorHandling(@"INSERT INTO tsysPackageSteps (PackageID, StepNr, StepName, StepType, Commandline, Path, Parameters, MSIParameters, MSIName, MSIVersion, Exitcodes, OnSuccess, OnFailure, editmode)
+SELECT @copy, StepNr, StepName, StepType, Commandline, Path, Parameters, MSIParameters, MSIName, MSIVersion, Exitcodes, OnSuccess, OnFailure, editmode FROM tsysPackageSteps WHERE PackageID = @id ORDER BY StepNr",
+                        DB.NewDBParameter("@copy", copy), DB.NewDBParameter("@id", id));
+                    LS.CF.DeploymentActions.Changed();
+                    foreach (DataRow row in DB.ExecuteDataset("SELECT PackageName, Enabled FROM tsysPackages WHERE PackageID = @copy", DB.NewDBParameter("@copy", copy)).Rows)
+                    {
+                        result.AddedRows.Add(new[] { row["Enabled"].ToString(), "", HttpUtility.HtmlEncode(row["PackageName"]), copy.ToString(), "" });
+                    }
+                    break;
+                case "getsoftwarelist":
+                    Response.ContentType = "application/json";
+                    Response.Write(Newtonsoft.Json.JsonConvert.SerializeObject(new
+                    {
+                        sEcho = Request["sEcho"] ?? "",
+                        aaData = DB.ExecuteDataset(@"SELECT DISTINCT u.SoftwareName, COALESCE(s.SoftwareVersion, '') AS SoftwareVersion FROM jlo.Software s INNER JOIN Asset.SoftwareUni u ON u.SoftID = s.SoftID
+WHERE s.MSI = 1 AND u.SoftwareName LIKE @name AND COALESCE(s.SoftwareVersion, '') LIKE @version ORDER BY u.SoftwareName, SoftwareVersion",
+                            DB.NewDBParameter("@name", "%" + Request["sSearch_0"] + "%"), DB.NewDBParameter("@version", "%" + Request["sSearch_1"] + "%"))
+                            .Rows.Cast<DataRow>().Select(r => new[] { HttpUtility.HtmlEncode(r["SoftwareName"]), HttpUtility.HtmlEncode(r["SoftwareVersion"]) }).ToList()
+                    }));
+                    return true;
                 case "IsShutDownPackage":
                     Response.Write(Convert.ToInt32(DB.ExecuteScalar("SELECT COUNT(1) FROM tsysPackages WHERE PackageID = @id AND ShutdownOption > 0", DB.NewDBParameter("@id", id))) > 0);
                     return true;

@@ -16,7 +16,8 @@ using LS.WS.Exclude;
 /// (PackageScheduleExecution). It stores the schedule dialog (addSchedule, editSchedule with
 /// scheduleID), the configuration dialog (addConfig, editConfig with configID) and the deploy
 /// dialogs, which post addConfig with a source: a package, an asset, a report or an asset group
-/// deployed now, or a configuration (configID) run now.
+/// deployed now, or a configuration (configID) run now. It renames and deletes schedules and deletes
+/// configurations, and answers the Add Assets dialog's asset list (getassetslist).
 /// </summary>
 public class deployment_ScheduleActions : LS.NoViewStatePage
 {
@@ -70,12 +71,20 @@ public class deployment_ScheduleActions : LS.NoViewStatePage
     {
         LS.User.Current().CheckRoleRedirect(LS.Enums.Permission.Deployment);
         string action = (Request["action"] ?? "").ToLowerInvariant();
-        if (Request.HttpMethod == "POST" && (action == "addschedule" || action == "editschedule" || action == "addconfig" || action == "editconfig" || action == "chkconfigtbl"))
+        if (action == "getassetslist")
+        {
+            Response.ContentType = "application/json";
+            Response.Write(Newtonsoft.Json.JsonConvert.SerializeObject(AssetList()));
+            Response.End();
+            return;
+        }
+        if (Request.HttpMethod == "POST" && (action == "addschedule" || action == "editschedule" || action == "addconfig" || action == "editconfig" || action == "chkconfigtbl"
+            || action == "scheduletbl" || action == "delschedule" || action == "delschedulecascade" || action == "delconfig"))
         {
             JsReturnObject result;
             try
             {
-                result = action.EndsWith("schedule") ? StoreSchedule(action == "editschedule") : action == "chkconfigtbl" ? EnableConfig() : StoreConfig(action == "editconfig");
+                result = action.StartsWith("del") || action == "scheduletbl" ? Change(action) : action.EndsWith("schedule") ? StoreSchedule(action == "editschedule") : action == "chkconfigtbl" ? EnableConfig() : StoreConfig(action == "editconfig");
                 LS.CF.DeploymentActions.Changed();
             }
             catch (Exception ex)
@@ -293,6 +302,71 @@ FROM tsysPackages WHERE PackageID = @package; SELECT CAST(SCOPE_IDENTITY() AS in
         DB.ExecuteScalarNoErrorHandling("UPDATE TsysPackageSchedule SET Enabled = @enabled, HasChanged = 1 WHERE PackageScheduleID = @id",
             DB.NewDBParameter("@enabled", Request.Form["enabled"] == "1"), DB.NewDBParameter("@id", Request.Form["ID"]));
         return new JsReturnObject();
+    }
+
+    /// <summary>
+    /// The schedule list's rename (scheduleTbl: the Name cell's value) and delete (delSchedule; a schedule that
+    /// configurations use is deleted with them once the user confirms, delScheduleCascade with its id), and the
+    /// configuration list's delete (delConfig, the row's ID), with the configuration's assets.
+    /// </summary>
+    private JsReturnObject Change(string action)
+    {
+        var result = new JsReturnObject();
+        string schedule = Request.Form["ScheduleID"] ?? Request.Form["id"];
+        if (action == "scheduletbl")
+        {
+            DB.ExecuteScalarNoErrorHandling("UPDATE System_Schedule SET ScheduleName = @name WHERE ScheduleID = @id; UPDATE TsysPackageSchedule SET HasChanged = 1 WHERE ScheduleID = @id",
+                DB.NewDBParameter("@name", Request.Form["value"]), DB.NewDBParameter("@id", schedule));
+            result.AddedRows.Add(new[] { HttpUtility.HtmlEncode(Request.Form["value"]) });
+            return result;
+        }
+        int used = Convert.ToInt32(DB.ExecuteScalar("SELECT COUNT(1) FROM TsysPackageSchedule WHERE ScheduleID = @id", DB.NewDBParameter("@id", schedule)));
+        if (action == "delschedule" && used > 0)
+        {
+            return new JsReturnObject
+            {
+                Error = true, ErrorType = "Cascade", Action = "delScheduleCascade",
+                Emsg = "This schedule is used by " + used + " deployment configuration(s), which will be deleted too. Are you sure?"
+            };
+        }
+        string configs = action == "delconfig" ? "PackageScheduleID = @config" : "ScheduleID = @id";
+        DB.ExecuteScalarNoErrorHandling("DELETE FROM tsysPackageScheduleAsset WHERE ScheduleID IN (SELECT PackageScheduleID FROM TsysPackageSchedule WHERE " + configs +
+            "); DELETE FROM TsysPackageSchedule WHERE " + configs + (action == "delconfig" ? "" : "; DELETE FROM System_Schedule WHERE ScheduleID = @id"),
+            DB.NewDBParameter("@config", Request.Form["ID"]), DB.NewDBParameter("@id", schedule));
+        return result;
+    }
+
+    /// <summary>
+    /// A page of the Add Assets dialog's server-side table: the assets of the types asked for (assettype, -1 the
+    /// Windows computers), their names filtered by sSearch; each row a check box and the name, its id asset_ and the
+    /// asset's id.
+    /// </summary>
+    private object AssetList()
+    {
+        int start, length;
+        int.TryParse(Request["iDisplayStart"], out start);
+        if (!int.TryParse(Request["iDisplayLength"], out length) || length < 1)
+        {
+            length = 80;
+        }
+        var parameters = new List<IDbDataParameter> { DB.NewDBParameter("@name", "%" + Request["sSearch"] + "%") };
+        string[] types = (Request.QueryString.GetValues("assettype") ?? new string[0]).SelectMany(t => t.Split(',')).Where(t => t.Trim() != "").ToArray();
+        for (int i = 0; i < types.Length; i++)
+        {
+            parameters.Add(DB.NewDBParameter("@type" + i, Number(types[i].Trim())));
+        }
+        string where = " FROM tblAssets WHERE tblAssets.AssetName LIKE @name" + (types.Length == 0 ? "" : " AND tblAssets.Assettype IN (" + string.Join(", ", types.Select((t, i) => "@type" + i)) + ")");
+        object total = DB.ExecuteScalar("SELECT COUNT(1)" + where, parameters.ToArray());
+        DataTable assets = DB.ExecuteDataset("SELECT tblAssets.AssetID, tblAssets.AssetName" + where + " ORDER BY tblAssets.AssetName OFFSET @start ROWS FETCH NEXT @length ROWS ONLY",
+            parameters.Concat(new[] { DB.NewDBParameter("@start", start), DB.NewDBParameter("@length", length) }).ToArray());
+        return new Dictionary<string, object>
+        {
+            { "sEcho", Request["sEcho"] ?? "" }, { "iTotalRecords", total }, { "iTotalDisplayRecords", total },
+            { "aaData", assets.Rows.Cast<DataRow>().Select(a => new Dictionary<string, string>
+                {
+                    { "0", "<input type=\"checkbox\" class=\"chksoft\" />" }, { "1", HttpUtility.HtmlEncode(a["AssetName"]) }, { "DT_RowId", "asset_" + a["AssetID"] }
+                }).ToList() }
+        };
     }
 
     private static int Mask(string days)

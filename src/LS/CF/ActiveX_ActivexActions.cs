@@ -9,7 +9,7 @@ namespace LS.CF
     /// <summary>
     /// The safe ActiveX table (tblSafeguids: guid, Remark) of Software Authorization: add (the
     /// frmaddactivex form's postback with guid and remark), change a cell and remove (the
-    /// configuration table's edittblSafeguid requests). Answers are the table's JSON.
+    /// configuration table's edittblSafeguid and deltblSafeguid requests). Answers are the table's JSON.
     /// </summary>
     public static class ActiveX_ActivexActions
     {
@@ -39,7 +39,7 @@ namespace LS.CF
                     DB.NewDBParameter("@originalguid", request["row_id"] ?? request["originalvalue"]));
                 result = new JsReturnObject { Error = changed <= 0 };
             }
-            else if (action == "delete" || action == "deletetblSafeguid")
+            else if (action == "delete" || action == "deletetblSafeguid" || action == "deltblSafeguid")
             {
                 General.ValidateCsrf();
                 int removed = DB.ExecuteNonQuery("DELETE FROM tblSafeguids WHERE guid = @guid", DB.NewDBParameter("@guid", request["row_id"] ?? request["guid"]));

@@ -5,16 +5,18 @@ using System.Globalization;
 using System.Linq;
 using System.Web;
 using System.Web.UI;
-using LS.WS.Exclude;
 using Newtonsoft.Json;
 
 namespace LS.CF
 {
     /// <summary>
-    /// The software list of Software Authorization (tblSoftwareUni: OS type, name, publisher
-    /// and rating, Approved 1 approved, 2 denied, 0 neutral): one page of it for the table
-    /// (getsoftware, the table's server-side paging, searching and the rating filter of column
-    /// 4), and the rating of the chosen software (approve, deny, unrate with their SoftIDs).
+    /// The software list of Software Authorization (Asset.SoftwareUni: OS type, name, publisher
+    /// and rating, Approved 1 approved, 2 denied, 0 neutral, which the asset's software report
+    /// web50softwarescreen reads; the total is the assets that have it, jlo.Software): one page
+    /// of it for the table (getsoftware, the table's server-side paging, searching, sorting and
+    /// the rating filter of column 4; with save "approve", "deny" or "unrate" it first rates every
+    /// software that passes the filters), and the rating of one row (setapproved: the row's
+    /// SoftID rowid and the rating val), answered with the row's new rating cell.
     /// </summary>
     public static class AuthorActions
     {
@@ -22,6 +24,14 @@ namespace LS.CF
         {
             { "approve", 1 }, { "approved", 1 }, { "deny", 2 }, { "denied", 2 }, { "unrate", 0 }, { "neutral", 0 }
         };
+
+        private static readonly string[] Sorted = { "OSType", "SoftwareName", "SoftwarePublisher", "total", "Approved" };
+
+        private const string Select = @"SELECT u.SoftID, u.OSType, u.SoftwareName, u.SoftwarePublisher, u.Approved,
+    (SELECT COUNT(DISTINCT s.AssetID) FROM jlo.Software s WHERE s.SoftID = u.SoftID) AS total FROM Asset.SoftwareUni u";
+
+        private const string Where = " WHERE (@search = '' OR u.SoftwareName LIKE @like OR u.SoftwarePublisher LIKE @like) AND u.SoftwareName LIKE @name" +
+            " AND COALESCE(u.SoftwarePublisher, '') LIKE @publisher AND (@rating IS NULL OR u.Approved = @rating)";
 
         public static void Load(object sender, EventArgs e)
         {
@@ -31,61 +41,74 @@ namespace LS.CF
             if (action == "getsoftware")
             {
                 WriteJson(page, GetSoftware(request));
-                return;
             }
-            int rating;
-            if (action != null && Ratings.TryGetValue(action, out rating) && page.IsPostBack)
+            else if (action == "setapproved" && request.HttpMethod == "POST")
             {
                 General.ValidateCsrf();
-                int changed = 0;
-                foreach (string id in (request["ids"] ?? request["id"] ?? "").Split(new[] { ',' }, StringSplitOptions.RemoveEmptyEntries))
-                {
-                    changed += Math.Max(0, DB.ExecuteNonQuery("UPDATE tblSoftwareUni SET Approved = @approved WHERE SoftID = @softid",
-                        DB.NewDBParameter("@approved", rating), DB.NewDBParameter("@softid", id.Trim())));
-                }
-                WriteJson(page, new JsReturnObject { ReturnValue = changed }.GetJson());
+                int rating;
+                int.TryParse(request.Form["val"], out rating);
+                DB.ExecuteNonQuery("UPDATE Asset.SoftwareUni SET Approved = @approved WHERE SoftID = @softid",
+                    DB.NewDBParameter("@approved", rating), DB.NewDBParameter("@softid", request.Form["rowid"]));
+                WriteJson(page, JsonConvert.SerializeObject(RatingCell(rating)));
             }
+        }
+
+        /// <summary>
+        /// The rating cell: a link for each rating (ok, nok, neutral), the current one at full colour.
+        /// </summary>
+        private static string RatingCell(int approved)
+        {
+            string prefix = General.PathPrefix();
+            return string.Concat(new[] { 1, 2, 0 }.Select(rating => "<a class=\"approvedaction\" rel=\"" + rating + "\" href=\"" + prefix +
+                "Software/Authorization/AuthorActions.aspx?action=setapproved\"><img src=\"" + prefix + "images/" + (rating == 1 ? "ok" : rating == 2 ? "nok" : "neutral") +
+                ".png\" width=\"10\" height=\"10\"" + (rating == approved ? "" : " style=\"opacity: 0.3\"") + " /></a>&nbsp;"));
         }
 
         private static string GetSoftware(HttpRequest request)
         {
-            int start, length;
+            int start, length, sort;
             int.TryParse(request["iDisplayStart"], out start);
             if (!int.TryParse(request["iDisplayLength"], out length) || length <= 0)
             {
-                length = 100;
+                length = int.MaxValue;
             }
-            string search = request["sSearch"] ?? "";
-            int? rating = null;
+            if (!int.TryParse(request["iSortCol_0"], out sort) || sort < 0 || sort >= Sorted.Length)
+            {
+                sort = 3;
+            }
             int filter;
-            if (Ratings.TryGetValue((request["sSearch_4"] ?? "").ToLowerInvariant(), out filter))
+            int? rating = Ratings.TryGetValue((request["sSearch_4"] ?? "").ToLowerInvariant(), out filter) ? filter : (int?)null;
+            string search = request["sSearch"] ?? "";
+            Func<IDbDataParameter[]> parameters = () => new IDbDataParameter[]
             {
-                rating = filter;
-            }
-            const string where = " WHERE (@search = '' OR softwareName LIKE @like OR SoftwarePublisher LIKE @like) AND (@rating IS NULL OR COALESCE(Approved, 0) = @rating)";
-            IDbDataParameter[] parameters =
-            {
-                DB.NewDBParameter("@search", search), DB.NewDBParameter("@like", "%" + search + "%"), DB.NewDBParameter("@rating", rating)
-            };
-            object total = DB.ExecuteScalar("SELECT COUNT(1) FROM tblSoftwareUni");
-            object filtered = DB.ExecuteScalar("SELECT COUNT(1) FROM tblSoftwareUni" + where, parameters);
-            DataTable rows = DB.ExecuteDataset("SELECT SoftID, OSType, softwareName, SoftwarePublisher, COALESCE(Approved, 0) AS Approved FROM tblSoftwareUni" + where +
-                " ORDER BY softwareName OFFSET @start ROWS FETCH NEXT @length ROWS ONLY",
                 DB.NewDBParameter("@search", search), DB.NewDBParameter("@like", "%" + search + "%"), DB.NewDBParameter("@rating", rating),
-                DB.NewDBParameter("@start", start), DB.NewDBParameter("@length", length));
-            var data = rows.Rows.Cast<DataRow>().Select(r => new[]
+                DB.NewDBParameter("@name", "%" + (request["sSearch_1"] ?? "") + "%"), DB.NewDBParameter("@publisher", "%" + (request["sSearch_2"] ?? "") + "%")
+            };
+            int save;
+            if (Ratings.TryGetValue(request["save"] ?? "", out save))
             {
-                Convert.ToString(r["OSType"], CultureInfo.InvariantCulture),
-                HttpUtility.HtmlEncode(Convert.ToString(r["softwareName"], CultureInfo.InvariantCulture)),
-                HttpUtility.HtmlEncode(Convert.ToString(r["SoftwarePublisher"], CultureInfo.InvariantCulture)),
-                Convert.ToString(r["SoftID"], CultureInfo.InvariantCulture),
-                Convert.ToString(r["Approved"], CultureInfo.InvariantCulture)
+                DB.ExecuteNonQuery("UPDATE Asset.SoftwareUni SET Approved = @approved WHERE SoftID IN (SELECT u.SoftID FROM Asset.SoftwareUni u" + Where + ")",
+                    parameters().Concat(new[] { DB.NewDBParameter("@approved", save) }).ToArray());
+            }
+            object total = DB.ExecuteScalar("SELECT COUNT(1) FROM Asset.SoftwareUni");
+            object filtered = DB.ExecuteScalar("SELECT COUNT(1) FROM Asset.SoftwareUni u" + Where, parameters());
+            DataTable rows = DB.ExecuteDataset("SELECT * FROM (" + Select + Where + ") r ORDER BY r." + Sorted[sort] + (request["sSortDir_0"] == "asc" ? "" : " DESC") +
+                ", r.SoftwareName OFFSET @start ROWS FETCH NEXT @length ROWS ONLY",
+                parameters().Concat(new[] { DB.NewDBParameter("@start", start), DB.NewDBParameter("@length", length) }).ToArray());
+            var data = rows.Rows.Cast<DataRow>().Select(r => new Dictionary<string, string>
+            {
+                { "0", Convert.ToString(r["OSType"], CultureInfo.InvariantCulture) },
+                { "1", HttpUtility.HtmlEncode(Convert.ToString(r["SoftwareName"], CultureInfo.InvariantCulture)) },
+                { "2", HttpUtility.HtmlEncode(Convert.ToString(r["SoftwarePublisher"], CultureInfo.InvariantCulture)) },
+                { "3", Convert.ToString(r["total"], CultureInfo.InvariantCulture) },
+                { "4", RatingCell(Convert.ToInt32(r["Approved"], CultureInfo.InvariantCulture)) },
+                { "DT_RowId", Convert.ToString(r["SoftID"], CultureInfo.InvariantCulture) }
             }).ToList();
             return JsonConvert.SerializeObject(new
             {
                 sEcho = request["sEcho"] ?? "",
-                iTotalRecords = total == null || total == DBNull.Value ? 0 : Convert.ToInt32(total, CultureInfo.InvariantCulture),
-                iTotalDisplayRecords = filtered == null || filtered == DBNull.Value ? 0 : Convert.ToInt32(filtered, CultureInfo.InvariantCulture),
+                iTotalRecords = Convert.ToInt32(total, CultureInfo.InvariantCulture),
+                iTotalDisplayRecords = Convert.ToInt32(filtered, CultureInfo.InvariantCulture),
                 aaData = data
             });
         }
