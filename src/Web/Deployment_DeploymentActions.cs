@@ -198,14 +198,14 @@ SELECT @copy, StepNr, StepName, StepType, Commandline, Path, Parameters, MSIPara
                     }
                     break;
                 case "getsoftwarelist":
+                    var software = DB.ExecuteDataset(@"SELECT DISTINCT u.SoftwareName, COALESCE(s.SoftwareVersion, '') AS SoftwareVersion FROM jlo.Software s INNER JOIN Asset.SoftwareUni u ON u.SoftID = s.SoftID
+WHERE s.MSI = 1 AND u.SoftwareName LIKE @name AND COALESCE(s.SoftwareVersion, '') LIKE @version ORDER BY u.SoftwareName, SoftwareVersion",
+                        DB.NewDBParameter("@name", "%" + Request["sSearch_0"] + "%"), DB.NewDBParameter("@version", "%" + Request["sSearch_1"] + "%"))
+                        .Rows.Cast<DataRow>().Select(r => new[] { HttpUtility.HtmlEncode(r["SoftwareName"]), HttpUtility.HtmlEncode(r["SoftwareVersion"]) }).ToList();
                     Response.ContentType = "application/json";
                     Response.Write(Newtonsoft.Json.JsonConvert.SerializeObject(new
                     {
-                        sEcho = Request["sEcho"] ?? "",
-                        aaData = DB.ExecuteDataset(@"SELECT DISTINCT u.SoftwareName, COALESCE(s.SoftwareVersion, '') AS SoftwareVersion FROM jlo.Software s INNER JOIN Asset.SoftwareUni u ON u.SoftID = s.SoftID
-WHERE s.MSI = 1 AND u.SoftwareName LIKE @name AND COALESCE(s.SoftwareVersion, '') LIKE @version ORDER BY u.SoftwareName, SoftwareVersion",
-                            DB.NewDBParameter("@name", "%" + Request["sSearch_0"] + "%"), DB.NewDBParameter("@version", "%" + Request["sSearch_1"] + "%"))
-                            .Rows.Cast<DataRow>().Select(r => new[] { HttpUtility.HtmlEncode(r["SoftwareName"]), HttpUtility.HtmlEncode(r["SoftwareVersion"]) }).ToList()
+                        sEcho = Request["sEcho"] ?? "", iTotalRecords = software.Count, iTotalDisplayRecords = software.Count, aaData = software
                     }));
                     return true;
                 case "IsShutDownPackage":
