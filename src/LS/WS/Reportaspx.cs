@@ -16,12 +16,40 @@ namespace LS.WS
     /// (tsysdbobjects), a custom report a view listed in tsysreports; "all" lists the reports.
     /// Values of the query string that start with "@" are the report's parameters. The page
     /// itself (Report_Load) shows the frame; its script fetches the rows from ReportJson.aspx
-    /// (JSON_Load), page by page, filtered and sorted.
+    /// (JSON_Load), page by page, filtered and sorted. "changes" is Changes By Type: the kinds of change
+    /// of the configuration history, and the rows of the one in page.
     /// </summary>
     public static class Reportaspx
     {
         private const string AllReports = "all";
         private static readonly string[] PageKeys = { "det", "action", "hidetitle", "cache", "top", "page", "order", "orderby", "_" };
+        private const string Changes = "changes";
+        private const string Action = "CASE h.Action WHEN 1 THEN 'Added' ELSE 'Removed' END AS Action";
+
+        /// <summary>
+        /// The kinds of change of "Changes By Type" (det=changes, the kind in page, the report's parameter @item): the
+        /// history tables Report/history.aspx reads, each with what its rows show there (name, columns, FROM h).
+        /// </summary>
+        private static readonly string[][] ChangeKinds =
+        {
+            new[] { "software", "u.softwarename AS Software, h.softwareVersion AS Version, u.SoftwarePublisher AS Publisher, h.Installdate AS [Install date], " + Action,
+                "tblSoftwareHist h INNER JOIN tblSoftwareuni u ON h.softid = u.SoftID" },
+            new[] { "usersingroup", "", "tblusersingrouphist h" },
+            new[] { "quickfixengineering", "u.HotFixID, u.Description, " + Action, "tblQuickFixEngineeringhist h INNER JOIN tblQuickFixEngineeringuni u ON h.QFEID = u.QFEID" },
+            new[] { "autorun", "u.Caption, u.Command, " + Action, "tblAutorunhist h INNER JOIN tblAutorunUni u ON h.AutorunUNI = u.AutorunUNI" },
+            new[] { "groups", "u.Name AS [Group], " + Action, "tblGroupsHist h INNER JOIN tblGroupUni u ON h.GroupID = u.GroupID" },
+            new[] { "shares", "u.Name, u.Path, " + Action, "tblSharesHist h INNER JOIN tblSharesUni u ON h.ShareUniqueID = u.ShareUniqueID" },
+            new[] { "ieactivex", "", "tblieactivexhist h" },
+            new[] { "iebars", "", "tblIEbarshist h" },
+            new[] { "iebho", "", "tblIEbhohist h" },
+            new[] { "ieextensions", "", "tblIEExtensionshist h" },
+            new[] { "idecontroller", "", "tblidecontrollerhist h" },
+            new[] { "monitor", "", "tblmonitorhist h" },
+            new[] { "physicalmemory", "", "tblphysicalmemoryhist h" },
+            new[] { "physicalmemoryarray", "", "tblphysicalmemoryarrayhist h" },
+            new[] { "processor", "", "tblPROCESSORhist h" },
+            new[] { "firstseen", "", "(SELECT AssetID, Firstseen AS lastchanged FROM tblAssets) h" }
+        };
 
         public static void Report_Load(object sender, EventArgs e, ref string url, ref string title, ref string reportname, ref string dbparams, ref bool isreadonly, ref DataTable dschanges, ref int licensedAssets, ref bool showExport)
         {
@@ -32,6 +60,21 @@ namespace LS.WS
             url = "det=" + HttpUtility.UrlEncode(reportname) + dbparams;
             isreadonly = !User.Current().IsInRole(Permission.EditReports);
             dschanges = new DataTable();
+            if (reportname == Changes)
+            {
+                string kind = request["page"] ?? ChangeKinds[0][0];
+                dschanges.Columns.Add("display");
+                foreach (string[] change in ChangeKinds)
+                {
+                    dschanges.Rows.Add(change[0]);
+                }
+                if (request.QueryString["@item"] == null)
+                {
+                    dbparams += "&" + HttpUtility.UrlEncode("@item") + "=" + HttpUtility.UrlEncode(kind);
+                    url += "&" + HttpUtility.UrlEncode("@item") + "=" + HttpUtility.UrlEncode(kind);
+                }
+                title = Tr.Do("Changes By Type") + ": " + kind;
+            }
             licensedAssets = GetActiveAssetCount();
             showExport = User.Current().IsInRole(Permission.ReportExport);
         }
@@ -99,6 +142,12 @@ namespace LS.WS
             if (reportname == AllReports)
             {
                 return DB.ExecuteDataset("SELECT 'report.png' AS icon, Reportquery AS reportquery, CAST(ISNULL(total, 0) AS nvarchar(20)) AS total, Reporttitle AS Report FROM tsysreports ORDER BY Reporttitle", true);
+            }
+            string[] kind = reportname == Changes ? ChangeKinds.FirstOrDefault(c => c[0] == request.QueryString["@item"]) : null;
+            if (kind != null)
+            {
+                return DB.ExecuteDataset("SELECT tblAssets.AssetID, tblAssets.AssetName" + (kind[1] == "" ? "" : ", " + kind[1]) + ", h.lastchanged AS Changed FROM " + kind[2] +
+                    " INNER JOIN tblAssets ON tblAssets.AssetID = h.AssetID ORDER BY h.lastchanged DESC", true);
             }
             object stored = DB.ExecuteScalar("SELECT COUNT(*) FROM tsysdbobjects WHERE DBobjName = @name", DB.NewDBParameter("@name", reportname));
             if (stored != null && Convert.ToInt32(stored, CultureInfo.InvariantCulture) > 0)
