@@ -44,7 +44,7 @@ public class export : LS.NoViewStatePage
             case "xls":
                 Response.ContentType = "application/vnd.ms-excel";
                 Response.AddHeader("Content-Disposition", "attachment; filename=\"" + fileName + ".xls\"");
-                WriteSpreadsheet(data, fileName);
+                WriteSpreadsheet(Response.Output, data, fileName);
                 break;
             case "xml":
                 Response.ContentType = "text/xml";
@@ -115,10 +115,10 @@ public class export : LS.NoViewStatePage
     /// The rows as an Excel XML spreadsheet: a header row, then one row per report row, numbers
     /// and dates typed as such.
     /// </summary>
-    private void WriteSpreadsheet(DataTable data, string sheetName)
+    public static void WriteSpreadsheet(System.IO.TextWriter output, DataTable data, string sheetName)
     {
         const string ss = "urn:schemas-microsoft-com:office:spreadsheet";
-        using (XmlWriter writer = XmlWriter.Create(Response.Output, new XmlWriterSettings { Indent = false }))
+        using (XmlWriter writer = XmlWriter.Create(output, new XmlWriterSettings { Indent = false }))
         {
             writer.WriteProcessingInstruction("mso-application", "progid=\"Excel.Sheet\"");
             writer.WriteStartElement("Workbook", ss);

@@ -1,0 +1,1 @@
+../../licenses/data.aspx
