@@ -8,7 +8,7 @@ using LS.Models;
 namespace LS.WS
 {
     /// <summary>
-    /// The data of the helpdesk users page: the agents with their users (whether Active Directory
+    /// The data of the helpdesk users page: the users with their agents (whether Active Directory
     /// knows them, their e-mail, the names of their teams) and teams, the roles, and the agent licences in use.
     /// </summary>
     public static class HelpdeskUsers
@@ -16,8 +16,8 @@ namespace LS.WS
         public static void Users(ref DataTable users, ref DataTable teams, ref int count, ref Dictionary<int, WebRole> roles, ref int agentlicenses, ref int agentlicensesused, ref bool agenttrial, ref DataTable allTeams, ref string awaitingapproval)
         {
             users = DB.ExecuteDataset(@"SELECT htblagents.agentid, htblagents.active, htblusers.*, htblusers.email AS emails, '' AS requestedemail,
-                CASE WHEN tblADusers.Userdomain <> '' AND tblADusers.Userdomain IS NOT NULL THEN 1 ELSE 0 END AS aduser FROM htblagents
-                INNER JOIN htblusers ON htblagents.userid = htblusers.userid
+                CASE WHEN tblADusers.Userdomain <> '' AND tblADusers.Userdomain IS NOT NULL THEN 1 ELSE 0 END AS aduser FROM htblusers
+                LEFT OUTER JOIN htblagents ON htblagents.userid = htblusers.userid
                 LEFT OUTER JOIN tblADusers ON htblusers.userdomain = tblADusers.Userdomain AND htblusers.username = tblADusers.Username ORDER BY htblusers.name");
             teams = DB.ExecuteDataset(@"SELECT htblagentteam.agentid, htblagentteam.teamid, htblagentteam.webroleid, htblteams.teamname, htblteams.color
                 FROM htblagentteam INNER JOIN htblteams ON htblagentteam.teamid = htblteams.teamid ORDER BY htblteams.teamname");

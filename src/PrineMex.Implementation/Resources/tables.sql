@@ -3390,7 +3390,6 @@ CREATE TABLE [dbo].[htblusers] (
     [ClientUserId] int NULL,
     [ContactName] nvarchar(max) NULL,
     [created] datetime NULL,
-    [agentid] int NULL,
     [usergroupid] int NULL,
     PRIMARY KEY ([userid])
 )

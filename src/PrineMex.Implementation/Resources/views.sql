@@ -253,7 +253,8 @@ CREATE VIEW [dbo].[nt_users]
 AS
 SELECT
     [name] AS [FullName], [UserState], [userid] AS [UserId], [email] AS [email1], [email2], [ClientUserId], [ContactName], [created],
-    [agentid], [usergroupid]
+    -- The user's agent (htblagents), which htblusers does not hold: the console's queries name agentid unqualified beside it.
+    (SELECT MAX([agentid]) FROM [dbo].[htblagents] WHERE [htblagents].[userid] = [htblusers].[userid]) AS [agentid], [usergroupid]
 FROM [dbo].[htblusers]
 GO
 

@@ -10,6 +10,15 @@ namespace ASP {
     // them as children 4 to 10).
     public partial class configuration_helpdeskusers_helpdeskusersactions_aspx {
         
+        // The generated FrameworkInitialize, which builds the page's forms (__BuildControlTree);
+        // the other compiled pages have it, this one's is not in the tree.
+        [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+        protected override void FrameworkInitialize() {
+            base.FrameworkInitialize();
+            this.__BuildControlTree(this);
+            this.AddWrappedFileDependencies(__fileDependencies);
+        }
+        
         private void __Renderfrmaddpermission(System.Web.UI.HtmlTextWriter __w, System.Web.UI.Control parameterContainer) {
             this.@__RenderPermissionRows(__w, "", new DataTable());
         }
