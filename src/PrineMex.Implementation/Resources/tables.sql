@@ -2736,15 +2736,20 @@ CREATE TABLE [dbo].[htblcustomfields] (
 GO
 
 CREATE TABLE [dbo].[htblcustomfieldvaluelinks] (
-    [fieldid] int NULL
+    [fieldid] int NULL,
+    -- The field whose value shows this type field (the type custom fields dialog reads it).
+    [parentfieldid] int NULL
 )
 GO
 
 CREATE TABLE [dbo].[htblcustomfieldvalues] (
     [visible] bit NULL DEFAULT 0,
-    [fieldvalueid] int NULL,
+    [fieldvalueid] int IDENTITY(1,1) NOT NULL,
     [fieldid] int NULL,
-    [value] nvarchar(max) NULL
+    [value] nvarchar(max) NULL,
+    -- A colour combobox value's colours (the custom field dialogs post color and color2; the fields table reads color2).
+    [color] nvarchar(max) NULL,
+    [color2] nvarchar(max) NULL
 )
 GO
 
@@ -3328,6 +3333,12 @@ CREATE TABLE [dbo].[htbltickettypecustomfield] (
     [mandatory] int NULL,
     [readonly] int NULL,
     [helptag] nvarchar(max) NULL,
+    -- The type custom fields dialog's settings of a field on the type (it reads them back).
+    [requiredOnCreation] bit NOT NULL DEFAULT 0,
+    [requiredOnClosing] bit NOT NULL DEFAULT 0,
+    [agentOnly] bit NOT NULL DEFAULT 0,
+    [collapsed] bit NOT NULL DEFAULT 0,
+    [linked] bit NOT NULL DEFAULT 0,
     PRIMARY KEY ([tickettypecustomfieldid])
 )
 GO
@@ -3345,6 +3356,10 @@ CREATE TABLE [dbo].[htbltickettypes] (
     [modifyagentteam] int NULL,
     [modifyuserteam] int NULL,
     [color] nvarchar(max) NULL,
+    -- The add type dialog's options that the new ticket page reads (TicketType).
+    [extraticketoptions] int NULL,
+    [initialpriority] bit NOT NULL DEFAULT 0,
+    [addccusers] bit NOT NULL DEFAULT 0,
     PRIMARY KEY ([tickettypeid])
 )
 GO
