@@ -2709,6 +2709,18 @@ CREATE TABLE [dbo].[htblautomaticclose] (
     [autocloseid] int IDENTITY(1,1) NOT NULL,
     [days] int NULL,
     [enabled] bit NULL DEFAULT 0,
+    -- The automatic closing dialog's three steps: follow-up, close pending, closed (a time, in days
+    -- when its unit is 1 or else hours; the first two may mail a message).
+    [time1] int NULL,
+    [unit1] bit NOT NULL DEFAULT 1,
+    [mail1] bit NOT NULL DEFAULT 0,
+    [message1] nvarchar(max) NULL,
+    [time2] int NULL,
+    [unit2] bit NOT NULL DEFAULT 1,
+    [mail2] bit NOT NULL DEFAULT 0,
+    [message2] nvarchar(max) NULL,
+    [time3] int NULL,
+    [unit3] bit NOT NULL DEFAULT 1,
     PRIMARY KEY ([autocloseid])
 )
 GO
@@ -3105,15 +3117,15 @@ CREATE TABLE [dbo].[htblspecialrules] (
 GO
 
 CREATE TABLE [dbo].[htblspecialrulesactions] (
-    [type] nvarchar(max) NULL,
+    [type] int NULL,
     [typeid] int NULL,
     [ruleid] int NULL
 )
 GO
 
 CREATE TABLE [dbo].[htblspecialrulesconditions] (
-    [type] nvarchar(max) NULL,
-    [condition] nvarchar(max) NULL,
+    [type] int NULL,
+    [condition] int NULL,
     [text] nvarchar(max) NULL,
     [ruleid] int NULL
 )
@@ -3607,41 +3619,6 @@ GO
 
 CREATE TABLE [dbo].[MachineDetails] (
     [LocalMachineName] nvarchar(max) NULL
-)
-GO
-
-CREATE TABLE [dbo].[mailfilter_action] (
-    [rule_id] int NULL,
-    [stop_dispatching] nvarchar(max) NULL
-)
-GO
-
-CREATE TABLE [dbo].[mailfilter_action_restrictedtotarget] (
-    [rule_id] int NULL,
-    [action_type_id] int NULL,
-    [action_target_id] int NULL
-)
-GO
-
-CREATE TABLE [dbo].[mailfilter_action_task] (
-    [rule_id] int NULL,
-    [config_tasktype_id] int NULL
-)
-GO
-
-CREATE TABLE [dbo].[mailfilter_conditions] (
-    [rule_id] int NULL,
-    [condition_type_id] int NULL,
-    [condition] nvarchar(max) NULL,
-    [pattern] nvarchar(max) NULL,
-    [is_regex] nvarchar(max) NULL
-)
-GO
-
-CREATE TABLE [dbo].[mailfilter_ticket_closing] (
-    [email_template_id] int NULL,
-    [subject] nvarchar(max) NULL,
-    [ticket_id] int NULL
 )
 GO
 

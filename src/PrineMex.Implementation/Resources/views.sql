@@ -464,3 +464,43 @@ FROM [dbo].[htblnotes] n
 LEFT JOIN [dbo].[htblusers] u ON u.[userid] = n.[userid]
 LEFT JOIN [dbo].[htblagents] a ON a.[userid] = n.[userid]
 GO
+
+-- The special e-mail rules as the service's mail configuration reads them (MailConfig.UpdateConfig), from the tables the
+-- console's rule dialogs store them in: the rule, its actions (type, target), its event actions and its conditions.
+CREATE VIEW [dbo].[mailfilter_action]
+AS
+SELECT [ruleid] AS [rule_id], [stopdispatching] AS [stop_dispatching] FROM [dbo].[htblspecialrules]
+GO
+
+CREATE VIEW [dbo].[mailfilter_action_restrictedtotarget]
+AS
+SELECT [ruleid] AS [rule_id], [type] AS [action_type_id], [typeid] AS [action_target_id] FROM [dbo].[htblspecialrulesactions]
+GO
+
+CREATE VIEW [dbo].[mailfilter_action_task]
+AS
+SELECT [ruleid] AS [rule_id], [typeid] AS [config_tasktype_id] FROM [dbo].[htblspecialrulestasks]
+GO
+
+CREATE VIEW [dbo].[mailfilter_conditions]
+AS
+SELECT [ruleid] AS [rule_id], [type] AS [condition_type_id], [condition], [text] AS [pattern], CAST(0 AS bit) AS [is_regex]
+FROM [dbo].[htblspecialrulesconditions]
+GO
+
+-- The enabled automatic closing rules, one row a ticket type (ticket_id) and state (user_id) of the rule, with its three
+-- steps' times (x_days, in days when the 2_days flag is set) and whether the first two mail (user_or_company, user_or_client).
+CREATE VIEW [dbo].[mailfilter_ticket_closing]
+AS
+SELECT a.[autocloseid] AS [email_template_id], CAST(NULL AS nvarchar(max)) AS [subject], t.[tickettypeid] AS [ticket_id],
+       s.[ticketstateid] AS [user_id], a.[mail1] AS [user_or_company], a.[mail2] AS [user_or_client],
+       a.[time1] AS [ticket_needs_follow_up_x_days], a.[unit1] AS [ticket_needs_follow_up_2_days],
+       a.[time2] AS [ticket_waiting_for_client_x_days_till_close], a.[unit2] AS [ticket_waiting_for_client_x_days_2_days],
+       a.[time3] AS [ticket_waiting_for_agent_to_resolve_sending_follow_up_x_days],
+       a.[unit3] AS [ticket_waiting_for_agent_to_resolve_sending_follow_up_x_days_2_days],
+       CAST(NULL AS nvarchar(max)) AS [email_from_sign]
+FROM [dbo].[htblautomaticclose] a
+INNER JOIN [dbo].[htblautomaticclosetickettypes] t ON t.[autocloseid] = a.[autocloseid]
+INNER JOIN [dbo].[htblautomaticcloseticketstates] s ON s.[autocloseid] = a.[autocloseid]
+WHERE a.[enabled] = 1
+GO

@@ -94,7 +94,9 @@ public partial class configuration_HelpdeskEmail_HelpdeskEmailActions {
     
     protected global::System.Web.UI.HtmlControls.HtmlGenericControl errormsg;
     
-    protected global::System.Web.UI.HtmlControls.HtmlGenericControl ex1;
+    // The compiled page writes the automatic closing dialog as text and builds no such control; the code-behind puts its
+    // failed read's message here (alterautoclosetypes), which the dialog does not show.
+    protected global::System.Web.UI.HtmlControls.HtmlGenericControl ex1 = new global::System.Web.UI.HtmlControls.HtmlGenericControl();
     
     protected global::System.Web.UI.HtmlControls.HtmlGenericControl extraconfig;
     
