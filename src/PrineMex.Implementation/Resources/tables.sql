@@ -2709,6 +2709,18 @@ CREATE TABLE [dbo].[htblautomaticclose] (
     [autocloseid] int IDENTITY(1,1) NOT NULL,
     [days] int NULL,
     [enabled] bit NULL DEFAULT 0,
+    -- The automatic closing dialog's three steps: follow-up, close pending, closed (a time, in days
+    -- when its unit is 1 or else hours; the first two may mail a message).
+    [time1] int NULL,
+    [unit1] bit NOT NULL DEFAULT 1,
+    [mail1] bit NOT NULL DEFAULT 0,
+    [message1] nvarchar(max) NULL,
+    [time2] int NULL,
+    [unit2] bit NOT NULL DEFAULT 1,
+    [mail2] bit NOT NULL DEFAULT 0,
+    [message2] nvarchar(max) NULL,
+    [time3] int NULL,
+    [unit3] bit NOT NULL DEFAULT 1,
     PRIMARY KEY ([autocloseid])
 )
 GO
@@ -2736,15 +2748,20 @@ CREATE TABLE [dbo].[htblcustomfields] (
 GO
 
 CREATE TABLE [dbo].[htblcustomfieldvaluelinks] (
-    [fieldid] int NULL
+    [fieldid] int NULL,
+    -- The field whose value shows this type field (the type custom fields dialog reads it).
+    [parentfieldid] int NULL
 )
 GO
 
 CREATE TABLE [dbo].[htblcustomfieldvalues] (
     [visible] bit NULL DEFAULT 0,
-    [fieldvalueid] int NULL,
+    [fieldvalueid] int IDENTITY(1,1) NOT NULL,
     [fieldid] int NULL,
-    [value] nvarchar(max) NULL
+    [value] nvarchar(max) NULL,
+    -- A colour combobox value's colours (the custom field dialogs post color and color2; the fields table reads color2).
+    [color] nvarchar(max) NULL,
+    [color2] nvarchar(max) NULL
 )
 GO
 
@@ -3100,15 +3117,15 @@ CREATE TABLE [dbo].[htblspecialrules] (
 GO
 
 CREATE TABLE [dbo].[htblspecialrulesactions] (
-    [type] nvarchar(max) NULL,
+    [type] int NULL,
     [typeid] int NULL,
     [ruleid] int NULL
 )
 GO
 
 CREATE TABLE [dbo].[htblspecialrulesconditions] (
-    [type] nvarchar(max) NULL,
-    [condition] nvarchar(max) NULL,
+    [type] int NULL,
+    [condition] int NULL,
     [text] nvarchar(max) NULL,
     [ruleid] int NULL
 )
@@ -3329,6 +3346,12 @@ CREATE TABLE [dbo].[htbltickettypecustomfield] (
     [mandatory] int NULL,
     [readonly] int NULL,
     [helptag] nvarchar(max) NULL,
+    -- The type custom fields dialog's settings of a field on the type (it reads them back).
+    [requiredOnCreation] bit NOT NULL DEFAULT 0,
+    [requiredOnClosing] bit NOT NULL DEFAULT 0,
+    [agentOnly] bit NOT NULL DEFAULT 0,
+    [collapsed] bit NOT NULL DEFAULT 0,
+    [linked] bit NOT NULL DEFAULT 0,
     PRIMARY KEY ([tickettypecustomfieldid])
 )
 GO
@@ -3346,6 +3369,10 @@ CREATE TABLE [dbo].[htbltickettypes] (
     [modifyagentteam] int NULL,
     [modifyuserteam] int NULL,
     [color] nvarchar(max) NULL,
+    -- The add type dialog's options that the new ticket page reads (TicketType).
+    [extraticketoptions] int NULL,
+    [initialpriority] bit NOT NULL DEFAULT 0,
+    [addccusers] bit NOT NULL DEFAULT 0,
     PRIMARY KEY ([tickettypeid])
 )
 GO
@@ -3391,7 +3418,6 @@ CREATE TABLE [dbo].[htblusers] (
     [ClientUserId] int NULL,
     [ContactName] nvarchar(max) NULL,
     [created] datetime NULL,
-    [agentid] int NULL,
     [usergroupid] int NULL,
     PRIMARY KEY ([userid])
 )
@@ -3594,41 +3620,6 @@ GO
 
 CREATE TABLE [dbo].[MachineDetails] (
     [LocalMachineName] nvarchar(max) NULL
-)
-GO
-
-CREATE TABLE [dbo].[mailfilter_action] (
-    [rule_id] int NULL,
-    [stop_dispatching] nvarchar(max) NULL
-)
-GO
-
-CREATE TABLE [dbo].[mailfilter_action_restrictedtotarget] (
-    [rule_id] int NULL,
-    [action_type_id] int NULL,
-    [action_target_id] int NULL
-)
-GO
-
-CREATE TABLE [dbo].[mailfilter_action_task] (
-    [rule_id] int NULL,
-    [config_tasktype_id] int NULL
-)
-GO
-
-CREATE TABLE [dbo].[mailfilter_conditions] (
-    [rule_id] int NULL,
-    [condition_type_id] int NULL,
-    [condition] nvarchar(max) NULL,
-    [pattern] nvarchar(max) NULL,
-    [is_regex] nvarchar(max) NULL
-)
-GO
-
-CREATE TABLE [dbo].[mailfilter_ticket_closing] (
-    [email_template_id] int NULL,
-    [subject] nvarchar(max) NULL,
-    [ticket_id] int NULL
 )
 GO
 
