@@ -27,6 +27,7 @@ public class WidgetBasePage : LS.BaseControl, System.Web.SessionState.IReadOnlyS
 
     protected void Page_Load(object sender, EventArgs e)
     {
+        LS.Widgets.WidgetSettings.KeepFormData(this);
         string formData = Request.QueryString["Data"];
         if (formData != null)
         {

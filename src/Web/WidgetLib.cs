@@ -2,10 +2,10 @@ using System.Collections.Generic;
 using System.Web;
 
 /// <summary>
-/// The settings of one dashboard widget (Guid): the widget form's fields as the dashboard posts
-/// them (the query value Data, e.g. "Title=Assets&amp;ReportID=-3"), then the request's own
-/// values, then the values a time chart starts with (the last 7 days of all assets as columns,
-/// no custom dates).
+/// The settings of one dashboard widget (Guid): the widget form's fields as the dashboard passes
+/// them (the query value Data, the time chart form's fields under the names its page reads), then
+/// the request's own values, then the values a time chart starts with (the last 7 days of all
+/// assets as columns, no custom dates).
 /// </summary>
 public class WidgetLib
 {
@@ -13,6 +13,13 @@ public class WidgetLib
     {
         { "Limit", "0" }, { "Amount", "0" }, { "widgetWidth", "0" }, { "TimeRange", "5" }, { "StartDate", "0001-01-01" }, { "EndDate", "0001-01-01" },
         { "Charttype", "1" }, { "Averages", "0" }, { "Totals", "0" }, { "Showlegend", "0" }, { "Legendposition", "east" }, { "ReportID", "-3" }
+    };
+
+    // The time chart form's fields (Data) under the names its page reads them by.
+    private static readonly Dictionary<string, string> FormFields = new Dictionary<string, string>(System.StringComparer.OrdinalIgnoreCase)
+    {
+        { "report", "ReportID" }, { "chkAverages", "Averages" }, { "chkTotals", "Totals" }, { "chkShowlegend", "Showlegend" }, { "drplegendposition", "Legendposition" },
+        { "txtheight", "Height" }, { "standardTimeRange", "TimeRange" }, { "startdate", "StartDate" }, { "enddate", "EndDate" }
     };
 
     private Dictionary<string, string> _settings;
@@ -39,9 +46,24 @@ public class WidgetLib
                 foreach (string item in formData.Split('&'))
                 {
                     string[] pair = item.Split('=');
-                    if (pair[0] != "")
+                    string key = HttpUtility.UrlDecode(pair[0]), text = pair.Length > 1 ? HttpUtility.UrlDecode(pair[1]) : "", field;
+                    if (key == "rangeType")
                     {
-                        _settings[HttpUtility.UrlDecode(pair[0])] = pair.Length > 1 ? HttpUtility.UrlDecode(pair[1]) : "";
+                        if (text == "custom")
+                        {
+                            _settings["TimeRange"] = "0";
+                        }
+                    }
+                    else if (FormFields.TryGetValue(key, out field))
+                    {
+                        if (text != "")
+                        {
+                            _settings[field] = FormValue(field, text);
+                        }
+                    }
+                    else if (key != "")
+                    {
+                        _settings[key] = text;
                     }
                 }
             }
@@ -52,6 +74,18 @@ public class WidgetLib
             return value;
         }
         return HttpContext.Current.Request[name] ?? (Defaults.TryGetValue(name, out value) ? value : "");
+    }
+
+    // A ticked box posts "on"; the dates are in the user's date format.
+    private static string FormValue(string field, string value)
+    {
+        System.DateTime date;
+        if (!field.EndsWith("Date", System.StringComparison.Ordinal))
+        {
+            return value == "on" ? "1" : value;
+        }
+        return System.DateTime.TryParseExact(value, LS.User.Current().DateFormat, System.Globalization.CultureInfo.InvariantCulture, System.Globalization.DateTimeStyles.None, out date)
+            ? date.ToString("yyyy-MM-dd", System.Globalization.CultureInfo.InvariantCulture) : Defaults[field];
     }
 
     /// <summary>

@@ -22,6 +22,7 @@ public class Widgets_ExchangeFullestMailboxes : LS.BaseControl, System.Web.Sessi
 
     protected void Page_Load(object sender, EventArgs e)
     {
+        LS.Widgets.WidgetSettings.KeepFormData(this);
         string formData = Request.QueryString["Data"];
         if (formData != null)
         {

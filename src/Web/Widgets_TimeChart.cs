@@ -12,6 +12,13 @@ public partial class Widgets_TimeChart
 {
     private const string DefaultReport = "-3";
 
+    // The settings form posts to the widget, which keeps them (WidgetLib reads them as Data).
+    protected override void OnLoad(EventArgs e)
+    {
+        LS.Widgets.WidgetSettings.KeepFormData(this);
+        base.OnLoad(e);
+    }
+
     protected void get_Data(WidgetLib settings)
     {
         DateTime start;

@@ -11,12 +11,23 @@
     // (checkcompatibility, installdriver) and turns its network interfaces on and off (enableassetradarinterface(s));
     // tsysupdate.AssetRadarInterfaces moves so the service reloads them. The Asset Radar log (Scanning/report.aspx) adds
     // its devices to the scanning queue (addtoqueue: an asset is rescanned, an address without one is scanned) and deletes
-    // log rows (deletelogswithoutassets, deletelogs with its dialog, deletealllogs, deletelogsforserver).
+    // log rows (deletelogswithoutassets, deletelogs with its dialog, deletealllogs, deletelogsforserver). The page of all
+    // servers (Servers.aspx) names the ticked servers in servernames (JSON, server: '' or '1' to enable its interfaces too)
+    // for those actions and for getmissingenabledinterfaces (Columns: the servers without an enabled interface),
+    // enableassetradars (mode) and disableassetradars. A change of a server moves tsysupdate.AsServers, the mark the
+    // service reloads tsysASServers by.
     LS.User.Current().CheckRoleRedirect(LS.Enums.Permission.Administrator);
     var result = new JsReturnObject();
     string action = Request["action"], server = Request["servername"] ?? Request["server"] ?? "";
+    Dictionary<string, string> servers = Request["servernames"] != null ? JsonConvert.DeserializeObject<Dictionary<string, string>>(Request["servernames"])
+        : new Dictionary<string, string> { { server, Request["enableinterfaces"] } };
+    short mode = 0;
     switch (action)
     {
+        case "getmissingenabledinterfaces":
+            result.Columns = servers.Keys.Where(s => Convert.ToInt32(DB.ExecuteScalar("SELECT COUNT(1) FROM SystemInitialNetworkInterface WHERE ScanServer = @server AND enabledForAssetRadar = 1",
+                DB.NewDBParameter("@server", s))) == 0).ToList();
+            break;
         case "getdataforservers":
             result.Columns = new List<string>();
             result.ReturnValues = new Dictionary<string, object>();
@@ -33,29 +44,41 @@
             }
             break;
         case "enableassetradar":
-            short mode;
+        case "enableassetradars":
             if (!short.TryParse(Request["mode"], out mode) || mode < 0 || mode > 2)
             {
                 result.Error = true;
                 result.Emsg = Tr.Do("Unknown Asset Radar mode.");
                 break;
             }
-            DB.ExecuteNonQuery("UPDATE tsysASServers SET IsAssetRadarEnabled = @mode WHERE Servername = @server", DB.NewDBParameter("@mode", mode), DB.NewDBParameter("@server", server));
-            if (Request["enableinterfaces"] == "1")
+            goto case "disableassetradars";
+        case "disableassetradars":
+            foreach (KeyValuePair<string, string> s in servers)
             {
-                DB.ExecuteNonQuery("UPDATE SystemInitialNetworkInterface SET enabledForAssetRadar = 1 WHERE ScanServer = @server AND COALESCE(Description, '') NOT LIKE '%loopback%'", DB.NewDBParameter("@server", server));
-                DB.ExecuteNonQuery("UPDATE tsysupdate SET AssetRadarInterfaces = GETDATE()");
+                DB.ExecuteNonQuery("UPDATE tsysASServers SET IsAssetRadarEnabled = @mode WHERE Servername = @server", DB.NewDBParameter("@mode", mode), DB.NewDBParameter("@server", s.Key));
+                if (s.Value == "1")
+                {
+                    DB.ExecuteNonQuery("UPDATE SystemInitialNetworkInterface SET enabledForAssetRadar = 1 WHERE ScanServer = @server AND COALESCE(Description, '') NOT LIKE '%loopback%'", DB.NewDBParameter("@server", s.Key));
+                    DB.ExecuteNonQuery("UPDATE tsysupdate SET AssetRadarInterfaces = GETDATE()");
+                }
             }
+            DB.ExecuteNonQuery("UPDATE tsysupdate SET AsServers = GETDATE()");
             break;
         case "checkcompatibility":
-            DB.ExecuteNonQuery("UPDATE tsysASServers SET CheckAssetRadarCompatibilityNow = 1 WHERE Servername = @server", DB.NewDBParameter("@server", server));
-            break;
         case "installdriver":
-            DB.ExecuteNonQuery("UPDATE tsysASServers SET InstallAssetRadarDriverNow = 1 WHERE Servername = @server", DB.NewDBParameter("@server", server));
+            foreach (string s in servers.Keys)
+            {
+                DB.ExecuteNonQuery("UPDATE tsysASServers SET " + (action == "installdriver" ? "InstallAssetRadarDriverNow" : "CheckAssetRadarCompatibilityNow") + " = 1 WHERE Servername = @server",
+                    DB.NewDBParameter("@server", s));
+            }
+            DB.ExecuteNonQuery("UPDATE tsysupdate SET AsServers = GETDATE()");
             break;
         case "enableassetradarinterfaces":
-            DB.ExecuteNonQuery("UPDATE SystemInitialNetworkInterface SET enabledForAssetRadar = @enabled WHERE ScanServer = @server AND (@enabled = 0 OR COALESCE(Description, '') NOT LIKE '%loopback%')",
-                DB.NewDBParameter("@enabled", Request["enabled"] == "1"), DB.NewDBParameter("@server", server));
+            foreach (string s in servers.Keys)
+            {
+                DB.ExecuteNonQuery("UPDATE SystemInitialNetworkInterface SET enabledForAssetRadar = @enabled WHERE ScanServer = @server AND (@enabled = 0 OR COALESCE(Description, '') NOT LIKE '%loopback%')",
+                    DB.NewDBParameter("@enabled", Request["enabled"] == "1"), DB.NewDBParameter("@server", s));
+            }
             DB.ExecuteNonQuery("UPDATE tsysupdate SET AssetRadarInterfaces = GETDATE()");
             break;
         case "enableassetradarinterface":

@@ -34,12 +34,16 @@ namespace LS.CF
             else if (action == "edittblSafeguid")
             {
                 General.ValidateCsrf();
+                // The edited cell is the one not posted by name; its new value comes as "value" (and is the answer). The
+                // script has already set the row id to the new value, so an edited GUID is found by its original value.
+                string value = request["value"];
                 int changed = DB.ExecuteNonQuery("UPDATE tblSafeguids SET guid = @guid, Remark = @remark WHERE guid = @originalguid",
-                    DB.NewDBParameter("@guid", request["guid"]), DB.NewDBParameter("@remark", request["Remark"] ?? request["remark"]),
-                    DB.NewDBParameter("@originalguid", request["row_id"] ?? request["originalvalue"]));
+                    DB.NewDBParameter("@guid", request["guid"] ?? value), DB.NewDBParameter("@remark", request["Remark"] ?? value),
+                    DB.NewDBParameter("@originalguid", request["guid"] ?? request["originalvalue"]));
                 result = new JsReturnObject { Error = changed <= 0 };
+                result.AddedRows.Add(new[] { HttpUtility.HtmlEncode(value) });
             }
-            else if (action == "delete" || action == "deletetblSafeguid")
+            else if (action == "delete" || action == "deletetblSafeguid" || action == "deltblSafeguid")
             {
                 General.ValidateCsrf();
                 int removed = DB.ExecuteNonQuery("DELETE FROM tblSafeguids WHERE guid = @guid", DB.NewDBParameter("@guid", request["row_id"] ?? request["guid"]));

@@ -1,10 +1,13 @@
 using System;
+using System.Collections.Generic;
 using System.Linq;
 using System.Web;
 using LS.Controllers;
 using LS.Enums;
+using LS.Models.LsAgent;
 using LS.Models.ViewModels;
 using LS.WS.Exclude;
+using Newtonsoft.Json;
 
 namespace LS.CF
 {
@@ -33,7 +36,8 @@ namespace LS.CF
             HttpRequest request = context.Request;
             string action = request["action"];
             Guid groupId;
-            Guid.TryParse(request["groupid"] ?? request["groupId"], out groupId);
+            // The group's tabs (GroupInfo, GroupAssets) name it as id.
+            Guid.TryParse(request["groupid"] ?? request["id"], out groupId);
             if (request.HttpMethod != "POST")
             {
                 viewModel.Groups = _lsAgentController.GetGroups();
@@ -53,7 +57,10 @@ namespace LS.CF
             switch (action)
             {
                 case "AddGroup":
-                    result.ReturnValue = _lsAgentController.AddGroup(request["name"], ParseInt(request["scheduleid"]));
+                    // The dialog's field; the answer is the groups table's new row (name, id, assets).
+                    string name = request["echogroupname"];
+                    result.ReturnValue = _lsAgentController.AddGroup(name, ParseInt(request["scheduleid"]));
+                    result.AddedRows.Add(new[] { HttpUtility.HtmlEncode(name), result.ReturnValue.ToString(), "0" });
                     break;
                 case "EnableGroup":
                     _lsAgentController.SetGroupState(groupId, request["enabled"] == "1" || request["enabled"] == "true" ? LsAgentGroupState.enabled : LsAgentGroupState.disabled);
@@ -62,10 +69,22 @@ namespace LS.CF
                     _lsAgentController.SetGroupSchedule(groupId, ParseInt(request["scheduleid"]));
                     break;
                 case "AddGroupUrls":
+                    // The dialog's ticked servers (selectedexistingurls) follow the group's; each is a new list item.
+                    var urls = GroupUrls(groupId);
+                    foreach (string server in (request["selectedexistingurls"] ?? "").Split(',').Where(u => u != "" && !urls.Contains(u, StringComparer.OrdinalIgnoreCase)))
+                    {
+                        urls.Add(server);
+                        result.AddedRows.Add(new[] { server, server });
+                    }
+                    _lsAgentController.SetGroupUrls(groupId, urls);
+                    break;
                 case "ChangeUrlOrder":
+                    // sortings: {server: position}, the list as the user dragged it.
+                    var sortings = JsonConvert.DeserializeObject<Dictionary<string, int>>(request["sortings"] ?? "{}");
+                    _lsAgentController.SetGroupUrls(groupId, sortings.OrderBy(u => u.Value).Select(u => u.Key));
+                    break;
                 case "DeleteGroupUrl":
-                    // The page posts the group's full, ordered list of scanning servers.
-                    _lsAgentController.SetGroupUrls(groupId, (request["urls"] ?? "").Split(','));
+                    _lsAgentController.SetGroupUrls(groupId, GroupUrls(groupId).Where(u => !string.Equals(u, request["echoUrlID"], StringComparison.OrdinalIgnoreCase)));
                     break;
                 case "DeleteGroup":
                     Guid newGroupId;
@@ -76,16 +95,18 @@ namespace LS.CF
                     _lsAgentController.DeleteGroup(groupId, newGroupId);
                     break;
                 case "DeleteAssets":
-                    _lsAgentController.DeleteAssets(request["assets"]);
+                    _lsAgentController.DeleteAssets(request["echoAssetIds"]);
                     break;
                 case "EnableAssets":
-                    _lsAgentController.EnableAssets(request["assets"], request["enabled"] != "0" && request["enabled"] != "false");
+                    // rel: 1 enable, 2 disable (LsAgentAssetState).
+                    _lsAgentController.EnableAssets(request["echoAssetIds"], request["rel"] == ((int)LsAgentAssetState.Enabled).ToString());
                     break;
                 case "MoveToGroup":
+                    // The dialog's extra field Ok holds the assets as a JSON string ("id,id").
                     Guid targetGroupId;
                     if (Guid.TryParse(request["targetGroupId"], out targetGroupId))
                     {
-                        _lsAgentController.MoveAssets(request["assets"], targetGroupId);
+                        _lsAgentController.MoveAssets(JsonConvert.DeserializeObject<string>(request["Ok"] ?? "null"), targetGroupId);
                     }
                     break;
                 case "EnableRelay":
@@ -110,19 +131,25 @@ namespace LS.CF
         }
 
         /// <summary>
-        /// One page (request "page", from 0) of the agents' assets, sorted by the request's
-        /// "sort" column and "order".
+        /// One page (request "page", from 1 as the list's page menu counts) of the agents' assets, sorted by the
+        /// request's "sort" column and "order".
         /// </summary>
         public void GetAssets(EchoViewModel viewModel, HttpContext context)
         {
             HttpRequest request = context.Request;
-            viewModel.Page = ParseInt(request["page"]) ?? 0;
+            viewModel.Page = Math.Max(1, ParseInt(request["page"]) ?? 1);
             viewModel.Sort = ParseInt(request["sort"]) ?? 2;
             viewModel.Order = string.Equals(request["order"], "DESC", StringComparison.OrdinalIgnoreCase) ? "DESC" : "ASC";
             Guid groupId;
             Guid? group = Guid.TryParse(request["groupid"], out groupId) ? groupId : (Guid?)null;
-            viewModel.Assets = _lsAgentController.GetAssets(viewModel.Page, PageSize, viewModel.Sort, viewModel.Order == "ASC", group);
+            viewModel.Assets = _lsAgentController.GetAssets(viewModel.Page - 1, PageSize, viewModel.Sort, viewModel.Order == "ASC", group);
             viewModel.TotalAssets = _lsAgentController.CountAssets(group);
+        }
+
+        private List<string> GroupUrls(Guid groupId)
+        {
+            LsAgentGroup group = _lsAgentController.GetGroup(groupId);
+            return group == null ? new List<string>() : group.Urls.Select(u => u.ServerName).ToList();
         }
 
         private static int? ParseInt(string value)

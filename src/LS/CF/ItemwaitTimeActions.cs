@@ -9,7 +9,7 @@ namespace LS.CF
     /// <summary>
     /// Saves an item's wait time. The edited cell posts its id (the item's CFGCode) and value
     /// (days); the checkboxes post their row's waitdays cell under "waitdays" with the item in
-    /// "id", "enabled" (off stores -1) and "trackchanges".
+    /// "idd", "enabled" (off stores -1) and "trackchanges".
     /// </summary>
     public static class ItemwaitTimeActions
     {
@@ -17,7 +17,8 @@ namespace LS.CF
         {
             var page = (Page)sender;
             HttpRequest request = page.Request;
-            string code = request["id"] ?? request["row_id"];
+            // The edited cell posts its id; the boxes post their row, whose item is the cell "idd".
+            string code = request["id"] ?? request["row_id"] ?? request["idd"];
             if (string.IsNullOrEmpty(code))
             {
                 return;
@@ -25,9 +26,20 @@ namespace LS.CF
             var result = new JsReturnObject();
             int days;
             string value = request["value"] ?? request["waitdays"];
-            if (request["enabled"] != null && !string.Equals(request["enabled"], "true", StringComparison.OrdinalIgnoreCase) && request["enabled"] != "1")
+            bool enable = string.Equals(request["enabled"], "true", StringComparison.OrdinalIgnoreCase) || request["enabled"] == "1";
+            if (request["enabled"] != null && !enable)
             {
                 days = -1;
+            }
+            else if (enable && string.IsNullOrEmpty(value))
+            {
+                // An item switched back on gets the 5 days the page then shows.
+                days = 5;
+            }
+            else if (request["enabled"] == null && request["value"] == null)
+            {
+                // The History box: its row's days stay as they are.
+                days = int.TryParse(value, NumberStyles.Integer, CultureInfo.InvariantCulture, out days) ? days : -1;
             }
             else if (!int.TryParse(value, NumberStyles.Integer, CultureInfo.InvariantCulture, out days) || days < 0)
             {

@@ -40,12 +40,15 @@ VALUES (@name, @reverse, @icon10, @icon16, 0); SELECT CAST(SCOPE_IDENTITY() AS i
             else if (action == "relationtypestable")
             {
                 General.ValidateCsrf();
+                // The edited cell is the one not posted by name; its new value comes as "value" (and is the answer).
+                string value = request["value"];
                 int changed = DB.ExecuteNonQuery(@"UPDATE tsysAssetRelationTypes SET Name = @name, ReverseName = @reverse, RelationTypeIcon10 = @icon10, RelationTypeIcon16 = @icon16
 WHERE RelationTypeID = @id AND Standard = 0",
-                    DB.NewDBParameter("@name", request["RelationTypename"]), DB.NewDBParameter("@reverse", request["RelationTypenameReverse"]),
-                    DB.NewDBParameter("@icon10", request["RelationTypeIcon10"]), DB.NewDBParameter("@icon16", request["RelationTypeIcon16"]),
+                    DB.NewDBParameter("@name", request["RelationTypename"] ?? value), DB.NewDBParameter("@reverse", request["RelationTypenameReverse"] ?? value),
+                    DB.NewDBParameter("@icon10", request["RelationTypeIcon10"] ?? value), DB.NewDBParameter("@icon16", request["RelationTypeIcon16"] ?? value),
                     DB.NewDBParameter("@id", RowId(request)));
                 result = new JsReturnObject { Error = changed <= 0, Emsg = changed <= 0 ? Tr.Do("Standard relation types cannot be changed.") : "" };
+                result.AddedRows.Add(new[] { HttpUtility.HtmlEncode(value) });
             }
             else if (action == "removerelationtype")
             {

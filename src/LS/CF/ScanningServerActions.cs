@@ -177,15 +177,36 @@ SELECT CAST(SCOPE_IDENTITY() AS int)", parameters.ToArray());
         }
 
         /// <summary>
-        /// The scanning options of an IP range (request "id") and its sites.
+        /// The options of the target a scanning targets list's "Show options" link names (type): an AD domain's OU
+        /// and site filters (AsDomainId), an asset group, asset type or report target's DNS option (AssetGroupScanID),
+        /// an Azure target's filters (targetId), else an IP range's scanning options (IprangeID, or id).
         /// </summary>
         public static void LoadOptions(object sender, EventArgs e, ref DataTable optionInformations, ref DataTable siteInformation)
         {
             HttpRequest request = HttpContext.Current.Request;
             int id;
-            int.TryParse(request["id"], out id);
-            optionInformations = DB.ExecuteDataset("SELECT * FROM tsysIPScanRanges WHERE IprangeID = @id", DB.NewDBParameter("@id", id));
             siteInformation = new DataTable();
+            switch ((request["type"] ?? "").ToLowerInvariant())
+            {
+                case "activescanning":
+                    int.TryParse(request["AsDomainId"], out id);
+                    optionInformations = DB.ExecuteDataset("SELECT Ou AS OU FROM AdDomainOu WHERE AdDomainId = @id ORDER BY Ou", DB.NewDBParameter("@id", id));
+                    siteInformation = DB.ExecuteDataset("SELECT SiteName AS Sitename FROM AdDomainSite WHERE AdDomainId = @id ORDER BY SiteName", DB.NewDBParameter("@id", id));
+                    break;
+                case "assetgroup":
+                    int.TryParse(request["AssetGroupScanID"], out id);
+                    optionInformations = DB.ExecuteDataset("SELECT T_SCANNINGTARGET_DNS AS DNS FROM T_SCANNINGTARGET WHERE T_SCANNINGTARGET_ID = @id", DB.NewDBParameter("@id", id));
+                    break;
+                case "azure":
+                    int.TryParse(request["targetId"], out id);
+                    optionInformations = DB.ExecuteDataset("SELECT AI_Type AS FilterType, AI_Filter AS Filter FROM Rest.AzureScanningFilter WHERE AI_AST_ID = @id ORDER BY AI_Type, AI_Filter",
+                        DB.NewDBParameter("@id", id));
+                    break;
+                default:
+                    int.TryParse(request["IprangeID"] ?? request["id"], out id);
+                    optionInformations = DB.ExecuteDataset("SELECT * FROM tsysIPScanRanges WHERE IprangeID = @id", DB.NewDBParameter("@id", id));
+                    break;
+            }
         }
 
         private static DataRow FirstRow(DataTable table)

@@ -55,13 +55,17 @@ namespace LS.CF
                         .Select(t => new { Key = t.Key, Value = t.Key, Translation = t.Value })));
                     return;
             }
-            if (language != null && request["Key"] != null && request["translation"] != null)
+            // The edited cell (translation) is not posted by name; its new value comes as "value".
+            string translation = request["translation"] ?? request["value"];
+            if (language != null && request["Key"] != null && translation != null)
             {
                 General.ValidateCsrf();
                 var translations = Tr.GetTranslations(language.Id);
-                translations[request["Key"]] = request["translation"];
+                translations[request["Key"]] = translation;
                 Tr.SetTranslations(language.Id, translations);
-                response.Write(HttpUtility.HtmlEncode(request["translation"]));
+                var result = new JsReturnObject();
+                result.AddedRows.Add(new[] { HttpUtility.HtmlEncode(translation) });
+                response.Write(result.GetJson());
             }
         }
     }

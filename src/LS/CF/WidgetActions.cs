@@ -49,10 +49,12 @@ SELECT CAST(SCOPE_IDENTITY() AS int)", DB.NewDBParameter("@name", request["contr
                     General.ValidateCsrf();
                     if (int.TryParse(request["rid"], out id))
                     {
-                        string icon = request["icon"];
+                        // The edited cell is the one not posted by name; its new value comes as "value" (and is the answer).
+                        string icon = request["icon"], name = request["controlname"] ?? request["value"], path = request["path"] ?? request["value"];
                         DB.ExecuteNonQuery("UPDATE tsysWebControls SET ControlName = @name, Path = @path, Icon = COALESCE(@icon, Icon) WHERE ControlID = @id AND Path LIKE 'WidgetsCustom/%'",
-                            DB.NewDBParameter("@name", request["controlname"]), DB.NewDBParameter("@path", "WidgetsCustom/" + request["path"]),
+                            DB.NewDBParameter("@name", name), DB.NewDBParameter("@path", "WidgetsCustom/" + path),
                             DB.NewDBParameter("@icon", string.IsNullOrEmpty(icon) ? null : "images/widgets/" + icon), DB.NewDBParameter("@id", id));
+                        result.AddedRows.Add(new[] { HttpUtility.HtmlEncode(request["value"]) });
                     }
                     break;
                 case "delwidgets":

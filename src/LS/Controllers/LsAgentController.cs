@@ -103,7 +103,7 @@ namespace LS.Controllers
 
         public void EnableAssets(string assetIds, bool enable)
         {
-            _repository.SetAssetsStatus(assetIds, enable ? 1 : 0);
+            _repository.SetAssetsStatus(assetIds, (int)(enable ? LsAgentAssetState.Enabled : LsAgentAssetState.Disabled));
         }
 
         public void MoveAssets(string assetIds, Guid groupId)

@@ -63,7 +63,8 @@ WHERE u.EchoGroupId = @groupId ORDER BY u.EchoGroupUrlSortOrder", DB.NewDBParame
             string[] columns = { "tblAssets.AssetName", "a.LastChanged", "g.Name", "a.Status" };
             string orderBy = columns[Math.Max(0, Math.Min(columns.Length - 1, sort - 1))] + (ascending ? " ASC" : " DESC");
             return DB.ExecuteDataset(@"SELECT * FROM (SELECT ROW_NUMBER() OVER (ORDER BY " + orderBy + @") AS RowNr, a.ID, a.AssetID, tblAssets.AssetName,
-    a.Status, a.Created, a.LastChanged, g.GroupID, g.Name AS GroupName
+    a.Status, a.Created, a.LastChanged, g.GroupID, g.Name AS GroupName,
+    a.ID AS LsAgentAssetID, tblAssets.IPAddress, tblAssets.LastLsAgent, tblAssets.LsAgentVersion, tblAssets.Assettype AS AssetType
 FROM dbo.EchoAssets a INNER JOIN tblAssets ON tblAssets.AssetID = a.AssetID INNER JOIN dbo.EchoGroups g ON g.GroupID = a.GroupID
 WHERE a.Deleted IS NULL AND (@groupId IS NULL OR a.GroupID = @groupId)) AS assets WHERE RowNr > @skip AND RowNr <= @skip + @top ORDER BY RowNr",
                 DB.NewDBParameter("@groupId", groupId), DB.NewDBParameter("@skip", page * pageSize), DB.NewDBParameter("@top", pageSize));
@@ -84,7 +85,7 @@ WHERE a.Deleted IS NULL AND (@groupId IS NULL OR a.GroupID = @groupId)) AS asset
         {
             foreach (string id in (assetIds ?? "").Split(new[] { ',' }, StringSplitOptions.RemoveEmptyEntries))
             {
-                DB.ExecuteNonQuery("UPDATE dbo.EchoAssets SET Deleted = GETDATE(), LastChanged = GETDATE() WHERE AssetID = @id", DB.NewDBParameter("@id", int.Parse(id)));
+                DB.ExecuteNonQuery("UPDATE dbo.EchoAssets SET Deleted = GETDATE(), LastChanged = GETDATE() WHERE ID = @id", DB.NewDBParameter("@id", Guid.Parse(id)));
             }
         }
 
@@ -92,8 +93,8 @@ WHERE a.Deleted IS NULL AND (@groupId IS NULL OR a.GroupID = @groupId)) AS asset
         {
             foreach (string id in (assetIds ?? "").Split(new[] { ',' }, StringSplitOptions.RemoveEmptyEntries))
             {
-                DB.ExecuteNonQuery("UPDATE dbo.EchoAssets SET Status = @status, LastChanged = GETDATE() WHERE AssetID = @id",
-                    DB.NewDBParameter("@status", status), DB.NewDBParameter("@id", int.Parse(id)));
+                DB.ExecuteNonQuery("UPDATE dbo.EchoAssets SET Status = @status, LastChanged = GETDATE() WHERE ID = @id",
+                    DB.NewDBParameter("@status", status), DB.NewDBParameter("@id", Guid.Parse(id)));
             }
         }
 
@@ -101,8 +102,8 @@ WHERE a.Deleted IS NULL AND (@groupId IS NULL OR a.GroupID = @groupId)) AS asset
         {
             foreach (string id in (assetIds ?? "").Split(new[] { ',' }, StringSplitOptions.RemoveEmptyEntries))
             {
-                DB.ExecuteNonQuery("UPDATE dbo.EchoAssets SET GroupID = @group, LastChanged = GETDATE() WHERE AssetID = @id",
-                    DB.NewDBParameter("@group", groupId), DB.NewDBParameter("@id", int.Parse(id)));
+                DB.ExecuteNonQuery("UPDATE dbo.EchoAssets SET GroupID = @group, LastChanged = GETDATE() WHERE ID = @id",
+                    DB.NewDBParameter("@group", groupId), DB.NewDBParameter("@id", Guid.Parse(id)));
             }
         }
 

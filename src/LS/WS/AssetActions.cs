@@ -177,13 +177,19 @@ WHERE 1 = 1";
                 case "addtogroup":
                     if (posted)
                     {
-                        int groupId;
-                        if (int.TryParse(request.Form["AddToGroupSelect"], out groupId))
+                        // The list's dialog posts the checked assets as AddToGroup ({id: name}) and the chosen groups
+                        // in AddToGroupSelect (several).
+                        var groupAssets = JsonConvert.DeserializeObject<Dictionary<string, object>>(request.Form["AddToGroup"] ?? "{}").Keys;
+                        foreach (string group in (request.Form["AddToGroupSelect"] ?? "").Split(','))
                         {
-                            foreach (int assetId in SelectedAssets(request))
+                            int groupId, assetId;
+                            foreach (string asset in groupAssets)
                             {
-                                DB.ExecuteNonQuery("IF NOT EXISTS (SELECT 1 FROM tblAssetGroupLink WHERE AssetID = @assetid AND AssetGroupID = @groupid) INSERT INTO tblAssetGroupLink (AssetID, AssetGroupID) VALUES (@assetid, @groupid)",
-                                    DB.NewDBParameter("@assetid", assetId), DB.NewDBParameter("@groupid", groupId));
+                                if (int.TryParse(group, out groupId) && int.TryParse(asset, out assetId))
+                                {
+                                    DB.ExecuteNonQuery("IF NOT EXISTS (SELECT 1 FROM tblAssetGroupLink WHERE AssetID = @assetid AND AssetGroupID = @groupid) INSERT INTO tblAssetGroupLink (AssetID, AssetGroupID) VALUES (@assetid, @groupid)",
+                                        DB.NewDBParameter("@assetid", assetId), DB.NewDBParameter("@groupid", groupId));
+                                }
                             }
                         }
                         response.Write(new JsReturnObject().GetJson());

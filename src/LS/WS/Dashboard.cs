@@ -82,7 +82,9 @@ namespace LS.WS
                     }
                     html.Append("</div><div id=\"drbox").Append(id).Append("\" class=\"box_main\"><div style=\"text-align:center\"><img src=\"").Append(General.PathPrefix())
                         .Append("images/loading.gif\" width=\"32\" height=\"32\"/></div></div></div>");
-                    string url = General.PathPrefix() + Strings.StripLeftSlash(Convert.ToString(widget["Path"])) + "?tabcontrolid=" + id;
+                    // The widgets that read their settings as their form's fields get them as Data (WidgetSettings.KeepFormData).
+                    string url = General.PathPrefix() + Strings.StripLeftSlash(Convert.ToString(widget["Path"])) + "?tabcontrolid=" + id
+                        + "&Data=" + HttpUtility.UrlEncode(LS.Widgets.WidgetSettings.Load(Convert.ToInt32(widget["TabControlID"])).FormData());
                     loader.Append("$('#drbox").Append(id).Append("').load('").Append(HttpUtility.JavaScriptStringEncode(url)).Append("', function () { WidgetLoaded('drbox").Append(id).Append("'); });\r\n");
                 }
                 html.Append("</div>");

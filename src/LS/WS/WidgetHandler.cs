@@ -119,13 +119,14 @@ SELECT CAST(SCOPE_IDENTITY() AS int)", DB.NewDBParameter("@tabId", tabId), DB.Ne
         }
 
         /// <summary>
-        /// Deletes tab ID unless it is the user's last tab ("0" is written then); writes the id of
+        /// Deletes tab ID (or tabID) unless it is the user's last tab ("0" is written then); writes the id of
         /// the tab to show next.
         /// </summary>
         public static void DeleteTabs(HttpContext context)
         {
             int tabId;
-            if (!int.TryParse(context.Request["ID"], out tabId) || !MayChange(tabId))
+            // ID is the tab element's own id (xml:lang); the Edit Tab dialog's button has none and names the tab as tabID.
+            if (!(int.TryParse(context.Request["ID"], out tabId) || int.TryParse(context.Request["tabID"], out tabId)) || !MayChange(tabId))
             {
                 context.Response.Write("0");
                 return;

@@ -1,7 +1,10 @@
 using System;
 using System.Collections.Generic;
 using System.Globalization;
+using System.Linq;
 using System.Web;
+using System.Web.UI;
+using System.Web.UI.HtmlControls;
 using Newtonsoft.Json;
 
 namespace LS.Widgets
@@ -77,6 +80,41 @@ namespace LS.Widgets
         {
             DB.ExecuteNonQuery("UPDATE tsysWebTabControls SET Settings = @settings WHERE TabControlID = @id",
                 DB.NewDBParameter("@settings", JsonConvert.SerializeObject(_values)), DB.NewDBParameter("@id", TabControlId));
+        }
+
+        /// <summary>
+        /// For the widgets that read their settings as their form's fields in the query value Data (time chart,
+        /// vCenter, AWS and Exchange overviews): the form posts to the widget itself; a post keeps its fields as the
+        /// widget's settings and answers with the widget shown with them, by a redirect to it with Data, as the
+        /// dashboard loads it (Dashboard.Init passes each widget its settings so).
+        /// </summary>
+        public static void KeepFormData(Page page)
+        {
+            WidgetSettings settings = ForRequest();
+            string url = page.Request.FilePath + "?tabcontrolid=" + settings.TabControlId;
+            var form = page.FindControl("WidgetForm") as HtmlForm;
+            if (form != null)
+            {
+                form.Action = url;
+            }
+            if (page.IsPostBack)
+            {
+                settings._values.Clear();
+                foreach (string name in page.Request.Form.AllKeys.Where(k => k != null && !k.StartsWith("__", StringComparison.Ordinal)))
+                {
+                    settings.Set(name, page.Request.Form[name]);
+                }
+                settings.Save();
+                page.Response.Redirect(url + "&Data=" + HttpUtility.UrlEncode(settings.FormData()));
+            }
+        }
+
+        /// <summary>
+        /// The settings as the widget form's fields (Data): tabcontrolid and each setting, URL-encoded.
+        /// </summary>
+        public string FormData()
+        {
+            return "tabcontrolid=" + TabControlId + string.Concat(_values.Select(v => "&" + HttpUtility.UrlEncode(v.Key) + "=" + HttpUtility.UrlEncode(v.Value)));
         }
     }
 }

@@ -8,10 +8,10 @@ namespace PrineMex.Domain.PerformanceCounters
     public enum TargetGroupType
     {
         Unknown = 0,
-        Asset = 1,
+        Asset = 3,
         Targets = Asset,
-        AssetGroup = 2,
+        AssetGroup = 1,
         DynamicAssetGroup = AssetGroup,
-        Report = 3
+        Report = 2
     }
 }

@@ -7849,7 +7849,7 @@ GO
 CREATE TABLE [dbo].[tsysAssetRelationTypes] (
     [ReverseName] nvarchar(max) NULL,
     [RelationTypeIcon10] nvarchar(max) NULL,
-    [RelationTypeID] int NULL,
+    [RelationTypeID] int IDENTITY(1,1) NOT NULL,
     [RelationTypeIcon16] nvarchar(max) NULL,
     [Name] nvarchar(max) NULL,
     [Standard] bit NULL DEFAULT 0

@@ -1,0 +1,1 @@
+HelpdeskUsersActions.aspx
