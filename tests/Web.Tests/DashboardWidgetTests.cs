@@ -18,7 +18,7 @@ namespace Web.Tests
         public void DashboardLoadsItsTabsWidgetsAndAddsOneThroughTheWidgetHandler()
         {
             string dashboard = _console.Get("/Default.aspx");
-            Assert.Contains("$('#drbox1').load('/Widgets/scanstatus.aspx?tabcontrolid=1'", dashboard);
+            Assert.Contains("$('#drbox1').load('/Widgets/scanstatus.aspx?tabcontrolid=1&Data=tabcontrolid%3d1'", dashboard);
             Assert.Matches("href=\"/Default.aspx\\?tabID=1\">\\s*Dashboard</a>", dashboard);
             Assert.Contains("Database size:", _console.Get("/Widgets/scanstatus.aspx?tabcontrolid=1"));
 

@@ -93,6 +93,11 @@ namespace LS.CF
                         newGroupId = _lsAgentController.GetGroups().Where(g => g.Default).Select(g => g.LsAgentGroupID).FirstOrDefault();
                     }
                     _lsAgentController.DeleteGroup(groupId, newGroupId);
+                    // The page updates the row of the group that took the assets: its id and asset count.
+                    result.ReturnValues = new Dictionary<string, object>
+                    {
+                        { "groupid", newGroupId.ToString() }, { "assets", _lsAgentController.CountAssets(newGroupId).ToString() }
+                    };
                     break;
                 case "DeleteAssets":
                     _lsAgentController.DeleteAssets(request["echoAssetIds"]);
@@ -120,7 +125,13 @@ namespace LS.CF
                     _lsAgentController.UpdateRelay("RequestOverride", true);
                     break;
                 case "GetRelayStatus":
-                    result.ReturnObject = _lsAgentController.GetLsAgentRelayConfig();
+                    // The relay page reads the state as ReturnValues under these names.
+                    LsAgentRelayConfig relay = _lsAgentController.GetLsAgentRelayConfig();
+                    result.ReturnValues = new Dictionary<string, object>
+                    {
+                        { "enabled", relay.Enabled }, { "requestValidation", relay.RequestValidation }, { "requestOverride", relay.RequestOverride },
+                        { "overrideAvailable", relay.OverrideAvailable }, { "relayErrorMessage", relay.RelayErrorMessage }, { "agentKey", relay.AgentKey }
+                    };
                     break;
                 default:
                     result.Error = true;
