@@ -135,6 +135,51 @@ namespace PrineMex.LECServiceAgent.Tests
             }
         }
 
+        /// <summary>
+        /// A credential a cloud command creates (beside a credential of the console's, which takes the first id) and maps to
+        /// an IP range by their cloud ids is the credential the console lists and the service's credential cache reads, and
+        /// the service's range credential cache maps the range to it.
+        /// </summary>
+        [Fact]
+        public void CredentialCreatedAndMappedByTheCloudIsTheOneTheServiceAndTheConsoleRead()
+        {
+            using (var database = new SqlServerStandIn().LoadSchema())
+            {
+                DB.Instance.ExecuteNonQuery(database.Connection, "INSERT INTO tsysupdate (installationMode) VALUES (0); INSERT INTO tsysCredentials (Credtype, Credname) VALUES (3, 'Console SSH')");
+                var contexts = new DbContextFactory();
+                var clock = new Fake<IDateTimeService>().On("GetDatabaseDateTime", a => DateTime.Now).Object;
+                var updates = new SystemUpdateRepository(clock, contexts);
+                var journal = new Fake<IAssetJournalRepository>().Object;
+                var cloud = new Fake<ICloudConfigurationRepository>().On("GetCloudConfiguration", a => new CloudConfiguration()).Object;
+                var executor = new Fake<IRoundtripJobExecutor>().On("SendRoundtripMessageAsync", a => Task.CompletedTask).Object;
+                var executors = new Fake<IRoundTripJobExecutorFactory>().On("Create", a => executor).Object;
+                var credentials = new SystemCredentialRepository(contexts);
+                var ranges = new IpRangeScanningTargetRepository(contexts);
+                LecCommand command = Command("CRUD ACTION");
+                command.Payload = JObject.FromObject(new { CloudId = "cred-9", CredName = "Cloud root", Username = "root", Password = "S3cret", Credtype = 3 });
+                new ScanningCredentialMessageHandler(credentials, contexts, updates, journal, clock, new PrineMex.Utilities.Credentials.CredentialEncryptionManager(false), cloud, executors)
+                    .HandleMessage(command, database.Connection);
+                command.Payload = JObject.FromObject(new
+                {
+                    ServerName = "scan01", Enabled = true, Description = "Lab", CloudId = "range-9", Ipstart = "192.0.2.1", Ipend = "192.0.2.20", PingTimeout = 200, SipPort = 5060,
+                    ScanSchedule = new { Day1Time = "1900-01-01T00:00:00", Day2Time = "1900-01-01T00:00:00", Day3Time = "1900-01-01T00:00:00", Day4Time = "1900-01-01T00:00:00",
+                        Day5Time = "1900-01-01T00:00:00", Day6Time = "1900-01-01T00:00:00", Day7Time = "1900-01-01T00:00:00", Recurring = true, Waittime = 30 }
+                });
+                new IpRangeScanningTargetMessageHandler(ranges, contexts, updates, journal, clock, cloud, executors).HandleMessage(command, database.Connection);
+                command.Payload = JObject.FromObject(new { ScanningTargetCloudId = "range-9", CloudId = "mapping-9", Credentials = new[] { new { credCloudId = "cred-9", Priority = 0 } } });
+                new IpRangeScanningCredentialMappingMessageHandler(new IpRangeScanningTargetCredentialRepository(contexts), ranges, credentials, contexts, journal, clock, updates, cloud, executors)
+                    .HandleMessage(command, database.Connection);
+
+                var rangeCredentials = new TsysIPRangeCredentialsCache();
+                rangeCredentials.Update(database.Connection);
+                int range = Convert.ToInt32(DB.Instance.ExecuteScalar(database.Connection, "SELECT IprangeID FROM tsysIPScanRanges WHERE Ipstart = '192.0.2.1'"));
+                int credential = Assert.Single(rangeCredentials.GetData(range).Relations);
+                Assert.Equal("Cloud root", DB.Instance.ExecuteScalar(database.Connection, "SELECT Credname FROM tsysCredentials WHERE CredID = " + credential));
+                Assert.Equal(2, credential);
+                Assert.IsType<DateTime>(DB.Instance.ExecuteScalar(database.Connection, "SELECT Credentials FROM tsysupdate"));
+            }
+        }
+
         [Fact]
         public void MassEditOfAnAssetTheAssetHandlerCreatedStoresTheValue()
         {

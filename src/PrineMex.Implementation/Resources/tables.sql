@@ -7856,15 +7856,6 @@ CREATE TABLE [dbo].[tsysAssetRelationTypes] (
 )
 GO
 
-CREATE TABLE [dbo].[tsysAssetTypeExclude] (
-    [ServerName] nvarchar(max) NOT NULL,
-    [AssetExclusionReasonId] int NULL,
-    [Comment] nvarchar(max) NULL,
-    [AssetType] nvarchar(max) NULL,
-    [IgnoreID] int IDENTITY(1,1) NOT NULL
-)
-GO
-
 CREATE TABLE [dbo].[tsysAssetTypes] (
     [AssetType] int NOT NULL,
     [AssetTypename] nvarchar(100) NOT NULL,
@@ -7883,7 +7874,9 @@ CREATE TABLE [dbo].[tsysAssetTypesExclude] (
     [Comment] nvarchar(max) NULL,
     [AssetExclusionReasonId] int NULL,
     [CloudId] nvarchar(max) NULL,
-    [server] nvarchar(max) NULL,
+    -- The names the service's asset type exclusion cache reads.
+    [server] AS [ServerName],
+    [AssetType] AS [AssetTypeId],
     PRIMARY KEY ([Id])
 )
 GO
@@ -8011,7 +8004,7 @@ CREATE TABLE [dbo].[tsysCredentials] (
     [Credtype] int NOT NULL,
     [SSHKey] nvarchar(max) NULL,
     [Credname] nvarchar(max) NULL,
-    [KeyHashValid] int NULL,
+    [KeyHashValid] bit NOT NULL DEFAULT 1,
     [ApiKey] nvarchar(max) NULL,
     [JsonKey] nvarchar(max) NULL,
     [Username] nvarchar(150) NULL,
@@ -8022,8 +8015,8 @@ CREATE TABLE [dbo].[tsysCredentials] (
     [AzureApplicationId] uniqueidentifier NULL,
     [IntuneApplicationId] uniqueidentifier NULL,
     [ApiURL] nvarchar(max) NULL,
-    [Flags] tinyint NULL,
-    [IsGlobal] bit NULL DEFAULT 0,
+    [Flags] tinyint NOT NULL DEFAULT 0,
+    [IsGlobal] bit NOT NULL DEFAULT 0,
     [Context] nvarchar(max) NULL,
     [CloudID] nvarchar(max) NULL,
     [Active] bit NULL,
@@ -8032,6 +8025,9 @@ CREATE TABLE [dbo].[tsysCredentials] (
     [LastChanged] datetime NULL,
     [ServiceAccount] bit NULL DEFAULT 0,
     [NetAddress] nvarchar(max) NULL,
+    -- The cloud sync's columns of a credential (its SystemCredentialMap writes this table as the view tSystemCredential).
+    [Blank] bit NOT NULL DEFAULT 0,
+    [SccmServer] nvarchar(max) NULL,
     PRIMARY KEY ([CredID])
 )
 GO
@@ -8081,7 +8077,9 @@ CREATE TABLE [dbo].[TsysDomain] (
 GO
 
 CREATE TABLE [dbo].[tsysDomainControllers] (
-    [server] nvarchar(max) NULL
+    [server] nvarchar(max) NULL,
+    [domainNetbios] nvarchar(max) NULL,
+    [domainControllerDNS] nvarchar(max) NULL
 )
 GO
 
@@ -8090,8 +8088,9 @@ CREATE TABLE [dbo].[tsysDomainExclude] (
     [AssetExclusionReasonId] int NULL,
     [Comment] nvarchar(max) NULL,
     [DomainName] nvarchar(max) NULL,
-    [domain] nvarchar(max) NULL,
-    [includeServer] nvarchar(max) NULL,
+    -- The names the service's domain exclusion cache reads.
+    [domain] AS [DomainName],
+    [includeServer] AS [ServerName],
     [IgnoreID] int IDENTITY(1,1) NOT NULL
 )
 GO
@@ -8108,7 +8107,8 @@ CREATE TABLE [dbo].[TsysDonotscan] (
     [AssetExclusionReasonId] int NULL,
     [Comment] nvarchar(max) NULL,
     [AssetName] nvarchar(max) NULL,
-    [server] nvarchar(max) NULL
+    -- The name the service's cache of computers not to scan reads.
+    [server] AS [ServerName]
 )
 GO
 
@@ -8250,9 +8250,10 @@ CREATE TABLE [dbo].[tsysIPExclude] (
     [ServerName] nvarchar(max) NOT NULL,
     [AssetExclusionReasonId] int NULL,
     [CloudId] nvarchar(max) NULL,
-    [iprange] nvarchar(max) NULL,
-    [includeServer] nvarchar(max) NULL,
-    [IgnoreID] int NULL,
+    -- The names the service's IP exclusion cache and the console's exclusions list read.
+    [iprange] AS [IpAddress],
+    [includeServer] AS [ServerName],
+    [IgnoreID] AS [Id],
     PRIMARY KEY ([Id])
 )
 GO
@@ -8548,31 +8549,6 @@ CREATE TABLE [dbo].[tsysSerialTranslation] (
     [Regex] nvarchar(max) NULL,
     [Name] nvarchar(max) NULL,
     PRIMARY KEY ([ID])
-)
-GO
-
-CREATE TABLE [dbo].[tSystemCredential] (
-    [uSysCredId] int IDENTITY(1,1) NOT NULL,
-    [cKeyname] nvarchar(100) NOT NULL,
-    [cUsername] nvarchar(510) NULL,
-    [cPassword] nvarchar(1000) NOT NULL,
-    [uAzureApplicationId] uniqueidentifier NULL,
-    [uIntuneApplicationId] uniqueidentifier NULL,
-    [iCredtype] int NOT NULL,
-    [bBlank] bit NOT NULL,
-    [iFlags] tinyint NOT NULL,
-    [cPassword2] nvarchar(1000) NULL,
-    [bIsGlobalKey] bit NOT NULL,
-    [textSshKey] nvarchar(max) NULL,
-    [iKeyHash] int NULL,
-    [cApiURL] nvarchar(150) NULL,
-    [cApiKey] nvarchar(200) NULL,
-    [textJsonKey] nvarchar(max) NULL,
-    [cSccmServer] nvarchar(4000) NULL,
-    [cContext] nvarchar(100) NULL,
-    [cCloudId] nvarchar(128) NULL,
-    [bKeyHashValid] bit NOT NULL,
-    PRIMARY KEY ([uSysCredId])
 )
 GO
 

@@ -463,3 +463,25 @@ FROM [dbo].[htblnotes] n
 LEFT JOIN [dbo].[htblusers] u ON u.[userid] = n.[userid]
 LEFT JOIN [dbo].[htblagents] a ON a.[userid] = n.[userid]
 GO
+
+-- The cloud sync's credentials (SystemCredentialMap) are the credentials the console lists and the service's credential
+-- cache reads (tsysCredentials), under the map's names; so a credential the cloud adds or maps has the id the service
+-- looks its mappings up by.
+CREATE VIEW [dbo].[tSystemCredential]
+AS
+SELECT
+    [CredID] AS [uSysCredId], [Credname] AS [cKeyname], [Username] AS [cUsername], [Password] AS [cPassword],
+    [AzureApplicationId] AS [uAzureApplicationId], [IntuneApplicationId] AS [uIntuneApplicationId], [Credtype] AS [iCredtype],
+    [Blank] AS [bBlank], [Flags] AS [iFlags], [Password2] AS [cPassword2], [IsGlobal] AS [bIsGlobalKey], [SSHKey] AS [textSshKey],
+    [KeyHash] AS [iKeyHash], [ApiURL] AS [cApiURL], [ApiKey] AS [cApiKey], [JsonKey] AS [textJsonKey], [SccmServer] AS [cSccmServer],
+    [Context] AS [cContext], [CloudID] AS [cCloudId], [KeyHashValid] AS [bKeyHashValid]
+FROM [dbo].[tsysCredentials]
+GO
+
+-- The asset type exclusions as the console's scanning server dialogs and exclusions list read them; the console, the cloud
+-- sync (AssetTypeExcludeMap) and the service's cache keep them in tsysAssetTypesExclude.
+CREATE VIEW [dbo].[tsysAssetTypeExclude]
+AS
+SELECT [Id] AS [IgnoreID], [AssetTypeId] AS [AssetType], [ServerName], [Comment], [AssetExclusionReasonId]
+FROM [dbo].[tsysAssetTypesExclude]
+GO
