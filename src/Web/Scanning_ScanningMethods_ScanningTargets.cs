@@ -5,6 +5,7 @@ using System.Linq;
 using LS;
 using LS.DAL;
 using LS.Enums;
+using LS.Extensions;
 
 /// <summary>
 /// The data half of the scanning targets list (its rendering is in
@@ -21,7 +22,7 @@ public partial class Scanning_ScanningMethods_ScanningTargets
     {
         "Targettype", "Scantype", "stnm", "Domainname", "Netbiosname", "Workgroup", "AsDomainId", "IprangeID", "Ipstart", "Ipend", "TargetId",
         "AssetGroup", "AssetGroupID", "AssetGroupScanID", "AssetType", "AssetTypename", "Report", "ReportTitle", "ScanTarget", "Scantarget",
-        "ScheduleID", "ScheduleId", "Icon", "Description", "Enabled", "ScanNow", "ErrorText", "color", "scantime"
+        "ScheduleID", "ScheduleId", "Icon", "Description", "Enabled", "ScanNow", "ErrorText", "color", "scantime", "Name"
     };
 
     /// <summary>
@@ -73,7 +74,7 @@ public partial class Scanning_ScanningMethods_ScanningTargets
         AddCloud(all, ScanningTargetType.AirWatch, ScanningTargetRepository.AirWatch);
         AddCloud(all, ScanningTargetType.Sccm, ScanningTargetRepository.Sccm);
 
-        var view = new DataView(all) { Sort = "Targettype, stnm" };
+        var view = new DataView(all) { Sort = "Targettype, Name" };
         Targets = all.Clone();
         int index = 0;
         foreach (DataRowView row in view)
@@ -95,7 +96,7 @@ public partial class Scanning_ScanningMethods_ScanningTargets
     {
         return (enabled < 0 || ConvertBoolean(row["Enabled"].ToString()) == (enabled == 1))
             && (type <= 0 || (int)row["Targettype"] == type)
-            && row["stnm"].ToString().IndexOf(target, StringComparison.OrdinalIgnoreCase) >= 0
+            && row["Name"].ToString().IndexOf(target, StringComparison.OrdinalIgnoreCase) >= 0
             && row["Description"].ToString().IndexOf(description, StringComparison.OrdinalIgnoreCase) >= 0;
     }
 
@@ -120,7 +121,9 @@ public partial class Scanning_ScanningMethods_ScanningTargets
         }
         row["Targettype"] = (int)targetType;
         row["Scantype"] = ((int)targetType).ToString();
-        row["stnm"] = name ?? "";
+        // The "Scan type" column (stnm): the list's Enabled box and delete link post it to name the target's type.
+        row["stnm"] = targetType.GetDescription();
+        row["Name"] = name ?? "";
         row["Icon"] = targetType.GetIcon();
         row["Dynamic"] = false;
         row["color"] = "#000000";

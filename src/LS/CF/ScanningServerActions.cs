@@ -9,6 +9,7 @@ using LS.Controllers;
 using LS.Controllers.Aws;
 using LS.DAL;
 using LS.Enums;
+using LS.Extensions;
 using LS.Models;
 using LS.Models.AWS;
 using LS.Models.Azure;
@@ -39,6 +40,13 @@ namespace LS.CF
             int type;
             int.TryParse(add && request.HttpMethod == "POST" ? request.Form["ScanningTarget"] : request["type"], out type);
             var targetType = (ScanningTargetType)type;
+            JsReturnObject listReply = ListAction(request, action, server);
+            string dialogReply = listReply == null ? DialogPost(request, action, server) : null;
+            if (listReply != null || dialogReply != null)
+            {
+                HttpContext.Current.Response.Write(dialogReply ?? listReply.GetJson());
+                HttpContext.Current.Response.End();
+            }
             if (type != (int)ScanningTargetType.IpRange)
             {
                 id = ScanningTargetStore.FindId(targetType, server, request["UniqueInfo"]);
@@ -61,7 +69,7 @@ namespace LS.CF
             {
                 resourceGroupFilter.Filters.Add(filter[0].ToString());
             }
-            assetExclusionReason = DB.ExecuteDataset("SELECT AssetExclusionReasonId, Reason FROM tsysAssetExclusionReasons ORDER BY Reason");
+            assetExclusionReason = DB.ExecuteDataset("SELECT AssetExclusionReasonId, Reason, Reason AS AssetExclusionReasonText FROM tsysAssetExclusionReasons ORDER BY Reason");
             currentScanServer = new ScanServerController(new ScanServerRepository()).GetScanServers(0, 0)
                 .FirstOrDefault(s => string.Equals(s.ServerName, server, StringComparison.OrdinalIgnoreCase));
 
@@ -70,6 +78,11 @@ namespace LS.CF
             awsRegions = AwsConfigController.GetAllRegions(server, type == (int)ScanningTargetType.AwsRegion ? id : -1);
             serverHasAllAwsRegions = awsRegions.Count == 0;
 
+            if (action == "EditPreferredDomainController")
+            {
+                currentDomainController = FirstRow(DB.ExecuteDataset(@"SELECT server AS Servername, domainControllerDNS AS DomainControllerDns, domainNetbios AS DomainNetbios
+FROM tsysDomainControllers WHERE server = @server AND domainControllerDNS = @dns", DB.NewDBParameter("@server", server), DB.NewDBParameter("@dns", request["id"] ?? "")));
+            }
             if (type == (int)ScanningTargetType.IpRange)
             {
                 currentInformation = IpRange(id, server, request["UniqueInfo"]);
@@ -191,6 +204,282 @@ SELECT CAST(SCOPE_IDENTITY() AS int)", parameters.ToArray());
         private static DataRow FirstRow(DataTable table)
         {
             return table.Rows.Count == 0 ? null : table.Rows[0];
+        }
+
+        /// <summary>
+        /// The targets list's actions on one target: "Scan now" (the link names the target by its type and id, a
+        /// workgroup by its name), the Enabled box (CHKactaddscanningtarget) and the delete link (actDelScanTarget), which
+        /// post the row's cells: ScanServer, UniqueInfo and TargetName (the type's name). Null for other requests.
+        /// </summary>
+        private static JsReturnObject ListAction(HttpRequest request, string action, string server)
+        {
+            bool scanNow = action == "scantargetnow";
+            if (!scanNow && !(request.HttpMethod == "POST" && (action == "CHKactaddscanningtarget" || action == "actDelScanTarget")))
+            {
+                return null;
+            }
+            var reply = new JsReturnObject();
+            try
+            {
+                ScanningTargetType type;
+                string uniqueInfo = HttpUtility.HtmlDecode(request["UniqueInfo"] ?? "");
+                if (scanNow)
+                {
+                    type = (ScanningTargetType)int.Parse(request["type"] ?? "0");
+                }
+                else
+                {
+                    server = HttpUtility.HtmlDecode(request["ScanServer"] ?? server);
+                    string name = HttpUtility.HtmlDecode(request["TargetName"] ?? "");
+                    type = Enum.GetValues(typeof(ScanningTargetType)).Cast<ScanningTargetType>().FirstOrDefault(t => t.GetDescription() == name);
+                }
+                DataRow range = type == ScanningTargetType.IpRange && !scanNow ? IpRange(0, server, uniqueInfo) : null;
+                int id = range != null ? (int)range["IprangeID"] : ScanningTargetStore.FindId(type, server, uniqueInfo);
+                if (!Enum.IsDefined(typeof(ScanningTargetType), type) || id == 0)
+                {
+                    throw new ArgumentException("This scanning target was not found.");
+                }
+                if (scanNow)
+                {
+                    ScanningTargetStore.ScanNow(type, id);
+                }
+                else if (action == "actDelScanTarget")
+                {
+                    ScanningTargetStore.Delete(type, id);
+                }
+                else
+                {
+                    ScanningTargetStore.SetEnabled(type, id, request["Enabled"] == "1");
+                }
+            }
+            catch (Exception ex)
+            {
+                reply.Error = true;
+                reply.Emsg = HttpUtility.HtmlEncode(ex.Message);
+            }
+            return reply;
+        }
+
+        /// <summary>
+        /// The posts of the scanning server's dialogs: the preferred domain controller (tsysDomainControllers, as the
+        /// service's cache reads it), the estimated scan time of an IP range ("time,colour") and the scanning exclusions.
+        /// Null for other requests.
+        /// </summary>
+        private static string DialogPost(HttpRequest request, string action, string server)
+        {
+            if (request.HttpMethod != "POST")
+            {
+                return null;
+            }
+            if (action == "getscantime")
+            {
+                return ScanTime(request["ipstart"], request["ipend"], request["timeout"], request["servername"] ?? server);
+            }
+            var reply = new JsReturnObject();
+            try
+            {
+                switch (action)
+                {
+                    case "AddPreferredDomainController":
+                    case "EditPreferredDomainController":
+                        SaveDomainController(request.Form["servername"] ?? server, request.Form["id"], (request.Form["dns"] ?? "").Trim(), (request.Form["netbios"] ?? "").Trim());
+                        reply.AddedRows.Add(new[] { HttpUtility.HtmlEncode(request.Form["dns"]), HttpUtility.HtmlEncode(request.Form["netbios"]) });
+                        break;
+                    case "acteditexclusion":
+                    case "frmaddexclusion":
+                        AddExclusion(request, server);
+                        break;
+                    case "changeExclusionServers":
+                        ChangeExclusionServers(request);
+                        break;
+                    case "delExclude":
+                        DeleteExclusion(request, server);
+                        break;
+                    default:
+                        return null;
+                }
+            }
+            catch (Exception ex)
+            {
+                reply.Error = true;
+                reply.Emsg = HttpUtility.HtmlEncode(ex.Message);
+            }
+            return reply.GetJson();
+        }
+
+        /// <summary>
+        /// Stores a preferred domain controller of the scanning server: a new one (id "0") or the changes to the one
+        /// whose DNS name is id.
+        /// </summary>
+        private static void SaveDomainController(string server, string id, string dns, string netbios)
+        {
+            if (dns == "" || netbios == "")
+            {
+                throw new ArgumentException("Enter the domain controller's DNS name and the domain's NetBIOS name.");
+            }
+            var parameters = new[] { "@server", server, "@id", id ?? "0", "@dns", dns, "@netbios", netbios };
+            Run(id == null || id == "0"
+                ? "INSERT INTO tsysDomainControllers (server, domainControllerDNS, domainNetbios) VALUES (@server, @dns, @netbios)"
+                : "UPDATE tsysDomainControllers SET domainControllerDNS = @dns, domainNetbios = @netbios WHERE server = @server AND domainControllerDNS = @id", parameters);
+            Run("UPDATE tsysupdate SET DomainControllers = GETDATE()");
+        }
+
+        /// <summary>
+        /// The estimated time to scan an IP range: each address pinged with the timeout (ms), by the scanning server's IP
+        /// scan threads at once; red (#FF0000) when it takes more than a day.
+        /// </summary>
+        private static string ScanTime(string start, string end, string timeout, string server)
+        {
+            System.Net.IPAddress first, last;
+            int milliseconds;
+            if (!System.Net.IPAddress.TryParse(start ?? "", out first) || !System.Net.IPAddress.TryParse(end ?? "", out last) || !int.TryParse(timeout, out milliseconds))
+            {
+                return ",#000000";
+            }
+            Func<System.Net.IPAddress, long> number = address => address.GetAddressBytes().Aggregate(0L, (n, b) => n * 256 + b);
+            long addresses = Math.Abs(number(last) - number(first)) + 1;
+            object threads = DB.ExecuteScalar("SELECT IpScanThreads FROM tsysASServers WHERE Servername = @server", DB.NewDBParameter("@server", server ?? ""));
+            TimeSpan time = TimeSpan.FromMilliseconds(addresses * milliseconds / Math.Max(1, threads == null || threads == DBNull.Value ? 1 : Convert.ToInt32(threads)));
+            return string.Format("{0}:{1:00}:{2:00},{3}", (int)time.TotalHours, time.Minutes, time.Seconds, time.TotalDays > 1 ? "#FF0000" : "#000000");
+        }
+
+        /// <summary>
+        /// The table of an exclusion type (the dialogs' ExclusionType: 1 Windows computer, 2 workgroup or domain, 3 asset
+        /// type, 4 IP address or range, 5 Windows event), the column of what it excludes and the mark of tsysupdate the
+        /// service reloads it by.
+        /// </summary>
+        private static string[] ExclusionTable(int type)
+        {
+            switch ((ExclusionType)type)
+            {
+                case ExclusionType.Windows:
+                    return new[] { "TsysDonotscan", "AssetName", "AssetNamesExclude" };
+                case ExclusionType.DomainOrWorkgroup:
+                    return new[] { "tsysDomainExclude", "DomainName", "DomainExclude" };
+                case ExclusionType.AssetType:
+                    return new[] { "tsysAssetTypesExclude", "AssetTypeId", "AssetTypeExclude" };
+                case ExclusionType.IpRange:
+                    return new[] { "tsysIPExclude", "IpAddress", "IPExclude" };
+                case ExclusionType.WindowsEvent:
+                    return new[] { "tsyseventignore", "id", "EventIgnore" };
+                default:
+                    throw new ArgumentException("Unknown exclusion type.");
+            }
+        }
+
+        /// <summary>
+        /// The add dialogs' exclusion (acteditexclusion, or frmaddexclusion's Windows computer): one row for each scanning
+        /// server ticked ("server" + name; "isGlobal" all of them), a Windows event for all servers.
+        /// </summary>
+        private static void AddExclusion(HttpRequest request, string server)
+        {
+            NameValueCollection form = request.Form;
+            bool computerForm = request["action"] == "frmaddexclusion";
+            int type = computerForm ? (int)ExclusionType.Windows : int.Parse(form["ExclusionType"] ?? "0");
+            string[] table = ExclusionTable(type);
+            if (type == (int)ExclusionType.WindowsEvent)
+            {
+                int eventCode;
+                if (string.IsNullOrWhiteSpace(form["Sourcename"]) || !int.TryParse(form["EventID"], out eventCode))
+                {
+                    throw new ArgumentException("Select an event or enter its source and event ID.");
+                }
+                Run("INSERT INTO tsyseventignore (id, sourceName, eventCode) SELECT ISNULL(MAX(id), 0) + 1, @source, @code FROM tsyseventignore",
+                    "@source", form["Sourcename"].Trim(), "@code", eventCode);
+                Run("UPDATE tsysupdate SET " + table[2] + " = GETDATE()");
+                return;
+            }
+            string value = computerForm ? form["exclude"] : type == 1 ? form["excludewindows"] : type == 2 ? form["domainName"] : type == 4 ? form["IpAddress"] : form["excludedTypes"];
+            string[] targets = (value ?? "").Split(new[] { ',' }, StringSplitOptions.RemoveEmptyEntries).Select(v => v.Trim()).Where(v => v != "").ToArray();
+            if (type != (int)ExclusionType.AssetType)
+            {
+                targets = new[] { (value ?? "").Trim() }.Where(v => v != "").ToArray();
+            }
+            List<string> servers = ScanServers().Where(s => computerForm ? form["isGlobal"] == "true" || s == (request["Servername"] ?? server) : form["isGlobal"] == "on" || form["server" + s] == "on").ToList();
+            if (targets.Length == 0 || servers.Count == 0)
+            {
+                throw new ArgumentException("Enter what to exclude and select the scanning servers.");
+            }
+            int reason;
+            int.TryParse(form["AssetExclusionReason"], out reason);
+            foreach (string target in targets)
+            {
+                foreach (string scanServer in servers)
+                {
+                    InsertExclusion(table, target, scanServer, reason, form["comment"]);
+                }
+            }
+            Run("UPDATE tsysupdate SET " + table[2] + " = GETDATE()");
+        }
+
+        /// <summary>
+        /// The change-servers dialog (type, target as the list names them): the exclusion's rows become one for each server
+        /// ticked, with that server's reason and comment.
+        /// </summary>
+        private static void ChangeExclusionServers(HttpRequest request)
+        {
+            int type = int.Parse(request.QueryString["type"] ?? "0");
+            string[] table = ExclusionTable(type);
+            string target = Target(type, request.QueryString["target"]);
+            Run("DELETE FROM " + table[0] + " WHERE " + table[1] + " = @target", "@target", target);
+            foreach (string server in ScanServers().Where(s => request.Form["server" + s] == "on"))
+            {
+                int reason;
+                int.TryParse(request.Form["AssetExclusionReason" + server], out reason);
+                InsertExclusion(table, target, server, reason, request.Form["comment" + server]);
+            }
+            Run("UPDATE tsysupdate SET " + table[2] + " = GETDATE()");
+        }
+
+        /// <summary>
+        /// The delete dialog (type, target as the list names them, a Windows event by its "id"): the exclusion on every
+        /// server, or only on Servername where there are others and "excludeOption" is not "all".
+        /// </summary>
+        private static void DeleteExclusion(HttpRequest request, string server)
+        {
+            int type = int.Parse(request.QueryString["type"] ?? "0");
+            string[] table = ExclusionTable(type);
+            object target = type == (int)ExclusionType.WindowsEvent ? (object)int.Parse(request.QueryString["id"] ?? "0") : Target(type, request.QueryString["target"]);
+            bool all = type == (int)ExclusionType.WindowsEvent || request.Form["excludeOption"] != "";
+            Run("DELETE FROM " + table[0] + " WHERE " + table[1] + " = @target" + (all ? "" : " AND ServerName = @server"), "@target", target, "@server", server);
+            Run("UPDATE tsysupdate SET " + table[2] + " = GETDATE()");
+        }
+
+        /// <summary>
+        /// What an exclusion excludes as its table holds it: an asset type by its number (the list names it by its name).
+        /// </summary>
+        private static string Target(int type, string target)
+        {
+            if (type != (int)ExclusionType.AssetType)
+            {
+                return (target ?? "").Trim();
+            }
+            object assetType = DB.ExecuteScalar("SELECT AssetType FROM tsysAssetTypes WHERE AssetTypename = @name", DB.NewDBParameter("@name", (target ?? "").Trim()));
+            return assetType == null ? (target ?? "").Trim() : assetType.ToString();
+        }
+
+        private static void InsertExclusion(string[] table, string target, string server, int reason, string comment)
+        {
+            Run("INSERT INTO " + table[0] + " (" + table[1] + ", ServerName, AssetExclusionReasonId, Comment) VALUES (@target, @server, @reason, @comment)",
+                "@target", target, "@server", server, "@reason", reason > 0 ? (object)reason : null, "@comment", string.IsNullOrWhiteSpace(comment) ? null : comment.Trim());
+        }
+
+        private static IEnumerable<string> ScanServers()
+        {
+            return DB.ExecuteDataset("SELECT Servername FROM tsysASServers ORDER BY Servername").Rows.Cast<DataRow>().Select(r => r["Servername"].ToString());
+        }
+
+        /// <summary>
+        /// Runs the statement with the parameters given as name, value pairs; its errors are the caller's.
+        /// </summary>
+        private static void Run(string sql, params object[] values)
+        {
+            var parameters = new List<SqlParameter>();
+            for (int i = 0; i < values.Length; i += 2)
+            {
+                parameters.Add(DB.NewDBParameter((string)values[i], values[i + 1] ?? DBNull.Value));
+            }
+            DB.ExecuteScalarNoErrorHandling(sql, parameters.ToArray());
         }
     }
 }

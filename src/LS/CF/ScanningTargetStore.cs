@@ -101,6 +101,99 @@ WHERE T_SCANNINGTARGET_ID = @id");
         }
 
         /// <summary>
+        /// The list's Enabled box: enables or disables the target with this id.
+        /// </summary>
+        public static void SetEnabled(ScanningTargetType type, int id, bool enabled)
+        {
+            string[] row = TargetRow(type);
+            Run("UPDATE " + row[0] + " SET " + row[2] + " = @enabled WHERE " + row[1] + " = @id", "@enabled", enabled, "@id", id);
+            Changed(type);
+        }
+
+        /// <summary>
+        /// The list's "Scan now": the target with this id is scanned at the service's next pass (as the cloud sync's scan
+        /// now sets it).
+        /// </summary>
+        public static void ScanNow(ScanningTargetType type, int id)
+        {
+            string[] row = TargetRow(type);
+            Run("UPDATE " + row[0] + " SET " + row[3] + " = 1 WHERE " + row[1] + " = @id", "@id", id);
+            Changed(type);
+        }
+
+        /// <summary>
+        /// The list's delete link: removes the target with this id, with its filters, credential mappings and schedule
+        /// (as the cloud sync's deletes remove them).
+        /// </summary>
+        public static void Delete(ScanningTargetType type, int id)
+        {
+            string[] row = TargetRow(type);
+            object schedule = null;
+            if (type == ScanningTargetType.ActiveDirectoryDomain)
+            {
+                Run("DELETE FROM AdDomainOu WHERE AdDomainId = @id; DELETE FROM AdDomainSite WHERE AdDomainId = @id", "@id", id);
+            }
+            else if (type == ScanningTargetType.IpRange)
+            {
+                Run("DELETE FROM IpRangeScanningTargetCredential WHERE ScanningTargetId = @id", "@id", id);
+            }
+            else if (type >= ScanningTargetType.AwsRegion)
+            {
+                schedule = Repository(type).GetScheduleId(id);
+                Repository(type).UnmapCredentials(id);
+                if (type == ScanningTargetType.Azure)
+                {
+                    Run("DELETE FROM Rest.AzureScanningFilter WHERE AI_AST_ID = @id", "@id", id);
+                }
+            }
+            Run("DELETE FROM " + row[0] + " WHERE " + row[1] + " = @id", "@id", id);
+            if (schedule != null)
+            {
+                Run("DELETE FROM ScanSchedules WHERE ScanScheduleId = @schedule", "@schedule", schedule);
+            }
+            Changed(type);
+        }
+
+        /// <summary>
+        /// The table of a target type and its id, enabled and scan now columns.
+        /// </summary>
+        private static string[] TargetRow(ScanningTargetType type)
+        {
+            switch (type)
+            {
+                case ScanningTargetType.ActiveDirectoryDomain:
+                    return new[] { "passive.adDomains", "adDomainId", "enabled", "scanNow" };
+                case ScanningTargetType.Workgroup:
+                    return new[] { "tsysASWorkgroups", "ASWorkgroupID", "enabled", "scanNow" };
+                case ScanningTargetType.IpRange:
+                    return new[] { "tblScanningTargets", "IPTargetId", "Enabled", "ScanNow" };
+                case ScanningTargetType.AssetGroup:
+                case ScanningTargetType.AssetType:
+                case ScanningTargetType.Report:
+                    return new[] { "T_SCANNINGTARGET", "T_SCANNINGTARGET_ID", "T_SCANNINGTARGET_ISENABLED", "T_SCANNINGTARGET_SCANOVERRIDE" };
+                case ScanningTargetType.WindowsComputer:
+                case ScanningTargetType.AdComputerPath:
+                    return new[] { "[AssetsComputer/WindowsComputer]", "AssetID", "enabled", "scannow" };
+                case ScanningTargetType.AdUserPath:
+                    return new[] { "Scanning.AdUserPathScanningTarget", "id", "enabled", "run" };
+                case ScanningTargetType.EventlogComputer:
+                case ScanningTargetType.EventlogAdPath:
+                    return new[] { "BaseEventLogScanningTarget", "ID", "Enabled", "ScanNow" };
+                default:
+                    ScanningTargetRepository repository = Repository(type);
+                    return new[] { repository.Table, repository.Column("Id"), repository.Column("Enabled"), repository.Column("ScanNow") };
+            }
+        }
+
+        /// <summary>
+        /// Moves the marks the service reloads targets of this type by.
+        /// </summary>
+        private static void Changed(ScanningTargetType type)
+        {
+            DB.ExecuteScalarNoErrorHandling("UPDATE tsysupdate SET " + string.Join(", ", Marks(type).Select(m => m + " = GETDATE()")));
+        }
+
+        /// <summary>
         /// The columns of tsysupdate whose change has the scanning service reload a target of this type.
         /// </summary>
         private static string[] Marks(ScanningTargetType type)
