@@ -11,7 +11,8 @@ namespace LS.Controllers
 {
     /// <summary>
     /// The credential mappings of the domain scanning targets (DomainCredentialsView), of the
-    /// IP ranges (tsysCredentialSettings) and of the cloud scanning targets (where
+    /// IP ranges (tsysCredentialSettings), of single IP addresses (UniqueIPCredential) and Windows
+    /// computers (UniqueWindowsCredential) and of the cloud scanning targets (where
     /// ScanningTargetRepository maps them), keyed by "type|target id", with their credentials in
     /// priority order. The web console keeps no cache of them: they are read on each call.
     /// </summary>
@@ -34,11 +35,25 @@ FROM tsysCredentialSettings s INNER JOIN tsysIPScanRanges r ON r.IprangeID = s.I
             {
                 Add(mappings, CredentialMappingType.IpRange, row["IPRangeID"].ToString(), row["Ipstart"] + " - " + row["Ipend"], row);
             }
+            // The credentials of single IP addresses and Windows computers ("Domain\Computername"), named by them.
+            rows = DB.ExecuteDataset(@"SELECT m.IpAddress AS Target, m.CredId AS CredentialId, m.Priority, c.Credname, c.Credtype
+FROM UniqueIPCredential m INNER JOIN tsysCredentials c ON c.CredID = m.CredId ORDER BY m.IpAddress, m.Priority");
+            foreach (DataRow row in rows.Rows)
+            {
+                Add(mappings, CredentialMappingType.IpAddress, row["Target"].ToString(), row["Target"].ToString(), row);
+            }
+            rows = DB.ExecuteDataset(@"SELECT m.AssetUnique AS Target, m.CredId AS CredentialId, NULL AS Priority, c.Credname, c.Credtype
+FROM UniqueWindowsCredential m INNER JOIN tsysCredentials c ON c.CredID = m.CredId ORDER BY m.AssetUnique");
+            foreach (DataRow row in rows.Rows)
+            {
+                Add(mappings, CredentialMappingType.WindowsComputer, row["Target"].ToString(), row["Target"].ToString(), row);
+            }
             var cloud = new[]
             {
                 Tuple.Create(CredentialMappingType.AwsRegion, ScanningTargetRepository.AwsRegions), Tuple.Create(CredentialMappingType.Azure, ScanningTargetRepository.Azure),
                 Tuple.Create(CredentialMappingType.Office365, ScanningTargetRepository.Office365), Tuple.Create(CredentialMappingType.Intune, ScanningTargetRepository.Intune),
-                Tuple.Create(CredentialMappingType.ChromeOs, ScanningTargetRepository.ChromeOs), Tuple.Create(CredentialMappingType.AirWatch, ScanningTargetRepository.AirWatch)
+                Tuple.Create(CredentialMappingType.ChromeOs, ScanningTargetRepository.ChromeOs), Tuple.Create(CredentialMappingType.AirWatch, ScanningTargetRepository.AirWatch),
+                Tuple.Create(CredentialMappingType.Sccm, ScanningTargetRepository.Sccm)
             };
             foreach (var kind in cloud)
             {

@@ -165,6 +165,24 @@ WHERE NOT EXISTS (SELECT 1 FROM " + _credentials + " WHERE " + _credentialColumn
         }
 
         /// <summary>
+        /// Removes one credential from the target with this id.
+        /// </summary>
+        public void UnmapCredential(int id, int credentialId)
+        {
+            DB.ExecuteScalarNoErrorHandling("DELETE FROM " + _credentials + " WHERE " + _credentialTargetColumn + " = @id AND " + _credentialColumn + " = @credential",
+                DB.NewDBParameter("@id", id), DB.NewDBParameter("@credential", credentialId));
+        }
+
+        /// <summary>
+        /// The priority (0 first) of a credential mapped to the target with this id.
+        /// </summary>
+        public void SetPriority(int id, int credentialId, int priority)
+        {
+            DB.ExecuteScalarNoErrorHandling("UPDATE " + _credentials + " SET Priority = @priority WHERE " + _credentialTargetColumn + " = @id AND " + _credentialColumn + " = @credential",
+                DB.NewDBParameter("@priority", priority), DB.NewDBParameter("@id", id), DB.NewDBParameter("@credential", credentialId));
+        }
+
+        /// <summary>
         /// Asks a scanning server (any server when empty) to handle a target: type 1 rescan an
         /// asset, 2 fully rescan an asset, 5 wake an asset on LAN (the scanning service's queue
         /// types).

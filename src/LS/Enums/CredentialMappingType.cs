@@ -4,7 +4,7 @@ namespace LS.Enums
 {
     /// <summary>
     /// What scanning credentials are mapped to: a domain or workgroup, an IP range, a cloud
-    /// scanning target, or all AWS regions. The credentials page's script tells the types by their
+    /// scanning target, all AWS regions, a Windows computer or an IP address. The credentials page's script tells the types by their
     /// description without spaces ("WorkgrouporDomain", "IPRange").
     /// </summary>
     public enum CredentialMappingType
@@ -28,6 +28,12 @@ namespace LS.Enums
         [Description("AirWatch")]
         AirWatch = 8,
         [Description("IP Range")]
-        IpRange = 9
+        IpRange = 9,
+        [Description("Windows Computer")]
+        WindowsComputer = 10,
+        [Description("IP Address")]
+        IpAddress = 11,
+        [Description("Sccm")]
+        Sccm = 12
     }
 }

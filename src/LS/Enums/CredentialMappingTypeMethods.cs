@@ -14,6 +14,12 @@ namespace LS.Enums
                     return ScanningTargetType.ActiveDirectoryDomain.GetIcon();
                 case CredentialMappingType.IpRange:
                     return "network.gif";
+                case CredentialMappingType.IpAddress:
+                    return "network.png";
+                case CredentialMappingType.WindowsComputer:
+                    return ScanningTargetType.WindowsComputer.GetIcon();
+                case CredentialMappingType.Sccm:
+                    return CredentialType.SCCM.GetIcon();
                 case CredentialMappingType.AwsRegion:
                 case CredentialMappingType.AwsGlobal:
                     return CredentialType.Aws.GetIcon();
