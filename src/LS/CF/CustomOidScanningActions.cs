@@ -82,7 +82,60 @@ namespace LS.CF
                 case "AddExistingOIDs":
                     oidObjects = new OIDController().GetAllOIDObjects();
                     break;
+                case "DeleteTarget":
+                case "addoidstotarget":
+                case "selectoidtarget":
+                    if (action != "selectoidtarget" || isPostBack)
+                    {
+                        context.Response.Write(Change(request, action).GetJson());
+                        context.Response.End();
+                    }
+                    break;
             }
+        }
+
+        /// <summary>
+        /// The target list's delete link (DeleteTarget&amp;tid=: the target with its OIDs), the MIB browser's "add OIDs
+        /// to target": the target chosen (selectoidtarget, ReturnValue its id) gets the OIDs selected (addoidstotarget:
+        /// targetid, oids the JSON list of the MIB objects); each change moves tsysupdate.OidTargets.
+        /// </summary>
+        private static WS.Exclude.JsReturnObject Change(HttpRequest request, string action)
+        {
+            var reply = new WS.Exclude.JsReturnObject();
+            try
+            {
+                if (action == "selectoidtarget")
+                {
+                    reply.ReturnValue = int.Parse(request.Form["selectedOidTarget"] ?? "");
+                    return reply;
+                }
+                int target = int.Parse(action == "DeleteTarget" ? request["tid"] : request.Form["targetid"]);
+                if (new OIDTargetController().GetOidTarget(target, true) == null)
+                {
+                    throw new System.ArgumentException("This OID target was not found.");
+                }
+                if (action == "DeleteTarget")
+                {
+                    DB.ExecuteNonQuery("DELETE FROM dbo.OidKey WHERE TargetId = @id; DELETE FROM dbo.OidTarget WHERE TargetId = @id", DB.NewDBParameter("@id", target));
+                }
+                else
+                {
+                    foreach (string oid in Newtonsoft.Json.JsonConvert.DeserializeObject<List<string>>(request.Form["oids"] ?? "[]"))
+                    {
+                        OidObject mib = Newtonsoft.Json.JsonConvert.DeserializeObject<OidObject>(oid);
+                        DB.ExecuteNonQuery(@"INSERT INTO dbo.OidKey (TargetId, Label, [Key]) SELECT @id, @label, @key
+WHERE NOT EXISTS (SELECT 1 FROM dbo.OidKey WHERE TargetId = @id AND [Key] = @key)",
+                            DB.NewDBParameter("@id", target), DB.NewDBParameter("@label", (object)mib.Name ?? System.DBNull.Value), DB.NewDBParameter("@key", mib.Oid));
+                    }
+                }
+                DB.ExecuteNonQuery("UPDATE tsysupdate SET OidTargets = GETDATE()");
+            }
+            catch (System.Exception ex)
+            {
+                reply.Error = true;
+                reply.Emsg = HttpUtility.HtmlEncode(ex.Message);
+            }
+            return reply;
         }
 
         /// <summary>

@@ -30,8 +30,12 @@ namespace LS.Controllers
             };
         }
 
+        /// <summary>
+        /// The targets of the list's filter, all of them without one (the MIB browser's choice of a target).
+        /// </summary>
         public List<OIDTarget> GetOidTargets(OidTargetsViewFilter filter)
         {
+            filter = filter ?? new OidTargetsViewFilter { Enabled = -1, DeleteOnRescan = -1, Sort = 2, Order = "ASC", Top = int.MaxValue };
             return WithIcons(ModelLoader.Load<OIDTarget>(_repository.GetTargets(filter)));
         }
 
