@@ -1,5 +1,6 @@
 using System;
 using System.Data.SqlClient;
+using System.Net;
 using System.Text.RegularExpressions;
 using Xunit;
 
@@ -37,6 +38,87 @@ namespace Web.Tests
             string page = _console.Get("/Scanning/Credentials/Default.aspx");
             Assert.Matches("<td class=\"lef\" style=\"white-space: nowrap\">Corp admin</td>\\s*<td class=\"lef login\"[^>]*>CORP\\\\admin</td>", page);
             Assert.Matches("axis=\"type\">Workgroup or Domain</td>\\s*<td [^>]*axis=\"DomainName\">CORP</td>[\\s\\S]*?credname" + id + "\">Corp admin<", page);
+        }
+
+        /// <summary>
+        /// The credentials list's links, as the page's script posts them: a credential is edited in the edit dialog and
+        /// deleted, a global credential cleared; a CSV file of credentials is imported.
+        /// </summary>
+        [Fact]
+        public void ListedCredentialIsEditedClearedImportedAndDeleted()
+        {
+            string id = Add("List admin");
+            string list = _console.Get(List);
+            string row = Regex.Match(list, "<tr id=\"" + id + "\"[\\s\\S]*?</tr>").Value;
+            string edit = WebUtility.HtmlDecode(Regex.Match(row, "href=\"([^\"]*)\" class=\"editcred\"").Groups[1].Value) + "&id=" + id;
+            Assert.Contains("value=\"List admin\"", _console.Get(edit));
+            Assert.Contains("\"Error\":false", _console.Request(edit, "__VIEWSTATE=&name=List+admin+2&login=CORP%5Cadmin2&password=*****&credtype=1&chksm=1", out _, out _));
+            Assert.Contains(">List admin 2</td>", _console.Get(List));
+
+            const string Boundary = "credentialsboundary";
+            string file = "--" + Boundary + "\r\nContent-Disposition: form-data; name=\"FileText\"; filename=\"credentials.csv\"\r\nContent-Type: text/csv\r\n\r\n"
+                + "type,name,login,password\r\nSSH,Imported root,root,S3cret\r\n\r\n--" + Boundary + "--\r\n";
+            Assert.Contains("\"Error\":false,\"Emsg\":\"1\"", _console.Request("/Scanning/credentials/credentialsactions.aspx?action=importcredentials", file, out _, out _,
+                "multipart/form-data; boundary=" + Boundary));
+            Assert.Contains(">Imported root</td>", _console.Get(List));
+
+            Sql("INSERT INTO tsysCredentials (Credtype, Credname, Username, IsGlobal) VALUES (1, 'Global list admin', 'CORP\\global', 1)");
+            string clear = WebUtility.HtmlDecode(Regex.Match(_console.Get(List), "Global list admin</td>[\\s\\S]*?href=\"([^\"]*)\" class=\"clearglob\"").Groups[1].Value);
+            _console.Request(clear, "", out _, out _);
+            Assert.Matches("Global list admin</td>\\s*<td class=\"lef login\"[^>]*><span[^>]*>no login assigned</span>", _console.Get(List));
+
+            string delete = WebUtility.HtmlDecode(Regex.Match(row, "href=\"([^\"]*)\" class=\"table-action-deletelink\"").Groups[1].Value) + "&id=" + id;
+            _console.Request(delete, "__RequestVerificationToken=" + Uri.EscapeDataString(Regex.Match(_console.Get("/Scanning/Credentials/Default.aspx"), "name=\"__RequestVerificationToken\" value=\"([^\"]*)\"").Groups[1].Value),
+                out HttpStatusCode status, out _);
+            Assert.Equal(HttpStatusCode.OK, status);
+            Assert.DoesNotContain(">List admin 2</td>", _console.Get(List));
+        }
+
+        /// <summary>
+        /// Credentials mapped to an IP address and to a Windows computer in the mapping dialog are listed; the mapping list's
+        /// requests reorder the IP address's credentials, unassign one and delete the computer's mapping.
+        /// </summary>
+        [Fact]
+        public void MappingsOfAnIpAddressAndAComputerAreReorderedUnassignedAndDeleted()
+        {
+            string first = Add("Mapped first"), second = Add("Mapped second");
+            const string Map = "/Scanning/Credentials/SelectCredential.aspx?action=select&type=mapping&new=1";
+            Assert.Contains("\"Error\":false", _console.Request(Map, $"__VIEWSTATE=&mtype=ip&newID=192.0.2.60&selected=%5B%22{first}%22%2C%22{second}%22%5D", out _, out _));
+            Assert.Contains("\"Error\":false", _console.Request(Map, $"__VIEWSTATE=&mtype=windows&newID=CORP%5CPC9&selected=%5B%22{first}%22%5D", out _, out _));
+            Assert.Matches("axis=\"type\">IP Address</td>\\s*<td [^>]*axis=\"DomainName\">192.0.2.60</td>[\\s\\S]*?<li id=\"1_" + first + "\"[\\s\\S]*?<li id=\"2_" + second + "\"", Mappings());
+            Assert.Matches("axis=\"type\">Windows Computer</td>\\s*<td [^>]*axis=\"DomainName\">CORP\\\\PC9</td>", Mappings());
+
+            const string Actions = "/Scanning/Credentials/credentialsactions.aspx?action=";
+            _console.Request(Actions + "CredDomainPrior&domain=192.0.2.60&type=All", $"1[]={second}&2[]={first}", out _, out _);
+            Assert.Matches("192.0.2.60</td>[\\s\\S]*?<li id=\"1_" + second + "\"[\\s\\S]*?<li id=\"2_" + first + "\"", Mappings());
+            _console.Request(Actions + "DeleteAssignedCred&type=ip&id=192.0.2.60&CredID=" + second, "", out _, out _);
+            Assert.DoesNotMatch("192.0.2.60</td>(?:(?!</tr>)[\\s\\S])*credname" + second + "\"", Mappings());
+            Assert.Contains("\"Error\":false", _console.Request(Actions + "delMapping", "DomainName=CORP%5CPC9&type=Windows+Computer&id=CORP%5CPC9", out _, out _));
+            Assert.DoesNotContain("CORP\\PC9", Mappings());
+        }
+
+        private const string List = "/Scanning/Credentials/CurrentCredentials.aspx";
+
+        /// <summary>A Windows credential added in the credentials dialog; its id.</summary>
+        private string Add(string name)
+        {
+            string added = _console.Request("/Scanning/Credentials/credentialsactions.aspx?action=addcred", "__VIEWSTATE=&type=1&name=" + Uri.EscapeDataString(name) + "&login=CORP%5Cx&password=S3cret",
+                out _, out _);
+            return Regex.Match(added, "\"AddedRows\":\\[\\[\"(\\d+)\"").Groups[1].Value;
+        }
+
+        private string Mappings()
+        {
+            return _console.Get("/Scanning/Credentials/CredentialsMappings.aspx");
+        }
+
+        private void Sql(string sql)
+        {
+            using (var connection = new SqlConnection($"Data Source=127.0.0.1,{_console.SqlPort};Initial Catalog=ralvorix;User ID=sa;Password=x"))
+            {
+                connection.Open();
+                new SqlCommand(sql, connection).ExecuteNonQuery();
+            }
         }
 
         [Fact]

@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using System.Data.SqlClient;
 using System.Net;
 using System.Text.RegularExpressions;
@@ -82,6 +83,83 @@ namespace Web.Tests
             Assert.Matches("axis=\"type\">AWS region</td>\\s*<td [^>]*axis=\"DomainName\">EU \\(London\\)</td>[\\s\\S]*?>AWS key<", _console.Get("/Scanning/Credentials/Default.aspx"));
             Assert.Equal("Intune tenant", Sql("SELECT c.Credname FROM tsysCredentials c INNER JOIN tsysCredentialSettings s ON s.CredentialID = c.CredID WHERE s.ScanningTargetID IS NOT NULL"));
             AssertLoaded(refreshes, "AwsScanningRegion", "IntuneScanningTarget", "TsysCredentials");
+        }
+
+        /// <summary>
+        /// The list's "Scan now" link, Enabled box and delete link, as the page's scripts make their requests (the link's
+        /// href; the config table's post of the row's cells), queue, disable, enable and remove an IP range and an AWS
+        /// region, and the service reloads them.
+        /// </summary>
+        [Fact]
+        public void ListScansNowDisablesEnablesAndDeletesTargets()
+        {
+            int refreshes = Refreshes();
+            foreach (var target in new[] { Tuple.Create(3, "txtIpStart=127.0.0.9&txtIpend=127.0.0.9&txtPingTimeout=2"), Tuple.Create(12, "awsregions=9") })
+            {
+                string description = "List action " + target.Item1;
+                Assert.Contains("\"Error\":false", _console.Request(Actions + "actaddscanningtarget&server=" + Server,
+                    $"__VIEWSTATE=&ScanningTarget={target.Item1}&enabledcheck=on&Description={Uri.EscapeDataString(description)}&{target.Item2}{Schedule}", out _, out _));
+                string row = Row(target.Item1, description);
+                Assert.Contains("\"Error\":false", _console.Get(WebUtility.HtmlDecode(Regex.Match(row, "href=\"([^\"]*scantargetnow[^\"]*)\"").Groups[1].Value)));
+                Assert.Contains("In scanning queue", Row(target.Item1, description));
+                string cells = string.Concat(Regex.Matches(row, "axis=\"(ScanServer|UniqueInfo|TargetName)\"\\s*>([^<]*)<").Cast<Match>()
+                    .Select(m => m.Groups[1].Value + "=" + Uri.EscapeDataString(m.Groups[2].Value.Trim()) + "&"));
+                Assert.Contains("\"Error\":false", Post(cells + "originalvalue=&Enabled=0&chksm=1&action=CHKactaddscanningtarget"));
+                Assert.Matches("name=\"chkEnabled\"\\s*/>", Row(target.Item1, description));
+                Post(cells + "originalvalue=&Enabled=1&chksm=1&action=CHKactaddscanningtarget");
+                Assert.Contains("name=\"chkEnabled\" checked=\"checked\"", Row(target.Item1, description));
+                Assert.Contains("\"Error\":false", Post(cells + "originalvalue=&chksm=1&action=actDelScanTarget"));
+                Assert.Equal("", Row(target.Item1, description));
+            }
+            AssertLoaded(refreshes, "IpScanRanges", "AwsScanningRegion");
+        }
+
+        /// <summary>
+        /// The scanning server's dialogs, posted as their forms post: a preferred domain controller is added and edited and
+        /// listed on the server's scanning page, an IP range's scan time is estimated, an exclusion of each kind is added
+        /// and listed, one's servers are changed and two are deleted; the service reloads them.
+        /// </summary>
+        [Fact]
+        public void ServerDialogsStoreDomainControllersAndExclusionsOfEachKind()
+        {
+            int refreshes = Refreshes();
+            string page = "/Scanning/ScanningMethods/Default.aspx?server=" + Server, dialogs = Actions.Replace("?", "?Servername=" + Server + "&");
+            Assert.Contains("\"Error\":false", _console.Request(dialogs + "AddPreferredDomainController", "__VIEWSTATE=&servername=" + Server + "&id=0&dns=dc1.test.example&netbios=TESTDOM",
+                out _, out _));
+            string edit = WebUtility.HtmlDecode(Regex.Match(_console.Get(page), "href=\"([^\"]*EditPreferredDomainController[^\"]*dc1.test.example)\"").Groups[1].Value);
+            Assert.Contains("value=\"TESTDOM\"", _console.Get(edit));
+            _console.Request(edit, "__VIEWSTATE=&servername=" + Server + "&id=dc1.test.example&dns=dc2.test.example&netbios=TESTDOM", out _, out _);
+            Assert.Matches("<td>TESTDOM</td><td>dc2.test.example</td>", _console.Get(page));
+
+            Assert.EndsWith(",#FF0000", Post("action=getscantime&ipstart=10.0.0.1&ipend=10.255.255.254&timeout=5000&servername=" + Server));
+            Assert.EndsWith(",#000000", Post("action=getscantime&ipstart=10.0.0.1&ipend=10.0.0.2&timeout=100&servername=" + Server));
+
+            foreach (string exclusion in new[] { "ExclusionType=1&excludewindows=EXCLPC", "ExclusionType=2&domainName=EXCLDOM", "ExclusionType=3&excludedTypes=%2C8",
+                "ExclusionType=4&IpAddress=192.0.2.77", "ExclusionType=5&Sourcename=Excluded+source&EventID=4711" })
+            {
+                Assert.Contains("\"Error\":false", _console.Request(dialogs + "acteditexclusion", $"__VIEWSTATE=&{exclusion}&AssetExclusionReason=0&server{Server}=on", out _, out _));
+            }
+            string list = "/Scanning/ScanningMethods/ScanningExclusions.aspx?server=" + Server;
+            string exclusions = _console.Get(list);
+            foreach (string excluded in new[] { "EXCLPC", "EXCLDOM", "Printer", "192.0.2.77", "Excluded source (4711)" })
+            {
+                Assert.Contains("axis=\"Type\">" + excluded + "</td>", exclusions);
+            }
+            _console.Request(dialogs + "changeExclusionServers&type=4&target=192.0.2.77", $"__VIEWSTATE=&server{Server}=on&AssetExclusionReason{Server}=-1&comment{Server}=Lab+printer",
+                out _, out _);
+            Assert.Matches("axis=\"Type\">192.0.2.77</td>\\s*<td[^>]*>\\s*</td>\\s*<td axis=\"Comment\" class=\"lock\">Lab printer</td>", _console.Get(list));
+            string eventId = Regex.Match(_console.Get(list), "Excluded source \\(4711\\)</td>[\\s\\S]*?axis=\"eventid\">(\\d+)<").Groups[1].Value;
+            _console.Request(dialogs + "delExclude&type=3&target=Printer", "__VIEWSTATE=", out _, out _);
+            _console.Request(dialogs + "delExclude&type=5&target=x&id=" + eventId, "__VIEWSTATE=", out _, out _);
+            exclusions = _console.Get(list);
+            Assert.DoesNotContain(">Printer</td>", exclusions);
+            Assert.DoesNotContain("Excluded source", exclusions);
+            AssertLoaded(refreshes, "DomainControllers", "AssetNamesExclude", "DomainExclude", "AssetTypeExclude", "IPExclude", "EventIgnore");
+        }
+
+        private string Post(string form)
+        {
+            return _console.Request(Actions.Substring(0, Actions.IndexOf('?')), form, out _, out _);
         }
 
         /// <summary>
