@@ -22,14 +22,13 @@ namespace Web.Tests
         [Fact]
         public void AssetsPageListsTheAgentsAssetsWithTheirGroup()
         {
-            string asset;
+            const string asset = "2d0c1c6e-0000-4000-8000-0000000000a1";
             using (var connection = new SqlConnection($"Data Source=127.0.0.1,{_console.SqlPort};Initial Catalog=ralvorix;User ID=sa;Password=x"))
             {
                 connection.Open();
-                asset = new SqlCommand(@"INSERT INTO EchoGroups (GroupID, [Default], Name, Status) VALUES ('2d0c1c6e-0000-4000-8000-000000000001', 0, 'Agent laptops', 1);
+                new SqlCommand(@"INSERT INTO EchoGroups (GroupID, [Default], Name, Status) VALUES ('2d0c1c6e-0000-4000-8000-000000000001', 0, 'Agent laptops', 1);
 INSERT INTO tblAssets (AssetName, Domain, IPAddress, Assettype, LsAgentVersion) VALUES ('agentlaptop1', 'CORP', '192.0.2.31', -1, '8.1');
-INSERT INTO EchoAssets (ID, Status, GroupID, AssetID) SELECT NEWID(), 1, '2d0c1c6e-0000-4000-8000-000000000001', MAX(AssetID) FROM tblAssets;
-SELECT MAX(AssetID) FROM tblAssets", connection).ExecuteScalar().ToString();
+INSERT INTO EchoAssets (ID, Status, GroupID, AssetID) SELECT '" + asset + "', 1, '2d0c1c6e-0000-4000-8000-000000000001', MAX(AssetID) FROM tblAssets", connection).ExecuteNonQuery();
             }
             Assert.Matches("<tr data-assetid=\"" + asset + "\"\\s*>[\\s\\S]*?>agentlaptop1</a></td>\\s*<td>192.0.2.31</td>\\s*<td>Agent laptops</td>", _console.Get("/Assets/Echo/EchoAssets.aspx"));
             const string Table = "/Assets/Echo/Assets.aspx";

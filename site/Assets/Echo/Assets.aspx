@@ -32,7 +32,7 @@
     <tbody>
         <% foreach (DataRow row in Assets.Rows) {
                bool enabled = Convert.ToInt32(row["Status"]) == (int)LS.Enums.LsAgentAssetState.Enabled; %>
-        <tr data-assetid="<%: row["AssetID"] %>" <% if (!enabled) { %>class="notenabled"<% } %>>
+        <tr data-assetid="<%: row["ID"] %>" <% if (!enabled) { %>class="notenabled"<% } %>>
             <td><input type="checkbox" class="row-selector"/></td>
             <td style="text-align: center"><img src="<%= LS.General.PathPrefix() %>images/<%= enabled ? "check-circle.png" : "cross-circle.png" %>" title="<%= enabled ? "enabled" : "disabled" %>" width="16"/></td>
             <td><a href="<%= LS.General.PathPrefix() %>asset.aspx?AssetID=<%: row["AssetID"] %>"><%: row["AssetName"] %></a></td>
