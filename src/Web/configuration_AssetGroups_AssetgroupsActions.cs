@@ -9,7 +9,8 @@ using LS;
 /// Code-behind of the asset group and IP location dialogs: the choices of the dynamic group
 /// filters (filter types 1-18 and the custom fields from 19 on, asset types, states, operating
 /// systems, domain roles, chassis types), the filters of a group (loadFilters), the filter or
-/// IP location being edited, the IP locations and the scanning servers.
+/// IP location being edited, the IP locations and the scanning servers. Its posts (the groups, filters and IP
+/// locations the dialogs and tables change) are answered by LS.CF.AssetgroupsActions.Run.
 /// </summary>
 public class configuration_AssetGroups_AssetgroupsActions : NoViewStatePage
 {
@@ -21,13 +22,10 @@ public class configuration_AssetGroups_AssetgroupsActions : NoViewStatePage
     protected HtmlForm ImportRangesAD;
     protected HtmlInputHidden tempSelectedOptions;
 
-    public readonly Dictionary<int, string> FilterTypes = new Dictionary<int, string>
-    {
-        { 1, "Software name" }, { 2, "Software publisher" }, { 3, "Software version" }, { 4, "Asset name" }, { 5, "Domain" },
-        { 6, "IP address" }, { 7, "Asset type" }, { 8, "Operating system" }, { 9, "Manufacturer" }, { 10, "Model" },
-        { 11, "Description" }, { 12, "State" }, { 13, "Serial number" }, { 14, "Domain role" }, { 15, "IP location" },
-        { 16, "Username" }, { 17, "User domain" }, { 18, "Chassis" }
-    };
+    /// <summary>
+    /// The filter types of the filter dialog (LS.CF.AssetgroupsActions.FilterTypes).
+    /// </summary>
+    public readonly Dictionary<int, string> FilterTypes = LS.CF.AssetgroupsActions.FilterTypes;
 
     public Dictionary<int, string> CustomNames = new Dictionary<int, string>();
     public DataTable CustomFields;
@@ -51,6 +49,14 @@ public class configuration_AssetGroups_AssetgroupsActions : NoViewStatePage
     protected void Page_Load(object sender, EventArgs e)
     {
         LS.User.Current().CheckRoleRedirect(LS.Enums.Permission.ModConfigAssetgroups);
+        if (Request.HttpMethod == "POST" && LS.CF.AssetgroupsActions.Answers(Request["action"]))
+        {
+            string reply = LS.CF.AssetgroupsActions.Run(Context);
+            Response.Clear();
+            Response.Write(reply);
+            Response.End();
+            return;
+        }
         CustomFields = DB.ExecuteDataset("SELECT * FROM Tsyscustomnames ORDER BY Customname");
         for (int i = 0; i < 20; i++)
         {
@@ -77,14 +83,16 @@ public class configuration_AssetGroups_AssetgroupsActions : NoViewStatePage
         {
             Filters = new DataTable();
         }
-        if (Request["action"] == "editFilter" && int.TryParse(Request["id"], out id))
+        if (Request["action"] == "editFilter" && int.TryParse(Request["filterID"], out id))
         {
             DataTable filter = DB.ExecuteDataset("SELECT * FROM tsysAssetGroupFilter WHERE FilterID = @id", DB.NewDBParameter("@id", id));
             CurrentFilter = filter.Rows.Count > 0 ? filter.Rows[0] : null;
         }
-        if (Request["action"] == "editIPLocation" && int.TryParse(Request["id"], out id))
+        if (Request["action"] == "editIPLocation")
         {
-            DataTable location = DB.ExecuteDataset("SELECT * FROM tsysIPLocations WHERE LocationID = @id", DB.NewDBParameter("@id", id));
+            // The list's edit link names the location by its range (startIP, endIP).
+            DataTable location = DB.ExecuteDataset("SELECT * FROM tsysIPLocations WHERE RTRIM(Realstart) = @start AND RTRIM(Realend) = @end",
+                DB.NewDBParameter("@start", (Request["startIP"] ?? "").Trim()), DB.NewDBParameter("@end", (Request["endIP"] ?? "").Trim()));
             CurrentIPLocation = location.Rows.Count > 0 ? location.Rows[0] : null;
         }
     }

@@ -18,8 +18,10 @@ public class configuration_Asset_Groups_Default : NoViewStatePage
     protected void Page_Load(object sender, EventArgs e)
     {
         LS.User.Current().CheckRoleRedirect(LS.Enums.Permission.ModConfigAssetgroups);
-        Assetstandardgroups = DB.ExecuteDataset("SELECT AssetGroupID, AssetGroup FROM tblAssetGroups WHERE Builtin = 1 ORDER BY AssetGroup");
-        Assetgroups = DB.ExecuteDataset("SELECT AssetGroupID, AssetGroup FROM tblAssetGroups WHERE Builtin = 0 AND (Dynamic = 0 OR Dynamic IS NULL) ORDER BY AssetGroup");
+        // The static groups with the number of their assets (tblAssetGroupLink), as the page lists them.
+        const string groups = "SELECT AssetGroupID, AssetGroup, (SELECT COUNT(1) FROM tblAssetGroupLink WHERE tblAssetGroupLink.AssetGroupID = tblAssetGroups.AssetGroupID) AS NumberOfAssets FROM tblAssetGroups";
+        Assetstandardgroups = DB.ExecuteDataset(groups + " WHERE Builtin = 1 ORDER BY AssetGroup");
+        Assetgroups = DB.ExecuteDataset(groups + " WHERE Builtin = 0 AND (Dynamic = 0 OR Dynamic IS NULL) ORDER BY AssetGroup");
         AssetgroupsDynamic = DB.ExecuteDataset("SELECT AssetGroupID, AssetGroup FROM tblAssetGroups WHERE Dynamic = 1 ORDER BY AssetGroup");
         Assettypes = DB.ExecuteDataset("SELECT AssetType, AssetTypename FROM tsysAssetTypes ORDER BY AssetTypename");
         servername = Request["servername"];

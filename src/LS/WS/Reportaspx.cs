@@ -100,6 +100,11 @@ namespace LS.WS
             {
                 return DB.ExecuteDataset("SELECT 'report.png' AS icon, Reportquery AS reportquery, CAST(ISNULL(total, 0) AS nvarchar(20)) AS total, Reporttitle AS Report FROM tsysreports ORDER BY Reporttitle", true);
             }
+            if (string.Equals(reportname, "dynamicGroup", StringComparison.OrdinalIgnoreCase))
+            {
+                // A dynamic asset group's assets follow from its filters.
+                return DynamicGroup.Assets(request.QueryString["@assetgroupid"]);
+            }
             object stored = DB.ExecuteScalar("SELECT COUNT(*) FROM tsysdbobjects WHERE DBobjName = @name", DB.NewDBParameter("@name", reportname));
             if (stored != null && Convert.ToInt32(stored, CultureInfo.InvariantCulture) > 0)
             {

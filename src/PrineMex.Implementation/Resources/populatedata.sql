@@ -317,6 +317,13 @@ VALUES (N'Custom1', 0), (N'Custom2', 0), (N'Custom3', 0), (N'Custom4', 0), (N'Cu
        (N'Custom16', 0), (N'Custom17', 0), (N'Custom18', 0), (N'Custom19', 0), (N'Custom20', 0)
 GO
 
+-- The kinds of custom field the asset edit form shows (its Type codes: 0 text ... 9 time), which the asset pages
+-- configuration offers for each field.
+INSERT INTO [dbo].[Tsyscustomtypes] ([typeid], [typename])
+VALUES (0, N'Textbox'), (1, N'Textarea'), (2, N'Date'), (3, N'Checkbox'), (4, N'Combobox'), (5, N'Radiobuttons'),
+       (6, N'Hyperlink'), (7, N'Currency'), (8, N'Numeric'), (9, N'Time')
+GO
+
 -- The notification categories the notifications refer to by id: -1, the system category, which
 -- is always shown and cannot be switched off (the notification options page shows it on its
 -- own), and 0, the category a notification of an unknown category falls back to (PrivacyManager).

@@ -7755,12 +7755,6 @@ CREATE TABLE [dbo].[TscanQueueADComputer] (
 )
 GO
 
-CREATE TABLE [dbo].[Tstates] (
-    [State] nvarchar(max) NULL,
-    [Statename] nvarchar(max) NULL
-)
-GO
-
 CREATE TABLE [dbo].[tsys_AsServer] (
     [LastRun] nvarchar(max) NULL,
     [servername] nvarchar(max) NULL
@@ -7770,7 +7764,14 @@ GO
 CREATE TABLE [dbo].[Tsysactions] (
     [Sortorder] int NULL,
     [Action] nvarchar(max) NULL,
-    [ActionID] int NULL
+    [ActionID] int NULL,
+    -- What the asset pages' action links and the asset pages configuration read.
+    [Description] nvarchar(max) NULL,
+    [Icon] nvarchar(max) NULL,
+    [enabled] bit NULL,
+    [confirmation] bit NULL,
+    [advanced] bit NULL,
+    [ishyperlink] bit NULL
 )
 GO
 
@@ -7842,6 +7843,11 @@ GO
 CREATE TABLE [dbo].[tsysAssetGroupFilter] (
     [FilterID] int IDENTITY(1,1) NOT NULL,
     [AssetGroupID] int NULL,
+    -- A dynamic group's filter as the asset groups page's filter dialog stores and reads it.
+    [Compare] int NULL,
+    [Operator] int NULL,
+    [Comparevalue] nvarchar(2000) NULL,
+    [VersionComparevalue] nvarchar(200) NULL,
     PRIMARY KEY ([FilterID])
 )
 GO
@@ -8068,6 +8074,13 @@ CREATE TABLE [dbo].[Tsyscustomtypes] (
 )
 GO
 
+-- The manufacturers' support links of the asset pages configuration (Vendor, Assetlink).
+CREATE TABLE [dbo].[Tsysassetlinks] (
+    [Vendor] nvarchar(max) NULL,
+    [Assetlink] nvarchar(max) NULL
+)
+GO
+
 CREATE TABLE [dbo].[tsysDBobjects] (
     [DBobjName] nvarchar(max) NULL,
     [Query] nvarchar(max) NULL
@@ -8137,7 +8150,9 @@ GO
 CREATE TABLE [dbo].[tsysEventAlerts] (
     [id] int NULL,
     [alertName] nvarchar(max) NULL,
-    [recipients] nvarchar(max) NULL
+    [recipients] nvarchar(max) NULL,
+    -- The mail group the e-mail alerts page chose; recipients holds its members, as the service reads them.
+    [Mailgroup] nvarchar(max) NULL
 )
 GO
 
@@ -8254,16 +8269,6 @@ CREATE TABLE [dbo].[tsysIPExclude] (
     [includeServer] nvarchar(max) NULL,
     [IgnoreID] int NULL,
     PRIMARY KEY ([Id])
-)
-GO
-
-CREATE TABLE [dbo].[tsysIPLocations] (
-    [IPLocation] varchar(max) NULL,
-    [LocationID] int NULL,
-    [startIP] decimal(18,2) NULL,
-    [endIP] decimal(18,2) NULL,
-    [ShareKeyHash] int NULL,
-    [SharePassword] nvarchar(max) NULL
 )
 GO
 

@@ -463,3 +463,20 @@ FROM [dbo].[htblnotes] n
 LEFT JOIN [dbo].[htblusers] u ON u.[userid] = n.[userid]
 LEFT JOIN [dbo].[htblagents] a ON a.[userid] = n.[userid]
 GO
+
+-- The IP locations as the service's location cache and share password re-encoding, the asset pages and the asset
+-- groups page read them (LocationID, startIP, endIP as numbers, Realstart, Realend as text), over the table the
+-- cloud sync (IpLocationMap) and the package shares page keep them in.
+CREATE VIEW [dbo].[tsysIPLocations]
+AS
+SELECT [Id] AS [LocationID], [IPLocation], [StartIP] AS [startIP], [EndIP] AS [endIP], [realstart] AS [Realstart],
+       [realend] AS [Realend], [PackageShare], [ShareUsername], [SharePassword], [ShareKeyHash]
+FROM [dbo].[IPLocations]
+GO
+
+-- The asset states as the asset pages configuration and the asset groups filters read them, over the states the
+-- asset pages and lists show (tblState).
+CREATE VIEW [dbo].[Tstates]
+AS
+SELECT [State], [Statename] FROM [dbo].[tblState]
+GO
