@@ -42,7 +42,7 @@ public partial class configuration_Dashboard_Default : System.Web.UI.Page
             Advancedsettings.Columns.Add("AlertReportRefresh");
             Advancedsettings.Columns.Add("assetdashboard", typeof(bool));
             Advancedsettings.Columns.Add("ad_refresh_timer");
-            DataSet Ds = LS.Datafunctions.GetSqlDS("Select * from configurations where configurationname like 'reportfilter%' or configurationname = 'alertreportrefresh' or configurationname = 'assetdashboard' or configurationname = 'ad_refresh_timer'");
+            DataSet Ds = LS.Datafunctions.GetSqlDS("Select * from configurations where configurationname like 'reportfilter%' or configurationname = 'alertreportrefresh' or configurationname = 'assetdashboard' or configurationname = 'ad_refresh_timer' or configurationname = 'reportrefresh'");
             if (Ds.Tables.Count > 0)
             {
                 // Only one row is built, even when the query returns no rows. The markup reads

@@ -44,7 +44,7 @@ FROM tsysreports LEFT JOIN tsysMailgroups ON tsysreports.Mailgroup = tsysMailgro
 WHERE tsysreports.Sendmail = 1 ORDER BY tsysreports.Reporttitle", DB.NewDBParameter("@server", Scanserver ?? ""));
         ReportSchedules = DB.ExecuteDataset(@"SELECT tsysAlertSchedule.AlertId, tsysSchedule.ScheduleName
 FROM tsysSchedule INNER JOIN tsysAlertSchedule ON tsysSchedule.ScheduleId = tsysAlertSchedule.ScheduleId ORDER BY tsysSchedule.ScheduleName");
-        TsysEventAlerts = DB.ExecuteDataset("SELECT * FROM tsysEventAlerts ORDER BY alertName");
+        TsysEventAlerts = DB.ExecuteDataset("SELECT id AS AlertID, alertName AS Alertname, Mailgroup FROM tsysEventAlerts ORDER BY alertName");
         string message;
         IsExportAllowed = new { IsAllowed = export.IsExportAllowed(out message), Message = message };
     }

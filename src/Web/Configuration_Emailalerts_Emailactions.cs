@@ -11,8 +11,11 @@ using LS.WS.Exclude;
 /// groups (tsysMailgroups: the addmailgroup dialog, edittsysmailgroups, deltsysMailgroups, getemailgroups), the
 /// report alerts (the tsysreports rows with Sendmail: getreportqueries, SELECTedittsysreports, CHKedittsysreports,
 /// deledittsysreports, setsendnow, getexportreporterrors), their time schedules (tsysAlertSchedule: the
-/// addtimeschedules dialog, addalerttimeschedules) and how a server's test mail went (testmailconfig). The scanning
-/// service's report mailing reads what they store; the table actions answer as the config tables' script reads it.
+/// addtimeschedules dialog, addalerttimeschedules), how a server's test mail went (testmailconfig) and the event log
+/// alerts (tsysEventAlerts with their filters tsysEventFilter: the addeventalert and getalertdetails dialogs and their
+/// posts, edittsyseventalerts, SELECTedittsyseventalerts, deltsyseventalerts; recipients holds the mail group's members).
+/// The scanning service's report mailing and event log scanning read what they store; the table actions answer as the
+/// config tables' script reads it.
 /// </summary>
 public class Configuration_Emailalerts_Emailactions : NoViewStatePage
 {
@@ -24,6 +27,15 @@ public class Configuration_Emailalerts_Emailactions : NoViewStatePage
 
     /// <summary>The report's time schedules as the dialog's script keeps them: {"timeschedule_ID": name}.</summary>
     public string SelectedSchedules;
+
+    /// <summary>The event alert dialogs' mail groups, the alert being edited (id, alertName, Mailgroup) and its filters.</summary>
+    public DataTable Mailgroups;
+    public DataRow EventAlert;
+    public DataTable EventFilters;
+
+    /// <summary>What an event alert filter compares (the service's numbers) and how.</summary>
+    public static readonly string[] EventCompares = { "", "Asset name", "Event code", "Event type", "Log file", "Source name", "User", "Domain", "Message" };
+    public static readonly string[] EventOperators = { "", "Equal to", "Not equal to", "Contains", "Does not contain" };
 
     protected void Page_Load(object sender, EventArgs e)
     {
@@ -45,6 +57,14 @@ INNER JOIN tsysAlertSchedule ON tsysSchedule.ScheduleId = tsysAlertSchedule.Sche
         }
         if (Action == "addmailgroup" && Request.HttpMethod != "POST")
         {
+            return;
+        }
+        if ((Action == "addeventalert" || Action == "getalertdetails") && Request.HttpMethod != "POST")
+        {
+            Mailgroups = DB.ExecuteDataset("SELECT Mailgroup FROM tsysMailgroups ORDER BY Mailgroup");
+            DataTable alert = DB.ExecuteDataset("SELECT id, alertName, Mailgroup FROM tsysEventAlerts WHERE id = @id", DB.NewDBParameter("@id", Request["AlertID"] ?? ""));
+            EventAlert = alert.Rows.Count > 0 ? alert.Rows[0] : null;
+            EventFilters = DB.ExecuteDataset("SELECT compare, operator, compareValue FROM tsysEventFilter WHERE alertId = @id ORDER BY id", DB.NewDBParameter("@id", Request["AlertID"] ?? ""));
             return;
         }
         object reply = Run();
@@ -135,7 +155,8 @@ INNER JOIN tsysAlertSchedule ON tsysSchedule.ScheduleId = tsysAlertSchedule.Sche
                 var group = DB.NewDBParameter("@id", Cell("MailgroupID"));
                 if (Request.Form["Mailgroup"] == null)
                 {
-                    DB.ExecuteNonQuery("UPDATE tsysMailgroups SET Mailgroup = @value WHERE MailgroupID = @id; UPDATE tsysreports SET Mailgroup = @value WHERE Mailgroup = @old",
+                    DB.ExecuteNonQuery(@"UPDATE tsysMailgroups SET Mailgroup = @value WHERE MailgroupID = @id; UPDATE tsysreports SET Mailgroup = @value WHERE Mailgroup = @old;
+UPDATE tsysEventAlerts SET Mailgroup = @value WHERE Mailgroup = @old",
                         DB.NewDBParameter("@value", value), group, DB.NewDBParameter("@old", Cell("originalvalue")));
                 }
                 else
@@ -143,13 +164,82 @@ INNER JOIN tsysAlertSchedule ON tsysSchedule.ScheduleId = tsysAlertSchedule.Sche
                     DB.ExecuteNonQuery("UPDATE tsysMailgroups SET Members = @value WHERE MailgroupID = @id", DB.NewDBParameter("@value", value), group);
                 }
                 result.AddedRows.Add(new[] { HttpUtility.HtmlEncode(value) });
+                MailEventAlerts();
                 break;
             case "deltsysMailgroups":
-                DB.ExecuteNonQuery("DELETE FROM tsysMailgroups WHERE MailgroupID = @id; UPDATE tsysreports SET Mailgroup = NULL WHERE Mailgroup = @name",
+                DB.ExecuteNonQuery(@"DELETE FROM tsysMailgroups WHERE MailgroupID = @id; UPDATE tsysreports SET Mailgroup = NULL WHERE Mailgroup = @name;
+UPDATE tsysEventAlerts SET Mailgroup = NULL WHERE Mailgroup = @name",
                     DB.NewDBParameter("@id", Cell("MailgroupID")), DB.NewDBParameter("@name", Cell("Mailgroup")));
+                MailEventAlerts();
+                break;
+            case "addeventalert":
+            case "getalertdetails":
+                SaveEventAlert(result);
+                break;
+            case "edittsyseventalerts":
+                DB.ExecuteNonQuery("UPDATE tsysEventAlerts SET alertName = @value WHERE id = @id; UPDATE tsysupdate SET EventScanTime = GETDATE()",
+                    DB.NewDBParameter("@value", (Request.Form["value"] ?? "").Trim()), DB.NewDBParameter("@id", Cell("AlertID")));
+                result.AddedRows.Add(new[] { HttpUtility.HtmlEncode((Request.Form["value"] ?? "").Trim()) });
+                break;
+            case "SELECTedittsyseventalerts":
+                DB.ExecuteNonQuery("UPDATE tsysEventAlerts SET Mailgroup = @mailgroup WHERE id = @id",
+                    DB.NewDBParameter("@mailgroup", Cell("Mailgroup") == "" ? null : Cell("Mailgroup")), DB.NewDBParameter("@id", Cell("AlertID")));
+                MailEventAlerts();
+                break;
+            case "deltsyseventalerts":
+                DB.ExecuteNonQuery("DELETE FROM tsysEventFilter WHERE alertId = @id; DELETE FROM tsysEventAlerts WHERE id = @id; UPDATE tsysupdate SET EventScanTime = GETDATE()",
+                    DB.NewDBParameter("@id", Cell("AlertID")));
                 break;
         }
         return result;
+    }
+
+    /// <summary>
+    /// Adds (addeventalert) or changes (getalertdetails, AlertID) an event alert: its name, mail group and the filters
+    /// of the dialog's rows (compare, operator, compareValue; rows without a value are left out). The reply's row is
+    /// the alerts table's row.
+    /// </summary>
+    private void SaveEventAlert(JsReturnObject result)
+    {
+        string name = (Request.Form["Alertname"] ?? "").Trim(), mailgroup = Request.Form["Mailgroup"] ?? "";
+        if (name == "")
+        {
+            result.Error = true;
+            result.Emsg = "Please enter an alert name.";
+            return;
+        }
+        object id = Action == "addeventalert"
+            ? DB.ExecuteScalar(@"DECLARE @id int; SELECT @id = ISNULL(MAX(id), 0) + 1 FROM tsysEventAlerts;
+INSERT INTO tsysEventAlerts (id, alertName, Mailgroup) VALUES (@id, @name, @mailgroup); SELECT @id", DB.NewDBParameter("@name", name), DB.NewDBParameter("@mailgroup", mailgroup == "" ? null : mailgroup))
+            : DB.ExecuteScalar("UPDATE tsysEventAlerts SET alertName = @name, Mailgroup = @mailgroup WHERE id = @id; DELETE FROM tsysEventFilter WHERE alertId = @id; SELECT id FROM tsysEventAlerts WHERE id = @id",
+                DB.NewDBParameter("@name", name), DB.NewDBParameter("@mailgroup", mailgroup == "" ? null : mailgroup), DB.NewDBParameter("@id", Request["AlertID"] ?? ""));
+        string[] compares = Request.Form.GetValues("compare") ?? new string[0], operators = Request.Form.GetValues("operator") ?? new string[0],
+            values = Request.Form.GetValues("compareValue") ?? new string[0];
+        for (int i = 0; i < Math.Min(compares.Length, Math.Min(operators.Length, values.Length)); i++)
+        {
+            if (values[i].Trim() != "")
+            {
+                DB.ExecuteNonQuery(@"INSERT INTO tsysEventFilter (id, alertId, compare, operator, compareValue)
+SELECT ISNULL(MAX(id), 0) + 1, @alert, @compare, @operator, @value FROM tsysEventFilter",
+                    DB.NewDBParameter("@alert", Convert.ToString(id, CultureInfo.InvariantCulture)), DB.NewDBParameter("@compare", compares[i]),
+                    DB.NewDBParameter("@operator", operators[i]), DB.NewDBParameter("@value", values[i].Trim()));
+            }
+        }
+        MailEventAlerts();
+        string alert = Convert.ToString(id, CultureInfo.InvariantCulture);
+        result.AddedRows.Add(new[] { alert, HttpUtility.HtmlEncode(name),
+            "<select class=\"loademail\" title=\"Mailgroup\"><option value=\"" + HttpUtility.HtmlAttributeEncode(mailgroup) + "\" selected=\"selected\">" + HttpUtility.HtmlEncode(mailgroup) + "</option></select>",
+            "<a href=\"#\" class=\"editeventalert\" title=\"" + alert + "\"><img src=\"" + General.PathPrefix() + "images/edit.png\"/></a>" });
+    }
+
+    /// <summary>
+    /// The event alerts' recipients are their mail group's members, as the service reads them; the service reloads
+    /// the alerts by tsysupdate.EventScanTime.
+    /// </summary>
+    private static void MailEventAlerts()
+    {
+        DB.ExecuteNonQuery(@"UPDATE tsysEventAlerts SET recipients = (SELECT TOP 1 Members FROM tsysMailgroups WHERE tsysMailgroups.Mailgroup = tsysEventAlerts.Mailgroup);
+UPDATE tsysupdate SET EventScanTime = GETDATE()");
     }
 
     /// <summary>

@@ -31,3 +31,29 @@
     </script>
 </form>
 <% } %>
+<% if (Action == "addeventalert" || Action == "getalertdetails") { %>
+<form id="frmEventAlert" class="frmConfigPopup" autocomplete="off">
+    <label style="width: 120px;">Alert name:</label>
+    <input type="text" name="Alertname" class="required stylish" style="width: 240px;" value="<%: EventAlert == null ? "" : EventAlert["alertName"] %>" />
+    <br class="clear" />
+    <label style="width: 120px;">E-mail group:</label>
+    <select name="Mailgroup" class="stylish"><option value=""></option>
+    <% foreach (System.Data.DataRow group in Mailgroups.Rows) { %>
+        <option value="<%: group["Mailgroup"] %>" <%= EventAlert != null && EventAlert["Mailgroup"].ToString() == group["Mailgroup"].ToString() ? "selected=\"selected\"" : "" %>><%: group["Mailgroup"] %></option>
+    <% } %>
+    </select>
+    <br class="clear" />
+    <table id="tblAlertDetails">
+        <thead><tr><th>Compare</th><th>Operator</th><th>Value</th></tr></thead>
+        <tbody>
+    <% for (int i = 0; i < EventFilters.Rows.Count + 3; i++) { System.Data.DataRow filter = i < EventFilters.Rows.Count ? EventFilters.Rows[i] : null; %>
+            <tr>
+                <td><select name="compare" class="stylish"><% for (int c = 1; c < EventCompares.Length; c++) { %><option value="<%= c %>" <%= filter != null && filter["compare"].ToString() == c.ToString() ? "selected=\"selected\"" : "" %>><%= EventCompares[c] %></option><% } %></select></td>
+                <td><select name="operator" class="stylish"><% for (int o = 1; o < EventOperators.Length; o++) { %><option value="<%= o %>" <%= filter != null && filter["operator"].ToString() == o.ToString() ? "selected=\"selected\"" : "" %>><%= EventOperators[o] %></option><% } %></select></td>
+                <td><input type="text" name="compareValue" class="stylish specialsigns" style="width: 200px;" value="<%: filter == null ? "" : filter["compareValue"] %>" /></td>
+            </tr>
+    <% } %>
+        </tbody>
+    </table>
+</form>
+<% } %>

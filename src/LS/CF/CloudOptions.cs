@@ -19,7 +19,8 @@ namespace LS.CF
     /// requests (ITAssetDataPlatformActions.aspx?action=...): the prerequisite checks of the
     /// chosen sync server, the account's sign-in on the platform (its sites), the link itself
     /// (the platform makes the installation known and hands out the client credentials the
-    /// scanning service syncs with), a change of sync server and a licence token refresh.
+    /// scanning service syncs with), a change of sync server, a licence token refresh, the unlink (which the service
+    /// carries out) and hiding the refresh's result once shown.
     /// </summary>
     public static class CloudOptions
     {
@@ -72,6 +73,12 @@ namespace LS.CF
                     break;
                 case "refreshLicenseToken":
                     controller.RequestLicenseTokenRefresh();
+                    break;
+                case "confirmunlinkinstallation" when request.HttpMethod == "POST":
+                    controller.Unlink(request.Form["keepdata"] == "1");
+                    break;
+                case "disablerefreshtokenpopup":
+                    controller.HideRefreshTokenPopup();
                     break;
                 case "showrefreshtokenpopup":
                     CloudConfiguration configuration = controller.GetConfiguration();

@@ -79,6 +79,30 @@ namespace LS.Controllers
             }
         }
 
+        /// <summary>
+        /// Asks the scanning service to unlink the installation from the cloud platform, keeping its data there or not.
+        /// </summary>
+        public void Unlink(bool keepData)
+        {
+            CloudConfiguration configuration = GetConfiguration();
+            if (configuration != null)
+            {
+                _repository.Unlink(configuration.CloudConfigurationId, keepData);
+            }
+        }
+
+        /// <summary>
+        /// The licence token refresh's result has been shown: the page no longer shows it (status Ok).
+        /// </summary>
+        public void HideRefreshTokenPopup()
+        {
+            CloudConfiguration configuration = GetConfiguration();
+            if (configuration != null)
+            {
+                _repository.SetRefreshLicenseTokenStatus(configuration.CloudConfigurationId, (int)RefreshTokenStatus.Ok);
+            }
+        }
+
         public SiteMode GetInstallationMode()
         {
             object mode = _repository.GetSiteMode();

@@ -47,6 +47,17 @@ VALUES (1, 0, @clientKey, @clientId, @clientSecret, @installKey, @clientName, @u
         }
 
         /// <summary>
+        /// Asks the scanning service to unlink the installation (its EnablePushToCloudJob unlinks a deleted
+        /// configuration); the cloud keeps the installation's data (delete action 0, Retain) or is asked to delete it
+        /// (3, ForwardUninstallationToCloudPlatform).
+        /// </summary>
+        public int Unlink(int cloudConfigurationId, bool keepData)
+        {
+            return DB.ExecuteNonQuery("UPDATE extranet.tsysCloudConfiguration SET IsDeleted = 1, CloudConfiguration = @action, Status = 10 WHERE CloudConfigurationId = @id",
+                DB.NewDBParameter("@action", keepData ? 0 : 3), DB.NewDBParameter("@id", cloudConfigurationId));
+        }
+
+        /// <summary>
         /// Asks the scanning service to check the server again (CloudPrerequisitesJob runs while
         /// a result is -1).
         /// </summary>

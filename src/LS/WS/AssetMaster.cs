@@ -139,7 +139,8 @@ namespace LS.WS
             }
             licensedAssets = Reportaspx.GetActiveAssetCount();
 
-            object actionPath = DB.ExecuteScalar("SELECT [value] FROM TscanConfig WHERE [key] = 'actionPath'");
+            // The action path set under Configuration/AssetPages.
+            object actionPath = DB.ExecuteScalar("SELECT actionpath FROM tsysconfig");
             Actionpath = actionPath == null || actionPath == DBNull.Value ? "" : actionPath.ToString();
 
             int assetId;
@@ -157,8 +158,9 @@ namespace LS.WS
             IsVistaOrLater = assetType == "-1" && Version.TryParse(Convert.ToString(asset["Version"], CultureInfo.InvariantCulture), out version) && version.Major >= 6;
 
             // Basic and advanced asset actions (Tsysactions, configured under Configuration/AssetPages).
-            DsBasic = DB.ExecuteDataset("SELECT * FROM Tsysactions WHERE Sortorder > 0 ORDER BY Sortorder");
-            DsAdvanced = DsBasic.Clone();
+            // The enabled ones; those marked advanced are listed as advanced actions.
+            DsBasic = DB.ExecuteDataset("SELECT * FROM Tsysactions WHERE Sortorder > 0 AND enabled = 1 AND ISNULL(advanced, 0) = 0 ORDER BY Sortorder");
+            DsAdvanced = DB.ExecuteDataset("SELECT * FROM Tsysactions WHERE Sortorder > 0 AND enabled = 1 AND advanced = 1 ORDER BY Sortorder");
 
             // The 20 custom fields (Custom1 ... Custom20) in order, which the edit form shows by row.
             DsCustomNames = DB.ExecuteDataset("SELECT Customname, Type, Displayname, Info, [Values] FROM Tsyscustomnames ORDER BY LEN(Customname), Customname");

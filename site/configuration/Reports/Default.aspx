@@ -1,0 +1,1 @@
+../Dashboard/Default.aspx
