@@ -149,6 +149,11 @@ namespace LS.WS
                 return DB.ExecuteDataset("SELECT tblAssets.AssetID, tblAssets.AssetName" + (kind[1] == "" ? "" : ", " + kind[1]) + ", h.lastchanged AS Changed FROM " + kind[2] +
                     " INNER JOIN tblAssets ON tblAssets.AssetID = h.AssetID ORDER BY h.lastchanged DESC", true);
             }
+            if (string.Equals(reportname, "dynamicGroup", StringComparison.OrdinalIgnoreCase))
+            {
+                // A dynamic asset group's assets follow from its filters.
+                return DynamicGroup.Assets(request.QueryString["@assetgroupid"]);
+            }
             object stored = DB.ExecuteScalar("SELECT COUNT(*) FROM tsysdbobjects WHERE DBobjName = @name", DB.NewDBParameter("@name", reportname));
             if (stored != null && Convert.ToInt32(stored, CultureInfo.InvariantCulture) > 0)
             {

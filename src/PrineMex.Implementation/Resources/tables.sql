@@ -7749,12 +7749,6 @@ CREATE TABLE [dbo].[TscanQueueADComputer] (
 )
 GO
 
-CREATE TABLE [dbo].[Tstates] (
-    [State] nvarchar(max) NULL,
-    [Statename] nvarchar(max) NULL
-)
-GO
-
 CREATE TABLE [dbo].[tsys_AsServer] (
     [LastRun] nvarchar(max) NULL,
     [servername] nvarchar(max) NULL
@@ -7764,7 +7758,14 @@ GO
 CREATE TABLE [dbo].[Tsysactions] (
     [Sortorder] int NULL,
     [Action] nvarchar(max) NULL,
-    [ActionID] int NULL
+    [ActionID] int NULL,
+    -- What the asset pages' action links and the asset pages configuration read.
+    [Description] nvarchar(max) NULL,
+    [Icon] nvarchar(max) NULL,
+    [enabled] bit NULL,
+    [confirmation] bit NULL,
+    [advanced] bit NULL,
+    [ishyperlink] bit NULL
 )
 GO
 
@@ -7836,6 +7837,11 @@ GO
 CREATE TABLE [dbo].[tsysAssetGroupFilter] (
     [FilterID] int IDENTITY(1,1) NOT NULL,
     [AssetGroupID] int NULL,
+    -- A dynamic group's filter as the asset groups page's filter dialog stores and reads it.
+    [Compare] int NULL,
+    [Operator] int NULL,
+    [Comparevalue] nvarchar(2000) NULL,
+    [VersionComparevalue] nvarchar(200) NULL,
     PRIMARY KEY ([FilterID])
 )
 GO
@@ -8058,6 +8064,13 @@ CREATE TABLE [dbo].[Tsyscustomtypes] (
 )
 GO
 
+-- The manufacturers' support links of the asset pages configuration (Vendor, Assetlink).
+CREATE TABLE [dbo].[Tsysassetlinks] (
+    [Vendor] nvarchar(max) NULL,
+    [Assetlink] nvarchar(max) NULL
+)
+GO
+
 CREATE TABLE [dbo].[tsysDBobjects] (
     [DBobjName] nvarchar(max) NULL,
     [Query] nvarchar(max) NULL
@@ -8131,7 +8144,9 @@ GO
 CREATE TABLE [dbo].[tsysEventAlerts] (
     [id] int NULL,
     [alertName] nvarchar(max) NULL,
-    [recipients] nvarchar(max) NULL
+    [recipients] nvarchar(max) NULL,
+    -- The mail group the e-mail alerts page chose; recipients holds its members, as the service reads them.
+    [Mailgroup] nvarchar(max) NULL
 )
 GO
 
@@ -8249,16 +8264,6 @@ CREATE TABLE [dbo].[tsysIPExclude] (
     [includeServer] AS [ServerName],
     [IgnoreID] AS [Id],
     PRIMARY KEY ([Id])
-)
-GO
-
-CREATE TABLE [dbo].[tsysIPLocations] (
-    [IPLocation] varchar(max) NULL,
-    [LocationID] int NULL,
-    [startIP] decimal(18,2) NULL,
-    [endIP] decimal(18,2) NULL,
-    [ShareKeyHash] int NULL,
-    [SharePassword] nvarchar(max) NULL
 )
 GO
 

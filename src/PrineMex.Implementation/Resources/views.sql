@@ -526,3 +526,20 @@ AS
 SELECT [Id] AS [IgnoreID], [AssetTypeId] AS [AssetType], [ServerName], [Comment], [AssetExclusionReasonId]
 FROM [dbo].[tsysAssetTypesExclude]
 GO
+
+-- The IP locations as the service's location cache and share password re-encoding, the asset pages and the asset
+-- groups page read them (LocationID, startIP, endIP as numbers, Realstart, Realend as text), over the table the
+-- cloud sync (IpLocationMap) and the package shares page keep them in.
+CREATE VIEW [dbo].[tsysIPLocations]
+AS
+SELECT [Id] AS [LocationID], [IPLocation], [StartIP] AS [startIP], [EndIP] AS [endIP], [realstart] AS [Realstart],
+       [realend] AS [Realend], [PackageShare], [ShareUsername], [SharePassword], [ShareKeyHash]
+FROM [dbo].[IPLocations]
+GO
+
+-- The asset states as the asset pages configuration and the asset groups filters read them, over the states the
+-- asset pages and lists show (tblState).
+CREATE VIEW [dbo].[Tstates]
+AS
+SELECT [State], [Statename] FROM [dbo].[tblState]
+GO
