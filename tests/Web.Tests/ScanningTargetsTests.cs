@@ -145,6 +145,14 @@ namespace Web.Tests
             {
                 Assert.Contains("axis=\"Type\">" + excluded + "</td>", exclusions);
             }
+            // An asset of the excluded domain, as a scan or the console leaves it (ScannedBy its default), shows it excluded.
+            using (var connection = new SqlConnection($"Data Source=127.0.0.1,{_console.SqlPort};Initial Catalog=ralvorix;User ID=sa;Password=x"))
+            {
+                connection.Open();
+                string asset = new SqlCommand("INSERT INTO tblAssets (AssetName, Domain, IPAddress, Assettype) VALUES ('exclpc2', 'EXCLDOM', '192.0.2.77', -1); " +
+                    "SELECT MAX(AssetID) FROM tblAssets", connection).ExecuteScalar().ToString();
+                Assert.Contains("This asset's domain is excluded from scanning!", _console.Get("/asset.aspx?AssetID=" + asset));
+            }
             _console.Request(dialogs + "changeExclusionServers&type=4&target=192.0.2.77", $"__VIEWSTATE=&server{Server}=on&AssetExclusionReason{Server}=-1&comment{Server}=Lab+printer",
                 out _, out _);
             Assert.Matches("axis=\"Type\">192.0.2.77</td>\\s*<td[^>]*>\\s*</td>\\s*<td axis=\"Comment\" class=\"lock\">Lab printer</td>", _console.Get(list));

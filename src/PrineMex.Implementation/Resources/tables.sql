@@ -4864,7 +4864,7 @@ CREATE TABLE [dbo].[tblAssets] (
     [fqdn] nvarchar(max) NULL,
     [mac] nvarchar(max) NULL,
     [HostTypeId] int NULL,
-    [ScannedBy] int NULL,
+    [ScannedBy] int NOT NULL DEFAULT 0,
     [LastPerformanceScan] datetime NULL,
     [Username] nvarchar(max) NULL,
     [Userdomain] nvarchar(max) NULL,
