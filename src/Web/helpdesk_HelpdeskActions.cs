@@ -26,6 +26,10 @@ public partial class helpdesk_HelpdeskActions
             Response.Write(SaveNewTicket().GetJson());
             return;
         }
+        if (TicketPageAction() || DialogAction())
+        {
+            return;
+        }
         switch (Request["action"])
         {
             case "alltickets":
@@ -208,7 +212,7 @@ public partial class helpdesk_HelpdeskActions
     /// The new ticket form (helpdesk/NewTicket.aspx) posted: the ticket of the user concerning
     /// (clientconcerning) with its subject, type, priority and source, opened in its type's default
     /// state and team; its description is its note of type 3; the assets concerning (";"-separated)
-    /// are linked to it and the agent chosen (agentassign) takes it; its history row has the service
+    /// are linked to it, its further fields stored (SaveNewTicketFields) and the agent chosen (agentassign) takes it; its history row has the service
     /// mail it (to the user concerning when the agent initiated it, agentinit). Emsg carries the new
     /// ticket's id, which the form's script opens.
     /// </summary>
@@ -240,11 +244,12 @@ public partial class helpdesk_HelpdeskActions
             fromUser = user.UserId;
         }
         object agentId = user.IsAgent() && int.TryParse(Request.Form["agentassign"], out agent) && agent > 0 ? (object)agent : DBNull.Value;
-        int ticketId = Convert.ToInt32(DB.ExecuteScalar(@"INSERT INTO htblticket (date, fromuserid, subject, tickettypeid, priority, ticketstateid, agentid, sourceid, agentinitiated, spam)
-            VALUES (GETDATE(), @fromuserid, @subject, @tickettypeid, @priority, @ticketstateid, @agentid, @sourceid, @agentinitiated, 0); SELECT CAST(SCOPE_IDENTITY() AS int)",
+        int ticketId = Convert.ToInt32(DB.ExecuteScalar(@"INSERT INTO htblticket (date, fromuserid, subject, tickettypeid, priority, ticketstateid, agentid, sourceid, agentinitiated, spam, teamid)
+            VALUES (GETDATE(), @fromuserid, @subject, @tickettypeid, @priority, @ticketstateid, @agentid, @sourceid, @agentinitiated, 0, @teamid); SELECT CAST(SCOPE_IDENTITY() AS int)",
             DB.NewDBParameter("@fromuserid", fromUser), DB.NewDBParameter("@subject", subject), DB.NewDBParameter("@tickettypeid", type.TicketTypeID),
             DB.NewDBParameter("@priority", priority), DB.NewDBParameter("@ticketstateid", type.DefaultState), DB.NewDBParameter("@agentid", agentId),
-            DB.NewDBParameter("@sourceid", source), DB.NewDBParameter("@agentinitiated", user.IsAgent() && Request.Form["agentinit"] != null)));
+            DB.NewDBParameter("@sourceid", source), DB.NewDBParameter("@agentinitiated", user.IsAgent() && Request.Form["agentinit"] != null),
+            DB.NewDBParameter("@teamid", type.DefaultTeam > 0 ? (object)type.DefaultTeam : DBNull.Value)));
         int noteId = Convert.ToInt32(DB.ExecuteScalar("INSERT INTO htblnotes (date, note, ticketid, notetype, userid) VALUES (GETDATE(), @note, @ticketid, 3, @userid); SELECT CAST(SCOPE_IDENTITY() AS int)",
             DB.NewDBParameter("@note", Request.Form["tdescription"] ?? ""), DB.NewDBParameter("@ticketid", ticketId), DB.NewDBParameter("@userid", user.UserId)));
         if (type.DefaultTeam > 0)
@@ -255,6 +260,7 @@ public partial class helpdesk_HelpdeskActions
         {
             DB.ExecuteNonQuery("INSERT INTO htblticketasset (assetid, ticketid) VALUES (@assetid, @ticketid)", DB.NewDBParameter("@assetid", int.Parse(asset)), DB.NewDBParameter("@ticketid", ticketId));
         }
+        SaveNewTicketFields(ticketId, noteId);
         TicketController.AddHistory(ticketId, agentId == DBNull.Value ? LS.Enums.HistoryType.TicketCreated : LS.Enums.HistoryType.TicketCreatedAndAgentAssigned, noteId);
         result.Emsg = ticketId.ToString();
         return result;

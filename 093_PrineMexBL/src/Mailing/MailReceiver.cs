@@ -1313,7 +1313,6 @@ namespace PrineMex.BL.Mailing
                 // filters and the normal filters.
                 foreach (Rebex.Mail.Attachment a in mail.Attachments)
                 {
-                    SaveAttachment(conn, dateTimeService, a, a.FileName, ticketId, MailConfig.AttachmentFilters.Any(n => n.CompareFilter(a.FileName)));
                     Logging.Logging.LogSection(LogSection.Mail, LogLevel.Info,
                                               "looking at attached file: " + (!string.IsNullOrWhiteSpace(a.FileName) ? a.FileName : "no filename"));
 

@@ -74,6 +74,12 @@ namespace LS.WS
                 case "mergetickets":
                     context.Response.Write(request.HttpMethod == "POST" ? MergeTickets(request).GetJson() : MergeForm(request));
                     break;
+                case "merge":
+                    context.Response.Write(request.HttpMethod == "POST" ? MergeTicket(request).GetJson() : MergeIntoForm());
+                    break;
+                case "closeticket":
+                    context.Response.Write(request.HttpMethod == "POST" ? CloseTicket(request).GetJson() : "");
+                    break;
             }
         }
 
@@ -194,8 +200,7 @@ namespace LS.WS
         }
 
         /// <summary>
-        /// mergetickets&amp;ids=... posted with parentid: the other tickets' notes (their descriptions as public notes)
-        /// and assets move to the parent ticket, and they are deleted. ReturnValues["parentid"] is the parent.
+        /// mergetickets&amp;ids=... posted with parentid: the other tickets are merged into the parent ticket (MergeInto). ReturnValues["parentid"] is the parent.
         /// </summary>
         private static JsReturnObject MergeTickets(HttpRequest request)
         {
@@ -210,13 +215,65 @@ namespace LS.WS
             }
             foreach (int child in ids.Where(id => id != parent))
             {
-                DB.ExecuteNonQuery("UPDATE htblnotes SET notetype = 1 WHERE ticketid = @child AND notetype = 3", DB.NewDBParameter("@child", child));
-                DB.ExecuteNonQuery("UPDATE htblnotes SET ticketid = @parent WHERE ticketid = @child", DB.NewDBParameter("@parent", parent), DB.NewDBParameter("@child", child));
-                DB.ExecuteNonQuery("UPDATE htblticketasset SET ticketid = @parent WHERE ticketid = @child", DB.NewDBParameter("@parent", parent), DB.NewDBParameter("@child", child));
-                DB.ExecuteNonQuery("DELETE FROM htblticketteam WHERE ticketid = @child; DELETE FROM htblticket WHERE ticketid = @child", DB.NewDBParameter("@child", child));
+                MergeInto(parent, child);
             }
             result.ReturnValues = new Dictionary<string, object> { { "parentid", parent } };
             return result;
+        }
+
+        /// <summary>
+        /// Merges a ticket into another: its notes (its description as a public note), files, assets and CC users move
+        /// to the parent, which gets the history row Merged, and the ticket is deleted.
+        /// </summary>
+        private static void MergeInto(int parent, int child)
+        {
+            DB.ExecuteNonQuery("UPDATE htblnotes SET notetype = 1 WHERE ticketid = @child AND notetype = 3", DB.NewDBParameter("@child", child));
+            DB.ExecuteNonQuery("UPDATE nt_tickets_attachment SET noteid = (SELECT noteid FROM htblattachements a WHERE a.attachmentid = nt_tickets_attachment.attachmentid) WHERE TicketID = @child AND noteid IS NULL",
+                DB.NewDBParameter("@child", child));
+            DB.ExecuteNonQuery("UPDATE htblnotes SET ticketid = @parent WHERE ticketid = @child", DB.NewDBParameter("@parent", parent), DB.NewDBParameter("@child", child));
+            DB.ExecuteNonQuery("UPDATE nt_tickets_attachment SET TicketID = @parent WHERE TicketID = @child", DB.NewDBParameter("@parent", parent), DB.NewDBParameter("@child", child));
+            DB.ExecuteNonQuery("UPDATE htblticketasset SET ticketid = @parent WHERE ticketid = @child", DB.NewDBParameter("@parent", parent), DB.NewDBParameter("@child", child));
+            DB.ExecuteNonQuery("UPDATE htblticketuserrelation SET ticketid = @parent WHERE ticketid = @child AND userid NOT IN (SELECT userid FROM htblticketuserrelation WHERE ticketid = @parent)",
+                DB.NewDBParameter("@parent", parent), DB.NewDBParameter("@child", child));
+            DB.ExecuteNonQuery("DELETE FROM htblticketuserrelation WHERE ticketid = @child; DELETE FROM htblticketteam WHERE ticketid = @child; DELETE FROM htblticket WHERE ticketid = @child",
+                DB.NewDBParameter("@child", child));
+            TicketController.AddHistory(parent, Enums.HistoryType.Merged, null, new Dictionary<string, object> { { "Type", child } });
+        }
+
+        /// <summary>The dialog of merge&amp;id=...: the number of the ticket the ticket is merged into.</summary>
+        private static string MergeIntoForm()
+        {
+            return "<form id=\"frmmergeticket\" class=\"frmConfigPopup\" method=\"post\"><table><tr><td><label for=\"mergeinto\">" + Tr.Do("Merge into ticket", Tr.TranslationEncoding.Html)
+                + ": #</label></td><td><input type=\"text\" id=\"mergeinto\" name=\"mergeinto\" class=\"required number\" style=\"width: 100px;\"/></td></tr></table></form>";
+        }
+
+        /// <summary>
+        /// merge&amp;id=... posted with mergeinto: the ticket is merged into that ticket (both editable). Emsg is that
+        /// ticket, which the page opens.
+        /// </summary>
+        private static JsReturnObject MergeTicket(HttpRequest request)
+        {
+            int child, parent;
+            if (!int.TryParse(request.QueryString["id"], out child) || !int.TryParse((request.Form["mergeinto"] ?? "").Trim().TrimStart('#'), out parent) || parent == child
+                || !TicketController.HasEditRights(child) || !TicketController.HasEditRights(parent))
+            {
+                return new JsReturnObject { Error = true, Emsg = Tr.Do("Fill in the number of another ticket you may edit") };
+            }
+            MergeInto(parent, child);
+            return new JsReturnObject { Emsg = parent.ToString(CultureInfo.InvariantCulture) };
+        }
+
+        /// <summary>closeticket&amp;id=...: the ticket is closed (state 1), with its history row.</summary>
+        private static JsReturnObject CloseTicket(HttpRequest request)
+        {
+            int ticketId;
+            if (!int.TryParse(request["id"], out ticketId) || !TicketController.HasEditRights(ticketId))
+            {
+                return new JsReturnObject { Error = true, Emsg = Tr.Do("You are not allowed to perform this action") };
+            }
+            DB.ExecuteNonQuery("UPDATE htblticket SET ticketstateid = 1 WHERE ticketid = @ticketid", DB.NewDBParameter("@ticketid", ticketId));
+            TicketController.AddHistory(ticketId, Enums.HistoryType.StatusChanged, null);
+            return new JsReturnObject();
         }
 
         /// <summary>

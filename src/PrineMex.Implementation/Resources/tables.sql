@@ -1024,14 +1024,6 @@ CREATE TABLE [dbo].[adminEmailAccounts] (
 )
 GO
 
-CREATE TABLE [dbo].[adminSettings] (
-    [optionsClientRepliesId] int NULL,
-    [optionsCurrentAgent] int NULL,
-    [optionsCurrentUser] int NULL,
-    [id] int NULL
-)
-GO
-
 CREATE TABLE [dbo].[AdObject] (
     [AdObjectId] int IDENTITY(1,1) NOT NULL,
     [SamAccountName] nvarchar(max) NOT NULL,
@@ -2695,15 +2687,6 @@ CREATE TABLE [dbo].[htblassignexclusions] (
 )
 GO
 
-CREATE TABLE [dbo].[htblattachements] (
-    [noteid] int NULL,
-    [fileid] nvarchar(max) NULL,
-    [contentid] nvarchar(max) NULL,
-    [filename] nvarchar(max) NULL,
-    [attachmentid] int NULL
-)
-GO
-
 CREATE TABLE [dbo].[htblautomaticclose] (
     [name] nvarchar(max) NULL,
     [autocloseid] int IDENTITY(1,1) NOT NULL,
@@ -2880,13 +2863,6 @@ CREATE TABLE [dbo].[htbleventtypes] (
     [color] nvarchar(max) NULL,
     [eventtypeid] int IDENTITY(1,1) NOT NULL,
     PRIMARY KEY ([eventtypeid])
-)
-GO
-
-CREATE TABLE [dbo].[htblfiles] (
-    [fileid] nvarchar(max) NULL,
-    [uid] nvarchar(max) NULL,
-    [bithash] nvarchar(max) NULL
 )
 GO
 
@@ -3761,11 +3737,17 @@ CREATE TABLE [dbo].[nt_ticket_users] (
 )
 GO
 
+-- A ticket's attached files, of its notes (noteid; the service's mail receiver leaves it empty: its date then names the
+-- note, see htblattachements).
 CREATE TABLE [dbo].[nt_tickets_attachment] (
     [TicketID] int NULL,
     [AttachID] int NULL,
     [MIME] nvarchar(max) NULL,
-    [FileName] nvarchar(max) NULL
+    [FileName] nvarchar(max) NULL,
+    [noteid] int NULL,
+    [date] datetime NULL DEFAULT GETDATE(),
+    [attachmentid] int IDENTITY(1,1) NOT NULL,
+    PRIMARY KEY ([attachmentid])
 )
 GO
 

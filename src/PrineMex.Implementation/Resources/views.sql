@@ -463,3 +463,37 @@ FROM [dbo].[htblnotes] n
 LEFT JOIN [dbo].[htblusers] u ON u.[userid] = n.[userid]
 LEFT JOIN [dbo].[htblagents] a ON a.[userid] = n.[userid]
 GO
+
+-- The helpdesk's files: the service's mail receiver stores a mail's attachments once a content (nt_attachments, the file
+-- attachid named storedfile in its attachments folder) and links them to the ticket (nt_tickets_attachment), the
+-- console's pages and the service's mail sender read them as files (htblfiles) attached to notes (htblattachements).
+-- An attachment the mail receiver stored names no note: it belongs to the ticket's newest note at its date, the note
+-- of its mail.
+CREATE VIEW [dbo].[htblfiles]
+AS
+SELECT [attachid] AS [fileid], [storedfile] AS [uid], [HASH] AS [bithash]
+FROM [dbo].[nt_attachments]
+GO
+
+CREATE VIEW [dbo].[htblattachements]
+AS
+SELECT ISNULL(a.[noteid], (SELECT MAX(n.[noteid]) FROM [dbo].[htblnotes] n WHERE n.[ticketid] = a.[TicketID] AND n.[date] <= a.[date])) AS [noteid],
+       a.[AttachID] AS [fileid], a.[MIME] AS [contentid], a.[FileName] AS [filename], a.[attachmentid], a.[TicketID] AS [ticketid]
+FROM [dbo].[nt_tickets_attachment] a
+GO
+
+-- The helpdesk settings the service's mail receiver reads (MailConfig): those of the console's helpdesk setup
+-- (htblSystemSettings: mailed attachments are kept when it allows attachments, mailed tickets take its default priority);
+-- no automatic assignment, no attachments folder of its own (the service's folder "webconfigdns"), no default ticket
+-- type, no reply state.
+CREATE VIEW [dbo].[adminSettings]
+AS
+SELECT CAST(0 AS bit) AS [ServerNameChanged], [allowattachments] AS [optionsAllowAttachments], [defaultpriority] AS [DefaultPriority],
+       CAST(NULL AS int) AS [DefaultTicketType], CAST(0 AS bit) AS [AutoAssignEnabled], 0 AS [AutoAssignType],
+       CAST(0 AS bit) AS [optionsLogin], CAST(0 AS bit) AS [use_custom_path], CAST(0 AS bit) AS [DisableNoteEmails],
+       CAST(NULL AS nvarchar(max)) AS [AttachmentsFolder], CAST(NULL AS nvarchar(max)) AS [FolderEncryption_Login],
+       CAST(NULL AS int) AS [FolderEncryptionKey], CAST(NULL AS nvarchar(max)) AS [FolderEncryption_Pass],
+       CAST(NULL AS int) AS [optionsClientRepliesId], CAST(NULL AS int) AS [optionsCurrentAgent], CAST(NULL AS int) AS [optionsCurrentUser],
+       CAST(NULL AS int) AS [id]
+FROM [dbo].[htblSystemSettings]
+GO

@@ -62,7 +62,12 @@ namespace LS.Controllers.Helpdesk
         /// </summary>
         public static Dictionary<int, HDCustomField> GetTicketCustomFields(int ticketId, int ticketTypeId)
         {
-            return GetCachedTypeCustomFields(ticketTypeId);
+            Dictionary<int, HDCustomField> fields = GetCachedTypeCustomFields(ticketTypeId);
+            foreach (HDCustomField field in fields.Values)
+            {
+                field.TicketID = ticketId;
+            }
+            return fields;
         }
 
         /// <summary>
@@ -74,7 +79,7 @@ namespace LS.Controllers.Helpdesk
             Dictionary<int, HDCustomField> fields = GetClonedCachedCustomFields();
             return DB.ExecuteDataset("SELECT fieldid FROM htblticketcustomfield WHERE ticketid = @tid", DB.NewDBParameter("@tid", ticketId)).Rows.Cast<DataRow>()
                 .Select(r => Convert.ToInt32(r["fieldid"])).Distinct().Where(id => fields.ContainsKey(id) && !typeFields.ContainsKey(id))
-                .ToDictionary(id => id, id => WithLinked(fields[id], false));
+                .ToDictionary(id => id, id => { HDCustomField field = WithLinked(fields[id], false); field.TicketID = ticketId; return field; });
         }
 
         /// <summary>
@@ -94,21 +99,23 @@ namespace LS.Controllers.Helpdesk
 
         /// <summary>
         /// Writes the table row of a field for a ticket (ticketId -1: a new ticket) with its value:
-        /// the label and an input named cf{id} of the field's kind. counter numbers the rows.
+        /// the label and an input named c_{id} of the field's kind (a checkbox cc_{id} with its value 1 or 0 in c_{id}),
+        /// as the helpdesk pages' script (declareCustomFields, the edit forms) reads them. counter numbers the rows.
         /// </summary>
         public static void RenderCustomField(HDCustomField field, int ticketId, int ticketTypeId, bool independent, ref int counter, Dictionary<int, HDCustomField> fields)
         {
             string value = "";
+            ticketId = ticketId > 0 ? ticketId : field.TicketID;
             if (ticketId > 0)
             {
                 object stored = DB.ExecuteScalar("SELECT value FROM htblticketcustomfield WHERE ticketid = @tid AND fieldid = @fieldid", DB.NewDBParameter("@tid", ticketId), DB.NewDBParameter("@fieldid", field.HDCustomFieldID));
                 value = stored == null || stored == DBNull.Value ? "" : stored.ToString();
             }
-            string name = "cf" + field.HDCustomFieldID;
+            string name = "c_" + field.HDCustomFieldID;
             string type = field.Type >= 0 && field.Type < FieldTypes.Length ? FieldTypes[field.Type] : FieldTypes[0];
             string[] choices = (field.Data ?? "").Split(new[] { '\n' }, StringSplitOptions.RemoveEmptyEntries);
             var html = new StringBuilder();
-            html.Append("<tr class=\"customfield").Append(independent ? " independent" : "").Append("\" data-id=\"").Append(field.HDCustomFieldID).Append("\" data-type=\"").Append(field.Type).Append("\">");
+            html.Append("<tr class=\"").Append(independent ? "independantCustomField" : "customfield").Append("\" data-cfid=\"").Append(field.HDCustomFieldID).Append("\" data-type=\"").Append(field.Type).Append("\">");
             html.Append("<td valign=\"top\"><label for=\"").Append(name).Append("\">").Append(HttpUtility.HtmlEncode(field.GetNameTranslation())).Append(":</label></td><td>");
             switch (type)
             {
@@ -116,7 +123,9 @@ namespace LS.Controllers.Helpdesk
                     html.Append("<textarea id=\"").Append(name).Append("\" name=\"").Append(name).Append("\">").Append(HttpUtility.HtmlEncode(value)).Append("</textarea>");
                     break;
                 case "Checkbox":
-                    html.Append("<input type=\"checkbox\" id=\"").Append(name).Append("\" name=\"").Append(name).Append("\" value=\"1\"").Append(value == "1" || value.Equals("true", StringComparison.OrdinalIgnoreCase) ? " checked=\"checked\"" : "").Append("/>");
+                    bool isChecked = value == "1" || value.Equals("true", StringComparison.OrdinalIgnoreCase);
+                    html.Append("<input type=\"checkbox\" class=\"editfield\" data-type=\"3\" id=\"c").Append(name).Append("\" name=\"c").Append(name).Append("\" value=\"1\"").Append(isChecked ? " checked=\"checked\"" : "")
+                        .Append("/><input type=\"hidden\" id=\"").Append(name).Append("\" name=\"").Append(name).Append("\" value=\"").Append(isChecked ? "1" : "0").Append("\"/>");
                     break;
                 case "Combobox":
                 case "ColorCombobox":

@@ -85,6 +85,27 @@ namespace LS.Controllers.Helpdesk
                 DB.NewDBParameter("@ticketid", ticketId));
         }
 
+        /// <summary>The Histories columns a history row may carry besides the ticket's own.</summary>
+        private static readonly string[] HistoryColumns = { "Status", "Action", "AssetID", "ScheduleID", "FieldID", "UserID2", "UserID3", "AgentID2", "Type", "NewValue", "OldValue" };
+
+        /// <summary>
+        /// A history row (AddHistory) that also names what changed, or its mail status: values of the columns Status, Action, AssetID, ScheduleID,
+        /// FieldID, UserID2, UserID3, AgentID2, Type, NewValue and OldValue.
+        /// </summary>
+        public static void AddHistory(int ticketId, HistoryType type, int? noteId, IDictionary<string, object> values)
+        {
+            string[] columns = values.Keys.Where(HistoryColumns.Contains).ToArray();
+            var parameters = new List<System.Data.IDbDataParameter>
+            {
+                DB.NewDBParameter("@type", (int)type), DB.NewDBParameter("@userid", User.Current().UserId), DB.NewDBParameter("@noteid", (object)noteId ?? DBNull.Value),
+                DB.NewDBParameter("@ticketid", ticketId)
+            };
+            parameters.AddRange(columns.Select(c => DB.NewDBParameter("@" + c, values[c] ?? DBNull.Value)));
+            DB.ExecuteNonQuery("INSERT INTO Histories (TypeID, UserID, TicketID, NoteID, TicketStateID, TicketTypeID, Priority, TeamID, AgentID, Date" + string.Concat(columns.Select(c => ", " + c))
+                + ") SELECT @type, @userid, ticketid, @noteid, ticketstateid, tickettypeid, priority, teamid, agentid, GETDATE()" + string.Concat(columns.Select(c => ", @" + c))
+                + " FROM htblticket WHERE ticketid = @ticketid", parameters.ToArray());
+        }
+
         /// <summary>
         /// Whether the current user may see the ticket: agents who may see all tickets, the
         /// ticket's agent, agents of one of the ticket's teams and agents subscribed to it; other

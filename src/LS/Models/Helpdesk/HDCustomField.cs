@@ -15,6 +15,9 @@ namespace LS.Models.Helpdesk
         public string Data { get; set; }
         public bool Linked { get; set; }
 
+        /// <summary>The ticket whose value the field is written with (GetTicketCustomFields); 0 for a new ticket.</summary>
+        public int TicketID { get; set; }
+
         public HDCustomField Clone()
         {
             return (HDCustomField)CloneTranslated();
