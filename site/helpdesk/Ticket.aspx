@@ -52,7 +52,16 @@
         window.firstdayofweek = '<%= user.Firstdayofweek %>';
         var Isetpersonal = false;
         var sendstatus = '1';
-        var historyType = <%= HistoryTypes() %>;
+        // The ticket history types (Histories.TypeID) by the names the history tab's script reads.
+        var historyType = { StatusChanged: 1, TypeChanged: 2, PriorityChanged: 3, TeamChanged: 4, AgentAssigned: 5, DeadlineChanged: 6, AssetAdded: 7, TaskAdded: 8,
+            Merged: 9, Flagged: 10, AddedPublicNote: 11, AddedInternalNote: 12, TicketCreated: 13, AssetRemoved: 14, TaskRemoved: 15,
+            CustomfieldAdded: 16, CustomfieldRemoved: 17, CustomfieldAltered: 18, DispatcherRuleApplied: 19, DeclaredAsSpam: 20, NotSpam: 21,
+            EditedNote: 22, EditedTask: 23, UserDataAltered: 24, TicketuserAltered: 25, TicketSLAchanged: 26, TicketSLAtimeincreased: 27,
+            CustomSLAadded: 28, SLARemoved: 29, NoteAddedAndStateChanged: 30, TicketCreatedAndAgentAssigned: 31, SubscriberAdded: 32,
+            Subscribertypealtered: 33, Subscriberremoved: 34, Unassigned: 35, AgentTransferClient: 36, AgentTransferAgent: 37, CreatedDuplicate: 38,
+            DuplicatedFrom: 39, CCClientRemoved: 40, CCClientAdded: 41, SetPersonal: 42, UnsetPersonal: 43, TaskRemovedFromTicket: 44, UserTransfer: 45,
+            TicketEdited: 46, TimeWorkedEdited: 47, TimeWorkedRemoved: 48, AttachmentRemoved: 49, InternalNoteAddedAndStateChanged: 50, FollowedUp: 51,
+            ClosedAutomatically: 52 };
         // The description grows with its text where the plugin is loaded; here it keeps its size. The note editor
         // takes dropped files where js/DragUpload.js (not in the tree) is loaded, and grows with its text; here files come by the file input.
         $.fn.TextAreaExpander = $.fn.TextAreaExpander || function () { return this; };

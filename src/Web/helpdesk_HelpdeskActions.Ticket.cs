@@ -558,14 +558,14 @@ public partial class helpdesk_HelpdeskActions
                 case HistoryType.Unassigned:
                     name = h["oldagentname"].ToString();
                     break;
-                case HistoryType.AssetAdded:
+                case (HistoryType)7:
                 case HistoryType.AssetRemoved:
                     name = h["AssetName"].ToString();
                     icon = h["AssetTypeIcon10"].ToString();
                     break;
                 case HistoryType.CustomfieldAdded:
                 case HistoryType.CustomfieldAltered:
-                case (HistoryType)17:
+                case HistoryType.CustomfieldRemoved:
                     name = h["fieldname"].ToString();
                     action = h["OldValue"].ToString();
                     break;
@@ -587,7 +587,7 @@ public partial class helpdesk_HelpdeskActions
                     name = h["OldValue"].ToString();
                     icon = h["NewValue"].ToString();
                     break;
-                case HistoryType.SubscriberAdded:
+                case (HistoryType)32:
                 case (HistoryType)33:
                 case (HistoryType)34:
                     name = UserName(DB.ExecuteScalar("SELECT userid FROM htblagents WHERE agentid = @aid", DB.NewDBParameter("@aid", IntOf(h["OldValue"].ToString()))));
@@ -711,6 +711,7 @@ public partial class helpdesk_HelpdeskActions
         int eventId = IntOf(Request["schedid"]);
         DataRow ev = DB.ExecuteDataset("SELECT TicketId, Title FROM nt_tickets_events WHERE eventid = @id", DB.NewDBParameter("@id", eventId)).Rows.Cast<DataRow>().FirstOrDefault();
         int ticketId = ev == null ? 0 : IntOf(ev["TicketId"].ToString());
+        CacheController.SetCacheItem(CacheItem.HelpdeskEvents, null);
         if (ev == null || !TicketController.HasEditRights(ticketId) || !EventController.IsEventEditable(EventController.GetCachedEvent(eventId)))
         {
             return Failure(Tr.Do("You are not allowed to perform this action"));
@@ -799,7 +800,7 @@ public partial class helpdesk_HelpdeskActions
             object old = DB.ExecuteScalar("SELECT value FROM htblticketcustomfield WHERE ticketid = @tid AND fieldid = @fid", DB.NewDBParameter("@tid", ticketId), DB.NewDBParameter("@fid", field));
             if (old != null && DB.ExecuteNonQuery("DELETE FROM htblticketcustomfield WHERE ticketid = @tid AND fieldid = @fid", DB.NewDBParameter("@tid", ticketId), DB.NewDBParameter("@fid", field)) > 0)
             {
-                TicketController.AddHistory(ticketId, (HistoryType)17, null, new Dictionary<string, object> { { "FieldID", field }, { "OldValue", Convert.ToString(old) } });
+                TicketController.AddHistory(ticketId, HistoryType.CustomfieldRemoved, null, new Dictionary<string, object> { { "FieldID", field }, { "OldValue", Convert.ToString(old) } });
             }
         }
     }

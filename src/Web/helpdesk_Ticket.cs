@@ -70,12 +70,6 @@ public class helpdesk_Ticket : LS.NoViewStatePage
         subtype = type == null || type == DBNull.Value ? 0 : Convert.ToInt32(type);
     }
 
-    /// <summary>The numbers of the history types (LS.Enums.HistoryType) by name, as the history tab's script names them (historyType).</summary>
-    public static string HistoryTypes()
-    {
-        return Newtonsoft.Json.JsonConvert.SerializeObject(Enum.GetValues(typeof(HistoryType)).Cast<HistoryType>().Distinct().ToDictionary(t => t.ToString(), t => (int)t));
-    }
-
     /// <summary>
     /// Adds the posted note; an agent may make it internal and change the ticket's state with it.
     /// Its history row has the service mail it (a public note to the ticket's user).

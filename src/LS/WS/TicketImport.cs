@@ -142,7 +142,7 @@ namespace LS.WS
         /// <summary>The helpdesk user of a line's user or agent columns (prefix "User" or "Agent"); 0 when they are empty.</summary>
         private static int Person(Func<string, string> cell, string prefix)
         {
-            string domain = cell(prefix + "Domain"), name = cell(prefix + "Username"), email = cell(prefix + "Email");
+            string domain = cell(prefix + "Domain"), name = cell(prefix == "User" ? "Username" : prefix + "Username"), email = cell(prefix + "Email");
             if (prefix == "Agent")
             {
                 if (domain == "" && name == "" && email == "")
