@@ -39,12 +39,16 @@ namespace PrineMex.Tests
         }
 
         /// <summary>
-        /// Delivers a plain-text mail into the mailbox with Dovecot's LDA, as README shows; a temporary failure
-        /// (EX_TEMPFAIL, 75) is tried again, as a mail transfer agent does.
+        /// Delivers a plain-text mail (with a text file attached when one is named) into the mailbox with Dovecot's LDA,
+        /// as README shows; a temporary failure (EX_TEMPFAIL, 75) is tried again, as a mail transfer agent does.
         /// </summary>
-        public void Deliver(string from, string subject, string body)
+        public void Deliver(string from, string subject, string body, string attachment = null, string content = null)
         {
             var mail = $"From: {from}\r\nTo: helpdesk@example.com\r\nSubject: {subject}\r\nMessage-ID: <{Guid.NewGuid()}@example.com>\r\n\r\n{body}\r\n";
+            if (attachment != null)
+                mail = $"From: {from}\r\nTo: helpdesk@example.com\r\nSubject: {subject}\r\nMessage-ID: <{Guid.NewGuid()}@example.com>\r\nMIME-Version: 1.0\r\n" +
+                       $"Content-Type: multipart/mixed; boundary=\"part\"\r\n\r\n--part\r\nContent-Type: text/plain\r\n\r\n{body}\r\n--part\r\n" +
+                       $"Content-Type: text/plain; name=\"{attachment}\"\r\nContent-Disposition: attachment; filename=\"{attachment}\"\r\n\r\n{content}\r\n--part--\r\n";
             for (var attempt = 1; ; attempt++)
             {
                 var lda = new ProcessStartInfo("/usr/lib/dovecot/dovecot-lda", $"-c \"{Path.Combine(_run, "dovecot.conf")}\" -d helpdesk -f {from}")

@@ -86,7 +86,7 @@ INSERT INTO htblemailtemplatesticketstates (templateid, ticketstateid) SELECT 1,
 INSERT INTO htblemailtemplatespriorities (templateid, priority) SELECT 1, priority FROM htblpriorities");
 
                 // A mail and a reply naming its ticket in each mailbox; the first poll runs when the service starts.
-                imapServers.Deliver("jane@example.com", "Printer jams", "It jams on page 2.");
+                imapServers.Deliver("jane@example.com", "Printer jams", "It jams on page 2.", "jam.log", "paper jam at tray 2");
                 imapServers.Deliver("jane@example.com", "RE: [#1] Printer jams", "Still jams.");
                 pop3Servers.Deliver("bob@example.com", "Scanner offline", "No power.");
                 pop3Servers.Deliver("bob@example.com", "RE: [#2] Scanner offline", "Plugged in now.");
@@ -114,6 +114,14 @@ INSERT INTO Histories (TypeID, UserID, TicketID, NoteID, Date) VALUES (@type, 0,
                     mails.Single(mail => mail.Contains("Cleaned the rollers.")));
             }
             Assert.Equal(0, Convert.ToInt32(Scalar("SELECT COUNT(*) FROM htblHistory WHERE ISNULL(emailstatus, 0) <> 1")));
+
+            // The mail's attachment, kept once in the service's attachments folder (the folder "webconfigdns" beside its
+            // assemblies, which Install links, named with Windows separators), is the file of the ticket's description as
+            // the console's pages read it.
+            var file = Scalar(@"SELECT f.uid FROM htblattachements a INNER JOIN htblfiles f ON f.fileid = a.fileid INNER JOIN htblnotes n ON n.noteid = a.noteid
+    WHERE n.ticketid = 1 AND n.notetype = 3 AND a.filename = 'jam.log'").ToString();
+            Assert.Equal(1, Convert.ToInt32(Scalar("SELECT COUNT(*) FROM htblattachements WHERE ticketid = 1")));
+            Assert.Equal("paper jam at tray 2", File.ReadAllText(Path.Combine(SqlServerStandIn.Root, "src/PrineMex/bin/Debug") + "\\webconfigdns\\" + file).Trim());
 
             foreach (var (ticket, sender, subject, note, reply) in new[] { (1, "jane@example.com", "Printer jams", "It jams on page 2.", "Still jams."), (2, "bob@example.com", "Scanner offline", "No power.", "Plugged in now.") })
             {
