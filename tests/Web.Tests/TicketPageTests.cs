@@ -132,9 +132,14 @@ namespace Web.Tests
             Assert.Contains("[[\"1\",\"Admin\",\"Unauthenticated\",\"..\",\"3\",\"0\"]]", Post(Actions + "selectsubscriber", "__VIEWSTATE=&agentid=1&subscr=3"));
             Assert.Contains("[[\"1\",\"Admin\",\"Unauthenticated\",\"..\",\"0\"]]", Post(Actions + "assignnewticket", "__VIEWSTATE=&agentid=1&subscr=0&subscr2=1"));
 
+            _console.Request("/editasset.aspx?new=1", "__VIEWSTATE=&state=1&assettype=-1&assetname=tpnew-pc&domain=TPNEW&ipaddress=10.34.0.1&tempid=-34", out _, out string saved);
+            string asset = Regex.Match(saved ?? "", "AssetID=(\\d+)$").Groups[1].Value;
+            Assert.Contains("[[\"" + asset + "\",\"TPNEW\",\"10.34.0.1\",", Get(Actions + "getassets&tid=0&length=100&page=1&s=tpnew"));
+            Assert.Contains("[[\"" + asset + "\",\"tpnew-pc\",", Post(Actions + "addassetnewticket&tid=0&cid=0", "__VIEWSTATE=&agentid=%5B%22" + asset + "%22%5D"));
+
             string form = _console.Get("/helpdesk/NewTicket.aspx");
             string reply = Multipart(Actions + "savenewticket", Part("tsubject", "Scanner jams tp-new") + Part("ttype", "1") + Part("tpriority", "2") + Part("sourceselect", "1")
-                + Part("clientconcerning", "0") + Part("agentassign", "0") + Part("tdescription", "<p>Paper jam</p>") + Part("setpersonal", "on") + Part("ccclients", cc)
+                + Part("clientconcerning", "0") + Part("agentassign", "0") + Part("tdescription", "<p>Paper jam</p>") + Part("assetsconcerning", asset) + Part("setpersonal", "on") + Part("ccclients", cc)
                 + Part("subscribers", "1|3") + Part("customfields", field) + Part("c_" + field, "4711") + Part("inlineattachments", "1")
                 + Part("inlineattachment1", "data:text/plain;base64,ZHJvcHBlZA==") + Part("inlineattachmentname1", "dropped.txt") + Part("templateattachments", "0")
                 + Part("__RequestVerificationToken", Uri.UnescapeDataString(Token(form))) + File("file", "scan.txt", "scan log"));
@@ -152,6 +157,12 @@ namespace Web.Tests
             Assert.Contains("\"Subscribers\":[[\"", poll);
             Assert.Contains("\",\"3\",\"Admin\",\"Unauthenticated\",\"..\",\"0\"]]", poll);
             Assert.Contains("\"Ispersonal\":\"1\"", poll);
+
+            // The asset removed from the ticket on its page.
+            Assert.Contains(">tpnew-pc</a>", page);
+            Post(Actions + "delasset&tid=" + ticket + "&assetid=" + asset, "");
+            Assert.DoesNotContain(">tpnew-pc</a>", _console.Get("/helpdesk/Ticket.aspx?tid=" + ticket));
+            Assert.Contains("[\"14\",\"Admin\",\"", Post(Actions + "gettickethistory&tid=" + ticket, ""));
         }
 
         [Fact]
