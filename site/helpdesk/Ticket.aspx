@@ -23,9 +23,9 @@
         window.fromusername = '<%= HttpUtility.JavaScriptStringEncode(client == null ? "" : client["username"].ToString()) %>';
         window.fromemail = '<%= HttpUtility.JavaScriptStringEncode(client == null ? "" : client["email"].ToString()) %>';
         window.custompage = '0';
-        window.assetid = '';
-        window.assetname = '';
-        window.asseticon = '';
+        window.assetid = '<%= aboutasset == null ? "" : aboutasset["AssetID"].ToString() %>';
+        window.assetname = '<%= HttpUtility.JavaScriptStringEncode(aboutasset == null ? "" : aboutasset["AssetName"].ToString()) %>';
+        window.asseticon = '<%= HttpUtility.JavaScriptStringEncode(aboutasset == null ? "" : aboutasset["AssetTypeIcon10"].ToString()) %>';
         window.editingUsers = '';
         window.hasagent = <%= ticket["agentid"] == DBNull.Value ? "false" : "true" %>;
         window.userid = '<%= user.UserId %>';
@@ -100,8 +100,11 @@
         <a href="#" id="assigntoself"><%= Tr.Do("Assign to me", Tr.TranslationEncoding.Html) %></a>
         <span id="singlefollowup" style="display: none;"><span></span><a href="#"></a></span>
         <ul id="pagealterfollowup">
-            <% foreach (var days in new[] { "0", "7", "15", "30", "-1", "-2" }) { %><li><a href="#" class="followupedit" data-length="<%= days %>"><%= days == "-1" ? Tr.Do("No date") : days == "-2" ? Tr.Do("Custom...") : days + " " + Tr.Do("days") %></a></li><% } %>
+            <% foreach (var days in new[] { "0", "7", "15", "30", "-1", "-2", "-3" }) { %><li><a href="#" class="followupedit" data-length="<%= days %>"><%= days == "-1" ? Tr.Do("No date") : days == "-2" ? Tr.Do("Custom...") : days == "-3" ? Tr.Do("Remove follow up") : days + " " + Tr.Do("days") %></a></li><% } %>
         </ul>
+        <% if (edit) { %><div id="addfollowup" class="btn" style="display: inline-block; position: relative;"><%= Tr.Do("Follow up", Tr.TranslationEncoding.Html) %> &#x25BE;<ul>
+            <% foreach (var days in new[] { "0", "7", "15", "30", "-1", "-2" }) { %><li><a href="#" class="followupedit" data-length="<%= days %>"><%= days == "-1" ? Tr.Do("No date") : days == "-2" ? Tr.Do("Custom...") : days + " " + Tr.Do("days") %></a></li><% } %>
+        </ul></div><% } %>
         <span id="singleslastatus" style="display: none;"></span>
         <% if ((bool)ticket["spam"]) { %><a href="#" id="despamify"><%= Tr.Do("Undo ignore", Tr.TranslationEncoding.Html) %></a><% } %>
         <% } %>
@@ -158,6 +161,7 @@
             <% foreach (DataRow asset in assets.Rows) { %><tr><td></td><td><img src="<%= General.PathPrefix() %>images/<%: asset["AssetTypeIcon10"] %>" width="10" height="10" alt=""/></td><td><a class="popup" rel="<%= asset["AssetID"] %>" href="<%= General.PathPrefix() %>Asset.aspx?AssetID=<%= asset["AssetID"] %>"><%: asset["AssetName"] %></a></td><td><% if (edit) { %><a href="HelpdeskActions.aspx?Action=delasset&amp;tid=<%= tid %>&amp;assetid=<%= asset["AssetID"] %>" class="delete"><img alt="" src="<%= General.PathPrefix() %>images/delete.png" width="10" height="10"/></a><% } %></td></tr><% } %>
         </tbody></table>
         <% if (edit) { %><a href="#" id="addasset" class="btn"><%= Tr.Do("Add asset", Tr.TranslationEncoding.Html) %></a><% } %>
+        <% if (edit && aboutasset != null && assets.Select("AssetID = " + aboutasset["AssetID"]).Length == 0) { %><a href="#" id="addtoassets" class="btn" rel="<%= aboutasset["AssetID"] %>"><%= Tr.Do("Add to assets", Tr.TranslationEncoding.Html) %>: <%: aboutasset["AssetName"] %></a><% } %>
     </div>
     <div id="ticketschedulewrapper" style="display: none;">
         <span id="noevents"<%= events.Rows.Count == 0 ? "" : " style=\"display: none;\"" %>><%= Tr.Do("No events", Tr.TranslationEncoding.Html) %></span>

@@ -242,7 +242,13 @@ public partial class helpdesk_HelpdeskActions
             return "blue|blue";
         }
         int days = (((DateTime)ticket["FlaggedDate"]).Date - DateTime.Today).Days;
-        return days + "|" + (days <= 0 ? "red" : days <= 7 ? "orange" : "yellow");
+        return days + "|" + FlagColor(days);
+    }
+
+    /// <summary>The colour of a follow-up's flag that is due in days (overdue: fewer than 0).</summary>
+    private static string FlagColor(int days)
+    {
+        return days <= 0 ? "red" : days <= 7 ? "orange" : "yellow";
     }
 
     /// <summary>The ticket's custom fields with their values, as rows of the ticket page's table.</summary>
@@ -557,6 +563,10 @@ public partial class helpdesk_HelpdeskActions
                     break;
                 case HistoryType.Unassigned:
                     name = h["oldagentname"].ToString();
+                    break;
+                case HistoryType.Flagged:
+                    // A follow-up in days (Type); without a date (-1, or a flag alone) its flag is blue.
+                    icon = h["Type"] == DBNull.Value || Convert.ToInt32(h["Type"]) < 0 ? "blue" : FlagColor(Convert.ToInt32(h["Type"]));
                     break;
                 case (HistoryType)7:
                 case HistoryType.AssetRemoved:

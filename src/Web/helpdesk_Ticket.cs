@@ -33,6 +33,11 @@ public class helpdesk_Ticket : LS.NoViewStatePage
     public string tid;
     /// <summary>Whether the user may change the ticket.</summary>
     public bool edit;
+    /// <summary>
+    /// The asset the page is opened about ("aid", as NewTicket.aspx takes it) with its type icon, which the page offers
+    /// to add to the ticket (#addtoassets) and its add asset dialog lists first; null when none is given.
+    /// </summary>
+    public DataRow aboutasset;
 
     protected void Page_Load(object sender, EventArgs e)
     {
@@ -63,6 +68,9 @@ public class helpdesk_Ticket : LS.NoViewStatePage
         files = DB.ExecuteDataset(@"SELECT a.attachmentid, a.fileid, a.filename, a.noteid, f.uid, f.bithash FROM htblattachements a INNER JOIN htblfiles f ON f.fileid = a.fileid
             INNER JOIN htblnotes n ON n.noteid = a.noteid WHERE a.ticketid = @tid" + (isagent ? "" : " AND n.notetype <> 2") + " ORDER BY a.attachmentid", DB.NewDBParameter("@tid", ticketId));
         customfields = helpdesk_HelpdeskActions.CustomFieldRows(ticketId);
+        int assetId;
+        aboutasset = !int.TryParse(Request["aid"], out assetId) ? null : DB.ExecuteDataset(@"SELECT a.AssetID, a.AssetName, t.AssetTypeIcon10 FROM tblAssets a
+            LEFT OUTER JOIN tsysAssetTypes t ON t.AssetType = a.Assettype WHERE a.AssetID = @aid", DB.NewDBParameter("@aid", assetId)).Rows.Cast<DataRow>().FirstOrDefault();
         lastnoteid = Convert.ToInt32(DB.ExecuteScalar("SELECT ISNULL(MAX(noteid), 0) FROM htblnotes WHERE ticketid = @tid", DB.NewDBParameter("@tid", ticketId)));
         lastfileid = files.Rows.Cast<DataRow>().Select(f => Convert.ToInt32(f["attachmentid"])).DefaultIfEmpty(0).Max();
         lastscheduleid = events.Rows.Cast<DataRow>().Select(e => Convert.ToInt32(e["eventid"])).DefaultIfEmpty(0).Max();

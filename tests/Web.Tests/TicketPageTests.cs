@@ -120,6 +120,95 @@ namespace Web.Tests
         }
 
         [Fact]
+        public void TheTicketPageSharesTheListsActionsAndShowsThemInItsPollAndHistory()
+        {
+            string ticket = Regex.Match(Post(Actions + "savenewticket", "tsubject=Dock+tp-shared&ttype=1&tpriority=2&sourceselect=1&clientconcerning=0&agentassign=0&tdescription=x"),
+                "\"Emsg\":\"(\\d+)\"").Groups[1].Value;
+            // The ticket page's dialogs post their form and, under their button's name, the ticket as a JSON object.
+            string one = Uri.EscapeDataString("{\"" + ticket + "\":\"\"}");
+
+            // Follow-up: a number of days, then the custom one; the flag comes with the poll.
+            Post(Actions + "addfollowup&id=" + ticket + "&length=7", "");
+            Assert.Contains("\"Flag\":\"7|orange\"", Poll(ticket));
+            Post(Actions + "addcustomfollowup&id=" + ticket, "__VIEWSTATE=&custfol=3&undefined=undefined&chksm=101010");
+            Assert.Contains("\"Flag\":\"3|orange\"", Poll(ticket));
+
+            // SLA: a custom one, its time altered, removed.
+            Post(Actions + "customsla&id=" + ticket + "&one=1", "__VIEWSTATE=&slaname=Gold&hours=0&sladay1=0&slahour1=4&slaminute1=0&sladay2=2&slahour2=0&slaminute2=0&nowdate=on&chksm=101010&Ok=" + one);
+            Assert.Contains("\"SLA\":\"Gold\"", Poll(ticket));
+            Assert.Contains("id=\"sladay\"", Get(Actions + "changesla&id=" + ticket + "&one=1&isLoad=true"));
+            Assert.Contains("\"Error\":false", Post(Actions + "changesla&id=" + ticket + "&one=1", "__VIEWSTATE=&sladay=1&slahour=2&slaminute=0&chksm=101010&Alter=" + one));
+            Post(Actions + "removesla&id=" + ticket, "ticks=" + ticket);
+            Assert.Contains("\"SLA\":\"\"", Poll(ticket));
+
+            // Team, type and priority, each answered as the page shows it at once, and in the poll's ticket data.
+            Assert.Contains("\"Error\":false", Post(Actions + "maychangeteam", "ids=" + ticket));
+            Assert.Contains("[[\"Helpdesk\",\"#1d72aa\"]]", Post(Actions + "changeteams&tid=" + ticket, "__VIEWSTATE=&teamid=1&subscr=0&chksm=101010&Ok=" + one));
+            Assert.Contains("\"TypeName\":\"Request\",\"TypeIcon\":\"request.png\"", Post(Actions + "changetypes&tid=" + ticket, "__VIEWSTATE=&adjustteam=on&recalculatesla=on&nowdate=on&typeid=2&chksm=101010&Alter=" + one));
+            Assert.Contains("[[\"High\",\"#c44440\"]]", Post(Actions + "changepriorities&tid=" + ticket, "__VIEWSTATE=&recalculatesla=on&nowdate=on&priority=3&chksm=101010&Alter=" + one));
+            Assert.Contains("\"Request\",\"request.png\",\"Helpdesk\",\"#1d72aa\",\"#c44440\",\"High\"]", Poll(ticket));
+
+            // Subscriptions: oneself, another type by the dialog, altered on the subscribers tab, removed.
+            Post(Actions + "subscribeself", "ticks=" + ticket);
+            string subscriber = Regex.Match(Poll(ticket), "\"Subscribers\":\\[\\[\"(\\d+)\",\"1\",\"Admin\",").Groups[1].Value;
+            Assert.NotEqual("", subscriber);
+            Post(Actions + "addsubscription&type=2&id=" + ticket, "__VIEWSTATE=&agentid=1&undefined=undefined&chksm=101010");
+            Assert.Contains("\"Subscribers\":[[\"" + subscriber + "\",\"2\",", Poll(ticket));
+            Post(Actions + "altersubscription&id=" + subscriber + "&type=3", "");
+            Assert.Contains("\"Subscribers\":[[\"" + subscriber + "\",\"3\",", Poll(ticket));
+            Post(Actions + "altersubscription&id=" + subscriber + "&type=0", "");
+            Assert.Contains("\"Subscribers\":[]", Poll(ticket));
+
+            // The agent: picked up (checkticketagent, assignself), unassigned, assigned to me (assignone); personal.
+            Assert.Contains("\"AddedRows\":[]", Post(Actions + "checkticketagent&id=" + ticket, ""));
+            Assert.Equal("", Post(Actions + "assignself&id=" + ticket, ""));
+            Assert.Contains("\"TicketData\":[\"Admin\",\"1\",", Poll(ticket));
+            Post(Actions + "unassign&id=" + ticket, "");
+            Assert.Contains("\"TicketData\":[\"\",\"\",", Poll(ticket));
+            Assert.Equal("", Post(Actions + "assignone", "id=" + ticket));
+            Post(Actions + "setpersonal&type=1", "ids=" + ticket);
+            string poll = Poll(ticket);
+            Assert.Contains("\"TicketData\":[\"Admin\",\"1\",", poll);
+            Assert.Contains("\"Ispersonal\":\"1\"", poll);
+
+            // The page opened about an asset offers to add it (#addtoassets); then it is one of the ticket's assets.
+            _console.Request("/editasset.aspx?new=1", "__VIEWSTATE=&state=1&assettype=-1&assetname=tpshared-pc&domain=TPSHARED&ipaddress=10.41.0.2&tempid=-41", out _, out string saved);
+            string asset = Regex.Match(saved ?? "", "AssetID=(\\d+)$").Groups[1].Value;
+            string page = Get("/helpdesk/Ticket.aspx?tid=" + ticket + "&aid=" + asset);
+            Assert.Contains("window.assetid = '" + asset + "';", page);
+            Assert.Contains("id=\"addtoassets\" class=\"btn\" rel=\"" + asset + "\"", page);
+            Assert.Contains("[[\"" + asset + "\",\"tpshared-pc\",", Post(Actions + "addassettoticket&tid=" + ticket + "&id=" + asset, ""));
+            page = Get("/helpdesk/Ticket.aspx?tid=" + ticket + "&aid=" + asset);
+            Assert.Contains(">tpshared-pc</a>", page);
+            Assert.DoesNotContain("id=\"addtoassets\"", page);
+
+            // Ignored (HelpdeskActions2) and back; the follow-up removed.
+            Assert.Contains("\"Error\":false", Post("/helpdesk/HelpdeskActions2.aspx?action=declarespam&tid=" + ticket, ""));
+            Assert.Contains("id=\"despamify\"", Get("/helpdesk/Ticket.aspx?tid=" + ticket));
+            Post(Actions + "despamify&tid=" + ticket, "");
+            Assert.DoesNotContain("id=\"despamify\"", Get("/helpdesk/Ticket.aspx?tid=" + ticket));
+            Post(Actions + "addfollowup&id=" + ticket + "&length=-3", "");
+            Assert.Contains("\"Flag\":\"\"", Poll(ticket));
+
+            // Each change in the ticket's history, with what the history tab names: the follow-up's days and flag, the
+            // subscriber and his type, the agent unassigned.
+            string history = Post(Actions + "gettickethistory&tid=" + ticket, "");
+            Assert.Matches("\\[\"10\",\"Admin\",\"[^\"]*\",\"\",\"orange\",\"\",\"\",\"1\",\"7\"", history);
+            Assert.Matches("\\[\"32\",\"Admin\",\"[^\"]*\",\"Admin\",\"\",\"\",\"\",\"\",\"1\"", history);
+            Assert.Matches("\\[\"33\",\"Admin\",\"[^\"]*\",\"Admin\",\"\",\"\",\"\",\"\",\"3\"", history);
+            Assert.Matches("\\[\"35\",\"Admin\",\"[^\"]*\",\"Admin\"", history);
+            Assert.Matches("\\[\"10\",\"Admin\",\"[^\"]*\",\"\",\"blue\",\"\",\"\",\"0\"", history);
+            foreach (string type in new[] { "28", "27", "29", "4", "2", "3", "34", "5", "42", "7", "20", "21" })
+            {
+                Assert.Contains("[\"" + type + "\",\"Admin\"", history);
+            }
+
+            // Deleted: the poll sends the page away.
+            Assert.Contains("\"Error\":false", Post(Actions + "deletetickets", "ids=" + ticket));
+            Assert.Contains("\"Redirect\":true", Poll(ticket));
+        }
+
+        [Fact]
         public void NewTicketKeepsPersonalCcUsersSubscribersCustomFieldsAndFiles()
         {
             Import("tp-new", "OLD_TICKET_ID,Subject,UserEmail,Note\r\n7201,Setup tp-new,new.cc@example.test,For the CC user\r\n");

@@ -49,20 +49,25 @@ namespace LS.WS
             DB.ExecuteNonQuery("UPDATE htblticket SET " + set + " WHERE ticketid = @ticketid", values.Concat(new[] { DB.NewDBParameter("@ticketid", ticketId) }).ToArray());
         }
 
-        /// <summary>flag / unflag: the row's flag (htblticket.Flagged); an unflagged ticket has no follow-up date.</summary>
+        /// <summary>
+        /// flag / unflag: the row's flag (htblticket.Flagged); an unflagged ticket has no follow-up date. The history row
+        /// (Flagged) says flagged or not in Action, as the service writes it and the history tab reads it.
+        /// </summary>
         public static JsReturnObject Flag(List<int> tickets, bool flagged)
         {
             foreach (int ticketId in tickets)
             {
                 Update(flagged ? "Flagged = 1" : "Flagged = 0, FlaggedDate = @none", ticketId, DB.NewDBParameter("@none", NoDate));
-                TicketController.AddHistory(ticketId, HistoryType.Flagged, "NewValue", flagged ? "1" : "0");
+                TicketController.AddHistory(ticketId, HistoryType.Flagged, "Action", flagged ? "1" : "0");
             }
             return None(tickets) ?? new JsReturnObject();
         }
 
         /// <summary>
         /// addmultifollowup / addfollowup (length) and the custom follow-up (custfol days): the tickets are flagged
-        /// for a follow-up in days (0 today), -1 flagged without a date, -3 no longer flagged. Emsg is the days.
+        /// for a follow-up in days (0 today), -1 flagged without a date, -3 no longer flagged. Emsg is the days. The
+        /// history row is a Flagged one with Action 1 (0: no longer flagged) and the days in Type, as the service's
+        /// follow-up rule writes it and the ticket's history tab reads it.
         /// </summary>
         public static JsReturnObject FollowUp(List<int> tickets, int days)
         {
@@ -74,7 +79,7 @@ namespace LS.WS
             foreach (int ticketId in tickets)
             {
                 Update("Flagged = @flagged, FlaggedDate = @date", ticketId, DB.NewDBParameter("@flagged", days != -3), DB.NewDBParameter("@date", date));
-                TicketController.AddHistory(ticketId, HistoryType.FollowedUp, "NewValue", days == -3 ? "" : date.ToString("yyyy-MM-dd", CultureInfo.InvariantCulture));
+                TicketController.AddHistory(ticketId, HistoryType.Flagged, null, new Dictionary<string, object> { { "Action", days == -3 ? "0" : "1" }, { "Type", days == -3 ? (object)null : days } });
             }
             return None(tickets) ?? new JsReturnObject { Emsg = days.ToString(CultureInfo.InvariantCulture) };
         }
@@ -191,12 +196,21 @@ namespace LS.WS
             if (DB.ExecuteNonQuery("UPDATE htblticketsubscribers SET type = @type WHERE ticketid = @ticketid AND agentid = @agentid",
                 DB.NewDBParameter("@type", type), DB.NewDBParameter("@ticketid", ticketId), DB.NewDBParameter("@agentid", agentId)) > 0)
             {
-                TicketController.AddHistory(ticketId, HistoryType.Subscribertypealtered, "AgentID2", agentId);
+                SubscriberHistory(ticketId, HistoryType.Subscribertypealtered, agentId, type);
                 return;
             }
             DB.ExecuteNonQuery("INSERT INTO htblticketsubscribers (type, agentid, ticketid) VALUES (@type, @agentid, @ticketid)",
                 DB.NewDBParameter("@type", type), DB.NewDBParameter("@agentid", agentId), DB.NewDBParameter("@ticketid", ticketId));
-            TicketController.AddHistory(ticketId, HistoryType.SubscriberAdded, "AgentID2", agentId);
+            SubscriberHistory(ticketId, HistoryType.SubscriberAdded, agentId, type);
+        }
+
+        /// <summary>
+        /// A subscription's history row: the agent in OldValue and the subscriber type in Type, as the service's mails
+        /// (usp_getTicketsToMail) and the ticket's history tab read them.
+        /// </summary>
+        private static void SubscriberHistory(int ticketId, HistoryType history, int agentId, int? type)
+        {
+            TicketController.AddHistory(ticketId, history, null, new Dictionary<string, object> { { "OldValue", agentId.ToString(CultureInfo.InvariantCulture) }, { "Type", type } });
         }
 
         /// <summary>removesubscriptions: the agent no longer follows the tickets.</summary>
@@ -206,7 +220,7 @@ namespace LS.WS
             {
                 if (DB.ExecuteNonQuery("DELETE FROM htblticketsubscribers WHERE ticketid = @ticketid AND agentid = @agentid", DB.NewDBParameter("@ticketid", ticketId), DB.NewDBParameter("@agentid", agentId)) > 0)
                 {
-                    TicketController.AddHistory(ticketId, HistoryType.Subscriberremoved, "AgentID2", agentId);
+                    SubscriberHistory(ticketId, HistoryType.Subscriberremoved, agentId, null);
                 }
             }
             return None(tickets) ?? new JsReturnObject();
@@ -333,13 +347,14 @@ namespace LS.WS
             return None(tickets) ?? new JsReturnObject();
         }
 
-        /// <summary>unassignall / unassign: the tickets have no agent.</summary>
+        /// <summary>unassignall / unassign: the tickets have no agent; the history row names the agent they had (AgentID2).</summary>
         public static JsReturnObject Unassign(List<int> tickets)
         {
             foreach (int ticketId in tickets)
             {
+                object previous = DB.ExecuteScalar("SELECT agentid FROM htblticket WHERE ticketid = @ticketid", DB.NewDBParameter("@ticketid", ticketId));
                 Update("agentid = NULL", ticketId);
-                TicketController.AddHistory(ticketId, HistoryType.Unassigned, null);
+                TicketController.AddHistory(ticketId, HistoryType.Unassigned, "AgentID2", previous);
             }
             return None(tickets) ?? new JsReturnObject();
         }

@@ -100,9 +100,10 @@ namespace LS.Controllers.Helpdesk
                 DB.NewDBParameter("@type", (int)type), DB.NewDBParameter("@userid", User.Current().UserId), DB.NewDBParameter("@noteid", (object)noteId ?? DBNull.Value),
                 DB.NewDBParameter("@ticketid", ticketId)
             };
-            parameters.AddRange(columns.Select(c => DB.NewDBParameter("@" + c, values[c] ?? DBNull.Value)));
+            // The columns' parameters are named apart from @type: parameter names ignore case, and Type is a column.
+            parameters.AddRange(columns.Select(c => DB.NewDBParameter("@c_" + c, values[c] ?? DBNull.Value)));
             DB.ExecuteNonQuery("INSERT INTO Histories (TypeID, UserID, TicketID, NoteID, TicketStateID, TicketTypeID, Priority, TeamID, AgentID, Date" + string.Concat(columns.Select(c => ", " + c))
-                + ") SELECT @type, @userid, ticketid, @noteid, ticketstateid, tickettypeid, priority, teamid, agentid, GETDATE()" + string.Concat(columns.Select(c => ", @" + c))
+                + ") SELECT @type, @userid, ticketid, @noteid, ticketstateid, tickettypeid, priority, teamid, agentid, GETDATE()" + string.Concat(columns.Select(c => ", @c_" + c))
                 + " FROM htblticket WHERE ticketid = @ticketid", parameters.ToArray());
         }
 
