@@ -223,7 +223,7 @@ public partial class helpdesk_HelpdeskActions
                 int type = parts.Length > 1 ? IntOf(parts[1]) : 1;
                 if (agent != null && type >= 1 && type <= 3)
                 {
-                    DB.ExecuteNonQuery("INSERT INTO htblticketsubscribers (type, agentid, ticketid, subscriberid) VALUES (@type, @aid, @tid, (SELECT ISNULL(MAX(subscriberid), 0) + 1 FROM htblticketsubscribers))",
+                    DB.ExecuteNonQuery("INSERT INTO htblticketsubscribers (type, agentid, ticketid) VALUES (@type, @aid, @tid)",
                         DB.NewDBParameter("@type", type.ToString(CultureInfo.InvariantCulture)), DB.NewDBParameter("@aid", agent.AgentID), DB.NewDBParameter("@tid", ticketId));
                 }
             }
