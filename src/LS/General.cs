@@ -459,6 +459,19 @@ namespace LS
         }
 
         /// <summary>
+        /// What the upload frames' closeIframe scripts answer an upload with: no file, or one over their 4 MB; null when
+        /// the file may be stored.
+        /// </summary>
+        public static string UploadError(HttpPostedFile file)
+        {
+            if (file == null || file.ContentLength == 0)
+            {
+                return "error: no file selected";
+            }
+            return file.ContentLength > 4 * 1024 * 1024 ? "Error: filesize exeeded" : null;
+        }
+
+        /// <summary>
         /// Reads a CSV stream into rows of fields (quoted fields may hold separators and quotes).
         /// More than maxLines - 1 lines gives an empty list.
         /// </summary>

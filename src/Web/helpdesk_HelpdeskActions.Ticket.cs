@@ -11,6 +11,7 @@ using LS.Controllers;
 using LS.Controllers.Helpdesk;
 using LS.Enums;
 using LS.Models.Helpdesk;
+using LS.WS;
 using LS.WS.Exclude;
 using Newtonsoft.Json;
 
@@ -756,19 +757,19 @@ public partial class helpdesk_HelpdeskActions
             int value = IntOf(Request.Form[change.Key]);
             if (value > 0 && ticket[columns[change.Key]].ToString() != value.ToString(CultureInfo.InvariantCulture))
             {
-                DB.ExecuteNonQuery("UPDATE htblticket SET " + columns[change.Key] + " = @value WHERE ticketid = @tid", DB.NewDBParameter("@value", value), DB.NewDBParameter("@tid", ticketId));
                 if (change.Key == "team")
                 {
-                    DB.ExecuteNonQuery("DELETE FROM htblticketteam WHERE ticketid = @tid; INSERT INTO htblticketteam (teamid, ticketid) VALUES (@value, @tid)", DB.NewDBParameter("@value", value), DB.NewDBParameter("@tid", ticketId));
+                    TicketActions.SetTeam(ticketId, value);
+                    continue;
                 }
+                DB.ExecuteNonQuery("UPDATE htblticket SET " + columns[change.Key] + " = @value WHERE ticketid = @tid", DB.NewDBParameter("@value", value), DB.NewDBParameter("@tid", ticketId));
                 TicketController.AddHistory(ticketId, change.Value, null);
             }
         }
         int agent = IntOf(Request.Form["agent"] ?? "-2");
         if (agent == -1 && ticket["agentid"] != DBNull.Value)
         {
-            DB.ExecuteNonQuery("UPDATE htblticket SET agentid = NULL WHERE ticketid = @tid", DB.NewDBParameter("@tid", ticketId));
-            TicketController.AddHistory(ticketId, HistoryType.Unassigned, null, new Dictionary<string, object> { { "AgentID2", ticket["agentid"] } });
+            TicketActions.Unassign(new List<int> { ticketId });
         }
         else if (agent > 0 && ticket["agentid"].ToString() != agent.ToString(CultureInfo.InvariantCulture) && AgentController.GetCachedAgent(agent) != null)
         {

@@ -500,8 +500,7 @@ WHERE NOT EXISTS (SELECT 1 FROM UniqueIPCredential WHERE CredId = @cred AND IpAd
                 reply.Emsg = "Credentials cannot be mapped to this target here.";
                 return reply;
             }
-            // The scanning service reloads the credentials and their mappings when this mark moves.
-            DB.ExecuteNonQuery("UPDATE tsysupdate SET Credentials = GETDATE()");
+            Changed();
             foreach (int credId in selected)
             {
                 DataTable credential = Loadcreddetails(credId);

@@ -79,16 +79,8 @@ namespace LS.CF
             }
             General.ValidateCsrf();
             HttpPostedFile file = context.Request.Files["logo"];
-            string answer;
-            if (file == null || file.ContentLength == 0)
-            {
-                answer = "error: no file selected";
-            }
-            else if (file.ContentLength > 4 * 1024 * 1024)
-            {
-                answer = "Error: filesize exeeded";
-            }
-            else
+            string answer = General.UploadError(file);
+            if (answer == null)
             {
                 string folder = FolderMethods.GetPath(LSFolder.HelpdeskLogo);
                 Directory.CreateDirectory(folder);

@@ -90,16 +90,8 @@ namespace LS.CF
         private static void UploadUserImage(HttpContext context)
         {
             HttpPostedFile file = context.Request.Files["FileText"];
-            string answer;
-            if (file == null || file.ContentLength == 0)
-            {
-                answer = "error: no file selected";
-            }
-            else if (file.ContentLength > 4 * 1024 * 1024)
-            {
-                answer = "Error: filesize exeeded";
-            }
-            else
+            string answer = General.UploadError(file);
+            if (answer == null)
             {
                 answer = Guid.NewGuid().ToString("N") + Path.GetExtension(file.FileName).ToLowerInvariant();
                 string path = context.Server.MapPath("~/helpdesk/userimages/" + answer);
@@ -431,22 +423,13 @@ WHERE htblagentteam.agentid = @agent ORDER BY htblteams.teamname", DB.NewDBParam
             {
                 return new { error = true, message = "Only .CSV files are accepted.", success, failure = 0, rowerrors = errors };
             }
-            List<string> lines;
-            using (var reader = new System.IO.StreamReader(file.InputStream))
-            {
-                lines = reader.ReadToEnd().Split('\n').Select(l => l.TrimEnd('\r')).ToList();
-            }
-            char separator = lines[0].Contains(";") && !lines[0].Contains(",") ? ';' : ',';
-            List<string> columns = Csv(lines[0], separator).Select(c => c.Trim().ToLowerInvariant()).ToList();
+            List<string[]> lines = General.ParseCSV(file.InputStream, int.MaxValue);
+            List<string> columns = lines.Count == 0 ? new List<string>() : lines[0].Select(c => c.Trim().ToLowerInvariant()).ToList();
             string[] fields = { "name", "email", "description", "address", "telephone", "mobile", "fax", "company", "department", "info", "picture" };
             for (int i = 1; i < lines.Count; i++)
             {
-                if (lines[i].Trim() == "")
-                {
-                    continue;
-                }
-                List<string> values = Csv(lines[i], separator);
-                Func<string, string> value = name => columns.IndexOf(name) >= 0 && columns.IndexOf(name) < values.Count ? values[columns.IndexOf(name)].Trim() : "";
+                string[] values = lines[i];
+                Func<string, string> value = name => columns.IndexOf(name) >= 0 && columns.IndexOf(name) < values.Length ? values[columns.IndexOf(name)].Trim() : "";
                 string message = value("name") == "" ? "The name is missing." : value("email") == "" ? "The e-mail address is missing."
                     : DB.ExecuteDataset("SELECT userid FROM htblusers WHERE email = @email", DB.NewDBParameter("@email", value("email"))).Rows.Count > 0 ? "A user with this e-mail address exists." : null;
                 if (message != null)
@@ -461,38 +444,6 @@ VALUES (@name, @email, @description, @address, @telephone, @mobile, @fax, @compa
             }
             ResetUsers();
             return new { error = errors.Count > 0, message = errors.Count > 0 ? "Some users could not be imported." : "", success, failure = errors.Count, rowerrors = errors };
-        }
-
-        /// <summary>The fields of a CSV line; a field in double quotes may hold the separator.</summary>
-        private static List<string> Csv(string line, char separator)
-        {
-            var fields = new List<string>();
-            var field = new System.Text.StringBuilder();
-            bool quoted = false;
-            for (int i = 0; i < line.Length; i++)
-            {
-                char c = line[i];
-                if (c == '"' && quoted && i + 1 < line.Length && line[i + 1] == '"')
-                {
-                    field.Append('"');
-                    i++;
-                }
-                else if (c == '"')
-                {
-                    quoted = !quoted;
-                }
-                else if (c == separator && !quoted)
-                {
-                    fields.Add(field.ToString());
-                    field.Clear();
-                }
-                else
-                {
-                    field.Append(c);
-                }
-            }
-            fields.Add(field.ToString());
-            return fields;
         }
     }
 }

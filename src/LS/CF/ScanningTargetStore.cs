@@ -97,7 +97,7 @@ WHERE T_SCANNINGTARGET_ID = @id");
                     SaveCloudTarget(type, form, id, values);
                     break;
             }
-            DB.ExecuteScalarNoErrorHandling("UPDATE tsysupdate SET " + string.Join(", ", Marks(type).Select(m => m + " = GETDATE()")));
+            Changed(type);
         }
 
         /// <summary>

@@ -276,7 +276,10 @@ namespace LS.WS
             return result;
         }
 
-        private static void SetTeam(int ticketId, int teamId)
+        /// <summary>
+        /// The ticket's team (htblticketteam and htblticket.teamid), with its history row.
+        /// </summary>
+        public static void SetTeam(int ticketId, int teamId)
         {
             DB.ExecuteNonQuery("DELETE FROM htblticketteam WHERE ticketid = @ticketid; INSERT INTO htblticketteam (teamid, ticketid) VALUES (@teamid, @ticketid)",
                 DB.NewDBParameter("@ticketid", ticketId), DB.NewDBParameter("@teamid", teamId));
