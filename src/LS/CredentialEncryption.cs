@@ -42,5 +42,15 @@ namespace LS
             keyHash = _key == null ? (int?)null : credentialEncryptionHash;
             return (_key ?? new XTeaEncryption(true)).EncodePassword(password);
         }
+
+        /// <summary>
+        /// A secret stored under the key of keyHash (none: the static key), as EncodePassword stores it now; empty when
+        /// this console does not hold that key.
+        /// </summary>
+        public string Reencode(string encoded, int? keyHash)
+        {
+            int? newKeyHash;
+            return EncodePassword((_key ?? new XTeaEncryption(true)).DecodePassword(encoded, keyHash), out newKeyHash);
+        }
     }
 }

@@ -1,7 +1,13 @@
 using System;
+using System.Data;
 using System.Data.SqlClient;
+using System.IO;
 using System.Net;
 using System.Text.RegularExpressions;
+using System.Threading;
+using PrineMex.BL.Credentials;
+using PrineMex.Utilities.Encryption;
+using PrineMex.Utilities.Strings;
 using Xunit;
 
 namespace Web.Tests
@@ -75,15 +81,47 @@ namespace Web.Tests
         }
 
         /// <summary>
-        /// Credentials mapped to an IP address and to a Windows computer in the mapping dialog are listed; the mapping list's
-        /// requests reorder the IP address's credentials, unassign one and delete the computer's mapping.
+        /// An SNMPv3 credential added with both secrets (under the static key) and edited with a new password only (under
+        /// the service's key) is read by the service's credential cache with both secrets.
         /// </summary>
         [Fact]
-        public void MappingsOfAnIpAddressAndAComputerAreReorderedUnassignedAndDeleted()
+        public void EditingOneSecretKeepsTheOtherReadableByTheService()
+        {
+            Assert.True(SpinWait.SpinUntil(() => Sql("SELECT COUNT(*) FROM tsysASServers WHERE EncryptionKeyHash IS NOT NULL").ToString() != "0", 60000));
+            string added = _console.Request("/Scanning/Credentials/credentialsactions.aspx?action=addcred", "__VIEWSTATE=&type=5&name=SNMPv3+edited&login=snmpuser&password=Auth0ld&password2=Priv4cy",
+                out _, out _);
+            string id = Regex.Match(added, "\"AddedRows\":\\[\\[\"(\\d+)\"").Groups[1].Value;
+            Assert.Contains("\"Error\":false", _console.Request("/Scanning/Credentials/credentialsactions.aspx?action=editcred&id=" + id,
+                "__VIEWSTATE=&name=SNMPv3+edited&login=snmpuser&password=AuthN3w&password2=*****&authtype=1&privacytype=4&chksm=1", out _, out _));
+
+            var row = new DataTable();
+            using (var connection = new SqlConnection($"Data Source=127.0.0.1,{_console.SqlPort};Initial Catalog=ralvorix;User ID=sa;Password=x"))
+            {
+                new SqlDataAdapter("SELECT * FROM tsysCredentials WHERE CredID = " + id, connection).Fill(row);
+            }
+            Assert.NotEqual(DBNull.Value, row.Rows[0]["KeyHash"]);
+            string key = File.ReadAllText(Path.Combine(WebConsole.Root, "src/PrineMex/bin/Debug/Key/Encryption.txt")).Trim();
+            var credential = new Credential(row.Rows[0], new XTeaEncryption(Convert.FromBase64String(key)), false);
+            Assert.Equal("AuthN3w", credential.Password.SecureStringToString());
+            Assert.Equal("Priv4cy", credential.Password2.SecureStringToString());
+        }
+
+        /// <summary>
+        /// Credentials mapped to an IP address, an IP range and a Windows computer in the mapping dialog are listed; the
+        /// mapping list's requests reorder the IP address's and the range's credentials, unassign one and delete the
+        /// computer's mapping.
+        /// </summary>
+        [Fact]
+        public void MappingsOfAnIpAddressAnIpRangeAndAComputerAreReorderedUnassignedAndDeleted()
         {
             string first = Add("Mapped first"), second = Add("Mapped second");
             const string Map = "/Scanning/Credentials/SelectCredential.aspx?action=select&type=mapping&new=1";
             Assert.Contains("\"Error\":false", _console.Request(Map, $"__VIEWSTATE=&mtype=ip&newID=192.0.2.60&selected=%5B%22{first}%22%2C%22{second}%22%5D", out _, out _));
+            Assert.Contains("\"Error\":false", _console.Request("/Scanning/ScanningMethods/ScanningServerActions.aspx?action=actaddscanningtarget&server=" + Environment.MachineName.ToLowerInvariant(),
+                "__VIEWSTATE=&ScanningTarget=3&enabledcheck=on&Description=Mapped+range&txtIpStart=192.0.2.90&txtIpend=192.0.2.99&txtPingTimeout=2&txtMon=12%3A00&txtTue=12%3A00" +
+                "&txtWed=12%3A00&txtThu=12%3A00&txtFri=12%3A00&txtSat=12%3A00&txtSun=12%3A00&txtRecurr=1&minhourip=Minutes&SSHPort=22&SIPPort=5060&chksm=1", out _, out _));
+            string range = Sql("SELECT IprangeID FROM tsysIPScanRanges WHERE Ipstart = '192.0.2.90'").ToString();
+            Assert.Contains("\"Error\":false", _console.Request(Map, $"__VIEWSTATE=&mtype=ipr&iprangeselect={range}&selected=%5B%22{first}%22%2C%22{second}%22%5D", out _, out _));
             Assert.Contains("\"Error\":false", _console.Request(Map, $"__VIEWSTATE=&mtype=windows&newID=CORP%5CPC9&selected=%5B%22{first}%22%5D", out _, out _));
             Assert.Matches("axis=\"type\">IP Address</td>\\s*<td [^>]*axis=\"DomainName\">192.0.2.60</td>[\\s\\S]*?<li id=\"1_" + first + "\"[\\s\\S]*?<li id=\"2_" + second + "\"", Mappings());
             Assert.Matches("axis=\"type\">Windows Computer</td>\\s*<td [^>]*axis=\"DomainName\">CORP\\\\PC9</td>", Mappings());
@@ -91,6 +129,8 @@ namespace Web.Tests
             const string Actions = "/Scanning/Credentials/credentialsactions.aspx?action=";
             _console.Request(Actions + "CredDomainPrior&domain=192.0.2.60&type=All", $"1[]={second}&2[]={first}", out _, out _);
             Assert.Matches("192.0.2.60</td>[\\s\\S]*?<li id=\"1_" + second + "\"[\\s\\S]*?<li id=\"2_" + first + "\"", Mappings());
+            _console.Request(Actions + "CredDomainPrior&domain=" + range + "&type=iprange", $"1[]={second}&2[]={first}", out _, out _);
+            Assert.Matches("192.0.2.90 - 192.0.2.99</td>[\\s\\S]*?<li id=\"1_" + second + "\"[\\s\\S]*?<li id=\"2_" + first + "\"", Mappings());
             _console.Request(Actions + "DeleteAssignedCred&type=ip&id=192.0.2.60&CredID=" + second, "", out _, out _);
             Assert.DoesNotMatch("192.0.2.60</td>(?:(?!</tr>)[\\s\\S])*credname" + second + "\"", Mappings());
             Assert.Contains("\"Error\":false", _console.Request(Actions + "delMapping", "DomainName=CORP%5CPC9&type=Windows+Computer&id=CORP%5CPC9", out _, out _));
@@ -112,12 +152,12 @@ namespace Web.Tests
             return _console.Get("/Scanning/Credentials/CredentialsMappings.aspx");
         }
 
-        private void Sql(string sql)
+        private object Sql(string sql)
         {
             using (var connection = new SqlConnection($"Data Source=127.0.0.1,{_console.SqlPort};Initial Catalog=ralvorix;User ID=sa;Password=x"))
             {
                 connection.Open();
-                new SqlCommand(sql, connection).ExecuteNonQuery();
+                return new SqlCommand(sql, connection).ExecuteScalar();
             }
         }
 

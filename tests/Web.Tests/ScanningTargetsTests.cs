@@ -131,8 +131,8 @@ namespace Web.Tests
             _console.Request(edit, "__VIEWSTATE=&servername=" + Server + "&id=dc1.test.example&dns=dc2.test.example&netbios=TESTDOM", out _, out _);
             Assert.Matches("<td>TESTDOM</td><td>dc2.test.example</td>", _console.Get(page));
 
-            Assert.EndsWith(",#FF0000", Post("action=getscantime&ipstart=10.0.0.1&ipend=10.255.255.254&timeout=5000&servername=" + Server));
-            Assert.EndsWith(",#000000", Post("action=getscantime&ipstart=10.0.0.1&ipend=10.0.0.2&timeout=100&servername=" + Server));
+            Assert.EndsWith(",#FF0000", Post("action=getscantime&ipstart=10.0.0.1&ipend=10.255.255.254&timeout=2&servername=" + Server));
+            Assert.Matches("^0:0[1-9]:\\d\\d,#000000$", Post("action=getscantime&ipstart=10.0.0.1&ipend=10.0.0.254&timeout=2&servername=" + Server));
 
             foreach (string exclusion in new[] { "ExclusionType=1&excludewindows=EXCLPC", "ExclusionType=2&domainName=EXCLDOM", "ExclusionType=3&excludedTypes=%2C8",
                 "ExclusionType=4&IpAddress=192.0.2.77", "ExclusionType=5&Sourcename=Excluded+source&EventID=4711" })

@@ -143,7 +143,8 @@ namespace LS.CF
         /// <summary>
         /// The edit dialog's changes of a credential: the fields it posts (the name, the login, the API URL, context,
         /// application ids, SCCM server, the SNMP flags) and the secrets entered anew (not the "*****" it shows), which are
-        /// encoded as the scanning service reads them. A missing name or login is named in ReturnValues.
+        /// encoded as the scanning service reads them, with the row's other secrets under the same key. A missing name or
+        /// login is named in ReturnValues.
         /// </summary>
         private static void EditCredential(int id, System.Collections.Specialized.NameValueCollection form, JsReturnObject reply)
         {
@@ -201,6 +202,11 @@ namespace LS.CF
                 values[secret.Value] = form[secret.Key] == "" ? null : encoded;
                 values["KeyHash"] = keyHash;
                 values["KeyHashValid"] = true;
+            }
+            // The row's other secrets move to the key of its new KeyHash, so that the service reads all of them.
+            foreach (string other in secrets.Values.Where(c => values.ContainsKey("KeyHash") && !values.ContainsKey(c) && current.Rows[0][c] != DBNull.Value))
+            {
+                values[other] = encryption.Reencode(current.Rows[0][other].ToString(), current.Rows[0]["KeyHash"] as int?);
             }
             var parameters = new List<System.Data.SqlClient.SqlParameter> { DB.NewDBParameter("@id", id) };
             parameters.AddRange(values.Select((v, i) => DB.NewDBParameter("@v" + i, v.Value ?? DBNull.Value)));

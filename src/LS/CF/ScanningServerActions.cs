@@ -346,21 +346,21 @@ SELECT CAST(SCOPE_IDENTITY() AS int)", parameters.ToArray());
         }
 
         /// <summary>
-        /// The estimated time to scan an IP range: each address pinged with the timeout (ms), by the scanning server's IP
+        /// The estimated time to scan an IP range: each address pinged with the timeout (seconds), by the scanning server's IP
         /// scan threads at once; red (#FF0000) when it takes more than a day.
         /// </summary>
         private static string ScanTime(string start, string end, string timeout, string server)
         {
             System.Net.IPAddress first, last;
-            int milliseconds;
-            if (!System.Net.IPAddress.TryParse(start ?? "", out first) || !System.Net.IPAddress.TryParse(end ?? "", out last) || !int.TryParse(timeout, out milliseconds))
+            int seconds;
+            if (!System.Net.IPAddress.TryParse(start ?? "", out first) || !System.Net.IPAddress.TryParse(end ?? "", out last) || !int.TryParse(timeout, out seconds))
             {
                 return ",#000000";
             }
             Func<System.Net.IPAddress, long> number = address => address.GetAddressBytes().Aggregate(0L, (n, b) => n * 256 + b);
             long addresses = Math.Abs(number(last) - number(first)) + 1;
             object threads = DB.ExecuteScalar("SELECT IpScanThreads FROM tsysASServers WHERE Servername = @server", DB.NewDBParameter("@server", server ?? ""));
-            TimeSpan time = TimeSpan.FromMilliseconds(addresses * milliseconds / Math.Max(1, threads == null || threads == DBNull.Value ? 1 : Convert.ToInt32(threads)));
+            TimeSpan time = TimeSpan.FromSeconds(addresses * seconds / Math.Max(1, threads == null || threads == DBNull.Value ? 1 : Convert.ToInt32(threads)));
             return string.Format("{0}:{1:00}:{2:00},{3}", (int)time.TotalHours, time.Minutes, time.Seconds, time.TotalDays > 1 ? "#FF0000" : "#000000");
         }
 

@@ -29,8 +29,8 @@ FROM DomainCredentialsView v INNER JOIN tsysCredentials c ON c.CredID = v.Creden
             }
             // The IP ranges' credentials (tsysCredentialSettings), which the scanning service tries
             // on the range's addresses.
-            rows = DB.ExecuteDataset(@"SELECT s.IPRangeID, r.Ipstart, r.Ipend, s.CredentialID AS CredentialId, NULL AS Priority, c.Credname, c.Credtype
-FROM tsysCredentialSettings s INNER JOIN tsysIPScanRanges r ON r.IprangeID = s.IPRangeID INNER JOIN tsysCredentials c ON c.CredID = s.CredentialID ORDER BY r.Ipstart");
+            rows = DB.ExecuteDataset(@"SELECT s.IPRangeID, r.Ipstart, r.Ipend, s.CredentialID AS CredentialId, s.Priority, c.Credname, c.Credtype
+FROM tsysCredentialSettings s INNER JOIN tsysIPScanRanges r ON r.IprangeID = s.IPRangeID INNER JOIN tsysCredentials c ON c.CredID = s.CredentialID ORDER BY r.Ipstart, s.Priority");
             foreach (DataRow row in rows.Rows)
             {
                 Add(mappings, CredentialMappingType.IpRange, row["IPRangeID"].ToString(), row["Ipstart"] + " - " + row["Ipend"], row);
