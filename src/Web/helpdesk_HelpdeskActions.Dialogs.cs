@@ -11,6 +11,7 @@ using LS.Enums;
 using LS.Models.Helpdesk;
 using LS.WS.Exclude;
 using Newtonsoft.Json;
+using PrineMex.BL.Mailing;
 
 /// <summary>
 /// The selection dialogs of the new ticket form and the ticket page (users, assets, agents, subscribers) with their

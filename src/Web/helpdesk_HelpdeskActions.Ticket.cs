@@ -14,6 +14,7 @@ using LS.Models.Helpdesk;
 using LS.WS;
 using LS.WS.Exclude;
 using Newtonsoft.Json;
+using PrineMex.BL.Mailing;
 
 /// <summary>
 /// The actions the ticket page's script (js/ticket.js.aspx) makes on one ticket, and the OK of its dialogs: each

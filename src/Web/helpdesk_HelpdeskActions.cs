@@ -11,6 +11,7 @@ using LS.Models.Helpdesk;
 using LS.WS;
 using LS.WS.Exclude;
 using Newtonsoft.Json;
+using PrineMex.BL.Mailing;
 
 public partial class helpdesk_HelpdeskActions
 {
@@ -385,7 +386,7 @@ public partial class helpdesk_HelpdeskActions
             DB.ExecuteNonQuery("INSERT INTO htblticketasset (assetid, ticketid) VALUES (@assetid, @ticketid)", DB.NewDBParameter("@assetid", int.Parse(asset)), DB.NewDBParameter("@ticketid", ticketId));
         }
         SaveNewTicketFields(ticketId, noteId);
-        TicketController.AddHistory(ticketId, agentId == DBNull.Value ? LS.Enums.HistoryType.TicketCreated : LS.Enums.HistoryType.TicketCreatedAndAgentAssigned, noteId);
+        TicketController.AddHistory(ticketId, agentId == DBNull.Value ? HistoryType.TicketCreated : HistoryType.TicketCreatedAndAgentAssigned, noteId);
         result.Emsg = ticketId.ToString();
         return result;
     }

@@ -9,6 +9,7 @@ using LS.Models.Helpdesk;
 using LS.WS.Exclude;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
+using PrineMex.BL.Mailing;
 
 namespace LS.WS
 {
@@ -241,7 +242,7 @@ namespace LS.WS
                 DB.NewDBParameter("@parent", parent), DB.NewDBParameter("@child", child));
             DB.ExecuteNonQuery("DELETE FROM htblticketuserrelation WHERE ticketid = @child; DELETE FROM htblticketteam WHERE ticketid = @child; DELETE FROM htblticket WHERE ticketid = @child",
                 DB.NewDBParameter("@child", child));
-            TicketController.AddHistory(parent, Enums.HistoryType.Merged, null, new Dictionary<string, object> { { "Type", child } });
+            TicketController.AddHistory(parent, HistoryType.Merged, null, new Dictionary<string, object> { { "Type", child } });
         }
 
         /// <summary>The dialog of merge&amp;id=...: the number of the ticket the ticket is merged into.</summary>
@@ -276,7 +277,7 @@ namespace LS.WS
                 return new JsReturnObject { Error = true, Emsg = Tr.Do("You are not allowed to perform this action") };
             }
             DB.ExecuteNonQuery("UPDATE htblticket SET ticketstateid = 1 WHERE ticketid = @ticketid", DB.NewDBParameter("@ticketid", ticketId));
-            TicketController.AddHistory(ticketId, Enums.HistoryType.StatusChanged, null);
+            TicketController.AddHistory(ticketId, HistoryType.StatusChanged, null);
             return new JsReturnObject();
         }
 
@@ -303,7 +304,7 @@ namespace LS.WS
                 if (int.TryParse(ticket, out ticketId) && TicketController.HasEditRights(ticketId))
                 {
                     DB.ExecuteNonQuery("UPDATE htblticket SET ticketstateid = @state WHERE ticketid = @ticketid", DB.NewDBParameter("@state", stateId), DB.NewDBParameter("@ticketid", ticketId));
-                    TicketController.AddHistory(ticketId, Enums.HistoryType.StatusChanged, null);
+                    TicketController.AddHistory(ticketId, HistoryType.StatusChanged, null);
                 }
             }
             result.AddedRows.Add(new[] { state.GetNameTranslation(User.Current().Lang), HelpdeskActions.GetStateStyle(stateId.ToString(), ""), stateId.ToString() });

@@ -7,6 +7,7 @@ using LS.Controllers.Helpdesk;
 using LS.Enums;
 using LS.Models.Helpdesk;
 using LS.WS.Exclude;
+using PrineMex.BL.Mailing;
 
 namespace LS.WS
 {

@@ -10,6 +10,7 @@ using LS.Controllers;
 using LS.Controllers.Helpdesk;
 using LS.Enums;
 using LS.Models.Helpdesk;
+using PrineMex.BL.Mailing;
 
 namespace LS.WS
 {

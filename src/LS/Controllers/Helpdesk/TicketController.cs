@@ -6,6 +6,7 @@ using System.Web;
 using LS.Enums;
 using LS.Models;
 using LS.Models.Helpdesk;
+using PrineMex.BL.Mailing;
 
 namespace LS.Controllers.Helpdesk
 {
