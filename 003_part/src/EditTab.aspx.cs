@@ -27,10 +27,11 @@ public partial class EditTab : NoViewStatePage
             {
                 if (IsPostBack)
                 {
-                    if (User.Current().IsInRole(Enums.Permission.GlobalTabs) || webTab.GlobalTabs)
+                    if (User.Current().IsInRole(Enums.Permission.GlobalTabs) || !webTab.GlobalTabs)
                     {
                         UpdateTab(Request.Form["txtTabs"], webTab);
-                        MakeTabGlobal(!webTab.Helpdesk && isGlobal.Checked, webTab);
+                        if (User.Current().IsInRole(Enums.Permission.GlobalTabs))
+                            MakeTabGlobal(!webTab.Helpdesk && isGlobal.Checked, webTab);
                         
                     }
                 }
