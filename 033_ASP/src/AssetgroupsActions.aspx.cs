@@ -377,7 +377,7 @@ namespace ASP
             
             $(""#Form1 .togglePasswordMode"").change(function (event) {
                 var id = ""txtsharepassword"";
-                var text = $(""#"" + id).val().replace(/\'/g, '&#39;');
+                var text = $(""#"" + id).val().replace(/\'/g, '&#39;').replace(/""/g, '&quot;');
                 if ($(""#"" + id).prop(""type"") == ""password"") {
                     if (text == ""*****"") text = """";
                     $(""#"" + id).after('<input type=""text""  id=""txtsharepassword"" name=""SharePassword"" style=""width:240px"" class=""stylish"" value=""' + text + '"" spellcheck=""false"" autocomplete=""off""/>');

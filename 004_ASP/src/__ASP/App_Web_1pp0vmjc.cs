@@ -89,13 +89,13 @@ namespace ASP {
                     "value=\"");
             // The share path is encoded before it goes into a double-quoted value attribute, so
             // quotes or angle brackets in stored data cannot end the attribute early.
-            @__w.Write(System.Web.HttpUtility.HtmlEncode(System.Web.HttpUtility.HtmlAttributeEncode(PackageShare["DefaultPackageShare"].ToString())));
+            @__w.Write(System.Web.HttpUtility.HtmlAttributeEncode(PackageShare["DefaultPackageShare"].ToString()));
             @__w.Write("\" spellcheck=\"false\" required /></td>\r\n                <td>&nbsp;</td>\r\n    " +
                         "        </tr>\r\n            <tr>\r\n                <td><label>Share Use" +
                         "rname</label></td>\r\n                <td><input id=\"txtshareusername\" n" +
                         "ame=\"name\" style=\"width:250px\" class=\"smallLeftMargin stylish nospeci" +
                         "alsigns\" value=\"");
-            @__w.Write(System.Web.HttpUtility.HtmlEncode(System.Web.HttpUtility.HtmlAttributeEncode(PackageShare["DefaultShareUsername"].ToString())));
+            @__w.Write(System.Web.HttpUtility.HtmlAttributeEncode(PackageShare["DefaultShareUsername"].ToString()));
             @__w.Write("\" spellcheck=\"false\" required /></td>\r\n                <td>&nbsp;</td>\r\n   " +
                         "         </tr>\r\n            <tr>\r\n                <td><label>Share Pas" +
                         "sword</label></td>\r\n                \r\n                <td><input style=" +
@@ -138,13 +138,13 @@ namespace ASP {
                     "ckage\" style=\"width:250px\" class=\"smallLeftMargin stylish nospecialsigns\" " +
                     "value=\"");
             // The location's share path is encoded the same way as the default share's path.
-            @__w.Write(System.Web.HttpUtility.HtmlEncode(System.Web.HttpUtility.HtmlAttributeEncode(CurrentIPLocation["packageShare"].ToString())));
+            @__w.Write(System.Web.HttpUtility.HtmlAttributeEncode(CurrentIPLocation["packageShare"].ToString()));
             @__w.Write("\" spellcheck=\"false\" required /></td>\r\n                <td>&nbsp;</td>\r\n    " +
                         "        </tr>\r\n            <tr>\r\n                <td><label>Share Use" +
                         "rname</label></td>\r\n                <td><input id=\"shareUsername\" name" +
                         "=\"shareUsername\" style=\"width:250px\" class=\"smallLeftMargin stylish no" +
                         "specialsigns\" value=\"");
-            @__w.Write(System.Web.HttpUtility.HtmlEncode(System.Web.HttpUtility.HtmlAttributeEncode(CurrentIPLocation["shareUsername"].ToString())));
+            @__w.Write(System.Web.HttpUtility.HtmlAttributeEncode(CurrentIPLocation["shareUsername"].ToString()));
             @__w.Write("\" spellcheck=\"false\" required /></td>\r\n                <td>&nbsp;</td>\r\n   " +
                         "         </tr>\r\n            <tr>\r\n                <td><label>Share Pas" +
                         "sword</label></td>\r\n                \r\n                <td><input style=" +
@@ -198,13 +198,14 @@ namespace ASP {
                         && (base.IsPostBack == false))) {
                 // The toggle swaps the password input for a new input of the other type, copying
                 // the current value across. The new input keeps the same id and name, so later
-                // toggles still find it and the posted field name does not change. Apostrophes
-                // become &#39; before the value is spliced into the generated markup. The handler
+                // toggles still find it and the posted field name does not change. Apostrophes and
+                // double quotes become &#39; and &quot; before the value is spliced into the
+                // generated markup. The handler
                 // is bound through "#packagesharefrm", so it reacts only to this form's checkbox.
                 @__w.Write("\r\n<script type=\"text/javascript\">\r\n" +
                         "    $(\"#packagesharefrm .togglePasswordMode\").change(function (event) {\r\n" +
                         "        var id = \"sharePasswordTxt\";\r\n" +
-                        "        var text = $(\"#\" + id).val().replace(/\\'/g, '&#39;');\r\n" +
+                        "        var text = $(\"#\" + id).val().replace(/\\'/g, '&#39;').replace(/\"/g, '&quot;');\r\n" +
                         "        if ($(\"#\" + id).prop(\"type\") == \"password\") {\r\n" +
                         "            if (text == \"*****\") text = \"\";\r\n" +
                         "            $(\"#\" + id).after('<input type=\"text\"  id=\"sharePasswordTxt\" name=\"password\" style=\"width:250px\" class=\"smallLeftMargin stylish\" value=\"' + text + '\" spellcheck=\"false\" autocomplete=\"off\" required/>');\r\n" +
@@ -227,14 +228,14 @@ namespace ASP {
                 // of them may be on the page.
                 return;
             }
-            if (((base.Request["action"].ToLowerInvariant() == "editsharelocation") 
+            if ((((base.Request["action"] ?? string.Empty).ToLowerInvariant() == "editsharelocation") 
                         && (base.IsPostBack == false))) {
                 // This works the same way as the default-share toggle, but for the "sharePassword"
                 // field inside "#editPackageShare". Only that form's checkbox is bound.
                 @__w.Write("\r\n    <script type=\"text/javascript\">\r\n" +
                         "        $(\"#editPackageShare .togglePasswordMode\").change(function (event) {\r\n" +
                         "            var id = \"sharePassword\";\r\n" +
-                        "            var text = $(\"#\" + id).val().replace(/\\'/g, '&#39;');\r\n" +
+                        "            var text = $(\"#\" + id).val().replace(/\\'/g, '&#39;').replace(/\"/g, '&quot;');\r\n" +
                         "            if ($(\"#\" + id).prop(\"type\") == \"password\") {\r\n" +
                         "                if (text == \"*****\") text = \"\";\r\n" +
                         "                $(\"#\" + id).after('<input type=\"text\"  id=\"sharePassword\" name=\"sharePassword\" style=\"width:250px\" class=\"smallLeftMargin stylish\" value=\"' + text + '\" spellcheck=\"false\" autocomplete=\"off\" required/>');\r\n" +
