@@ -44,7 +44,7 @@ __w.Write(LS.General.PathPrefix());
 #line hidden
 __w.Write("images/user.png\" rel=\"icon\" type=\"image/png\" />\r\n    <title>");
 #line 9 "hduser.aspx"
-__w.Write(hduserdata.Rows[0]["name"]);
+__w.Write(HttpUtility.HtmlEncode(hduserdata.Rows[0]["name"]));
 #line default
 #line hidden
 __w.Write("</title>\r\n    <script src=\"");
