@@ -102,6 +102,8 @@ namespace Web.Tests
             Post("/AssetActions.aspx?action=deletemap&assetid=" + location, "");
             Assert.DoesNotContain("Floor 3", _console.Get("/AssetActions.aspx?action=addtolocation&assetid=" + b + "&isLoad=true"));
             Assert.Contains("\"loc-a\"", _console.Get("/ReportJson.aspx?det=web50nolocation"));
+            // The deleted location's map: no asset any more.
+            Assert.Contains("Missing asset ID.", _console.Get("/Map.aspx?AssetID=" + location));
         }
 
         [Fact]

@@ -47,7 +47,8 @@ namespace ASP {
             
             if ((((this.Request["AssetID"] != null) 
                         && !(this.Request["AssetID"].ToString().Equals(""))) 
-                        && (this.Request["new"] != "1"))) {
+                        && (this.Request["new"] != "1")
+                        && (this.assetdata.Rows.Count > 0))) {
                 
                     __w.Write(this.Server.HtmlEncode(assetdata.Rows[0]["Assetname"].ToString()));
                 
