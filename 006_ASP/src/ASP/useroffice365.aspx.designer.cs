@@ -39,7 +39,7 @@ namespace ASP {
             __w.Write("\" alt=\"\" width=\"16\" height=\"16\" hspace=\"1\" align=\"absbottom\" />&nbsp;\r\n    " +
                     "    Office 365 Information\r\n        <span id=\"lastuserscan\" class=\"lastuserscan" +
                     "\">\r\n            ");
- if (Office365UserData != null) { 
+ if (Office365UserData != null && Office365UserData.Organization != null) { 
             __w.Write("\r\n                    &nbsp;-&nbsp;\r\n                    Last scanned:&nbsp" +
                     ";");
             __w.Write(global::System.Web.HttpUtility.HtmlEncode(Office365UserData.Organization.LastScan.ToString(LS.User.Current().DateTimeFormat)));
@@ -140,7 +140,7 @@ namespace ASP {
             __w.Write("Report/report.aspx?det=web50Office365Department&title=Office365%20Department:%20");
             __w.Write(global::System.Web.HttpUtility.UrlEncode(value.ToString()));
             __w.Write("&@tenantid=");
-            __w.Write(global::System.Web.HttpUtility.UrlEncode(Office365UserData.Organization.TenantId.ToString()));
+            __w.Write(global::System.Web.HttpUtility.UrlEncode(Office365UserData.Organization?.TenantId.ToString()));
             __w.Write("&@department=");
             __w.Write(global::System.Web.HttpUtility.UrlEncode(value.ToString()));
             __w.Write("\" title=\"");
