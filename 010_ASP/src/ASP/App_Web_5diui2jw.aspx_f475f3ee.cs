@@ -1841,9 +1841,9 @@ namespace ASP {
                                     if (dc.DataType.ToString() == "System.DateTime")
                                     {
             
-            // The same rule as in the long layout applies: date columns use the user's date format
-            // and must not be DBNull.
-            __w.Write(((DateTime)rw[dc.Caption]).ToString(LS.User.Current().DateTimeFormat));
+            // The same rule as in the long layout applies: date columns use the user's date format.
+            // A DBNull date is written as an empty cell.
+            __w.Write(rw[dc.Caption] == DBNull.Value ? "" : ((DateTime)rw[dc.Caption]).ToString(LS.User.Current().DateTimeFormat));
             
                                     }
                                     else
