@@ -232,7 +232,7 @@ namespace ASP {
                 // is left out of the "changes" and "web50deploymentlogs" reports. It starts hidden
                 // (display: none), so client script has to reveal it; the server only decides
                 // whether the markup exists at all.
-                if (LS.User.Current().IsInRole(LS.Enums.Permission.Rescan) && Request["det"].ToLower() != "changes" && Request["det"].ToLower() != "web50deploymentlogs") {
+                if (LS.User.Current().IsInRole(LS.Enums.Permission.Rescan) && (Request["det"] ?? "").ToLower() != "changes" && (Request["det"] ?? "").ToLower() != "web50deploymentlogs") {
             @__w.Write("\r\n                                        <tr id=\"rescanrow\" style=\"display: none" +
                     ";\">\r\n                                            <td width=\"16\" align=\"left\">\r\n     " +
                     "                                           <img src=\"");
@@ -254,7 +254,7 @@ namespace ASP {
                 // The Wake On Lan row needs the Manipulate permission and is left out only for the
                 // deployment-logs report. Its link reuses the rescan target with wol=1 appended to
                 // full=1.
-                if (LS.User.Current().IsInRole(LS.Enums.Permission.Manipulate) && Request["det"].ToLower() != "web50deploymentlogs") {
+                if (LS.User.Current().IsInRole(LS.Enums.Permission.Manipulate) && (Request["det"] ?? "").ToLower() != "web50deploymentlogs") {
             @__w.Write("\r\n                                <tr id=\"wolrow\" style=\"display: none;\">\r\n      " +
                     "                              <td width=\"16\" align=\"left\">\r\n                         " +
                     "               <img src=\"");
