@@ -217,7 +217,7 @@ public partial class configuration_HelpdeskEmail_HelpdeskEmailActions : System.W
                                 readrules.Value += (readrules.Value == "" ? "" : "|&|") + new System.Web.Script.Serialization.JavaScriptSerializer().Serialize(tmp);
                             }
 
-                            query = "SELECT lgaa.id, lgaa.displayname, lgaa.emailaddress FROM RalvorixGatewayAccountsAliases lgaa WHERE lgaa.accountid = @id";
+                            query = "SELECT lgaa.id, lgaa.displayname, lgaa.emailaddress FROM RalvorixGatewayAccountsAliases lgaa WHERE lgaa.accountid = 10000000 + @id";
                             cmd.CommandText = query;
                             dt.Clear();
                             da.Fill(dt);
@@ -262,15 +262,19 @@ public partial class configuration_HelpdeskEmail_HelpdeskEmailActions : System.W
 
                     teams.Value = "";
 
-                    query = @"	SELECT *, CAST(1 AS BIT) isMember FROM (SELECT t.id, t.name
+                    query = @"	SELECT * FROM (SELECT t.id, t.name, CAST(1 AS BIT) isMember
 									FROM Teams t
 								WHERE t.id IN (SELECT tm.teamid
 									FROM TeamMembers tm
 										JOIN Team t2 ON tm.teamid = t2.id
-											JOIN RalvorixGatewayAccounts lga ON lga.id = @id AND lga.defaultteamid = t2.id)
+											JOIN RalvorixGatewayAccounts lga ON lga.id = 10000000 + @id AND lga.defaultteamid = t2.id)
 							UNION
-							SELECT t.id, t.name
-									FROM Teams t) teams";
+							SELECT t.id, t.name, CAST(0 AS BIT) isMember
+									FROM Teams t
+								WHERE t.id NOT IN (SELECT tm.teamid
+									FROM TeamMembers tm
+										JOIN Team t2 ON tm.teamid = t2.id
+											JOIN RalvorixGatewayAccounts lga ON lga.id = 10000000 + @id AND lga.defaultteamid = t2.id)) teams";
 
                     cmd.CommandText = query;
                     dt.Clear();
@@ -506,7 +510,11 @@ public partial class configuration_HelpdeskEmail_HelpdeskEmailActions : System.W
                         reqstate.DataSource = dt;
                         reqstate.DataBind();
 
-                        rptAgents.DataSource = dt;
+                        query = "SELECT username, name FROM Staff WHERE disabled = 0 AND username != 'configuration'";
+                        cmd.CommandText = query;
+                        DataTable dtAgents = new DataTable();
+                        da.Fill(dtAgents);
+                        rptAgents.DataSource = dtAgents;
                         rptAgents.DataBind();
 
                         query = @"SELECT t.id, t.name
@@ -606,7 +614,11 @@ public partial class configuration_HelpdeskEmail_HelpdeskEmailActions : System.W
                             rptExtraConditions.DataSource = rptConditions.DataSource;
                             rptExtraConditions.DataBind();
 
-                            rptAgents.DataSource = dt;
+                            query = "SELECT username, name FROM Staff WHERE disabled = 0 AND username != 'configuration'";
+                            cmd.CommandText = query;
+                            DataTable dtAgents = new DataTable();
+                            da.Fill(dtAgents);
+                            rptAgents.DataSource = dtAgents;
                             rptAgents.DataBind();
 
                             query = @"SELECT t.id, t.name
