@@ -358,7 +358,7 @@ namespace ASP {
                     "attr(\'id\')).val($(\'#\' + activefilter.attr(\'id\')).val());\r\n                        }\r\n" +
                     "                    } catch (eee) { }\r\n                }\r\n\r\n                MakeSorta" +
                     "ble();\r\n                if (refreshCredentials) RefreshCredentials(false);\r\n           " +
-                    "     else HideLoading();\r\n                $(\'.nextmappingspage\').removeAttr(\'disabled" +
+                    "     else HideLoading();\r\n                $(\'.prevmappingspage\').removeAttr(\'disabled\');\r\n                $(\'.nextmappingspage\').removeAttr(\'disabled" +
                     "\');\r\n\r\n            });\r\n        }\r\n\r\n        function setMappingsTitle()\r\n        {\r" +
                     "\n            $(\'.mappingsshown\').html(1 + mappingspage * 100 + \'-\' + (mappingspage * 1" +
                     "00 + ($(\'#mapcredentials tbody > tr\').length)) + \' of \' + $(\'#countmappings\').html() +" +
