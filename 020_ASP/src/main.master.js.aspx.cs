@@ -340,15 +340,14 @@ Response.Expires = 10080;
                         "\"><a class=\"stoppropagation\" style=\"display: block;\" href=\"");
                     __w.Write(LS.General.PathPrefix());
                     __w.Write("helpdesk/Ticket.aspx?tid=\' + this.TicketID + \'\"><div><b class=\"notificationti" +
-                        "tle\" style=\"margin-bottom: 4px;\";>#\' + this.TicketID + \': \' + this.Subject.repl" +
-                        "ace( /\'/g , \'\') + \'<\\/b><\\/div><div>\';\r\n                        text += makeTic" +
+                        "tle\" style=\"margin-bottom: 4px;\";>#\' + this.TicketID + \': \' + htmlEncode(this.Subject.replace( /\'/g , \'\')) + \'<\\/b><\\/div><div>\';\r\n                        text += makeTic" +
                         "ketHistoryItem(this.TypeID, this.Action, this.ActionName, this.Type, this.IconCo" +
                         "lor, \'\', \'\', this.RuleName);\r\n                        text += \'<\\/div><div class=\"" +
                         "notificationhistoryid\">\' + this.HistoryID + \'<\\/div>\';\r\n\r\n                       " +
                         " tr.append(text + \'<div>\' + ((this.TypeID == historyType.DispatcherRuleApplied ? " +
                         "\'\' : \' \' + htmlEncode(\'");
                     __w.Write(LS.Tr.Do("by", LS.Tr.TranslationEncoding.JavaScript, new object[0]));
-                    __w.Write("\') + \' <b>\' + this.Name + \'<\\/b>\') + \'<\\/div><div style=\"font-size: 11p" +
+                    __w.Write("\') + \' <b>\' + htmlEncode(this.Name) + \'<\\/b>\') + \'<\\/div><div style=\"font-size: 11p" +
                         "x;\">@\' + (lastdate == \'\' ? $.dateFormat.date(this.Date, \"");
                     __w.Write(LS.User.Current().DateTimeFormat);
                     __w.Write("\") : lastdate) + \'<\\/div><\\/a><\\/td>\') + \'<\\/div>\');\r\n                    " +
@@ -377,7 +376,7 @@ Response.Expires = 10080;
                         "\"");
                     __w.Write(LS.General.PathPrefix());
                     __w.Write("helpdesk/Ticket.aspx?tid=\' + this.TicketID + \'\"><b style=\"width: 100%;\">#\'" +
-                        " + this.TicketID + \': \' + this.Subject + \'<\\/b>\';\r\n                        tabl" +
+                        " + this.TicketID + \': \' + htmlEncode(this.Subject) + \'<\\/b>\';\r\n                        tabl" +
                         "e += \'<div style=\"margin-top: 5px; color:\' + this.TypeColor + \';\"><img align=" +
                         "\"absbottom\" alt=\"\" src=\"");
                     __w.Write(LS.General.PathPrefix());
@@ -432,7 +431,7 @@ Response.Expires = 10080;
                     __w.Write("\';\r\n                            }\r\n                            \r\n              " +
                         "              var reminderOrInfo = $.inArray(0, data.EventReminders[j].Reminder" +
                         "Types) != -1 ? \'reminder\' : \'eventInfo\';\r\n                            var eve" +
-                        "nt = \'<tr title=\"\' + data.EventReminders[j].Event.Title + \'\" \';\r\n             " +
+                        "nt = \'<tr title=\"\' + htmlEncode(data.EventReminders[j].Event.Title).replace(/\"/g, \'&quot;\') + \'\" \';\r\n             " +
                         "               if($.inArray(5, data.EventReminders[j].ReminderTypes) == -1 && $." +
                         "inArray(4, data.EventReminders[j].ReminderTypes) == -1) event += \'class=\"popup ev" +
                         "entRow \'+reminderOrInfo+\'\" data-id=\"" +
@@ -456,8 +455,7 @@ Response.Expires = 10080;
                         "derTypes) == -1) {\r\n                                event += \'<div style=\"display: in" +
                         "line-block; max-width: 290px;width: 290px;vertical-align: middle\">\';\r\n\r\n          " +
                         "                      event += \'<div><b style=\"white-space: nowrap;text-overflow: " +
-                        "ellipsis;max-width: 310px;overflow: hidden;display: inline-block;\">\' + data.EventR" +
-                        "eminders[j].Event.Title + \'</b></div>\';\r\n                                event += " +
+                        "ellipsis;max-width: 310px;overflow: hidden;display: inline-block;\">\' + htmlEncode(data.EventReminders[j].Event.Title) + \'</b></div>\';\r\n                                event += " +
                         "\'<div style=\"max-width: 310px;\">\' + (new moment(data.EventReminders[j].Event.Start" +
                         ").format(nextDateFormat) + (data.EventReminders[j].Event.IsAllDay ? (\' (\' + htmlEn" +
                         "code(\'");
@@ -486,8 +484,7 @@ Response.Expires = 10080;
                     __w.Write("images/tick.png\"/></b>\';\r\n                                event += \'</div>" +
                         "\';\r\n\t\t                    } else\r\n\t\t                    {\r\n                             " +
                         "   event += \'<b style=\"white-space: nowrap;text-overflow: ellipsis;max-width: 30" +
-                        "0px;overflow: hidden;display: inline-block;\">\' + data.EventReminders[j].Event.Tit" +
-                        "le + \'</b>\';\r\n                                event += \'<div style=\"max-width: 300p" +
+                        "0px;overflow: hidden;display: inline-block;\">\' + htmlEncode(data.EventReminders[j].Event.Title) + \'</b>\';\r\n                                event += \'<div style=\"max-width: 300p" +
                         "x;\">\' + (new moment(data.EventReminders[j].Date).format(nextDateFormat) + (data.Ev" +
                         "entReminders[j].Event.IsAllDay ? \' (\' + htmlEncode(\'");
                     __w.Write(LS.Tr.Do("all day", LS.Tr.TranslationEncoding.JavaScript, new object[0]));
