@@ -144,7 +144,7 @@ __w.Write("helpdesk/HelpdeskActions.aspx?action=checkticketagent&id=\' + element
 __w.Write(LS.Tr.Do("is already assigned to this ticket", LS.Tr.TranslationEncoding.JavaScript));
 __w.Write("\') + \'. \' + htmlEncode(\'");
 __w.Write(LS.Tr.Do("Assign yourself instead", LS.Tr.TranslationEncoding.JavaScript));
-__w.Write("?\');\r\n        CustomConfirmdialog(msg, function(data) {\r\n            if (data" +
+__w.Write("?\');\r\n        CustomConfirmdialog(msg, function(confirmed) {\r\n            if (confirmed" +
 ") {\r\n                $.post(\'");
 __w.Write(LS.General.PathPrefix());
 __w.Write("helpdesk/HelpdeskActions.aspx?action=assignone&id=\' + element.attr(\'data-id\'), function" +
