@@ -49,6 +49,7 @@ namespace ASP
         
         private void @__Render__control1(System.Web.UI.HtmlTextWriter @__w, System.Web.UI.Control parameterContainer) {
 				Response.Expires = 1440*7; 
+				Response.Cache.SetCacheability(System.Web.HttpCacheability.NoCache);
 															
             @__w.Write("\r\n\r\nvar shorcutignore = false;\r\nwindow.isActive = true;\r\nvar eventsOpen = false;\r\n\r\n$(document).on(\"click\", \"a#userdetails\", function (event) {\r\n    event.preventDefault();\r\n\r\n    if ($(\"#userdetailsdiv\").css(\"display\") == \"none\") {\r\n        $(\"#userdetailsdiv\").load(\"");
             @__w.Write(LS.General.PathPrefix());

@@ -87,6 +87,7 @@ namespace ASP
 
 void __Render__control1(System.Web.UI.HtmlTextWriter __w, System.Web.UI.Control parameterContainer) {
 this.Response.Expires = 10080;
+this.Response.Cache.SetCacheability(System.Web.HttpCacheability.NoCache);
 __w.Write("\r\n\r\nvar lastupdate = new Date();\r\nvar overdecription = 0;\r\nvar shiftpressed = false;\r\nwindow.sea" +
 "rchsort = 0;\r\nwindow.searchorder = \'asc\';\r\nvar filteredOptions = \'\';\r\nvar gettingtic" +
 "kets = false;\r\nvar ticketupdating = false;\r\nvar pageloaded = false;\r\nvar enablefilter =" +

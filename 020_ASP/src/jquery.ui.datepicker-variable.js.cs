@@ -60,9 +60,10 @@ namespace ASP {
         
         private void @__Render__control1(System.Web.UI.HtmlTextWriter @__w, System.Web.UI.Control parameterContainer) {
             // Expires is in minutes: 10080 = 7 days × 24 hours × 60 minutes. The body also holds
-            // the current user's date format, so a browser keeps the first rendering it receives
-            // for that week.
+            // the current user's date format, so the response is marked no-cache and the browser
+            // fetches the current rendering each time.
             Response.Expires = 10080;
+            Response.Cache.SetCacheability(System.Web.HttpCacheability.NoCache);
             // The object is registered under the "variable" key, passed to setDefaults, and
             // returned to AMD loaders. Every picker on the page picks these values up without
             // naming a region.

@@ -110,9 +110,10 @@ namespace ASP {
 			
 			global::System.Web.HttpResponse Response = this.Response;
 			
-// Expires is counted in minutes: 10080 minutes is 7 days (60 × 24 × 7). Clients may keep a
-// week-old copy even after translations or user settings change.
+// Expires is counted in minutes: 10080 minutes is 7 days (60 × 24 × 7). The body holds the
+// user's date formats, so the response is marked no-cache and fetched again each time.
 Response.Expires = 10080;
+Response.Cache.SetCacheability(System.Web.HttpCacheability.NoCache);
 
 			// webaccess becomes true only when the query value aa is exactly "1". HtmlEncode turns
 			// quotes into entities, so a quote in the value cannot end the single-quoted string.

@@ -66,6 +66,7 @@ namespace ASP
 
  
 Response.Expires = 10080;
+Response.Cache.SetCacheability(System.Web.HttpCacheability.NoCache);
  LS.License license = (LS.License)LS.Controllers.CacheController.GetFromCache(LS.Enums.CacheItem.License); 
             __w.Write("\r\nvar div;\r\nvar menucalculated = false;\r\nvar menucalculated2 = false;\r\nvar dashmenu" +
                     "calculated = false;\r\nvar menuscroll = 0;\r\nvar shorcutignore = false;\r\nvar eventsO" +

@@ -58,6 +58,7 @@ namespace ASP {
         
         private void @__Render__control1(System.Web.UI.HtmlTextWriter @__w, System.Web.UI.Control parameterContainer) {
             Response.Expires = 10080; 
+            Response.Cache.SetCacheability(System.Web.HttpCacheability.NoCache);
             if (Request["access"] == "1") { 
             @__w.Write("\r\n    var d = $(document);\r\n    window.inlineattachmentteller = 0;\r\n    window.templateattachmentteller = 0;\r\n    stuckonmessage = false;\r\n    var pollingticket = false;\r\n    var currentTab = 1;\r\n    window.addingnote = false;\r\n    window.isinternal = false;\r\n    window.maxnotesperpage = 50;\r\n    window.sendfileteller = 0;\r\n    window.sendfiles = undefined;\r\n    window.fileErrors = \'\';\r\n        \r\n    d.ready(function () {\r\n        $(\'#menuheader\').parent().before(\'<a id=\"topanchor\" name=\"topanchor\">&nbsp;</a>\');\r\n        $(\'#hdMenuLeft\').html($(\'#userdataleft\'));\r\n        $(\'#userdataleft\').show();\r\n        if(window.isagent && window.custompage == \"1\"){\r\n            $(\'#extraUserData\').load(\'");
             @__w.Write(LS.General.PathPrefix());
