@@ -554,7 +554,7 @@ Response.Cache.SetCacheability(System.Web.HttpCacheability.NoCache);
 					").selectpicker(\'val\', value);\r\n                }else {\r\n                    $(fi" +
 					"eld).val(value);\r\n                }\r\n            }else if(type == customFieldTypes.Radi" +
 					"obuttons) {\r\n                field = field.filter(\"input[value=\'\"+value+\"\']\");\r\n    " +
-					"            field.prop(\"selected\",true);\r\n            }else if(type == customFieldTy" +
+					"            field.prop(\"checked\",true);\r\n            }else if(type == customFieldTy" +
 					"pes.MultiSelect) {\r\n                field.parent().find(\".multiselect td\").removeClas" +
 					"s(\"checked\");\r\n                $.each(value, function() {\r\n                    var dit =" +
 					" this;\r\n                    field.parent().find(\".multiselect td\").filter(function() " +
@@ -690,7 +690,7 @@ Response.Cache.SetCacheability(System.Web.HttpCacheability.NoCache);
 					"s[linkedField.HDCustomFieldID ] === true || alteredCustomfields[linkedField.HDCustomFiel" +
 					"dID] === false){        \r\n                                        field.prop(\"indete" +
 					"rminate\",false);\r\n                                        field.prop(\"checked\",alte" +
-					"redCustomfields[fieldid]);\r\n                                        field.parent().find" +
+					"redCustomfields[linkedField.HDCustomFieldID]);\r\n                                        field.parent().find" +
 					"(\"[name=\'c_\"+linkedField.HDCustomFieldID+\"\']\").val(alteredCustomfields[linkedField.HDCust" +
 					"omFieldID] ? 1 : 0);\r\n                                    }else {\r\n                     " +
 					"                   field.prop(\"indeterminate\",true);\r\n                               " +
