@@ -31,7 +31,7 @@ namespace Web.Tests
             _token = Token(_console.Get("/configuration/HelpdeskUsers/"));
             foreach (string dialog in new[] { "addteam|teamname", "addpermission|permissionname", "addclient|name=\"email\"", "addadclients|userSelect",
                 "addlocalclients|userSelect", "oldwebroles|oldwebrolesfrm", "changemembers&id=1|selectedgroups", "selectteams&type=promote&uid=0|agentrole",
-                "changeteams&id=0|name=\"leaders\"", "copyfromagent&id=0|agentselect", "transferfromagent&id=0|agentselect", "editclientdata&id=0|name=\"email\"" })
+                "changeteams&id=0|name=\"leaders\"", "copyfromagent&id=0|agentselect", "transferfromagent&id=0|agentselect", "editclientdata&id=0|name=\"email\"", "userinfo|<h2>User data</h2>" })
             {
                 string[] part = dialog.Split('|');
                 Assert.Contains(part[1], _console.Get(Users + part[0] + "&isLoad=true"));

@@ -230,6 +230,7 @@ public partial class configuration_helpdeskusers_helpdeskusersactions_aspx : glo
         $('#leaders').val(ids);
     }
 
+    $(document).off('click', '#selectagentconfig');
     $(document).on('click', '#selectagentconfig', function (e) {
         e.preventDefault();
         StandardAppendDialog('" + LS.General.PathPrefix() + @"configuration/HelpdeskUsers/HelpdeskUsersActions.aspx?action=copyfromagent&senddata=1', 'Select agent configuration', function (data) {
@@ -276,12 +277,13 @@ public partial class configuration_helpdeskusers_helpdeskusersactions_aspx : glo
         if ($(this).attr('data-all') == '0') {
             $('#agentteamstbl .team:not(:checked)').trigger('click');
             $('#agentteamstbl .leader').prop('checked', true);
+            leaderselect();
             $(this).attr('data-all', '1');
             $(this).html('Deselect all leaders');
         }
         else {
-            $('#agentteamstbl .team:not(:checked)').trigger('click');
             $('#agentteamstbl .leader').prop('checked', false);
+            leaderselect();
             $(this).attr('data-all', '0');
             $(this).html('Select all leaders');
         }
@@ -381,7 +383,7 @@ public partial class configuration_helpdeskusers_helpdeskusersactions_aspx : glo
         e.preventDefault();
         if ($(this).attr('data-all') == '0') {
             $('#agentteamstbl .team:not(:checked)').trigger('click');
-            $('#agentteamstbl .leader:unchecked').trigger('click');
+            $('#agentteamstbl .leader:not(:checked)').trigger('click');
             $(this).attr('data-all', '1');
             $('#selectallteams').html('<img src=""" + LS.General.PathPrefix() + @"images/red_cross.png"" width=""16"" height=""16""/>&nbsp; Deselect all teams');
             $(this).html('<img src=""" + LS.General.PathPrefix() + @"images/red_cross.png"" width=""16"" height=""16""/>&nbsp; Deselect all leaders');
@@ -575,7 +577,7 @@ public partial class configuration_helpdeskusers_helpdeskusersactions_aspx : glo
             __w.Write(LS.General.PathPrefix());
             __w.Write("images/tick.png\" />&nbsp; Select all teams');\r\n            $('#selectallleader').html('<img src=\"");
             __w.Write(LS.General.PathPrefix());
-            __w.Write("images/tick.png\" width=\"16\" height=\"16\"/>&nbsp; Select all leaders');\r\n        }\r\n    });\r\n\r\n    $(document).off('click', '#selectallleader');\r\n    $(document).on('click', '#selectallleader', function (e) {\r\n        e.preventDefault();\r\n        if ($(this).attr('data-all') == '0') {\r\n            $('#agentteamstbl .team:not(:checked)').trigger('click');\r\n            $('#agentteamstbl .leader:unchecked').trigger('click');\r\n            $(this).attr('data-all', '1');\r\n            $('#selectallteams').html('<img src=\"");
+            __w.Write("images/tick.png\" width=\"16\" height=\"16\"/>&nbsp; Select all leaders');\r\n        }\r\n    });\r\n\r\n    $(document).off('click', '#selectallleader');\r\n    $(document).on('click', '#selectallleader', function (e) {\r\n        e.preventDefault();\r\n        if ($(this).attr('data-all') == '0') {\r\n            $('#agentteamstbl .team:not(:checked)').trigger('click');\r\n            $('#agentteamstbl .leader:not(:checked)').trigger('click');\r\n            $(this).attr('data-all', '1');\r\n            $('#selectallteams').html('<img src=\"");
             __w.Write(LS.General.PathPrefix());
             __w.Write("images/red_cross.png\" width=\"16\" height=\"16\"/>&nbsp; Deselect all teams');\r\n            $(this).html('<img src=\"");
             __w.Write(LS.General.PathPrefix());
@@ -599,7 +601,7 @@ public partial class configuration_helpdeskusers_helpdeskusersactions_aspx : glo
             // first joined row. If no user rows exist, Rows[0] throws. The row is read into DT,
             // but none of its columns are written below.
             DataRow DT = LS.DB.ExecuteDataset(@"SELECT htblusers.email, htblusers.img, htblusers.name, htblusers.metrocolor, htblusers.description, htblusers.address, htblusers.telephone, htblusers.mobile, htblusers.fax, 
-                    htblusers.company, htblagents.active, htblagents.footer, tblADusers.Username AS ADusername, tblADusers.Userdomain AS ADuserdomain, htblcustomticketfilters.title,
+                    htblusers.company, htblagents.active, htblagents.footer, tblADusers.Username AS ADusername, tblADusers.Userdomain AS ADuserdomain,
                     htblusers.userdomain, htblusers.username
                     FROM         htblusers LEFT OUTER JOIN
                     htblagents ON htblusers.userid = htblagents.userid LEFT OUTER JOIN
