@@ -686,8 +686,8 @@ namespace ASP
                                 "ues.Sites.length > 1) {\r\n                            sitesList.append(\'<opti" +
                                 "on value=\"\">None selected...</option>\');\r\n                        }\r\n        " +
                                 "                $.each(data.ReturnValues.Sites, function (index, value) {\r\n    " +
-                                "                        sitesList.append(\'<option value=\"\' + value.Id + \'\">\' +" +
-                                " value.Name + \'</option>\');\r\n                        });\r\n                " +
+                                "                        sitesList.append($(\'<option></option>\').attr(\'value\'" +
+                                ", value.Id).text(value.Name));\r\n                        });\r\n                " +
                                 "        if (data.ReturnValues.Sites.length === 1) {\r\n                          " +
                                 "  $(\'#addCloudConfigurationForm #sites option:first-child\').attr(\'selected\', \'" +
                                 "selected\');\r\n                        }\r\n\r\n                        if (data.Re" +
