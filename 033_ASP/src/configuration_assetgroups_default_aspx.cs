@@ -230,17 +230,15 @@ namespace ASP {
                         "=\" + id);\r\n                $(\"#dynAssetGroupTbl tbody tr:first\").addClass(\"sele" +
                         "ctedrow\");\r\n                ");
             }
-            // When a dynGroupID is given, the script finds the row whose groupID cell contains
-            // that text and lets swapDynamicGroup select it and load its filters. :Contains
-            // matches substrings, so an id of 1 also matches 10 or 21. The first matching row
-            // found in the table is the one used.
+            // When a dynGroupID is given, the script finds the row whose trimmed groupID cell
+            // equals that text and lets swapDynamicGroup select it and load its filters.
             if (Request["dynGroupID"] != null) {
-                @__w.Write("\r\n                var row = $(\"#dynAssetGroupTbl tbody tr td[axis=\'groupID\']:Co" +
-                        "ntains(\'");
+                @__w.Write("\r\n                var row = $(\"#dynAssetGroupTbl tbody tr td[axis=\'groupID\']\").fi" +
+                        "lter(function () { return $.trim($(this).text()) == \'");
                 // The requested id is HTML-encoded before it is placed in the single-quoted
                 // selector string.
                 @__w.Write(System.Web.HttpUtility.HtmlEncode(Request["dynGroupID"]));
-                @__w.Write("\')\").parent();\r\n                swapDynamicGroup(row);\r\n            ");
+                @__w.Write("\'; }).parent();\r\n                swapDynamicGroup(row);\r\n            ");
             }
             @__w.Write("\r\n            \r\n           $(\"#ImportADBtn\").on(\"click\", function(e) {\r\n             " +
                     "e.preventDefault();\r\n             $(\"body\").append(\"<div id=\'DialogLoader\'></div>" +
@@ -386,10 +384,10 @@ namespace ASP {
             // under images. Data.Emsg carries the total count. For example, page 2 with a page
             // size of 100 and 150 assets shows "101-150/150". top then equals the total, so Next
             // is disabled.
-            @__w.Write("images/\" + row[1] + \"\' width=\'16\' height=\'16\' alt=\'\' /><\\/td><td>\" + row[2] " +
-                    "+ \"<\\/td><td>\" + row[3] + \"<\\/td><td>\" + row[4] + \"<\\/td><td>\" + row[5] + \"<\\/td" +
-                    "><td>\" + row[6] + \"<\\/td><td>\" + row[7] + \"<\\/td><td>\" + row[8] + \"<\\/td><td>\" + r" +
-                    "ow[9] + \"<\\/td><\\/tr>\";\r\n                    });\r\n                    $(\"#assetsi" +
+            @__w.Write("images/\" + row[1] + \"\' width=\'16\' height=\'16\' alt=\'\' /><\\/td><td>\" + $(\'<div/>\').text(row[2]).html() " +
+                    "+ \"<\\/td><td>\" + $(\'<div/>\').text(row[3]).html() + \"<\\/td><td>\" + $(\'<div/>\').text(row[4]).html() + \"<\\/td><td>\" + $(\'<div/>\').text(row[5]).html() + \"<\\/td" +
+                    "><td>\" + $(\'<div/>\').text(row[6]).html() + \"<\\/td><td>\" + $(\'<div/>\').text(row[7]).html() + \"<\\/td><td>\" + $(\'<div/>\').text(row[8]).html() + \"<\\/td><td>\" + " +
+                    "$(\'<div/>\').text(row[9]).html() + \"<\\/td><\\/tr>\";\r\n                    });\r\n                    $(\"#assetsi" +
                     "ngroup tbody tr\").remove();\r\n                    $(\"#assetsingroup tbody\").append(bu" +
                     "ffer);\r\n\r\n\r\n                    //calc totals\r\n                    var nrassets = " +
                     "parseInt(data.Emsg);\r\n                    var pInt = ((parseInt(p) - 1) * top) + 1;\r\n" +
