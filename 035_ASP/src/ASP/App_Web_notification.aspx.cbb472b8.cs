@@ -124,6 +124,27 @@ namespace ASP
         }
         content = htmlDoc.DocumentNode.OuterHtml;
     }
+    {
+        var htmlDoc = new HtmlAgilityPack.HtmlDocument();
+        htmlDoc.LoadHtml(content);
+        foreach (var node in htmlDoc.DocumentNode.Descendants().ToList())
+        {
+            if (node.Name == "script")
+            {
+                node.Remove();
+                continue;
+            }
+            foreach (var attr in node.Attributes.ToList())
+            {
+                var value = new string(HtmlAgilityPack.HtmlEntity.DeEntitize(attr.Value ?? "").Where(c => c > ' ').ToArray()).ToLowerInvariant();
+                if (attr.Name.StartsWith("on", StringComparison.OrdinalIgnoreCase) || value.StartsWith("javascript:") || value.StartsWith("vbscript:"))
+                {
+                    attr.Remove();
+                }
+            }
+        }
+        content = htmlDoc.DocumentNode.OuterHtml;
+    }
 
 #line default
 #line hidden
