@@ -338,7 +338,7 @@ namespace ASP {
                 @__w.Write("customdata/");
                 // The file name is URL-encoded so spaces and quotes cannot end the CSS url()
                 // early.
-                @__w.Write(System.Web.HttpUtility.UrlEncode(customlayout["loginheaderimg"].ToString()));
+                @__w.Write(System.Uri.EscapeDataString(customlayout["loginheaderimg"].ToString()).Replace("%2F", "/"));
                 @__w.Write(") repeat");
             } else {
                 @__w.Write(System.Web.HttpUtility.HtmlEncode(customlayout["loginheadercolor"]));
@@ -410,7 +410,7 @@ namespace ASP {
                 @__w.Write("url(");
                 @__w.Write(LS.General.PathPrefix());
                 @__w.Write("customdata/");
-                @__w.Write(System.Web.HttpUtility.UrlEncode(customlayout["loginfooterimg"].ToString()));
+                @__w.Write(System.Uri.EscapeDataString(customlayout["loginfooterimg"].ToString()).Replace("%2F", "/"));
                 @__w.Write(") repeat");
             } else {
                 @__w.Write(System.Web.HttpUtility.HtmlEncode(customlayout["loginfootercolor"]));
@@ -551,7 +551,7 @@ namespace ASP {
                 @__w.Write("\" alt=\"\" src=\"");
                 @__w.Write(LS.General.PathPrefix());
                 @__w.Write("customdata/");
-                @__w.Write(System.Web.HttpUtility.UrlEncode(customlayout["loginlogo"].ToString()));
+                @__w.Write(System.Uri.EscapeDataString(customlayout["loginlogo"].ToString()).Replace("%2F", "/"));
                 @__w.Write("\">\r\n                </a>\r\n            </div>\r\n        </div>\r\n    ");
             }
             if ((bool)customlayout["showloginmessage"]) {
