@@ -542,13 +542,13 @@ Response.Cache.SetCacheability(System.Web.HttpCacheability.NoCache);
                     "                     row += \'<span style=\"color: red; float: left;\"><img src=\"");
                 __w.Write(LS.General.PathPrefix());
                 __w.Write("images/everror.png\" width=\"16\" height=\"16\" style=\"float: left;\"/>&nbsp;Inco" +
-                    "ming mail error: \' + data.Mailservers[j][4] + \'<br/>(Last tried:&nbsp;\' + data.Mai" +
+                    "ming mail error: \' + $(\'<div/>\').text(data.Mailservers[j][4]).html() + \'<br/>(Last tried:&nbsp;\' + data.Mai" +
                     "lservers[j][6] + \')</span>\';\r\n                                        }\r\n            " +
                     "                            if (data.Mailservers[j][5] != \"\") {\r\n                    " +
                     "                        row += \'<span style=\"color: red; float: left;\"><img src=\"");
                 __w.Write(LS.General.PathPrefix());
                 __w.Write("images/everror.png\" width=\"16\" height=\"16\" style=\"float: left;\"/>&nbsp;Outgo" +
-                    "ing mail error: \' + data.Mailservers[j][5] + \'<br/>(Last tried:&nbsp;\' + data.Mails" +
+                    "ing mail error: \' + $(\'<div/>\').text(data.Mailservers[j][5]).html() + \'<br/>(Last tried:&nbsp;\' + data.Mails" +
                     "ervers[j][6] + \')</span>\';\r\n                                        }\r\n              " +
                     "                      } else if (data.Mailservers[j][1] == \"2\") {\r\n                    " +
                     "                        row += \'<span style=\"color: red; float: left;\"><img src=\"");

@@ -371,13 +371,13 @@ namespace ASP
             {
                 writer.Write("\r\n<tr " + (rowIndex % 2 == 0 ? "style=\"background-color: #f6f6f6;\"" : "") + ">\r\n<td>\r\n" +
                     "<img src=\"" + prefix + "images/globe-green.png\" align=\"absbottom\" width=\"16\" height=\"16\" style=\"padding-top: 1px;\"/>&nbsp;\r\n" +
-                    "<b style=\"white-space: nowrap;\">" + server[3] + "</b>&nbsp;(" + server[2] + ")\r\n<br />\r\n");
+                    "<b style=\"white-space: nowrap;\">" + HttpUtility.HtmlEncode(server[3]) + "</b>&nbsp;(" + HttpUtility.HtmlEncode(server[2]) + ")\r\n<br />\r\n");
                 if (server[1] == "1")
                 {
                     if (server[4] != "")
-                        writer.Write(MailStatus(prefix, "images/everror.png", "Incoming mail error: " + server[4] + "<br/>(Last tried:&nbsp;" + server[6] + ")"));
+                        writer.Write(MailStatus(prefix, "images/everror.png", "Incoming mail error: " + HttpUtility.HtmlEncode(server[4]) + "<br/>(Last tried:&nbsp;" + HttpUtility.HtmlEncode(server[6]) + ")"));
                     if (server[5] != "")
-                        writer.Write(MailStatus(prefix, "images/everror.png", "Outgoing mail error: " + server[5] + "<br/>(Last tried:&nbsp;" + server[6] + ")"));
+                        writer.Write(MailStatus(prefix, "images/everror.png", "Outgoing mail error: " + HttpUtility.HtmlEncode(server[5]) + "<br/>(Last tried:&nbsp;" + HttpUtility.HtmlEncode(server[6]) + ")"));
                 }
                 else if (server[1] == "2")
                 {
