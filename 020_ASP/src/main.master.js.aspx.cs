@@ -352,7 +352,7 @@ Response.Cache.SetCacheability(System.Web.HttpCacheability.NoCache);
                         "x;\">@\' + (lastdate == \'\' ? $.dateFormat.date(this.Date, \"");
                     __w.Write(LS.User.Current().DateTimeFormat);
                     __w.Write("\") : lastdate) + \'<\\/div><\\/a><\\/td>\') + \'<\\/div>\');\r\n                    " +
-                        "    $(\'#notificationsdiv table tbody\').append(tr);\r\n                        coun" +
+                        "    $(\'#notificationsdiv table tbody\').append(tr);\r\n                        ignore.push(this.TicketID);\r\n                        coun" +
                         "t++;\r\n                    });\r\n\r\n                    $(\'#notificationsdiv\').scr" +
                         "ollTop(notificationScrollPosition);\r\n                    notificationCount = Ob" +
                         "ject.keys(data.Notifications).length;\r\n                    $(\'#notifications span" +

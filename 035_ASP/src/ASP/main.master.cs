@@ -375,10 +375,10 @@ namespace ASP
                         __w.Write("\"><div><b class=\"notificationtitle\" style=\"margin-bottom: 4px;\">#");
                         __w.Write(noti.TicketID);
                         __w.Write(": ");
-                        // Subject and Name come from free text, so they are
+                        // Subject and Name come from free text, so they are HTML-encoded and then
                         // JavaScript-string-encoded before going inside single-quoted script
                         // literals.
-                        __w.Write(global::System.Web.HttpUtility.JavaScriptStringEncode(noti.Subject));
+                        __w.Write(global::System.Web.HttpUtility.JavaScriptStringEncode(global::System.Web.HttpUtility.HtmlEncode(noti.Subject)));
                         __w.Write("<\\/b><\\/div><div>\';\r\n                text += makeTicketHistoryItem(noti.TypeID, noti.Action, noti.ActionName, noti.Type, noti.IconColor, \'\', \'\', noti.RuleName);\r\n                text += \'<\\/div><div class=\"notificationhistoryid\">");
                         __w.Write(noti.HistoryID);
                         __w.Write("<\\/div>\';         \r\n                tr.append(text + \'<div>\' + ((");
@@ -388,12 +388,13 @@ namespace ASP
                         __w.Write(" == historyType.DispatcherRuleApplied ? \'\' : \' \' + htmlEncode(\'");
                         __w.Write(LS.Tr.Do("by"));
                         __w.Write("\') + \' <b>");
-                        __w.Write(global::System.Web.HttpUtility.JavaScriptStringEncode(noti.Name));
+                        __w.Write(global::System.Web.HttpUtility.JavaScriptStringEncode(global::System.Web.HttpUtility.HtmlEncode(noti.Name)));
                         __w.Write("<\\/b>\') + \'<\\/div><div style=\"font-size: 11px;\">@");
                         // The date is formatted with the user's own pattern under the invariant
                         // culture. The pattern decides the layout, not the server's locale.
                         __w.Write(global::System.Web.HttpUtility.JavaScriptStringEncode(noti.Date.ToString(LS.User.Current().DateTimeFormat, System.Globalization.CultureInfo.InvariantCulture)));
                         __w.Write("<\\/div><\\/a><\\/td>\') + \'<\\/div>\');\r\n                $(\'#notificationsdiv table tbody\').append(tr);\r\n                ");
+                        addedNotis.Add(noti.TicketID);
                         bellI++;
                     }
                 }

@@ -1218,7 +1218,7 @@ namespace ASP {
                             __w.Write(": ");
 
                             #line 175 "C:\\Source\\RalvorixWeb\\helpdesk\\Client.master"
-                            __w.Write(System.Web.HttpUtility.HtmlEncode(System.Web.HttpUtility.JavaScriptStringEncode(notification.Subject)));
+                            __w.Write(System.Web.HttpUtility.JavaScriptStringEncode(System.Web.HttpUtility.HtmlEncode(notification.Subject)));
                             
                             #line default
                             #line hidden
@@ -1250,7 +1250,7 @@ namespace ASP {
                             __w.Write("\') + \' <b>");
 
                             #line 177 "C:\\Source\\RalvorixWeb\\helpdesk\\Client.master"
-                            __w.Write(System.Web.HttpUtility.HtmlEncode(System.Web.HttpUtility.JavaScriptStringEncode(notification.Name)));
+                            __w.Write(System.Web.HttpUtility.JavaScriptStringEncode(System.Web.HttpUtility.HtmlEncode(notification.Name)));
                             
                             #line default
                             #line hidden
@@ -1263,6 +1263,7 @@ namespace ASP {
                             #line hidden
                             __w.Write("<\\/div><\\/a><\\/td>\') + \'<\\/div>\');\r\n                    $(\'#notificati" +
                                     "onsdiv table tbody\').append(tr);\r\n                ");
+                            filtered.Add(notification.TicketID);
                             amount++;
 
                             #line 178 "C:\\Source\\RalvorixWeb\\helpdesk\\Client.master"
