@@ -463,7 +463,7 @@
                 assid = ((assetmaster)Master).location.Rows[0]["AssetID"].ToString();
             }
             catch { }
-            if (System.IO.File.Exists(Server.MapPath("~/ ") + "assetpictures/" + assid + ".jpg"))
+            if (System.IO.File.Exists(Server.MapPath("~/") + "assetpictures/" + assid + ".jpg"))
             {%><%=LS.General.PathPrefix()%>assetpictures/<%= assid %>.jpg?ddd=<%= HttpUtility.HtmlEncode(new Random().Next(0,10000)) %><% } else { %><%=LS.General.PathPrefix()%>images/floormap.png<% } %>
         "/>
                     

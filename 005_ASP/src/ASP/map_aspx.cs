@@ -773,7 +773,7 @@ namespace ASP {
                 string floorMap = "";
                 try{floorMap=Request["assetid"];} catch {}
                 if ((floorMap == null || floorMap.IndexOfAny(new char[] { '/', '\\', ':' }) < 0)
-                    && File.Exists(Server.MapPath("~/ ")+ "assetpictures/" + floorMap + ".jpg"))
+                    && File.Exists(Server.MapPath("~/")+ "assetpictures/" + floorMap + ".jpg"))
                 {
                 
                     

@@ -167,7 +167,7 @@ namespace ASP {
             #line hidden
             
             #line 183 "/var/www/html/PrintPreview.aspx"
- if (tempid != null && tempid.IndexOfAny(Path.GetInvalidFileNameChars()) < 0 && File.Exists(Server.MapPath("~/ ") + "assetpictures/" + tempid + ".jpg")) { 
+ if (tempid != null && tempid.IndexOfAny(Path.GetInvalidFileNameChars()) < 0 && File.Exists(Server.MapPath("~/") + "assetpictures/" + tempid + ".jpg")) { 
             
             #line default
             #line hidden
