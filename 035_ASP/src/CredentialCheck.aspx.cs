@@ -63,7 +63,7 @@ public partial class CredentialCheck : NoViewStatePage
 
                         loginResult = CheckNTUser.Check(userDomain[0], password, currentDomain,
                             Request["thisdom"]);
-                        int.Parse(loginResult.Emsg);
+                        int.TryParse(loginResult.Emsg, out loginrestult2);
                         targetDomain = currentDomain + @"\" + userDomain[0];
                         whatToCheck = targetDomain;
                         targetUser = userDomain[0];
