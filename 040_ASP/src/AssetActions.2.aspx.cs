@@ -15,7 +15,7 @@ public partial class AssetActions
         parameters[1] = new System.Data.SqlClient.SqlParameter("@comment", Server.HtmlEncode(Request["txtcomment"]));
         parameters[2] = new System.Data.SqlClient.SqlParameter("@userid", LS.User.Current().UserId);
         LS.DB.ExecuteNonQuery("INSERT INTO TblAssetComments (AssetID,Comment,DateEntered, UserID) VALUES (@assetid,@comment, GetDate(), @userid)", parameters);
-        Response.WriteFile("AssetDetails.aspx?assetid=" + Request["assetid"]);
+        Response.Redirect("AssetDetails.aspx?assetid=" + Request["assetid"]);
     }
     #endregion
 
@@ -34,7 +34,7 @@ public partial class AssetActions
     {
         int p = !string.IsNullOrEmpty(Request["page"]) ? int.Parse(Request["page"]) : 1;
         int top = !string.IsNullOrEmpty(Request["top"]) ? int.Parse(Request["top"]) : 10;
-        string orderby = string.IsNullOrEmpty(Request["orderby"]) ? "" : (int.Parse(Request["orderby"]) + 1).ToString();
+        string orderby = string.IsNullOrEmpty(Request["orderby"]) ? "0" : (int.Parse(Request["orderby"]) + 1).ToString();
 
         List<SqlParameter> parameters = new List<SqlParameter>();
         LS.Helpers.DataHelper helper = new LS.Helpers.DataHelper();
@@ -98,7 +98,7 @@ public partial class AssetActions
         }
 
         return DB.ExecuteDataset("SELECT * FROM ("+
-                                 "SELECT TOP " + (p * top) +
+                                 "SELECT TOP " + top +
                                  " * FROM ( " +
                                        "SELECT TOP " + ((top * p) + 50) +
                                             " row_number() over ( " +
@@ -227,7 +227,7 @@ public partial class AssetActions
     {
         LS.Models.PageInfo pageinfo = new LS.Models.PageInfo(
             int.Parse(Request["page"]),
-            Math.Max(int.Parse(Request["display"]), User.IsInRole(LS.Enums.UserLevel.Admin) ? 5000 : LS.AppSettings.Current().MaxQueryRowsForPage)
+            Math.Min(int.Parse(Request["display"]), User.IsInRole(LS.Enums.UserLevel.Admin) ? 5000 : LS.AppSettings.Current().MaxQueryRowsForPage)
         );
 
         DataTable locUsers = LS.DB.ExecuteDataset(

@@ -147,6 +147,15 @@ namespace Web.Tests
             Assert.Matches("<td class=\"lef\">Inlet temperature</td>\\s*<td class=\"lef\">1.3.6.1.4.1.9.9.13.1.3.1.3.1</td>\\s*<td class=\"lef\">27</td>", _console.Get("/assetOIDs.aspx?AssetID=" + sw));
         }
 
+        [Fact]
+        public void SelectUserPagesTheLocalUsers()
+        {
+            Add("lu-a", "LUDOM1", "-1");
+            Add("lu-b", "LUDOM2", "-1");
+            // The Select user dialog's local users (domain and last user of the assets), one a page: page 2 holds the second.
+            Assert.Matches("^\\[\"\\d+\",\\[\"[^\"]*\",\"[^\"]*\"\\]\\]", _console.Get("/AssetActions.aspx?action=getlocalusers&username=&page=2&display=1"));
+        }
+
         // Add Relations' form: relation type, dates, the picked asset (assetOrUser 1) or user (2), the checked assets.
         private static string Relation(string type, string assetOrUser, string data, string userType, params string[] assets)
         {
