@@ -6,7 +6,7 @@ using LS.Enums;
 using LS.Extensions;
 using LS.Models.Office365;
 
-public partial class Software_OrganizationOffice365 : Page {
+public partial class Software_OrganizationOffice365 {
     /// <summary>
     /// Each early return leaves Organization null; the markup repeats the same checks in the same
     /// order to pick which message to show.
