@@ -198,8 +198,8 @@ namespace ASP {
             // RolesEditAllTickets, membership in the ticket's current team, or membership with
             // webroleid 2 in that team. Both lookups use the teamid from the first query row.
             if (LS.User.Current().IsInRole(LS.Enums.Permission.AssignTicketToTeam) && (LS.User.Current().IsInRole(LS.Enums.Permission.RolesEditAllTickets)
-                || DB.ExecuteDataset(@"SELECT webroleid FROM htblagentteam WHERE teamid = @teamId AND agentid = @agentId", LS.DB.NewDBParameter("@teamId", dtTick["teamid"]), LS.DB.NewDBParameter("@agentId", LS.User.Current().AgentId)).Rows.Count > 0)
-                || DB.ExecuteDataset(@"SELECT webroleid FROM htblagentteam WHERE teamid = @teamId AND agentid = @agentId AND webroleid = 2", LS.DB.NewDBParameter("@teamId", dtTick["teamid"]), LS.DB.NewDBParameter("@agentId", LS.User.Current().AgentId)).Rows.Count > 0)
+                || DB.ExecuteDataset(@"SELECT webroleid FROM htblagentteam WHERE teamid = @teamId AND agentid = @agentId", LS.DB.NewDBParameter("@teamId", dtTick["teamid"]), LS.DB.NewDBParameter("@agentId", LS.User.Current().AgentId)).Rows.Count > 0
+                || DB.ExecuteDataset(@"SELECT webroleid FROM htblagentteam WHERE teamid = @teamId AND agentid = @agentId AND webroleid = 2", LS.DB.NewDBParameter("@teamId", dtTick["teamid"]), LS.DB.NewDBParameter("@agentId", LS.User.Current().AgentId)).Rows.Count > 0))
             {
                 @__w.Write("\r\n                        <tr>\r\n                            <td>\r\n               " +
                 "                 <label for=\"team\">\r\n                                    ");
@@ -223,9 +223,9 @@ namespace ASP {
                     // Double encoding for data-content, as in the other selects.
                     @__w.Write(HttpUtility.HtmlEncode(HttpUtility.HtmlEncode(Strings.UCaseFirst(t.GetNameTranslation(LS.User.Current().Lang)))));
                     @__w.Write("</span>\"\r\n                                        ");
-                    // The cast requires the ticket to have a team row. A ticket with no row in
-                    // htblticketteam gives DBNull here, and the cast throws.
-                    if (t.TeamID == (int)dtTick["teamid"]) { 
+                    // A ticket with no row in htblticketteam gives DBNull here, and then no team
+                    // is selected.
+                    if (dtTick["teamid"] != DBNull.Value && t.TeamID == (int)dtTick["teamid"]) { 
                         @__w.Write(" selected=\"selected\"\r\n                                        ");
                     }
                     @__w.Write(" value=\"");
