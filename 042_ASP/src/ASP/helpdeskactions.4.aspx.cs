@@ -149,7 +149,9 @@ public partial class helpdesk_helpdeskactions_aspx : global::helpdesk_HelpdeskAc
                             <img id=""userPicture"" src=""");
 			__w.Write(General.PathPrefix() );
 			__w.Write(@"Thumbnail.aspx?user=");
-			__w.Write(HttpUtility.UrlEncode(dr["dname"].ToString()));
+			__w.Write(HttpUtility.UrlEncode(dr["username"].ToString()));
+			__w.Write(@"&domain=");
+			__w.Write(HttpUtility.UrlEncode(dr["userdomain"].ToString()));
 			__w.Write(@"&amp;size=25"" alt="""" hspace=""6"" class=""avatar"" width=""25"" height=""25"" />
                         ");
 			}
@@ -233,7 +235,9 @@ public partial class helpdesk_helpdeskactions_aspx : global::helpdesk_HelpdeskAc
                         <img id=""userPicture"" src=""");
 			__w.Write(General.PathPrefix() );
 			__w.Write(@"Thumbnail.aspx?user=");
-			__w.Write(HttpUtility.UrlEncode(dr["dname"].ToString()));
+			__w.Write(HttpUtility.UrlEncode(dr["username"].ToString()));
+			__w.Write("&domain=");
+			__w.Write(HttpUtility.UrlEncode(dr["userdomain"].ToString()));
 			__w.Write(@"&amp;size=25"" alt="""" hspace=""6"" class=""avatar"" width=""25"" height=""25"" />
                     ");
 			}
