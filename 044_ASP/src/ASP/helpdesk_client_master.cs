@@ -717,7 +717,7 @@ namespace ASP {
             
             #line default
             #line hidden
-            __w.Write("&dt");
+            __w.Write("&dt=");
 
             #line 67 "C:\\Source\\RalvorixWeb\\helpdesk\\Client.master"
             __w.Write(System.Web.HttpUtility.UrlEncode(LS.User.Current().DateTimeFormat));
@@ -2450,7 +2450,7 @@ namespace ASP {
                                 "g mail error: ");
 
                         #line 375 "C:\\Source\\RalvorixWeb\\helpdesk\\Client.master"
-                        __w.Write(mailserver[4]);
+                        __w.Write(System.Web.HttpUtility.HtmlEncode(mailserver[4]));
                         
                         #line default
                         #line hidden
@@ -2483,7 +2483,7 @@ namespace ASP {
                                 "g mail error: ");
 
                         #line 378 "C:\\Source\\RalvorixWeb\\helpdesk\\Client.master"
-                        __w.Write(mailserver[5]);
+                        __w.Write(System.Web.HttpUtility.HtmlEncode(mailserver[5]));
                         
                         #line default
                         #line hidden
