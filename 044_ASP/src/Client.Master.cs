@@ -24,6 +24,11 @@ public partial class helpdesk_Client : System.Web.UI.MasterPage
 		LS.WS.ClientMaster.Init(sender, e, ref hdheader, ref hdlogo, ref user, ref hdshortcuts, ref hdSettings, ref hdcache);
 	}
 
+	protected void Page_Init(object sender, EventArgs e)
+	{
+		Page_PreInit(sender, e);
+	}
+
 	/// <summary>
 	/// Runs before Page_Load, so unauthenticated visitors are redirected to login before the role
 	/// check, remembering this URL for return.
