@@ -60,6 +60,7 @@ namespace ASP
             var rows = '';
 
             $('#userdepwidget" + TabControlID + @" .userdepwidgetrow').each(function () {
+                if ($(this).find('> td:nth-child(3)').length == 0) return;
                 rows += '<tr><td width=""35"" align=""left"" valign=""top"">' + $(this).find('> td:nth-child(3)').html() + '</td>';
                 rows += '<td align=""left"" valign=""top"">' + $(this).find('> td:nth-child(4)').html() + '</td></tr>';
                 $(this).find('> td:nth-child(4)').remove();
