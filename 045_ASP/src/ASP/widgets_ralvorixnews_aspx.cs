@@ -124,7 +124,7 @@ namespace ASP
 
               var item = feed.Items[i];
               divv = document.createElement(""div"");
-              divv.innerHTML = item.Description;
+              divv.textContent = item.Description;
 
               var tableRow = document.createElement('tr');
               $(tableRow).addClass('stippel');
@@ -148,7 +148,7 @@ namespace ASP
 
               var hyperlink = document.createElement('a');
               $(hyperlink).attr('href', item.Url);
-              $(hyperlink).html(item.Title);
+              $(hyperlink).text(item.Title);
 
               var span = document.createElement('span');
               $(span).addClass('sm1');
