@@ -11,7 +11,7 @@ using LS;
 /// <summary>
 /// Code-behind for the helpdesk report widget. The session is read-only for this page.
 /// </summary>
-public class Widgets_HelpdeskReport : LS.BaseControl, IReadOnlySessionState, IRequiresSessionState
+public partial class Widgets_HelpdeskReport : LS.BaseControl, IReadOnlySessionState, IRequiresSessionState
 {
     public string errormessage = "";
     public bool hasassetid;
