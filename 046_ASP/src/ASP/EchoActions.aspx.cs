@@ -943,14 +943,14 @@ Server.Execute(LS.General.PathPrefix() + "Scanning/Echo/EchoAssets.aspx?groupid=
             #line default
             #line hidden
             // Detaching the handler first keeps repeated loads of this fragment from stacking
-            // duplicate change handlers on document. The hidden field is only rewritten inside the
-            // each loop, so unchecking the last box leaves the previous value in place.
+            // duplicate change handlers on document. The hidden field is rewritten after the each
+            // loop on every change, so unchecking all boxes clears it.
             @__w.Write("\r\n        }\r\n\r\n        $(document).off(\'change\', \'#addurltogrouptbl input\');\r\n" +
                     "        $(document).on(\'change\', \'#addurltogrouptbl input\', function () {\r\n        " +
                     "    var selected = \'\';\r\n            $(\'#addurltogrouptbl input:checked\').each" +
                     "(function () {\r\n                if (selected != \'\') selected += \',\';\r\n         " +
-                    "       selected += $(this).attr(\'data-id\');\r\n                $(\'#selectedexist" +
-                    "ingurls\').val(selected);\r\n            });\r\n        });\r\n    </script>\r\n    ");
+                    "       selected += $(this).attr(\'data-id\');\r\n            });\r\n            $(\'#selectedexist" +
+                    "ingurls\').val(selected);\r\n        });\r\n    </script>\r\n    ");
             
             #line 114 "..\..\Scanning\Echo\EchoActions.aspx"
     this.frmselectgroupurls.RenderControl(@__w); 
