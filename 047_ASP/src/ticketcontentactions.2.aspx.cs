@@ -250,7 +250,7 @@ public partial class configuration_TicketContent_TicketContentActions : System.W
             if (template.Value.TemplateCategoryID == selectedTemplateCategoryID)
                 selected = " selected=\"selected\"";
 
-            returnResult = returnResult + "<option value=\"" + selectedTemplateCategoryID + "\" " + selected + ">" + Server.HtmlEncode(template.Value.Name) + "</option>";
+            returnResult = returnResult + "<option value=\"" + template.Value.TemplateID + "\" " + selected + ">" + Server.HtmlEncode(template.Value.Name) + "</option>";
         }
         Response.Write(returnResult);
     }
@@ -300,7 +300,7 @@ public partial class configuration_TicketContent_TicketContentActions : System.W
                 if (template.Value.TemplateID == Convert.ToInt32(templateId))
                     selected = "selected=\"selected\"";
 
-                returnResults = returnResults + "<option " + selected + ">" + Server.HtmlEncode(template.Value.Name) + "</option>";
+                returnResults = returnResults + "<option value=\"" + template.Value.TemplateID + "\" " + selected + ">" + Server.HtmlEncode(template.Value.Name) + "</option>";
             }
         }
 
@@ -468,8 +468,6 @@ public partial class configuration_TicketContent_TicketContentActions : System.W
     }
     private void AddValuePriority()
     {
-        Response.Write("Save 1");
-
         string addValuePriorityPriorityName = Server.HtmlEncode(Server.HtmlDecode(Request["AddValuePriority"].Trim()));
 
         string addValuePriorityPriorityHighContrastText = "";
@@ -569,7 +567,7 @@ public partial class configuration_TicketContent_TicketContentActions : System.W
     {
         String verifyCloseOut = StateController.GetTicketStateFromId(Convert.ToInt32(Request["id"])).StatusCode.ToString();
         
-        if(verifyCloseOut == "1" || verifyCloseOut == "2" || verifyCloseOut == "3"){
+        if(verifyCloseOut != "4"){
             State testerState = StateController.GetTicketStateFromId(Convert.ToInt32(Request["id"]));
             testerState.Active = 0;
             StateController.UpdateTicketState(Convert.ToInt32(Request["id"]), testerState);
