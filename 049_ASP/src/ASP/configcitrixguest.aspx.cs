@@ -110,9 +110,9 @@ LS.User.Current().CheckRoleRedirect(LS.Enums.Permission.ReadAccess);
         {
             LS.Models.Citrix.CitrixGuestExtraInfoType EIType = LS.Controllers.Citrix.CitrixGuestController.GetExtraInfoType(subDet.Split('_')[1]);
 
-            if(EIType != null)
+            if(EIType != null && objCitrixGuest != null)
             {
-                // objCitrixGuest is dereferenced here without a null check, unlike the property
+                // objCitrixGuest is only dereferenced when a guest was found, like the property
                 // view further down, which guards against a guest that was not found.
                 dataTable = LS.DB.ExecuteObject("Web50configcitrixguestExtraInfo",true,LS.DB.NewDBParameter("@guestId", objCitrixGuest.GuestId),LS.DB.NewDBParameter("@infoTypeId",EIType.InfoTypeId));
 
@@ -251,8 +251,8 @@ row++;
 }
             else
             {
-                // A guest that was not found renders an empty cell rather than failing, in
-                // contrast to the extra info path above.
+                // A guest that was not found renders an empty cell rather than failing, as
+                // the extra info path above does.
                 if(objCitrixGuest != null)
                 {
                     // DeclaredOnly limits the listing to properties declared on CitrixGuest
