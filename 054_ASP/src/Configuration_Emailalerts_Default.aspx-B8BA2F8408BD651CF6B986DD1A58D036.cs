@@ -459,7 +459,7 @@ namespace ASP {
                                                                                                                                          // present, otherwise the first server row. It is
                                                                                                                                          // HTML-encoded because the value comes straight from
                                                                                                                                          // the request.
-                                                                                                                                         @__w.Write(System.Web.HttpUtility.HtmlEncode(Request["server"] ?? Servers.Rows[0]["Servername"].ToString()));
+                                                                                                                                         @__w.Write(System.Web.HttpUtility.HtmlEncode(Request["server"] ?? (Servers.Rows.Count > 0 ? Servers.Rows[0]["Servername"].ToString() : "")));
             
             @__w.Write(")</span><a href=\"http://help.example/kb/113/sending-email-alerts.html\" class=" +
                     "\"onlinehelp\" target=\"_blank\"><img alt=\"\" src=\"");
