@@ -238,7 +238,7 @@ namespace ASP {
                     @__w.Write("</a></td></tr>\');\r\n        ");
                 } else {
                     @__w.Write("\r\n            $(\'#selectclient\').prev().find(\'tbody\').append(\'<tr><td><span class=\"popup clientname\" rel=\"hdu||");
-                    @__w.Write(System.Web.HttpUtility.HtmlEncode(user.ClientID));
+                    @__w.Write(System.Web.HttpUtility.HtmlEncode(user == null ? (object)LS.User.Current().UserId : (object)user.ClientID));
                     @__w.Write("\" href=\"#\">");
                     @__w.Write(System.Web.HttpUtility.HtmlEncode(fullname));
                     @__w.Write("</span></td></tr>\');\r\n        ");
@@ -325,29 +325,32 @@ namespace ASP {
                 @__w.Write(LS.User.Current().AgentId);
                 @__w.Write("\');\r\n        $(\'#agentselectdiv\').hide();\r\n        ");
                 var user = LS.Controllers.Helpdesk.ClientController.GetCachedClient(LS.User.Current().UserId); 
+                var domain = user == null ? LS.User.Current().UserDomain : user.Userdomain;
+                var name = user == null ? LS.User.Current().UserName : user.Username;
+                var fullname = (user == null ? LS.User.Current().Displayname : user.Name).Replace("\\","\\\\");
                 if (LS.User.Current().IsInRole(LS.Enums.Permission.HelpdeskSetup)){ 
                     @__w.Write("\r\n            $(\'#agentselecteddiv\').html(\'<a class=\"delassigned\" href=\"#\">x</a><img alt=\"\" src=\"");
                     @__w.Write(LS.General.PathPrefix());
                     @__w.Write("images/agent.png\" width=\"16\" height=\"16\" align=\"absbottom\" style=\"margin-left: 10px;\"/>&nbsp;<a class=\"popup\" rel=\"u||");
-                    @__w.Write(System.Web.HttpUtility.HtmlEncode(user.Userdomain));
+                    @__w.Write(System.Web.HttpUtility.HtmlEncode(domain));
                     @__w.Write("||");
-                    @__w.Write(System.Web.HttpUtility.HtmlEncode(user.Username));
+                    @__w.Write(System.Web.HttpUtility.HtmlEncode(name));
                     @__w.Write("\" href=\"");
                     @__w.Write(LS.General.PathPrefix());
                     @__w.Write("user.aspx?username=");
-                    @__w.Write(System.Web.HttpUtility.HtmlEncode(user.Username));
+                    @__w.Write(System.Web.HttpUtility.HtmlEncode(name));
                     @__w.Write("&userdomain=");
-                    @__w.Write(System.Web.HttpUtility.HtmlEncode(user.Userdomain));
+                    @__w.Write(System.Web.HttpUtility.HtmlEncode(domain));
                     @__w.Write("\" style=\"font-weight: bold;\">");
-                    @__w.Write(System.Web.HttpUtility.HtmlEncode(user.Name.Replace("\\","\\\\")));
+                    @__w.Write(System.Web.HttpUtility.HtmlEncode(fullname));
                     @__w.Write("</a>\');\r\n        ");
                 } else { 
                     @__w.Write("\r\n            $(\'#agentselecteddiv\').html(\'<a class=\"delassigned\" href=\"#\">x</a><img alt=\"\" src=\"");
                     @__w.Write(LS.General.PathPrefix());
                     @__w.Write("images/user--arrow.png\" width=\"16\" height=\"16\" align=\"absbottom\" style=\"margin-left: 10px;\"/>&nbsp;<span class=\"popup clientname\" rel=\"hdu||");
-                    @__w.Write(System.Web.HttpUtility.HtmlEncode(user.ClientID));
+                    @__w.Write(System.Web.HttpUtility.HtmlEncode(user == null ? (object)LS.User.Current().UserId : (object)user.ClientID));
                     @__w.Write("\" href=\"#\">");
-                    @__w.Write(System.Web.HttpUtility.HtmlEncode(user.Name.Replace("\\","\\\\")));
+                    @__w.Write(System.Web.HttpUtility.HtmlEncode(fullname));
                     @__w.Write("\');\r\n        ");
                 } 
                 @__w.Write("\r\n    });\r\n\r\n    ");

@@ -142,7 +142,7 @@ namespace ASP {
         __w.Write("\');\r\n        ");
         LS.Models.Helpdesk.Client client = LS.Controllers.Helpdesk.ClientController.GetCachedClient(LS.User.Current().UserId);
             __w.Write("\r\n        $(\'#edittickfrm #agentselecteddiv\').html(\'<span>");
-            __w.Write(HttpUtility.HtmlEncode(client.Name.Replace("\\", "\\\\")));
+            __w.Write(HttpUtility.HtmlEncode((client == null ? LS.User.Current().Displayname : client.Name).Replace("\\", "\\\\")));
             __w.Write("\');\r\n        $(\'#edittickfrm #assigntoselfeddit\').hide();\r\n        $(\'#edittickfrm .delassigned\').show();\r\n    });\r\n\r\n    $(document).off(\'click\', \'#edittickfrm .delassigned\');\r\n    $(document).on(\'click\', \'#edittickfrm .delassigned\', function(e) {\r\n        e.preventDefault();\r\n        $(\'#edittickfrm #agent\').val(\'-1\');\r\n        $(\'#edittickfrm #agentselecteddiv\').html(\'\');\r\n        $(\'#edittickfrm .delassigned\').hide();\r\n        $(\'#edittickfrm #assigntoselfeddit\').show();\r\n    });\r\n\r\n    $(document).off(\'click\', \'#edittickfrm #agentassignbtn\');\r\n    $(document).on(\'click\', \'#edittickfrm #agentassignbtn\', function(e) {\r\n         e.preventDefault();\r\n         StandardAppendDialog(\'");
             __w.Write(LS.General.PathPrefix());
             __w.Write("helpdesk/HelpdeskActions.aspx?action=assignnewticket\', \'");
