@@ -388,7 +388,7 @@ w.Write(" \r\n                                                style=\"white-spac
 w.Write(System.Web.HttpUtility.HtmlEncode(System.Web.HttpUtility.HtmlEncode(((DateTime)value).ToString(LS.User.Current().DateTimeFormat))));
 w.Write(" \r\n                                                ");
 
-                                } else if (p.PropertyType == typeof(DateTime?) && !string.IsNullOrEmpty(value.ToString())) {
+                                } else if (p.PropertyType == typeof(DateTime?) && value != null && !string.IsNullOrEmpty(value.ToString())) {
 w.Write(System.Web.HttpUtility.HtmlEncode(System.Web.HttpUtility.HtmlEncode(((DateTime)value).ToString(LS.User.Current().DateFormat))));
 w.Write("  \r\n                                                ");
 
@@ -433,7 +433,7 @@ w.Write("\r\n                                                ");
 
                                 }
                                 else {
-w.Write(System.Web.HttpUtility.HtmlEncode(System.Web.HttpUtility.HtmlEncode(value.ToString())));
+w.Write(System.Web.HttpUtility.HtmlEncode(System.Web.HttpUtility.HtmlEncode(Convert.ToString(value))));
 w.Write("  \r\n                                                ");
  }
 w.Write("\r\n                                            </td>\r\n                              " +
