@@ -173,7 +173,11 @@ namespace ASP {
                     "    $(document).on('click', '#addAssetRelationButton', function(ee) {\r\n" +
                     "        ee.preventDefault();\r\n" +
                     "\r\n" +
-                    "        if ($('#addAssetRelationEndDate').val() !== '' && $('#addAssetRelationStartDate').val() > $('#addAssetRelationEndDate').val()) CustomAlert('Please select an end date that is later than the start date.');\r\n" +
+                    "        if ($('#addAssetRelationEndDate').val() !== '' && $.datepicker.parseDate('");
+            @__w.Write(LS.User.Current().JDateFormat);
+            @__w.Write("', $('#addAssetRelationStartDate').val()) > $.datepicker.parseDate('");
+            @__w.Write(LS.User.Current().JDateFormat);
+            @__w.Write("', $('#addAssetRelationEndDate').val())) CustomAlert('Please select an end date that is later than the start date.');\r\n" +
                     "        else if ($('#addAssetRelationChildSelect').val() === '-1' && $('#addAssetRelationParentSelect').val() === '-1') CustomAlert('Please select a related asset.');\r\n" +
                     "        else {\r\n" +
                     "            console.log($('#addAssetRelationStartDate').val());\r\n" +
@@ -354,7 +358,11 @@ namespace ASP {
                     "    $(document).on('click', '#addUserRelationButton', function(ee) {\r\n" +
                     "        ee.preventDefault();\r\n" +
                     "\r\n" +
-                    "        if ($('#addUserRelationdate2').val() !== '' && $('#addUserRelationdate').val() > $('#addUserRelationdate2').val()) CustomAlert('Please select an end date that is later than the start date.');\r\n" +
+                    "        if ($('#addUserRelationdate2').val() !== '' && $.datepicker.parseDate('");
+            @__w.Write(LS.User.Current().JDateFormat);
+            @__w.Write("', $('#addUserRelationdate').val()) > $.datepicker.parseDate('");
+            @__w.Write(LS.User.Current().JDateFormat);
+            @__w.Write("', $('#addUserRelationdate2').val())) CustomAlert('Please select an end date that is later than the start date.');\r\n" +
                     "        else if ($('#addUserRelationParentSelect').val() === '-1') CustomAlert('Please select a user.');\r\n" +
                     "        else {\r\n" +
                     "            var teller;\r\n" +
@@ -548,7 +556,7 @@ namespace ASP {
                     "                        $('#addUserRelationParentSelect').prepend('<option value=\"' + escapeHtml(dat[2]) + '\">' + escapeHtml(dat[1] + '\\\\' + dat[2]) + '<\\/option>');\r\n" +
                     "                        break;\r\n" +
                     "                }\r\n" +
-                    "                $('#addUserRelationParentSelect').val(dat[1]); $('#addUserRelationParentSelect').val(dat[1]); // IE9 needs it 2x...\r\n" +
+                    "                $('#addUserRelationParentSelect').val($('#addUserRelationParentSelect option:first').val()); $('#addUserRelationParentSelect').val($('#addUserRelationParentSelect option:first').val()); // IE9 needs it 2x...\r\n" +
                     "            });\r\n" +
                     "        }\r\n" +
                     "    });\r\n" +
