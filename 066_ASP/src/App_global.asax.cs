@@ -89,8 +89,19 @@ namespace ASP
 				// the deferred startup work in LS.WS.Global runs on this request.
 				if (Skipped && General.ScanServerAvailable())
 				{
-					context.Application["updateinprogress"] = false;
-					LS.WS.Global.Application_Start(sender, e);
+					context.Application.Lock();
+					try
+					{
+						if (!false.Equals(context.Application["updateinprogress"]))
+						{
+							context.Application["updateinprogress"] = false;
+							LS.WS.Global.Application_Start(sender, e);
+						}
+					}
+					finally
+					{
+						context.Application.UnLock();
+					}
 				}
 				else
 				{
