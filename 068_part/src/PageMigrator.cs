@@ -55,9 +55,9 @@ internal sealed class PageMigrator
     // to only one command. parms must be non-null; pass an empty array for none.
     foreach (SQLiteParameter p in parms)
       adapter.SelectCommand.Parameters.Add(new SQLiteParameter(p.ParameterName, p.Value));
-    // Fill errors are swallowed, so a failed query returns an empty table instead of throwing.
+    // Fill errors are passed on to the caller after the adapter is released.
     try { dataTable = new DataTable(); adapter.Fill(dataTable); }
-    catch (Exception) { }
+    catch (Exception) { adapter.Dispose(); throw; }
     adapter.Dispose(); adapter = null;
     return dataTable;
   }
@@ -665,7 +665,7 @@ internal sealed class PageMigrator
   private int GetSpecimenId(string value)
   {
     // A missing key or a stored 0 both yield 1, so this never returns 0.
-    int result = 0; specimenIdMap.TryGetValue(value, out result);
+    int result = 0; if (value != null) specimenIdMap.TryGetValue(value, out result);
     if (result == 0) result = 1;
     return result;
   }
