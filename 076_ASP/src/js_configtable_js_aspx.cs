@@ -570,6 +570,7 @@ namespace ASP {
         },
         close: function (event, ui) {
             $(""#DialogLoader"").remove();
+            $(""#loadingDialog"").remove();
             $(""body"").css(""overflow"", ""auto"");
 
         }
