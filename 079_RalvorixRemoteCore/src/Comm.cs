@@ -175,7 +175,10 @@ namespace Ralvorix.Remote.Core
                             var stream = response.GetResponseStream();
                             if (stream != null)
                             {
-                                var gzipStream = new GZipStream(stream, CompressionMode.Decompress,true);
+                                var buffer = new MemoryStream();
+                                stream.CopyTo(buffer);
+                                buffer.Position = 0;
+                                var gzipStream = new GZipStream(buffer, CompressionMode.Decompress,true);
                                 response.Close();
                                 return gzipStream;
                             }
@@ -240,6 +243,7 @@ namespace Ralvorix.Remote.Core
             {
                 if (isRelay)
                 {
+                    ServicePointManager.ServerCertificateValidationCallback -= ValidateServerCertificate;
                     ServicePointManager.ServerCertificateValidationCallback += ValidateServerCertificate;
                 }
                 var request = (HttpWebRequest)WebRequest.Create(url);
