@@ -771,9 +771,9 @@ namespace Ralvorix.Remote.Core
             var user = getCurrentUser();
             try
             {
-                // getCurrentUser returns ".\name" or "", so the split normally yields two parts
-                // with "." as the domain. Three parts appear only when the found name itself
-                // contains a backslash.
+                // getCurrentUser returns "DOMAIN\name", ".\name" or "", so the split normally
+                // yields two parts, with "." as the domain for a name found without one. Three
+                // parts appear only for the domain\server\user notation.
                 var splittedUser2 = user.Split("\\".ToCharArray());
                 if (splittedUser2.Length == 3)
                 {
@@ -925,10 +925,10 @@ namespace Ralvorix.Remote.Core
             {
                 _lastInventoryScan = DateTime.Now;
             }
-            var checked1 = true;
-            if (bool.TryParse(RegHelper.ReadDword("", "Checked").ToString(), out checked1))
+            var checked1 = 1;
+            if (int.TryParse(RegHelper.ReadDword("", "Checked", 1).ToString(), out checked1))
             {
-                NotChecked = checked1;
+                NotChecked = checked1 != 0;
             }
             
         }
@@ -1080,7 +1080,7 @@ namespace Ralvorix.Remote.Core
 
                 if (scope.Contains("\\"))
                 {
-                    return "." + scope.Substring(scope.IndexOf("\\", StringComparison.Ordinal));
+                    return scope;
                 }
                 return @".\" + scope;
             }

@@ -63,18 +63,18 @@ namespace Ralvorix.Remote.Core
         }
 
         /// <summary>
-        /// Returns 0 both for a stored zero and for a missing key or value, so callers cannot tell
-        /// them apart.
+        /// Returns missing (0 unless given) for a missing key or value, so with the default callers
+        /// cannot tell a stored zero from a missing value.
         /// </summary>
-        public static int ReadDword(string subKey, string valueName)
+        public static int ReadDword(string subKey, string valueName, int missing = 0)
         {
             RegistryKey registryKey = RegistryHive.OpenSubKey(BaseKey + @"\" + subKey);
 
-            if (registryKey == null) return 0;
+            if (registryKey == null) return missing;
 
             try
             {
-                return Convert.ToInt32(registryKey.GetValue(valueName));
+                return Convert.ToInt32(registryKey.GetValue(valueName, missing));
             }
             catch
             {
