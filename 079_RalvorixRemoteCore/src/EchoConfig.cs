@@ -1151,8 +1151,10 @@ namespace Ralvorix.Remote.Core
             }
 
             var notChecked = true;
-            if (bool.TryParse(RegHelper.ReadDword("", "Checked").ToString(), out notChecked))
+            var checkedDword = 0;
+            if (int.TryParse(RegHelper.ReadDword("", "Checked", 1).ToString(), out checkedDword))
             {
+                notChecked = checkedDword != 0;
                 // Assigning through the property also writes the Checked DWORD back to the
                 // registry.
                 NotChecked = notChecked;
@@ -1281,11 +1283,10 @@ namespace Ralvorix.Remote.Core
 
                 if (userNameSlashDomain.Contains("\\"))
                 {
-                    // This keeps everything from the first backslash on and puts "." in front, so
-                    // "CORP\jdoe" becomes ".\jdoe". A name with no backslash becomes ".\jdoe" at
-                    // the line below. Either way the domain part is always ".", which
-                    // RefreshCurrentUser then replaces with the computer name.
-                    return "." + userNameSlashDomain.Substring(userNameSlashDomain.IndexOf("\\", StringComparison.Ordinal));
+                    // A name with a backslash keeps its domain part, so "CORP\jdoe" stays as is.
+                    // A name with no backslash becomes ".\jdoe" at the line below, and that "."
+                    // domain is then replaced by RefreshCurrentUser with the computer name.
+                    return userNameSlashDomain;
                 }
                 return ".\\" + userNameSlashDomain;
             }

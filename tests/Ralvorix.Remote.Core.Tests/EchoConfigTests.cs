@@ -35,5 +35,21 @@ namespace Ralvorix.Remote.Core.Tests
                 }
             }
         }
+
+        [Fact]
+        public void ReadFromRegistry_RestoresTheStoredCheckedFlag()
+        {
+            RegHelper.WriteDword("", "Checked", 0);
+            try
+            {
+                Assert.False(new EchoConfig().NotChecked);
+            }
+            finally
+            {
+                using (var key = Registry.LocalMachine.OpenSubKey(@"SOFTWARE\Ralvorix\Echo", true))
+                    key.DeleteValue("Checked", false);
+            }
+            Assert.True(new EchoConfig().NotChecked);
+        }
     }
 }
