@@ -66,9 +66,9 @@ namespace Ralvorix.Remote.Core {
         /// <returns>System.String.</returns>
         public static string XMLDecode(string text)
         {
-           // DecodeName reverses only _xHHHH_ name escapes, so entity text such as "&amp;" is
-           // returned unchanged.
-           return XmlConvert.DecodeName(text);
+           // DecodeName reverses _xHHHH_ name escapes; the entities written by XMLEncode are then
+           // replaced, with "&amp;" last so that "&amp;lt;" becomes "&lt;".
+           return XmlConvert.DecodeName(text)?.Replace("&lt;", "<").Replace("&gt;", ">").Replace("&quot;", "\"").Replace("&amp;", "&");
         }
 
         /// <summary>
