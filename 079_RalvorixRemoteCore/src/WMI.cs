@@ -289,10 +289,10 @@ namespace Ralvorix.Remote.Core
                             {
                                 spLevel = 0;
                             }
-                            server["spLevel"] = spLevel;
+                            server["splevel"] = spLevel;
                             // The edition name is the text before the first '(' on the fourth
                             // line.
-                            server["skuName"] = tmpVersionString[3].Remove(tmpVersionString[3].IndexOf('(')).Trimm();
+                            server["skuname"] = tmpVersionString[3].Remove(tmpVersionString[3].IndexOf('(')).Trimm();
                             servers.Add(server);
                         }
                         catch
@@ -305,13 +305,13 @@ namespace Ralvorix.Remote.Core
                         try
                         {
                             var database = new Dictionary<string, object>();
-                            database["name"] = promObj["name"];
+                            database["Name"] = promObj["name"];
                             database["serviceName"] = promObj["SQLServerName"];
                             try
                             {
                                 // Size is treated as megabytes and turned into kilobytes, so 5
                                 // becomes 5120. If it does not parse, the key is simply left out.
-                                database["dataFilesSizeKb"] =
+                                database["DataFilesSizeKB"] =
                                     (int.Parse(promObj["Size"].ToString()) * 1024);
                             }
                             catch
@@ -332,13 +332,13 @@ namespace Ralvorix.Remote.Core
                 foreach (var server in servers)
                 {
                     ret = ret+"<SERVER>" + MyStrings.VbCrLf();
-                    ret = ret+"<dataPath value=\"" + MyStrings.XMLEncode(MyStrings.Trim((string)server["datapath"])) + "\"/>" + MyStrings.VbCrLf();
-                    ret = ret+"<fileVersion value=\"" + MyStrings.XMLEncode(MyStrings.Trim((string)server["fileversion"])) + "\"/>" + MyStrings.VbCrLf();
-                    ret = ret+"<installPath value=\"" + MyStrings.XMLEncode(MyStrings.Trim((string)server["installpath"])) + "\"/>" + MyStrings.VbCrLf();
-                    ret = ret+"<isWow64 value=\"" + MyStrings.XMLEncode(MyStrings.Trim((string)server["iswow64"])) + "\"/>" + MyStrings.VbCrLf();
-                    ret = ret+"<language value=\"" + MyStrings.XMLEncode(MyStrings.Trim((string)server["language"])) + "\"/>" + MyStrings.VbCrLf();
-                    ret = ret+"<skuName value=\"" + MyStrings.XMLEncode(MyStrings.Trim((string)server["skuname"])) + "\"/>" + MyStrings.VbCrLf();
-                    ret = ret+"<spLevel value=\"" + MyStrings.XMLEncode(MyStrings.Trim((string)server["splevel"])) + "\"/>" + MyStrings.VbCrLf();
+                    ret = ret+"<dataPath value=\"" + MyStrings.XMLEncode(MyStrings.Trim(DictValue(server, "datapath"))) + "\"/>" + MyStrings.VbCrLf();
+                    ret = ret+"<fileVersion value=\"" + MyStrings.XMLEncode(MyStrings.Trim(DictValue(server, "fileversion"))) + "\"/>" + MyStrings.VbCrLf();
+                    ret = ret+"<installPath value=\"" + MyStrings.XMLEncode(MyStrings.Trim(DictValue(server, "installpath"))) + "\"/>" + MyStrings.VbCrLf();
+                    ret = ret+"<isWow64 value=\"" + MyStrings.XMLEncode(MyStrings.Trim(DictValue(server, "iswow64"))) + "\"/>" + MyStrings.VbCrLf();
+                    ret = ret+"<language value=\"" + MyStrings.XMLEncode(MyStrings.Trim(DictValue(server, "language"))) + "\"/>" + MyStrings.VbCrLf();
+                    ret = ret+"<skuName value=\"" + MyStrings.XMLEncode(MyStrings.Trim(DictValue(server, "skuname"))) + "\"/>" + MyStrings.VbCrLf();
+                    ret = ret+"<spLevel value=\"" + MyStrings.XMLEncode(MyStrings.Trim(DictValue(server, "splevel"))) + "\"/>" + MyStrings.VbCrLf();
                     ret = ret+"<version value=\"" + MyStrings.XMLEncode(MyStrings.Trim((string)server["version"])) + "\"/>" + MyStrings.VbCrLf();
                     ret = ret+"<displayVersion value=\"" + MyStrings.XMLEncode(MyStrings.Trim((string)server["displayVersion"])) + "\"/>" + MyStrings.VbCrLf();
                     ret = ret+"<serviceName value=\"" + MyStrings.XMLEncode(MyStrings.Trim((string)server["serviceName"])) + "\"/>" + MyStrings.VbCrLf();
@@ -350,15 +350,15 @@ namespace Ralvorix.Remote.Core
                         {
                             ret= ret+"<DATABASE>" + MyStrings.VbCrLf();
                             ret= ret+"<dataFilesSizeKb value=\"" +
-                                 MyStrings.XMLEncode(database["DataFilesSizeKB"].ToString()) + "\"/>" +
+                                 MyStrings.XMLEncode(DictValue(database, "DataFilesSizeKB")) + "\"/>" +
                                  MyStrings.VbCrLf();
                             ret= ret+"<logFilesSizeKb value=\"" +
-                                 MyStrings.XMLEncode(database["LogFilesSizeKB"].ToString()) + "\"/>" +
+                                 MyStrings.XMLEncode(DictValue(database, "LogFilesSizeKB")) + "\"/>" +
                                  MyStrings.VbCrLf();
                             ret= ret+"<logFilesUsedSizeKb value=\"" +
-                                 MyStrings.XMLEncode(database["LogFilesUsedSizeKB"].ToString()) + "\"/>" +
+                                 MyStrings.XMLEncode(DictValue(database, "LogFilesUsedSizeKB")) + "\"/>" +
                                  MyStrings.VbCrLf();
-                            ret= ret+"<name value=\"" + MyStrings.XMLEncode(MyStrings.Trim((string)database["Name"])) + "\"/>" +
+                            ret= ret+"<name value=\"" + MyStrings.XMLEncode(MyStrings.Trim(DictValue(database, "Name"))) + "\"/>" +
                                  MyStrings.VbCrLf();
                             ret= ret+"</DATABASE>" + MyStrings.VbCrLf();
                         }
@@ -407,6 +407,12 @@ namespace Ralvorix.Remote.Core
                 return text;
             }
             return text.Substring(0, pos) + replace + text.Substring(pos + search.Length);
+        }
+
+        private static string DictValue(Dictionary<string, object> dict, string key)
+        {
+            object value;
+            return dict.TryGetValue(key, out value) && value != null ? value.ToString() : "";
         }
 
 
@@ -1025,7 +1031,15 @@ namespace Ralvorix.Remote.Core
             {
                 Logging.Log(err.Message + err.StackTrace);
             }
-            var ret = new DateTime(intYear, intMonth, intDay, intHour, intMinute, intSecond);
+            DateTime ret;
+            try
+            {
+                ret = new DateTime(intYear, intMonth, intDay, intHour, intMinute, intSecond);
+            }
+            catch (ArgumentOutOfRangeException)
+            {
+                ret = System.Data.SqlTypes.SqlDateTime.MinValue.Value;
+            }
 
             if (ret < System.Data.SqlTypes.SqlDateTime.MinValue.Value)
             {

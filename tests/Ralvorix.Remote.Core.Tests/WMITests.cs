@@ -10,6 +10,7 @@ namespace Ralvorix.Remote.Core.Tests
         {
             Assert.Equal(new DateTime(2016, 3, 15, 12, 30, 0), WMI.WMIDateToDate("20160315123000.000000+060"));
             Assert.Equal(new DateTime(1753, 1, 1), WMI.WMIDateToDate("17000101000000.000000+000"));
+            Assert.Equal(new DateTime(1753, 1, 1), WMI.WMIDateToDate("********000000.000000+000"));
         }
 
         [Fact]
