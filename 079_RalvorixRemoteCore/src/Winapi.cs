@@ -43,7 +43,7 @@ namespace Ralvorix.Remote.Core
         [DllImport("netapi32.dll", EntryPoint="NetApiBufferFree", ExactSpelling=true)]
         public static extern int NetApiBufferFree(IntPtr buffer);
 
-        [DllImport("advapi32.dll", SetLastError=true, EntryPoint="RegOpenKeyEx", CharSet= CharSet.Auto, ExactSpelling=true)]
+        [DllImport("advapi32.dll", SetLastError=true, EntryPoint="RegOpenKeyEx", CharSet= CharSet.Auto, ExactSpelling=false)]
         public static extern int RegOpenKeyEx( IntPtr hKey,
                                                 string lpSubKey,
                                                 uint ulOptions,

@@ -108,7 +108,7 @@ namespace PrineMex.Win32
 			NetSetupDomainName
 		}
 
-		[DllImport("advapi32.dll", ExactSpelling = true, CharSet = CharSet.Auto, SetLastError = true)]
+		[DllImport("advapi32.dll", ExactSpelling = false, CharSet = CharSet.Auto, SetLastError = true)]
 		public static extern int RegOpenKeyEx(
 		   IntPtr hKey,
 		   string lpSubKey,
