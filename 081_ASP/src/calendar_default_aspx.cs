@@ -354,7 +354,7 @@ namespace ASP {
                     "lement.addClass(\"locked\");\r\n                            }  \r\n                   " +
                     "     },\r\n                        eventClick: function(calEvent, jsEvent, view) {\r\n " +
                     "                           if (view.name != \'list\') {\r\n                            " +
-                    "    if (ctrlclicked && event.editable) copyEvent(calEvent.id);\r\n                     " +
+                    "    if (ctrlclicked && calEvent.editable) copyEvent(calEvent.id);\r\n                     " +
                     "           else editEvent(calEvent.id);\r\n                            }\r\n             " +
                     "               return false;\r\n                        },\r\n                        e" +
                     "ventMouseover: function(calEvent, jsEvent, view) {\r\n                            retur" +
@@ -638,7 +638,7 @@ namespace ASP {
             __w.Write("Calendar/CalendarActions.aspx?action=changeTeamFilter&ids=\'+ids);\r\n            filtered" +
                     "Teams = ids;\r\n            renderCalendar();\r\n        });\r\n\r\n        function checkTe" +
                     "amFilter(event) {\r\n            var show = true;\r\n            if(filteredTeams.length" +
-                    " > 0){\r\n                $.each(filteredAgents, function(index, value) {\r\n          " +
+                    " > 0){\r\n                $.each(filteredTeams, function(index, value) {\r\n          " +
                     "          if(value != \"\" && event.teamids.split(\",\").indexOf(value) == -1) {\r\n     " +
                     "                   show = false;\r\n                    }\r\n                });\r\n    " +
                     "        }\r\n            return show;\r\n        }\r\n\r\n\r\n        $(document).on(\'click" +
