@@ -21,7 +21,7 @@ public class PageBase : System.Web.UI.Page
                     return;
                 }
             }
-            else
+            else if (action != null)
             {
                 MethodInfo method = type.GetMethod(action, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.IgnoreCase);
                 if (IsPageHandler(method) && typeof(JsReturnObject).IsAssignableFrom(method.ReturnType))
