@@ -589,7 +589,7 @@ namespace ASP
                         __w.Write("\r\n                                        <tr>\r\n                                        <td align=\"center\" valign=\"top\"><img src=\"");
                         __w.Write(LS.General.PathPrefix());
                         __w.Write("actions/");
-                        __w.Write(System.Web.HttpUtility.UrlEncode(row["icon"].ToString()));
+                        __w.Write(System.Web.HttpUtility.HtmlAttributeEncode(System.Web.HttpUtility.UrlPathEncode(row["icon"].ToString())));
                         __w.Write("\" hspace=\"1\" alt=\"\" width=\"16\" height=\"16\" /></td>\r\n                                        <td width=\"100%\" align=\"left\" class=\"stippel\" style=\"white-space: normal;\"><a class=\"clicklink");
                         if (LS.Utils.FixDbNull<bool>(row["ishyperlink"]))
                         {

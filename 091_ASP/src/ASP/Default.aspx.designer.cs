@@ -169,7 +169,7 @@ namespace ASP {
         private static void RenderIconSource(HtmlTextWriter writer, DataRow row)
         {
             writer.Write(LS.General.PathPrefix());
-            writer.Write(HttpUtility.UrlEncode(LS.Strings.StripLeftSlash(row["Icon"].ToString())));
+            writer.Write(HttpUtility.HtmlAttributeEncode(HttpUtility.UrlPathEncode(LS.Strings.StripLeftSlash(row["Icon"].ToString()))));
         }
 
         private static void RenderPermissions(HtmlTextWriter writer, List<WidgetCategory> categories, bool disabled)
