@@ -37,7 +37,7 @@ namespace Ralvorix.PassiveScanning.Domain
                 }
                 catch
                 {
-                    res.Answer = true;
+                    res.Answer = false;
                 }
             }
 
