@@ -35,6 +35,7 @@ namespace Ralvorix.PassiveScanning
         private readonly IDateTimeService _dateTimeService;
         private readonly IManufactorProvider _manufacturerProvider;
         private LibPcapLiveDeviceList _devices;
+        private readonly object _syncRoot = new object();
         /// <summary>
         /// Any Server header that matches one of these patterns is discarded, unless the line also
         /// contains "OneDrive MiniLogController", which the negative lookahead exempts.
@@ -159,14 +160,17 @@ namespace Ralvorix.PassiveScanning
 
         private void ClearResources()
         {
-            // DevicesByMac is the same dictionary instance the caller passed to Listen. Clearing
-            // it here empties the caller's collection too.
-            DevicesByMac?.Clear();
-            _localAdapterIps = new Dictionary<string, string>();
-            _localAdapterIpAddresses = new Dictionary<string, string>();
-            _myIpAddresses = new Dictionary<string, string>(StringComparer.InvariantCultureIgnoreCase);
-            _txtMessages = new List<EntryTextColor>();
-            _txtDescriptions = new List<EntryTextColor>();
+            lock (_syncRoot)
+            {
+                // DevicesByMac is the same dictionary instance the caller passed to Listen. Clearing
+                // it here empties the caller's collection too.
+                DevicesByMac?.Clear();
+                _localAdapterIps = new Dictionary<string, string>();
+                _localAdapterIpAddresses = new Dictionary<string, string>();
+                _myIpAddresses = new Dictionary<string, string>(StringComparer.InvariantCultureIgnoreCase);
+                _txtMessages = new List<EntryTextColor>();
+                _txtDescriptions = new List<EntryTextColor>();
+            }
         }
 
         private void InitializeParameters(Dictionary<string, CaptureDetails> existingAssetsByMac, int dnsRefreshIntervalInMinutes)
@@ -297,7 +301,7 @@ namespace Ralvorix.PassiveScanning
             device.Open(DeviceModes.Promiscuous, 1000);
             // This is the BPF filter applied by libpcap. Anything it excludes never reaches
             // PacketHandler.
-            device.Filter = @"tcp or arp or udp port (68 or 69 or 67) or icmp";
+            device.Filter = @"tcp or arp or udp port (68 or 69 or 67 or 546 or 547) or icmp";
             device.StartCapture();
         }
 
@@ -871,17 +875,20 @@ namespace Ralvorix.PassiveScanning
             entry.SourceMac = mac;
             var manufacturer = _manufacturerProvider.GetManufacturerFromMacAddress(entry.SourceMac);
             var timeStamp = _dateTimeService.GetDatabaseDateTime();
-            // AddDetailsDevice uses Dictionary.Add, which throws on a duplicate key. This
-            // ContainsKey check is what keeps the same MAC from being added twice.
-            if (DevicesByMac.ContainsKey(mac))
+            lock (_syncRoot)
             {
-                UpdateNewDevice(entry, manufacturer, timeStamp);
+                // AddDetailsDevice uses Dictionary.Add, which throws on a duplicate key. This
+                // ContainsKey check is what keeps the same MAC from being added twice.
+                if (DevicesByMac.ContainsKey(mac))
+                {
+                    UpdateNewDevice(entry, manufacturer, timeStamp);
+                }
+                else
+                {
+                    AddDetailsDevice(entry, manufacturer, timeStamp);
+                }
+                AddNewNetworkDescription(string.Format("[{0}]: {1} => {2} || {3} {4} [{5}]", timeStamp, entry.ProtocolLabel, entry.SourceAddress, mac, manufacturer, entry.SourceIpV6), null);
             }
-            else
-            {
-                AddDetailsDevice(entry, manufacturer, timeStamp);
-            }
-            AddNewNetworkDescription(string.Format("[{0}]: {1} => {2} || {3} {4} [{5}]", timeStamp, entry.ProtocolLabel, entry.SourceAddress, mac, manufacturer, entry.SourceIpV6), null);
         }
 
         private static void UpdateHttpSession(string httpHeader, CaptureDetails device)
