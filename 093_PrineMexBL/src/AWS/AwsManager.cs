@@ -215,7 +215,8 @@ namespace PrineMex.BL.AWS
                 // Throws when a container has no instances. Its first instance id serves as the
                 // unique for a container without a VPC id.
                 string unique = container.Instances.Select(x => x.InstanceId).First();
-                Asset dbAsset = string.IsNullOrEmpty(container.VpcId) ? dbContainers.FirstOrDefault(a => a.VpcId == container.VpcId)?.Asset : dbContainers.FirstOrDefault(a => a.VpcId == container.VpcId)?.Asset;
+                string containerAssetUnique = this.GetAssetFromContainer(container, unique, dbDateTime).AssetUnique;
+                Asset dbAsset = string.IsNullOrEmpty(container.VpcId) ? dbContainers.FirstOrDefault(a => string.IsNullOrEmpty(a.VpcId) && a.Asset != null && string.Equals(a.Asset.AssetUnique, containerAssetUnique, StringComparison.InvariantCultureIgnoreCase))?.Asset : dbContainers.FirstOrDefault(a => a.VpcId == container.VpcId)?.Asset;
                 this.UpdateOrAddAndSaveContainerAsset(dbContainerAssets, makeActive, container, unique, dbAsset, dbContext, dbDateTime);
             }
         }
