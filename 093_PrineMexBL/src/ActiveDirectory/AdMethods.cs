@@ -50,7 +50,7 @@ namespace PrineMex.BL.ActiveDirectory
                 // parameter.
                 if (userList.IsNullOrEmpty())
                 {
-                    errormsg += @") Credentials tried: " + string.Join(@", ", userList);
+                    errormsg += @") Credentials tried: " + string.Join(@", ", userList ?? new List<ICredential>());
                     error = @"Could not find valid credentials";
                 }
                 else if (!string.IsNullOrEmpty(error))
