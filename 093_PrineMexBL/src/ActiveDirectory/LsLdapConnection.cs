@@ -78,6 +78,7 @@ namespace PrineMex.BL.ActiveDirectory
                 {
                     credentialToTry = CreateNetworkCredential(lsDomain);
                     _connection.Credential = credentialToTry;
+                    exception = null;
                     TryAuthentificationFor(domainDnsName, cred.DisplayName, logSection, ref exception, ref authenticationSuccessType, authTypeUsed);   
                 }
                 else
@@ -86,7 +87,7 @@ namespace PrineMex.BL.ActiveDirectory
                     Dispose();
                     continue;
                 }
-                // The exception is shared across credentials but reset to null on a successful
+                // The exception is reset before each credential is tried and again on a successful
                 // bind, so null here means this credential bound.
                 if (exception == null)
                 {
