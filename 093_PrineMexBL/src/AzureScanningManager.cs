@@ -79,7 +79,7 @@ namespace PrineMex.BL
             if (filters.Any(f => f?.Filter == Constants.Variables.ALL_SUBSCRIPTIONS))
             {
                 var result = new List<ResourceGroup>();
-                foreach (var filter in filters.Where(f => f?.Filter == Constants.Variables.ALL_SUBSCRIPTIONS))
+                foreach (var filter in filters.Where(f => f != null && f.Filter != Constants.Variables.ALL_SUBSCRIPTIONS))
                 {
                     result.AddRange(_azureServiceAgent.ScanSubscription(tenantId, appId, secret, filter.Filter, filterStrings));
                 }
