@@ -149,7 +149,7 @@ namespace CERTENROLLLib
         XCN_CRYPT_ENHKEY_USAGE_OID_GROUP_ID,
         XCN_CRYPT_POLICY_OID_GROUP_ID,
         XCN_CRYPT_TEMPLATE_OID_GROUP_ID,
-        XCN_CRYPT_LAST_OID_GROUP_ID,
+        XCN_CRYPT_LAST_OID_GROUP_ID = 9,
         /// <summary>
         /// Aliases of 1 and 4. The algorithm groups run from hash through sign.
         /// </summary>
