@@ -175,8 +175,8 @@ namespace PrineMex.BL.ChromeOs
         {
             Asset asset = null;
 
-            // The wireless MAC is checked after the Ethernet MAC. When both are present, the
-            // wireless result replaces the Ethernet one, even when it is null.
+            // The wireless MAC is checked after the Ethernet MAC. When both are present, a found
+            // wireless result replaces the Ethernet one.
             if (chromeOs.EthernetMacAddress != null)
             {
                 asset = _assetRepository.GetAssetByMacAddress(chromeOs.EthernetMacAddress, dbContext);
@@ -184,7 +184,7 @@ namespace PrineMex.BL.ChromeOs
 
             if (chromeOs.MacAddress != null)
             {
-                asset = _assetRepository.GetAssetByMacAddress(chromeOs.MacAddress, dbContext);
+                asset = _assetRepository.GetAssetByMacAddress(chromeOs.MacAddress, dbContext) ?? asset;
             }
 
             if (asset == null) return null;
