@@ -133,6 +133,11 @@ namespace PrineMex.BL.Citrix
                 {
                     guest.Asset = CreateCitrixGuestAsset(guest, dt, assetGroup, servername, serviceVersion, locationProvider, dbContext);
                 }
+                host.Guests.RemoveAll(guest => guest.Asset == null);
+            }
+            foreach (var appliance in newPool.Appliances)
+            {
+                appliance.Guests.RemoveAll(guest => guest.Asset == null);
             }
 
             newPool.AssetId = newPool.Asset.Id;
@@ -485,7 +490,7 @@ namespace PrineMex.BL.Citrix
 
             Asset asset = null;
             // A guest with no virtual interfaces gets no asset and null is returned, so the
-            // caller's later guest.Asset.Id lookup fails for it.
+            // caller drops that guest from its host and appliance.
             if (guest?.VirtualInterfaces != null && guest.VirtualInterfaces.Count > 0)
             {
                 List<string> macs = guest.VirtualInterfaces == null ? new List<string>() : guest.VirtualInterfaces.Where(em => em.Enabled).Select(em => em.Mac).ToList();
