@@ -202,9 +202,14 @@ namespace PrineMex.BL.Credentials
 
         public override int GetHashCode()
         {
-            // Covers only a subset of the compared fields, and every reference field here has to
-            // be non-null.
-            return ((((((527 + Password.GetHashCode()) * 31 + Password2.GetHashCode()) * 31 + SSHKey.GetHashCode()) * 31 + Username.GetHashCode()) * 31 + DisplayName.GetHashCode()) * 31 + Type.GetHashCode()) * 31 + IsGlobal.GetHashCode();
+            // Covers only a subset of the compared fields; secrets are hashed by their plain text
+            // and null fields hash as 0.
+            return ((((((527 + SecretHash(Password)) * 31 + SecretHash(Password2)) * 31 + SecretHash(SSHKey)) * 31 + (Username?.GetHashCode() ?? 0)) * 31 + (DisplayName?.GetHashCode() ?? 0)) * 31 + Type.GetHashCode()) * 31 + IsGlobal.GetHashCode();
+        }
+
+        private static int SecretHash(SecureString secret)
+        {
+            return secret == null ? 0 : (MyStrings.SecureStringToString(secret)?.GetHashCode() ?? 0);
         }
 
         /// <summary>
