@@ -105,7 +105,6 @@ namespace PrineMex.BL.DatabaseCache
                         this.scanConfig.SqlRepository.GetCurrentDateSql +
                         " WHERE ID = @ID",
                         this.db.NewDBParameter("@sLastError", EmailAccount.EmailError.wrongEncryptionKey),
-                        this.db.NewDBParameter("@sLastError", EmailAccount.EmailError.wrongEncryptionKey),
                         this.db.NewDBParameter("@ID", data.ID));
                     return false;
                 }
@@ -122,7 +121,6 @@ namespace PrineMex.BL.DatabaseCache
                         "UPDATE HtblEmailAccounts SET Enabled = 0, sLastError = @sLastError, sLastErrorDate = " +
                         this.scanConfig.SqlRepository.GetCurrentDateSql +
                         " WHERE ID = @ID",
-                        this.db.NewDBParameter("@sLastError", EmailAccount.EmailError.wrongEncryptionKey),
                         this.db.NewDBParameter("@sLastError", EmailAccount.EmailError.wrongEncryptionKey),
                         this.db.NewDBParameter("@ID", data.ID));
                     return false;
