@@ -1,10 +1,12 @@
 using System;
+using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
 using System.Runtime.Remoting.Messaging;
 using System.Runtime.Remoting.Proxies;
 using PrineMex.BL.DatabaseCache;
 using PrineMex.DL.Infrastructure;
+using PrineMex.Utilities.Encryption;
 using PrineMex.Implementation.Tests;
 using Xunit;
 
@@ -191,6 +193,21 @@ INSERT INTO IpRangeScanningTargetCredential (CredId, ScanningTargetId, Priority)
                 cache.Update(_database.Connection);
             }
             Assert.Equal(new[] { 4, 5, 6, 7, 8, 9 }, credentials.Select(c => Assert.Single(c.GetData(1).Relations)));
+        }
+
+        [Fact]
+        public void ARemoteSettingInThePriorityRowOverridesTheSameSettingInTheOptionalRow()
+        {
+            // The values are stored encrypted, as the cache reads them.
+            var encryption = new DataEncryption();
+            const string insert = "INSERT INTO RemoteConfiguration (Category, Environment, ConfigurationKey, ConfigurationValue) VALUES (0, 0, '{0}', '{1}')";
+            Insert(string.Format(insert, "LecOptionalRemoteSettings", encryption.Encrypt("{\"charts\": {\"priorityKeyName\": false}}")));
+            Insert(string.Format(insert, "LecPriorityRemoteSettings", encryption.Encrypt("{\"charts\": {\"priorityKeyName\": true}}")));
+            var cache = new RemoteConfigurationCache();
+
+            cache.Update(_database.Connection);
+
+            Assert.Equal("{\"priorityKeyName\":true}", cache.GetLecRemoteConfigSettingsByNames(new List<string> { "charts" })["charts"]);
         }
 
         private void Insert(string sql)

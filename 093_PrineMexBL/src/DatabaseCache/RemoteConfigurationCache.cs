@@ -135,12 +135,9 @@ namespace PrineMex.BL.DatabaseCache
                 string deserializedSettingFromJson = JsonHelper.GetJObjectByKey(jsonObject, validSettingsNameToFind);
                 if (deserializedSettingFromJson != null)
                 {
-                    // Existing entries are kept, which means the earlier lookup wins over later
+                    // Existing entries are replaced, which means the later lookup wins over earlier
                     // ones for the same name.
-                    if (!resultDictionary.ContainsKey(validSettingsNameToFind))
-                    {
-                        resultDictionary.Add(validSettingsNameToFind, deserializedSettingFromJson);
-                    }
+                    resultDictionary[validSettingsNameToFind] = deserializedSettingFromJson;
                 }
             }
         }
