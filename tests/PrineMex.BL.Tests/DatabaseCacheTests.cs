@@ -210,6 +210,17 @@ INSERT INTO IpRangeScanningTargetCredential (CredId, ScanningTargetId, Priority)
             Assert.Equal("{\"priorityKeyName\":true}", cache.GetLecRemoteConfigSettingsByNames(new List<string> { "charts" })["charts"]);
         }
 
+        [Fact]
+        public void ADoNotScanNameStartingWithAStarSkipsTheAssetsWhoseNamesEndInIt()
+        {
+            Insert("INSERT INTO TsysDonotscan (ServerName, AssetName) VALUES ('scan01', '*-lab')");
+            var cache = new TsysDoNotScanCache(ScanConfig("scan01"));
+
+            cache.Update(_database.Connection);
+
+            Assert.True(Assert.Single(cache.GetData()).IsMatch("pc1-lab"));
+        }
+
         private void Insert(string sql)
         {
             DB.Instance.ExecuteNonQuery(_database.Connection, sql);

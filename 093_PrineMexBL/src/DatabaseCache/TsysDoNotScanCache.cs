@@ -31,12 +31,12 @@ namespace PrineMex.BL.DatabaseCache
         }
 
         /// <summary>
-        /// A row with a stored text that fails the regex check is logged and left out, so one bad
+        /// A row whose converted wildcard pattern fails the regex check is logged and left out, so one bad
         /// entry does not stop the others from loading.
         /// </summary>
         protected override bool IsValid(TsysDoNotScanCachedRow data)
         {
-            if (!Utils.IsRegexPatternValid(data.ID))
+            if (!Utils.IsRegexPatternValid(data.ID.Replace('_', '.').Replace("*", ".*")))
             {
                 Logging.LogSection(LogSection.glbl, LogLevel.imp, "Invalid pattern in tsysDoNotScan: \"" + data.ID + "\" (skipping.)");
                 return false;
