@@ -6,6 +6,7 @@ using System.Runtime.Remoting.Proxies;
 using System.Threading.Tasks;
 using PrineMex.BL;
 using PrineMex.BL.Deployment;
+using PrineMex.DL.Infrastructure;
 using PrineMex.Interfaces;
 using PrineMex.Jobs;
 using PrineMex.Utilities;
@@ -46,6 +47,22 @@ namespace PrineMex.Implementation.Tests
             // deployment at once (threads free: 10 - 2 - 0).
             Assert.False(run.Wait(TimeSpan.FromSeconds(2)));
             Assert.Single(runNow);
+        }
+
+        [Fact]
+        public void EndingARunOfAScheduleThisServerOwnsRecordsTheRunAndReleasesTheSchedule()
+        {
+            using (var database = new SqlServerStandIn().LoadSchema())
+            {
+                DB.Instance.ExecuteNonQuery(database.Connection, "INSERT INTO packageschedule (currentserver, activated) VALUES ('scan01', 1)");
+                var scanConfig = Stub<IScanConfig>(new Dictionary<string, object> { ["ThisServer"] = "scan01" });
+                var package = new DeploymentPackage { PackageScheduleID = 1, LastRun = new DateTime(2024, 5, 1, 10, 0, 0) };
+
+                DeploymentConfig.UpdatePackageExecution(database.Connection, package, 1, DB.Instance, scanConfig, Stub<IDateTimeService>(new Dictionary<string, object>()));
+
+                Assert.Equal(1, DB.Instance.ExecuteDataset(database.Connection, "SELECT Executed FROM PackageScheduleExecution WHERE PackageScheduleID = 1").Rows.Count);
+                Assert.Equal("", DB.Instance.ExecuteDataset(database.Connection, "SELECT currentserver FROM packageschedule WHERE packagescheduleid = 1").Rows[0][0]);
+            }
         }
 
         /// <summary>An interface whose properties and methods answer the values given by their names (or their type's default).</summary>

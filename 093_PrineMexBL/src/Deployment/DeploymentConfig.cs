@@ -244,14 +244,14 @@ namespace PrineMex.BL.Deployment
         /// </summary>
         public static void UpdatePackageExecution(IDbConnection sqlConn, DeploymentPackage package, int executed, IDB db, IScanConfig scanConfig, IDateTimeService dateTimeService)
         {
-            using (var data = db.ExecuteDataset(sqlConn, "declare @exists int \nselect @exists=count(packagescheduleid) from packageschedule where packagescheduleid=@PackageScheduleID and currentserver=@CurrentServer and activated=1", new[]
+            using (var data = db.ExecuteDataset(sqlConn, "select packagescheduleid from packageschedule where packagescheduleid=@PackageScheduleID and currentserver=@CurrentServer and activated=1", new[]
             {
                 db.NewDBParameter("@PackageScheduleID", package.PackageScheduleID),
                 db.NewDBParameter("@CurrentServer", scanConfig.ThisServer)
             }))
             {
-                // The batch only assigns a variable and returns no result set. Whether the dataset
-                // has rows therefore depends on the provider, not on the count.
+                // The query returns one row per matching schedule, so the dataset has rows only
+                // when this server owns the activated schedule.
                 if (data.Rows.Count > 0)
                 {
                     db.ExecuteNonQuery(sqlConn, "declare @exists int \nselect @exists=count(PackageScheduleID) from PackageScheduleExecution where PackageScheduleID=@PackageScheduleID\nif(@exists=0)\nbegin\n\t\tinsert into PackageScheduleExecution(PackageScheduleID,LastRun,Executed)values(@PackageScheduleID,@LastRun,@Executed)\nend\nelse\nbegin\n\t\tupdate PackageScheduleExecution set LastRun=@LastRun,ErrorCount=0,NextRun=null,Executed=@Executed where PackageScheduleID=@PackageScheduleID\nend\nupdate packageschedule set currentserver='' where packagescheduleid=@PackageScheduleID and currentserver=@CurrentServer and activated=1", new[]
@@ -413,9 +413,9 @@ namespace PrineMex.BL.Deployment
 
                         inputParameters = prop.GetMethodParameters("ChangeStartMode");
                         inputParameters["StartMode"] = "Disabled";
-                        // ChangeStartMode is called only when the recorded mode is already
+                        // ChangeStartMode is called only when the recorded mode is not already
                         // "Disabled". A failure at that point aborts the whole check.
-                        if (package.ScheduleStartMode == "Disabled")
+                        if (package.ScheduleStartMode != "Disabled")
                         {
                             using (var outp = prop.InvokeMethod("ChangeStartMode", inputParameters, null))
                             {
