@@ -137,7 +137,7 @@ namespace PrineMex.BL.Echo.Comm
                     // The third argument is the CRLF that ends the header block; the value bytes
                     // are written after it.
                     var postData = string.Format(
-                        "--{0}\r\nContent-Disposition: form-data; name=\"{1}\"\r\n\r\n{2}",
+                        "--{0}\r\nContent-Disposition: form-data; name=\"{1}\"\r\n{2}",
                         formDataBoundary,
                         param.Key,
                         "\r\n"
@@ -389,8 +389,14 @@ namespace PrineMex.BL.Echo.Comm
             {
                 if (stream.CanRead)
                 {
-                    if (stream.Read(buffer, 0, 2048) > 0)
-                        enc.GetString(buffer, 0, 2048);
+                    var read = stream.Read(buffer, 0, 2048);
+                    if (read <= 0)
+                        break;
+                    enc.GetString(buffer, 0, read);
+                }
+                else
+                {
+                    break;
                 }
             }
         }
