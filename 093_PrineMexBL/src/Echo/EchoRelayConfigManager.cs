@@ -73,9 +73,10 @@ namespace PrineMex.BL.Echo
                 // A cloud failure is only logged here and is not rethrown, so the caller never
                 // sees it.
                 Log("Synchronizing the configuration to Echo cloud failed. Local Echo WILL continue working un-synced.", ex, LogLevel.Error);
+                return;
             }
-            // LastConfigSync is stamped and saved again on both paths. After a failed upload, the
-            // next run therefore only picks up changes made from this point on.
+            // LastConfigSync is stamped and saved again only after a successful upload, so a
+            // failed upload is resent on the next run.
             relayConfig.LastConfigSync = _dateTimeService.GetDatabaseDateTime();
             _echoRelayConfigRepository.UpdateAndSave(relayConfig, dbContext);
         }
