@@ -168,12 +168,14 @@ namespace PrineMex.BL {
 
             try {
                 // The Exchange namespace must exist for the connection to succeed; the service
-                // query then runs within that scope.
+                // query then runs in the CIMV2 namespace, where Win32_Service lives.
                 ManagementScope mgmtScope = WmiUtils.GetScope(@"root\MSExchange", scope, options, true);
                 mgmtScope.Connect();
+                ManagementScope serviceScope = WmiUtils.GetScope(@"root\cimv2", scope, options, true);
+                serviceScope.Connect();
 
                 // Win32_Service contains the names of a service (unique within the system: Exchange service names do not need to be unique on the system), its display name, description, its installed path, it's version.
-                ManagementObjectCollection wmiResults = WmiUtils.GetForwardOnlyObjectCollection("SELECT * FROM Win32_Service", mgmtScope, false, 15);
+                ManagementObjectCollection wmiResults = WmiUtils.GetForwardOnlyObjectCollection("SELECT * FROM Win32_Service", serviceScope, false, 15);
 
                 // Exchange Service count should be greater than 2, because Exchange self service has `*Microsoft Exchange*` in its DisplayName single service and has duplicated results in Win32_Service
                 result = (wmiResults?.OfType<ManagementObject>().ToList())?.Count(mo => mo["DisplayName"].ToString().Contains(@"Microsoft Exchange")) > 2;
@@ -335,6 +337,7 @@ namespace PrineMex.BL {
                 psRunner.LogRemoteShellDetails(asset.FQDN, psCredentials);
 
                 try {
+                    int earlierErrorCount = exchangeScanResult.ScanningTargetErrors.Count;
                     ExchangeServer exchangeServer = exchangeClient.ScanAndParseExchangeServer(asset.FQDN, psCredentials, psRunner, exchangeScanResult);
 
                     // If the ScanAndParseExchangeServer failed we try another credential
@@ -437,7 +440,12 @@ namespace PrineMex.BL {
                     // Errors collected from credentials tried earlier are cleared once a
                     // credential succeeds, so only errors from the successful attempt and its
                     // sub-scans remain in the result.
+                    List<string> attemptErrors = exchangeScanResult.ScanningTargetErrors.Skip(earlierErrorCount).ToList();
                     exchangeScanResult.ScanningTargetErrors.Clear();
+                    foreach (string attemptError in attemptErrors) {
+                        exchangeScanResult.ScanningTargetErrors.Add(attemptError);
+                    }
+
                     exchangeScanResult.Server = exchangeServer;
                     stopAttemptingToScan = true;
                     break;
