@@ -56,12 +56,18 @@ namespace PrineMex.BL.HTTP
             _stopEvent.Set();
 
             // Wait for threads to stop
-            _asyncListenerThreadHandle.Join();
+            if ((_asyncListenerThreadHandle.ThreadState & ThreadState.Unstarted) == 0)
+            {
+                _asyncListenerThreadHandle.Join();
+            }
             // Join only works after Start has created the threads. If Start returned early or was
             // never called, these slots are still null.
             foreach (Thread worker in _workerThreads)
             {
-                worker.Join();
+                if (worker != null)
+                {
+                    worker.Join();
+                }
             }
 
             // Cleanup HTTP listener
