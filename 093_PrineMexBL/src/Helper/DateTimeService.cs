@@ -209,8 +209,9 @@ namespace PrineMex.BL.Helper
         public bool IsDateTimeField(string table, string field)
         {
             // The column list loads on first use. If the query returns no rows, it reloads on
-            // every call. Concurrent first calls can both fill the set, and HashSet does not
+            // every call. Access is serialized by locking the set, since HashSet does not
             // support concurrent writes.
+            lock (_allDateTimeFields)
             if (_allDateTimeFields.Count == 0)
             {
                 using (IDbConnection connection = _db.NewDbConnection(294, "LEC.ROJ-DC-VR.2.LSW", "DateTimeServiceConstructor"))
@@ -235,7 +236,10 @@ namespace PrineMex.BL.Helper
                 }
             }
 
-            return _allDateTimeFields.Contains(table + '.' + field);
+            lock (_allDateTimeFields)
+            {
+                return _allDateTimeFields.Contains(table + '.' + field);
+            }
         }
 
         public void Reset()
