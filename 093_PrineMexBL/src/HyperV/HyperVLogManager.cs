@@ -161,7 +161,7 @@ namespace PrineMex.BL.HyperV
                 DateTime? lastHyperVLogScanDate;
                 // The previous scan date lets the client request only entries newer than it; null
                 // means no earlier scan is stored.
-                lastHyperVLogScanDate = _hyperVLogRepository.GetLastHyperVLogScanDateByHyperVHostScannedId(hyperVHostAsset.Id, dbContext);
+                lastHyperVLogScanDate = _hyperVLogRepository.GetLastHyperVLogScanDateByHyperVHostScannedId(hyperVHostAsset.Id, contextManager.Context);
 
                 // The fully qualified name is preferred for reaching the host; the plain asset
                 // name is used when it is empty.
@@ -247,10 +247,10 @@ namespace PrineMex.BL.HyperV
                 {
                     if (guest.GuestAssetId.HasValue)
                     {
-                        // The old entry is looked up with WaitTimeType.HyperVLog while the new one
-                        // is stored with WaitTimeType.HyperVLogs.
+                        // The old entry is looked up with WaitTimeType.HyperVLogs, the same code the
+                        // new one is stored with.
                         var lastScan = _lastScanRepository.GetLastScanByAssetIdAndCode(guest.GuestAssetId.Value, 
-                            WaitTimeType.HyperVLog, context);
+                            WaitTimeType.HyperVLogs, context);
                         if (lastScan != null)
                         {
                             // Each removal and add saves at once, so a failure between them leaves
