@@ -242,6 +242,7 @@ namespace PrineMex.BL
                     return AssetTypes.AppleDevice;
 
                 case "android":
+                    model ??= string.Empty;
                     if (model.ToLowerInvariant().Contains("slate"))
                         return AssetTypes.AndroidDeviceSlate;
 
