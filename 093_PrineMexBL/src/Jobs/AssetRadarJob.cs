@@ -170,14 +170,23 @@ namespace PrineMex.BL.Jobs
                     lastKnownMode = ScanDevices(lastKnownMode);
                 }
 
-                // Listening stops only when the loop exits normally; after an exception the thread
-                // ends and listening is left as it is.
+                // Listening stops when the loop exits normally; after an exception it is stopped in
+                // the catch block and the job is allowed to start the radar again.
                 m_AssetRadarManager.StopListening();
                 LogSection(LogSection.AssetRadar, LogLevel.Debug, "Asset radar stopped.");
             }
             catch (Exception exception)
             {
                 LogSection(LogSection.AssetRadar, LogLevel.Debug, exception, "Exiting scanning thread prematurely.");
+                try
+                {
+                    m_AssetRadarManager.StopListening();
+                }
+                catch (Exception stopException)
+                {
+                    LogSection(LogSection.AssetRadar, LogLevel.Debug, stopException, "Could not stop listening.");
+                }
+                m_IsEnabledResult = false;
             }
         }
 
