@@ -493,11 +493,11 @@ namespace PrineMex.BL.Mailing
 						var accounts = new List<EmailAccount>();
 						var defaultAccountSet = false;
 
-						// These getters return the live lists, so other threads reading them see
-						// them cleared and then refilled while this loop runs.
-						AccountsEmail.Clear();
-						AccountsAliasEmail.Clear();
-						AccountsIncomingOutgoingEmail.Clear();
+						// The lists are built locally and published after the loop, so other
+						// threads keep reading the previous lists until then.
+						var accountsEmail = new List<string>();
+						var accountsAliasEmail = new List<EmailAccountAlias>();
+						var accountsIncomingOutgoingEmail = new List<string>();
 
 						foreach (var row in scanConfig.HtblEmailAccounts.GetData())
 						{
@@ -520,32 +520,32 @@ namespace PrineMex.BL.Mailing
 							var account = MakeEmailAccountFromData(row, incomingError, outgoingError);
 
 							if (!string.IsNullOrWhiteSpace(account.Address.ToLowerInvariant().Trim())
-								&& AccountsAliasEmail.All(x => x.Email.ToLowerInvariant() != account.Address.ToLowerInvariant().Trim()))
+								&& accountsAliasEmail.All(x => x.Email.ToLowerInvariant() != account.Address.ToLowerInvariant().Trim()))
 							{
 								// Addresses are kept trimmed and lowercase so that later lookups
 								// can compare them directly.
-								AccountsEmail.Add(account.Address.ToLowerInvariant().Trim());
+								accountsEmail.Add(account.Address.ToLowerInvariant().Trim());
 							}
 							foreach (var alias in account.Aliases)
 							{
 								if (!string.IsNullOrWhiteSpace(alias.Email.ToLowerInvariant().Trim()))
 								{
-									if (AccountsAliasEmail.All(x => x.Email.ToLowerInvariant() != account.Address.ToLowerInvariant().Trim()))
+									if (accountsAliasEmail.All(x => x.Email.ToLowerInvariant() != account.Address.ToLowerInvariant().Trim()))
 									{
-										AccountsAliasEmail.Add(alias);
+										accountsAliasEmail.Add(alias);
 									}
 								}
 							}
 							// Incoming and outgoing user names share one lowercase list without
 							// duplicates. An account using the same name for both adds it once.
-							if (AccountsIncomingOutgoingEmail.All(x => x != account.UsernameIncoming.ToLowerInvariant()))
+							if (accountsIncomingOutgoingEmail.All(x => x != account.UsernameIncoming.ToLowerInvariant()))
 							{
-								AccountsIncomingOutgoingEmail.Add(account.UsernameIncoming.ToLowerInvariant());
+								accountsIncomingOutgoingEmail.Add(account.UsernameIncoming.ToLowerInvariant());
 							}
 
-							if (AccountsIncomingOutgoingEmail.All(x => x != account.UsernameOutgoing.ToLowerInvariant()))
+							if (accountsIncomingOutgoingEmail.All(x => x != account.UsernameOutgoing.ToLowerInvariant()))
 							{
-								AccountsIncomingOutgoingEmail.Add(account.UsernameOutgoing.ToLowerInvariant());
+								accountsIncomingOutgoingEmail.Add(account.UsernameOutgoing.ToLowerInvariant());
 							}
 							// Accounts with any error are left out of Accounts and can never
 							// become the default. If several rows are marked default, the last one
@@ -570,6 +570,9 @@ namespace PrineMex.BL.Mailing
 						}
 
 						Accounts = accounts;
+						AccountsEmail = accountsEmail;
+						AccountsAliasEmail = accountsAliasEmail;
+						AccountsIncomingOutgoingEmail = accountsIncomingOutgoingEmail;
 					}
 					Logging.LogSection(LogSection.Email, LogLevel.Verbose, "Looking up Attachment folder");
 					using (DataTable accountsca = DB.Instance.ExecuteDataset(conn, "SELECT * FROM dbo.adminSettings"))
@@ -757,9 +760,8 @@ namespace PrineMex.BL.Mailing
 							}
 						}
 
-						// Task actions carry the rule id as their target. SpecialRuleAction.Modify
-						// uses that value as the task type id when it looks up the task
-						// definitions.
+						// Task actions carry the task type id as their target. SpecialRuleAction.Modify
+						// uses that value when it looks up the task definitions.
 						using (var actionsDataset = DB.Instance.ExecuteDataset(conn, "SELECT rule_id, config_tasktype_id FROM dbo.mailfilter_action_task"))
 						{
 							foreach (DataRow row in actionsDataset.Rows)
@@ -769,7 +771,7 @@ namespace PrineMex.BL.Mailing
 								{
 									var action = new SpecialRuleAction(
 										SpecialRuleAction.SpecialRuleActionType.AddTask,
-										Utils.FixDbNullInt(row["rule_id"]));
+										Utils.FixDbNullInt(row["config_tasktype_id"]));
 									ruleKeys[Utils.FixDbNullInt(row["rule_id"])].Add(action);
 								}
 							}
@@ -785,15 +787,15 @@ namespace PrineMex.BL.Mailing
 								if (ruleKeys.ContainsKey(ruleId))
 								{
 									var cond = Utils.FixDbNull<SpecialRuleCondition.SpecialRuleConditionComparator>(row["condition"]);
-									var isNot = cond == SpecialRuleCondition.SpecialRuleConditionComparator.Like || cond == SpecialRuleCondition.SpecialRuleConditionComparator.NotLike;
-									var isNotRegex = cond == SpecialRuleCondition.SpecialRuleConditionComparator.NotEqual || cond == SpecialRuleCondition.SpecialRuleConditionComparator.NotLike;
+									var isRegex = Utils.FixDbNull<bool>(row["is_regex"]);
+									var isNot = isRegex && (cond == SpecialRuleCondition.SpecialRuleConditionComparator.NotEqual || cond == SpecialRuleCondition.SpecialRuleConditionComparator.NotLike);
 
 									var condition = new SpecialRuleCondition(
 											Utils.FixDbNull<SpecialRuleCondition.SpecialRuleConditionType>(row["condition_type_id"]),
 											Utils.FixDbNull<SpecialRuleCondition.SpecialRuleConditionComparator>(row["condition"]),
 											Utils.FixDbNull<string>(row["pattern"]),
-											isNot,
-											isNotRegex);
+											isRegex,
+											isNot);
 									ruleKeys[Utils.FixDbNullInt(row["rule_id"])].Add(condition);
 								}
 							}
@@ -1142,13 +1144,13 @@ namespace PrineMex.BL.Mailing
 												}
 												if (emailReplyTo == 1)
 												{
-													body = fromSign.Replace(@"%TicketNr%", waitingForClientTillClose.ToString()) + "\n" + mailBodyText + (!string.IsNullOrWhiteSpace(EmailFooter) ? "\n" + EmailFooter : string.Empty);
-													htmlBody = @"<p>" + fromSign.Replace(@"%TicketNr%", waitingForClientTillClose.ToString()) + "</p>" + mailBodyHtml + (!string.IsNullOrWhiteSpace(EmailFooter) ? "<br/>" + EmailFooter : string.Empty);
+													body = fromSign.Replace(@"%TicketNr%", ticketId.ToString()) + "\n" + mailBodyText + (!string.IsNullOrWhiteSpace(EmailFooter) ? "\n" + EmailFooter : string.Empty);
+													htmlBody = @"<p>" + fromSign.Replace(@"%TicketNr%", ticketId.ToString()) + "</p>" + mailBodyHtml + (!string.IsNullOrWhiteSpace(EmailFooter) ? "<br/>" + EmailFooter : string.Empty);
 												}
 												else if (emailReplyTo == 2)
 												{
-													body = fromLookup.Replace(@"%TicketNr%", waitingForClientTillClose.ToString()).Replace(@"%Hours%", waitingForAgentTillClose.ToString()) + "\n" + mailBodyText + (!string.IsNullOrWhiteSpace(EmailFooter) ? "\n" + EmailFooter : string.Empty);
-													htmlBody = @"<p>" + fromLookup.Replace(@"%TicketNr%", waitingForClientTillClose.ToString()).Replace(@"%Hours%", waitingForAgentTillClose.ToString())
+													body = fromLookup.Replace(@"%TicketNr%", ticketId.ToString()).Replace(@"%Hours%", waitingForAgentTillClose.ToString()) + "\n" + mailBodyText + (!string.IsNullOrWhiteSpace(EmailFooter) ? "\n" + EmailFooter : string.Empty);
+													htmlBody = @"<p>" + fromLookup.Replace(@"%TicketNr%", ticketId.ToString()).Replace(@"%Hours%", waitingForAgentTillClose.ToString())
 													.Replace("\n", @"<br/>") + "</p>" + mailBodyHtml + (!string.IsNullOrWhiteSpace(EmailFooter) ? "<br/>" + EmailFooter : string.Empty);
 												}
 
@@ -1289,6 +1291,7 @@ namespace PrineMex.BL.Mailing
 												== mailAccountInfo.Rows[0]["address"].ToString().Trim().ToLowerInvariant());
 											if (alias != null)
 											{
+												account = account.Clone();
 												account.Address = alias.Email;
 												account.DisplayName = alias.Displayname;
 												account.UsernameOutgoing = alias.Email;
@@ -1299,7 +1302,6 @@ namespace PrineMex.BL.Mailing
 									{
 										mail.From.Add(new MailAddress(account.Address, account.DisplayName));
 									}
-									mail.From.Add(new MailAddress(account.Address, account.DisplayName));
 									MailSender.PushMailItem(new MailSenderClass(account, mail, ticketId, 0, false, false, dateTimeService.GetDatabaseDateTime(), 0, null, account.ProtocolOutgoing));
 								}
 							}
@@ -1803,9 +1805,12 @@ namespace PrineMex.BL.Mailing
 					client.Dispose();
 					return null;
 				}
-				GetImapFolder(client, data.InboxFolders, EmailAccount.EmailError.inboxFolderNotFound, data.AccountId);
-				GetImapFolder(client, data.ArchiveFolders, EmailAccount.EmailError.archiveFolderNotFound, data.AccountId);
-				GetImapFolder(client, data.TrashFolders, EmailAccount.EmailError.trashFolderNotFound, data.AccountId);
+				if (!GetImapFolder(client, data.InboxFolders, EmailAccount.EmailError.inboxFolderNotFound, data.AccountId))
+					return null;
+				if (!GetImapFolder(client, data.ArchiveFolders, EmailAccount.EmailError.archiveFolderNotFound, data.AccountId))
+					return null;
+				if (!GetImapFolder(client, data.TrashFolders, EmailAccount.EmailError.trashFolderNotFound, data.AccountId))
+					return null;
 			}
 			catch (Exception)
 			{
