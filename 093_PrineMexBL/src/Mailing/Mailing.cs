@@ -254,9 +254,9 @@ namespace PrineMex.BL.Mailing
 		{
 			try
 			{
-				// Without RegexOptions.Singleline, '.' does not match a newline, so head or style
-				// blocks that span several lines are not removed as a whole.
-				return System.Text.RegularExpressions.Regex.Replace(inputHTML, "(<head>.*?</head>)|(<style>.*?</style>)|(<.*?>)|(&nbsp;)", string.Empty).Trim().Replace("\r\n", string.Empty)
+				// With RegexOptions.Singleline, '.' also matches a newline, so head or style
+				// blocks that span several lines are removed as a whole.
+				return System.Text.RegularExpressions.Regex.Replace(inputHTML, "(<head>.*?</head>)|(<style>.*?</style>)|(<.*?>)|(&nbsp;)", string.Empty, System.Text.RegularExpressions.RegexOptions.Singleline).Trim().Replace("\r\n", string.Empty)
 					.Replace("\n", string.Empty);
 			}
 			catch (Exception ex)
