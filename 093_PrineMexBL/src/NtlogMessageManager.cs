@@ -26,10 +26,10 @@ namespace PrineMex.BL
 
         public NtlogMessage GetNtlogMessageByMessage(string eventMessage)
         {
-            var hashedMessage = GetHashedMessage(eventMessage);
+            var hashedMessage = GetHashedMessage(MyStrings.LCase(eventMessage));
 
             // Passes a null context, so the repository decides which context to use. The text is
-            // hashed as given.
+            // hashed from MyStrings.LCase of the message.
             return GetMessageByHash(hashedMessage, null);
         }
 
