@@ -144,11 +144,10 @@ namespace PrineMex.BL.Powershell
                                         var result = ProcessDefinition(shell, definition, data, asset.Id, powershellResults,
                                             dateTimeService, debugStart, out errorsDuringScan, dbContext);
 
-                                        // The first definition always runs without trying
-                                        // credentials; once a credential has worked, later
-                                        // definitions try the current session first and only fall
+                                        // Each definition runs in the current session first, with
+                                        // or without a credential that has worked, and only falls
                                         // back to the credential loop when it returns no rows.
-                                        if (correctCredential != null && result)
+                                        if (result)
                                         {
                                             scannedIds.Add(definition.PowershellDefinitionId);
                                         }
@@ -428,7 +427,7 @@ namespace PrineMex.BL.Powershell
                 ErrorText = String.Join(Environment.NewLine, errors)
             };
 
-            _assetErrorRepository.RemoveBy(a => a.AssetId == assetId && ((int)a.Errortype == (int)AssetErrorType.AssetErrorLogin || (int)a.Errortype == (int)AssetErrorType.AssetErrorPowershell));
+            _assetErrorRepository.RemoveBy(a => a.AssetId == assetId && ((int)a.Errortype == (int)AssetErrorType.AssetErrorLogin || (int)a.Errortype == (int)AssetErrorType.AssetErrorPowershell || (int)a.Errortype == (int)AssetErrorType.AssetErrorPowershellFailed));
             _assetErrorRepository.Add(error);
         }
 
