@@ -257,6 +257,14 @@ namespace PrineMex.BL
                                         localNotification.Users.Remove(user1);
                                     }
 
+                                    foreach (var newUser in usersToAdd)
+                                    {
+                                        if (!localNotification.Users.Any(u => u.UserId == newUser.UserId))
+                                        {
+                                            localNotification.Users.Add(newUser);
+                                        }
+                                    }
+
                                     Logging.LogSection(LogSection.NotificationManager, LogLevel.Info, "Update notification in table");
                                     _notificationRepository.UpdateAndSave(localNotification, dbContext);
                                 }
