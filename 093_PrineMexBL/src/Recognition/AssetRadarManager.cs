@@ -68,9 +68,8 @@ namespace PrineMex.BL.Recognition
             this.recognitionManager = recognitionManager ?? throw new ArgumentNullException("recognitionManager");
             this.passiveScanner = passiveScanner ?? throw new ArgumentNullException("passiveScanner");
             this.manufactorProvider = manufactorProvider ?? throw new ArgumentNullException("manufactorProvider");
-            // The handler is attached here once, and again each time SetupPassiveScannerListening
-            // runs, and it is never detached. After one start plus each restart, a single
-            // NewDeviceFound event calls the handler that many times over.
+            // The handler is attached here once. SetupPassiveScannerListening detaches it before
+            // attaching it again, so a single NewDeviceFound event calls the handler once.
             this.passiveScanner.NewDeviceFound += PassiveScanner_NewDeviceFound;
             pcapInstallationManager = new PcapInstallationManager();
             // The rescanner is not checked for null, so a missing one only shows up when
@@ -278,8 +277,9 @@ namespace PrineMex.BL.Recognition
         {
             Logging.Logging.LogSection(LogSection.Scanning, LogLevel.Debug, "Listen called");
             passiveScanner.Listen(existingDevicesByMac, dnsRefreshInterval, networkInterfacesMacAddresses);
-            // This subscribes again even though the constructor already did. See the note in the
-            // constructor about duplicate calls.
+            // The handler is detached first, so it stays attached exactly once. See the note in
+            // the constructor.
+            passiveScanner.NewDeviceFound -= PassiveScanner_NewDeviceFound;
             passiveScanner.NewDeviceFound += PassiveScanner_NewDeviceFound;
             Logging.Logging.LogSection(LogSection.Scanning, LogLevel.Debug,
                 "Listening on : " + Environment.NewLine + string.Join(Environment.NewLine, passiveScanner.NetworkMessages));
@@ -621,11 +621,10 @@ namespace PrineMex.BL.Recognition
         {
             var systemInitialNetworkInterface = MapNetworkInterface(unicastIpInfo, network, scanserver);
 
-            if (systemInitialNetworkInterface != null)
+            if (systemInitialNetworkInterface != null && !systemInitialNetworkInterfaces.ContainsKey(systemInitialNetworkInterface.Name))
             {
-                // Add throws if an adapter has two IPv4 addresses with masks, because the name is
-                // already a key by then. GetLocalMachineNetworkInterfaces has no catch, so the
-                // error ends the whole sync, and SyncInterfacesBase logs it.
+                // When an adapter has several IPv4 addresses with masks, only the first one is
+                // kept, because the name is already a key by then.
                 systemInitialNetworkInterfaces.Add(systemInitialNetworkInterface.Name, systemInitialNetworkInterface);
             }
         }
@@ -699,10 +698,9 @@ namespace PrineMex.BL.Recognition
             SystemInitialNetworkInterface intface = null;
             try
             {
-                // A match depends on how SystemInitialNetworkInterface.Equals is written. The
-                // caller then calls Equals again to detect changes, so a row that matched here
-                // never gets updated.
-                intface = currentInterfaces.FirstOrDefault(x => x.Equals(localInterface));
+                // Rows are matched on the system interface id. SystemInitialNetworkInterface does not
+                // override Equals, so the caller updates every matched row with the current details.
+                intface = currentInterfaces.FirstOrDefault(x => x.SystemInterfaceId == localInterface.SystemInterfaceId);
             }
             catch (Exception ex)
             {
