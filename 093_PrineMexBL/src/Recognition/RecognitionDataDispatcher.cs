@@ -81,11 +81,13 @@ namespace PrineMex.BL.Recognition
 		private async Task DispatchToRecognition(IList<SystemRecognitionQueue> systemRecognitionQueue, RecognitionConfiguration recognitionConfiguration, Action afterDispatch)
 		{
 			var queueProcessedCount = $"({systemRecognitionQueue.Count})";
+			var sent = false;
 			try
 			{
 				Logging.LogSection(LogSection.Recognition, LogLevel.Trace, $"Attempting to send recognition data to server {queueProcessedCount}");
 
 				await recognitionManager.SendToApiForRecognition(systemRecognitionQueue, recognitionConfiguration);
+				sent = true;
 				// Reachability is recorded only after a send that threw nothing.
 				SaveOnlineState(recognitionConfiguration);
 			}
@@ -115,9 +117,12 @@ namespace PrineMex.BL.Recognition
 			}
 			finally
 			{
-				// Runs whether or not the send succeeded or threw, so in peek mode the peeked
-				// items are deleted even after a failed or refused send; nothing is retried.
-				afterDispatch?.Invoke();
+				// Runs only after a send that threw nothing, so in peek mode a failed or refused
+				// send leaves the peeked items queued for a later attempt.
+				if (sent)
+				{
+					afterDispatch?.Invoke();
+				}
 			}
 		}
 
