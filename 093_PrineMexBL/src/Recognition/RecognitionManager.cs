@@ -284,8 +284,8 @@ namespace PrineMex.BL.Recognition
             {
                 // Id 0 means this capture has not been linked to a stored print yet, so the unique
                 // print is looked up by MAC, protocol and message type. A non-zero Id updates that
-                // print directly.
-                hasFingerprintChanged = detailsData.Id == 0 ? AddOrUpdateDeviceData(detailsData, macAddress, context) : UpdateDeviceData(detailsData, context);
+                // print directly, or is reset to 0 when no print has that Id anymore.
+                hasFingerprintChanged = (detailsData.Id != 0 && UpdateDeviceData(detailsData, context)) || (detailsData.Id == 0 && AddOrUpdateDeviceData(detailsData, macAddress, context));
 
                 if (hasFingerprintChanged)
                 {
@@ -451,9 +451,14 @@ namespace PrineMex.BL.Recognition
 
         private bool UpdateDeviceData(CaptureDetailsData detailsData, IDbContext context)
         {
-            // If no print has this Id, null is passed on and the dereference in
-            // UpdateDeviceDataAndEnqueue throws.
+            // If no print has this Id, the Id is reset to 0 so the caller looks the print up by
+            // MAC, protocol and message type instead.
             DeviceFingerPrint fingerPrint = _deviceFingerPrintRepository.FirstOrDefault(f => f.Id == detailsData.Id, context);
+            if (fingerPrint == null)
+            {
+                detailsData.Id = 0;
+                return false;
+            }
             return UpdateDeviceDataAndEnqueue(fingerPrint, detailsData, context);
         }
 
@@ -532,9 +537,8 @@ namespace PrineMex.BL.Recognition
 
         private DeviceRecognition UpsertDeviceRecognition(DeviceRecognition recognitionFromResult, IList<DeviceRecognition> existingRecognitions)
         {
-            // Matching is case-sensitive here, while new rows are stored upper-cased, so a result
-            // whose MAC differs only in case from a stored row will not match it.
-            var recognition = existingRecognitions.FirstOrDefault(r => r.MacAddress == recognitionFromResult.MacAddress);
+            // Matching ignores case, since new rows are stored upper-cased.
+            var recognition = existingRecognitions.FirstOrDefault(r => string.Equals(r.MacAddress, recognitionFromResult.MacAddress, StringComparison.OrdinalIgnoreCase));
             if (recognition == null)
             {
                 // New recognitions are keyed by the upper-cased MAC.
