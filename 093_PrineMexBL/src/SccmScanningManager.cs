@@ -393,7 +393,7 @@ namespace PrineMex.BL
             var antiviruses = this.softwareManager.GetAntivirusList();
 
             // ToDictionary throws if two stored assets share a ResourceId. Assets inserted in the
-            // loop below are not added to it, so a resource reported twice is inserted twice.
+            // loop below are added to it, so a resource reported twice is updated, not inserted again.
             var dbAssetsDictionary = this.sccmAssetRepository.GetAssetsByServer(sccmServer.Id).ToDictionary(k => k.ResourceId, v => v);
 
             foreach (var scanSite in scan.SccmServer.SccmSites)
@@ -455,6 +455,7 @@ namespace PrineMex.BL
                             // The new SCCM asset is saved first so that its Id exists for the
                             // adapter and software rows added next.
                             contextManager.SaveChanges();
+                            dbAssetsDictionary[existingDbAsset.ResourceId] = existingDbAsset;
                         }
 
                         SaveNetworkAdapters(existingDbAsset, rescannedAsset.SccmNetworkAdapters, contextManager.Context);
@@ -524,8 +525,8 @@ namespace PrineMex.BL
                     makeActive,
                     scanDate);
 
-                // A null result means there was no existing asset and the scan data was not good
-                // enough to create one. In that case nothing more is saved for this asset.
+                // A null result means the scan data was not good enough to create or update an
+                // asset. In that case nothing more is saved and an existing asset is kept as it is.
                 if (asset == null)
                 {
                     return;
@@ -689,10 +690,10 @@ namespace PrineMex.BL
         {
             Asset dbResult = null;
             // The factory always runs, even when dbAsset is set. The fields of its result are
-            // merged into the existing asset below, so a null result there would throw.
+            // merged into the existing asset below. Without a result the existing asset is kept.
             var asset = factory();
 
-            if (dbAsset == null && asset == null)
+            if (asset == null)
             {
                 return null;
             }
@@ -1021,17 +1022,19 @@ namespace PrineMex.BL
             }
 
             // The version is searched with a space on each side, so "pkg 1.2 el7.x86_64" with
-            // version "1.2" gives name "pkg". If the version is not found this way, IndexOf
-            // returns -1 and Substring throws, which the caller's catch rethrows.
-            var separatorIndex = sccmSoftwareName.IndexOf(" " + sccmSoftwareVersion + " ");
-            string name = sccmSoftwareName.Substring(0, separatorIndex);
+            // version "1.2" gives name "pkg". If the version is not found this way, the whole
+            // name is used.
+            var separator = " " + sccmSoftwareVersion + " ";
+            var separatorIndex = sccmSoftwareName.IndexOf(separator);
+            string name = separatorIndex > -1 ? sccmSoftwareName.Substring(0, separatorIndex) : sccmSoftwareName;
+            int releaseStart = separatorIndex > -1 ? separatorIndex + separator.Length : 0;
             string architecture = null;
             string release = null;
 
             // Architecture is the text after the last dot and release is the text between the last
-            // two dots of the full name. For "pkg 1.2 el7.x86_64" that is architecture "x86_64"
-            // and release "el7". With only one dot, the second search returns -1 and release runs
-            // from the start of the name up to that dot.
+            // two dots of the full name, but never starts before the text after the version. For
+            // "pkg 1.2 el7.x86_64" that is architecture "x86_64" and release "el7". Without an
+            // earlier dot after the version, release runs from just after the version up to that dot.
             int lastDotIndex = sccmSoftwareName.LastIndexOf('.');
 
             if (lastDotIndex > -1)
@@ -1040,6 +1043,10 @@ namespace PrineMex.BL
                 // LastIndexOf with a start index of lastDotIndex - 1 throws when the only dot is
                 // the first character, because the start index is then -1.
                 int secondToLastDotIndex = sccmSoftwareName.LastIndexOf('.', lastDotIndex - 1);
+                if (secondToLastDotIndex < releaseStart - 1 && lastDotIndex >= releaseStart)
+                {
+                    secondToLastDotIndex = releaseStart - 1;
+                }
 
                 release = sccmSoftwareName.Substring(
                     secondToLastDotIndex + 1,
