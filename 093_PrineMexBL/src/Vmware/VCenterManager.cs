@@ -306,12 +306,12 @@ namespace PrineMex.BL.Vmware
                 {
                     var macAddress = esxi.GetMacAddress;
                     // Lookup order goes from most to least specific: asset unique key, then MAC,
-                    // then UUID, then name. Name matching uses the product full name, and
-                    // ProductInfo must not be null here.
+                    // then UUID, then name. Name matching uses the full host name, when one is
+                    // known.
                     esxiAsset = _assetRepository.GetAssetByAssetUnique(macAddress, esxiContextManager.Context)
                                 ?? _assetRepository.GetAssetByMacAddress(macAddress, esxiContextManager.Context)
                                 ?? _assetRepository.GetAssetByUuid(esxi.Uuid, esxiContextManager.Context)
-                                ?? _assetRepository.GetAssetByName(esxi.ProductInfo.FullName, esxiContextManager.Context);
+                                ?? (string.IsNullOrEmpty(esxi.FullHostName) ? null : _assetRepository.GetAssetByName(esxi.FullHostName, esxiContextManager.Context));
                 }
 
                 if (esxiAsset == null)
