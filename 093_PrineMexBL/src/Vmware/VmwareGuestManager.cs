@@ -199,8 +199,7 @@ namespace PrineMex.BL.Vmware
                     }
                 },
                 ManualMAC = false,
-                Mac = !string.IsNullOrWhiteSpace(vm.GetMacAddress) ? vm.GetMacAddress.ToUpperInvariant() : string.Empty,
-                AssetMacAddresses = vm.AssetMacAddresses
+                Mac = !string.IsNullOrWhiteSpace(vm.GetMacAddress) ? vm.GetMacAddress.ToUpperInvariant() : string.Empty
             };                        
 
             return asset;
@@ -237,7 +236,7 @@ namespace PrineMex.BL.Vmware
             var domain = vm.DomainName;
             if (!string.IsNullOrWhiteSpace(domain))
             {
-                vm.Asset.Domain = domain.Contains("@")
+                vm.Asset.Domain = domain.Contains("@") && domain.Contains(".")
                     ? domain.Remove(domain.Length - 1 - domain.Split('.').Last().Length) // Host@domain
                     : domain;
             } else {
