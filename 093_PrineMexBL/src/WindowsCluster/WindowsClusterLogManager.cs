@@ -232,7 +232,7 @@ namespace PrineMex.BL.WindowsCluster
             this.HandleWindowsClusterLogScanResult(
                 windowsClusterNode,
                 windowsClusterLogs,
-                dbContext,
+                contextManager.Context,
                 startCurrentWindowsClusterLogsScan);
 
             contextManager.SaveChanges();
