@@ -101,8 +101,7 @@ namespace PrineMex.BL.WindowsCluster
         {
             using var contextManager = new ContextManager(this.dbContextFactory, context);
 
-            // A failed add or update is logged at verbose level and swallowed. The caller is not
-            // told that it failed.
+            // A failed add or update is logged at verbose level and rethrown to the caller.
             try
             {
                 this.windowsClusterRepository.AddOrUpdateAndSave(windowsCluster, contextManager.Context);
@@ -113,10 +112,10 @@ namespace PrineMex.BL.WindowsCluster
                 // is null.
                 string message = "Failed to add or update windows cluster -> " + ex.Message + "; " + "Serial Id -> " + windowsCluster?.Fqdn + ";" + " Model Name -> " + windowsCluster?.Name + ";" + " Part Number -> " + windowsCluster?.IpAddress;
                 Logging.LogSection(LogSection.WindowsCluster, LogLevel.Verbose, message);
+                throw;
             }
 
-            // This still runs after a caught failure, committing anything else the context has
-            // staged.
+            // This runs only when the add or update succeeded.
             contextManager.SaveChanges();
         }
     }
