@@ -2,6 +2,7 @@ using System;
 using System.Data.Entity.Validation;
 using System.Data.Entity.Infrastructure;
 using System.Text;
+using System.Linq;
 /// <summary>
 /// Turns the validation failures EF collects on save into plain text, one block per failing entity.
 /// </summary>
@@ -24,7 +25,7 @@ internal static class DbEntityValidationExceptionExtensions
 				stringBuilder.AppendLine(string.Format((IFormatProvider)null, Strings.yx(544674660), new object[3]
 				{
 					(object) validationError.PropertyName,
-					entityValidationError.Entry.CurrentValues.GetValue<object>(validationError.PropertyName),
+					GetCurrentValue(entityValidationError.Entry, validationError.PropertyName),
 					(object) validationError.ErrorMessage
 				}));
 			}
@@ -32,5 +33,22 @@ internal static class DbEntityValidationExceptionExtensions
 			stringBuilder.AppendLine();
 		}
 		return stringBuilder.ToString();
+	}
+
+	private static object GetCurrentValue(DbEntityEntry entry, string propertyName)
+	{
+		if (string.IsNullOrEmpty(propertyName))
+			return null;
+		DbPropertyValues values = entry.CurrentValues;
+		string[] parts = propertyName.Split('.');
+		for (int i = 0; i < parts.Length; i++)
+		{
+			if (values == null || !values.PropertyNames.Contains(parts[i]))
+				return null;
+			if (i == parts.Length - 1)
+				return values[parts[i]];
+			values = values[parts[i]] as DbPropertyValues;
+		}
+		return null;
 	}
 }
