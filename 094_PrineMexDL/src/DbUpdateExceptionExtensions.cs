@@ -82,10 +82,11 @@ internal static class DbUpdateExceptionExtensions
 								// Contains would then throw below.
 								string columnName = GetConstraintColumnName(error.Message);
 								stringBuilder.AppendLine(Strings.yx(544674414));
-								foreach (string propertyName in entry.CurrentValues.PropertyNames)
+								DbPropertyValues entryValues = entry.State == System.Data.Entity.EntityState.Deleted ? entry.OriginalValues : entry.CurrentValues;
+								foreach (string propertyName in entryValues.PropertyNames)
 								{
 									Type propertyType2 = ((object) entry.Entity).GetType().GetProperty(propertyName).PropertyType;
-									object obj = entry.CurrentValues.GetValue<object>(propertyName);
+									object obj = entryValues.GetValue<object>(propertyName);
 									// Marks properties whose name contains the column parsed from
 									// the constraint name; every property is still listed.
 									bool flag = propertyName.Contains(columnName);
