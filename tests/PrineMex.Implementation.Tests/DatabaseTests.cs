@@ -115,6 +115,16 @@ namespace PrineMex.Implementation.Tests
             Assert.Equal(8192.0, Convert.ToDouble(DB.Instance.ExecuteScalar(_sql.Connection, "SELECT memory FROM tblAssets WHERE AssetID = 1")));
         }
 
+        [Fact]
+        public void AReportsStoredQueryIsWhatTheMailerAndTheDeploymentsRun()
+        {
+            var tables = File.ReadAllText(Path.Combine(SqlServerStandIn.Root, "src/PrineMex.Implementation/Resources/tables.sql"));
+            DB.Instance.ExecuteNonQuery(_sql.Connection, Regex.Match(tables, @"CREATE TABLE \[dbo\]\.\[ARReportQuery\].*?\n\)", RegexOptions.Singleline).Value);
+            DB.Instance.ExecuteNonQuery(_sql.Connection, "INSERT INTO ARReportQuery (QueryName, QueryAssembledSQL) VALUES ('web50repwindows', 'SELECT 1 AS AssetID')");
+
+            Assert.Equal("SELECT 1 AS AssetID", DB.Instance.GetReportSQL("web50repwindows"));
+        }
+
         private static IDictionary<string, object> Process(string caption, string threads)
         {
             return new Dictionary<string, object> { { "Caption", caption }, { "Threadcount", threads }, { "Unknown", "x" } };

@@ -306,7 +306,7 @@ namespace PrineMex.DL.Infrastructure
                     foreach (object obj in array)
                     {
                         DbParameter parameterValue = (DbParameter)obj;
-                        AddParameterWithValue(dbDataAdapter.SelectCommand, parameterValue.ParameterName, parameterValue.Value);
+                        AddParameterWithValue(dbDataAdapter.SelectCommand, parameterValue.ParameterName, parameterValue.Value ?? DBNull.Value);
                     }
                     OpenConn(sqlConn);
                     DataTable dataTable = new DataTable();
@@ -341,7 +341,7 @@ namespace PrineMex.DL.Infrastructure
 
                 foreach (IDbDataParameter parameterValue in parameterValues)
                 {
-                    AddParameterWithValue(dataAdapter.SelectCommand, parameterValue.ParameterName, parameterValue.Value);
+                    AddParameterWithValue(dataAdapter.SelectCommand, parameterValue.ParameterName, parameterValue.Value ?? DBNull.Value);
                 }
 
                 DataTable result = new DataTable();
@@ -364,7 +364,7 @@ namespace PrineMex.DL.Infrastructure
             using (IDbConnection sqlConn = NewDbConnection(ConnectionString))
             {
                 OpenConn(sqlConn);
-                if (IsSqlServer)
+                if (!IsSqlServer)
                 {
                     text = "exec(REPLACE('" + reportquery;
                     return text;
@@ -461,7 +461,7 @@ namespace PrineMex.DL.Infrastructure
                 }
                 catch (DbException ex)
                 {
-                    errorcode = ex.ErrorCode;
+                    errorcode = ex is SqlException ? ((SqlException)ex).Number : ex.ErrorCode;
                 }
 
                 try
@@ -707,7 +707,7 @@ namespace PrineMex.DL.Infrastructure
                     dbCommand.CommandTimeout = (IsSqlServer ? 6000 : 0);
                     foreach (var parameterValue in parameterValues)
                     {
-                        AddParameterWithValue(dbCommand, parameterValue.ParameterName, parameterValue.Value);
+                        AddParameterWithValue(dbCommand, parameterValue.ParameterName, parameterValue.Value ?? DBNull.Value);
                     }
 
                     if (sqlConn.State == ConnectionState.Closed)
@@ -1051,7 +1051,7 @@ namespace PrineMex.DL.Infrastructure
                         dataAdapter.SelectCommand.Transaction = null;
                         foreach (IDbDataParameter parameterValue in parameterValues)
                         {
-                            AddParameterWithValue(dataAdapter.SelectCommand, parameterValue.ParameterName, parameterValue.Value);
+                            AddParameterWithValue(dataAdapter.SelectCommand, parameterValue.ParameterName, parameterValue.Value ?? DBNull.Value);
                         }
 
                         if (sqlConnection.State == ConnectionState.Closed)
@@ -1173,7 +1173,7 @@ namespace PrineMex.DL.Infrastructure
                     if (sqlConnection.State == ConnectionState.Open)
                     {
                         ex.TryCast<DbException>(ref dbException);
-                        errorCode = dbException != null ? dbException.ErrorCode : 0;
+                        errorCode = dbException is SqlException ? ((SqlException)dbException).Number : dbException != null ? dbException.ErrorCode : 0;
 
                         if (executeCanFail)
                         {
@@ -1269,7 +1269,7 @@ namespace PrineMex.DL.Infrastructure
             }
             insertCommand += " SELECT SCOPE_IDENTITY() ";
             int errorCode;
-            result = ExecuteScalarBreakingNetwork(sqlConnection, insertCommand, out errorCode, false, parameterValues);
+            result = ExecuteScalarBreakingNetwork(sqlConnection, insertCommand, out errorCode, true, parameterValues);
             if (errorCode == 2627) // Primary key violation
             {
                 return Utils.FixDbNullInt(ExecuteScalarBreakingNetwork(sqlConnection, selectCommand, true, parameterValues));
