@@ -266,7 +266,7 @@ public class SqlRepository : ISqlRepository
                 is64BitOs=@is64BitOs
 				WHERE
 				lower(server) = @server",
-            db.NewDBParameter("@server", server), // server
+            db.NewDBParameter("@server", server.ToLowerInvariant()), // server
             db.NewDBParameter("@isDomain", isDomain), // isDomain
             db.NewDBParameter("@currentUser", currentUser), // currentUser
             db.NewDBParameter("@currentDomain", currentDomain), // currentDomain
@@ -351,7 +351,8 @@ public class SqlRepository : ISqlRepository
             db.NewDBParameter("@password", string.Empty),
             db.NewDBParameter("@scanServer", string.Empty),
             db.NewDBParameter("@alertCritical", 0),
-            db.NewDBParameter("@alertHigh", 0));
+            db.NewDBParameter("@alertHigh", 0),
+            db.NewDBParameter("@alertMedium", 0));
     }
 
     public virtual void RenameServer(IDB db, IDbConnection connection, string oldName, string newName)
@@ -374,7 +375,7 @@ public class SqlRepository : ISqlRepository
 				VALUES (@packageScheduleId, @deployServer, " + GetCurrentDateSql + @", @status);",
             db.NewDBParameter("@packageScheduleId", packageScheduleId),
             db.NewDBParameter("@deployServer", server),
-            db.NewDBParameter("@status", true));
+            db.NewDBParameter("@status", false));
     }
 
     public virtual void UpdatePackageExecution(IDB db, IDbConnection connection, int executionId, string server)
@@ -611,7 +612,7 @@ public class SqlRepository : ISqlRepository
 	            			 serviceRunning = 1 ,
                              totalScans = @totalProcessed
 	            			 WHERE LOWER(server) = @server;",
-            db.NewDBParameter("@server", server),
+            db.NewDBParameter("@server", server.ToLowerInvariant()),
             db.NewDBParameter("@totalProcessed", (double)totalProcessed));
     }
 
@@ -619,7 +620,7 @@ public class SqlRepository : ISqlRepository
     {
         var response = db.ExecuteScalar(
             @"SELECT lastResponse FROM TsysAsServer WHERE LOWER(server) = @server;",
-            db.NewDBParameter("@server", server));
+            db.NewDBParameter("@server", server.ToLowerInvariant()));
 
         // This returns true when no row exists for the server or when its lastResponse is NULL.
         return (response == null || DBNull.Value == response);
