@@ -8,6 +8,7 @@ using PrineMex.Config;
 using Newtonsoft.Json;
 using PrineMex.BaseClasses;
 using PrineMex.DL.Infrastructure;
+using PrineMex.DL.Lec;
 using PrineMex.Echo;
 using PrineMex.Linux;
 using Ralvorix.Scanning.Linux;
@@ -123,6 +124,18 @@ namespace PrineMex.Implementation.Tests
             DB.Instance.ExecuteNonQuery(_sql.Connection, "INSERT INTO ARReportQuery (QueryName, QueryAssembledSQL) VALUES ('web50repwindows', 'SELECT 1 AS AssetID')");
 
             Assert.Equal("SELECT 1 AS AssetID", DB.Instance.GetReportSQL("web50repwindows"));
+        }
+
+        [Fact]
+        public void ATablesRowCountCountsEachRowOnceWhateverItsIndexes()
+        {
+            DB.Instance.ExecuteNonQuery(_sql.Connection, "CREATE TABLE Asset_Journal (Id int IDENTITY(1,1) NOT NULL PRIMARY KEY, TableName nvarchar(100) NULL)");
+            DB.Instance.ExecuteNonQuery(_sql.Connection, "CREATE INDEX IX_Asset_Journal_TableName ON Asset_Journal (TableName)");
+            DB.Instance.ExecuteNonQuery(_sql.Connection, "INSERT INTO Asset_Journal (TableName) VALUES ('tblAssets'), ('tblSoftware'), ('tblAssets')");
+
+            var size = new DatabaseSqlRepository(DB.Instance, new TableInfoReader(DB.Instance)).GetTableSizeInMbAndRowCount("Asset_Journal");
+
+            Assert.Equal(3, size.RowCount);
         }
 
         private static IDictionary<string, object> Process(string caption, string threads)

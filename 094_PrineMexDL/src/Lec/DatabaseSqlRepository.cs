@@ -121,14 +121,14 @@ ORDER BY t.Name, c.column_id
                                 ColumnName = reader.GetString(2),
                                 IsNullable = reader.GetBoolean(3),
                                 IsIdentity = reader.GetBoolean(4),
-                                IsCaseSensitive = reader.GetInt32(7) == 1
+                                IsCaseSensitive = !reader.IsDBNull(7) && reader.GetInt32(7) == 1
                             };
                             // GetString throws on a NULL type name before the null-conditional is
                             // reached.
                             var typecolumn = reader.GetString(5)?.ToLowerInvariant();
-                            // GetString throws on DBNull, so a column with no default constraint
-                            // makes this read fail.
-                            var colDefaultValue = reader.GetString(6);
+                            // A column with no default constraint yields DBNull, read here as
+                            // null.
+                            var colDefaultValue = reader.IsDBNull(6) ? null : reader.GetString(6);
                             // Must run before the mapping below, since mapped names such as "guid"
                             // or "rowversion" are not in the allowed list and would throw.
                             ValidatePredefinedType(typecolumn);
@@ -166,7 +166,7 @@ ORDER BY t.Name, c.column_id
                             }
 
                             column.ColumnType = typecolumn;
-                            column.DefaultValue = GetCleanDefaultValue(colDefaultValue);
+                            column.DefaultValue = colDefaultValue == null ? null : GetCleanDefaultValue(colDefaultValue);
                             table.Columns.Add(column);
                         }
                     }
@@ -176,14 +176,15 @@ ORDER BY t.Name, c.column_id
             //Get foreign keys
             using (var cmd = _db.NewDbCommand(@"
 SELECT	t.object_id AS TableId
-		, rc.name AS ConstraintName
-		, rc.delete_referential_action_desc
-		, rc.column_id
+		, fk.name AS ConstraintName
+		, fk.delete_referential_action_desc
+		, c.name AS ColumnName
 		, t.Name + '[' + CAST(c.column_id AS VARCHAR(3)) + ']' AS [ColumnKey]
 		, sct.name AS ReferenceTable
 		, sc.name AS ReferenceColumn
 		, sct.object_id AS ReferenceTableId
 FROM sys.foreign_key_columns rc
+JOIN sys.foreign_keys fk ON fk.object_id = rc.constraint_object_id
 JOIN sys.tables t ON t.object_id = rc.parent_object_id
 JOIN sys.columns c ON c.object_id = rc.parent_object_id AND c.column_id = rc.parent_column_id
 JOIN sys.schemas s ON t.schema_id = s.schema_id
@@ -202,14 +203,13 @@ ORDER BY ConstraintName, rc.constraint_column_id
 
                         if (tableSchema.TryGetValue(reader.GetInt32(0), out table))
                         {
-                            // column_id is 1-based while Columns is 0-based; the index assumes
-                            // column ids have no gaps and that no computed column was skipped
-                            // earlier, otherwise it may point at the wrong column.
-                            var columnNumber = reader.GetInt32(3) - 1;
+                            // The column is matched by name, since column ids may have gaps and
+                            // computed columns were skipped earlier.
+                            var columnName = reader.GetString(3);
+                            var column = table.Columns.FirstOrDefault(col => col.ColumnName == columnName);
 
-                            if (table.Columns.Count > columnNumber)
+                            if (column != null)
                             {
-                                var column = table.Columns[columnNumber];
                                 string constraintName = reader.GetString(1);
                                 // Rows come ordered by constraint then column position, so each
                                 // multi-column key builds up in key order on one ForeignKeySchema.
@@ -331,7 +331,7 @@ AND tc.[type] = 'PK'
                             dbSizeInfo = new DbSizeInfo
                             {
                                 CurrentSizeInMb = reader.GetDecimal(0),
-                                MaxSizeInMb = reader.GetDecimal(1)
+                                MaxSizeInMb = Convert.ToDecimal(reader.GetValue(1))
                             };
                         }
                     }
@@ -392,21 +392,20 @@ AND tc.[type] = 'PK'
                         if (engineEdition == SqlServerEngines.SqlExpress)
                         {
                             available = 10 * 1024; // SQL express max user db size = 10 gb                           
-                            // The columns are decimal (the / 128.0 makes them so), so GetInt32
-                            // depends on the provider converting the value.
-                            int total = reader.GetInt32(0);
+                            // The columns are decimal (the / 128.0 makes them so), so both are
+                            // truncated from decimal.
+                            int total = Convert.ToInt32(Math.Truncate((decimal)reader.GetValue(0)));
                             int used1 = Convert.ToInt32(Math.Truncate((decimal)reader.GetValue(1)));
-                            // This is total minus used space, so "used" holds the free space
-                            // inside the files.
-                            used = total - used1;
+                            // This is the used space inside the files.
+                            used = used1;
                             // With a 10240 MB cap and 300 MB in this value, the result is 9940.
                             unusedSpace = available - used;
                         }
                         else
                         {
-                            int total = reader.GetInt32(0);
+                            int total = Convert.ToInt32(Math.Truncate((decimal)reader.GetValue(0)));
                             int used1 = Convert.ToInt32(Math.Truncate((decimal)reader.GetValue(1)));
-                            used = total - used1;
+                            used = used1;
                         }
 
                     }
@@ -494,7 +493,7 @@ AND tc.[type] = 'PK'
             var tableSize = new TableSize();
             using (var conn = _db.NewDbConnection(_db.ConnectionString))
             {
-                using (var cmd = _db.NewDbCommand(@"select sum (i.rows) as rows, sum (a1.total_pages) as total_pages
+                using (var cmd = _db.NewDbCommand(@"select sum (case when i.index_id < 2 then i.rows else 0 end) as rows, sum (a1.total_pages) as total_pages
                     from sys.objects as o
                     inner join sys.partitions as i on i.object_id = o.object_id 
                     inner join sys.allocation_units as a1 on a1.container_id = i.partition_id
