@@ -90,10 +90,15 @@ namespace PrineMex.DL.Lec
         }
 
         /// <summary>
-        /// Searches ReferencedBy links depth-first. It has no visited set, so a cycle among tables
-        /// makes it recurse without end, and a name missing from the list throws.
+        /// Searches ReferencedBy links depth-first. It keeps a visited set, so a cycle among tables
+        /// is searched only once, and a name missing from the list throws.
         /// </summary>
         private bool IsThrougtTree(string tableName, TableInfo tableInfo)
+        {
+            return IsThrougtTree(tableName, tableInfo, new HashSet<string>());
+        }
+
+        private bool IsThrougtTree(string tableName, TableInfo tableInfo, HashSet<string> visited)
         {
             if (tableInfo.ReferencedBy.Count == 0)
             {
@@ -107,7 +112,7 @@ namespace PrineMex.DL.Lec
 
             foreach (var str in tableInfo.ReferencedBy)
             {
-                if (IsThrougtTree(tableName, _tableDependencies[str]))
+                if (visited.Add(str) && IsThrougtTree(tableName, _tableDependencies[str], visited))
                 {
                     return true;
                 }
