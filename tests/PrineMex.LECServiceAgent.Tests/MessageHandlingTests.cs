@@ -207,7 +207,7 @@ namespace PrineMex.LECServiceAgent.Tests
             // The add's result and the edit's, both successful.
             Assert.Equal(2, sent.Count);
             Assert.All(sent, result => Assert.True(result.IsSucces, result.Message));
-            Assert.Equal("rack 4", PrineMex.DL.Infrastructure.DB.Instance.ExecuteScalar(sql.Connection, "SELECT Custom1 FROM [dbo.tAssetCustom]"));
+            Assert.Equal("rack 4", PrineMex.DL.Infrastructure.DB.Instance.ExecuteScalar(sql.Connection, "SELECT Custom1 FROM tAssetCustom"));
         }
 
         [Fact]

@@ -22,9 +22,9 @@ namespace PrineMex.DL.Mappings
         /// </summary>
         public AssetCustomMap(string schema)
         {
-            // The table name already carries "dbo." and is passed together with the schema
-            // argument, so both decide where the table is looked up.
-            ToTable("dbo.tAssetCustom", schema);
+            // The table name carries no schema prefix; the schema argument alone decides where the
+            // table is looked up.
+            ToTable("tAssetCustom", schema);
             HasKey(c => c.Id);
             // Id is the key, and the database generates its value on insert, so a value set before
             // saving is not sent.

@@ -2024,7 +2024,7 @@ CREATE TABLE [dbo].[DatastoreCluster] (
 )
 GO
 
-CREATE TABLE [dbo].[dbo.tAssetCustom] (
+CREATE TABLE [dbo].[tAssetCustom] (
     [Id] int IDENTITY(1,1) NOT NULL,
     [AssetID] int NOT NULL,
     [State] int NOT NULL,
