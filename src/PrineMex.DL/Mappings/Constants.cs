@@ -47,7 +47,6 @@ namespace PrineMex.DL.Mappings
         public const string CloudConfigurationField = "CloudConfiguration";
         public const string CloudConfigurationIdField = "CloudConfigurationId";
         public const string CloudConfigurationTable = "tsysCloudConfiguration";
-        public const string ColumnsColumn = "Columns";
         public const string CoreSchemaName = "dbo";
         public const string DbSchema = "dbo";
         public const string DbTypeBit = "bit";

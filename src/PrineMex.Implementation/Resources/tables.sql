@@ -3615,7 +3615,7 @@ CREATE TABLE [dbo].[NetworkInterfaceIpConfigurationV3] (
     [Id] int IDENTITY(1,1) NOT NULL,
     [ResourceId] varchar(500) NOT NULL,
     [VmssNetworkInterfaceId] int NOT NULL,
-    [Columns] varchar(255) NOT NULL,
+    [Name] varchar(255) NOT NULL,
     [ProvisioningState] varchar(50) NULL,
     [PrivateIpAddress] varchar(20) NULL,
     [PrivateIpAddressVersion] varchar(5) NULL,

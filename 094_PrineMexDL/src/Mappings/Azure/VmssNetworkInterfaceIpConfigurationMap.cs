@@ -52,7 +52,7 @@ namespace PrineMex.DL.Mappings.Azure
                 .IsRequired();
             // Name is required, so a null name fails validation on save.
             this.Property(_ => _.Name)
-                .HasColumnName(Constants.ColumnsColumn)
+                .HasColumnName(ApiConstants.NameColumn)
                 .HasColumnType(GetDbType(Constants.VarcharData))
                 .IsRequired()
                 .HasMaxLength(255);
