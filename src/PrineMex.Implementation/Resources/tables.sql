@@ -543,7 +543,7 @@ GO
 CREATE TABLE [assets].[windowscluster_node] (
     [windowscluster_nodeid] int IDENTITY(1,1) NOT NULL,
     [windowsclusterid] int NOT NULL,
-    [assetid] int NOT NULL,
+    [assetid] int NULL,
     [lastchanged] datetime NOT NULL DEFAULT GETDATE(),
     [assetname] nvarchar(200) NULL,
     PRIMARY KEY ([windowscluster_nodeid])

@@ -41,7 +41,7 @@ namespace PrineMex.DL.Mappings.WindowsCluster
                 .HasMaxLength(200).IsOptional();
 
             //Relationships
-            this.HasRequired(t => t.Asset).WithMany(t => t.WindowsClusterNodes).HasForeignKey(t => t.AssetId);
+            this.HasOptional(t => t.Asset).WithMany(t => t.WindowsClusterNodes).HasForeignKey(t => t.AssetId);
         }
     }
 }
