@@ -18,7 +18,7 @@ namespace PrineMex.DL.Repositories.AirWatch
         }
 
         /// <summary>
-        /// Returns the first user whose Uuid occurs as a substring of the given string. First
+        /// Returns the first user whose Uuid equals the given string. First
         /// throws if no user matches.
         /// </summary>
         public AirWatchUser GetUserByUuid(string uuid, IDbContext context)
@@ -26,7 +26,7 @@ namespace PrineMex.DL.Repositories.AirWatch
             // Uses the caller's context when one is given, otherwise one from the factory.
             using (var c = new ContextManager(DbContextFactory, context))
             {
-                return GetDbSet(c.Context).First(u => uuid.Contains(u.Uuid));
+                return GetDbSet(c.Context).First(u => u.Uuid == uuid);
             }
         }
     }
