@@ -138,6 +138,20 @@ namespace PrineMex.Implementation.Tests
             Assert.Equal(3, size.RowCount);
         }
 
+        [Fact]
+        public void AScanServersLastScanIsTheLatestScanKindThatRanNotOneThatNeverRan()
+        {
+            _sql.LoadSchema();
+            DB.Instance.ExecuteNonQuery(_sql.Connection, "INSERT INTO tblAssets (AssetName, Assettype, Scanserver, LastActiveScan, LastIPScan) VALUES ('pc1', -1, 'S1', '2024-05-01', '2024-05-03')");
+
+            var data = new global::PrineMex.DL.Repositories.AsServerRepository(new global::PrineMex.DL.Toolkit.DbContextFactory())
+                .GetScanServerLastScannedDateAndType(new global::PrineMex.Domain.Lec.ScanServerData { ScanServerName = "S1" }, DB.Instance, null);
+
+            // No performance scan ran, so its kind has no date and is not the last one.
+            Assert.Equal(new DateTime(2024, 5, 3), data.LastScannedAt);
+            Assert.Equal("IP scan", data.LastScannedMessage);
+        }
+
         private static IDictionary<string, object> Process(string caption, string threads)
         {
             return new Dictionary<string, object> { { "Caption", caption }, { "Threadcount", threads }, { "Unknown", "x" } };

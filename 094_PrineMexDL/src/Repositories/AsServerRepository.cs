@@ -132,12 +132,12 @@ namespace PrineMex.DL.Repositories
                         // Max over nullable dates ignores nulls and gives null for an empty
                         // dictionary.
                         serverData.LastScannedAt = lastScannedDatesDictionary.Max(lsd => lsd.Value);
-                        // Aggregate keeps b whenever the comparison is false, which includes a
-                        // null date. For example, with A at 1 May and B at null, B's key is
-                        // chosen. Count is checked first because Aggregate throws on an empty
-                        // sequence.
+                        // Aggregate keeps a when b has no date, so a null-dated type is not
+                        // chosen over a dated one. For example, with A at 1 May and B at null,
+                        // A's key is chosen. Count is checked first because Aggregate throws on
+                        // an empty sequence.
                         serverData.LastScannedMessage = lastScannedDatesDictionary.Count != 0
-                            ? lastScannedDatesDictionary.Aggregate((a, b) => a.Value > b.Value ? a : b).Key
+                            ? lastScannedDatesDictionary.Aggregate((a, b) => !b.Value.HasValue || a.Value > b.Value ? a : b).Key
                             : null;
                     }
                 }
