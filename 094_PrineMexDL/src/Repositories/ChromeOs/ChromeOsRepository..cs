@@ -83,14 +83,14 @@ namespace PrineMex.DL.Repositories.ChromeOs
         }
 
         /// <summary>
-        /// FirstOrDefault gives null when no device has this asset ID, and reading OrgUnitPath on
-        /// that null throws.
+        /// FirstOrDefault gives null when no device has this asset ID, and then null is returned
+        /// in place of OrgUnitPath.
         /// </summary>
         public string GetOuByAssetId(int id,
             EntityFramework.Toolkit.IDbContext context)
         {
             using var manager = new ContextManager(this.DbContextFactory, context);
-            return FirstOrDefault(a => a.AssetId == id, manager.Context).OrgUnitPath;
+            return FirstOrDefault(a => a.AssetId == id, manager.Context)?.OrgUnitPath;
         }
 
         public List<Asset> GetAllChromeOsAssets(EntityFramework.Toolkit.IDbContext context)
