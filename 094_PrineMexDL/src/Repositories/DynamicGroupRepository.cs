@@ -169,6 +169,7 @@ namespace PrineMex.DL.Repositories
                                 {
                                     if (row["Operator"].ToString() == "3" || row["Operator"].ToString() == "1")
                                     {
+                                        if (hasDynamicSoftware) { sql.Append(" AND "); }
                                         sql.Append(DynamicSoftwareQuery(row, assetIdParams));
                                         hasDynamicSoftware = true;
                                     }
@@ -366,13 +367,13 @@ namespace PrineMex.DL.Repositories
                         "@p" + teller.ToString());
                 case Operator.SmallerOrEqual:
                     return Tuple.Create(
-                        ">=",
+                        "<=",
                         "Compare",
                         "@p" + teller.ToString(),
                         string.Empty);
                 default:
                     return Tuple.Create(
-                        ">=",
+                        "=",
                         "Compare",
                         "@p" + teller.ToString(),
                         string.Empty);
@@ -563,7 +564,7 @@ namespace PrineMex.DL.Repositories
 
             // The version parameter is always the next slot after this rule's value, hence teller
             // + 1. A "%" follows it when ContainsTextInVersion is empty.
-            var end = "\nwhere AssetID is not null and " + (teller + 1).ToString() + (string.IsNullOrEmpty(assetIdTableRow["ContainsTextInVersion"].ToString()) ? "%" : string.Empty) + "\nwhere AssetID is not null)";
+            var end = "\nwhere AssetID is not null and " + "@p" + (teller + 1).ToString() + (string.IsNullOrEmpty(assetIdTableRow["ContainsTextInVersion"].ToString()) ? "%" : string.Empty) + "\nwhere AssetID is not null)";
 
             switch (c)
             {
@@ -608,7 +609,7 @@ namespace PrineMex.DL.Repositories
             int teller)
         {
             var tup = GetOperator((Operator)row["Operator"], row, teller);
-            return ")" + " JOIN Software." + tup.Item2 + tup.Item3 + "\nwhere AssetID is not null and " + (teller + 1).ToString() + (string.IsNullOrEmpty(row["ContainsTextInVersion"].ToString()) ? "%" : string.Empty) + ")";
+            return ")" + " JOIN Software." + tup.Item2 + tup.Item3 + "\nwhere AssetID is not null and " + "@p" + (teller + 1).ToString() + (string.IsNullOrEmpty(row["ContainsTextInVersion"].ToString()) ? "%" : string.Empty) + ")";
         }
 
         #endregion Private
