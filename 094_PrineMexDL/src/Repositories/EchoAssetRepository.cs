@@ -45,7 +45,7 @@ namespace PrineMex.DL.Repositories
 
         public EchoAsset GetEchoAssetWithGroup(Guid groupId, IDbContext context)
         {
-            return FirstOrDefault(asset => asset.Id == groupId, context);
+            return FirstOrDefault(asset => asset.EchoGroupID == groupId, context);
         }
 
         public List<EchoAsset> GetUpdatedAssets(Guid relayKey, DateTime lastSynced, IDbContext context)
