@@ -33,8 +33,11 @@ namespace PrineMex.DL.Repositories
         #region GetsAndDeletes
         public EchoGroup GetGroupWithConfig(Guid groupId, IDbContext context)
         {
-            var query = GetGroup(groupId, context);
-            return query.FirstOrDefault();
+            using (var contextManager = new ContextManager(this.DbContextFactory, context))
+            {
+                var query = GetGroup(groupId, contextManager.Context);
+                return query.FirstOrDefault();
+            }
         }
         public Guid GetDefaultGroupId(IDbContext context)
         {
