@@ -122,15 +122,17 @@ namespace PrineMex.DL.Repositories.HyperV
 		{
 			using (var cm = new ContextManager(DbContextFactory, context))
 			{
-				// Only the first log linked to the guest is cleared; any further logs keep their
-				// HyperVGuestId.
-				var logEntry = FirstOrDefault(x => x.HyperVGuestId == hyperVGuestId, cm.Context);
-				if (logEntry == null)
+				// Every log linked to the guest has its HyperVGuestId cleared.
+				var logEntries = GetDbSet(cm.Context).Where(x => x.HyperVGuestId == hyperVGuestId).ToList();
+				if (logEntries.Count == 0)
 				{
 					return;
 				}
-				logEntry.HyperVGuestId = null;
-				UpdateAndSave(logEntry, cm.Context);
+				foreach (var logEntry in logEntries)
+				{
+					logEntry.HyperVGuestId = null;
+					UpdateAndSave(logEntry, cm.Context);
+				}
 			}
 		}
 	}
