@@ -18,7 +18,7 @@ namespace PrineMex.DL.Repositories
 
         public NtlogMessage GetMessageByHash(string hash, IDbContext context)
         {
-            using (ContextManager contextManager = new ContextManager(this.DbContextFactory))
+            using (ContextManager contextManager = new ContextManager(this.DbContextFactory, context))
             {
                 // Returns null when no message has this hash. With duplicate hashes, whichever row
                 // the database yields first is returned, since no ordering is applied.
