@@ -44,9 +44,9 @@ namespace PrineMex.DL.Repositories.PerformanceCounters
         {
             using (var contextManager = new ContextManager(DbContextFactory, context))
             {
-                // A match in the first table returns at once, so the second query runs only when
-                // that count is zero.
-                if (((DatabaseContext)contextManager.Context).Database.SqlQuery<int>(string.Format("select count(ID) from dbo.ARC_PerformanceCounterTargets where AssetID={0}", assetId)).FirstOrDefault() > 0)
+                // On SQL Server a match in the first table returns at once, so the second query runs
+                // only when that count is zero; elsewhere only the second query runs.
+                if (isSqlServer && ((DatabaseContext)contextManager.Context).Database.SqlQuery<int>(string.Format("select count(ID) from dbo.ARC_PerformanceCounterTargets where AssetID={0}", assetId)).FirstOrDefault() > 0)
                 {
                     return true;
                 }
