@@ -79,7 +79,7 @@ namespace PrineMex.DL.Repositories.Recognition
                 return set
                     .GroupBy(x => x.MacAddress).Select(g => g.FirstOrDefault())
                     .Where(x => x != null && x.LastSeen >= beforeLastSeen)
-                    .AsEnumerable();
+                    .ToList();
             }
         }
 
