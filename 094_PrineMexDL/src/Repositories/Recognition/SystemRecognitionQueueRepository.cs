@@ -53,10 +53,10 @@ namespace PrineMex.DL.Repositories.Recognition
                 // gone.
                 var systemQueueEntities = queuedItemsToProcess.ToList();
 
-                // Delete runs as one SQL statement on the same query, outside the change tracker.
-                // Rows added between the ToList and this delete can match the Take and be removed
-                // without being returned.
-                queuedItemsToProcess.Delete();
+                // Delete runs as one SQL statement on the returned ids, outside the change tracker.
+                // Only rows returned to the caller are removed.
+                var ids = systemQueueEntities.Select(x => x.Id).ToList();
+                cm.Context.Set<SystemRecognitionQueue>().Where(x => ids.Contains(x.Id)).Delete();
                 cm.Context.SaveChanges();
 
                 return systemQueueEntities;
