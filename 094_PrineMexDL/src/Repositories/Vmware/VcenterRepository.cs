@@ -244,6 +244,7 @@ namespace PrineMex.DL.Repositories.Vmware
                 .IncludeOptimizedByPath("Datacenters.Hosts.ProductInfo")
                 .IncludeOptimizedByPath("Datacenters.Hosts.VirtualMachines.Asset")
                 .IncludeOptimizedByPath("Datacenters.HostClusters.Asset")
+                .IncludeOptimizedByPath("Datacenters.HostClusters.Hosts.Asset")
                 .IncludeOptimizedByPath("Datacenters.HostClusters.Hosts.ProductInfo")
                 .IncludeOptimizedByPath("Datacenters.HostClusters.Hosts.Datastores.InNasNetworkInterface")
                 .IncludeOptimizedByPath("Datacenters.HostClusters.Hosts.VirtualMachines.Asset");
