@@ -93,7 +93,8 @@ namespace PrineMex.DL.Toolkit
         {
             using (var cm = new ContextManager(DbContextFactory, context))
             {
-                return cm.Context.Set<T>().Where(predicate);
+                foreach (var item in cm.Context.Set<T>().Where(predicate))
+                    yield return item;
             }
         }
 
