@@ -1178,7 +1178,7 @@ namespace PrineMex.LECServiceAgent.BL
                 // SQL Server.
                 ClearAssetJournalAndTriggersIfSqlServerDbContext(dbConnection3);
 
-                return true;
+                return false;
             }
             finally
             {
