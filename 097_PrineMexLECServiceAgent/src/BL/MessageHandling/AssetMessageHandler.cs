@@ -345,7 +345,7 @@ namespace PrineMex.LECServiceAgent.BL.MessageHandling
                         + $"(CASE WHEN ScanServer = @serverName THEN 20 ELSE 42 END) MINUTE), ScanServer = (CASE WHEN ScanServer = '' "
                         + $" OR ScanServer IS NULL THEN @serverName ELSE ScanServer END ) WHERE ID = @assetId",
                         this.DB.NewDBParameter("@assetId", scanByAssetId.AssetId),
-                        this.DB.NewDBParameter("@serverName", asset.Scanserver ?? this.ScanConfig.ThisServer));
+                        this.DB.NewDBParameter("@serverName", string.IsNullOrEmpty(asset.Scanserver) ? this.ScanConfig.ThisServer : asset.Scanserver));
 
                     result = LecMessageResult.CreateSuccessAcknowledgement(
                         OnPremToLecMessageAction.Probe,
@@ -616,9 +616,11 @@ namespace PrineMex.LECServiceAgent.BL.MessageHandling
             domainObject.FQDN = assetDto.Fqdn;
             domainObject.Mac = assetDto.MacAddress;
             domainObject.ManualMAC = assetDto.ManualMac;
-            // As in the add mapping, an empty AssetUnique in the DTO replaces the stored value
-            // with a new GUID on every update.
-            domainObject.AssetUnique = string.IsNullOrEmpty(assetDto.AssetUnique) ? Guid.NewGuid().ToString() : assetDto.AssetUnique;
+            // An empty AssetUnique in the DTO keeps the stored value; a new GUID is used only
+            // when no value is stored either.
+            domainObject.AssetUnique = string.IsNullOrEmpty(assetDto.AssetUnique)
+                ? (string.IsNullOrEmpty(domainObject.AssetUnique) ? Guid.NewGuid().ToString() : domainObject.AssetUnique)
+                : assetDto.AssetUnique;
             domainObject.CloudId = assetDto.CloudId;
 
             var assetCustom = this.MapToDomainObject(assetDto, domainObject.AssetCustom?[0]);
