@@ -210,6 +210,40 @@ namespace PrineMex.LECServiceAgent.Tests
             Assert.Equal("rack 4", PrineMex.DL.Infrastructure.DB.Instance.ExecuteScalar(sql.Connection, "SELECT Custom1 FROM tAssetCustom"));
         }
 
+        private static AssetRelationMessageHandler RelationHandler(DbContextFactory contexts, List<RoundtripEntity> sent) =>
+            new AssetRelationMessageHandler(new AssetRelationRepository(contexts), contexts, new Fake<ISystemUpdateRepository>().Object, new Fake<IAssetJournalRepository>().Object,
+                new Fake<IDateTimeService>().On("GetDatabaseDateTime", a => DateTime.Now).Object,
+                new Fake<ICloudConfigurationRepository>().On("GetCloudConfiguration", a => new CloudConfiguration()).Object,
+                new Fake<IRoundTripJobExecutorFactory>().On("Create", a => new Fake<IRoundtripJobExecutor>().On("SendRoundtripMessageAsync", m =>
+                {
+                    sent.AddRange((IEnumerable<RoundtripEntity>)m[0]);
+                    return Task.CompletedTask;
+                }).Object).Object);
+
+        private static LecCommand RelationCommand(string action, JToken payload) => new LecCommand
+        {
+            TenantId = Guid.NewGuid(), MessageId = Guid.NewGuid(), TraceId = "t1", MessageType = "CRUD ACTION",
+            EntityType = nameof(AssetRelationMessageHandler), Action = action, Payload = payload
+        };
+
+        /// <summary>
+        /// An update that moves a relation to another child asset finds the relation by its RelationId and stores the new child.
+        /// </summary>
+        [Fact]
+        public void RelationUpdateThatMovesTheLinkToAnotherChildUpdatesThatRelation()
+        {
+            using var sql = new SqlServerStandIn().LoadSchema();
+            var sent = new List<RoundtripEntity>();
+            var handler = RelationHandler(new DbContextFactory(), sent);
+
+            handler.HandleMessage(RelationCommand("create", JObject.FromObject(new { cloudId = "rel-1", parentAssetId = 1, childAssetId = 2, type = 1 })), sql.Connection);
+            handler.HandleMessage(RelationCommand("update", JObject.FromObject(new { cloudId = "rel-1", relationId = 1, parentAssetId = 1, childAssetId = 3, type = 1 })), sql.Connection);
+
+            Assert.Equal(2, sent.Count);
+            Assert.All(sent, result => Assert.True(result.IsSucces, result.Message));
+            Assert.Equal(3, Convert.ToInt32(DB.Instance.ExecuteScalar(sql.Connection, "SELECT ChildAssetID FROM AssetRelation WHERE ID = 1")));
+        }
+
         [Fact]
         public void CommandOfAnUnknownMessageTypeIsRejected()
         {

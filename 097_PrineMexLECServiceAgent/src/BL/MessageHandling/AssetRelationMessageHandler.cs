@@ -76,9 +76,9 @@ namespace PrineMex.LECServiceAgent.BL.MessageHandling
       {
         using (IDbContext dbContext = this.DbContextFactory.Create(dbConnection))
         {
-          // The row is located by the parent and child asset pair, not by RelationId; RelationId
-          // only has to be present and is used in the not-found and failure messages.
-          AssetRelation assetRelation1 = this._assetRelationRepository.FirstOrDefault((System.Linq.Expressions.Expression<Func<AssetRelation, bool>>) (t => t.ParentAssetID == (int?) param.ParentAssetId && t.ChildAssetID == (int?) param.ChildAssetId), dbContext);
+          // The row is located by RelationId, which is also used in the not-found and failure
+          // messages.
+          AssetRelation assetRelation1 = this._assetRelationRepository.FirstOrDefault((System.Linq.Expressions.Expression<Func<AssetRelation, bool>>) (t => t.Id == param.RelationId.Value), dbContext);
           if (assetRelation1 == null)
             throw new Exception(string.Format("Could not find asset relation by RelationId {0}", (object) param.RelationId.Value));
           AssetRelation assetRelation2 = this.MapToUpdatedDomainObject(param, assetRelation1);
@@ -108,9 +108,8 @@ namespace PrineMex.LECServiceAgent.BL.MessageHandling
       {
         using (IDbContext dbContext = this.DbContextFactory.Create(dbConnection))
         {
-          // Same lookup as update: the parent and child pair selects the row, so only the first
-          // match is removed if several links share that pair.
-          AssetRelation assetRelation = this._assetRelationRepository.FirstOrDefault((System.Linq.Expressions.Expression<Func<AssetRelation, bool>>) (t => t.ParentAssetID == (int?) param.ParentAssetId && t.ChildAssetID == (int?) param.ChildAssetId), dbContext);
+          // Same lookup as update: RelationId selects the row to remove.
+          AssetRelation assetRelation = this._assetRelationRepository.FirstOrDefault((System.Linq.Expressions.Expression<Func<AssetRelation, bool>>) (t => t.Id == param.RelationId.Value), dbContext);
           if (assetRelation == null)
             throw new Exception(string.Format("Could not find asset relation by RelationId {0}", (object) param.RelationId.Value));
           this._assetRelationRepository.RemoveAndSave(assetRelation, dbContext);
@@ -159,7 +158,7 @@ namespace PrineMex.LECServiceAgent.BL.MessageHandling
     }
 
     /// <summary>
-    /// Overwrites every mapped field on target, including the parent and child ids used to find it;
+    /// Overwrites every mapped field on target, including the parent and child ids;
     /// a null target gets a fresh entity instead.
     /// </summary>
     private AssetRelation MapToUpdatedDomainObject(AssetRelationDto dtoObject, AssetRelation target)
