@@ -142,7 +142,7 @@ namespace PrineMex.LECServiceAgent.BL.MessageHandling
                 using (var dbContext = DbContextFactory.Create(dbConnection, 105, nameof(HandleDelete), MessageHandlerConstants.RoundTripConnection))
                 {
                     cloudConfiguration = _cloudConfigurationRepository.GetCloudConfiguration(dbContext, string.Empty);
-                    if (cloudConfiguration != null)
+                    if (cloudConfiguration != null && cloudConfiguration.InstallationName.Equals(param.InstallationName, StringComparison.InvariantCultureIgnoreCase))
                     {
                         UpdateCloudConfigurationProperties(param, cloudConfiguration, dbContext);
                     }
@@ -243,12 +243,18 @@ namespace PrineMex.LECServiceAgent.BL.MessageHandling
                                             ? ": " + string.Join("\n", unlinkResult.ErrorMessages)
                                             : string.Empty)}");
                                 }
+                                else
+                                {
+                                    this.LogActionResult(OnPremToLecMessageAction.InstallationActions, param.CloudId, param.OnPremId?.ToString(), handleResult, TypeName + HandlerConstants.RemoveInstallation, true, message: $"Removal was successful of installation {param.ServerName}");
+                                }
                             }
-
-                            this.LogActionResult(OnPremToLecMessageAction.InstallationActions, param.CloudId, param.OnPremId?.ToString(), handleResult, TypeName + HandlerConstants.RemoveInstallation, false
-                                , message: $"Removal failed of installation {param.ServerName}{(unlinkResult.ErrorMessages.MatchesN()
-                                    ? ": " + string.Join("\n", unlinkResult.ErrorMessages)
-                                    : string.Empty)}");
+                            else
+                            {
+                                this.LogActionResult(OnPremToLecMessageAction.InstallationActions, param.CloudId, param.OnPremId?.ToString(), handleResult, TypeName + HandlerConstants.RemoveInstallation, false
+                                    , message: $"Removal failed of installation {param.ServerName}{(unlinkResult.ErrorMessages.MatchesN()
+                                        ? ": " + string.Join("\n", unlinkResult.ErrorMessages)
+                                        : string.Empty)}");
+                            }
                         }
                     }
                     else
