@@ -244,6 +244,26 @@ namespace PrineMex.LECServiceAgent.Tests
             Assert.Equal(3, Convert.ToInt32(DB.Instance.ExecuteScalar(sql.Connection, "SELECT ChildAssetID FROM AssetRelation WHERE ID = 1")));
         }
 
+        /// <summary>
+        /// One item without a cloud id in a list the cloud sends is skipped on its own; the items after it are still handled.
+        /// </summary>
+        [Fact]
+        public void ListItemWithoutACloudIdDoesNotStopTheItemsAfterIt()
+        {
+            using var sql = new SqlServerStandIn().LoadSchema();
+            var sent = new List<RoundtripEntity>();
+
+            RelationHandler(new DbContextFactory(), sent).HandleMessage(RelationCommand("create", JArray.FromObject(new object[]
+            {
+                new { cloudId = "rel-1", parentAssetId = 1, childAssetId = 2, type = 1 },
+                new { parentAssetId = 1, childAssetId = 3, type = 1 },
+                new { cloudId = "rel-3", parentAssetId = 1, childAssetId = 4, type = 1 }
+            })), sql.Connection);
+
+            Assert.Equal(new[] { "rel-1", "rel-3" }, sent.Select(result => result.CloudId));
+            Assert.Equal(2, Convert.ToInt32(DB.Instance.ExecuteScalar(sql.Connection, "SELECT COUNT(*) FROM AssetRelation")));
+        }
+
         [Fact]
         public void CommandOfAnUnknownMessageTypeIsRejected()
         {

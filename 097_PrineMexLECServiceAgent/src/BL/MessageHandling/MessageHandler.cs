@@ -122,13 +122,14 @@ namespace PrineMex.LECServiceAgent.BL.MessageHandling
 
                 foreach (TDto param in itemsToProcess)
                 {
-                    // An item with no cloud id, on an action that needs one, stops the whole loop
-                    // (break), not just that item. Items already handled keep their results, and
-                    // later items are never processed or acknowledged.
+                    // An item with no cloud id, on an action that needs one, is skipped on its own
+                    // (continue). Items already handled keep their results, and later items are
+                    // still processed.
                     if (action != null && string.IsNullOrWhiteSpace(param.CloudId) && !IsCrudAddOrApplyUpdate(command))
                     {
                         LogError($"The {Constants.CloudAbbreviation} Id was not set...", null, LogLevel.Debug);
-                        break;
+                        itemIndex++;
+                        continue;
                     }
 
                     using IDbContext context = DbContextFactory.Create(dbConnection);
@@ -263,12 +264,12 @@ namespace PrineMex.LECServiceAgent.BL.MessageHandling
             string dtoName = typeof(TDto).Name;
 
             // A command skips the cloud id check if any one of these holds: its EntityType
-            // contains "admin" (any case), the DTO or handler type name is listed in
+            // contains "admin" (any case), its action is listed in
             // ActionWithUntypedObject, the handler is AssetJournalHandler with getdeltajournal, or
             // the DTO is AuthenticationDto with one of three named actions. EntityType must not be
             // null here, or IndexOf throws.
             if (command.EntityType.IndexOf("admin", StringComparison.InvariantCultureIgnoreCase) >= 0
-                || ActionWithUntypedObject.Contains(dtoName) || ActionWithUntypedObject.Contains(handlerEntityName)
+                || ActionWithUntypedObject.Contains(action)
                 || (handlerEntityName == "AssetJournalHandler" && action.Equals("getdeltajournal"))
                 || (dtoName == "AuthenticationDto" && (action.Equals("setonpremauthenticationconfiguration") || action.Equals("testarp") || action.Equals("downloadprivatekey"))))
             {
