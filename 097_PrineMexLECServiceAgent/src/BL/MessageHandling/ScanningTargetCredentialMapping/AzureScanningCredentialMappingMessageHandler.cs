@@ -155,7 +155,7 @@ namespace PrineMex.LECServiceAgent.BL.MessageHandling.ScanningTargetCredentialMa
                     ScanningTargetId = dtoObject.ScanningTargetId,
                     Priority = dto.Priority,
                     Id = existing != null ? existing.Value : dto.Id,
-                    CloudId = dto.CloudId,
+                    CloudId = dtoObject.ScanningTargetCloudId,
                 });
             }
             return mappings;

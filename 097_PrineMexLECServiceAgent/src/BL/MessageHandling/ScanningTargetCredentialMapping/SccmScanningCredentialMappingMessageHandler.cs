@@ -108,7 +108,7 @@ namespace PrineMex.LECServiceAgent.BL.MessageHandling.ScanningTargetCredentialMa
                     ScanningTargetId = dtoObject.ScanningTargetId,
                     Priority = credential.Priority,
                     Id = id ?? 0,
-                    CloudId = credential.CloudId
+                    CloudId = dtoObject.ScanningTargetCloudId
                 });
             }
 
