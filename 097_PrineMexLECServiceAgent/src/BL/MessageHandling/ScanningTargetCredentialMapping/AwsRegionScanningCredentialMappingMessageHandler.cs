@@ -126,7 +126,7 @@ namespace PrineMex.LECServiceAgent.BL.MessageHandling.ScanningTargetCredentialMa
 
 				foreach (var existingMapping in existingMappings)
 				{
-					if (dtoObject.Credentials.All(s => s.CredId != existingMapping.Id))
+					if (dtoObject.Credentials.All(s => s.CredId != existingMapping.CredId))
 					{
 						Repository.RemoveBy(s => s.Id == existingMapping.Id, context);
 					}

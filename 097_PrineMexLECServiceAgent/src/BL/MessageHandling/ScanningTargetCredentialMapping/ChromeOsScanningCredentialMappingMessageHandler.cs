@@ -99,7 +99,7 @@ namespace PrineMex.LECServiceAgent.BL.MessageHandling.ScanningTargetCredentialMa
                         predicate: x => x.ScanningTargetId == dtoObject.ScanningTargetId,
                         context: context))
                 {
-                    if (dtoObject.Credentials.All(x => x.CredId != item.Id))
+                    if (dtoObject.Credentials.All(x => x.CredId != item.CredId))
                     {
                         Repository.RemoveBy(predicate: p => p.Id == item.Id, context: context);
                     }
