@@ -109,7 +109,7 @@ namespace PrineMex.LECServiceAgent.BL.MessageHandling.ScanningTargetCredentialMa
                 foreach (var dbMapping in Repository.FindByAsNoTracking(m =>
                              m.ScanningTargetId == dtoObject.ScanningTargetId, context))
                 {
-                    if (dtoObject.Credentials.All(c => c.CredId != dbMapping.Id))
+                    if (dtoObject.Credentials.All(c => c.CredId != dbMapping.CredId))
                     {
                         Repository.RemoveBy(m => m.Id == dbMapping.Id, context);
                     }
