@@ -180,6 +180,44 @@ namespace PrineMex.LECServiceAgent.Tests
             }
         }
 
+        /// <summary>
+        /// An update that lists again the credential an IP range is already mapped to keeps that mapping.
+        /// </summary>
+        [Fact]
+        public void MappingUpdateThatListsTheMappedCredentialAgainKeepsIt()
+        {
+            using (var database = new SqlServerStandIn().LoadSchema())
+            {
+                DB.Instance.ExecuteNonQuery(database.Connection, "INSERT INTO tsysupdate (installationMode) VALUES (0); INSERT INTO tsysCredentials (Credtype, Credname) VALUES (3, 'Console SSH'); INSERT INTO tsysCredentials (Credtype, Credname) VALUES (3, 'Root')");
+                var contexts = new DbContextFactory();
+                var clock = new Fake<IDateTimeService>().On("GetDatabaseDateTime", a => DateTime.Now).Object;
+                var updates = new SystemUpdateRepository(clock, contexts);
+                var journal = new Fake<IAssetJournalRepository>().Object;
+                var cloud = new Fake<ICloudConfigurationRepository>().On("GetCloudConfiguration", a => new CloudConfiguration()).Object;
+                var executor = new Fake<IRoundtripJobExecutor>().On("SendRoundtripMessageAsync", a => Task.CompletedTask).Object;
+                var executors = new Fake<IRoundTripJobExecutorFactory>().On("Create", a => executor).Object;
+                var ranges = new IpRangeScanningTargetRepository(contexts);
+                LecCommand command = Command("CRUD ACTION");
+                command.Payload = JObject.FromObject(new
+                {
+                    ServerName = "scan01", Enabled = true, Description = "Lab", CloudId = "range-9", Ipstart = "192.0.2.1", Ipend = "192.0.2.20", PingTimeout = 200, SipPort = 5060,
+                    ScanSchedule = new { Day1Time = "1900-01-01T00:00:00", Day2Time = "1900-01-01T00:00:00", Day3Time = "1900-01-01T00:00:00", Day4Time = "1900-01-01T00:00:00",
+                        Day5Time = "1900-01-01T00:00:00", Day6Time = "1900-01-01T00:00:00", Day7Time = "1900-01-01T00:00:00", Recurring = true, Waittime = 30 }
+                });
+                new IpRangeScanningTargetMessageHandler(ranges, contexts, updates, journal, clock, cloud, executors).HandleMessage(command, database.Connection);
+                var mappings = new IpRangeScanningCredentialMappingMessageHandler(new IpRangeScanningTargetCredentialRepository(contexts), ranges, new SystemCredentialRepository(contexts), contexts, journal, clock, updates, cloud, executors);
+                command.Payload = JObject.FromObject(new { ScanningTargetCloudId = "range-9", CloudId = "mapping-9", Credentials = new[] { new { CredId = 2, Priority = 0 } } });
+                mappings.HandleMessage(command, database.Connection);
+                command.Action = "update";
+                mappings.HandleMessage(command, database.Connection);
+
+                var rangeCredentials = new TsysIPRangeCredentialsCache();
+                rangeCredentials.Update(database.Connection);
+                int range = Convert.ToInt32(DB.Instance.ExecuteScalar(database.Connection, "SELECT IprangeID FROM tsysIPScanRanges WHERE Ipstart = '192.0.2.1'"));
+                Assert.Equal(new[] { 2 }, rangeCredentials.GetData(range).Relations);
+            }
+        }
+
         [Fact]
         public void MassEditOfAnAssetTheAssetHandlerCreatedStoresTheValue()
         {

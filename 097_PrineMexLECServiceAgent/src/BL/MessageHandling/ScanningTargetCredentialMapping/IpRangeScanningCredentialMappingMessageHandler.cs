@@ -121,7 +121,7 @@ namespace PrineMex.LECServiceAgent.BL.MessageHandling.ScanningTargetCredentialMa
 
                 foreach (var existingMap in existingMappings)
                 {
-                    if (dtoObject.Credentials.All(cred => cred.CredId != existingMap.Id))
+                    if (dtoObject.Credentials.All(cred => cred.CredId != existingMap.CredId))
                     {
                         Repository.RemoveBy(x => x.Id == existingMap.Id, context);
                     }
