@@ -90,13 +90,13 @@ namespace PrineMex.LECServiceAgent.BL.MessageHandling.ScanningTargetCredentialMa
                 }
             }
 
-            // Only the update path asks for this. Each stored mapping for the target whose Id is
+            // Only the update path asks for this. Each stored mapping for the target whose CredId is
             // not among the message's CredId values is removed before the new set is returned.
             if (updateWithDeleteExistingMappings)
             {
                 foreach (var scanTargetCredential in ((IRepositoryBase<Office365ScanningTargetCredential>)Repository).FindByAsNoTracking(x => x.ScanningTargetId == dtoObject.ScanningTargetId, context))
                 {
-                    if (dtoObject.Credentials.All(x => x.CredId != scanTargetCredential.Id))
+                    if (dtoObject.Credentials.All(x => x.CredId != scanTargetCredential.CredId))
                     {
                         ((IRepositoryBase<Office365ScanningTargetCredential>)Repository).RemoveBy(x => x.Id == scanTargetCredential.Id, context);
                     }
