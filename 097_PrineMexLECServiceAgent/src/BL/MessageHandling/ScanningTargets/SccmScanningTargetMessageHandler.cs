@@ -157,12 +157,15 @@ namespace PrineMex.LECServiceAgent.BL.MessageHandling.ScanningTargets
                 // Delete the item.
                 ackList = base.HandleDelete(param, dbConnection);
 
-                // Runs even when base.HandleDelete reported failure, because the base catches its
-                // own exceptions and returns a fail acknowledgement rather than throwing.
+                // The base catches its own exceptions and returns a fail acknowledgement rather than
+                // throwing, so the schedule is only removed once no target still links to it.
                 using (var dbContext = DbContextFactory.Create(dbConnection))
                 {
-                    // Delete the scan schedule
-                    scanScheduleRepository.RemoveBy(x => x.Id == schedId, dbContext);
+                    if (!Repository.GetAllAsNoTracking(dbContext).Any(x => x.ScheduleId == schedId))
+                    {
+                        // Delete the scan schedule
+                        scanScheduleRepository.RemoveBy(x => x.Id == schedId, dbContext);
+                    }
                 }
 
                 // When removing the schedule throws, the list already holds the base
