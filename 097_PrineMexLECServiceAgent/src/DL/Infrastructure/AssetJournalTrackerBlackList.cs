@@ -738,7 +738,7 @@ namespace PrineMex.LECServiceAgent.DL.Infrastructure
 				// and every match is deleted, ignoring case. Each column is applied to the output
 				// of the previous one, so the order of the set can affect the result when matches
 				// overlap.
-				tableData = Regex.Replace(tableData, column + @"(.*):", String.Empty, RegexOptions.IgnoreCase | RegexOptions.CultureInvariant);
+				tableData = Regex.Replace(tableData, column + @"(.*?):", String.Empty, RegexOptions.IgnoreCase | RegexOptions.CultureInvariant);
 			}
 
 			return tableData;
