@@ -303,16 +303,15 @@ namespace PrineMex.LECServiceAgent.DL
             string objectSelectQuery= $@"SELECT {selectList} 
                              FROM {table.ToSqlString()} 
                              WHERE " + string.Join(" AND ", table.PrimaryKey.Select(pk => $"{pk} = {InsertedDeleted}.{pk}")) +
-                                @" FOR XML AUTO, TYPE, ELEMENTS); ";
+                                @" FOR XML AUTO, TYPE, ELEMENTS)";
 
 
             return $@" DECLARE @text varchar(100);
                 OPEN SYMMETRIC KEY {DbCertificateStore.SymetricKeyName} " +
                 string.Format(@"DECRYPTION BY CERTIFICATE {5};
                 {4}
-                DECLARE @object nVarChar(max) = ({3}
                 
-            " + AssetJournalInsert + @" SELECT GETDATE(), '{0}', {1}, '{2}', ENCRYPTBYKEY(KEY_GUID('" + DbCertificateStore.SymetricKeyName + @"'), @object)",
+            " + AssetJournalInsert + @" SELECT GETDATE(), '{0}', {1}, '{2}', ENCRYPTBYKEY(KEY_GUID('" + DbCertificateStore.SymetricKeyName + @"'), CONVERT(nVarChar(max), ({3}))",
                     2, sqlForEntityId, EntityName, objectSelectQuery, pkSelect, DbCertificateStore.CertificateName) +
                 " FROM " + table.ToSqlString() + " " + PartitionKeyJoins;
         }
