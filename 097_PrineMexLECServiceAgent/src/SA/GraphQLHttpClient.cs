@@ -37,12 +37,12 @@ namespace PrineMex.LECServiceAgent.SA
 
         public GraphQLHttpClient(Uri endPoint, GraphQLHttpClientOptions options)
         {
-            // Validation runs before the endpoint argument is applied, so options.EndPoint must
-            // already be non-null even though it is overwritten on the next line.
-            CheckOptions(options);
+            // The endpoint argument is applied before validation, so options.EndPoint need not
+            // be set beforehand.
             // This writes into the caller's options object, so any other client sharing that
             // instance sees the new endpoint too.
-            options.EndPoint = endPoint ?? throw new ArgumentNullException(nameof(endPoint));
+            (options ?? throw new ArgumentNullException(nameof(options))).EndPoint = endPoint ?? throw new ArgumentNullException(nameof(endPoint));
+            CheckOptions(options);
             _graphQLHttpHandler = new GraphQLHttpHandler(options);
         }
 
