@@ -125,6 +125,7 @@ namespace PrineMex.LECServiceAgent.SA
             for (int i = 0; i < cnt; i++)
             {  
                 LecObject currentRecord = packet.Records[i];
+                var packetTypeBefore = currentPacket.PacketType;
                
                 // The type check is exact, so subclasses of these message types fall through and
                 // keep the packet's current type.
@@ -192,8 +193,14 @@ namespace PrineMex.LECServiceAgent.SA
                 {                    
                     // This yields the full packet before the record that did not fit. A single
                     // record larger than the limit still gets a packet of its own.
+                    var recordPacketType = currentPacket.PacketType;
+                    currentPacket.PacketType = packetTypeBefore;
                     yield return currentPacket;
                     currentPacket = new AwsPacket();                   
+                    if (currentRecord.GetType() == typeof(ScanningQueueMessage) || currentRecord.GetType() == typeof(InstallationDataMessage) || currentRecord.GetType() == typeof(UserDefinedReportMessage))
+                    {
+                        currentPacket.PacketType = recordPacketType;
+                    }
                     currentPacket.Records.Add(currentRecord);
                     counter = startBytes + recordInBytes.Length;
                     if (i == cnt - 1)
