@@ -37,7 +37,7 @@ namespace PrineMex.Roundtrip
                     CloudId = entity.CloudId,
                     IsSuccess = entity.IsSucces,
                     OnPremId = entity.OnPremId,
-                    ResultMessage = new NullableString
+                    ResultMessage = entity.Message == null ? new NullableString { Null = Google.Protobuf.WellKnownTypes.NullValue.NullValue } : new NullableString
                     {
                         Data = entity.Message
                     }
