@@ -472,12 +472,12 @@ namespace PrineMex.SA
                 producedHost.ReleaseTime = host.ReleaseTime == DateTime.MinValue
                     ? (DateTime?) null
                     : host.ReleaseTime;
-                // Only the first capacity entry is read; if the list is present but empty, First
-                // throws, and the exception propagates out of Scan.
+                // Only the first capacity entry is read; if the list is present but empty, both
+                // values are left null.
                 producedHost.AvailableCapacity =
-                    host.AvailableCapacity?.AvailableInstanceCapacity?.First()?.AvailableCapacity;
+                    host.AvailableCapacity?.AvailableInstanceCapacity?.FirstOrDefault()?.AvailableCapacity;
                 producedHost.TotalCapacity =
-                    host.AvailableCapacity?.AvailableInstanceCapacity?.First()?.TotalCapacity;
+                    host.AvailableCapacity?.AvailableInstanceCapacity?.FirstOrDefault()?.TotalCapacity;
                 producedHost.State = host.State.Value;
                 producedHost.InstanceIds = host.Instances.Select(_ => _.InstanceId).ToList();
                 producedHost.LastChanged = _currentDateTime;
