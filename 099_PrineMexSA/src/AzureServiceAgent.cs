@@ -702,11 +702,11 @@ namespace PrineMex.SA
             if (!azureVirtualMachine.NetworkInterfaceIds.IsNullOrEmpty())
             {
                 // Interfaces are added here with a case-sensitive match. The next statement adds
-                // them again with a case-insensitive match, so a matching interface can appear
-                // twice.
+                // the remaining ones that match only when case is ignored, so each interface
+                // appears once.
                 virtualMachine.NetworkInterfaces.AddRange(networkInterfaces.Where(x => azureVirtualMachine.NetworkInterfaceIds.Contains(x.AzureId)));
+                virtualMachine.NetworkInterfaces.AddRange(networkInterfaces.Where(x => !azureVirtualMachine.NetworkInterfaceIds.Contains(x.AzureId) && azureVirtualMachine.NetworkInterfaceIds.Contains(x.AzureId, StringComparer.InvariantCultureIgnoreCase)));
             }
-            virtualMachine.NetworkInterfaces.AddRange(networkInterfaces.Where(x => azureVirtualMachine.NetworkInterfaceIds.Contains(x.AzureId, StringComparer.InvariantCultureIgnoreCase)));
 
             return virtualMachine;
         }
