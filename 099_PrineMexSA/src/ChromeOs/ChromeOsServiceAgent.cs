@@ -249,11 +249,11 @@ namespace PrineMex.SA.ChromeOs
                AnnotatedUser = chrome.AnnotatedUser,
                BootMode = chrome.BootMode,
                DeviceId = chrome.DeviceId,
-               EthernetMacAddress = chrome.EthernetMacAddress != null ? Regex.Replace(chrome.EthernetMacAddress.ToUpper(), "(\\w{2})", "$1:") : null,
+               EthernetMacAddress = chrome.EthernetMacAddress != null ? Regex.Replace(chrome.EthernetMacAddress.ToUpper(), "(\\w{2})(?=\\w)", "$1:") : null,
                FirmwareVersion = chrome.FirmwareVersion,
                LastEnrollmentTime = chrome.LastEnrollmentTime,
                LastSync = chrome.LastSync,
-               MacAddress = chrome.MacAddress != null ? Regex.Replace(chrome.MacAddress.ToUpper(), "(\\w{2})", "$1:") : null,
+               MacAddress = chrome.MacAddress != null ? Regex.Replace(chrome.MacAddress.ToUpper(), "(\\w{2})(?=\\w)", "$1:") : null,
                Meid = chrome.Meid,
                Model = chrome.Model,
                Notes = chrome.Notes,
@@ -392,8 +392,7 @@ namespace PrineMex.SA.ChromeOs
          var result = new List<ChromeOsDevice>();
          if (!string.IsNullOrEmpty(deviceId))
          {
-            // A null returned after exhausted retries is still added, so the result can contain a
-            // null entry.
+            // Exhausted retries throw, so no null entry is added.
             var chromeDevice = Request(service.Chromeosdevices.Get(customerId, deviceId));
             Log($"ChromeOS with id {deviceId} has been loaded", null, LogLevel.Debug);
 
@@ -436,7 +435,7 @@ namespace PrineMex.SA.ChromeOs
 
       /// <summary>
       /// Runs a request with up to 5 attempts, retrying only rate-limit and backend errors; if
-      /// every attempt is retried, null is returned instead of throwing.
+      /// the last attempt fails, its exception is rethrown.
       /// </summary>
       private static T Request<T>(Google.Apis.Requests.IClientServiceRequest<T> request) where T : class
       {
@@ -452,7 +451,7 @@ namespace PrineMex.SA.ChromeOs
             }
             catch (Google.GoogleApiException exception)
             {
-               var shouldRetry = IsInvalidGoogleApiRequestMethod(exception, backoffRetry);
+               var shouldRetry = backoffRetry < backoffRetries - 1 && IsInvalidGoogleApiRequestMethod(exception, backoffRetry);
 
                if (!shouldRetry)
                {
