@@ -809,8 +809,8 @@ namespace PrineMex.SA.Citrix
 				if (!vm.is_a_template)
 				{
 					VM_guest_metrics record;
-					// A guest whose guest metrics cannot be read is skipped completely. It is left
-					// out of hosts and appliances, and its interfaces still appear under networks.
+					// A guest whose guest metrics cannot be read is still listed, without the
+					// values that come from its guest metrics.
 					try
 					{
 						record = VM_guest_metrics.get_record(session, vm.guest_metrics);
@@ -818,7 +818,7 @@ namespace PrineMex.SA.Citrix
 					catch (Exception ex)
 					{
 						this.Log("Unable to connect to guest '" + vm.name_label + "', because " + ex.Message, null, LogLevel.DEBUG);
-						continue;
+						record = null;
 					}
 					VM_metrics record2 = VM_metrics.get_record(session, vm.metrics);
 					CitrixGuest citrixGuest = new CitrixGuest
@@ -831,10 +831,12 @@ namespace PrineMex.SA.Citrix
 					citrixGuest.Memory = ((record2 == null || record2.memory_actual == 0L) ? vm.memory_static_max : record2.memory_actual);
 					citrixGuest.CpuCount = ((record2 == null || record2.VCPUs_number == 0L) ? vm.VCPUs_max : record2.VCPUs_number);
 					citrixGuest.State = vm.power_state.ToString();
-					// record comes from a call that did not throw, but a null record would throw
-					// here and abort the whole scan.
-					citrixGuest.Live = record.live;
-					citrixGuest.LastUpdated = new DateTime?(record.last_updated);
+					// Without guest metrics, Live and LastUpdated keep their defaults.
+					if (record != null)
+					{
+						citrixGuest.Live = record.live;
+						citrixGuest.LastUpdated = new DateTime?(record.last_updated);
+					}
 					citrixGuest.HvmBootPolicy = vm.HVM_boot_policy;
 					citrixGuest.HvmShadowMultiplier = vm.HVM_shadow_multiplier;
 					citrixGuest.PciBus = vm.PCI_bus;
