@@ -61,7 +61,7 @@ namespace PrineMex.SA
                     !string.IsNullOrWhiteSpace(proxyPassword))
                 {
                     // A blank domain selects Basic proxy auth with the plain login; otherwise
-                    // Windows auth is used with "domain\login".
+                    // Windows auth is used with the domain and login.
                     if (string.IsNullOrWhiteSpace(proxyDomain))
                     {
                         myBinding.Security.Transport.ProxyCredentialType = HttpProxyCredentialType.Basic;
@@ -71,8 +71,7 @@ namespace PrineMex.SA
                     else
                     {
                         myBinding.Security.Transport.ProxyCredentialType = HttpProxyCredentialType.Windows;
-                        _echoConfigurationServiceClient.ClientCredentials.UserName.UserName = $"{proxyDomain}\\{proxyLogin}";
-                        _echoConfigurationServiceClient.ClientCredentials.UserName.Password = proxyPassword;
+                        _echoConfigurationServiceClient.ClientCredentials.Windows.ClientCredential = new NetworkCredential(proxyLogin, proxyPassword, proxyDomain);
                     }
 
                 }
