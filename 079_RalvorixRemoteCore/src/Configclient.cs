@@ -925,11 +925,7 @@ namespace Ralvorix.Remote.Core
             {
                 _lastInventoryScan = DateTime.Now;
             }
-            var checked1 = 1;
-            if (int.TryParse(RegHelper.ReadDword("", "Checked", 1).ToString(), out checked1))
-            {
-                NotChecked = checked1 != 0;
-            }
+            NotChecked = RegHelper.ReadDword("", "Checked", 1) != 0;
             
         }
 

@@ -1150,15 +1150,8 @@ namespace Ralvorix.Remote.Core
                 _lastInventoryScan = DateTime.Now;
             }
 
-            var notChecked = true;
-            var checkedDword = 0;
-            if (int.TryParse(RegHelper.ReadDword("", "Checked", 1).ToString(), out checkedDword))
-            {
-                notChecked = checkedDword != 0;
-                // Assigning through the property also writes the Checked DWORD back to the
-                // registry.
-                NotChecked = notChecked;
-            }
+            // Assigning through the property also writes the Checked DWORD back to the registry.
+            NotChecked = RegHelper.ReadDword("", "Checked", 1) != 0;
         }
 
         /// <summary>
