@@ -438,12 +438,12 @@ namespace ASP {
                     "lumns[k].toLowerCase() != \"deviceid\") { \r\n                            contentWritten = fa" +
                     "lse;\r\n                            for (var vv = 0; vv < columnsCounter.length; vv++) {\r\n  " +
                     "                              if (k == columnsCounter[vv]) {\r\n                              " +
-                    "      body += (\'<td><span style=\"white-space: nowrap;\"><a href=\"\' + htmlEncodeValue(data.AddedRows[j][k]) +" +
-                    " \'\" target=\"_blanc\">\'+ htmlEncodeValue(allNewNames[nameCounter]) +\'</a></span></td>\');\r\n                   " +
+                    "      body += (\'<td><span style=\"white-space: nowrap;\"><a href=\"\' + htmlEncode(String(data.AddedRows[j][k])) +" +
+                    " \'\" target=\"_blanc\">\'+ htmlEncode(String(allNewNames[nameCounter])) +\'</a></span></td>\');\r\n                   " +
                     "                 contentWritten = true;\r\n                                    nameCounter++;" +
                     "\r\n                                }\r\n                            }\r\n\r\n                        " +
                     "    if (!contentWritten) {\r\n                                body += (\'<td><span style=\"whi" +
-                    "te-space: nowrap;\">\' + htmlEncodeValue(data.AddedRows[j][k]) + \'</span></td>\');\r\n                          " +
+                    "te-space: nowrap;\">\' + htmlEncode(String(data.AddedRows[j][k])) + \'</span></td>\');\r\n                          " +
                     "  }\r\n                        }\r\n                    }\r\n\r\n                    ");
             if (((this.Request["det"] == "all") 
                         && global::LS.User.Current().IsInRole(((global::LS.Enums.Permission)(15))))) {
@@ -510,7 +510,7 @@ namespace ASP {
                     "); }, 10000);\r\n            }\r\n        } \r\n\r\n        function ShowLoading() {\r\n            $(" +
                     "\"#loadingDialog\").show();\r\n            $(\"#loadingDialog2\").show();\r\n        }\r\n        func" +
                     "tion HideLoading() {\r\n            $(\"#loadingDialog\").hide();\r\n            $(\"#loadingDialog" +
-                    "2\").hide();\r\n        }\r\n        function htmlEncodeValue(v) {\r\n            return String(v).replace(/&/g, \'&amp;\').replace(/</g, \'&lt;\').replace(/>/g, \'&gt;\').replace(/\"/g, \'&quot;\').replace(/\'/g, \'&#39;\');\r\n        }\r\n        function AdjustLastcolumn() {\r\n            $(\"#reptable col" +
+                    "2\").hide();\r\n        }\r\n        function AdjustLastcolumn() {\r\n            $(\"#reptable col" +
                     "group col:last-child\").attr(\"width\", $(\"#reptable colgroup col:last-child\").attr(\"width\") - 2" +
                     "3);\r\n        }\r\n   \r\n        function pingassets() {\r\n            if($(\'#reptable tbody " +
                     "tr:not(.reporterror)\').length > 0) {\r\n                $(\'#pinglink\').attr(\"href\", \"#\");\r\n     " +
