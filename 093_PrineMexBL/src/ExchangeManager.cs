@@ -440,11 +440,7 @@ namespace PrineMex.BL {
                     // Errors collected from credentials tried earlier are cleared once a
                     // credential succeeds, so only errors from the successful attempt and its
                     // sub-scans remain in the result.
-                    List<string> attemptErrors = exchangeScanResult.ScanningTargetErrors.Skip(earlierErrorCount).ToList();
-                    exchangeScanResult.ScanningTargetErrors.Clear();
-                    foreach (string attemptError in attemptErrors) {
-                        exchangeScanResult.ScanningTargetErrors.Add(attemptError);
-                    }
+                    exchangeScanResult.ScanningTargetErrors.RemoveRange(0, earlierErrorCount);
 
                     exchangeScanResult.Server = exchangeServer;
                     stopAttemptingToScan = true;
