@@ -258,11 +258,13 @@ namespace PrineMex.LECServiceAgent.Tests
                     return Task.CompletedTask;
                 }).Object).Object);
 
-        private static LecCommand RelationCommand(string action, JToken payload) => new LecCommand
+        private static LecCommand RelationCommand(string action, JToken payload)
         {
-            TenantId = Guid.NewGuid(), MessageId = Guid.NewGuid(), TraceId = "t1", MessageType = "CRUD ACTION",
-            EntityType = nameof(AssetRelationMessageHandler), Action = action, Payload = payload
-        };
+            LecCommand command = Command("CRUD ACTION");
+            command.Action = action;
+            command.Payload = payload;
+            return command;
+        }
 
         /// <summary>
         /// An update that moves a relation to another child asset finds the relation by its RelationId and stores the new child.
