@@ -320,9 +320,17 @@ public class IntuneAgent : IIntuneAgent
     private async Task<List<DetectedApp>> GetApps(IHttpClient httpClient)
     {
         Logging.LogSection(LogSection.INTUNE, LogLevel.DEBUG, "Get Applications");
-        // Reads a single response. The app list is taken from the last property of the body.
-        string response = await HttpClient("https://graph.microsoft.com/beta/deviceManagement/detectedApps/?$select=id,displayName,version,sizeInByte,deviceCount", httpClient);
-        List<DetectedApp> apps = JsonConvert.DeserializeObject<List<DetectedApp>>(GetContentFromGraphConsoleResponse(response));
+        // Reads every page. The app list is taken from the "value" property of each body.
+        List<DetectedApp> apps = new List<DetectedApp>();
+        string nextPage = "https://graph.microsoft.com/beta/deviceManagement/detectedApps/?$select=id,displayName,version,sizeInByte,deviceCount";
+        do
+        {
+            string response = await HttpClient(nextPage, httpClient);
+            JObject serverResponse = JObject.Parse(response);
+            nextPage = serverResponse["@odata.nextLink"]?.Value<string>();
+            apps.AddRange(JsonConvert.DeserializeObject<List<DetectedApp>>(serverResponse["value"].ToString()));
+        }
+        while (!string.IsNullOrEmpty(nextPage));
         Logging.LogSection(LogSection.INTUNE, LogLevel.DEBUG, string.Format("Received {0} Apps.", apps.Count));
         return apps;
     }
@@ -374,7 +382,7 @@ public class IntuneAgent : IIntuneAgent
     /// </summary>
     private static async Task<List<IntuneDevice>> GetDevices(string intuneId, IReadOnlyCollection<IntuneDevice> intuneDevices, IHttpClient httpClient)
     {
-        string response = await HttpClient(string.Format("https://graph.microsoft.com/beta/deviceAppManagement/detectedApps/{0}/managedDevices?$select=id", intuneId), httpClient);
+        string response = await HttpClient(string.Format("https://graph.microsoft.com/beta/deviceManagement/detectedApps/{0}/managedDevices?$select=id", intuneId), httpClient);
         List<IntuneDevice> x = JsonConvert.DeserializeObject<List<Microsoft.Graph.ManagedDevice>>(GetContentFromGraphConsoleResponse(response)).Select((Microsoft.Graph.ManagedDevice managedDevice) => intuneDevices.FirstOrDefault((IntuneDevice device) => device.IntuneId == managedDevice.Id)).ToList();
         return x;
     }
