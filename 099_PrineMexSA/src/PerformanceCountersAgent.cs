@@ -275,10 +275,9 @@ namespace PrineMex.SA
             if (instanceNameRegex.IsMatch(instanceName))
             {
                 var separatorIndex = instanceName.IndexOf(' ');
-                // Keeps a number of trailing characters equal to the length minus the position of
-                // the first space minus one. For a two-word name, that leaves everything after the
-                // space.
-                return instanceName.Substring(Math.Max(0, instanceName.Length - separatorIndex - 1));
+                // Keeps everything after the first space. For a two-word name, that is the second
+                // word.
+                return instanceName.Substring(separatorIndex + 1);
             }
 
             return instanceName;
