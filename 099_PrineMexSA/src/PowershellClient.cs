@@ -77,8 +77,8 @@ namespace PrineMex.SA
             // named command is invoked.
             powerShellInstance = AddScript(powerShellInstance, script);
             powerShellInstance.Invoke();
-            // AddScript is not used here. Only the clearing inside it would remove the script, so
-            // the script stays in the pipeline and runs a second time ahead of the command.
+            // The commands are cleared first so that only the named command runs in this call.
+            powerShellInstance.Commands.Clear();
             powerShellInstance.Commands.AddCommand(command);
             return powerShellInstance.Invoke().ToList();
         }
