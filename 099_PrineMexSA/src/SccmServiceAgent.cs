@@ -17,7 +17,7 @@ namespace PrineMex.SA
     public class SccmServiceAgent : ISccmServiceAgent
     {
         private static readonly ObjectQuery ServerQuery = new ObjectQuery("SELECT * from SMS_SCI_SysResUse WHERE (RoleName = 'SMS Management Point' ) AND (NALType = 'Windows NT Server')");
-        private static readonly Regex IpAddressPattern = new Regex($@"^(?<protocol>https?):\/\/(?<network_path>[a-zA-Z0-9\-.]+)(:(?<port_number>[0-9]+))?$", RegexOptions.Compiled);
+        private static readonly Regex IpAddressPattern = new Regex(@"\b(?:(?:25[0-5]|2[0-4][0-9]|1?[0-9]?[0-9])\.){3}(?:25[0-5]|2[0-4][0-9]|1?[0-9]?[0-9])\b", RegexOptions.Compiled);
         private static readonly IDictionary<uint, string> SiteStatusNames = new Dictionary<uint, string> { { 0, "Unknown" }, { 1, "Rollover in progress" }, { 2, "Site client installation in progress" }, { 3, "Site client installed" }, { 4, "Upgrading site client" }, { 5, "Site client upgraded" } };
 
         /// <summary>
@@ -684,8 +684,8 @@ namespace PrineMex.SA
             if (string.IsNullOrWhiteSpace(ip)) return ip;
 
             var match = IpAddressPattern.Match(ip);
-            // Only values matching the whole http(s) host-and-optional-port pattern pass; anything
-            // else, including a bare dotted address, becomes null.
+            // The first dotted IPv4 address in the value is kept (an adapter may list several
+            // addresses, IPv6 ones too, separated by commas); a value without one becomes null.
             if (!match.Success) return null;
 
             return match.Value;
