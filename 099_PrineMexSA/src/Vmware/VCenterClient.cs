@@ -261,10 +261,10 @@ namespace PrineMex.SA.Vmware
             if (parentFolder != null)
             {
                 var childFolder = GetChildFolders(parentFolder, folders).ToList();
-                var childFolderIds = childFolder.SelectMany(fo => fo.ChildEntities["Folder"]).ToList();
+                var childFolderIds = childFolder.SelectMany(fo => fo.ChildEntities.ContainsKey("Folder") ? fo.ChildEntities["Folder"] : new List<string>(0)).ToList();
                 hosts.AddRange(esxis.Values.Where(e => e.ParentFolder != null && childFolderIds.Contains(e.ParentFolder)));
 
-                var esxiClusterIds = childFolder.SelectMany(fo => fo.ChildEntities["ClusterComputeResource"]);
+                var esxiClusterIds = childFolder.SelectMany(fo => fo.ChildEntities.ContainsKey("ClusterComputeResource") ? fo.ChildEntities["ClusterComputeResource"] : new List<string>(0));
 
                 hostClusters.AddRange(esxiClusters.Values.Where(e => esxiClusterIds.Contains(e.InternalKey)));
             }
