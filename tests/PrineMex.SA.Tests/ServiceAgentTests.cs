@@ -1,16 +1,21 @@
+using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
 using PrineMex.Domain;
 using PrineMex.Domain.Configuration;
+using PrineMex.Domain.HyperV;
 using PrineMex.Domain.PerformanceCounters;
 using PrineMex.Domain.Recognition;
+using PrineMex.Domain.WindowsCluster;
 using PrineMex.SA.AirWatch;
 using PrineMex.SA.ChromeOs;
 using PrineMex.SA.Recognition;
+using PrineMex.SA.WindowsCluster;
 using PrineMex.Utilities.BaseClasses;
 using PrineMex.Utilities.DataSource;
 using PrineMex.Utilities.HttpClient;
+using Ralvorix.Scanning.PowerShell;
 using Xunit;
 
 namespace PrineMex.SA.Tests
@@ -106,6 +111,42 @@ namespace PrineMex.SA.Tests
         private sealed class NoProxy : IClientProxySettingsProvider
         {
             public ClientProxySettings GetClientProxySettings() => null;
+        }
+
+        [Fact]
+        public void WindowsClusterLogsAreReadWithTheNextCredentialWhenTheFirstIsRejected()
+        {
+            var client = new WindowsClusterLogClient(new HostAcceptingOnly("good"));
+            var credentials = new List<SystemCredential>
+            {
+                new SystemCredential { Name = "first", Username = "bad", Password = "x" },
+                new SystemCredential { Name = "second", Username = "good", Password = "y" }
+            };
+
+            var result = client.ScanWindowsClusterHyperVLogs("node-01", credentials, new WindowsClusterNode(), null, DateTime.Now);
+
+            Assert.Equal(1605, result.Logs.Single().EventId);
+            Assert.Empty(result.ScanningTargetErrors);
+        }
+
+        private sealed class HostAcceptingOnly : IPowerShellManager
+        {
+            private readonly string username;
+
+            public HostAcceptingOnly(string username) => this.username = username;
+
+            public IEnumerable<HyperVLog> ScanHyperVLogs(string target, DateTime? lastHyperVLogScanDate, DateTime startCurrentHyperVLogsScan, SystemCredential credential, List<string> errors) => throw new NotSupportedException();
+
+            public IEnumerable<WindowsClusterLog> ScanWindowsClusterHyperVLog(string target, DateTime? lastWindowsClusterLogScanDate, DateTime startCurrentWindowsClusterLogsScan, SystemCredential credential, List<string> errors)
+            {
+                if (credential.Username != username)
+                {
+                    errors.Add(target + ": Access is denied.");
+                    return new List<WindowsClusterLog>();
+                }
+
+                return new List<WindowsClusterLog> { new WindowsClusterLog { EventId = 1605 } };
+            }
         }
     }
 }

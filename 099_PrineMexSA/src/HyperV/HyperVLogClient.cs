@@ -78,19 +78,23 @@ namespace PrineMex.SA.HyperV
                     //continue with the next credentials, if any
                     continue;
                 }
-                // Only the first credential with both a username and a password is ever used; its
-                // result is returned whether or not the remote call succeeded, and any failures
-                // are left in ScanningTargetErrors by the manager instead of moving on to the next
-                // credential.
+                // Failures are left in ScanningTargetErrors by the manager.
+                int errorCountBefore = result.ScanningTargetErrors.Count;
                 result.Logs.AddRange(_powerShellManager.ScanHyperVLogs(target, lastHyperVLogScanDate, startCurrentHyperVLogsScan, credential, result.ScanningTargetErrors));
 
-                return result;
+                // A call that returns logs or reports no new error ends the loop, and the errors of
+                // the credentials tried before are dropped; otherwise the next credential is tried.
+                if (result.Logs.Count > 0 || result.ScanningTargetErrors.Count == errorCountBefore)
+                {
+                    result.ScanningTargetErrors.RemoveRange(0, errorCountBefore);
+                    return result;
+                }
             }
             //no credentials that worked for us to do the scanning
             result.ScanningTargetErrors.Add("There are no credentials that work. ");
 
-            // Reached only when every credential lacked a username or a password, so Logs stays
-            // empty and the error list holds the generic message.
+            // Reached only when every credential lacked a username or a password or failed, so
+            // Logs stays empty and the error list holds their errors and the generic message.
             return result;
         }
 

@@ -49,11 +49,16 @@ namespace PrineMex.SA.WindowsCluster
                 }
 
                 // Errors reported by the PowerShell call go straight into the result's error list.
+                int errorCountBefore = scanResult.ScanningTargetErrors.Count;
                 scanResult.Logs.AddRange(_powerShellManager.ScanWindowsClusterHyperVLog(target, lastWindowsClusterLogScanDate, startCurrentWindowsClusterLogsScan, systemCredential, scanResult.ScanningTargetErrors));
 
-                // The first usable credential ends the loop whatever the call returned, so later
-                // credentials are never tried even when this one fails.
-                return scanResult;
+                // A call that returns logs or reports no new error ends the loop, and the errors of
+                // the credentials tried before are dropped; otherwise the next credential is tried.
+                if (scanResult.Logs.Count > 0 || scanResult.ScanningTargetErrors.Count == errorCountBefore)
+                {
+                    scanResult.ScanningTargetErrors.RemoveRange(0, errorCountBefore);
+                    return scanResult;
+                }
             }
             scanResult.ScanningTargetErrors.Add($"Unable to fetch Windows Cluster events with any available credential.");
             return scanResult;
