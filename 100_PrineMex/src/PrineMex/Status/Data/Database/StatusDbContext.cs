@@ -162,9 +162,9 @@ namespace PrineMex.Status.Data.Database
                 return ScanServerStatus.ServerDown;
             }
 
-            // This query names the database explicitly, unlike the other queries, which use the
+            // This query names the schema explicitly and, like the other queries, uses the
             // connection's catalog.
-            const string countSqlCurrentScan = @"SELECT COUNT([ScanID]) As ScanningCount FROM [ralvorixdb].[dbo].[tsysCurrentScans] WHERE (Scanserver = @servername)";
+            const string countSqlCurrentScan = @"SELECT COUNT([ScanID]) As ScanningCount FROM [dbo].[tsysCurrentScans] WHERE (Scanserver = @servername)";
             var currentCount = await Database.SqlQuery<int>(countSqlCurrentScan, new SqlParameter("servername", asServerName)).FirstOrDefaultAsync();
             if (currentCount > 0)
             {
