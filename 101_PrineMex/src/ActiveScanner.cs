@@ -396,6 +396,9 @@ internal sealed class ActiveScanner : IActiveScanning
 
 						}
 
+						// A stopped scan leaves this and later domains unmarked, so they are searched again next run.
+						if (_stop) break;
+
 						// Capped at 250 characters before it is stored in ErrorText.
 						strerror = MyStrings.Left(strerror, 250);
 
