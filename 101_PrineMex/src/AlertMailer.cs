@@ -38,7 +38,6 @@ internal sealed class AlertMailer : IAlertMailing
         _db = db ?? throw new ArgumentNullException(nameof(db));
         _dateTimeService = dateTimeService ?? throw new ArgumentNullException(nameof(dateTimeService));
     }
-    private static bool ews = false;
     private static readonly Type GuidType = typeof(Guid);
     private static readonly Type StringType = typeof(string);
     #region ReportMailing
@@ -154,7 +153,7 @@ internal sealed class AlertMailer : IAlertMailing
                         if ((nextSchedule.Ticks < _dateTimeService.GetDatabaseDateTime().Ticks && nextSchedule.Ticks != 0) || sendMailNow)
                         {
                             TsysMailSendAndUpdateStatus(report, conn, mailConfigRow, reportCacheRow, mailGroupsRow, allowExportResponse);
-                            _db.ExecuteNonQuery(conn, "update tsysAlertSchedule set LastRun=getdate() where AlertScheduleId=@AlertScheduleId",
+                            _db.ExecuteNonQuery(conn, "update tsysAlertSchedule set LastRun=" + _scanConfig.SqlRepository.GetCurrentDateSql + " where AlertScheduleId=@AlertScheduleId",
                                 _db.NewDBParameter("@AlertScheduleId", alertScheduleId));
                         }
                     }
@@ -759,11 +758,6 @@ internal sealed class AlertMailer : IAlertMailing
         {
             error = string.Empty;
 
-            if (ews)
-            {
-                smtp.EnabledExtensions = SmtpExtensions.All ^ SmtpExtensions.StartTLS;
-            }
-
             smtp.Connect(mailConfigRow.SmtpServer, mailConfigRow.SmtpPort, GetSslMode(mailConfigRow.SmtpSsl));
 
             if (mailConfigRow.SmtpAuthenticate)
@@ -779,11 +773,17 @@ internal sealed class AlertMailer : IAlertMailing
             {
                 if (ex.Message == @"Timeout exceeded.")
                 {
-                    ews = true;
+                    using var retry = new Smtp();
 
-                    smtp.EnabledExtensions = SmtpExtensions.All ^ SmtpExtensions.StartTLS;
+                    retry.Connect(mailConfigRow.SmtpServer, mailConfigRow.SmtpPort, GetSslMode(mailConfigRow.SmtpSsl));
 
-                    smtp.Send(message);
+                    if (mailConfigRow.SmtpAuthenticate)
+                    {
+                        retry.Login(mailConfigRow.SmtpUsername, encoder.DecodePassword(mailConfigRow.SmtpPassword.SecureStringToString(), mailConfigRow.SmtpPasswordKeyHash));
+                    }
+
+                    retry.Send(message);
+                    retry.Disconnect();
 
                     error = string.Empty;
                     return true;
@@ -792,7 +792,8 @@ internal sealed class AlertMailer : IAlertMailing
                 error = ex.Message;
                 return false;
             }
-            catch (SmtpException e)
+            // The retry connects and logs in anew, so it can fail in every way the first attempt can.
+            catch (Exception e)
             {
                 error = e.Message;
                 return false;
