@@ -1056,15 +1056,15 @@ internal sealed class CleanupService : ICleanup
             }
         }
 
-        // A group is removed when it is missing from either the device list or the user list. So a
-        // group still used only by users, or only by devices, is also selected.
+        // A group is removed only when it is missing from both the device list and the user list.
+        // So a group still used only by users, or only by devices, is kept.
         using (var organizationGroups = _db.ExecuteDataset(dbconn, @"SELECT AirWatchOrganizationGroupId
                                                         FROM tblAirWatchOrganizationGroup
                                                         WHERE 
                                                         AirWatchOrganizationGroupId NOT IN 
                                                         (SELECT tblAirWatchDevice.AirWatchOrganizationGroupId 
                                                         FROM tblAirWatchDevice Where tblAirWatchDevice.AirWatchOrganizationGroupId IS NOT NULL)
-                                                        OR AirWatchOrganizationGroupId NOT IN 
+                                                        AND AirWatchOrganizationGroupId NOT IN 
                                                         (SELECT tblAirWatchUser.AirWatchOrganizationGroupId 
                                                         FROM tblAirWatchUser Where tblAirWatchUser.AirWatchOrganizationGroupId IS NOT NULL)"))
         {

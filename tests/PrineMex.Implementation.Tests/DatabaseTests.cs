@@ -11,6 +11,7 @@ using PrineMex.DL.Infrastructure;
 using PrineMex.DL.Lec;
 using PrineMex.Echo;
 using PrineMex.Linux;
+using PrineMex.Utilities.Data;
 using Ralvorix.Scanning.Linux;
 using Xunit;
 
@@ -150,6 +151,26 @@ namespace PrineMex.Implementation.Tests
             // No performance scan ran, so its kind has no date and is not the last one.
             Assert.Equal(new DateTime(2024, 5, 3), data.LastScannedAt);
             Assert.Equal("IP scan", data.LastScannedMessage);
+        }
+
+        [Fact]
+        public void DeletingAnAssetKeepsTheAirWatchGroupsThatOnlyAUserOrOnlyADeviceStillBelongsTo()
+        {
+            _sql.LoadSchema();
+            // Group 1 holds only a user, group 2 only that user's device; asset 1 is deleted.
+            DB.Instance.ExecuteNonQuery(_sql.Connection, @"INSERT INTO tblAssets (AssetName, Assettype) VALUES ('pc1', -1), ('phone1', 6);
+INSERT INTO tblAirWatchOrganizationGroup DEFAULT VALUES; INSERT INTO tblAirWatchOrganizationGroup DEFAULT VALUES;
+INSERT INTO tblAirWatchUser (AirWatchOrganizationGroupId) VALUES (1);
+INSERT INTO tblAirWatchDevice (AssetID, AirWatchUserId, AirWatchOrganizationGroupId) VALUES (2, 1, 2)");
+            var constructor = typeof(CleanupService).GetConstructors().Single();
+            var cleanup = (CleanupService)constructor.Invoke(constructor.GetParameters().Select(p => p.ParameterType == typeof(IDB) ? DB.Instance
+                : DeploymentJobTests.Stub(p.ParameterType, p.ParameterType.GetMethods().Where(m => m.ReturnType.IsGenericType && m.ReturnType.GetGenericTypeDefinition() == typeof(List<>))
+                    .GroupBy(m => m.Name).ToDictionary(g => g.Key, g => Activator.CreateInstance(g.First().ReturnType)))).ToArray());
+
+            cleanup.DeleteAssetList(_sql.Connection, DeploymentJobTests.Stub<EntityFramework.Toolkit.IDbContext>(new Dictionary<string, object>()), new List<int> { 1 });
+
+            Assert.Equal(new[] { 2 }, DB.Instance.ExecuteDataset(_sql.Connection, "SELECT AssetID FROM tblAssets").Rows.Cast<System.Data.DataRow>().Select(r => Convert.ToInt32(r[0])));
+            Assert.Equal(2, Convert.ToInt32(DB.Instance.ExecuteScalar(_sql.Connection, "SELECT COUNT(*) FROM tblAirWatchOrganizationGroup")));
         }
 
         private static IDictionary<string, object> Process(string caption, string threads)
