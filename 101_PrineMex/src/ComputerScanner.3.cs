@@ -45,7 +45,7 @@ internal sealed partial class ComputerScanner : IComputerScanning
 
         Logging.LogSection(LogSection.ASSET_MANAGEMENT, LogLevel.DEBUG, a, $"Checking if AWS asset {a.AssetUnique} with id {a.AssetID} needs to be merged");
 
-        var matchingAsset = FindAssetByMacAddress(e, a.Mac);
+        var matchingAsset = FindAssetByMacAddress(e, a.Mac, a.AssetUnique);
 
         // FindAssetByMacAddress always returns an Asset object, and when no row matches its
         // AssetID is left unset. The null, empty and "-1" checks therefore all mean that no real
@@ -132,15 +132,17 @@ internal sealed partial class ComputerScanner : IComputerScanning
     }
 
     /// <summary>
-    /// Looks up the MAC in lowercase and takes only the first matching row. If several assets share
-    /// the MAC, which one is chosen depends on the database's row order. A null MAC is passed on as
-    /// null.
+    /// Looks up the MAC in lowercase among machine-type assets other than the one with the given
+    /// AssetUnique, and takes only the first matching row. If several assets share the MAC, which
+    /// one is chosen depends on the database's row order. A null MAC is passed on as null.
     /// </summary>
-    private Asset FindAssetByMacAddress(IDbConnection e, string macAddress)
+    private Asset FindAssetByMacAddress(IDbConnection e, string macAddress, string assetUnique)
     {
         using var tblAssetIdInstance = database.ExecuteDataset(e,
-            "SELECT tblAssets.AssetId, tblAssets.AssetUnique FROM tblAssetMacAddress JOIN tblAssets on tblAssets.AssetId = tblAssetMacAddress.AssetId WHERE tblAssetMacAddress.Mac = @macAddress",
-            database.NewDBParameter("@macAddress", macAddress?.ToLower()));
+            "SELECT tblAssets.AssetId, tblAssets.AssetUnique FROM tblAssetMacAddress JOIN tblAssets on tblAssets.AssetId = tblAssetMacAddress.AssetId WHERE tblAssetMacAddress.Mac = @macAddress AND tblAssets.AssetUnique != @assetUnique AND tblAssets.Assettype = @Assettype",
+            database.NewDBParameter("@macAddress", macAddress?.ToLower()),
+            database.NewDBParameter("@assetUnique", assetUnique),
+            database.NewDBParameter("@Assettype", AssetTypes.ASSET_TYPE_MACHINE_NAME));
 
         var asset = new Asset();
 

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Runtime.Serialization;
 using System.Text.RegularExpressions;
 using PrineMex.Config;
@@ -11,7 +12,9 @@ using PrineMex.DL.Infrastructure;
 using PrineMex.DL.Lec;
 using PrineMex.Echo;
 using PrineMex.Linux;
+using PrineMex.Utilities.Collections.Chains;
 using PrineMex.Utilities.Data;
+using PrineMex.Utilities.MacAddresses;
 using Ralvorix.Scanning.Linux;
 using Xunit;
 
@@ -171,6 +174,29 @@ INSERT INTO tblAirWatchDevice (AssetID, AirWatchUserId, AirWatchOrganizationGrou
 
             Assert.Equal(new[] { 2 }, DB.Instance.ExecuteDataset(_sql.Connection, "SELECT AssetID FROM tblAssets").Rows.Cast<System.Data.DataRow>().Select(r => Convert.ToInt32(r[0])));
             Assert.Equal(2, Convert.ToInt32(DB.Instance.ExecuteScalar(_sql.Connection, "SELECT COUNT(*) FROM tblAirWatchOrganizationGroup")));
+        }
+
+        [Fact]
+        public void AScannedMachineSharingItsMacWithAnAwsAssetTakesOverItsInstanceAndStays()
+        {
+            _sql.LoadSchema();
+            // The scanned machine's own MAC row comes first; the other machine-type asset owns the AWS instance.
+            DB.Instance.ExecuteNonQuery(_sql.Connection, @"INSERT INTO tblAssets (AssetName, AssetUnique, Assettype) VALUES ('pc1', 'pc1', -1), ('i-1', 'i-1', 159);
+INSERT INTO tblAssetMacAddress (Mac, AssetID) VALUES ('00:11:22:33:44:55', 1), ('00:11:22:33:44:55', 2);
+INSERT INTO tblAWSInstance (AssetID, instanceId) VALUES (2, 'i-1')");
+            var container = new SimpleInjector.Container();
+            container.ResolveUnregisteredType += (sender, e) => e.Register(() => DeploymentJobTests.Stub(e.UnregisteredServiceType, new Dictionary<string, object>()));
+            typeof(DiContainer).GetField("_container", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, container);
+            var constructor = typeof(ComputerScanner).GetConstructors().Single();
+            var scanner = (ComputerScanner)constructor.Invoke(constructor.GetParameters()
+                .Select(p => p.ParameterType == typeof(IDB) ? DB.Instance : DeploymentJobTests.Stub(p.ParameterType, new Dictionary<string, object>())).ToArray());
+            var asset = new Asset { AssetID = "1", AssetUnique = "pc1", MacAddresses = new MacAddressCollection(new OrderedSetChain<string>()) };
+            asset.MacAddresses.AddFirst("00:11:22:33:44:55");
+
+            scanner.AwsAssetCheckAndMerge(asset, _sql.Connection);
+
+            Assert.Equal(new[] { 1 }, DB.Instance.ExecuteDataset(_sql.Connection, "SELECT AssetID FROM tblAssets").Rows.Cast<System.Data.DataRow>().Select(r => Convert.ToInt32(r[0])));
+            Assert.Equal(1, Convert.ToInt32(DB.Instance.ExecuteScalar(_sql.Connection, "SELECT AssetID FROM tblAWSInstance")));
         }
 
         private static IDictionary<string, object> Process(string caption, string threads)
