@@ -44,6 +44,8 @@ internal sealed class DeploymentScheduler
 
     private static readonly IComputerScanning ScanningService = DiContainer.GetInstance<IComputerScanning>();
 
+    private static readonly object DeploymentThreadsLock = new object();
+
     private static PrineMex.IBL.ISystemPackageScheduleManager systemPackageSchedulesManager = new PrineMex.BL.SystemPackageScheduleManager(new PrineMex.DL.Repositories.SystemPackageScheduleRepository(new PrineMex.DL.Toolkit.DbContextFactory()));
     #endregion
 
@@ -434,7 +436,7 @@ internal sealed class DeploymentScheduler
                         }
 
                         string reportFilterText = string.Empty;
-                        List<int> filteredAssetResult = new List<int>();
+                        List<int> filteredAssetResult = null;
                         if (obj.Rows.Count > 0)
                         {
                             // Reports that return computername but no AssetID get that column
@@ -515,10 +517,10 @@ internal sealed class DeploymentScheduler
                             }
 
                             // An empty filter string selects every row. The result is then
-                            // intersected with the date filter matches, but only when some date
-                            // row matched.
+                            // intersected with the date filter matches, but only when a date
+                            // filter was given.
                             specificit = obj.Select(reportFilterText).Select(r => (int)r["assetid"]).ToList();
-                            endit = filteredAssetResult.Count > 0 ? specificit.Intersect(filteredAssetResult).ToList() : specificit;
+                            endit = filteredAssetResult != null ? specificit.Intersect(filteredAssetResult).ToList() : specificit;
                         }
 
                         //add ids
@@ -648,7 +650,7 @@ internal sealed class DeploymentScheduler
                         //Return full data table when first run on single deployment
 
                         List<int> deploymentPackageIds = new List<int>();
-                        List<int> filteredAssetResult = new List<int>();
+                        List<int> filteredAssetResult = null;
                         // Filters are applied only on full runs. A single-asset after-scan lookup
                         // keeps the raw group row.
                         if (!deployOnAssetId)
@@ -711,13 +713,13 @@ internal sealed class DeploymentScheduler
                                 }
 
                                 deploymentPackageIds = ret.Ids.Select(filterText).Select(r => (int)r["assetid"]).ToList();
-                                assetIdsInAssetGroup = filteredAssetResult.Count > 0 ? deploymentPackageIds.Intersect(filteredAssetResult).ToList() : deploymentPackageIds;
+                                assetIdsInAssetGroup = filteredAssetResult != null ? deploymentPackageIds.Intersect(filteredAssetResult).ToList() : deploymentPackageIds;
                             }
                         }
 
                         // The filtered ids replace the wide group result with a single AssetID
-                        // column. If nothing matches the filter, the unfiltered table is kept.
-                        if (assetIdsInAssetGroup.Count > 0)
+                        // column. On full runs this happens even when nothing matches the filter.
+                        if (!deployOnAssetId && ret.Ids.Rows.Count > 0)
                         {
                             ret.Ids = new DataTable();
                             ret.Ids.Columns.Add("AssetID");
@@ -749,7 +751,7 @@ internal sealed class DeploymentScheduler
                                 // The filter state is reset so the other-server pass does not
                                 // reuse this server's filter results.
                                 filterText = string.Empty;
-                                filteredAssetResult = new List<int>();
+                                filteredAssetResult = null;
                                 if (deploymentPackage.Filters != null)
                                 {
                                     List<string> listColumns = new List<string>();
@@ -792,19 +794,16 @@ internal sealed class DeploymentScheduler
                                 }
 
                                 deploymentPackageIds = ret.OtherIds.Select(filterText).Select(r => (int)r["assetid"]).ToList();
-                                assetIdsInAssetGroup = filteredAssetResult.Count > 0 ? deploymentPackageIds.Intersect(filteredAssetResult).ToList() : deploymentPackageIds;
+                                assetIdsInAssetGroup = filteredAssetResult != null ? deploymentPackageIds.Intersect(filteredAssetResult).ToList() : deploymentPackageIds;
 
-                                // If nothing on other servers matches the filter, OtherIds keeps
-                                // its unfiltered rows.
-                                if (assetIdsInAssetGroup.Count > 0)
+                                // OtherIds is replaced even when nothing on other servers matches
+                                // the filter.
+                                ret.OtherIds = new DataTable();
+                                ret.OtherIds.Columns.Add("AssetID");
+                                foreach (int id in assetIdsInAssetGroup)
                                 {
-                                    ret.OtherIds = new DataTable();
-                                    ret.OtherIds.Columns.Add("AssetID");
-                                    foreach (int id in assetIdsInAssetGroup)
-                                    {
-                                        ret.OtherIds.Rows.Add(id);
+                                    ret.OtherIds.Rows.Add(id);
 
-                                    }
                                 }
                             }
                         }
@@ -1001,7 +1000,7 @@ internal sealed class DeploymentScheduler
 	                                // down in the worker's finally block. Any path that starts a
 	                                // thread without this increment would make the free-slot count
 	                                // too high.
-	                                scanConfig.DeploymentThreads += 1;
+	                                lock (DeploymentThreadsLock) { scanConfig.DeploymentThreads += 1; }
                                     // The lambda captures deploymentPackageBase, and the worker
                                     // gets its own copy, so later changes to the loop variable
                                     // cannot reach a running worker.
@@ -1017,7 +1016,7 @@ internal sealed class DeploymentScheduler
 	                        }
 	                        else
 	                        {
-	                            scanConfig.DeploymentThreads += 1;
+	                            lock (DeploymentThreadsLock) { scanConfig.DeploymentThreads += 1; }
                                 Thread th = new System.Threading.Thread(() => PackageScheduleWorker(new DeploymentPackage(deploymentPackageBase), db, scanConfig, dateTimeService));
                                 th.Name = "DeploymentScheduleThread";
 	                            th.IsBackground = true;
@@ -1307,7 +1306,7 @@ internal sealed class DeploymentScheduler
 		{
 			// This runs on every exit path, including the early returns, so every started worker
 			// gives its slot back exactly once.
-			scanConfig.DeploymentThreads -= 1;
+			lock (DeploymentThreadsLock) { scanConfig.DeploymentThreads -= 1; }
 		}
     }
 

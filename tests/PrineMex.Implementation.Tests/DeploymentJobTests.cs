@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.Reflection;
 using System.Runtime.Remoting.Messaging;
@@ -100,6 +101,41 @@ namespace PrineMex.Implementation.Tests
                     result = method.ReturnType.IsValueType && method.ReturnType != typeof(void) ? Activator.CreateInstance(method.ReturnType) : null;
                 }
                 return new ReturnMessage(method.ReturnType == typeof(void) ? null : result, null, 0, call.LogicalCallContext, call);
+            }
+        }
+
+        [Fact]
+        public void AGroupScheduleWhoseFilterMatchesNoAssetOfTheGroupQueuesNoDeployment()
+        {
+            using (var database = new SqlServerStandIn().LoadSchema())
+            {
+                DB.Instance.ExecuteNonQuery(database.Connection, "INSERT INTO tblAssets (AssetName, Assettype, Scanserver) VALUES ('pc01', -1, 'scan01')");
+                DB.Instance.ExecuteNonQuery(database.Connection, "INSERT INTO tblAssetCustom (AssetID, State) VALUES (1, '1')");
+                DB.Instance.ExecuteNonQuery(database.Connection, "INSERT INTO tblassetgrouplink (AssetID, AssetGroupID) VALUES (1, 1)");
+                var container = new SimpleInjector.Container();
+                container.RegisterInstance(Stub<IComputerScanning>(new Dictionary<string, object>()));
+                typeof(DiContainer).GetField("_container", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, container);
+                var counter = Stub<ICounter>(new Dictionary<string, object>());
+                var license = new RalvorixLicense(LicenseType.Unlicensed, LicenseStatus.Valid, "", "", DateTime.MaxValue, 0, 1, counter, counter);
+                // A one-time schedule on the group, due now, whose filter keeps only an asset named pc02.
+                var package = new DeploymentPackage { PackageScheduleID = 1, PackageID = 1, LinkType = 1, AssetGroupID = 1, StartTime = new DateTime(2024, 5, 1, 9, 0, 0).Ticks,
+                    Filters = "{\"filters\":{\"AssetName\":\"pc02\"},\"dateFomat\":\"yyyy-MM-dd\"}" };
+                var runNow = new List<DeploymentPackage>();
+                var scanConfig = Stub<IScanConfig>(new Dictionary<string, object>
+                {
+                    ["LicenseCache"] = Stub<ILicenseCache>(new Dictionary<string, object> { ["License"] = license }),
+                    ["ThisServer"] = "scan01",
+                    ["ConnectionString"] = DB.Instance.ConnectionString,
+                    ["AfterScanDeployQueue"] = new ConcurrentQueue<string>(),
+                    ["DeploymentAfterScanList"] = new List<DeploymentPackage>(),
+                    ["DeploymentScheduleList"] = new List<DeploymentPackage> { package },
+                    ["PackageProcessList"] = new List<DeploymentPackage>(),
+                    ["DeploymentRunNowList"] = runNow
+                });
+
+                DeploymentScheduler.CheckPackageSchedules(DB.Instance, scanConfig, Stub<IDateTimeService>(new Dictionary<string, object> { ["GetDatabaseDateTime"] = new DateTime(2024, 5, 1, 10, 0, 0) }));
+
+                Assert.Empty(runNow);
             }
         }
     }
