@@ -52,8 +52,13 @@ internal sealed class FramedReader : FrameBase
     {
         var remaining = count ?? buffer.Length - offset;
         int read;
-        while ((read = source.Read(buffer, offset, remaining)) > 0)
+        while (remaining > 0)
         {
+            read = source.Read(buffer, offset, remaining);
+            if (read <= 0)
+            {
+                throw new EndOfStreamException("Stream ended before the full frame was read.");
+            }
             offset += read;
             remaining -= read;
         }
