@@ -170,7 +170,15 @@ internal sealed class IpScanMaster
             {
                 using (var connection = dbFunctions.NewDbConnection())
                 {
-                    HandleAssetGroupRange(group, connection, dateTimeService);
+                    try
+                    {
+                        HandleAssetGroupRange(group, connection, dateTimeService);
+                    }
+                    catch (Exception)
+                    {
+                        // Already logged; this group stays due and the other groups still run.
+                        continue;
+                    }
 
                     // LastAssetTypescan is written only after the group is queued, so a pass that
                     // fails before this point leaves the group due again.
@@ -301,6 +309,7 @@ internal sealed class IpScanMaster
         catch (Exception ex)
         {
             Logging.DBG(ex, "Error during scan group now");
+            throw;
         }
     }
 
