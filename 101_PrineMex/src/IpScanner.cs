@@ -133,7 +133,7 @@ internal sealed class IpScanner : IIpScan
 				array[13] = a.SipPort;
 				array[14] = 9100;
 				portScanner.ScanOpenPortTCP(array);
-				DeviceHelpers.GetMacAddress(IPAddress.Parse(a.IpAddress), out flag, 3, true);
+				a.MacAddresses.AddFirst(DeviceHelpers.GetMacAddress(IPAddress.Parse(a.IpAddress), out flag, 3, true));
 			}
 			// A MAC resolves only on the local segment, so its presence marks the device as on the
 			// scan server's subnet. This is evaluated only when no MAC was given.
