@@ -77,29 +77,30 @@ namespace PrineMex
 
                 try
                 {
-                    var search = new DirectorySearcher
+                    using (var search = new DirectorySearcher
                     {
                         SearchRoot = objDe,
                         Filter = "(&(objectClass=msFVE-RecoveryInformation))"
-                    };
-                    var adEntries = search.FindAll();
-
-                    for (var i = 0; i < adEntries.Count; i++)
+                    })
+                    using (var adEntries = search.FindAll())
                     {
-                        if (adEntries[i].Properties.Contains("msfve-recoverypassword"))
+                        for (var i = 0; i < adEntries.Count; i++)
                         {
-                            var recoveryKey = adEntries[i].Properties["msfve-recoverypassword"][0].ToString();
-                            if (recoveryKey.Length > 256)
+                            if (adEntries[i].Properties.Contains("msfve-recoverypassword"))
                             {
-                                Logging.LogSection(LogSection.BitLocker, LogLevel.Debug,
-                                    $"{logUniqueNameOrAssetId} BitLocker recovery key too long (max 256 characters).");
-                                continue;
-                            }
+                                var recoveryKey = adEntries[i].Properties["msfve-recoverypassword"][0].ToString();
+                                if (recoveryKey.Length > 256)
+                                {
+                                    Logging.LogSection(LogSection.BitLocker, LogLevel.Debug,
+                                        $"{logUniqueNameOrAssetId} BitLocker recovery key too long (max 256 characters).");
+                                    continue;
+                                }
 
-                            mBitLockerRecoveryKeys.Add(new BitLockerRecoveryKey
-                            {
-                                RecoveryKey = recoveryKey
-                            });
+                                mBitLockerRecoveryKeys.Add(new BitLockerRecoveryKey
+                                {
+                                    RecoveryKey = recoveryKey
+                                });
+                            }
                         }
                     }
                 }
