@@ -495,7 +495,7 @@ namespace PrineMex.BaseClasses
             ManagementBaseObject objInParams = Objregistry.InvokeMethod("GetStringValue", MboParamsString, new InvokeMethodOptions(null, new TimeSpan(0, 10, 0)));
             // A null result from InvokeMethod gives null here rather than an empty string, so
             // callers must handle null.
-            return objInParams?["sValue"].ToString();
+            return objInParams?["sValue"]?.ToString();
         }
 
         /// <summary>
