@@ -88,6 +88,7 @@ namespace PrineMex.BaseClasses
 					if (token != IntPtr.Zero)
 					{
 						windowsIdentity = new WindowsIdentity(token);
+						CloseHandle(token);
 					}
 					else
 					{
@@ -101,8 +102,8 @@ namespace PrineMex.BaseClasses
 					}
 					return null;
 				}
-				// Reached only when RevertToSelf fails; on the success path the logon token is not
-				// closed here.
+				// Reached only when RevertToSelf fails; on the success path the logon token is closed
+				// once the identity, which holds its own copy, is made.
 				if (token != IntPtr.Zero)
 				{
 					CloseHandle(token);
