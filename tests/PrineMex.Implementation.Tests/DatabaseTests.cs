@@ -203,5 +203,23 @@ INSERT INTO tblAWSInstance (AssetID, instanceId) VALUES (2, 'i-1')");
         {
             return new Dictionary<string, object> { { "Caption", caption }, { "Threadcount", threads }, { "Unknown", "x" } };
         }
+
+        [Fact]
+        public void WhenTheCredentialKeyIsFirstSetAMailAccountsIncomingPasswordIsReEncryptedWithItsOutgoingOne()
+        {
+            _sql.LoadSchema();
+            var staticKey = new global::PrineMex.Utilities.Encryption.XTeaEncryption(true);
+            DB.Instance.ExecuteNonQuery(_sql.Connection, "UPDATE tsysconfig SET UseFileEncryption = 1");
+            DB.Instance.ExecuteNonQuery(_sql.Connection, "INSERT INTO htblemailaccounts (address, passwordincoming, passwordoutgoing) VALUES ('helpdesk@example.com', @incoming, @outgoing)",
+                DB.Instance.NewDBParameter("@incoming", staticKey.EncodePassword("imap")), DB.Instance.NewDBParameter("@outgoing", staticKey.EncodePassword("smtp")));
+            typeof(ScanConfiguration).GetField("thisServerLock", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(ServiceStarter.ScanConfig, new object());
+
+            ServiceStarter.ScanConfig.InitCredentialEncryption(_sql.Connection, DB.Instance);
+
+            // The mail receiver decodes the incoming password with the credential key under the account's one key hash.
+            var account = DB.Instance.ExecuteDataset(_sql.Connection, "SELECT passwordincoming, PasswordKeyHash FROM htblemailaccounts").Rows[0];
+            Assert.Equal(ServiceStarter.ScanConfig.CredentialEncryptionHash, Convert.ToInt32(account["PasswordKeyHash"]));
+            Assert.Equal("imap", ServiceStarter.ScanConfig.CredentialEncryption.DecodePassword((string)account["passwordincoming"], Convert.ToInt32(account["PasswordKeyHash"])));
+        }
     }
 }

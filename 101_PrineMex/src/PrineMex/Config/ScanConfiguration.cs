@@ -1257,7 +1257,7 @@ namespace PrineMex.Config {
             }
             // Outgoing and incoming mail passwords share the single PasswordKeyHash column of the
             // account.
-            using (var dt = db.ExecuteDataset(conn, "SELECT accountid, passwordoutgoing FROM htblemailaccounts WHERE PasswordKeyHash IS NULL AND passwordoutgoing IS NOT NULL")) {
+            using (var dt = db.ExecuteDataset(conn, "SELECT accountid, passwordoutgoing, passwordincoming FROM htblemailaccounts WHERE PasswordKeyHash IS NULL AND passwordoutgoing IS NOT NULL")) {
                 foreach (DataRow dr in dt.Rows) {
                     try {
                         string s = Utils.FixDbNull<string>(dr["passwordoutgoing"]);
@@ -1265,6 +1265,14 @@ namespace PrineMex.Config {
                             s = StaticKeyEncryption.DecodePassword(s);
                             s = CredentialEncryption.EncodePassword(s);
                             int accId = Utils.FixDbNullInt(dr["accountid"]);
+                            string inc = Utils.FixDbNull<string>(dr["passwordincoming"]);
+                            if (!string.IsNullOrEmpty(inc)) {
+                                inc = StaticKeyEncryption.DecodePassword(inc);
+                                inc = CredentialEncryption.EncodePassword(inc);
+                                db.ExecuteNonQuery(conn, "UPDATE htblemailaccounts SET passwordincoming=@passwordincoming WHERE accountid=@accountid",
+                                    db.NewDBParameter("@passwordincoming", inc),
+                                    db.NewDBParameter("@accountid", accId));
+                            }
                             db.ExecuteNonQuery(conn, "UPDATE htblemailaccounts SET passwordoutgoing=@passwordoutgoing, PasswordKeyHash=@PasswordKeyHash WHERE accountid=@accountid", 
                                 db.NewDBParameter("@passwordoutgoing", s), 
                                 db.NewDBParameter("@PasswordKeyHash", CredentialEncryptionHash), 
