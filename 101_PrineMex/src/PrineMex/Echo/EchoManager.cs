@@ -131,6 +131,11 @@ namespace PrineMex.Echo
 
         public LSScanInfo SaveEchoFile(byte[] scanFile, Guid assetId)
         {
+            return SaveEchoFile(scanFile, assetId, null);
+        }
+
+        private LSScanInfo SaveEchoFile(byte[] scanFile, Guid assetId, DateTime? scanDate)
+        {
             if (scanFile == null) return null;
             // Writing the raw scan to disk only happens when the DebugScanFile app setting is
             // exactly "1"; a failed write is logged at debug level and the save carries on.
@@ -143,6 +148,10 @@ namespace PrineMex.Echo
             // The payload is decoded as UTF-8 before sniffing. JSON means a Linux or Mac agent,
             // and anything else is handled as Windows XML further down.
             var scanInfo = new LSScanInfo { DecompressedData = System.Text.Encoding.UTF8.GetString(scanFile), FromLsAgent = true, AssetId = assetId };
+            if (scanDate.HasValue)
+            {
+                scanInfo.ScanDate = scanDate.Value;
+            }
             if (IsJson(scanInfo.DecompressedData))
             {
                 Logging.LogSection(LogSection.Echo, LogLevel.Debug, "Scanfile is in json format, deserializing...");
@@ -425,7 +434,7 @@ namespace PrineMex.Echo
             // The agent sends the scan zipped. A null result from SaveEchoFile is the only thing
             // reported as failure here.
             byte[] unZippedFile = ZippingUtils.UnZip(scanFile);
-            LSScanInfo echoAssetInfo = SaveEchoFile(unZippedFile, assetId);
+            LSScanInfo echoAssetInfo = SaveEchoFile(unZippedFile, assetId, scanDate);
             return (echoAssetInfo != null);
         }
 
