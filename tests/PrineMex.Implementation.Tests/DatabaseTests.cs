@@ -221,5 +221,35 @@ INSERT INTO tblAWSInstance (AssetID, instanceId) VALUES (2, 'i-1')");
             Assert.Equal(ServiceStarter.ScanConfig.CredentialEncryptionHash, Convert.ToInt32(account["PasswordKeyHash"]));
             Assert.Equal("imap", ServiceStarter.ScanConfig.CredentialEncryption.DecodePassword((string)account["passwordincoming"], Convert.ToInt32(account["PasswordKeyHash"])));
         }
+
+        [Fact]
+        public void WakeOnLanSendsTheMagicPacketToTheSubnetBroadcastOfTheAssetsAddress()
+        {
+            _sql.LoadSchema();
+            int port = SqlServerStandIn.FreePort();
+            DB.Instance.ExecuteNonQuery(_sql.Connection, "UPDATE tsysConfig SET wolport = @port", DB.Instance.NewDBParameter("@port", port));
+            DB.Instance.ExecuteNonQuery(_sql.Connection, @"INSERT INTO tblAssets (AssetName, Assettype) VALUES ('pc1', -1);
+INSERT INTO tblAssetMacAddress (AssetID, Mac) VALUES (1, '00:1A:2B:3C:4D:5E');
+INSERT INTO tblNetwork (AssetID, IPAddress, IPSubnet, MACaddress) VALUES (1, '127.0.0.1', '255.0.0.0', '00:1A:2B:3C:4D:5E')");
+            var tsysConfig = new global::PrineMex.BL.DatabaseCache.TsysConfigCache();
+            tsysConfig.Update(_sql.Connection);
+            typeof(ScanConfiguration).GetField("tsysConfig", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(ServiceStarter.ScanConfig, tsysConfig);
+            // The service's container, for the rescanner that loads the asset; the services it takes from it stay unused.
+            var container = new SimpleInjector.Container();
+            container.ResolveUnregisteredType += (sender, e) => e.Register(() => DeploymentJobTests.Stub(e.UnregisteredServiceType, new Dictionary<string, object>()));
+            typeof(DiContainer).GetField("_container", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, container);
+
+            using (var machine = new System.Net.Sockets.UdpClient(new System.Net.IPEndPoint(System.Net.IPAddress.Any, port)))
+            {
+                machine.Client.ReceiveTimeout = 5000;
+                global::PrineMex.Helper.WOL.WakeOnLan(1, _sql.Connection);
+
+                // The asset's own address is a loopback one, so only a broadcast reaches this port.
+                var from = new System.Net.IPEndPoint(System.Net.IPAddress.Any, 0);
+                byte[] packet = machine.Receive(ref from);
+                Assert.Equal(102, packet.Length);
+                Assert.Equal(new byte[] { 0x00, 0x1A, 0x2B, 0x3C, 0x4D, 0x5E }, packet.Skip(96));
+            }
+        }
     }
 }

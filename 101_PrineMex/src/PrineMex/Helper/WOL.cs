@@ -27,7 +27,7 @@ namespace PrineMex.Helper
             try {
                 int port = 0;
 
-                using (DataTable dt = DB.Instance.ExecuteDataset("SELECT m.Mac, n.IPAddress, n.IPSubnet, n.MACaddress FROM tblAssetMacAddress m LEFT JOIN (SELECT AssetId, IPAddress, IPSubnet, MACaddress FROM tblNetwork UNION SELECT AssetId, Ipv4,Subnetmask, Mac FROM tblLinuxNetworkDetection UNION SELECT AssetId, IPAddress, Subnet, MAC FROM tblVmwareNetwork UNION SELECT AssetID, IfIPAddress, IfMask, IfMacaddress FROM tblSNMPInfo UNION SELECT AssetID, Ipv4, Ipv4Mask, Mac FROM tblMacNetwork UNION SELECT AssetID, Ipv6, Ipv6Prefix, Mac FROM tblMacNetwork ) n ON n.MACaddress = m.Mac AND m.AssetID = n.AssetID WHERE n.AssetID = @assetid", DB.Instance.NewDBParameter("@assetid", wolAsset.AssetID))) {
+                using (DataTable dt = DB.Instance.ExecuteDataset("SELECT m.Mac, n.IPAddress, n.IPSubnet, n.MACaddress FROM tblAssetMacAddress m LEFT JOIN (SELECT AssetId, IPAddress, IPSubnet, MACaddress FROM tblNetwork UNION SELECT AssetId, Ipv4,Subnetmask, Mac FROM tblLinuxNetworkDetection UNION SELECT AssetId, IPAddress, Subnet, MAC FROM tblVmwareNetwork UNION SELECT AssetID, IfIPAddress, IfMask, IfMacaddress FROM tblSNMPInfo UNION SELECT AssetID, Ipv4, Ipv4Mask, Mac FROM tblMacNetwork UNION SELECT AssetID, Ipv6, Ipv6Prefix, Mac FROM tblMacNetwork ) n ON n.MACaddress = m.Mac AND m.AssetID = n.AssetID WHERE m.AssetID = @assetid", DB.Instance.NewDBParameter("@assetid", wolAsset.AssetID))) {
                 foreach (DataRow dr in dt.Rows) {
                     string mac = dr["mac"].ToString();
                     mac = DeviceHelpers.FormatMac(mac).Replace(":", string.Empty);
@@ -95,6 +95,9 @@ namespace PrineMex.Helper
             byte[] packet = BuildWolPacket(magicPacket);
             using (var client = new Socket(ep.AddressFamily, SocketType.Dgram, ProtocolType.Udp)) {
                 try {
+                    if (ep.AddressFamily == AddressFamily.InterNetwork) {
+                        client.EnableBroadcast = true;
+                    }
                     client.Connect(ep);
                     client.DontFragment = false;
                     client.Send(packet, 0, packet.Length, SocketFlags.None);
