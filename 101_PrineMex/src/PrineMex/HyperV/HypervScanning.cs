@@ -81,8 +81,8 @@ namespace PrineMex.HyperV
             //we want to see any error comming from this method
             try
             {
-                // Hosts from Vista onward are queried through the v2 namespace; older hosts use
-                // the plain root\virtualization namespace.
+                // Hosts from Vista onward are queried through the v2 namespace first; older hosts,
+                // and hosts where v2 is missing, use the plain root\virtualization namespace.
                 var scope = @"\\" + myAsset.ScanDestination + @"\root\virtualization";
                 if (myAsset.WindowsVersion >= WindowsVersions.Vista)
                 {
@@ -91,7 +91,17 @@ namespace PrineMex.HyperV
 
                 Logging.LogSection(LogSection.ExtraScan, LogLevel.Medium, myAsset, "Namespace: " + scope);
                 myAsset.OmsVirtualization = new ManagementScope(scope, myAsset.Options);
-                myAsset.OmsVirtualization.Connect();
+                try
+                {
+                    myAsset.OmsVirtualization.Connect();
+                }
+                catch (ManagementException namespaceException) when (namespaceException.ErrorCode == ManagementStatus.InvalidNamespace && scope.EndsWith("\\v2"))
+                {
+                    scope = scope.Substring(0, scope.Length - 3);
+                    Logging.LogSection(LogSection.ExtraScan, LogLevel.Medium, myAsset, "Namespace: " + scope);
+                    myAsset.OmsVirtualization = new ManagementScope(scope, myAsset.Options);
+                    myAsset.OmsVirtualization.Connect();
+                }
                 // Set right after the connection succeeds, so errors in the queries or the
                 // database update below do not change the return value.
                 myHyperScanTime = true;
