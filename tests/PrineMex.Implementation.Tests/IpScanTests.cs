@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Net;
 using System.Reflection;
 using System.Text;
@@ -8,6 +9,7 @@ using PrineMex.BaseClasses;
 using PrineMex.BL.Credentials;
 using PrineMex.Domain.vCenter;
 using PrineMex.IpScanning.Protocols;
+using PrineMex.Nbtstat;
 using PrineMex.Utilities.BaseClasses;
 using PrineMex.Utilities.Counters;
 using PrineMex.Utilities.Credentials;
@@ -63,6 +65,26 @@ namespace PrineMex.Implementation.Tests
                 Assert.Same(vcenter, asset.VCenter);
                 Assert.Null(asset.Esxi);
             }
+        }
+
+        [Fact]
+        public void ANameStatusReplyWhoseAnswerNamesTheQuestionByAPointerIsReadWhole()
+        {
+            // The reply repeats the query's question; its answer names it by a pointer (offset 12) and holds one name.
+            var reply = new List<byte>(NbtstatMessage.CreateNodeStatusRequest("*").Serialize());
+            reply[2] = 0x84;
+            reply[7] = 1;
+            reply.AddRange(new byte[] { 0xC0, 0x0C, 0x00, 0x21, 0x00, 0x01, 0, 0, 0, 0, 0x00, 65, 1 });
+            reply.AddRange(Encoding.ASCII.GetBytes("PC1".PadRight(15)));
+            reply.AddRange(new byte[] { 0x00, 0x04, 0x00, 0x00, 0x1A, 0x2B, 0x3C, 0x4D, 0x5E });
+            reply.AddRange(new byte[40]);
+
+            var answer = new NbtstatMessage(reply.ToArray()).AnswerResourceRecords[0];
+
+            Assert.Equal("*", answer.Name.Name.Replace('\0', ' ').Trim());
+            var data = Assert.IsType<NbtstatResourceRecordDataNbstat>(answer.Data);
+            Assert.Equal("PC1", data.NodeNames[0].Name);
+            Assert.Equal(new byte[] { 0x00, 0x1A, 0x2B, 0x3C, 0x4D, 0x5E }, data.UniqueUnitID.Take(6));
         }
     }
 }

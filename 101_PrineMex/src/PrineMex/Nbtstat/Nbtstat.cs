@@ -461,6 +461,7 @@ namespace PrineMex.Nbtstat
         public NbtstatName(byte[] bytes, ref int i)
         {
             bool first = true;
+            int end = -1;
 
             List<String> ls = new List<String>();
             while (true)
@@ -480,11 +481,13 @@ namespace PrineMex.Nbtstat
                     o += bytes[i];
                     i++;
 
-                    // Recover the label recursively
-                    string l = parseLabel(bytes, o, s, first);
-
-                    ls.Add(l);
-
+                    // The name continues at the earlier offset; reading resumes after the pointer
+                    if (end < 0)
+                        end = i;
+                    if (o >= i - 2)
+                        break;
+                    i = o;
+                    continue;
                 }
                 else
                 {
@@ -501,6 +504,9 @@ namespace PrineMex.Nbtstat
                 first = false;
 
             }
+
+            if (end >= 0)
+                i = end;
 
             // Return the ready label list
             labels = ls.ToArray();
