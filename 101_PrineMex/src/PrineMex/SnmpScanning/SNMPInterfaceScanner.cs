@@ -362,7 +362,8 @@ public class SnmpInterfaceScanner
       // This placeholder address is replaced by a direct read of that interface's address.
       if (interfaceInfo.PhysAddress == "00 01 00 00 00 00") {
         AsnType asnType = provider.Get($"1.3.6.1.2.1.2.2.1.6.{interfaceInfo.Index}", string.Empty);
-        interfaceInfo.PhysAddress = ((object) asnType).ToString();
+        if (asnType != null)
+          interfaceInfo.PhysAddress = ((object) asnType).ToString();
       }
     }
     return dictionary.Values.ToList<InterfaceInfo>();
