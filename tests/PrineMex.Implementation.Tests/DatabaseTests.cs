@@ -15,6 +15,7 @@ using PrineMex.Linux;
 using PrineMex.Utilities.Collections.Chains;
 using PrineMex.Utilities.Data;
 using PrineMex.Utilities.MacAddresses;
+using PrineMex.UpgradeActions;
 using Ralvorix.Scanning.Linux;
 using Xunit;
 
@@ -250,6 +251,30 @@ INSERT INTO tblNetwork (AssetID, IPAddress, IPSubnet, MACaddress) VALUES (1, '12
                 Assert.Equal(102, packet.Length);
                 Assert.Equal(new byte[] { 0x00, 0x1A, 0x2B, 0x3C, 0x4D, 0x5E }, packet.Skip(96));
             }
+        }
+
+        [Fact]
+        public void AnUpgradeActionThatFailsKeepsItsLinesForTheNextStartWhileTheOneAfterItThatRanLosesItsOwn()
+        {
+            // The upgrade file beside the service's assembly, read at each start: a failing action first, then one that runs.
+            var file = Path.Combine(Path.GetDirectoryName(typeof(UpgradeActionManager).Assembly.Location), "PrineMex.UpgradeActions.txt");
+            File.WriteAllLines(file, new[] { "Version=5.3", "Action=CheckNegotiatedTerms", "Version=5.3", "Action=PrefillRecognition" });
+            try
+            {
+                new UpgradeActionManager(DeploymentJobTests.Stub<IPerformUnlinkCloudInstallationWithoutDataDeletion>(new Dictionary<string, object>()),
+                    DeploymentJobTests.Stub<IPrefillRecognition>(new Dictionary<string, object>()), new FailingTermsCheck()).HandleUpgrade();
+
+                Assert.Equal(new[] { "Version=5.3", "Action=CheckNegotiatedTerms" }, File.ReadAllLines(file));
+            }
+            finally
+            {
+                File.Delete(file);
+            }
+        }
+
+        private sealed class FailingTermsCheck : ICheckNegotiatedTerms
+        {
+            public void Execute(string version) => throw new InvalidOperationException("The terms service did not answer.");
         }
     }
 }

@@ -30,13 +30,15 @@ namespace PrineMex.UpgradeActions {
         /// thrown exception is logged before the loop moves on.
         /// </summary>
         public void HandleUpgrade() {
+            int keptEntries = 0;
             foreach (UpgradeEntry entry in GetUpgradeEntries()) {
                 try {
                     ExecuteUpgradeAction(entry.Action, entry.Version);
-                    // This always drops the first two lines, so it relies on entries being handled
-                    // in the same order as the file.
-                    RemoveHandledEntry();
+                    // This drops the pair after the entries still kept, so it relies on entries being
+                    // handled in the same order as the file.
+                    RemoveHandledEntry(keptEntries);
                 } catch (Exception exception) {
+                    keptEntries++;
                     Logging.AlwaysLogSection(LogSection.UpgradeActions, LogLevel.Error, "Unable to perform upgrade action", error: exception);
                 }
             }
@@ -72,11 +74,12 @@ namespace PrineMex.UpgradeActions {
             }
         }
 
-        private static void RemoveHandledEntry() {
+        private static void RemoveHandledEntry(int keptEntries) {
             var path = Path.Combine(Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location) ?? string.Empty, "PrineMex.UpgradeActions.txt");
             // This drops the pair just handled. The file is deleted when empty, so the next start
             // finds no entries.
-            var remainingLines = File.ReadAllLines(path).Skip(2).ToArray();
+            var allLines = File.ReadAllLines(path);
+            var remainingLines = allLines.Take(keptEntries * 2).Concat(allLines.Skip(keptEntries * 2 + 2)).ToArray();
             if (remainingLines.Any()) {
                 File.WriteAllLines(path, remainingLines);
             } else {
