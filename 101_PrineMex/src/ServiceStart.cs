@@ -10,6 +10,7 @@ using System.IO;
 using System.Linq;
 using System.Net;
 using System.Net.NetworkInformation;
+using System.Net.Security;
 using System.Reflection;
 using System.Security.Principal;
 using System.ServiceProcess;
@@ -299,7 +300,8 @@ internal sealed class ServiceStarter : IServiceStart, IDisposable
         }
         catch (Exception ex)
         {
-            Logging.Info(ex, "Error during start service");
+            Logging.Error("Error during start service", ex);
+            throw;
         }
     }
 
@@ -648,7 +650,7 @@ internal sealed class ServiceStarter : IServiceStart, IDisposable
     {
         try
         {
-            ServicePointManager.ServerCertificateValidationCallback = (a, e, i, o) => true;
+            ServicePointManager.ServerCertificateValidationCallback = (a, e, i, o) => o == SslPolicyErrors.None;
             ServicePointManager.SecurityProtocol |= SecurityProtocolType.Tls11 | SecurityProtocolType.Tls12;
         }
         catch (Exception exc)

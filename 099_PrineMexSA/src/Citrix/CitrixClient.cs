@@ -10,6 +10,7 @@ namespace PrineMex.SA.Citrix
 	using System;
 	using System.Collections.Generic;
 	using System.Linq;
+	using System.Net;
 	using XenAPI;
 
 	public class CitrixClient : ICitrixClient
@@ -33,6 +34,9 @@ namespace PrineMex.SA.Citrix
 			CitrixPool result;
 			try
 			{
+				// XenServer hosts present self-signed certificates, so, as for vCenter, every
+				// certificate is accepted from here on.
+				ServicePointManager.ServerCertificateValidationCallback = (sender, certificate, chain, errors) => true;
 				// Port 443 is fixed; the hostname argument cannot carry a different port. The
 				// session must be logged in before any record call below.
 				Session session = new Session(hostname, PORT);
