@@ -172,7 +172,7 @@ internal sealed class SnmpScanner : ICredentialUpdater
             var locationOid = new SnmpSharpNet.Oid( "1.3.6.1.2.1.1.6.0" );
             var printerOid = new SnmpSharpNet.Oid( "1.3.6.1.2.1.25.3.2.1.3.1" );
 
-            var pdu = new FixedPdu { Type = SnmpSharpNet.PduType.GetBulk };
+            var pdu = new FixedPdu { Type = SnmpSharpNet.PduType.Get };
             pdu.VbList.Add( objectIdOid );
 
             // For community-based providers a second varbind, "1.2.3", is sent next to
@@ -188,7 +188,7 @@ internal sealed class SnmpScanner : ICredentialUpdater
             // then the scan fails, so the credential counts as not working.
             if ( result == null || !result.ContainsKey( objectIdOid ) )
             {
-                var origPdu = new SnmpSharpNet.Pdu { Type = SnmpSharpNet.PduType.GetBulk };
+                var origPdu = new SnmpSharpNet.Pdu { Type = SnmpSharpNet.PduType.Get };
                 origPdu.VbList.Add( objectIdOid );
                 result = snmp.Get( origPdu, "" );
                 if ( result == null || !result.ContainsKey( objectIdOid ) )
