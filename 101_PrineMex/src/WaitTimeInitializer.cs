@@ -172,8 +172,8 @@ internal sealed class WaitTimeInitializer : ISchemaSetup
             {
                 if (Type.GetTypeCode(col.DataType) == TypeCode.Boolean)
                 {
-                    // Boolean columns are written as 1 or 0 rather than True or False.
-                    s.Append(Convert.ToBoolean(row[col.ColumnName]) ? "1" : "0");
+                    // Boolean columns are written as 1 or 0 rather than True or False; a null value is written empty.
+                    s.Append(row.IsNull(col) ? string.Empty : (Convert.ToBoolean(row[col.ColumnName]) ? "1" : "0"));
                 }
                 else
                 {
