@@ -300,13 +300,13 @@ internal sealed class WarrantyScanService : IWarrantyScanning
                                                   }
                                               }
 
-                                              // kv.Key is used as both the asset ID for the last
-                                              // scan and the queue key for removal below.
-                                              this.SaveLastScan(dbConn, dateTimeService.GetDatabaseDateTime() - start, kv.Key);
+                                              // The asset ID is used for the last scan and the
+                                              // asset unique as the queue key for removal below.
+                                              this.SaveLastScan(dbConn, dateTimeService.GetDatabaseDateTime() - start, kv.Value.Asset.AssetID);
 
                                               // Removing from queue
                                               IAsset removed;
-                                              HpBatchProcessQueue.TryRemove(kv.Key, out removed);
+                                              HpBatchProcessQueue.TryRemove(kv.Value.Asset.AssetUnique, out removed);
                                           }
                                       }
                                       catch (WarrantyScraper.ScrapingException exc)
@@ -849,7 +849,7 @@ internal sealed class WarrantyScanService : IWarrantyScanning
                 }
 
                 // No successfull scan. Check for retry update.
-                if (existingWarranty["LastWarrantySuccess"] is DBNull || ((DateTime)existingWarranty["LastWarrantySuccess"]) > ((DateTime)existingWarranty["LastWarrantyTry"]))
+                if (existingWarranty["LastWarrantySuccess"] is DBNull || ((DateTime)existingWarranty["LastWarrantySuccess"]) < ((DateTime)existingWarranty["LastWarrantyTry"]))
                 {
                     // Zero = no retry.
                     if (warrantyRetryWaitDays == 0)

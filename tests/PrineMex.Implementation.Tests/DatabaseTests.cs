@@ -8,14 +8,18 @@ using System.Text.RegularExpressions;
 using PrineMex.Config;
 using Newtonsoft.Json;
 using PrineMex.BaseClasses;
+using PrineMex.BL;
 using PrineMex.DL.Infrastructure;
 using PrineMex.DL.Lec;
 using PrineMex.Echo;
+using PrineMex.Interfaces;
 using PrineMex.Linux;
 using PrineMex.Utilities.Collections.Chains;
 using PrineMex.Utilities.Data;
 using PrineMex.Utilities.MacAddresses;
 using PrineMex.UpgradeActions;
+using PrineMex.Utilities;
+using PrineMex.Utilities.BaseClasses;
 using Ralvorix.Scanning.Linux;
 using Xunit;
 
@@ -275,6 +279,24 @@ INSERT INTO tblNetwork (AssetID, IPAddress, IPSubnet, MACaddress) VALUES (1, '12
         private sealed class FailingTermsCheck : ICheckNegotiatedTerms
         {
             public void Execute(string version) => throw new InvalidOperationException("The terms service did not answer.");
+        }
+
+        [Fact]
+        public void AWarrantyLookupThatFailedAfterAnEarlierSuccessIsRetriedOnceItsRetryWaitHasPassed()
+        {
+            _sql.LoadSchema();
+            DB.Instance.ExecuteNonQuery(_sql.Connection, "INSERT INTO tblAssets (AssetName, Assettype) VALUES ('pc1', -1)");
+            // Found 60 days ago, failed 3 days ago; the wait times are 120 days after a success and 2 after a failure.
+            DB.Instance.ExecuteNonQuery(_sql.Connection, "INSERT INTO tblWarranty (AssetID, LastWarrantySuccess, LastWarrantyTry, ForceUpdate) VALUES (1, '2024-04-02', '2024-05-29', 0)");
+            var asset = DeploymentJobTests.Stub<Ralvorix.Scanning.IAsset>(new Dictionary<string, object> { ["AssetID"] = "1", ["AssetIdNumeric"] = 1, ["AssetName"] = "pc1",
+                ["Manufacturer"] = "Dell Inc.", ["SerialNumber"] = "5CD1234", ["Model"] = "Latitude 5440", ["AssetUnique"] = "pc1", ["SystemSKU"] = "0C0B", ["TblWaitTime"] =
+                new Dictionary<string, WaitTimeField> { ["warranty"] = new WaitTimeField(69, "WARRANTY", 120, false), ["warrantyretry"] = new WaitTimeField(70, "WARRANTYRETRY", 2, false) } });
+            var now = DeploymentJobTests.Stub<IDateTimeService>(new Dictionary<string, object> { ["GetDatabaseDateTime"] = new DateTime(2024, 6, 1) });
+
+            new WarrantyScanService(DeploymentJobTests.Stub<IScanConfig>(new Dictionary<string, object>()), DB.Instance, DeploymentJobTests.Stub<IRegistryManager>(new Dictionary<string, object>()),
+                now, DeploymentJobTests.Stub<IDellWarrantyScanner>(new Dictionary<string, object>())).AddAssetIfNeeded(asset, _sql.Connection);
+
+            Assert.Equal("1", DB.Instance.ExecuteScalar(_sql.Connection, "SELECT AssetId FROM TsysWarrantyQueue"));
         }
     }
 }
