@@ -758,14 +758,7 @@ internal sealed class AlertMailer : IAlertMailing
         {
             error = string.Empty;
 
-            smtp.Connect(mailConfigRow.SmtpServer, mailConfigRow.SmtpPort, GetSslMode(mailConfigRow.SmtpSsl));
-
-            if (mailConfigRow.SmtpAuthenticate)
-            {
-                smtp.Login(mailConfigRow.SmtpUsername, encoder.DecodePassword(mailConfigRow.SmtpPassword.SecureStringToString(), mailConfigRow.SmtpPasswordKeyHash));
-            }
-
-            smtp.Send(message);
+            ConnectAndSend(smtp, mailConfigRow, message, encoder);
         }
         catch (SmtpException ex)
         {
@@ -775,14 +768,7 @@ internal sealed class AlertMailer : IAlertMailing
                 {
                     using var retry = new Smtp();
 
-                    retry.Connect(mailConfigRow.SmtpServer, mailConfigRow.SmtpPort, GetSslMode(mailConfigRow.SmtpSsl));
-
-                    if (mailConfigRow.SmtpAuthenticate)
-                    {
-                        retry.Login(mailConfigRow.SmtpUsername, encoder.DecodePassword(mailConfigRow.SmtpPassword.SecureStringToString(), mailConfigRow.SmtpPasswordKeyHash));
-                    }
-
-                    retry.Send(message);
+                    ConnectAndSend(retry, mailConfigRow, message, encoder);
                     retry.Disconnect();
 
                     error = string.Empty;
@@ -811,6 +797,21 @@ internal sealed class AlertMailer : IAlertMailing
         }
 
         return true;
+    }
+
+    /// <summary>
+    /// Connects to the configured SMTP server, logs in when it asks for authentication and sends the message.
+    /// </summary>
+    private static void ConnectAndSend(Smtp smtp, TsysMailConfigCachedRow mailConfigRow, MailMessage message, IPasswordEncoder encoder)
+    {
+        smtp.Connect(mailConfigRow.SmtpServer, mailConfigRow.SmtpPort, GetSslMode(mailConfigRow.SmtpSsl));
+
+        if (mailConfigRow.SmtpAuthenticate)
+        {
+            smtp.Login(mailConfigRow.SmtpUsername, encoder.DecodePassword(mailConfigRow.SmtpPassword.SecureStringToString(), mailConfigRow.SmtpPasswordKeyHash));
+        }
+
+        smtp.Send(message);
     }
 
     /// <summary>
