@@ -58,6 +58,14 @@ namespace PrineMex.LECServiceAgent.Tests
             Payload = new JObject { ["cloudId"] = "cloud-1" }
         };
 
+        // The IP range "Lab" (cloud id range-9) on scan server scan01, as a cloud command creates it.
+        private static JObject LabRange() => JObject.FromObject(new
+        {
+            ServerName = "scan01", Enabled = true, Description = "Lab", CloudId = "range-9", Ipstart = "192.0.2.1", Ipend = "192.0.2.20", PingTimeout = 200, SipPort = 5060,
+            ScanSchedule = new { Day1Time = "1900-01-01T00:00:00", Day2Time = "1900-01-01T00:00:00", Day3Time = "1900-01-01T00:00:00", Day4Time = "1900-01-01T00:00:00",
+                Day5Time = "1900-01-01T00:00:00", Day6Time = "1900-01-01T00:00:00", Day7Time = "1900-01-01T00:00:00", Recurring = true, Waittime = 30 }
+        });
+
         private static AssetMassEditMessageHandler MassEditHandler(Fake<IAssetJournalRepository> journal, IRoundTripJobExecutorFactory executors = null) =>
             new AssetMassEditMessageHandler(new Fake<IAssetRepository>().Object, new Fake<IDbContextFactory>().Object,
                 new Fake<ISystemUpdateRepository>().Object, journal.Object, new Fake<IDateTimeService>().Object,
@@ -159,12 +167,7 @@ namespace PrineMex.LECServiceAgent.Tests
                 command.Payload = JObject.FromObject(new { CloudId = "cred-9", CredName = "Cloud root", Username = "root", Password = "S3cret", Credtype = 3 });
                 new ScanningCredentialMessageHandler(credentials, contexts, updates, journal, clock, new PrineMex.Utilities.Credentials.CredentialEncryptionManager(false), cloud, executors)
                     .HandleMessage(command, database.Connection);
-                command.Payload = JObject.FromObject(new
-                {
-                    ServerName = "scan01", Enabled = true, Description = "Lab", CloudId = "range-9", Ipstart = "192.0.2.1", Ipend = "192.0.2.20", PingTimeout = 200, SipPort = 5060,
-                    ScanSchedule = new { Day1Time = "1900-01-01T00:00:00", Day2Time = "1900-01-01T00:00:00", Day3Time = "1900-01-01T00:00:00", Day4Time = "1900-01-01T00:00:00",
-                        Day5Time = "1900-01-01T00:00:00", Day6Time = "1900-01-01T00:00:00", Day7Time = "1900-01-01T00:00:00", Recurring = true, Waittime = 30 }
-                });
+                command.Payload = LabRange();
                 new IpRangeScanningTargetMessageHandler(ranges, contexts, updates, journal, clock, cloud, executors).HandleMessage(command, database.Connection);
                 command.Payload = JObject.FromObject(new { ScanningTargetCloudId = "range-9", CloudId = "mapping-9", Credentials = new[] { new { credCloudId = "cred-9", Priority = 0 } } });
                 new IpRangeScanningCredentialMappingMessageHandler(new IpRangeScanningTargetCredentialRepository(contexts), ranges, credentials, contexts, journal, clock, updates, cloud, executors)
@@ -198,12 +201,7 @@ namespace PrineMex.LECServiceAgent.Tests
                 var executors = new Fake<IRoundTripJobExecutorFactory>().On("Create", a => executor).Object;
                 var ranges = new IpRangeScanningTargetRepository(contexts);
                 LecCommand command = Command("CRUD ACTION");
-                command.Payload = JObject.FromObject(new
-                {
-                    ServerName = "scan01", Enabled = true, Description = "Lab", CloudId = "range-9", Ipstart = "192.0.2.1", Ipend = "192.0.2.20", PingTimeout = 200, SipPort = 5060,
-                    ScanSchedule = new { Day1Time = "1900-01-01T00:00:00", Day2Time = "1900-01-01T00:00:00", Day3Time = "1900-01-01T00:00:00", Day4Time = "1900-01-01T00:00:00",
-                        Day5Time = "1900-01-01T00:00:00", Day6Time = "1900-01-01T00:00:00", Day7Time = "1900-01-01T00:00:00", Recurring = true, Waittime = 30 }
-                });
+                command.Payload = LabRange();
                 new IpRangeScanningTargetMessageHandler(ranges, contexts, updates, journal, clock, cloud, executors).HandleMessage(command, database.Connection);
                 var mappings = new IpRangeScanningCredentialMappingMessageHandler(new IpRangeScanningTargetCredentialRepository(contexts), ranges, new SystemCredentialRepository(contexts), contexts, journal, clock, updates, cloud, executors);
                 command.Payload = JObject.FromObject(new { ScanningTargetCloudId = "range-9", CloudId = "mapping-9", Credentials = new[] { new { CredId = 2, Priority = 0 } } });
