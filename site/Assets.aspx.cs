@@ -1,1 +1,1 @@
-../005_ASP/src/Assets.aspx.cs
+../src/Web/Assets.cs
