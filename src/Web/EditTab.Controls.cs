@@ -2,7 +2,7 @@ using System.Web.UI.HtmlControls;
 using System.Web.UI.WebControls;
 
 /// <summary>
-/// The controls of ~/EditTab.aspx that EditTab.aspx.cs reads and fills.
+/// The controls of ~/EditTab.aspx that EditTab.cs reads and fills.
 /// </summary>
 public partial class EditTab
 {

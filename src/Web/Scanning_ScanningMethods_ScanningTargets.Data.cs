@@ -9,7 +9,7 @@ using LS.Extensions;
 
 /// <summary>
 /// The data half of the scanning targets list (its rendering is in
-/// 011_PLATFORM/src/ScanningTargets.aspx.cs): the targets of a scanning server (request
+/// Scanning_ScanningMethods_ScanningTargets.cs): the targets of a scanning server (request
 /// "server"), filtered (enabled, type, target, description; "selected" is the filter box that
 /// had focus) and paged (page, 100 a page). The list holds the targets of every type where
 /// ScanningTargetStore stores them: the IP ranges (tsysIPScanRanges), the Active Directory domains

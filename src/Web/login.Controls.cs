@@ -2,7 +2,7 @@ using System.Web.UI.HtmlControls;
 using System.Web.UI.WebControls;
 
 /// <summary>
-/// The controls of ~/login.aspx (the compiled page builds them; login.aspx.cs uses them).
+/// The controls of ~/login.aspx (the compiled page builds them; login.cs uses them).
 /// </summary>
 public partial class login
 {

@@ -3,7 +3,7 @@ using System.Web.UI.WebControls;
 using ActiveQueryBuilder.Web.WebForms;
 
 /// <summary>
-/// The controls of ~/Report/editreport.aspx (the compiled page builds them; qbtest.aspx.cs
+/// The controls of ~/Report/editreport.aspx (the compiled page builds them; qbtest.cs
 /// binds them to the report's query builder).
 /// </summary>
 public partial class qbtest

@@ -11,7 +11,7 @@ using LS;
 public partial class usersettings
 {
     /// <summary>
-    /// The web console user (usersettings.aspx.cs calls User.SetDateFormat and the like).
+    /// The web console user (usersettings.cs calls User.SetDateFormat and the like).
     /// </summary>
     protected new LS.User User
     {

@@ -3,7 +3,7 @@
 <asp:Content ID="Content1" ContentPlaceHolderID="HeadContent" Runat="Server">
 <title>E-mail Settings | Configuration</title>
 <script type="text/javascript">
-// The page of 016_ASP/src/default.aspx.cs: e-mail accounts, templates, filters, special rules and
+// The page of src/Web/configuration_HelpdeskSetup_Default.cs: e-mail accounts, templates, filters, special rules and
 // automatic closing; its buttons open the dialogs of HelpdeskEmailActions.aspx.
 $(document).ready(function () {
     $("#navigationLeft a#hdemail").addClass("active");

@@ -6,7 +6,7 @@ using System.Web.UI;
 namespace ASP
 {
     /// <summary>
-    /// The rest of the compiled ~/asset.aspx (049_ASP/src/ASP/asset.aspx.cs holds the head
+    /// The rest of the compiled ~/asset.aspx (asset_aspx.cs holds the head
     /// content): the control tree and the detail content. The tree's copy of the page's detail
     /// markup is lost; the detail lists the asset's fields the asset master loaded (DsAsset), one
     /// row per field that has a value.

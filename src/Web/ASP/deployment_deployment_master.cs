@@ -5,8 +5,8 @@ namespace ASP
     /// deploymentschedules and packageshares, which pick it by MasterPageFile and MasterType):
     /// nested in ~/main.master like the Software master, with the deployment menu on the left
     /// (installLink, schedulesLink, sharesLink, which the pages mark active) and the page in
-    /// #contentSite. Its markup is not in the tree; the precompiled site's object factory of
-    /// 004_ASP names this class.
+    /// #contentSite. Its markup is not in the tree; the precompiled site's object factory in
+    /// deployment_packageshareactions_aspx.cs names this class.
     /// </summary>
     public class deployment_deployment_master : System.Web.UI.MasterPage
     {

@@ -1,8 +1,8 @@
 namespace ASP
 {
     /// <summary>
-    /// The rest of the compiled ~/main.master (035_ASP/src/ASP/main.master.cs, main.2.master.cs and
-    /// main.master.df94d465.cs hold its parts): the control tree, which puts the head and the body
+    /// The rest of the compiled ~/main.master (main_master.cs, main_master.Body.cs and
+    /// main_master.BuildBody.cs hold its parts): the control tree, which puts the head and the body
     /// (with the server form) built there into the page.
     /// </summary>
     public partial class main_master
