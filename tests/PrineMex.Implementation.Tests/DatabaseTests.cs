@@ -78,8 +78,7 @@ namespace PrineMex.Implementation.Tests
                 .ToDictionary(r => (string)r["DBobjName"], r => (string)r["Query"], StringComparer.OrdinalIgnoreCase);
 
             // The names the pages' code and links use; a name that only starts stored names is completed at run time (subdet).
-            var used = Directory.EnumerateDirectories(SqlServerStandIn.Root).Where(d => Regex.IsMatch(Path.GetFileName(d), @"^\d{3}_|^site$"))
-                .Append(Path.Combine(SqlServerStandIn.Root, "src", "Web"))
+            var used = new[] { Path.Combine(SqlServerStandIn.Root, "site"), Path.Combine(SqlServerStandIn.Root, "src", "Web") }
                 .SelectMany(d => Directory.EnumerateFiles(d, "*.*", SearchOption.AllDirectories)).Where(f => !f.Contains("/bin/") && (f.EndsWith(".cs") || f.EndsWith(".aspx")))
                 .SelectMany(f => Regex.Matches(File.ReadAllText(f), @"(?:ExecuteObject\(\s*""|det=)([Ww]eb50\w+)").Cast<Match>().Select(m => m.Groups[1].Value))
                 .Distinct(StringComparer.OrdinalIgnoreCase).ToList();

@@ -10,7 +10,7 @@ BEGIN
 END
 GO
 
--- The asset list of the assets page (040_ASP/src/AssetActions.2.aspx.cs), with the columns that
+-- The asset list of the assets page (src/Web/AssetActions.FormHelpers.cs), with the columns that
 -- page selects from it: Lassetid joins back to tblAssets, AssetTypeLW holds the asset type as text.
 -- OU, Marked, Decommissioned and Links have no column in the tables the code writes, so they are
 -- typed NULLs.
@@ -42,7 +42,7 @@ RETURN
     LEFT OUTER JOIN [dbo].[tblAssetCustom] c ON c.[AssetID] = a.[AssetID]
 GO
 
--- Procedures that the service's configuration caches (093_PrineMexBL/src/DatabaseCache) call by name, with the
+-- Procedures that the service's configuration caches (src/PrineMex.BL/DatabaseCache) call by name, with the
 -- columns their rows read.
 CREATE PROCEDURE [dbo].[cgetTsysMacBlacklist]
 AS
@@ -181,7 +181,7 @@ LEFT JOIN [dbo].[tsysMailConfig] m ON m.[ServerName] = s.[Servername]
 WHERE s.[Servername] = @serviceType
 GO
 
--- Procedures of the helpdesk's ticket mails (093_PrineMexBL/src/Mailing/MailSender.cs), over the tables the console
+-- Procedures of the helpdesk's ticket mails (src/PrineMex.BL/Mailing/MailSender.cs), over the tables the console
 -- and the service's mail receiver write, with the columns MailSender reads.
 
 -- The history rows whose e-mails are still to be sent (their status neither sent nor failed; "type" is that status),

@@ -143,7 +143,7 @@ FROM [dbo].[BaseEventLogScanningTarget]
 WHERE [Enabled] = 1
 GO
 
--- Read by the report page (002_ASP/src/report.aspx.cs): the name of a deployment package by its id.
+-- Read by the report page (src/Web/reporttest.WithoutFields.cs): the name of a deployment package by its id.
 CREATE VIEW [dbo].[web4_commands]
 AS
 SELECT [PackageID], [PackageName]
