@@ -55,7 +55,7 @@ namespace ASP
 
         private void __Render__control4(HtmlTextWriter __w, Control parameterContainer)
         {
-            string str;
+            string userName;
             __w.Write("\r\n                <div style=\"max-height: 83px; *height: 40px; overflow-y: auto; overflow-x: hidden;\">\r\n                    <table>\r\n                        ");
             foreach (DataRow row in this.dsAssetRelations.Rows)
             {
@@ -112,7 +112,7 @@ namespace ASP
                         __w.Write("\r\n                                        <td>\r\n                                            <img width=\"16\" height=\"16\" valign=\"top\" style=\"margin-top: 2px\" src=\"");
                         __w.Write(LS.General.PathPrefix());
                         __w.Write("images/user.png\" />\r\n                                        </td>\r\n                                        <td>\r\n                                            <div class=\"relationSelectionLink\">\r\n                                                ");
-                        str = row["udom"] + @"\" + row["uname"];
+                        userName = row["udom"] + @"\" + row["uname"];
                         __w.Write("\r\n                                                <a style=\"color: #0084B4;\" href=\"");
                         __w.Write(LS.General.PathPrefix());
                         __w.Write("user.aspx?username=");
@@ -120,7 +120,7 @@ namespace ASP
                         __w.Write("&amp;userdomain=");
                         __w.Write(HttpUtility.HtmlEncode(row["udom"]));
                         __w.Write("\">");
-                        __w.Write(HttpUtility.HtmlEncode((str.Length > 0x16) ? (str.Substring(0, 20) + "...") : str));
+                        __w.Write(HttpUtility.HtmlEncode((userName.Length > 0x16) ? (userName.Substring(0, 20) + "...") : userName));
                         __w.Write("</a>\r\n                                            </div>\r\n                                        </td>\r\n                                    ");
                     }
                     else
@@ -281,8 +281,8 @@ namespace ASP
 
         private void __Render__control1(HtmlTextWriter __w, Control parameterContainer)
         {
-            int num;
-            int num2;
+            int dotIndex;
+            int menuColumn;
             base.Response.CacheControl = "no-cache";
             base.Response.AddHeader("Pragma", "no-cache");
             base.Response.Expires = -1;
@@ -374,17 +374,17 @@ namespace ASP
                     __w.Write("\r\n        <td><table border=\"0\" cellspacing=\"2\" cellpadding=\"0\">\r\n          <tr>\r\n            <td class=\"lijntje\"><span class=\"bigt\" >\r\n              ");
                     if (this.ItemData.Rows[0]["fqdn"].ToString() != "")
                     {
-                        num = LS.Strings.InStr(this.ItemData.Rows[0]["fqdn"].ToString(), ".");
-                        if (num == -1)
+                        dotIndex = LS.Strings.InStr(this.ItemData.Rows[0]["fqdn"].ToString(), ".");
+                        if (dotIndex == -1)
                         {
                             __w.Write(HttpUtility.HtmlEncode(this.ItemData.Rows[0]["fqdn"].ToString()));
                             __w.Write("\r\n              ");
                         }
                         else
                         {
-                            __w.Write(HttpUtility.HtmlEncode(LS.Strings.Left(this.ItemData.Rows[0]["fqdn"].ToString(), num)));
+                            __w.Write(HttpUtility.HtmlEncode(LS.Strings.Left(this.ItemData.Rows[0]["fqdn"].ToString(), dotIndex)));
                             __w.Write("<font color=\"#999999\" size=\"1\">");
-                            __w.Write(HttpUtility.HtmlEncode(LS.Strings.Mid(this.ItemData.Rows[0]["fqdn"].ToString(), num)));
+                            __w.Write(HttpUtility.HtmlEncode(LS.Strings.Mid(this.ItemData.Rows[0]["fqdn"].ToString(), dotIndex)));
                             __w.Write("</font>\r\n              ");
                         }
                     }
@@ -1000,16 +1000,16 @@ namespace ASP
                     }
                     parameterContainer.Controls[0].RenderControl(__w);
                     __w.Write("\r\n      </table>\r\n\r\n    </div></td>\r\n  </tr>\r\n  <tr>\r\n    <td height=\"30\" valign=\"top\" >\r\n        <table width=\"100%\" border=\"0\" cellpadding=\"0\" cellspacing=\"0\">\r\n          <tr>\r\n            <td>\r\n                <table border=\"0\" cellpadding=\"1\" cellspacing=\"2\" style=\"width: 100%;\">\r\n                    <tr>\r\n                        ");
-                    num2 = 0;
+                    menuColumn = 0;
                     foreach (LS.Models.AssetMenuItem item in this.MenuItems)
                     {
-                        if (((num2 == 5) || ((this.MenuItems.Count > 5) && ((this.MenuItems.Count < 9) && (num2 == 4)))) || ((this.MenuItems.Count > 10) && ((this.MenuItems.Count < 13) && (num2 == 4))))
+                        if (((menuColumn == 5) || ((this.MenuItems.Count > 5) && ((this.MenuItems.Count < 9) && (menuColumn == 4)))) || ((this.MenuItems.Count > 10) && ((this.MenuItems.Count < 13) && (menuColumn == 4))))
                         {
-                            num2 = 0;
+                            menuColumn = 0;
                             __w.Write("\r\n                                </tr></table><table style=\"border-top: 1px dotted #e1e1e1; width: 100%;\" cellpadding=\"1\" cellspacing=\"2\"><tr>\r\n                            ");
                         }
                         __w.Write("\r\n                            <td width=\"70\" align=\"center\" ");
-                        if (num2 > 0)
+                        if (menuColumn > 0)
                         {
                             __w.Write("class=\"lef2\"");
                         }
@@ -1027,7 +1027,7 @@ namespace ASP
                         __w.Write("\" alt=\"\" width=\"16\" height=\"16\" border=\"0\" align=\"absbottom\"/><br />\r\n                                    ");
                         __w.Write(HttpUtility.HtmlEncode(item.Title));
                         __w.Write("\r\n                                </a>\r\n                            </td>\r\n                            ");
-                        num2++;
+                        menuColumn++;
                     }
                     __w.Write("\r\n                    </tr>\r\n                </table>\r\n            </td>\r\n          </tr>\r\n        </table>\r\n    </td>\r\n  </tr>\r\n</table>\r\n");
                 }
@@ -1637,18 +1637,18 @@ namespace ASP
                         __w.Write(LS.Tr.Do("SLA"));
                         __w.Write(":</strong></td>\r\n                    <td class=\"stippel\">\r\n                        ");
                         TimeSpan span = (DateTime) this.ItemData.Rows[0]["slatime"] - DateTime.Parse("1900-01-01 00:00:00.000");
-                        int num7 = (span.Ticks < 0L) ? -1 : 1;
-                        string str2 = ((((span.Days * num7) == 0) && ((span.Hours * num7) == 0)) && ((span.Minutes * num7) < 0x1f)) || (num7 == -1) ? "#ff0000" : "#000000";
+                        int sign = (span.Ticks < 0L) ? -1 : 1;
+                        string slaColor = ((((span.Days * sign) == 0) && ((span.Hours * sign) == 0)) && ((span.Minutes * sign) < 0x1f)) || (sign == -1) ? "#ff0000" : "#000000";
                         __w.Write("\r\n                        <span title=\"");
                         __w.Write((this.ItemData.Rows[0]["slatype"].ToString() == "0") ? LS.Tr.Do("Initial response time") : LS.Tr.Do("Resolve time"));
                         __w.Write("\" style=\"color: ");
-                        __w.Write(str2);
+                        __w.Write(slaColor);
                         __w.Write(";\"><img style=\"margin-right: 5px;\" align=\"absbottom\" alt=\"\" src=\"");
                         __w.Write(LS.General.PathPrefix());
                         __w.Write("images/");
                         __w.Write((this.ItemData.Rows[0]["slatype"].ToString() == "0") ? "clock_green" : "alarm-clock-select-remain");
                         __w.Write(".png\" width=\"16\" height=\"16\"/><b style=\"margin-right: 2px;\">");
-                        __w.Write(((num7 == -1 ? "- " : "") + (span.Days * num7) + "d " + (span.Hours * num7) + "h " + (span.Minutes * num7)) + "m");
+                        __w.Write(((sign == -1 ? "- " : "") + (span.Days * sign) + "d " + (span.Hours * sign) + "h " + (span.Minutes * sign)) + "m");
                         __w.Write("</b><b style=\"font-weight: normal; font-size: 10px;\">(");
                         __w.Write(HttpUtility.HtmlEncode(this.ItemData.Rows[0]["slaname"]));
                         __w.Write(")</b></span>\r\n                    </td>\r\n                </tr>\r\n            ");
@@ -1708,23 +1708,23 @@ namespace ASP
                         foreach (DataRow row in this.subscribers.Rows)
                         {
                             __w.Write("\r\n                                <tr>\r\n                                    <td>\r\n                                        ");
-                            string str4 = "agent.png";
-                            string str3;
-                            if ((str3 = row["type"].ToString()) != null)
+                            string icon = "agent.png";
+                            string subscriberType;
+                            if ((subscriberType = row["type"].ToString()) != null)
                             {
-                                if (str3 == "2")
+                                if (subscriberType == "2")
                                 {
-                                    str4 = "note.gif";
+                                    icon = "note.gif";
                                 }
-                                else if (str3 == "3")
+                                else if (subscriberType == "3")
                                 {
-                                    str4 = "eye.png";
+                                    icon = "eye.png";
                                 }
                             }
                             __w.Write("\r\n                                           <table>\r\n                                                <tr>\r\n                                                    <td valign=\"top\"><img align=\"absbottom\" alt=\"\" src=\"");
                             __w.Write(LS.General.PathPrefix());
                             __w.Write("images/");
-                            __w.Write(base.Server.UrlEncode(str4));
+                            __w.Write(base.Server.UrlEncode(icon));
                             __w.Write("\" width=\"16\" height=\"16\"/></td>\r\n                                                    <td><b>");
                             __w.Write(HttpUtility.HtmlEncode(row["name"]));
                             __w.Write("</b></td>\r\n                                                </tr>\r\n                                           </table>\r\n                                    </td>\r\n                                </tr>\r\n                            ");
