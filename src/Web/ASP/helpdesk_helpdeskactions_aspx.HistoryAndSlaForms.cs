@@ -349,13 +349,13 @@ namespace ASP
                     // The components of a negative TimeSpan are all negative, so multiplying by
                     // this sign gives their magnitudes. Minus one hour therefore displays as "- 0d
                     // 1h 0m".
-                    int num =
+                    int sign =
                         (time.Ticks < 0 ? -1 : 1);
                     // Red is used when less than 31 minutes remain within the same day and hour,
                     // or when the deadline has already passed. Otherwise the text is black.
                     string colorTime =
-                        ((((((((time.Days * num) == 0)
-                              && ((time.Hours * num) == 0)) && ((time.Minutes * num) < 31)) || (num == -1)) ? "#ff0000" : "#000000")));
+                        ((((((((time.Days * sign) == 0)
+                              && ((time.Hours * sign) == 0)) && ((time.Minutes * sign) < 31)) || (sign == -1)) ? "#ff0000" : "#000000")));
                     __w.Write(
                         "\r\n            <span title=\" ");
                     // slatype is resolvecalc. Its text must parse as True or False, or
@@ -380,8 +380,8 @@ namespace ASP
                                     ? "alarm-clock-select-remain"
                                     : "clock_green")));
                     __w.Write(".png\"\r\n                    width=\"16\" height=\"16\" /><b style=\"margin-right: 2px;\">");
-                    __w.Write((((((((((num < 0) ? "- " : "") + ((time.Days * num) + "d ")) + (time.Hours * num)) +
-                                    "h ")) + (time.Minutes * num)) + "m")));
+                    __w.Write((((((((((sign < 0) ? "- " : "") + ((time.Days * sign) + "d ")) + (time.Hours * sign)) +
+                                    "h ")) + (time.Minutes * sign)) + "m")));
                     __w.Write("</b></span>\r\n        </td>\r\n    </tr>\r\n    ");
                 }
                 __w.Write(
@@ -492,11 +492,11 @@ namespace ASP
                     // such as 1899-12-31 23:30 shows in red as "- 0d 0h 30m".
                     System.TimeSpan time =
                         (((System.DateTime) (dtTicket.Rows[0]["slatime"])) - (System.DateTime.Parse("1900-01-01 00:00:00.000")));
-                    int num =
+                    int sign =
                         (time.Ticks < 0 ? -1 : 1);
                     string colorTime =
-                        ((((((((time.Days * num) == 0)
-                              && ((time.Hours * num) == 0)) && ((time.Minutes * num) < 31)) || (num == -1)) ? "#ff0000" : "#000000")));
+                        ((((((((time.Days * sign) == 0)
+                              && ((time.Hours * sign) == 0)) && ((time.Minutes * sign) < 31)) || (sign == -1)) ? "#ff0000" : "#000000")));
                     __w.Write(
                         "\r\n            <span title=\" ");
                     __w.Write(((
@@ -520,8 +520,8 @@ namespace ASP
                                     : "clock_green")));
                     // Unlike the change form, this icon has no explicit width or height.
                     __w.Write(".png\" /><b\r\n                        style=\"margin-right: 2px;\">");
-                    __w.Write((((((((((num < 0) ? "- " : "") + ((time.Days * num) + "d ")) + (time.Hours * num)) +
-                                    "h ")) + (time.Minutes * num)) + "m")));
+                    __w.Write((((((((((sign < 0) ? "- " : "") + ((time.Days * sign) + "d ")) + (time.Hours * sign)) +
+                                    "h ")) + (time.Minutes * sign)) + "m")));
                     __w.Write("</b></span>\r\n            ");
                 }
                 else

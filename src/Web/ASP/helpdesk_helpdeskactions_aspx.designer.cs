@@ -44,15 +44,15 @@ namespace ASP {
     if (((Request["me"] == null) 
                 || (Request["me"] != "1"))) {
         
-        string str = (LS.User.Current().IsInRole(LS.Enums.Permission.AssignTicket) ? "WHERE htblusers.userid > 0 " : "INNER JOIN htblagentteam ON htblagentteam.agentid = htblagents.agentid WHERE htblagentteam.teamid IN\r\n                                                                                  (SELECT DISTINCT teamid\r\n                                                                                    FROM          htblagentteam AS htblagentteam_1\r\n                                                                                    WHERE      (agentid = @aid)) AND htblusers.userid > 0 ");
-        System.Data.DataTable dataTable = LS.DB.ExecuteDataset(("SELECT * FROM (SELECT DISTINCT htblagents.agentid, htblusers.name  AS dname, htblusers.img, htblusers.username, htblusers.userdomain\r\n                                    FROM htblagents INNER JOIN\r\n                                                    htblusers ON htblagents.userid = htblusers.userid  LEFT OUTER JOIN\r\n                                                    htblticket ON htblagents.agentid = htblticket.agentid " + str + " AND htblagents.active = 1 AND htblusers.userid > 0 GROUP BY htblagents.agentid, htblusers.name, htblusers.img, htblusers.username, htblusers.userdomain) AS results\r\n                                    ORDER BY results.dname"), new System.Data.IDbDataParameter[] {
+        string agentFilter = (LS.User.Current().IsInRole(LS.Enums.Permission.AssignTicket) ? "WHERE htblusers.userid > 0 " : "INNER JOIN htblagentteam ON htblagentteam.agentid = htblagents.agentid WHERE htblagentteam.teamid IN\r\n                                                                                  (SELECT DISTINCT teamid\r\n                                                                                    FROM          htblagentteam AS htblagentteam_1\r\n                                                                                    WHERE      (agentid = @aid)) AND htblusers.userid > 0 ");
+        System.Data.DataTable teamAgents = LS.DB.ExecuteDataset(("SELECT * FROM (SELECT DISTINCT htblagents.agentid, htblusers.name  AS dname, htblusers.img, htblusers.username, htblusers.userdomain\r\n                                    FROM htblagents INNER JOIN\r\n                                                    htblusers ON htblagents.userid = htblusers.userid  LEFT OUTER JOIN\r\n                                                    htblticket ON htblagents.agentid = htblticket.agentid " + agentFilter + " AND htblagents.active = 1 AND htblusers.userid > 0 GROUP BY htblagents.agentid, htblusers.name, htblusers.img, htblusers.username, htblusers.userdomain) AS results\r\n                                    ORDER BY results.dname"), new System.Data.IDbDataParameter[] {
                         LS.DB.NewDBParameter("@aid", LS.User.Current().AgentId)});
-        System.Data.DataTable dataTable2 = LS.DB.ExecuteDataset("SELECT * FROM (SELECT DISTINCT htblagents.agentid, htblusers.name  AS dname, htblusers.img, htblusers.username, htblusers.userdomain\r\n                                    FROM htblagents INNER JOIN\r\n                                                    htblusers ON htblagents.userid = htblusers.userid  LEFT OUTER JOIN\r\n                                                    htblticket ON htblagents.agentid = htblticket.agentid WHERE htblagents.active = 1 AND htblusers.userid > 0 GROUP BY htblagents.agentid, htblusers.name, htblusers.img, htblusers.username, htblusers.userdomain) AS results\r\n                                    ORDER BY results.dname", new System.Data.IDbDataParameter[] {
+        System.Data.DataTable allAgents = LS.DB.ExecuteDataset("SELECT * FROM (SELECT DISTINCT htblagents.agentid, htblusers.name  AS dname, htblusers.img, htblusers.username, htblusers.userdomain\r\n                                    FROM htblagents INNER JOIN\r\n                                                    htblusers ON htblagents.userid = htblusers.userid  LEFT OUTER JOIN\r\n                                                    htblticket ON htblagents.agentid = htblticket.agentid WHERE htblagents.active = 1 AND htblusers.userid > 0 GROUP BY htblagents.agentid, htblusers.name, htblusers.img, htblusers.username, htblusers.userdomain) AS results\r\n                                    ORDER BY results.dname", new System.Data.IDbDataParameter[] {
                         LS.DB.NewDBParameter("@aid", LS.User.Current().AgentId)});
-        System.Collections.Generic.Dictionary<int, LS.Models.Helpdesk.Agent> dictionary = LS.Controllers.Helpdesk.AgentController.GetClonedCachedAgents();
-        System.Collections.Generic.Dictionary<string, LS.Models.WebUser> source = ((System.Collections.Generic.Dictionary<string, LS.Models.WebUser>)(Application["runningSessions"]));
-        bool flag;
-        if ((dataTable.Rows.Count < dataTable2.Rows.Count)) {
+        System.Collections.Generic.Dictionary<int, LS.Models.Helpdesk.Agent> cachedAgents = LS.Controllers.Helpdesk.AgentController.GetClonedCachedAgents();
+        System.Collections.Generic.Dictionary<string, LS.Models.WebUser> runningSessions = ((System.Collections.Generic.Dictionary<string, LS.Models.WebUser>)(Application["runningSessions"]));
+        bool isOnline;
+        if ((teamAgents.Rows.Count < allAgents.Rows.Count)) {
             __w.Write("\r\n    <div class=\"scanningblock\" style=\"width:100%; padding: 0px;\">\r\n        <div id=\"SelectServerTab\">\r\n                <div id=\"menuheader\">\r\n                        <div id=\"selectserverd\">\r\n                            <div style=\"display: inline-block;\" id=\"teamagents\" class=\"selectedtab\">\r\n                                <div style=\"float: left; margin-left: 4px;\">\r\n                                    <img src=\"");
             __w.Write(LS.General.PathPrefix());
             __w.Write("images/tablw.png\" style=\"border-bottom: 1px solid #FFFFFF;\" height=\"21\" width=\"3\"/></div>\r\n                                <div style=\"float: left; height: 18px; background-image: url(");
@@ -74,93 +74,93 @@ namespace ASP {
             __w.Write("</a>\r\n                                </div>\r\n                                <div style=\"float: left;\">\r\n                                    <img src=\"");
             __w.Write(LS.General.PathPrefix());
             __w.Write("images/tabr.png\" style=\"border-bottom: 1px solid #cccccc;\"/></div>\r\n                            </div>\r\n                        </div>\r\n                </div>\r\n        </div>\r\n    </div>\r\n    <div id=\"agentslist1\">\r\n        <div id=\"usersearch2\">\r\n            <input id=\"usertxt2\" type=\"text\" />\r\n        </div>\r\n        <br class=\"clear\"/>\r\n        <ul id=\"selectagent2\">\r\n            \r\n            ");
-            foreach (System.Data.DataRow dataRow in dataTable.Rows) {
-                LS.Models.Helpdesk.Agent curagent = (dictionary.ContainsKey(int.Parse(dataRow["agentid"].ToString())) ? dictionary[int.Parse(dataRow["agentid"].ToString())] : null);
-                flag = curagent != null && source.Values.Any(z => (z.AgentId == curagent.AgentID));
+            foreach (System.Data.DataRow agentRow in teamAgents.Rows) {
+                LS.Models.Helpdesk.Agent curagent = (cachedAgents.ContainsKey(int.Parse(agentRow["agentid"].ToString())) ? cachedAgents[int.Parse(agentRow["agentid"].ToString())] : null);
+                isOnline = curagent != null && runningSessions.Values.Any(z => (z.AgentId == curagent.AgentID));
                 __w.Write(@"
                 <li data-aid=""");
-                __w.Write(System.Web.HttpUtility.HtmlEncode(dataRow["agentid"]));
+                __w.Write(System.Web.HttpUtility.HtmlEncode(agentRow["agentid"]));
                 __w.Write("\" style=\"position: relative; *position: unset;\">\r\n                    <span>\r\n                        ");
-                if ((dataRow["img"].ToString() == "")) {
+                if ((agentRow["img"].ToString() == "")) {
                     __w.Write("\r\n                            <img id=\"userPicture\" class=\"avatar\" src=\"");
                     __w.Write(LS.General.PathPrefix());
                     __w.Write("Thumbnail.aspx?user=");
-                    __w.Write(System.Web.HttpUtility.UrlEncode(dataRow["username"].ToString()));
+                    __w.Write(System.Web.HttpUtility.UrlEncode(agentRow["username"].ToString()));
                     __w.Write("&domain=");
-                    __w.Write(System.Web.HttpUtility.UrlEncode(dataRow["userdomain"].ToString()));
+                    __w.Write(System.Web.HttpUtility.UrlEncode(agentRow["userdomain"].ToString()));
                     __w.Write("&amp;size=25");
-                    __w.Write(LS.WS.HelpdeskActions.GetUserImageVersion("", dataRow["userdomain"].ToString(), dataRow["username"].ToString()));
+                    __w.Write(LS.WS.HelpdeskActions.GetUserImageVersion("", agentRow["userdomain"].ToString(), agentRow["username"].ToString()));
                     __w.Write("\" alt=\"\" width=\"25\" height=\"25\" hspace=\"6\" />\r\n                        ");
                 }
                 else {
                     __w.Write("\r\n                            <img id=\"userPicture\" class=\"avatar\" src=\"");
                     __w.Write(LS.General.PathPrefix());
                     __w.Write("Thumbnail.aspx?user=");
-                    __w.Write(System.Web.HttpUtility.UrlEncode(dataRow["dname"].ToString()));
+                    __w.Write(System.Web.HttpUtility.UrlEncode(agentRow["dname"].ToString()));
                     __w.Write("&amp;size=25\" alt=\"\" hspace=\"6\"  width=\"25\" height=\"25\" />\r\n                        ");
                 }
                 if ((curagent != null)) {
                     __w.Write("\r\n                            <img alt=\"\" src=\"");
                     __w.Write(LS.General.PathPrefix());
                     __w.Write("images/dot_");
-                    __w.Write(flag ? "green" : "grey");
+                    __w.Write(isOnline ? "green" : "grey");
                     __w.Write(".png\" class=\"agentstatusicon\" style=\"left: 24px; top: 18px;\" title=\"");
-                    __w.Write(flag ? LS.Tr.Do("Online") : LS.Tr.Do("Offline"));
+                    __w.Write(isOnline ? LS.Tr.Do("Online") : LS.Tr.Do("Offline"));
                     __w.Write("\" width=\"9\" height=\"9\"/>\r\n                        ");
                 }
                 __w.Write("\r\n                    </span>\r\n                    <span style=\"position: absolute; top: 8px; left: 55px; width: 190px; *position: unset;\">\r\n                        ");
-                __w.Write(System.Web.HttpUtility.HtmlEncode(dataRow["dname"]));
+                __w.Write(System.Web.HttpUtility.HtmlEncode(agentRow["dname"]));
                 __w.Write("</span><span class=\"agentassignedcount\"><b>\r\n                                ");
                 __w.Write(LS.DB.ExecuteScalar("SELECT COUNT(ticketid) FROM htblticket WHERE ticketstateid <> 1 AND agentid = @p1", new System.Data.IDbDataParameter[] {
-                                LS.DB.NewDBParameter("@p1", dataRow["agentid"])}).ToString());
+                                LS.DB.NewDBParameter("@p1", agentRow["agentid"])}).ToString());
                 __w.Write("</b>\r\n                    </span>\r\n                </li>\r\n            ");
             }
             __w.Write("\r\n        </ul>\r\n    </div>\r\n");
         }
         __w.Write("\r\n    <div id=\"agentslist2\" ");
-        if ((dataTable.Rows.Count < dataTable2.Rows.Count)) {
+        if ((teamAgents.Rows.Count < allAgents.Rows.Count)) {
             __w.Write("style=\"display: none;\"");
         }
         __w.Write(">\r\n        <div id=\"usersearch\">\r\n            <input id=\"usertxt\" type=\"text\" />\r\n        </div>\r\n        <br class=\"clear\"/>\r\n        <ul id=\"selectagent\">\r\n            ");
-        foreach (System.Data.DataRow dataRow in dataTable2.Rows) {
-            LS.Models.Helpdesk.Agent curagent = (dictionary.ContainsKey(int.Parse(dataRow["agentid"].ToString())) ? dictionary[int.Parse(dataRow["agentid"].ToString())] : null);
-            flag = curagent != null && source.Values.Any(z => (z.AgentId == curagent.AgentID));
+        foreach (System.Data.DataRow agentRow in allAgents.Rows) {
+            LS.Models.Helpdesk.Agent curagent = (cachedAgents.ContainsKey(int.Parse(agentRow["agentid"].ToString())) ? cachedAgents[int.Parse(agentRow["agentid"].ToString())] : null);
+            isOnline = curagent != null && runningSessions.Values.Any(z => (z.AgentId == curagent.AgentID));
             __w.Write(@"
                 <li data-aid=""");
-            __w.Write(System.Web.HttpUtility.HtmlEncode(dataRow["agentid"]));
+            __w.Write(System.Web.HttpUtility.HtmlEncode(agentRow["agentid"]));
             __w.Write("\" style=\"position: relative; *position: unset;\">\r\n                    <span>\r\n                        ");
-            if ((dataRow["img"].ToString() == "")) {
+            if ((agentRow["img"].ToString() == "")) {
                 __w.Write("\r\n                            <img id=\"userPicture\" class=\"avatar\" src=\"");
                 __w.Write(LS.General.PathPrefix());
                 __w.Write("Thumbnail.aspx?user=");
-                __w.Write(System.Web.HttpUtility.UrlEncode(dataRow["username"].ToString()));
+                __w.Write(System.Web.HttpUtility.UrlEncode(agentRow["username"].ToString()));
                 __w.Write("&domain=");
-                __w.Write(System.Web.HttpUtility.UrlEncode(dataRow["userdomain"].ToString()));
+                __w.Write(System.Web.HttpUtility.UrlEncode(agentRow["userdomain"].ToString()));
                 __w.Write("&amp;size=25");
-                __w.Write(LS.WS.HelpdeskActions.GetUserImageVersion("", dataRow["userdomain"].ToString(), dataRow["username"].ToString()));
+                __w.Write(LS.WS.HelpdeskActions.GetUserImageVersion("", agentRow["userdomain"].ToString(), agentRow["username"].ToString()));
                 __w.Write("\" alt=\"\" width=\"25\" height=\"25\" hspace=\"6\" />\r\n                        ");
             }
             else {
                 __w.Write("\r\n                            <img id=\"userPicture\" src=\"");
                 __w.Write(LS.General.PathPrefix());
                 __w.Write("Thumbnail.aspx?user=");
-                __w.Write(System.Web.HttpUtility.UrlEncode(dataRow["dname"].ToString()));
+                __w.Write(System.Web.HttpUtility.UrlEncode(agentRow["dname"].ToString()));
                 __w.Write("&amp;size=25\" alt=\"\" hspace=\"6\" class=\"avatar\" width=\"25\" height=\"25\" />\r\n                        ");
             }
             if ((curagent != null)) {
                 __w.Write("\r\n                            <img alt=\"\" src=\"");
                 __w.Write(LS.General.PathPrefix());
                 __w.Write("images/dot_");
-                __w.Write(flag ? "green" : "grey");
+                __w.Write(isOnline ? "green" : "grey");
                 __w.Write(".png\" class=\"agentstatusicon\" style=\"left: 24px; top: 18px;\" title=\"");
-                __w.Write(flag ? LS.Tr.Do("Online") : LS.Tr.Do("Offline"));
+                __w.Write(isOnline ? LS.Tr.Do("Online") : LS.Tr.Do("Offline"));
                 __w.Write("\" width=\"9\" height=\"9\"/>\r\n                        ");
             }
             __w.Write("\r\n                    </span>\r\n                    <span style=\"position: absolute; top: 8px; left: 55px; width: 190px; *position: unset;\">\r\n                        ");
-            __w.Write(System.Web.HttpUtility.HtmlEncode(dataRow["dname"]));
+            __w.Write(System.Web.HttpUtility.HtmlEncode(agentRow["dname"]));
             __w.Write("</span><span class=\"agentassignedcount\"><b>\r\n                                ");
             __w.Write(LS.DB.ExecuteScalar("SELECT COUNT(ticketid) FROM htblticket WHERE ticketstateid <> 1 AND agentid = @p1", new System.Data.IDbDataParameter[] {
-                                LS.DB.NewDBParameter("@p1", dataRow["agentid"])}).ToString());
+                                LS.DB.NewDBParameter("@p1", agentRow["agentid"])}).ToString());
             __w.Write("</b>\r\n                    </span>\r\n                </li>\r\n            ");
         }
         __w.Write("\r\n        </ul>\r\n    </div>\r\n");
