@@ -1684,13 +1684,13 @@ namespace ASP
                         }
                         __w.Write("\r\n                    </td>\r\n                </tr>\r\n            ");
                     }
-                    List<LS.Models.Helpdesk.Client> list = LS.WS.HelpdeskActions.GetTicketCCusers((int) this.ItemData.Rows[0]["ticketid"], false);
-                    if (list.Count > 0)
+                    List<LS.Models.Helpdesk.Client> ccUsers = LS.WS.HelpdeskActions.GetTicketCCusers((int) this.ItemData.Rows[0]["ticketid"], false);
+                    if (ccUsers.Count > 0)
                     {
                         __w.Write("\r\n                <tr>\r\n                <td width=\"74\" align=\"right\" valign=\"top\"><strong>");
                         __w.Write(LS.Tr.Do("CC users"));
                         __w.Write(":</strong>&nbsp;</td>\r\n                <td>\r\n                    <div style=\"max-height: 80px; *height: 40px; overflow-y: auto; overflow-x: hidden;\">\r\n                        <table>\r\n                            ");
-                        foreach (LS.Models.Helpdesk.Client client in list)
+                        foreach (LS.Models.Helpdesk.Client client in ccUsers)
                         {
                             __w.Write("\r\n                                <tr>\r\n                                    <td>\r\n                                        <table>\r\n                                            <tr>\r\n                                                <td valign=\"top\"><img align=\"absbottom\" alt=\"\" src=\"");
                             __w.Write(LS.General.PathPrefix());
