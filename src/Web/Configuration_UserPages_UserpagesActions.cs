@@ -61,7 +61,7 @@ public partial class Configuration_UserPages_UserpagesActions : System.Web.UI.Pa
             var sortDirectionText = "ASC";
             if (Request.QueryString["order"] != null)
             {
-                var order = (string)Request.QueryString["order"];
+                var order = Request.QueryString["order"];
                 if (order == "desc")
                     sortDirectionText = "DESC";
             }

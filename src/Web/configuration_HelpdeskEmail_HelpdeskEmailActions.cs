@@ -281,7 +281,7 @@ public partial class configuration_HelpdeskEmail_HelpdeskEmailActions : System.W
                     da.Fill(dt);
                     rptCreateTeams.DataSource = dt;
                     rptCreateTeams.DataBind();
-                    teams.Value = string.Join(",", dt.Rows.OfType<DataRow>().Where(w => (bool)w["isMember"]).Select(s => (string)s["id"].ToString()).ToArray());
+                    teams.Value = string.Join(",", dt.Rows.OfType<DataRow>().Where(w => (bool)w["isMember"]).Select(s => s["id"].ToString()).ToArray());
 
                     query = @"SELECT s.username
                                     FROM Staff s

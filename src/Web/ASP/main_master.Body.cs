@@ -907,7 +907,7 @@ namespace ASP
                 "</td>\r\n</tr>\r\n" + SectionEnd + "\r\n" + Header(Translate("Helpdesk")) +
                 "<div style=\"padding:4px; max-height: 500px; overflow-y: auto; overflow-x: hidden; padding-right: 20px;\">\r\n<table width=\"100%\" border=\"0\" cellspacing=\"0\" cellpadding=\"2\">\r\n");
             WriteLinkRow(writer, prefix, "startnew16.png",
-                "helpdesk/NewTicket.aspx?tid=" + HttpUtility.HtmlEncode((int)((Dictionary<string, object>)LS.User.Current().SessionObjects)["newticket"]), Translate("New Ticket"));
+                "helpdesk/NewTicket.aspx?tid=" + HttpUtility.HtmlEncode((int)LS.User.Current().SessionObjects["newticket"]), Translate("New Ticket"));
             writer.Write("\r\n<tr>\r\n<td width=\"16\"><img src=\"" + prefix + "images/layout--arrow.png\" width=\"16\" height=\"16\" alt=\"\"/></td>\r\n" +
                 "<td class=\"stippel\"><a href=\"#\" id=\"gototicket\">" + Translate("Go To Ticket") + "</a></td>\r\n</tr>\r\n" +
                 SectionEnd + "\r\n" + Header(Translate("View Tickets")) + SectionStart);
