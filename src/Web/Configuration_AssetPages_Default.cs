@@ -36,7 +36,6 @@ public partial class Configuration_AssetPages_Default : System.Web.UI.Page
     /// </summary>
     public string ConvertChecked(string strvalue)
     {
-        strvalue = (strvalue == "1") ? "checked" : "";
-        return strvalue;
+        return (strvalue == "1") ? "checked" : "";
     }
 }

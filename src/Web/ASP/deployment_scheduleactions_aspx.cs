@@ -58,9 +58,7 @@ namespace ASP {
                     result.Add(abbrDays[day - 1]);
                 }
 
-                string resultString = String.Join(", ", result.ToArray());
-
-                return resultString;
+                return String.Join(", ", result.ToArray());
         }
         
         /// <summary>
@@ -112,9 +110,7 @@ namespace ASP {
                     numbersInString.Add(number + ending);
                 }
 
-                string resultString = String.Join(", ", numbersInString.ToArray());
-
-                return resultString;
+                return String.Join(", ", numbersInString.ToArray());
         }
         
         /// <summary>
