@@ -125,14 +125,14 @@ namespace ASP {
                 // The "item" value selects which history table holds the detail. It is compared in
                 // lower case, so stored case does not matter. Any value not listed here falls
                 // through to the generic branch, which shows "item" as is.
-                string switchVar1 = dr["item"].ToString().ToLowerInvariant();
-                if (((switchVar1 == "firstseen"))) {
+                string historyItem = dr["item"].ToString().ToLowerInvariant();
+                if (((historyItem == "firstseen"))) {
                     __w.Write("\r\n              <img src=\"");
                     __w.Write(LS.General.PathPrefix());
                     __w.Write("images/history.png\" width=\"16\" height=\"16\" hspace=\"2\" align=\"absbottom\" /> First added\r\n              ");
                 }
                 else {
-                    if (((switchVar1 == "software"))) {
+                    if (((historyItem == "software"))) {
                         // Looks up the detail by the row's trackercode. Only row 0 is shown, even
                         // if the join returns more. With no match, nothing is written except the
                         // trailing " - date".
@@ -194,7 +194,7 @@ namespace ASP {
                         
                     }
                     else {
-                        if (((switchVar1 == "usersingroup"))) {
+                        if (((historyItem == "usersingroup"))) {
                             dt2 = DB.ExecuteDataset("select * from tblusersingrouphist where trackercode=@trackercode", true, DB.NewDBParameter("@trackercode", dr["trackercode"]));
                             if ((dt2.Rows.Count > 0)) {
                                 __w.Write("\r\n                  <img src=\"");
@@ -221,7 +221,7 @@ namespace ASP {
                             
                         }
                         else {
-                            if (((switchVar1 == "quickfixengineering"))) {
+                            if (((historyItem == "quickfixengineering"))) {
                                 dt2 = DB.ExecuteDataset("Select tblQuickFixEngineeringhist.AssetID,   tblQuickFixEngineeringuni.Description, t" +
                                         "blQuickFixEngineeringuni.HotFixID,   tblQuickFixEngineeringhist.Action From tblQuickFixE" +
                                         "ngineeringhist Inner Join   tblQuickFixEngineeringuni On tblQuickFixEngineeringhist.QFEI" +
@@ -260,7 +260,7 @@ namespace ASP {
                                 
                             }
                             else {
-                                if (((switchVar1 == "ieactivex"))) {
+                                if (((historyItem == "ieactivex"))) {
                                     dt2 = DB.ExecuteDataset("select * from tblieactivexhist where trackercode=@trackercode", true, DB.NewDBParameter("@trackercode", dr["trackercode"]));
                                     if ((dt2.Rows.Count > 0)) {
                                         __w.Write("\r\n                  <img src=\"");
@@ -283,7 +283,7 @@ namespace ASP {
                                     
                                 }
                                 else {
-                                    if (((switchVar1 == "ieextensions"))) {
+                                    if (((historyItem == "ieextensions"))) {
                                         dt2 = DB.ExecuteDataset("select * from tblIEExtensionshist where trackercode=@trackercode", true, DB.NewDBParameter("@trackercode", dr["trackercode"]));
                                         if ((dt2.Rows.Count > 0)) {
                                             __w.Write("\r\n                <img src=\"");
@@ -310,7 +310,7 @@ namespace ASP {
                                         
                                     }
                                     else {
-                                        if (((switchVar1 == "autorun"))) {
+                                        if (((historyItem == "autorun"))) {
                                             dt2 = DB.ExecuteDataset("SELECT tblAutorunhist.AssetID, tblAutorunhist.Lastchanged, tblAutorunhist.Acti" +
                                                     "on,tblAutorunUni.Caption,tblAutorunUni.Command FROM tblAutorunhist JOIN tblAut" +
                                                     "orunUni ON tblAutorunhist.AutorunUNI = tblAutorunUni.AutorunUNI WHERE  (tblAu" +
@@ -338,7 +338,7 @@ namespace ASP {
                                             
                                         }
                                         else {
-                                            if (((switchVar1 == "shares"))) {
+                                            if (((historyItem == "shares"))) {
                                                 dt2 = DB.ExecuteDataset("SELECT      tblSharesHist.AssetID, tblSharesHist.Lastchanged, tblShares" +
                                                         "Hist.Action, tblSharesUni.Caption, tblSharesUni.Name,tblSharesUni.Path, tblS" +
                                                         "haresUni.Type FROM tblSharesHist INNER JOIN tblSharesUni ON tblSharesHist.S" +
@@ -367,7 +367,7 @@ namespace ASP {
                                                 
                                             }
                                             else {
-                                                if (((switchVar1 == "groups"))) {
+                                                if (((historyItem == "groups"))) {
                                                     // The group name is aliased to "Username", so the
                                                     // write below reads it by that alias. Renaming the
                                                     // alias would break that lookup.
@@ -395,7 +395,7 @@ namespace ASP {
                                                     
                                                 }
                                                 else {
-                                                    if (((switchVar1 == "monitor"))) {
+                                                    if (((historyItem == "monitor"))) {
                                                         dt2 = DB.ExecuteDataset("select * from tblmonitorhist where trackercode=@trackercode", true, DB.NewDBParameter("@trackercode", dr["trackercode"]));
                                                         if ((dt2.Rows.Count > 0)) {
                                                             __w.Write("\r\n                  <img src=\"");
@@ -420,7 +420,7 @@ namespace ASP {
                                                         
                                                     }
                                                     else {
-                                                        if (((switchVar1 == "idecontroller"))) {
+                                                        if (((historyItem == "idecontroller"))) {
                                                             dt2 = DB.ExecuteDataset("select * from tblidecontrollerhist where trackercode=@trackercode", true, DB.NewDBParameter("@trackercode", dr["trackercode"]));
                                                             if ((dt2.Rows.Count > 0)) {
                                                                 __w.Write("\r\n                  <img src=\"");
@@ -443,7 +443,7 @@ namespace ASP {
                                                             
                                                         }
                                                         else {
-                                                            if (((switchVar1 == "physicalmemory"))) {
+                                                            if (((historyItem == "physicalmemory"))) {
                                                                 dt2 = DB.ExecuteDataset("select * from tblphysicalmemoryhist where trackercode=@trackercode", true, DB.NewDBParameter("@trackercode", dr["trackercode"]));
                                                                 if ((dt2.Rows.Count > 0)) {
                                                                     __w.Write("\r\n              <img src=\"");
@@ -479,7 +479,7 @@ namespace ASP {
                                                                 
                                                             }
                                                             else {
-                                                                if (((switchVar1 == "physicalmemoryarray"))) {
+                                                                if (((historyItem == "physicalmemoryarray"))) {
                                                                     dt2 = DB.ExecuteDataset("select * from tblphysicalmemoryarrayhist where trackercode=@trackercode", true, DB.NewDBParameter("@trackercode", dr["trackercode"]));
                                                                     if ((dt2.Rows.Count > 0)) {
                                                                         __w.Write("\r\n                  <img src=\"");
@@ -523,7 +523,7 @@ namespace ASP {
                                                                     
                                                                 }
                                                                 else {
-                                                                    if (((switchVar1 == "iebho"))) {
+                                                                    if (((historyItem == "iebho"))) {
                                                                         dt2 = DB.ExecuteDataset("select * from tblIEbhohist where trackercode=@trackercode", true, DB.NewDBParameter("@trackercode", dr["trackercode"]));
                                                                         if ((dt2.Rows.Count > 0)) {
                                                                             __w.Write("\r\n              <img src=\"");
@@ -546,7 +546,7 @@ namespace ASP {
                                                                         
                                                                     }
                                                                     else {
-                                                                        if (((switchVar1 == "iebars"))) {
+                                                                        if (((historyItem == "iebars"))) {
                                                                             dt2 = DB.ExecuteDataset("select * from tblIEbarshist where trackercode=@trackercode", true, DB.NewDBParameter("@trackercode", dr["trackercode"]));
                                                                             if ((dt2.Rows.Count > 0)) {
                                                                                 __w.Write("\r\n                  <img src=\"");
@@ -571,7 +571,7 @@ namespace ASP {
                                                                         else {
                                                                             // Processor changes have no separate detail query.
                                                                             // Action and item come from the list row itself.
-                                                                            if (((switchVar1 == "processor"))) {
+                                                                            if (((historyItem == "processor"))) {
                                                                                 __w.Write("\r\n              <img src=\"");
                                                                                 __w.Write(LS.General.PathPrefix());
                                                                                 __w.Write("images/processor.png\" hspace=\"2\"  align=\"absbottom\" title=\"Processor\"/>\r\n              ");
