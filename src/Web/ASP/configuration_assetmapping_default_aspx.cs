@@ -216,16 +216,16 @@ namespace ASP {
 
             // The flag is reassigned at the top of every iteration, so a locked state never
             // carries over from the previous row.
-            bool item = false;
+            bool isLocked = false;
 
             // A row is treated as locked when its AssetType value is in Lockeditems. The cast to
             // Int32 throws if the AssetType column holds another numeric type or DBNull, so the
             // column must be a non-null 32-bit integer.
-            foreach(DataRow row in TsysAssetTypes.Rows) { item = Lockeditems.Contains((Int32) row["AssetType"]);
+            foreach(DataRow row in TsysAssetTypes.Rows) { isLocked = Lockeditems.Contains((Int32) row["AssetType"]);
             
             @__w.Write("\r\n     <tr ");
  // Locked rows get the "disabled" class so they render greyed out by the page's own style rule.
- if (item) { 
+ if (isLocked) { 
             @__w.Write(" class=\"disabled\"");
  } 
             @__w.Write(" id=\"");
@@ -236,7 +236,7 @@ namespace ASP {
  // The "lock" class is applied cell by cell so that each editable cell of a locked row carries it.
  // The hidden "dummy lock" AssetType cell and the delete-link cell always carry "lock" whatever
  // the row state.
- if (item) { 
+ if (isLocked) { 
             @__w.Write("class=\"lock\"");
  } 
             // The preview image reuses the 16x16 icon name, so changing AssetTypeIcon16 is what
@@ -247,13 +247,13 @@ namespace ASP {
             @__w.Write("\"/></td>\r\n         <td class=\"dummy lock\" axis=\"AssetType\">");
             @__w.Write(System.Web.HttpUtility.HtmlEncode(row["AssetType"]));
             @__w.Write("</td>\r\n        <td axis=\"AssetTypename\" ");
- if (item) { 
+ if (isLocked) { 
             @__w.Write("class=\"lock\"");
  } 
             @__w.Write(">");
             @__w.Write(System.Web.HttpUtility.HtmlEncode(row["AssetTypename"]));
             @__w.Write("</td>\r\n       \r\n        <td axis=\"AssetTypeIcon10\" ");
- if (item) { 
+ if (isLocked) { 
             @__w.Write("class=\"lock\"");
  } 
             @__w.Write(">");
@@ -262,7 +262,7 @@ namespace ASP {
             // "lock", all others get "changeingimg", which pairs with the script that tracks which
             // row's 16x16 icon is being edited.
             @__w.Write("</td>\r\n        <td axis=\"AssetTypeIcon16\" class=\"");
- if (item) { 
+ if (isLocked) { 
             @__w.Write("lock");
  } else { 
             @__w.Write("changeingimg");
@@ -270,7 +270,7 @@ namespace ASP {
             @__w.Write("\">");
             @__w.Write(System.Web.HttpUtility.HtmlEncode(row["AssetTypeIcon16"]));
             @__w.Write("</td>\r\n        <td axis=\"AssetTypeIcon48\" ");
- if (item) { 
+ if (isLocked) { 
             @__w.Write("class=\"lock\"");
  } 
             @__w.Write(">");
