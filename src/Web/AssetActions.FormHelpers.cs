@@ -186,7 +186,7 @@ public partial class AssetActions
         returnValue.Add(pageinfo.TotalRows.ToString());
         foreach (System.Data.DataRow dr in adT.Rows)
         {   
-          returnValue.Add(String.IsNullOrEmpty(dr["SAMAccountName"].ToString()) ? "" : dr["SAMAccountName"].ToString().ToString());
+          returnValue.Add(String.IsNullOrEmpty(dr["SAMAccountName"].ToString()) ? "" : dr["SAMAccountName"].ToString());
         }
 
         System.Web.Script.Serialization.JavaScriptSerializer ser = new System.Web.Script.Serialization.JavaScriptSerializer();
