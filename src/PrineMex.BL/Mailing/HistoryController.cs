@@ -62,9 +62,9 @@ namespace PrineMex.BL.Mailing
                     }
                 }
             }
-            StringBuilder sb = new StringBuilder();
-            StringBuilder sb2 = new StringBuilder();
-            List<IDbDataParameter> list = new List<IDbDataParameter>();
+            StringBuilder columnNames = new StringBuilder();
+            StringBuilder parameterNames = new StringBuilder();
+            List<IDbDataParameter> parameters = new List<IDbDataParameter>();
             items.Add(HistoryItem.TypeID, historyType);
             // With ticketID 0 the row gets no TicketID column, but the Tickets update below still
             // runs with id 0.
@@ -73,25 +73,25 @@ namespace PrineMex.BL.Mailing
             items.Add(HistoryItem.UserID, userID);
             // Column names and parameter names both come from the enum names, so every HistoryItem
             // name must match a Histories column. Null values are sent as DBNull.
-            foreach (KeyValuePair<HistoryItem, object> current in items)
+            foreach (KeyValuePair<HistoryItem, object> item in items)
             {
-                string text = "@" + current.Key;
-                sb.Append(current.Key + " ,");
-                sb2.Append(text + " ,");
-                list.Add(DB.Instance.NewDBParameter(text, current.Value ?? DBNull.Value));
+                string parameterName = "@" + item.Key;
+                columnNames.Append(item.Key + " ,");
+                parameterNames.Append(parameterName + " ,");
+                parameters.Add(DB.Instance.NewDBParameter(parameterName, item.Value ?? DBNull.Value));
             }
             // Removes the trailing " ," left by the loop; for example "A ,B ," becomes "A ,B".
-            string text3 = sb.ToString().TrimEnd(new char[]
+            string columnList = columnNames.ToString().TrimEnd(new char[]
             {
                 ' ',
                 ','
             });
-            string text4 = sb2.ToString().TrimEnd(new char[]
+            string parameterList = parameterNames.ToString().TrimEnd(new char[]
             {
                 ' ',
                 ','
             });
-            DB.Instance.ExecuteInsert("INSERT INTO Histories (" + text3 + ") VALUES (" + text4 + ")", out int value, list.ToArray());
+            DB.Instance.ExecuteInsert("INSERT INTO Histories (" + columnList + ") VALUES (" + parameterList + ")", out int historyId, parameters.ToArray());
             // The change time comes from the database clock, not the local clock, so it matches
             // other server-side timestamps.
             DateTime dBDate = DB.Instance.GetDBDate();
@@ -100,9 +100,9 @@ namespace PrineMex.BL.Mailing
             {
                 DB.Instance.NewDBParameter("@Changed", dBDate),
                 DB.Instance.NewDBParameter("@TicketId", ticketID),
-                DB.Instance.NewDBParameter("@DateUnread", value)
+                DB.Instance.NewDBParameter("@DateUnread", historyId)
             });
-            return value;
+            return historyId;
         }
 
         /// <summary>

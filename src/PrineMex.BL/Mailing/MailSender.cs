@@ -910,19 +910,19 @@ namespace PrineMex.BL.Mailing
 
                     if (historyAdded)
                     {
-                        using (var dataTable = DB.Instance.ExecuteDataset(conn, "usp_getAttachmentsByNoteIDPublic", DB.Instance.NewDBParameter("@nid", emailInfo.NoteId)))
-                            Mailing.AddAttachments(emailInfo.TicketId, dataTable, subject, message, Inline, attached, false);
+                        using (var publicAttachments = DB.Instance.ExecuteDataset(conn, "usp_getAttachmentsByNoteIDPublic", DB.Instance.NewDBParameter("@nid", emailInfo.NoteId)))
+                            Mailing.AddAttachments(emailInfo.TicketId, publicAttachments, subject, message, Inline, attached, false);
                     }
 
                     if (!string.IsNullOrWhiteSpace(aux.Text))
                     {
-                        using (var dataTable = DB.Instance.ExecuteDataset(conn, "usp_getAttachmentsByReplyTypeTemplateAgent", DB.Instance.NewDBParameter("@replyType", (int)replyType)))
-                            Mailing.AddAttachments(emailInfo.TicketId, dataTable, subject, message, Inline, attached, true);
+                        using (var agentAttachments = DB.Instance.ExecuteDataset(conn, "usp_getAttachmentsByReplyTypeTemplateAgent", DB.Instance.NewDBParameter("@replyType", (int)replyType)))
+                            Mailing.AddAttachments(emailInfo.TicketId, agentAttachments, subject, message, Inline, attached, true);
 
                         if (historyAdded)
                         {
-                            using (var dataTable2 = DB.Instance.ExecuteDataset(conn, "usp_getAttachmentsByReplyTypeTemplatePublic", DB.Instance.NewDBParameter("@replyType", (int)replyType)))
-                                Mailing.AddAttachments(emailInfo.TicketId, dataTable2, subject, message, Inline, attached, false);
+                            using (var publicAttachments = DB.Instance.ExecuteDataset(conn, "usp_getAttachmentsByReplyTypeTemplatePublic", DB.Instance.NewDBParameter("@replyType", (int)replyType)))
+                                Mailing.AddAttachments(emailInfo.TicketId, publicAttachments, subject, message, Inline, attached, false);
                         }
                     }
 

@@ -158,31 +158,31 @@ namespace PrineMex.BL.Mailing
 				DataRow row = dataForTicket.Rows[0];
 				// Agents always see the agent-side type and state. Users see the user-template
 				// type and state whenever an owner column is filled.
-				string text = Utils.FixDbNull<string>((string.IsNullOrWhiteSpace(row["TypeOnwer"].ToString()) || uType == UserType.Agent) ? row["TYPENAME"].ToString() : row["TicketTypeFromUserTemplate"].ToString());
-				string text2 = Utils.FixDbNull<string>((string.IsNullOrWhiteSpace(row["StateOnwer"].ToString()) || uType == UserType.Agent) ? row["STATENAME"].ToString() : row["TicketStateFromUserTemplate"].ToString());
-				string id = Utils.FixDbNull<string>((string.IsNullOrWhiteSpace(row["TypeOnwer"].ToString()) || uType == UserType.Agent) ? row["TypeIdFromAgent"].ToString() : row["TypeOnwer"].ToString());
-				string id2 = Utils.FixDbNull<string>((string.IsNullOrWhiteSpace(row["StateOnwer"].ToString()) || uType == UserType.Agent) ? row["StateIDFromAgent"].ToString() : row["StateOnwer"].ToString());
+				string ticketType = Utils.FixDbNull<string>((string.IsNullOrWhiteSpace(row["TypeOnwer"].ToString()) || uType == UserType.Agent) ? row["TYPENAME"].ToString() : row["TicketTypeFromUserTemplate"].ToString());
+				string ticketState = Utils.FixDbNull<string>((string.IsNullOrWhiteSpace(row["StateOnwer"].ToString()) || uType == UserType.Agent) ? row["STATENAME"].ToString() : row["TicketStateFromUserTemplate"].ToString());
+				string typeId = Utils.FixDbNull<string>((string.IsNullOrWhiteSpace(row["TypeOnwer"].ToString()) || uType == UserType.Agent) ? row["TypeIdFromAgent"].ToString() : row["TypeOnwer"].ToString());
+				string stateId = Utils.FixDbNull<string>((string.IsNullOrWhiteSpace(row["StateOnwer"].ToString()) || uType == UserType.Agent) ? row["StateIDFromAgent"].ToString() : row["StateOnwer"].ToString());
 				// Translation is looked up only for non-English output. Where no row or only a
 				// blank value is found, the untranslated name is kept.
 				if (languageId != 1 && !forcedEnglish)
 				{
-					using (DataTable dataTable = DB.Instance.ExecuteDataset("SELECT val1 FROM sys_translations WHERE text=@text AND language_id = @langId", DB.Instance.NewDBParameter("@text", id), DB.Instance.NewDBParameter("@langId", languageId)))
+					using (DataTable typeTranslation = DB.Instance.ExecuteDataset("SELECT val1 FROM sys_translations WHERE text=@text AND language_id = @langId", DB.Instance.NewDBParameter("@text", typeId), DB.Instance.NewDBParameter("@langId", languageId)))
 					{
-						if (dataTable.Rows.Count > 0)
+						if (typeTranslation.Rows.Count > 0)
 						{
-							string text3 = Utils.FixDbNull<string>(dataTable.Rows[0]["val1"].ToString());
-							text = ((!string.IsNullOrWhiteSpace(text3)) ? text3 : text);
+							string translatedType = Utils.FixDbNull<string>(typeTranslation.Rows[0]["val1"].ToString());
+							ticketType = ((!string.IsNullOrWhiteSpace(translatedType)) ? translatedType : ticketType);
 						}
 					}
-					using DataTable dataTable2 = DB.Instance.ExecuteDataset("SELECT val1 FROM sys_translations WHERE text=@text AND language_id = @langId", DB.Instance.NewDBParameter("@text", id2), DB.Instance.NewDBParameter("@langId", languageId));
-					if (dataTable2.Rows.Count > 0)
+					using DataTable stateTranslation = DB.Instance.ExecuteDataset("SELECT val1 FROM sys_translations WHERE text=@text AND language_id = @langId", DB.Instance.NewDBParameter("@text", stateId), DB.Instance.NewDBParameter("@langId", languageId));
+					if (stateTranslation.Rows.Count > 0)
 					{
-						string text4 = Utils.FixDbNull<string>(dataTable2.Rows[0]["val1"].ToString());
-						text2 = ((!string.IsNullOrWhiteSpace(text4)) ? text4 : text2);
+						string translatedState = Utils.FixDbNull<string>(stateTranslation.Rows[0]["val1"].ToString());
+						ticketState = ((!string.IsNullOrWhiteSpace(translatedState)) ? translatedState : ticketState);
 					}
 				}
-				replaceClass.TicketType = text;
-				replaceClass.TicketState = text2;
+				replaceClass.TicketType = ticketType;
+				replaceClass.TicketState = ticketState;
 				replaceClass.Subject = Utils.FixDbNull<string>(row["SUBJECT"].ToString());
 				replaceClass.TicketUserId = Utils.FixDbNull<string>(row["TicketUserId"].ToString());
 				replaceClass.UserName = Utils.FixDbNull<string>(row["ukn"].ToString());
@@ -218,25 +218,25 @@ namespace PrineMex.BL.Mailing
 			{
 				try
 				{
-					string text = Utils.FixDbNull<string>(row["GUID"]);
-					string text2 = MailConfig.AttachmentsFolder + Utils.FixDbNull<string>(row["SavedName"]);
+					string guid = Utils.FixDbNull<string>(row["GUID"]);
+					string savedFilePath = MailConfig.AttachmentsFolder + Utils.FixDbNull<string>(row["SavedName"]);
 					string fileName = Utils.FixDbNull<string>(row["OrgPath"]);
 					string name = Utils.FixDbNull<string>(row["ReferenceId"]);
 					if (isInline)
 					{
-						if (contentText.Contains(text) || contentHtml.Contains(text))
+						if (contentText.Contains(guid) || contentHtml.Contains(guid))
 						{
 							// The FileStream stays open in the LinkedResource and must be disposed
 							// together with the message.
-							resources.Add(new LinkedResource(new FileStream(text2, FileMode.Open, FileAccess.Read), fileName, name)
+							resources.Add(new LinkedResource(new FileStream(savedFilePath, FileMode.Open, FileAccess.Read), fileName, name)
 							{
-								ContentId = new MessageId(text)
+								ContentId = new MessageId(guid)
 							});
 						}
 					}
 					else
 					{
-						attachmentsList.Add(new Attachment(text2, fileName));
+						attachmentsList.Add(new Attachment(savedFilePath, fileName));
 					}
 				}
 				catch (Exception ex)
