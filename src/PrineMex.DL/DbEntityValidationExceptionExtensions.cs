@@ -15,7 +15,7 @@ internal static class DbEntityValidationExceptionExtensions
 		{
 			stringBuilder.AppendLine(string.Format((IFormatProvider)null, Strings.yx(544674583), new object[2]
 			{
-				(object) ((object) entityValidationError.Entry.Entity).GetType().Name,
+				(object) entityValidationError.Entry.Entity.GetType().Name,
 				(object) entityValidationError.Entry.State
 			}));
 			foreach (DbValidationError validationError in entityValidationError.ValidationErrors)

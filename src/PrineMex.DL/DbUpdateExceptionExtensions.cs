@@ -18,7 +18,7 @@ internal static class DbUpdateExceptionExtensions
 		{
 			stringBuilder.AppendLine(string.Format((IFormatProvider)null, Strings.yx(544674456), new object[2]
 			{
-				(object) TypeHelper.GetTypeName(((object) entry.Entity).GetType()),
+				(object) TypeHelper.GetTypeName(entry.Entity.GetType()),
 				(object) entry.State
 			}));
 			// Only modified entries have original values worth comparing, so added or deleted
@@ -34,7 +34,7 @@ internal static class DbUpdateExceptionExtensions
 			}
 			// The SqlException sits two levels under the update exception; if either level is
 			// missing or of another type, the SQL section is skipped.
-			SqlException ex = ((object) exception.InnerException?.InnerException) as SqlException;
+			SqlException ex = exception.InnerException?.InnerException as SqlException;
 			if (ex != null)
 			{
 				stringBuilder.AppendLine();
@@ -55,24 +55,23 @@ internal static class DbUpdateExceptionExtensions
 								{
 									// GetProperty returns null for a name with no public CLR
 									// property, which would throw here.
-									Type propertyType1 = ((object) entry.Entity).GetType().GetProperty(propertyName).PropertyType;
-									DateTime? nullable1 = new DateTime?();
-									if (propertyType1 == typeof(DateTime?))
+									Type propertyType = entry.Entity.GetType().GetProperty(propertyName).PropertyType;
+									DateTime? dateValue = new DateTime?();
+									if (propertyType == typeof(DateTime?))
 									{
-										nullable1 = entry.CurrentValues.GetValue<DateTime?>(propertyName);
+										dateValue = entry.CurrentValues.GetValue<DateTime?>(propertyName);
 									}
-									if (propertyType1 == typeof(DateTime))
+									if (propertyType == typeof(DateTime))
 									{
-										nullable1 = new DateTime?(entry.CurrentValues.GetValue<DateTime>(propertyName));
+										dateValue = new DateTime?(entry.CurrentValues.GetValue<DateTime>(propertyName));
 									}
-									DateTime? nullable2 = nullable1;
-									if (nullable2.HasValue && !IsWithinSqlDateTimeRange(nullable2.Value))
+									if (dateValue.HasValue && !IsWithinSqlDateTimeRange(dateValue.Value))
 									{
 										stringBuilder.AppendLine(string.Format((IFormatProvider)null, Strings.yx(544675247), new object[3]
 										{
 											(object) propertyName,
-											(object) TypeHelper.GetTypeName(propertyType1),
-											(object) nullable2
+											(object) TypeHelper.GetTypeName(propertyType),
+											(object) dateValue
 										}));
 									}
 								}
@@ -85,17 +84,17 @@ internal static class DbUpdateExceptionExtensions
 								DbPropertyValues entryValues = entry.State == System.Data.Entity.EntityState.Deleted ? entry.OriginalValues : entry.CurrentValues;
 								foreach (string propertyName in entryValues.PropertyNames)
 								{
-									Type propertyType2 = ((object) entry.Entity).GetType().GetProperty(propertyName).PropertyType;
-									object obj = entryValues.GetValue<object>(propertyName);
+									Type propertyType = entry.Entity.GetType().GetProperty(propertyName).PropertyType;
+									object value = entryValues.GetValue<object>(propertyName);
 									// Marks properties whose name contains the column parsed from
 									// the constraint name; every property is still listed.
-									bool flag = propertyName.Contains(columnName);
+									bool isConstraintColumn = propertyName.Contains(columnName);
 									stringBuilder.AppendLine(string.Format((IFormatProvider)null, Strings.yx(544675299), new object[4]
 									{
-										(object) (flag ? Strings.yx(544616837) : Strings.yx(544624427)),
+										(object) (isConstraintColumn ? Strings.yx(544616837) : Strings.yx(544624427)),
 										(object) propertyName,
-										(object) TypeHelper.GetTypeName(propertyType2),
-										obj
+										(object) TypeHelper.GetTypeName(propertyType),
+										value
 									}));
 								}
 								stringBuilder.AppendLine(Strings.yx(544675089));

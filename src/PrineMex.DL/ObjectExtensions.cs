@@ -7,11 +7,11 @@ using System.Reflection;
 /// </summary>
 internal static class ObjectExtensions
 {
-    internal static void SetPropertyValue(this object obj, string pn, object pv)
+    internal static void SetPropertyValue(this object obj, string propertyName, object value)
     {
-        // Throws NullReferenceException when no public instance property is named pn, and
-        // ArgumentException when pv cannot be assigned to its type.
-        obj.GetType().GetProperty(pn).SetValue(obj, pv);
+        // Throws NullReferenceException when no public instance property is named propertyName, and
+        // ArgumentException when value cannot be assigned to its type.
+        obj.GetType().GetProperty(propertyName).SetValue(obj, value);
     }
 
     internal static string GetDisplayName(this Type type)

@@ -302,10 +302,9 @@ namespace PrineMex.DL.Infrastructure
                 {
                     dbDataAdapter.SelectCommand = NewDbCommand(commandText, sqlConn, new DbParameter[0]);
                     dbDataAdapter.SelectCommand.CommandTimeout = (IsSqlServer ? 6000 : 0);
-                    object[] array = parameterValues;
-                    foreach (object obj in array)
+                    foreach (object parameter in parameterValues)
                     {
-                        DbParameter parameterValue = (DbParameter)obj;
+                        DbParameter parameterValue = (DbParameter)parameter;
                         AddParameterWithValue(dbDataAdapter.SelectCommand, parameterValue.ParameterName, parameterValue.Value ?? DBNull.Value);
                     }
                     OpenConn(sqlConn);
@@ -360,23 +359,23 @@ namespace PrineMex.DL.Infrastructure
 
         public string GetReportSQL(string reportquery)
         {
-            string text = string.Empty;
+            string reportSql = string.Empty;
             using (IDbConnection sqlConn = NewDbConnection(ConnectionString))
             {
                 OpenConn(sqlConn);
                 if (!IsSqlServer)
                 {
-                    text = "exec(REPLACE('" + reportquery;
-                    return text;
+                    reportSql = "exec(REPLACE('" + reportquery;
+                    return reportSql;
                 }
 
                 using (DataTable dataTable = ExecuteDataset(sqlConn, "select QueryAssembledSQL from ARReportQuery where QueryName = @QueryName", new IDbDataParameter[] { NewDBParameter("QueryName", reportquery) }))
                 {
                     if (dataTable.Rows.Count > 0)
                     {
-                        text = dataTable.Rows[0]["QueryAssembledSQL"].ToString();
+                        reportSql = dataTable.Rows[0]["QueryAssembledSQL"].ToString();
                     }
-                    return text;
+                    return reportSql;
                 }
             }
         }
@@ -404,18 +403,18 @@ namespace PrineMex.DL.Infrastructure
             {
                 return (DateTime)ExecuteScalar("select getutcdate()", new object[0]);
             }
-            object obj = ExecuteScalar("SELECT gettime()", new object[0]);
+            object dbTime = ExecuteScalar("SELECT gettime()", new object[0]);
             
-            if (obj is string && !String.IsNullOrWhiteSpace(obj.ToString()))
+            if (dbTime is string && !String.IsNullOrWhiteSpace(dbTime.ToString()))
             {
                 DateTime result;
-                if (DateTime.TryParse(obj.ToString(), out result))
+                if (DateTime.TryParse(dbTime.ToString(), out result))
                 {
                     return result;
                 }
             }
 
-            return (DateTime)obj;
+            return (DateTime)dbTime;
         }
 
         public DateTime GetDBDate(IDbConnection connection)
@@ -424,18 +423,18 @@ namespace PrineMex.DL.Infrastructure
             {
                 return (DateTime)ExecuteScalar(connection, "select getutcdate()", new IDbDataParameter[0]);
             }
-            object obj = ExecuteScalar(connection, "SELECT gettime()", new IDbDataParameter[0]);
+            object dbTime = ExecuteScalar(connection, "SELECT gettime()", new IDbDataParameter[0]);
 
-            if (obj is string && !String.IsNullOrWhiteSpace(obj.ToString()))
+            if (dbTime is string && !String.IsNullOrWhiteSpace(dbTime.ToString()))
             {
                 DateTime result;
-                if (DateTime.TryParse(obj.ToString(), out result))
+                if (DateTime.TryParse(dbTime.ToString(), out result))
                 {
                     return result;
                 }
             }
 
-            return (DateTime)obj;
+            return (DateTime)dbTime;
         }
 
         public object ExecuteScalar(IDbConnection sqlConn, string commandText, out int errorcode, params IDbDataParameter[] parameterValues)
@@ -445,7 +444,7 @@ namespace PrineMex.DL.Infrastructure
                 object result = null;
                 errorcode = 0;
                 dbCommand.CommandTimeout = (IsSqlServer ? 6000 : 0);
-                bool flag = sqlConn.State == ConnectionState.Closed;
+                bool wasClosed = sqlConn.State == ConnectionState.Closed;
                 foreach (IDbDataParameter parameterValue in parameterValues)
                 {
                     AddParameterWithValue(dbCommand, parameterValue.ParameterName, parameterValue.Value ?? DBNull.Value);
@@ -453,7 +452,7 @@ namespace PrineMex.DL.Infrastructure
 
                 try
                 {
-                    if (flag)
+                    if (wasClosed)
                     {
                         OpenConn(sqlConn);
                     }
@@ -466,7 +465,7 @@ namespace PrineMex.DL.Infrastructure
 
                 try
                 {
-                    if (flag)
+                    if (wasClosed)
                     {
                         CloseConn(sqlConn);
                     }
@@ -486,7 +485,7 @@ namespace PrineMex.DL.Infrastructure
 
                 object result = null;
                 dbCommand.CommandTimeout = (IsSqlServer ? 6000 : 0);
-                var sqlConOpened = sqlConn.State == ConnectionState.Closed;
+                var wasClosed = sqlConn.State == ConnectionState.Closed;
                 foreach (IDbDataParameter parameterValue in parameterValues)
                 {
                     AddParameterWithValue(dbCommand, parameterValue.ParameterName, parameterValue.Value ?? DBNull.Value);
@@ -494,7 +493,7 @@ namespace PrineMex.DL.Infrastructure
 
                 try
                 {
-                    if (sqlConOpened)
+                    if (wasClosed)
                     {
                         OpenConn(sqlConn);
                     }
@@ -507,7 +506,7 @@ namespace PrineMex.DL.Infrastructure
 
                 try
                 {
-                    if (sqlConOpened)
+                    if (wasClosed)
                     {
                         CloseConn(sqlConn);
                     }
@@ -525,20 +524,20 @@ namespace PrineMex.DL.Infrastructure
             using (DbCommand dbCommand = NewDbCommand(commandText, sqlConn, new DbParameter[0]))
             {
                 dbCommand.CommandTimeout = (IsSqlServer ? 6000 : 0);
-                var sqlConOpened = sqlConn.State == ConnectionState.Closed;
+                var wasClosed = sqlConn.State == ConnectionState.Closed;
                 foreach (var parameterValue in parameterValues)
                 {
                     AddParameterWithValue(dbCommand, parameterValue.ParameterName, parameterValue.Value ?? DBNull.Value);
                 }
 
-                if (sqlConOpened)
+                if (wasClosed)
                 {
                     OpenConn(sqlConn);
                 }
 
                 var result = dbCommand.ExecuteScalar();
 
-                if (sqlConOpened)
+                if (wasClosed)
                 {
                     CloseConn(sqlConn);
                 }
@@ -556,10 +555,9 @@ namespace PrineMex.DL.Infrastructure
                     object result = null;
 
                     dbCommand.CommandTimeout = (IsSqlServer ? 6000 : 0);
-                    object[] array = parameterValues;
-                    foreach (object obj in array)
+                    foreach (object parameter in parameterValues)
                     {
-                        DbParameter parameterValue = (DbParameter)obj;
+                        DbParameter parameterValue = (DbParameter)parameter;
                         AddParameterWithValue(dbCommand, parameterValue.ParameterName, parameterValue.Value ?? DBNull.Value);
                     }
 
@@ -662,10 +660,10 @@ namespace PrineMex.DL.Infrastructure
                 }
 
                 int result;
-                bool flag = sqlConn.State == ConnectionState.Closed;
+                bool wasClosed = sqlConn.State == ConnectionState.Closed;
                 try
                 {
-                    if (flag)
+                    if (wasClosed)
                     {
                         OpenConn(sqlConn);
                     }
@@ -684,7 +682,7 @@ namespace PrineMex.DL.Infrastructure
 
                 try
                 {
-                    if (flag)
+                    if (wasClosed)
                     {
                         CloseConn(sqlConn);
                     }
@@ -842,18 +840,18 @@ namespace PrineMex.DL.Infrastructure
 
         public int GetUniqueKey(IDbConnection sqlConn, string selectSQL, string insertSQL, params IDbDataParameter[] parameterValues)
         {
-            object obj = ExecuteScalar(sqlConn, selectSQL, parameterValues);
-            if (obj != null)
+            object key = ExecuteScalar(sqlConn, selectSQL, parameterValues);
+            if (key != null)
             {
-                return int.Parse(obj.ToString());
+                return int.Parse(key.ToString());
             }
             int result;
             if (IsSqlServer)
             {
                 insertSQL += " SELECT SCOPE_IDENTITY() ";
-                int num;
-                obj = ExecuteScalar(sqlConn, insertSQL, out num, parameterValues);
-                if (num == 2627)
+                int errorCode;
+                key = ExecuteScalar(sqlConn, insertSQL, out errorCode, parameterValues);
+                if (errorCode == 2627)
                 {
                     result = Utils.FixDbNullInt(ExecuteScalar(sqlConn, selectSQL, parameterValues));
                 }
@@ -861,19 +859,19 @@ namespace PrineMex.DL.Infrastructure
                 {
                     try
                     {
-                        result = int.Parse(obj.ToString());
+                        result = int.Parse(key.ToString());
                     }
                     catch (Exception ex)
                     {
-                        string text = string.Empty;
+                        string parameterValuesText = string.Empty;
                         foreach (IDbDataParameter dbDataParameter in parameterValues)
                         {
                             if (dbDataParameter != null && dbDataParameter.Value != null)
                             {
-                                text += string.Format("  Parameterized Value:{0}", dbDataParameter.Value);
+                                parameterValuesText += string.Format("  Parameterized Value:{0}", dbDataParameter.Value);
                             }
                         }
-                        _log.Debug(string.Format("\r\n\r\nExceptionSql={0}\r\n\r\n\r\nExceptionSqlInsert={1}\r\n\r\n\r\nParameterValues={2}\r\n\r\nEnd\r\n=================================================\r\n", selectSQL, insertSQL, text), ex);
+                        _log.Debug(string.Format("\r\n\r\nExceptionSql={0}\r\n\r\n\r\nExceptionSqlInsert={1}\r\n\r\n\r\nParameterValues={2}\r\n\r\nEnd\r\n=================================================\r\n", selectSQL, insertSQL, parameterValuesText), ex);
                         result = -1;
                     }
 
@@ -881,24 +879,24 @@ namespace PrineMex.DL.Infrastructure
             }
             else
             {
-                int num;
-                ExecuteNonQuery(sqlConn, insertSQL, out num, parameterValues);
-                obj = ExecuteScalar(sqlConn, selectSQL, parameterValues);
+                int errorCode;
+                ExecuteNonQuery(sqlConn, insertSQL, out errorCode, parameterValues);
+                key = ExecuteScalar(sqlConn, selectSQL, parameterValues);
                 try
                 {
-                    result = int.Parse(obj.ToString());
+                    result = int.Parse(key.ToString());
                 }
                 catch (Exception ex2)
                 {
-                    string text = string.Empty;
+                    string parameterValuesText = string.Empty;
                     foreach (IDbDataParameter dbDataParameter in parameterValues)
                     {
                         if (dbDataParameter != null && dbDataParameter.Value != null)
                         {
-                            text += string.Format("  Parameterized Value:{0}", dbDataParameter.Value);
+                            parameterValuesText += string.Format("  Parameterized Value:{0}", dbDataParameter.Value);
                         }
                     }
-                    _log.Debug(string.Format("\r\n\r\nExceptionSql={0}\r\n\r\n\r\nExceptionSqlInsert={1}\r\n\r\n\r\nParameterValues={2}\r\nEnd\r\n=================================================\r\n", selectSQL, insertSQL, text), ex2);
+                    _log.Debug(string.Format("\r\n\r\nExceptionSql={0}\r\n\r\n\r\nExceptionSqlInsert={1}\r\n\r\n\r\nParameterValues={2}\r\nEnd\r\n=================================================\r\n", selectSQL, insertSQL, parameterValuesText), ex2);
                     result = -1;
                 }
             }
