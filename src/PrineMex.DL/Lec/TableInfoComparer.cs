@@ -110,9 +110,9 @@ namespace PrineMex.DL.Lec
                 return true;
             }
 
-            foreach (var str in tableInfo.ReferencedBy)
+            foreach (var referencingTable in tableInfo.ReferencedBy)
             {
-                if (visited.Add(str) && IsThrougtTree(tableName, _tableDependencies[str], visited))
+                if (visited.Add(referencingTable) && IsThrougtTree(tableName, _tableDependencies[referencingTable], visited))
                 {
                     return true;
                 }

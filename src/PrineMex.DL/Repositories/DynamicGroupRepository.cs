@@ -55,31 +55,31 @@ namespace PrineMex.DL.Repositories
             try
             {
                 var getQuery = string.Empty;
-                StringBuilder stringBuilder;
+                StringBuilder conditions;
                 StringBuilder sql;
                 StringBuilder stringBuilderFrom;
-                string add;
+                string ruleOperator;
                 string adsiPath;
                 string IsNotNull;
                 string IsDynamic;
-                string sb2;
+                string previousColumn;
                 bool hasDynamicSoftware;
                 int dynamicCount;
                 int softwareCount;
                 string name;
                 int softwareCount2;
-                DataTable lastValue = new DataTable();
+                DataTable assetIds = new DataTable();
                 int assetIdParams;
 
                 using (var assetIdTable = DB.Instance.ExecuteDataset(connection, "[{0}].[DynamicGroupDBAssetIDGet]", DB.Instance.NewDBParameter("@AssetGroupId", assetGroupId)))
                 {
                     stringBuilderFrom = new StringBuilder();
-                    stringBuilder = new StringBuilder();
+                    conditions = new StringBuilder();
                     sql = new StringBuilder();
                     IsDynamic = string.Empty;
                     IsNotNull = string.Empty;
-                    add = string.Empty;
-                    sb2 = string.Empty;
+                    ruleOperator = string.Empty;
+                    previousColumn = string.Empty;
                     name = string.Empty;
                     dynamicCount = 0;
                     softwareCount = 0;
@@ -121,13 +121,13 @@ namespace PrineMex.DL.Repositories
                         stringBuilderFrom.Append(From(row, stringBuilderFrom.ToString())); 
                         var @from = GetCompare(row, assetIdParams);
 
-                        add = row["Operator"].ToString();
-                        // sb2 stays empty until the first row sets it, so it marks the first rule.
+                        ruleOperator = row["Operator"].ToString();
+                        // previousColumn stays empty until the first row sets it, so it marks the first rule.
                         // This relies on a row's Column never turning into an empty string.
-                        if (sb2 == string.Empty) //First Row
+                        if (previousColumn == string.Empty) //First Row
                         {
-                            sb2 = row["Column"].ToString();
-                            stringBuilder.Append("(Assets." + @from.Item1); //add first compare to stringBuilder
+                            previousColumn = row["Column"].ToString();
+                            conditions.Append("(Assets." + @from.Item1); //add first compare to conditions
                             if (row["Column"].ToString() == "1" && (row["Operator"].ToString() == "3" || row["Operator"].ToString() == "1"))
                             {
                                 //dynamic software
@@ -139,11 +139,11 @@ namespace PrineMex.DL.Repositories
                         {
                             // Consecutive rules on the same column are joined by AND or OR. Rules
                             // on different columns are always joined by AND.
-                            if (sb2 == row["Column"].ToString()) //same column
+                            if (previousColumn == row["Column"].ToString()) //same column
                             {
-                                if (add == row["Operator"].ToString() && (row["Operator"].ToString() == "3" || row["Operator"].ToString() == "4"))
+                                if (ruleOperator == row["Operator"].ToString() && (row["Operator"].ToString() == "3" || row["Operator"].ToString() == "4"))
                                 {
-                                    stringBuilder.Append(" AND ");
+                                    conditions.Append(" AND ");
                                     if (row["Column"].ToString() == "1" && (row["Operator"].ToString() == "3" || row["Operator"].ToString() == "1"))
                                     {
                                         if (hasDynamicSoftware) { sql.Append(" AND "); }
@@ -153,7 +153,7 @@ namespace PrineMex.DL.Repositories
                                 }
                                 else
                                 {
-                                    stringBuilder.Append(" OR "); //Change to or
+                                    conditions.Append(" OR "); //Change to or
                                     if (row["Column"].ToString() == "1" && (row["Operator"].ToString() == "3" || row["Operator"].ToString() == "1"))
                                     {
                                         if (hasDynamicSoftware) { sql.Append(" OR "); }
@@ -164,7 +164,7 @@ namespace PrineMex.DL.Repositories
                             }
                             else
                             {
-                                stringBuilder.Append(" AND "); //other column
+                                conditions.Append(" AND "); //other column
                                 if (row["Column"].ToString() == "1")
                                 {
                                     if (row["Operator"].ToString() == "3" || row["Operator"].ToString() == "1")
@@ -177,8 +177,8 @@ namespace PrineMex.DL.Repositories
                             }
                             // Remember this row's column so the next row can tell whether it
                             // continues the same column.
-                            sb2 = row["Column"].ToString();
-                            stringBuilder.Append(@from.Item1);
+                            previousColumn = row["Column"].ToString();
+                            conditions.Append(@from.Item1);
                         }
 
                         if (row["Column"].ToString() == "14")
@@ -220,11 +220,11 @@ namespace PrineMex.DL.Repositories
                         // that order must be kept.
                         if (row["Column"].ToString() == "1")
                         {
-                            string val;
+                            string version;
                             // An empty version becomes "%", so after wrapping the pattern is
                             // "%%%", which matches any non-null version.
-                            if (string.IsNullOrWhiteSpace(row["SoftwareVersion"].ToString())) { val = "%"; } else { val = row["SoftwareVersion"].ToString(); }
-                            parameters[assetIdParams] = DB.Instance.NewDBParameter("@p" + assetIdParams, string.Format("%{0}%", val));
+                            if (string.IsNullOrWhiteSpace(row["SoftwareVersion"].ToString())) { version = "%"; } else { version = row["SoftwareVersion"].ToString(); }
+                            parameters[assetIdParams] = DB.Instance.NewDBParameter("@p" + assetIdParams, string.Format("%{0}%", version));
                             assetIdParams++;
                         }
                     }
@@ -250,20 +250,20 @@ namespace PrineMex.DL.Repositories
                         // through INTERSECT.
                         if (sql.Length != 0)
                         {
-                            stringBuilder.Append(")" + " INTERSECT (" + sql + ")");
+                            conditions.Append(")" + " INTERSECT (" + sql + ")");
                         }
                         else
                         {
-                            stringBuilder.Append(")");
+                            conditions.Append(")");
                         }
 
                         // The final text is the FROM/WHERE part, then the rule conditions, then a
                         // closing semicolon.
-                        getQuery = string.Format(@"{0}{1}{2}", stringBuilderFrom, stringBuilder, ";"); //Terminated with semicolon
-                        lastValue = DB.Instance.ExecuteDataset(connection, getQuery, parameters);
+                        getQuery = string.Format(@"{0}{1}{2}", stringBuilderFrom, conditions, ";"); //Terminated with semicolon
+                        assetIds = DB.Instance.ExecuteDataset(connection, getQuery, parameters);
                     }
                 }
-                return lastValue;
+                return assetIds;
             }
             catch (Exception e)
             {

@@ -41,27 +41,27 @@ namespace PrineMex.DL.Repositories.Vmware
         {
             // Children go in before the asset and the virtual machine, so dependents are marked
             // for deletion ahead of the rows they refer to.
-            List<object> list = new List<object>();
+            List<object> objectsToDelete = new List<object>();
 
             foreach (var snapshot in virtualMachine.Snapshots)
             {
-                list.Add(snapshot);
+                objectsToDelete.Add(snapshot);
             }
 
             foreach (var nic in virtualMachine.NetworkDevices)
             {
-                list.Add(nic);
+                objectsToDelete.Add(nic);
             }
 
-            list.Add(virtualMachine.Asset);
-            list.Add(virtualMachine);
+            objectsToDelete.Add(virtualMachine.Asset);
+            objectsToDelete.Add(virtualMachine);
 
-            foreach (var item in list)
+            foreach (var objectToDelete in objectsToDelete)
             {
                 // A machine without an asset adds null here; skipping nulls keeps Delete from
                 // being called with nothing.
-                if (item != null)
-                    context.Delete(item);
+                if (objectToDelete != null)
+                    context.Delete(objectToDelete);
             }
             // This saves once, and the caller's SaveChanges after it saves again on the same
             // context.
