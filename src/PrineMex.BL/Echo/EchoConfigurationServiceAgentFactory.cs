@@ -16,7 +16,7 @@ namespace PrineMex.BL.Echo
         {
             var proxyPass = server.EnableProxyAuth ? credentialEncryption.DecodePassword(server.ProxyPassword, server.ProxyPasswordEncryptionKeyHash) : string.Empty;
 
-            var asServices = new EchoConfigurationServiceAgent(
+            return new EchoConfigurationServiceAgent(
                 server.EnableProxy,
                 server.ProxyName,
                 server.ProxyPort,
@@ -24,8 +24,6 @@ namespace PrineMex.BL.Echo
                 server.ProxyLogin,
                 proxyPass,
                 server.ProxyDomain);
-
-            return asServices;
         }
     }
 }

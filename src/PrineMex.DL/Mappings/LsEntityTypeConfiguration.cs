@@ -13,9 +13,7 @@ namespace PrineMex.DL.Mappings
         /// </summary>
         protected string GetDbType(string input)
         {
-            string output = StoreTypeOf(input);
-
-            return output;
+            return StoreTypeOf(input);
         }
     }
 }

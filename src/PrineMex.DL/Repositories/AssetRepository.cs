@@ -380,10 +380,8 @@ namespace PrineMex.DL.Repositories
         {
             using (var contextManager = new ContextManager(DbContextFactory, context, null))
             {
-                var asset = GetDbSet(contextManager.Context)
+                return GetDbSet(contextManager.Context)
                     .FirstOrDefault(a => a.IPAddress == ipAddress);
-
-                return asset;
             }
         }
 
@@ -396,9 +394,7 @@ namespace PrineMex.DL.Repositories
             const int assetTypeHyperVGuest = 92;
 
             // Unlike the VMware lookup below, a null mac throws here at ToLowerInvariant.
-            var asset = FirstOrDefault(a => a.Mac.ToLower() == macLower && (int)a.Assettype == assetTypeHyperVGuest, context);
-
-            return asset;
+            return FirstOrDefault(a => a.Mac.ToLower() == macLower && (int)a.Assettype == assetTypeHyperVGuest, context);
         }
 
         public Asset GetVmwareGuestAssetByMac(string mac, IDbContext context)

@@ -47,9 +47,7 @@ namespace PrineMex.DL.Repositories
 
                 // Projects only the key. When no group is flagged Default, FirstOrDefault yields
                 // Guid.Empty rather than null, so callers must test for Guid.Empty.
-                var defaultGroup = query.Where(x => x.Default).Select(x => x.Id).FirstOrDefault();
-
-                return defaultGroup;
+                return query.Where(x => x.Default).Select(x => x.Id).FirstOrDefault();
             }
         }
 
@@ -62,9 +60,8 @@ namespace PrineMex.DL.Repositories
                 // The comparison is strict, so a group whose LastChanged equals lastSynced exactly
                 // is not returned. Schedule and each URL's ScanServer are loaded eagerly so the
                 // list can be used without further queries.
-                var groupsList = query.Where(x => x.LastChanged > lastSynced).Include(x => x.Schedule).Include(x => x.EchoGroupUrls.Select(y => y.ScanServer))
+                return query.Where(x => x.LastChanged > lastSynced).Include(x => x.Schedule).Include(x => x.EchoGroupUrls.Select(y => y.ScanServer))
                     .ToList();
-                return groupsList;
             }
         }
 
@@ -139,10 +136,8 @@ namespace PrineMex.DL.Repositories
             {
                 IQueryable<EchoGroup> query = GetDbSet(contextManager.Context);
 
-                var fullGroupsList = query.Include(x => x.Schedule).Include(x => x.EchoGroupUrls.Select(y => y.ScanServer))
+                return query.Include(x => x.Schedule).Include(x => x.EchoGroupUrls.Select(y => y.ScanServer))
                     .ToList();
-
-                return fullGroupsList;
             }
         }
         #endregion

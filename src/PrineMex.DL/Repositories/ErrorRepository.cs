@@ -20,10 +20,8 @@ namespace PrineMex.DL.Repositories
 
             // Matches on ErrorId only; FirstOrDefault returns null when no record has that id, so
             // callers must handle a null result.
-            var entity = GetDbSet(contextManager.Context)
+            return GetDbSet(contextManager.Context)
                 .FirstOrDefault(e => e.ErrorId == errorId);
-
-            return entity;
         }
     }
 }

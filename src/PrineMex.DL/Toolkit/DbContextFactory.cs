@@ -28,8 +28,7 @@ namespace PrineMex.DL.Toolkit {
 			// A null connection falls back to the default-connection overload with the same caller
 			// details.
 			if (connection != null) {
-				IDbContext databaseContext = new DatabaseContext(connection);
-				return databaseContext;
+				return new DatabaseContext(connection);
 			}
 
 			return Create(sourceLineNumber, memberName, sourceFilePath);

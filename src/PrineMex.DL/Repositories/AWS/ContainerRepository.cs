@@ -59,8 +59,7 @@ namespace PrineMex.DL.Repositories.AWS
             {
                 // Include loads each instance's Asset in the same query, so Asset can be read
                 // after the manager is disposed.
-                var results = GetDbSet(contextManager.Context).SelectMany(o => o.Instances).Include(o => o.Asset).ToList();
-                return results;
+                return GetDbSet(contextManager.Context).SelectMany(o => o.Instances).Include(o => o.Asset).ToList();
             }
         }
 
@@ -70,8 +69,7 @@ namespace PrineMex.DL.Repositories.AWS
             {
                 // One entry per container, in container order. A container without an asset
                 // contributes a null entry.
-                var results = GetDbSet(contextManager.Context).Select(o => o.Asset).ToList();
-                return results;
+                return GetDbSet(contextManager.Context).Select(o => o.Asset).ToList();
             }
         }
 

@@ -129,9 +129,7 @@ namespace PrineMex.DL.Repositories.Citrix
 
             // If several pools share the interface MAC, only the first one the database returns
             // comes back; none gives null.
-            var result = results.FirstOrDefault();
-
-            return result;
+            return results.FirstOrDefault();
         }
 
         public CitrixPool GetPoolByIpAddress(string ipAddress, IDbContext context)
@@ -145,9 +143,7 @@ namespace PrineMex.DL.Repositories.Citrix
                 .IncludeOptimized(x => x.PhysicalInterfaces)
                 .IncludeOptimized(x => x.VirtualInterfaces);
 
-            var result = results.FirstOrDefault();
-
-            return result;
+            return results.FirstOrDefault();
         }
 
         public CitrixPool GetPoolById(int poolId, IDbContext context)
@@ -161,8 +157,7 @@ namespace PrineMex.DL.Repositories.Citrix
                 .IncludeOptimized(x => x.PhysicalInterfaces)
                 .IncludeOptimized(x => x.VirtualInterfaces);
 
-            var result = results.FirstOrDefault();
-            return result;
+            return results.FirstOrDefault();
 
         }
 
@@ -177,9 +172,7 @@ namespace PrineMex.DL.Repositories.Citrix
                 .IncludeOptimized(x => x.PhysicalInterfaces)
                 .IncludeOptimized(x => x.VirtualInterfaces);
 
-            var result = results.FirstOrDefault();
-
-            return result;
+            return results.FirstOrDefault();
         }
 
         public CitrixPool GetPoolByMasterHostIpAddress(string hostIpAddress, IDbContext context)
@@ -188,13 +181,11 @@ namespace PrineMex.DL.Repositories.Citrix
             {
                 // Unlike the other reads, this one loads hosts with their guests, and matches only
                 // a host flagged as master at that address.
-                var result = GetDbSet(contextManager.Context)
+                return GetDbSet(contextManager.Context)
                     .Include(x => x.Hosts)
                     .Include(x => x.Hosts.Select(y => y.Guests))
                     .Where(x => x.Hosts.Any(y => y.Address == hostIpAddress && y.IsMaster))
                     .FirstOrDefault();
-
-                return result;
 
             }
         }
