@@ -2604,29 +2604,29 @@ namespace PrineMex.BL.Mailing
 			/// Action entries build up a list of titles, while every other history item keeps only
 			/// the last value.
 			/// </summary>
-			private static void AddHistory(Dictionary<HistoryItem, object> d, HistoryItem type, object p)
+			private static void AddHistory(Dictionary<HistoryItem, object> history, HistoryItem type, object value)
 			{
 				if (HistoryItem.Action == type)
 				{
-					var list = new List<string>();
+					var titles = new List<string>();
 
-					if (d.ContainsKey(type))
+					if (history.ContainsKey(type))
 					{
-						list = (List<string>)d[type];
+						titles = (List<string>)history[type];
 					}
 
-					list.Add(p.ToString());
-					if (d.ContainsKey(type))
-						d[type] = list;
+					titles.Add(value.ToString());
+					if (history.ContainsKey(type))
+						history[type] = titles;
 					else
-						d.Add(type, list);
+						history.Add(type, titles);
 
 					return;
 				}
-				if (d.ContainsKey(type) && (HistoryItem.Action != type))
-					d[type] = p;
+				if (history.ContainsKey(type) && (HistoryItem.Action != type))
+					history[type] = value;
 				else
-					d.Add(type, p);
+					history.Add(type, value);
 
 			}
 		}

@@ -57,9 +57,9 @@ namespace PrineMex.BL.Mailing
 				message.From.Host
 			}.ToArray();
 
-			internal EwsWrapper(EwsMessageInfo p)
+			internal EwsWrapper(EwsMessageInfo info)
 			{
-				message = p;
+				message = info;
 			}
 		}
 
@@ -90,12 +90,12 @@ namespace PrineMex.BL.Mailing
 			{
 				get
 				{
-					List<string> list = new List<string>();
-					foreach (MailAddress item in message.From)
+					List<string> addresses = new List<string>();
+					foreach (MailAddress sender in message.From)
 					{
-						list.Add(item.Address);
+						addresses.Add(sender.Address);
 					}
-					return list.ToArray();
+					return addresses.ToArray();
 				}
 			}
 
@@ -103,18 +103,18 @@ namespace PrineMex.BL.Mailing
 			{
 				get
 				{
-					List<string> list = new List<string>();
-					foreach (MailAddress item in message.From)
+					List<string> domains = new List<string>();
+					foreach (MailAddress sender in message.From)
 					{
-						list.Add(item.Host);
+						domains.Add(sender.Host);
 					}
-					return list.ToArray();
+					return domains.ToArray();
 				}
 			}
 
-			internal ImapWrapper(ImapMessageInfo p)
+			internal ImapWrapper(ImapMessageInfo info)
 			{
-				message = p;
+				message = info;
 			}
 		}
 
@@ -134,12 +134,12 @@ namespace PrineMex.BL.Mailing
 			{
 				get
 				{
-					List<string> list = new List<string>(message.Attachments.Count + message.Resources.Count);
-					list.AddRange(from a in message.Attachments
+					List<string> names = new List<string>(message.Attachments.Count + message.Resources.Count);
+					names.AddRange(from a in message.Attachments
 						select a.Name);
-					list.AddRange(from a in message.Resources
+					names.AddRange(from a in message.Resources
 						select a.Name);
-					return list.ToArray();
+					return names.ToArray();
 				}
 			}
 
@@ -147,12 +147,12 @@ namespace PrineMex.BL.Mailing
 			{
 				get
 				{
-					List<string> list = new List<string>();
-					foreach (MailAddress item in message.From)
+					List<string> addresses = new List<string>();
+					foreach (MailAddress sender in message.From)
 					{
-						list.Add(item.Address);
+						addresses.Add(sender.Address);
 					}
-					return list.ToArray();
+					return addresses.ToArray();
 				}
 			}
 
@@ -160,18 +160,18 @@ namespace PrineMex.BL.Mailing
 			{
 				get
 				{
-					List<string> list = new List<string>();
-					foreach (MailAddress item in message.From)
+					List<string> domains = new List<string>();
+					foreach (MailAddress sender in message.From)
 					{
-						list.Add(item.Host);
+						domains.Add(sender.Host);
 					}
-					return list.ToArray();
+					return domains.ToArray();
 				}
 			}
 
-			internal MailMessageWrapper(MailMessage p)
+			internal MailMessageWrapper(MailMessage info)
 			{
-				message = p;
+				message = info;
 			}
 		}
 
@@ -192,12 +192,12 @@ namespace PrineMex.BL.Mailing
 			{
 				get
 				{
-					List<string> list = new List<string>();
-					foreach (MailAddress item in message.From)
+					List<string> addresses = new List<string>();
+					foreach (MailAddress sender in message.From)
 					{
-						list.Add(item.Address);
+						addresses.Add(sender.Address);
 					}
-					return list.ToArray();
+					return addresses.ToArray();
 				}
 			}
 
@@ -205,18 +205,18 @@ namespace PrineMex.BL.Mailing
 			{
 				get
 				{
-					List<string> list = new List<string>();
-					foreach (MailAddress item in message.From)
+					List<string> domains = new List<string>();
+					foreach (MailAddress sender in message.From)
 					{
-						list.Add(item.Host);
+						domains.Add(sender.Host);
 					}
-					return list.ToArray();
+					return domains.ToArray();
 				}
 			}
 
-			internal Pop3Wrapper(Pop3MessageInfo p)
+			internal Pop3Wrapper(Pop3MessageInfo info)
 			{
-				message = p;
+				message = info;
 			}
 		}
 
