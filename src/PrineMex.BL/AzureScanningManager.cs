@@ -329,9 +329,9 @@ namespace PrineMex.BL
             var oldAsset = asset ?? _assetRepository.GetAssetByAssetUnique(newAsset.AssetUnique, dbContext) ?? (!string.IsNullOrWhiteSpace(newAsset.Mac) ? _assetRepository.GetAssetByMacAddress(newAsset.Mac, dbContext) : null);
             if (oldAsset != null)
             {
-                // When an Azure virtual machine matches an asset typed Linux or -1, that asset
+                // When an Azure virtual machine matches an asset typed Linux or Windows, that asset
                 // keeps its name, type and domain, and only the other fields below are merged.
-                if (!(newAsset.Assettype == AssetTypes.AzureVirtualMachine && (oldAsset.Assettype == AssetTypes.Linux || (int)oldAsset.Assettype == -1)))
+                if (!(newAsset.Assettype == AssetTypes.AzureVirtualMachine && (oldAsset.Assettype == AssetTypes.Linux || oldAsset.Assettype == AssetTypes.Windows)))
                 {
                     oldAsset.AssetName = Utils.GetValueToAssign(oldAsset.AssetName, newAsset.AssetName, oldAsset.AssetNameLock);
                     oldAsset.Assettype = Utils.GetValueToAssign(oldAsset.Assettype, newAsset.Assettype, oldAsset.AssetTypeLock);

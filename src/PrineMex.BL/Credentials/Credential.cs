@@ -218,31 +218,31 @@ namespace PrineMex.BL.Credentials
         /// </summary>
         public override string ToString()
         {
-            string str;
+            string description;
             if (IsGlobal)
             {
-                str = "Global";
+                description = "Global";
             }
             else if (!string.IsNullOrEmpty(DisplayName))
             {
-                str = DisplayName;
+                description = DisplayName;
             }
             else
             {
-                str = string.Empty;
+                description = string.Empty;
             }
 
             if (!string.IsNullOrEmpty(Username))
             {
-                str = str + " (" + Username + ")";
+                description = description + " (" + Username + ")";
             }
 
-            if (string.IsNullOrWhiteSpace(str))
+            if (string.IsNullOrWhiteSpace(description))
             {
-                str = "<" + Type.ToString() + ">";
+                description = "<" + Type.ToString() + ">";
             }
 
-            return str.Trim();
+            return description.Trim();
         }
 
         /// <summary>

@@ -71,7 +71,7 @@ namespace PrineMex.BL.DatabaseCache
       IDbConnection cnn,
       string assetTypeNameSP)
     {
-      List<int> intList = new List<int>();
+      List<int> reportAssetIds = new List<int>();
       List<int> assetDataInStaticAssettype = new List<int>();
       if (!string.IsNullOrEmpty(assetTypeNameSP))
       {
@@ -80,19 +80,18 @@ namespace PrineMex.BL.DatabaseCache
         // When the report returns no rows, the server query is skipped and nothing is yielded.
         if (sqlDataset.Rows.Count > 0)
         {
-          DataTable dataTable = DB.Instance.ExecuteDataset(cnn, "scantimes_SELECT_TsysASAssets_group_for_server", DB.Instance.NewDBParameter("AS_serverID", (object) this.ThisServer));
-          foreach (DataRow row in dataTable.Rows)
+          DataTable serverAssets = DB.Instance.ExecuteDataset(cnn, "scantimes_SELECT_TsysASAssets_group_for_server", DB.Instance.NewDBParameter("AS_serverID", (object) this.ThisServer));
+          foreach (DataRow row in serverAssets.Rows)
             assetDataInStaticAssettype.Add(Utils.FixDbNullInt(row["asset_id"]));
           foreach (DataRow row in sqlDataset.Rows)
-            intList.Add(Utils.FixDbNullInt(row["asset_id"]));
+            reportAssetIds.Add(Utils.FixDbNullInt(row["asset_id"]));
           // Output follows the report's order. A report id repeated in the report yields its asset
           // again, and report ids with no matching server row are skipped.
-          foreach (int num in intList)
+          foreach (int reportAssetId in reportAssetIds)
           {
-            int item = num;
-            foreach (DataRow row in dataTable.Rows)
+            foreach (DataRow row in serverAssets.Rows)
             {
-              if (Utils.FixDbNullInt(row["asset_id"]) == item)
+              if (Utils.FixDbNullInt(row["asset_id"]) == reportAssetId)
               {
                 yield return new TsysAssetGroupScanCachedRow.AssetScanInfo()
                 {
