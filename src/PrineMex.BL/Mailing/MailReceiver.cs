@@ -714,19 +714,19 @@ namespace PrineMex.BL.Mailing
             // To and CC are merged without duplicates, and entries with a blank address are
             // dropped.
             var toaddresses = new MailAddressCollection();
-            foreach (MailAddress t in mailMessage.To)
+            foreach (MailAddress address in mailMessage.To)
             {
-                if (!toaddresses.Contains(t) && !string.IsNullOrWhiteSpace(t.Address))
+                if (!toaddresses.Contains(address) && !string.IsNullOrWhiteSpace(address.Address))
                 {
-                    toaddresses.Add(t);
+                    toaddresses.Add(address);
                 }
             }
 
-            foreach (MailAddress c in mailMessage.CC)
+            foreach (MailAddress address in mailMessage.CC)
             {
-                if (!toaddresses.Contains(c) && !string.IsNullOrWhiteSpace(c.Address))
+                if (!toaddresses.Contains(address) && !string.IsNullOrWhiteSpace(address.Address))
                 {
-                    toaddresses.Add(c);
+                    toaddresses.Add(address);
                 }
             }
 
@@ -875,13 +875,13 @@ namespace PrineMex.BL.Mailing
                                                     DB.Instance.NewDBParameter("ShowToTeam", t.ShowToTeam)
                             ));
                         //Create helper tables after eventid creation
-                        foreach (KeyValuePair<int, bool> a in t.AgentDic)
+                        foreach (KeyValuePair<int, bool> agent in t.AgentDic)
                         {
                             //put in helper table.
                             DB.Instance.ExecuteNonQuery(conn, "INSERT INTO nt_agents_events (eventid, agentid, status) VALUES (@EventId, @AgentId, @Status)",
                                                     DB.Instance.NewDBParameter("EventId", eventid),
-                                                    DB.Instance.NewDBParameter("AgentId", a.Key),
-                                                    DB.Instance.NewDBParameter("Status", a.Value));
+                                                    DB.Instance.NewDBParameter("AgentId", agent.Key),
+                                                    DB.Instance.NewDBParameter("Status", agent.Value));
                         }
 
                         foreach (KeyValuePair<int, bool> te in t.TeamDic)
@@ -948,11 +948,11 @@ namespace PrineMex.BL.Mailing
         {
             foreach (var rule in rulesApplied)
             {
-                foreach (var a in rule.Value)
+                foreach (var change in rule.Value)
                 {
                     var type = default(HistoryType);
                     var saveDict = new Dictionary<HistoryItem, object>();
-                    switch (a.Key)
+                    switch (change.Key)
                     {
                         case HistoryItem.TicketTypeID:
                             type = HistoryType.TypeChanged;
@@ -969,7 +969,7 @@ namespace PrineMex.BL.Mailing
                         case HistoryItem.AgentID:
                             type = HistoryType.AgentAssigned;
                             // An agent change also stores the agent under AgentID2 for display.
-                            saveDict.Add(HistoryItem.AgentID2, a.Value);
+                            saveDict.Add(HistoryItem.AgentID2, change.Value);
                             break;
                         case HistoryItem.Action:
                             type = HistoryType.TaskAdded;
@@ -978,12 +978,12 @@ namespace PrineMex.BL.Mailing
                             // Type items carry a pair of history type and value. Only Flagged and
                             // SubscriberAdded add extra fields, and any other type is saved with
                             // just the rule id.
-                            var kv = (KeyValuePair<HistoryType, int>)a.Value;
+                            var kv = (KeyValuePair<HistoryType, int>)change.Value;
                             type = kv.Key;
                             if (type.Equals(HistoryType.Flagged))
                             {
                                 saveDict.Add(HistoryItem.Action, 1);
-                                saveDict.Add(a.Key, kv.Value);
+                                saveDict.Add(change.Key, kv.Value);
                             }
                             if (type.Equals(HistoryType.SubscriberAdded))
                             {
@@ -997,24 +997,24 @@ namespace PrineMex.BL.Mailing
                             break;
                     }
 
-                    if (a.Key  == HistoryItem.Action)
+                    if (change.Key  == HistoryItem.Action)
                     {
-                        foreach (string actionstring in (List<string>)a.Value)
+                        foreach (string actionstring in (List<string>)change.Value)
                         {
                             // saveDict is reused across action strings and cleared each time, so
                             // no row inherits values from the previous action.
                             if (saveDict.Count > 0)
                                 saveDict.Clear();
-                            saveDict.Add(a.Key, actionstring);
+                            saveDict.Add(change.Key, actionstring);
                             saveDict.Add(HistoryItem.RuleID, rule.Key); //rulename (needed for display)
                             HistoryController.InsertHistory(type, ticketId, saveDict, tempDate, -1);
                         }
                     }
                     else
                     {
-                        if ( a.Key != HistoryItem.Type)
+                        if ( change.Key != HistoryItem.Type)
                         {
-                            saveDict.Add(a.Key, a.Value);
+                            saveDict.Add(change.Key, change.Value);
                         }
                         saveDict.Add(HistoryItem.RuleID, rule.Key);     
                         HistoryController.InsertHistory(type, ticketId, saveDict, tempDate, -1);
@@ -1281,10 +1281,10 @@ namespace PrineMex.BL.Mailing
                     if (attachment.ContentType.MediaType == "text/calendar")
                         SaveAttachment(conn, dateTimeService, attachment, "invite.ics", ticketId, false);
                 }
-                foreach (LinkedResource a in mail.Resources)
+                foreach (LinkedResource resource in mail.Resources)
                 {
                     Logging.Logging.LogSection(LogSection.Mail, LogLevel.Info,
-                                              "looking at embedded file: " + (!string.IsNullOrWhiteSpace(a.FileName) ? a.FileName : "no filename"));
+                                              "looking at embedded file: " + (!string.IsNullOrWhiteSpace(resource.FileName) ? resource.FileName : "no filename"));
                     // When footer filters exist, an embedded resource is only saved if its
                     // Content-ID matches a footer filter. It is then saved with the filtered flag
                     // taken from the normal attachment filters.
@@ -1295,43 +1295,43 @@ namespace PrineMex.BL.Mailing
                             " signature images inside DB table Mail_FooterAttachmentFilters.");
                         // The filters are compared against the Content-ID of the embedded
                         // resource, not against its file name.
-                        if (MailConfig.FooterAttachmentFilters.Any(n => n.CompareFilter(a.ContentId.Id)))
+                        if (MailConfig.FooterAttachmentFilters.Any(n => n.CompareFilter(resource.ContentId.Id)))
                         {
-                            Logging.Logging.LogSection(LogSection.Mail, LogLevel.Info, "embedded attachment " + (!string.IsNullOrWhiteSpace(a.FileName) ? a.FileName : "no filename") + " contains needed filestring, so we don't save this to the DB: we'll not let this one through in email");
-                            SaveAttachment(conn, dateTimeService, a, a.FileName, ticketId, MailConfig.AttachmentFilters.Any(n => n.CompareFilter(a.ContentId.Id)));
+                            Logging.Logging.LogSection(LogSection.Mail, LogLevel.Info, "embedded attachment " + (!string.IsNullOrWhiteSpace(resource.FileName) ? resource.FileName : "no filename") + " contains needed filestring, so we don't save this to the DB: we'll not let this one through in email");
+                            SaveAttachment(conn, dateTimeService, resource, resource.FileName, ticketId, MailConfig.AttachmentFilters.Any(n => n.CompareFilter(resource.ContentId.Id)));
                         }
 
                     }
                     else
                     {
-                        Logging.Logging.LogSection(LogSection.Mail, LogLevel.Info, "embedded attachment " + (!string.IsNullOrWhiteSpace(a.FileName) ? a.FileName : "no filename") + " is saved, no footer attachment filters are defined");
-                        SaveAttachment(conn, dateTimeService, a, a.FileName, ticketId, MailConfig.AttachmentFilters.Any(n => n.CompareFilter(a.ContentId.Id)));
+                        Logging.Logging.LogSection(LogSection.Mail, LogLevel.Info, "embedded attachment " + (!string.IsNullOrWhiteSpace(resource.FileName) ? resource.FileName : "no filename") + " is saved, no footer attachment filters are defined");
+                        SaveAttachment(conn, dateTimeService, resource, resource.FileName, ticketId, MailConfig.AttachmentFilters.Any(n => n.CompareFilter(resource.ContentId.Id)));
                     }
                 }
 
                 // Regular attachments are compared against their file name for both the footer
                 // filters and the normal filters.
-                foreach (Rebex.Mail.Attachment a in mail.Attachments)
+                foreach (Rebex.Mail.Attachment attachment in mail.Attachments)
                 {
                     Logging.Logging.LogSection(LogSection.Mail, LogLevel.Info,
-                                              "looking at attached file: " + (!string.IsNullOrWhiteSpace(a.FileName) ? a.FileName : "no filename"));
+                                              "looking at attached file: " + (!string.IsNullOrWhiteSpace(attachment.FileName) ? attachment.FileName : "no filename"));
 
                     if (MailConfig.FooterAttachmentFilters.Any())
                     {
                         Logging.Logging.LogSection(LogSection.MailFooter, LogLevel.Info,
                             "UpdateAll feature is on, there are " + MailConfig.FooterAttachmentFilters.Count().ToString() +
                             " signature images inside DB table Mail_FooterAttachmentFilters.");
-                        if (MailConfig.FooterAttachmentFilters.Any(n => n.CompareFilter(a.FileName)))
+                        if (MailConfig.FooterAttachmentFilters.Any(n => n.CompareFilter(attachment.FileName)))
                         {
-                            Logging.Logging.LogSection(LogSection.Mail, LogLevel.Info, "attachment " + (!string.IsNullOrWhiteSpace(a.FileName) ? a.FileName : "no filename") + " contains needed filestring, so we don't save this to the DB: we'll not let this one through in email");
-                            SaveAttachment(conn, dateTimeService, a, a.FileName, ticketId, MailConfig.AttachmentFilters.Any(n => n.CompareFilter(a.FileName)));
+                            Logging.Logging.LogSection(LogSection.Mail, LogLevel.Info, "attachment " + (!string.IsNullOrWhiteSpace(attachment.FileName) ? attachment.FileName : "no filename") + " contains needed filestring, so we don't save this to the DB: we'll not let this one through in email");
+                            SaveAttachment(conn, dateTimeService, attachment, attachment.FileName, ticketId, MailConfig.AttachmentFilters.Any(n => n.CompareFilter(attachment.FileName)));
                         }
 
                     }
                     else
                     {
-                        Logging.Logging.LogSection(LogSection.Mail, LogLevel.Info, "attachment " + (!string.IsNullOrWhiteSpace(a.FileName) ? a.FileName : "no filename") + " is saved, no footer attachment filters are defined");
-                        SaveAttachment(conn, dateTimeService, a, a.FileName, ticketId, MailConfig.AttachmentFilters.Any(n => n.CompareFilter(a.FileName)));
+                        Logging.Logging.LogSection(LogSection.Mail, LogLevel.Info, "attachment " + (!string.IsNullOrWhiteSpace(attachment.FileName) ? attachment.FileName : "no filename") + " is saved, no footer attachment filters are defined");
+                        SaveAttachment(conn, dateTimeService, attachment, attachment.FileName, ticketId, MailConfig.AttachmentFilters.Any(n => n.CompareFilter(attachment.FileName)));
                     }
                 }
 
@@ -1379,12 +1379,12 @@ namespace PrineMex.BL.Mailing
                     {
                         using (Stream attstream = attachment.GetContentStream())
                         {
-                            var a = new StringBuilder();
+                            var hexDigest = new StringBuilder();
                             foreach (byte b in sha.ComputeHash(attstream))
                             {
-                                a.Append(b.ToString("x2").ToLower());
+                                hexDigest.Append(b.ToString("x2").ToLower());
                             }
-                            hash = a.ToString();
+                            hash = hexDigest.ToString();
                         }
                     }
                     // An empty result means this content has never been stored, and the block
