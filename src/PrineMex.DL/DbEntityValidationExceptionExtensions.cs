@@ -15,8 +15,8 @@ internal static class DbEntityValidationExceptionExtensions
 		{
 			stringBuilder.AppendLine(string.Format((IFormatProvider)null, Strings.yx(544674583), new object[2]
 			{
-				(object) entityValidationError.Entry.Entity.GetType().Name,
-				(object) entityValidationError.Entry.State
+				entityValidationError.Entry.Entity.GetType().Name,
+				entityValidationError.Entry.State
 			}));
 			foreach (DbValidationError validationError in entityValidationError.ValidationErrors)
 			{
@@ -24,9 +24,9 @@ internal static class DbEntityValidationExceptionExtensions
 				// what was rejected, not what was stored.
 				stringBuilder.AppendLine(string.Format((IFormatProvider)null, Strings.yx(544674660), new object[3]
 				{
-					(object) validationError.PropertyName,
+					validationError.PropertyName,
 					GetCurrentValue(entityValidationError.Entry, validationError.PropertyName),
-					(object) validationError.ErrorMessage
+					validationError.ErrorMessage
 				}));
 			}
 			// A blank line separates each entity's block from the next.

@@ -18,8 +18,8 @@ internal static class DbUpdateExceptionExtensions
 		{
 			stringBuilder.AppendLine(string.Format((IFormatProvider)null, Strings.yx(544674456), new object[2]
 			{
-				(object) TypeHelper.GetTypeName(entry.Entity.GetType()),
-				(object) entry.State
+				TypeHelper.GetTypeName(entry.Entity.GetType()),
+				entry.State
 			}));
 			// Only modified entries have original values worth comparing, so added or deleted
 			// entries skip the property listing.
@@ -69,9 +69,9 @@ internal static class DbUpdateExceptionExtensions
 									{
 										stringBuilder.AppendLine(string.Format((IFormatProvider)null, Strings.yx(544675247), new object[3]
 										{
-											(object) propertyName,
-											(object) TypeHelper.GetTypeName(propertyType),
-											(object) dateValue
+											propertyName,
+											TypeHelper.GetTypeName(propertyType),
+											dateValue
 										}));
 									}
 								}
@@ -92,8 +92,8 @@ internal static class DbUpdateExceptionExtensions
 									stringBuilder.AppendLine(string.Format((IFormatProvider)null, Strings.yx(544675299), new object[4]
 									{
 										(object) (isConstraintColumn ? Strings.yx(544616837) : Strings.yx(544624427)),
-										(object) propertyName,
-										(object) TypeHelper.GetTypeName(propertyType),
+										propertyName,
+										TypeHelper.GetTypeName(propertyType),
 										value
 									}));
 								}
