@@ -359,25 +359,25 @@ namespace PrineMex.BL
                     oldAsset.HostType = newAsset.HostType;
                 }
                 // Only the first AssetCustom row on each side is merged, and only when both sides
-                // have one. Despite its name, assetCustomOld holds the newly scanned values.
+                // have one.
                 if (oldAsset.AssetCustom?.Any() == true && newAsset.AssetCustom?.Any() == true)
                 {
                     var assetCustom = oldAsset.AssetCustom[0];
-                    var assetCustomOld = newAsset.AssetCustom[0];
+                    var scannedAssetCustom = newAsset.AssetCustom[0];
 
                     if (toMakeActive)
                     {
-                        assetCustom.State = assetCustomOld.State;
+                        assetCustom.State = scannedAssetCustom.State;
                     }
 
-                    assetCustom.Manufacturer = Utils.GetValueToAssign(assetCustom.Manufacturer, assetCustomOld.Manufacturer, assetCustom.ManufacturerLock);
-                    assetCustom.SystemSku = Utils.GetValueToAssign(assetCustom.SystemSku, assetCustomOld.SystemSku, assetCustom.LockSystemSku);
-                    assetCustom.PurchaseDate = Utils.GetValueToAssign(assetCustom.PurchaseDate, assetCustomOld.PurchaseDate, assetCustom.PurchaseDateLock);
-                    assetCustom.Warrantydate = Utils.GetValueToAssign(assetCustom.Warrantydate, assetCustomOld.Warrantydate, assetCustom.WarrantyDateLock);
-                    assetCustom.Contact = Utils.GetValueToAssign(assetCustom.Contact, assetCustomOld.Contact, assetCustom.ContactLock);
-                    assetCustom.Model = Utils.GetValueToAssign(assetCustom.Model, assetCustomOld.Model, assetCustom.ModelLock);
-                    assetCustom.Serialnumber = Utils.GetValueToAssign(assetCustom.Serialnumber, assetCustomOld.Serialnumber, assetCustom.SerialnumberLock);
-                    assetCustom.Location = Utils.GetValueToAssign(assetCustom.Location, assetCustomOld.Location, assetCustom.LocationLock);
+                    assetCustom.Manufacturer = Utils.GetValueToAssign(assetCustom.Manufacturer, scannedAssetCustom.Manufacturer, assetCustom.ManufacturerLock);
+                    assetCustom.SystemSku = Utils.GetValueToAssign(assetCustom.SystemSku, scannedAssetCustom.SystemSku, assetCustom.LockSystemSku);
+                    assetCustom.PurchaseDate = Utils.GetValueToAssign(assetCustom.PurchaseDate, scannedAssetCustom.PurchaseDate, assetCustom.PurchaseDateLock);
+                    assetCustom.Warrantydate = Utils.GetValueToAssign(assetCustom.Warrantydate, scannedAssetCustom.Warrantydate, assetCustom.WarrantyDateLock);
+                    assetCustom.Contact = Utils.GetValueToAssign(assetCustom.Contact, scannedAssetCustom.Contact, assetCustom.ContactLock);
+                    assetCustom.Model = Utils.GetValueToAssign(assetCustom.Model, scannedAssetCustom.Model, assetCustom.ModelLock);
+                    assetCustom.Serialnumber = Utils.GetValueToAssign(assetCustom.Serialnumber, scannedAssetCustom.Serialnumber, assetCustom.SerialnumberLock);
+                    assetCustom.Location = Utils.GetValueToAssign(assetCustom.Location, scannedAssetCustom.Location, assetCustom.LocationLock);
                     assetCustom.Lastchanged = dateTimeNow;
                 }
 

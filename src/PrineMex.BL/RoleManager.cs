@@ -59,18 +59,17 @@ namespace PrineMex.BL
                 {
                     if (role.Permissions.All(p => p.PermissionId != (int)PermissionType.DisplayBitLockerTab))
                     {
-                        // Despite its name, this flag is true when at least one required
-                        // permission is missing.
-                        var isBitLockerpermission = false;
+                        // True when at least one required permission is missing.
+                        var isPermissionMissing = false;
                         foreach (var permission in bitLockerPermissions)
                         {
                             if (role.Permissions.AsEnumerable().All(p => p.PermissionId != (int)permission))
                             {
-                                isBitLockerpermission = true;
+                                isPermissionMissing = true;
                                 break;
                             }
                         }
-                        if (!isBitLockerpermission)
+                        if (!isPermissionMissing)
                         {
                             // The same permission entity is added to every qualifying role, and
                             // each role is saved on its own as it is updated.

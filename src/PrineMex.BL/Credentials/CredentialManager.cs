@@ -106,7 +106,7 @@ namespace PrineMex.BL.Credentials
                     ring.Add(GetAllCredentialsForIp(oldIpAddress));
                 }
                 //get the rest
-                ring.Add(GetUserCredentialsOnly());
+                ring.Add(GetServiceAccountCredentials());
                 if (_mySID != STR.apq(-279165701))
                 {
                     ring.Add(FindServerCredential());
@@ -141,7 +141,7 @@ namespace PrineMex.BL.Credentials
             KeyRing ring = new KeyRing();
 
             ring.Add(GetNetbiosCredentialsForDomain(netBiosDomain));
-            ring.Add(GetUserCredentialsOnly());
+            ring.Add(GetServiceAccountCredentials());
             if (_mySID != STR.apq(-279165701))
             {
                 ring.Add(FindServerCredential());
@@ -176,7 +176,7 @@ namespace PrineMex.BL.Credentials
             // Resolves to the private string overload, which matches IP range entries for this
             // address.
             ring.Add(GetAllCredentialsForIp(ip));
-            ring.Add(GetUserCredentialsOnly());
+            ring.Add(GetServiceAccountCredentials());
             if (_mySID != STR.apq(-279165701))
             {
                 ring.Add(FindServerCredential());
@@ -197,10 +197,10 @@ namespace PrineMex.BL.Credentials
         }
 
         /// <summary>
-        /// Despite its name, returns only credentials flagged as service accounts, materialised so
+        /// Returns only credentials flagged as service accounts, materialised so
         /// the keyring receives a fixed list.
         /// </summary>
-        private IEnumerable<ICredential> GetUserCredentialsOnly()
+        private IEnumerable<ICredential> GetServiceAccountCredentials()
         {
             return _scanConfig.TsysCredentials.GetData().Where(c => c.ServiceAccount).ToList();
         }

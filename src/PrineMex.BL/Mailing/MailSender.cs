@@ -101,7 +101,7 @@ namespace PrineMex.BL.Mailing
                 {
                     Dictionary<int, int> agentIdToUserId = new Dictionary<int, int>();
                     Dictionary<int, int> userIdToAgentId = new Dictionary<int, int>();
-                    Dictionary<int, List<int>> teamIdToUserIdList = new Dictionary<int, List<int>>();
+                    Dictionary<int, List<int>> agentIdToTeamIds = new Dictionary<int, List<int>>();
 
                     if (mailData.Rows.Count > 0)
                     {
@@ -160,11 +160,10 @@ namespace PrineMex.BL.Mailing
                                     }
                                 }
 
-                                // Despite its name, teamIdToUserIdList is keyed by agent id and
-                                // holds that agent's team ids.
-                                if (teamList.Count > 0 && !teamIdToUserIdList.ContainsKey(agentId))
+                                // Keyed by agent id, holding that agent's team ids.
+                                if (teamList.Count > 0 && !agentIdToTeamIds.ContainsKey(agentId))
                                 {
-                                    teamIdToUserIdList.Add(agentId, teamList);
+                                    agentIdToTeamIds.Add(agentId, teamList);
                                 }
                             }
                         }
@@ -220,7 +219,7 @@ namespace PrineMex.BL.Mailing
                             emailInfo.ClientAgentId = GetVal(userIdToAgentId, emailInfo.ClientUserId);
                             // An updater who is not an agent resolves to agent id 0, which finds
                             // no teams, so UpdaterIsAgentInSameTeam is false for them.
-                            emailInfo.UpdaterTeamList = GetVal(teamIdToUserIdList, emailInfo.UpdaterAgentId) ?? new List<int>();
+                            emailInfo.UpdaterTeamList = GetVal(agentIdToTeamIds, emailInfo.UpdaterAgentId) ?? new List<int>();
                             emailInfo.UpdaterIsAgentInSameTeam = emailInfo.UpdaterTeamList.Contains(emailInfo.TicketTeamId);
                             emailInfo.ClientLanguageId = Utils.FixDbNullInt(DB.Instance.ExecuteScalar(conn, "SELECT SystemLanguageID FROM htblUsers WHERE PK_Users = @UserID", DB.Instance.NewDBParameter("@UserID", emailInfo.ClientUserId)));
 

@@ -236,7 +236,7 @@ namespace PrineMex.BL.Recognition
 
             if (currentFingerprint.Data != newData)
             {
-                UpdateDeviceDataAndEnqueue(currentFingerprint, newData, context);
+                UpdateStoredDeviceData(currentFingerprint, newData, context);
                 Logging.LogSection(LogSection.RecognitionManager, LogLevel.Debug, $"DeviceFingerPrint for mac address {macAddress} and {EnumHelper.GetDescription(captureProtocol)} protocol updated changed.");
             }
         }
@@ -393,14 +393,14 @@ namespace PrineMex.BL.Recognition
             return mac;
         }
 
-        private void UpdateDeviceDataAndEnqueue(DeviceFingerPrint fingerPrint, string newData, IDbContext context)
+        private void UpdateStoredDeviceData(DeviceFingerPrint fingerPrint, string newData, IDbContext context)
         {
             fingerPrint.Data = newData;
             fingerPrint.IsDirty = true;
             fingerPrint.LastChanged = _dateTimeService.GetDatabaseDateTime();
 
             // Updates bypass SaveFingerPrint, so a changed print is only marked dirty and not put
-            // on the recognition queue, despite the method name.
+            // on the recognition queue.
             _deviceFingerPrintRepository.UpdateAndSave(fingerPrint, context);
         }
 
@@ -416,12 +416,12 @@ namespace PrineMex.BL.Recognition
             }
             else
             {
-                hasBeenUpdated = UpdateDeviceDataAndEnqueue(fingerPrint, detailsData, context);
+                hasBeenUpdated = UpdateStoredDeviceData(fingerPrint, detailsData, context);
             }
             return hasBeenUpdated;
         }
 
-        private bool UpdateDeviceDataAndEnqueue(DeviceFingerPrint fingerPrint, CaptureDetailsData detailsData, IDbContext context)
+        private bool UpdateStoredDeviceData(DeviceFingerPrint fingerPrint, CaptureDetailsData detailsData, IDbContext context)
         {
             detailsData.Id = fingerPrint.Id;
             bool hasBeenUpdated = false;
@@ -459,7 +459,7 @@ namespace PrineMex.BL.Recognition
                 detailsData.Id = 0;
                 return false;
             }
-            return UpdateDeviceDataAndEnqueue(fingerPrint, detailsData, context);
+            return UpdateStoredDeviceData(fingerPrint, detailsData, context);
         }
 
         private async Task Recognize(ContextManager contextManager, RecognitionConfiguration config, IEnumerable<SystemRecognitionQueue> queueItems)
