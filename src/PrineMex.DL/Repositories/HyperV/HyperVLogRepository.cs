@@ -47,15 +47,14 @@ namespace PrineMex.DL.Repositories.HyperV
 			{
 				try
 				{
-					// The window is 30 seconds either side of EventTimeCreated; despite the names,
-					// timeCreatedUpperLimit holds the earlier bound and timeCreatedLowerLimit the
-					// later one, e.g. 12:00:00 gives 11:59:30 to 12:00:30.
-					var timeCreatedUpperLimit = hyperVLog.EventTimeCreated.AddSeconds(-30);
-					var timeCreatedLowerLimit = hyperVLog.EventTimeCreated.AddSeconds(30);
+					// The window is 30 seconds either side of EventTimeCreated, e.g. 12:00:00 gives
+					// 11:59:30 to 12:00:30.
+					var earliestTimeCreated = hyperVLog.EventTimeCreated.AddSeconds(-30);
+					var latestTimeCreated = hyperVLog.EventTimeCreated.AddSeconds(30);
 
 					return Any(x =>
-						x.EventTimeCreated >= timeCreatedUpperLimit &&
-						x.EventTimeCreated <= timeCreatedLowerLimit &&
+						x.EventTimeCreated >= earliestTimeCreated &&
+						x.EventTimeCreated <= latestTimeCreated &&
 						x.EventId == hyperVLogToCompare.EventId &&
 						x.EventMessageId == hyperVLog.NtlogMessage.Id,
 						context);
