@@ -20,7 +20,7 @@ namespace PrineMex.BL.Mailing
         /// </summary>
         public static int InsertHistory(HistoryType historyType, int ticketID, Dictionary<HistoryItem, object> items, DateTime? historyDate = null, int userID = -1)
         {
-            using (DataTable dataTable = DB.Instance.ExecuteDataset("SELECT StateId, TypeId, Priority, TeamId, AgentId, AgentId2 FROM Tickets WHERE TicketId = @TicketId", new object[]
+            using (DataTable ticketTable = DB.Instance.ExecuteDataset("SELECT StateId, TypeId, Priority, TeamId, AgentId, AgentId2 FROM Tickets WHERE TicketId = @TicketId", new object[]
             {
                 DB.Instance.NewDBParameter("@TicketId", ticketID)
             }))
@@ -33,32 +33,32 @@ namespace PrineMex.BL.Mailing
                 }
                 // Ticket columns only fill the gaps: values the caller already put in items win.
                 // When the ticket row is not found, none of these are added.
-                if (dataTable.Rows.Count > 0)
+                if (ticketTable.Rows.Count > 0)
                 {
                     if (!items.ContainsKey(HistoryItem.TicketStateID))
                     {
-                        items.Add(HistoryItem.TicketStateID, dataTable.Rows[0]["StateId"]);
+                        items.Add(HistoryItem.TicketStateID, ticketTable.Rows[0]["StateId"]);
                     }
                     if (!items.ContainsKey(HistoryItem.TicketTypeID))
                     {
-                        items.Add(HistoryItem.TicketTypeID, dataTable.Rows[0]["TypeId"]);
+                        items.Add(HistoryItem.TicketTypeID, ticketTable.Rows[0]["TypeId"]);
                     }
                     if (!items.ContainsKey(HistoryItem.Priority))
                     {
-                        items.Add(HistoryItem.Priority, dataTable.Rows[0]["Priority"]);
+                        items.Add(HistoryItem.Priority, ticketTable.Rows[0]["Priority"]);
                     }
                     if (!items.ContainsKey(HistoryItem.TeamID))
                     {
-                        items.Add(HistoryItem.TeamID, dataTable.Rows[0]["TeamId"]);
+                        items.Add(HistoryItem.TeamID, ticketTable.Rows[0]["TeamId"]);
                     }
                     if (!items.ContainsKey(HistoryItem.AgentID))
                     {
-                        items.Add(HistoryItem.AgentID, dataTable.Rows[0]["AgentId"]);
+                        items.Add(HistoryItem.AgentID, ticketTable.Rows[0]["AgentId"]);
                     }
                     if (!items.ContainsKey(HistoryItem.UserID2))
                     {
                         // The ticket's AgentId2 column goes into the UserID2 slot, not AgentID2.
-                        items.Add(HistoryItem.UserID2, dataTable.Rows[0]["AgentId2"]);
+                        items.Add(HistoryItem.UserID2, ticketTable.Rows[0]["AgentId2"]);
                     }
                 }
             }
@@ -112,7 +112,7 @@ namespace PrineMex.BL.Mailing
         /// </summary>
         public static Dictionary<HistoryItem, object> AddHistoryItemsToDictionary(Ticket t, int? userId2 = null, int? noteId = null, DateTime? date = null, int? status = null, bool fillAgentId2 = false)
         {
-            Dictionary<HistoryItem, object> dictionary = new Dictionary<HistoryItem, object>
+            Dictionary<HistoryItem, object> items = new Dictionary<HistoryItem, object>
             {
        {
         HistoryItem.TicketStateID,
@@ -137,24 +137,24 @@ namespace PrineMex.BL.Mailing
       };
             // AgentID2 takes the ticket's AgentId as well, not a second agent.
             if (fillAgentId2)
-                dictionary.Add(HistoryItem.AgentID2, t.AgentId);
+                items.Add(HistoryItem.AgentID2, t.AgentId);
             if (userId2.HasValue)
             {
-                dictionary.Add(HistoryItem.UserID2, userId2);
+                items.Add(HistoryItem.UserID2, userId2);
             }
             if (noteId.HasValue)
             {
-                dictionary.Add(HistoryItem.NoteID, noteId);
+                items.Add(HistoryItem.NoteID, noteId);
             }
             if (date.HasValue)
             {
-                dictionary.Add(HistoryItem.Date, date);
+                items.Add(HistoryItem.Date, date);
             }
             if (status.HasValue)
             {
-                dictionary.Add(HistoryItem.Status, status);
+                items.Add(HistoryItem.Status, status);
             }
-            return dictionary;
+            return items;
         }
 
         /// <summary>
