@@ -482,10 +482,9 @@ namespace PrineMex.BL.Recognition
         private void HandleNewDevice(CaptureDetails capturedetails)
         {
             LogCaptureDetailsToWrite(capturedetails);
-            var refreshPeriodSettings = scanSettings.MacAddressBlackListFilter;
-            // Despite the variable's name, this is the MAC blacklist. Blacklisted devices are
-            // neither stored nor rescanned.
-            if (!refreshPeriodSettings.IsMatch(capturedetails.MacAddress))
+            var macAddressBlackList = scanSettings.MacAddressBlackListFilter;
+            // Blacklisted devices are neither stored nor rescanned.
+            if (!macAddressBlackList.IsMatch(capturedetails.MacAddress))
             {
                 using (ContextManager cManager = new ContextManager(dbContextFactory))
                 {
