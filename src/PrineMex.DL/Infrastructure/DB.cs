@@ -635,10 +635,10 @@ namespace PrineMex.DL.Infrastructure
                     result = dbCommand.ExecuteNonQuery();
                     return result;
                 }
-                catch (Exception ex2)
+                catch (Exception ex)
                 {
                     result = -1;
-                    _log.Error(commandText, ex2);
+                    _log.Error(commandText, ex);
                     return result;
                 }
             }
@@ -674,10 +674,10 @@ namespace PrineMex.DL.Infrastructure
                     result = -1;
                     errornumber = ex.ErrorCode;
                 }
-                catch (Exception ex2)
+                catch (Exception ex)
                 {
                     result = -1;
-                    _log.Error(commandText, ex2);
+                    _log.Error(commandText, ex);
                 }
 
                 try
@@ -737,10 +737,10 @@ namespace PrineMex.DL.Infrastructure
                         result = dbCommand.ExecuteNonQuery();
                         return result;
                     }
-                    catch (Exception ex2)
+                    catch (Exception ex)
                     {
                         result = -1;
-                        _log.Error(commandText, ex2);
+                        _log.Error(commandText, ex);
                         return result;
                     }
                 }
@@ -813,9 +813,9 @@ namespace PrineMex.DL.Infrastructure
                     }
                     return;
                 }
-                catch (Exception ex2)
+                catch (Exception ex)
                 {
-                    _log.Error(commandText, ex2);
+                    _log.Error(commandText, ex);
                     return;
                 }
             }
@@ -886,7 +886,7 @@ namespace PrineMex.DL.Infrastructure
                 {
                     result = int.Parse(key.ToString());
                 }
-                catch (Exception ex2)
+                catch (Exception ex)
                 {
                     string parameterValuesText = string.Empty;
                     foreach (IDbDataParameter dbDataParameter in parameterValues)
@@ -896,7 +896,7 @@ namespace PrineMex.DL.Infrastructure
                             parameterValuesText += string.Format("  Parameterized Value:{0}", dbDataParameter.Value);
                         }
                     }
-                    _log.Debug(string.Format("\r\n\r\nExceptionSql={0}\r\n\r\n\r\nExceptionSqlInsert={1}\r\n\r\n\r\nParameterValues={2}\r\nEnd\r\n=================================================\r\n", selectSQL, insertSQL, parameterValuesText), ex2);
+                    _log.Debug(string.Format("\r\n\r\nExceptionSql={0}\r\n\r\n\r\nExceptionSqlInsert={1}\r\n\r\n\r\nParameterValues={2}\r\nEnd\r\n=================================================\r\n", selectSQL, insertSQL, parameterValuesText), ex);
                     result = -1;
                 }
             }
