@@ -197,7 +197,7 @@ namespace PrineMex.DL.Repositories.Vmware
                 // its serial matches. The comparison here is not lowered, unlike
                 // GetEsxiByMacAddressAndUuidAndSerial.
                 return IncludeEsxiDetails(
-                    entities.Where(esxi => (macAddress != null && esxi.NetworkDevices.Any(a => (int)a.NetworkType == 1 && a.Mac == macAddress)) ||
+                    entities.Where(esxi => (macAddress != null && esxi.NetworkDevices.Any(a => (int)a.NetworkType == (int)NetworkType.Host && a.Mac == macAddress)) ||
                                            (serial != null && esxi.Serial == serial)));
             }
         }
@@ -226,7 +226,7 @@ namespace PrineMex.DL.Repositories.Vmware
                 // The three conditions are ORed, so a hit on the MAC, the UUID or the serial alone
                 // returns the host.
                 return IncludeEsxiDetails(entities.Where(esxi =>
-                        (macAddress != null && esxi.NetworkDevices.Any(a => (int)a.NetworkType == 1 && a.Mac.ToLower() == macAddress)) ||
+                        (macAddress != null && esxi.NetworkDevices.Any(a => (int)a.NetworkType == (int)NetworkType.Host && a.Mac.ToLower() == macAddress)) ||
                         (uuid != null && esxi.Uuid.ToLower() == uuid) || (serial != null && esxi.Serial.ToLower() == serial)))
                     .IncludeOptimizedByPath("NetworkDevices")
                     .IncludeOptimizedByPath("NetworkDevices.Asset")
