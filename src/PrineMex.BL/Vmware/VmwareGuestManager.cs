@@ -183,7 +183,7 @@ namespace PrineMex.BL.Vmware
 
         private static Asset GetVmAsset(VirtualMachine vm, DateTime currentDbDateTime)
         {
-            var asset = new Asset
+            return new Asset
             {
                 AssetUnique = Asset.CreateAssetUnique(AssetTypes.DiscoveredVirtualMachine, string.Empty, string.Empty, vm.GetMacAddress, vm.Ipv4Address, string.Empty, string.Empty, vm.Uuid).ToUpperInvariant(),
                 Firstseen = currentDbDateTime,
@@ -201,8 +201,6 @@ namespace PrineMex.BL.Vmware
                 ManualMAC = false,
                 Mac = !string.IsNullOrWhiteSpace(vm.GetMacAddress) ? vm.GetMacAddress.ToUpperInvariant() : string.Empty
             };                        
-
-            return asset;
         }
 
         private void SetVmAttributes(VirtualMachine vm, DateTime currentDbDateTime)

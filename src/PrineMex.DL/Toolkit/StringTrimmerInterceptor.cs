@@ -66,7 +66,7 @@ namespace PrineMex.DL.Toolkit
         /// </summary>
         private static List<DbModificationClause> GetUpdatedSetClauses(IList<DbModificationClause> originalClauses, DbModificationCommandTree modificationCommand)
         {
-            var setClauses = new List<DbModificationClause>(originalClauses.Select(clause =>
+            return new List<DbModificationClause>(originalClauses.Select(clause =>
               {
                   var propertySetClause = clause as DbSetClause;
                   if (propertySetClause == null)
@@ -96,7 +96,6 @@ namespace PrineMex.DL.Toolkit
                   var newConstantExpression = DbExpressionBuilder.Constant(constantExpression.ResultType, trimmedVal);
                   return DbExpressionBuilder.SetClause(propertySetClause.Property, newConstantExpression);
               }));
-            return setClauses;
         }
     }
 }
