@@ -164,21 +164,20 @@ namespace PrineMex.BL
 
                     foreach (var cloudNotification in data.Notifications)
                     {
-                        var cloudNotification1 = cloudNotification;
-                        Logging.LogSection(LogSection.NotificationManager, LogLevel.Info, $"--- Processing Notification (Cloud='{cloudNotification1.Id}').");
+                        Logging.LogSection(LogSection.NotificationManager, LogLevel.Info, $"--- Processing Notification (Cloud='{cloudNotification.Id}').");
 
                         // Run the prerequisites
-                        var prerequisitesValid = ValidateNotificationPrerequisites(dbConn, cloudNotification1, notificationCategories);
+                        var prerequisitesValid = ValidateNotificationPrerequisites(dbConn, cloudNotification, notificationCategories);
 
                         // Determine item is locally present?
                         Logging.LogSection(LogSection.NotificationManager, LogLevel.Info, "-> Determining item is locally present?");
-                        var userPermissionInfoResult = cloudNotification1.RequiredPermissions.IsNullOrEmpty()
+                        var userPermissionInfoResult = cloudNotification.RequiredPermissions.IsNullOrEmpty()
                             ? usersPermissionInfos
-                            : usersPermissionInfos.Where(u => cloudNotification1.RequiredPermissions.Contains(u.PermissionId));
+                            : usersPermissionInfos.Where(u => cloudNotification.RequiredPermissions.Contains(u.PermissionId));
                         Logging.LogSection(LogSection.NotificationManager, LogLevel.Info, "<- END Determining item is locally present?");
 
                         Logging.LogSection(LogSection.NotificationManager, LogLevel.Info, "-> Locally Search result");
-                        var localNotification = notificationsFromDatabase.FirstOrDefault(n => n.Id == cloudNotification1.Id);
+                        var localNotification = notificationsFromDatabase.FirstOrDefault(n => n.Id == cloudNotification.Id);
                         Logging.LogSection(LogSection.NotificationManager, LogLevel.Info, "<- END Locally Search result");
 
                         if (localNotification == null)
@@ -195,66 +194,65 @@ namespace PrineMex.BL
                             // Create the notificationuser entry
                             var usersToAdd = userPermissionInfoResult.Select(e => new NotificationUser(e)).ToList();
                             Logging.LogSection(LogSection.NotificationManager, LogLevel.Info, $"Prerequisite matched add notification, adding users ({usersToAdd.ToList().Count}) to local notification table");
-                            Logging.LogSection(LogSection.NotificationManager, LogLevel.Info, $"Notification from cloud with id '{cloudNotification1.Id}'");
+                            Logging.LogSection(LogSection.NotificationManager, LogLevel.Info, $"Notification from cloud with id '{cloudNotification.Id}'");
                             if (!usersToAdd.IsNullOrEmpty())
                             {
                                 _notificationRepository.AddAndSave(new Domain.Notifications.Notification
                                 {
-                                    Id = cloudNotification1.Id,
-                                    Content = cloudNotification1.Content,
-                                    ExpirationDate = cloudNotification1.ExpirationDate ?? _dateTimeService.GetServiceDate().AddDays(30),
-                                    NotificationCategoryId = cloudNotification1.Category,
+                                    Id = cloudNotification.Id,
+                                    Content = cloudNotification.Content,
+                                    ExpirationDate = cloudNotification.ExpirationDate ?? _dateTimeService.GetServiceDate().AddDays(30),
+                                    NotificationCategoryId = cloudNotification.Category,
                                     Users = usersToAdd,
                                 }, dbContext);
                             }
                         }
                         else
                         {
-                            Logging.LogSection(LogSection.NotificationManager, LogLevel.Info, $"Notification already exists locally, updating previous local notification '{cloudNotification1.Id}'");
+                            Logging.LogSection(LogSection.NotificationManager, LogLevel.Info, $"Notification already exists locally, updating previous local notification '{cloudNotification.Id}'");
 
                             // Item located in local database (update user times)
                             if (!prerequisitesValid)
                             {
-                                Logging.LogSection(LogSection.NotificationManager, LogLevel.Info, $"Prerequisite did not match, removing notification from local database '{cloudNotification1.Id}'");
+                                Logging.LogSection(LogSection.NotificationManager, LogLevel.Info, $"Prerequisite did not match, removing notification from local database '{cloudNotification.Id}'");
 
                                 // Prerequisites no longer valid, remove notification.
                                 _notificationRepository.RemoveAndSave(localNotification, dbContext);
                             }
                             else
                             {
-                                Logging.LogSection(LogSection.NotificationManager, LogLevel.Info, $"Prerequisite match update notification '{cloudNotification1.Id}'");
+                                Logging.LogSection(LogSection.NotificationManager, LogLevel.Info, $"Prerequisite match update notification '{cloudNotification.Id}'");
 
                                 // Update
-                                localNotification.NotificationCategoryId = cloudNotification1.Category;
-                                localNotification.Content = cloudNotification1.Content;
-                                if (cloudNotification1.ExpirationDate.HasValue)
+                                localNotification.NotificationCategoryId = cloudNotification.Category;
+                                localNotification.Content = cloudNotification.Content;
+                                if (cloudNotification.ExpirationDate.HasValue)
                                 {
-                                    localNotification.ExpirationDate = cloudNotification1.ExpirationDate.Value;
+                                    localNotification.ExpirationDate = cloudNotification.ExpirationDate.Value;
                                 }
 
                                 var usersToAdd = userPermissionInfoResult.Select(e => new NotificationUser(e)).ToList();
                                 if (usersToAdd.IsNullOrEmpty())
                                 {
-                                    Logging.LogSection(LogSection.NotificationManager, LogLevel.Info, $"No users to add remove notification from table '{cloudNotification1.Id}'");
+                                    Logging.LogSection(LogSection.NotificationManager, LogLevel.Info, $"No users to add remove notification from table '{cloudNotification.Id}'");
 
                                     // Remove item.
                                     _notificationRepository.RemoveAndSave(localNotification, dbContext);
                                 }
                                 else
                                 {
-                                    Logging.LogSection(LogSection.NotificationManager, LogLevel.Info, $"Remove users that are no longer applicable in '{cloudNotification1.Id}'");
+                                    Logging.LogSection(LogSection.NotificationManager, LogLevel.Info, $"Remove users that are no longer applicable in '{cloudNotification.Id}'");
 
                                     var notificationDbUsers = localNotification.Users.ToList();
                                     foreach (var user in notificationDbUsers)
                                     {
-                                        var user1 = user;
-                                        if (usersToAdd.Any(u => u.UserId == user1.UserId))
+                                        if (usersToAdd.Any(u => u.UserId == user.UserId))
                                         {
                                             continue;
                                         }
 
-                                        Logging.LogSection(LogSection.NotificationManager, LogLevel.Info, $"Removing user from notification '{user1}'");
-                                        localNotification.Users.Remove(user1);
+                                        Logging.LogSection(LogSection.NotificationManager, LogLevel.Info, $"Removing user from notification '{user}'");
+                                        localNotification.Users.Remove(user);
                                     }
 
                                     foreach (var newUser in usersToAdd)
@@ -289,28 +287,28 @@ namespace PrineMex.BL
             }
         }
 
-        private bool ValidateNotificationPrerequisites(IDbConnection dbConn, CloudNotification cloudNotification1, IList<NotificationCategory> notificationCategories)
+        private bool ValidateNotificationPrerequisites(IDbConnection dbConn, CloudNotification cloudNotification, IList<NotificationCategory> notificationCategories)
         {
-            var categoryValid = ValidatePrerequisiteCategory(cloudNotification1, notificationCategories);
+            var categoryValid = ValidatePrerequisiteCategory(cloudNotification, notificationCategories);
 
-            return categoryValid && ValidatePrerequisitesSql(dbConn, cloudNotification1);
+            return categoryValid && ValidatePrerequisitesSql(dbConn, cloudNotification);
         }
 
         /// <summary>
         /// Validate the prerequisites of a notification with the database.
         /// </summary>
-        /// <param name="cloudNotification1">Notification to validate.</param>
+        /// <param name="cloudNotification">Notification to validate.</param>
         /// <param name="notificationCategories">List of possible notification categories.</param>
         /// <returns>If the prerequisites are valid.</returns>
-        private bool ValidatePrerequisiteCategory(CloudNotification cloudNotification1, IList<NotificationCategory> notificationCategories)
+        private bool ValidatePrerequisiteCategory(CloudNotification cloudNotification, IList<NotificationCategory> notificationCategories)
         {
             bool categoryValid;
 
-            var notificationCategory = notificationCategories.FirstOrDefault(nc => nc.Id == cloudNotification1.Category);
+            var notificationCategory = notificationCategories.FirstOrDefault(nc => nc.Id == cloudNotification.Category);
             if (notificationCategory == null)
             {
-                Logging.LogSection(LogSection.NotificationManager, LogLevel.Info, $"The given notification category type with id '{cloudNotification1.Category}' is not known in the system setting to default category");
-                cloudNotification1.Category = 0;
+                Logging.LogSection(LogSection.NotificationManager, LogLevel.Info, $"The given notification category type with id '{cloudNotification.Category}' is not known in the system setting to default category");
+                cloudNotification.Category = 0;
                 categoryValid = notificationCategories.FirstOrDefault(nc => nc.Id == 0)?.IsSelected ?? false;
             }
             else
@@ -330,32 +328,32 @@ namespace PrineMex.BL
         /// Validate the prerequisites of a notification with the database.
         /// </summary>
         /// <param name="dbConn">Database connection.</param>
-        /// <param name="cloudNotification1">Notification to validate.</param>
+        /// <param name="cloudNotification">Notification to validate.</param>
         /// <returns>If it is a valid notification setting it returns <see cref="true"/> if so.</returns>
-        private bool ValidatePrerequisitesSql(IDbConnection dbConn, CloudNotification cloudNotification1)
+        private bool ValidatePrerequisitesSql(IDbConnection dbConn, CloudNotification cloudNotification)
         {
             var validPrereqMetrics = true;
 
             try
             {
-                if (!string.IsNullOrWhiteSpace(cloudNotification1.PrerequisiteSql))
+                if (!string.IsNullOrWhiteSpace(cloudNotification.PrerequisiteSql))
                 {
-                    Logging.LogSection(LogSection.NotificationManager, LogLevel.Info, "Running sql prerequisites" + cloudNotification1.PrerequisiteSql);
+                    Logging.LogSection(LogSection.NotificationManager, LogLevel.Info, "Running sql prerequisites" + cloudNotification.PrerequisiteSql);
 
-                    if (ValidateQuery(cloudNotification1.PrerequisiteSql))
+                    if (ValidateQuery(cloudNotification.PrerequisiteSql))
                     {
-                        validPrereqMetrics = Utils.FixDbNullInt(ExecuteScalarWithoutCommit(dbConn, cloudNotification1.PrerequisiteSql)) == 1;
+                        validPrereqMetrics = Utils.FixDbNullInt(ExecuteScalarWithoutCommit(dbConn, cloudNotification.PrerequisiteSql)) == 1;
                     }
                     else
                     {
-                        Logging.LogSection(LogSection.NotificationManager, LogLevel.Info, $"Prerequisite sql check failed for notification '{cloudNotification1.Id}', continue with next notification.");
+                        Logging.LogSection(LogSection.NotificationManager, LogLevel.Info, $"Prerequisite sql check failed for notification '{cloudNotification.Id}', continue with next notification.");
                         validPrereqMetrics = false;
                     }
                 }
             }
             catch (Exception ex)
             {
-                Logging.LogSection(LogSection.NotificationManager, LogLevel.Info, $"Prerequisite sql check failed for notification '{cloudNotification1.Id}', continue with next notification. Error: {ex.Message}");
+                Logging.LogSection(LogSection.NotificationManager, LogLevel.Info, $"Prerequisite sql check failed for notification '{cloudNotification.Id}', continue with next notification. Error: {ex.Message}");
 
                 // If something fails the prereq is probably not okay.
                 validPrereqMetrics = false;
