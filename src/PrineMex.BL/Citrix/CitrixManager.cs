@@ -330,17 +330,17 @@ namespace PrineMex.BL.Citrix
             // The old pool is deleted and the new one inserted, not merged, so every child row is
             // written again.
             citrixPoolRepository.DeletePoolByAssetId(oldPool.AssetId, dbContext);
-            var repository2 = RepositoryBuilder.GetRepository<ICitrixPoolRepository>();
+            var poolRepository = RepositoryBuilder.GetRepository<ICitrixPoolRepository>();
 
-            repository2.AddOrUpdate(newPool, dbContext);
+            poolRepository.AddOrUpdate(newPool, dbContext);
             dbContext.SaveChanges();
 
             LogDebug("Updated pool.");
 
             // The storage references can only be resolved after SaveChanges, because StorageId
             // values are assigned when the rows are saved.
-            UpdateCitrixPoolReferences(repository2, newPool, dbContext);
-            UpdateVirtualDiskImages(repository2, newPool, dbContext);
+            UpdateCitrixPoolReferences(poolRepository, newPool, dbContext);
+            UpdateVirtualDiskImages(poolRepository, newPool, dbContext);
         }
 
         private Asset CreateCitrixPoolAsset(CitrixPool pool, string successIp, DateTime time, AssetGroup assetGroup, string serverName, string serviceVersion, EntityFramework.Toolkit.IDbContext dbContext)

@@ -160,9 +160,9 @@ namespace PrineMex.BL.Configuration
             // The check time comes from database time while LastChanged comes from UTC time; both
             // sources are kept as they are.
             recognitionConfiguration.LastInternetAccessCheck = _dateTimeService.GetDatabaseDateTime();
-            RecognitionConfiguration recognitionConfiguration2 = _recognitionConfigurationRepository.AddOrUpdateAndSave(recognitionConfiguration, context);
+            RecognitionConfiguration savedConfiguration = _recognitionConfigurationRepository.AddOrUpdateAndSave(recognitionConfiguration, context);
             Logging.LogSection(LogSection.RecognitionConfiguration, LogLevel.Debug, "Saved configuration to the db");
-            return recognitionConfiguration2;
+            return savedConfiguration;
         }
 
         public void SaveHasInternetAccess(RecognitionConfiguration recognitionConfiguration, IDbContext context)

@@ -297,12 +297,12 @@ namespace PrineMex.BL.Deployment
                     UpdatePackageExecution(sqlConn, package, 1, db, scanConfig, dateTimeService);
                     if (package.RunNow)
                     {
-                        using (var data1 = db.ExecuteDataset(sqlConn, "select \tcountrunchecked,\trunnow from packageschedule where packagescheduleid = @PackageScheduleID", new[]
+                        using (var schedule = db.ExecuteDataset(sqlConn, "select \tcountrunchecked,\trunnow from packageschedule where packagescheduleid = @PackageScheduleID", new[]
                         {
                             db.NewDBParameter("@PackageScheduleID", package.PackageScheduleID)
                         }))
                         {
-                            if (data1.Rows.Count > 0 && Utils.FixDbNullInt(data1.Rows[0]["countrunchecked"]) >= Utils.FixDbNullInt(db.ExecuteScalar(sqlConn, "select count(*) from scanconfiguration where enabled = 1 and scantype = 4")))
+                            if (schedule.Rows.Count > 0 && Utils.FixDbNullInt(schedule.Rows[0]["countrunchecked"]) >= Utils.FixDbNullInt(db.ExecuteScalar(sqlConn, "select count(*) from scanconfiguration where enabled = 1 and scantype = 4")))
                             {
                                 // For visible packages, ownership is cleared whoever holds it.
                                 // Hidden ones are cleared only while this server owns an activated
@@ -449,9 +449,9 @@ namespace PrineMex.BL.Deployment
                     actionMessage = "stopping";
 
                     sQuery = new ObjectQuery("select * from RasPbk");
-                    using (var objSearcher1 = new ManagementObjectSearcher(conn, sQuery))
+                    using (var rasPbkSearcher = new ManagementObjectSearcher(conn, sQuery))
                     {
-                        foreach (ManagementObject mobject in objSearcher1.Get())
+                        foreach (ManagementObject mobject in rasPbkSearcher.Get())
                         {
                             Logging.LogSection(LogSection.ServiceDeployment, LogLevel.Info, "Service found");
                             package.RegStartMode = mobject["StartMode"].ToString().Trim();

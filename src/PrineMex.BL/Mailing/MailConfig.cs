@@ -2507,10 +2507,10 @@ namespace PrineMex.BL.Mailing
 							using (var rulesDataset = DB.Instance.ExecuteDataset("SELECT * FROM dbo.config_tasktype_agents WHERE config_tasktype_id = @TaskTypeId AND config_email_userid > @Userid",
 								DB.Instance.NewDBParameter("@TaskTypeId", TargetId()),
 								DB.Instance.NewDBParameter("@Userid", 1)))
-							using (var rulesAdditionalDataset2 = DB.Instance.ExecuteDataset("SELECT * FROM dbo.config_tasktype_agents WHERE config_tasktype_id = @TaskTypeId AND config_email_userid > @Userid",
+							using (var taskTypeAgentsDataset = DB.Instance.ExecuteDataset("SELECT * FROM dbo.config_tasktype_agents WHERE config_tasktype_id = @TaskTypeId AND config_email_userid > @Userid",
 								DB.Instance.NewDBParameter("@TaskTypeId", TargetId()),
 								DB.Instance.NewDBParameter("@Userid", 1)))
-							using (var rulesAdditionalDataset = DB.Instance.ExecuteDataset("SELECT * FROM dbo.config_tasktype_teams WHERE config_tasktype_id = @TaskTypeId AND config_email_userid > @Userid",
+							using (var taskTypeTeamsDataset = DB.Instance.ExecuteDataset("SELECT * FROM dbo.config_tasktype_teams WHERE config_tasktype_id = @TaskTypeId AND config_email_userid > @Userid",
 								DB.Instance.NewDBParameter("@TaskTypeId", TargetId()),
 								DB.Instance.NewDBParameter("@Userid", 1)))
 							{
@@ -2523,7 +2523,7 @@ namespace PrineMex.BL.Mailing
 									// task starting in 1 hour and ending in 1.5 hours.
 									var assignedDate = DateTimeServiceHelper.GetDatabaseDateTime().AddMinutes(Utils.FixDbNullInt(row["startDateOffset"]));
 									var finishDate = DateTimeServiceHelper.GetDatabaseDateTime().AddMinutes(Utils.FixDbNullInt(row["startDateOffset"]) + Utils.FixDbNullInt(row["durationMinutes"]));
-									foreach (DataRow agentRow in rulesAdditionalDataset2.Rows)
+									foreach (DataRow agentRow in taskTypeAgentsDataset.Rows)
 									{
 										var agent = Utils.FixDbNullInt(agentRow["config_email_agentid"]);
 										var followUp = Utils.FixDbNull<bool>(agentRow["sendEmailReminder"]);
@@ -2537,7 +2537,7 @@ namespace PrineMex.BL.Mailing
 										}
 									}
 
-									foreach (DataRow teamRow in rulesAdditionalDataset.Rows)
+									foreach (DataRow teamRow in taskTypeTeamsDataset.Rows)
 									{
 										var team = Utils.FixDbNullInt(teamRow["config_email_teamid"]);
 										var followUp = Utils.FixDbNull<bool>(teamRow["sendEmailReminder"]);

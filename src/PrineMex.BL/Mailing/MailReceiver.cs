@@ -1470,18 +1470,18 @@ namespace PrineMex.BL.Mailing
         {
             var userIds = new List<int>();
 
-            using (DataTable dt = DB.Instance.ExecuteDataset(sqlConnection, "SELECT users.userid FROM nt_users users WHERE agentid = @agentid", DB.Instance.NewDBParameter("agentid", agentid)))
+            using (DataTable directUsers = DB.Instance.ExecuteDataset(sqlConnection, "SELECT users.userid FROM nt_users users WHERE agentid = @agentid", DB.Instance.NewDBParameter("agentid", agentid)))
             {
-                foreach (DataRow rw in dt.Rows)
+                foreach (DataRow rw in directUsers.Rows)
                 {
 
                     userIds.Add(Convert.ToInt32(rw["userid"]));
                 }
             }
 
-            using (DataTable dt2 = DB.Instance.ExecuteDataset(sqlConnection, "SELECT users.userid FROM nt_users_agentgroups ag JOIN nt_users users ON users.usergroupid = ag.usergroupid WHERE agentid = @agentid", DB.Instance.NewDBParameter("agentid", agentid)))
+            using (DataTable groupUsers = DB.Instance.ExecuteDataset(sqlConnection, "SELECT users.userid FROM nt_users_agentgroups ag JOIN nt_users users ON users.usergroupid = ag.usergroupid WHERE agentid = @agentid", DB.Instance.NewDBParameter("agentid", agentid)))
             {
-                foreach (DataRow rw in dt2.Rows)
+                foreach (DataRow rw in groupUsers.Rows)
                 {
                     userIds.Add(Convert.ToInt32(rw["userid"]));
                 }

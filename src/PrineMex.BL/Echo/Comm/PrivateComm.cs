@@ -249,7 +249,7 @@ namespace PrineMex.BL.Echo.Comm
             if (!server.EnableProxy)
                 return null;
 
-            var server1 = server.ProxyName;
+            var proxyName = server.ProxyName;
             var proxyPort = server.ProxyPort;
             var proxypass = string.Empty;
             if (server.EnableProxyAuth)
@@ -266,10 +266,10 @@ namespace PrineMex.BL.Echo.Comm
                 }
             }
 
-            if (string.IsNullOrWhiteSpace(server1) || proxyPort <= 0)
+            if (string.IsNullOrWhiteSpace(proxyName) || proxyPort <= 0)
                 return null;
 
-            var webProxy = new WebProxy(server1, proxyPort);
+            var webProxy = new WebProxy(proxyName, proxyPort);
 
             // Credentials are attached only when authentication is enabled and both the login and
             // the decoded password are non-blank.
@@ -283,7 +283,7 @@ namespace PrineMex.BL.Echo.Comm
             }
 
             Logging.LogSection(LogSection.CommunicationWithScanServers, LogLevel.Debug,
-                $"The connection is using a proxy. Proxy server: {server1}:{proxyPort}");
+                $"The connection is using a proxy. Proxy server: {proxyName}:{proxyPort}");
 
             return webProxy;
         }
