@@ -395,17 +395,15 @@ AND tc.[type] = 'PK'
                             // The columns are decimal (the / 128.0 makes them so), so both are
                             // truncated from decimal.
                             int total = Convert.ToInt32(Math.Truncate((decimal)reader.GetValue(0)));
-                            int used1 = Convert.ToInt32(Math.Truncate((decimal)reader.GetValue(1)));
                             // This is the used space inside the files.
-                            used = used1;
+                            used = Convert.ToInt32(Math.Truncate((decimal)reader.GetValue(1)));
                             // With a 10240 MB cap and 300 MB in this value, the result is 9940.
                             unusedSpace = available - used;
                         }
                         else
                         {
                             int total = Convert.ToInt32(Math.Truncate((decimal)reader.GetValue(0)));
-                            int used1 = Convert.ToInt32(Math.Truncate((decimal)reader.GetValue(1)));
-                            used = used1;
+                            used = Convert.ToInt32(Math.Truncate((decimal)reader.GetValue(1)));
                         }
 
                     }

@@ -548,17 +548,17 @@ namespace PrineMex.DL.Repositories
             var c = (Compare)assetIdTableRow["Column"];
             var columnName = Querybuilder(c);
 
-            string notequalvar1;
+            string nullOrPrefix;
             switch (e)
             {
                 case Operator.NotEqual:
                 case Operator.NotLike:
                     // For NotEqual and NotLike, assets whose column is null are also taken in.
-                    notequalvar1 = "(Assets." + columnName + " is null or ";
+                    nullOrPrefix = "(Assets." + columnName + " is null or ";
                     break;
 
                 default:
-                    notequalvar1 = string.Empty;
+                    nullOrPrefix = string.Empty;
                     break;
             }
 
@@ -586,11 +586,11 @@ namespace PrineMex.DL.Repositories
                         notequalvar.Item4);
                 case Compare.WindowsOs:
                     return Tuple.Create(
-                        " JOIN " + columnName + notequalvar.Item2 + notequalvar.Item3 + notequalvar1 + "\nwhere AssetID is not null)",
+                        " JOIN " + columnName + notequalvar.Item2 + notequalvar.Item3 + nullOrPrefix + "\nwhere AssetID is not null)",
                         notequalvar.Item4);
                 default:
                     return Tuple.Create(
-                        " JOIN " + columnName + notequalvar.Item2 + notequalvar.Item3 + notequalvar1 + "\nwhere AssetID is not null)",
+                        " JOIN " + columnName + notequalvar.Item2 + notequalvar.Item3 + nullOrPrefix + "\nwhere AssetID is not null)",
                         notequalvar.Item4);
             }
         }

@@ -25,8 +25,8 @@ namespace PrineMex.DL.Repositories
             using (ContextManager contextManager = new ContextManager(this.DbContextFactory, null, null, (int)EventLogContent.Active | (int)EventLogContent.PerfMon, "PermissionRepository/GetUserPermissions", "Call context"))
             {
                 // GroupBy runs in memory after every row is read; each login yields one entry.
-                var query1 = ((DatabaseContext)contextManager.Context).Database.SqlQuery<UserPermissions>(query).GroupBy(x => x.LoginId);
-                foreach (var groupedPermissions in query1)
+                var permissionsByLogin = ((DatabaseContext)contextManager.Context).Database.SqlQuery<UserPermissions>(query).GroupBy(x => x.LoginId);
+                foreach (var groupedPermissions in permissionsByLogin)
                 {
                     // ToList copies the permission ids so they survive after the context closes.
                     yield return new UserPermissionInfo(groupedPermissions.Key, groupedPermissions.Select(x => x.PermissionId).ToList());
