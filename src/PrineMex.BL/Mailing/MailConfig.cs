@@ -711,9 +711,9 @@ namespace PrineMex.BL.Mailing
 						Logging.LogSection(LogSection.Email, LogLevel.Verbose, "looking up email filters");
 						var filterData = scanConfig.HtblEmailFilters.GetData().ToList();
 						Logging.LogSection(LogSection.Email, LogLevel.Sensitive, "Filter data " + (filterData == null ? "NULL" : filterData.Count().ToString()));
-						foreach (var test in filterData)
+						foreach (var filter in filterData)
 						{
-							Logging.LogSection(LogSection.Email, LogLevel.Sensitive, "filter data " + (!string.IsNullOrWhiteSpace(test.Filter) ? test.Filter : "Empty") + " " +(!string.IsNullOrWhiteSpace(test.Type.ToString()) ? test.Type.ToString() : "Empty"));
+							Logging.LogSection(LogSection.Email, LogLevel.Sensitive, "filter data " + (!string.IsNullOrWhiteSpace(filter.Filter) ? filter.Filter : "Empty") + " " +(!string.IsNullOrWhiteSpace(filter.Type.ToString()) ? filter.Type.ToString() : "Empty"));
 						}
 						// Each filter row is cast to MailFilterRegex. Rows are split by list type
 						// into blacklist and attachment filters.
@@ -721,9 +721,9 @@ namespace PrineMex.BL.Mailing
 						AttachmentFilters = filterData.Where(x => x.ListType == MailFilterRegex.ListType.attachment).Select(x => (MailFilterRegex)x);
 						var footerAttachemnts = scanConfig.HtblFooterAttachements.GetData().ToList();
 						Logging.LogSection(LogSection.Email, LogLevel.Sensitive, "footer attachments count " + (footerAttachemnts == null ? "NULL" : footerAttachemnts.Count().ToString()));
-						foreach (var test in footerAttachemnts)
+						foreach (var footerAttachment in footerAttachemnts)
 						{
-							Logging.LogSection(LogSection.Email, LogLevel.Sensitive, "footer attachments " + (!string.IsNullOrWhiteSpace(test.Filename) ? test.Filename : "Empty") + " " + (!string.IsNullOrWhiteSpace(test.Type.ToString()) ? test.Type.ToString() : "Empty"));
+							Logging.LogSection(LogSection.Email, LogLevel.Sensitive, "footer attachments " + (!string.IsNullOrWhiteSpace(footerAttachment.Filename) ? footerAttachment.Filename : "Empty") + " " + (!string.IsNullOrWhiteSpace(footerAttachment.Type.ToString()) ? footerAttachment.Type.ToString() : "Empty"));
 						}
 						// Only footer attachment rows of the blacklist list type are kept.
 						FooterAttachmentFilters = footerAttachemnts.Where(x => x.ListType == MailFilterRegex.ListType.blacklist).Select(x => (MailFilterRegex)x);

@@ -831,17 +831,17 @@ namespace PrineMex.BL.Mailing
             string messageID = string.Empty, messageBody = string.Empty;
             bool conversationAlreadyStarted = false;
             bool historyAdded = false;
-            FilteredTemplate aux = GetTemplate(replyType, emailInfo, scanConfig);
-            ReplaceClass rc = Mailing.GetRc(scanConfig, emailInfo.TicketId, email.Id, emailInfo.ClientLanguageId, aux.ForcedEnglish);
+            FilteredTemplate template = GetTemplate(replyType, emailInfo, scanConfig);
+            ReplaceClass rc = Mailing.GetRc(scanConfig, emailInfo.TicketId, email.Id, emailInfo.ClientLanguageId, template.ForcedEnglish);
             
-            bool send = !string.IsNullOrWhiteSpace(aux.Text);
+            bool send = !string.IsNullOrWhiteSpace(template.Text);
             bool addNotes = false;
 
             if (send)
             {
                 Mailing.AddAutoReplyMailHeaders(email.Email);
-                addNotes = aux.AddNoteHistory;
-                messageBody = Mailing.Replace(aux.Text, rc);
+                addNotes = template.AddNoteHistory;
+                messageBody = Mailing.Replace(template.Text, rc);
                 // The template's html opening through the end of its head is removed, so the body
                 // can be wrapped in the page built further down.
                 messageBody = Regex.Replace(messageBody, "<html>.*</head>", "", RegexOptions.IgnoreCase).Trim();
@@ -913,7 +913,7 @@ namespace PrineMex.BL.Mailing
                             Mailing.AddAttachments(emailInfo.TicketId, publicAttachments, subject, message, Inline, attached, false);
                     }
 
-                    if (!string.IsNullOrWhiteSpace(aux.Text))
+                    if (!string.IsNullOrWhiteSpace(template.Text))
                     {
                         using (var agentAttachments = DB.Instance.ExecuteDataset(conn, "usp_getAttachmentsByReplyTypeTemplateAgent", DB.Instance.NewDBParameter("@replyType", (int)replyType)))
                             Mailing.AddAttachments(emailInfo.TicketId, agentAttachments, subject, message, Inline, attached, true);

@@ -53,9 +53,9 @@ namespace PrineMex.BL.Office365
         /// </summary>
         public Office365ScanResult ScanOffice365(List<SystemCredential> credentials)
         {
-            var test = _office365Client.PerformPrerequisites();
+            var prerequisites = _office365Client.PerformPrerequisites();
             var result = new Office365ScanResult();
-            if (test != null && test.Success)
+            if (prerequisites != null && prerequisites.Success)
             {
                 result = _office365Client.ScanOffice365(credentials, _scanConfig.ThisServer);
             }
@@ -63,9 +63,9 @@ namespace PrineMex.BL.Office365
             {
                 // A null prerequisite result has no errors to copy, so it is told apart from a
                 // failed one.
-                if (test != null)
+                if (prerequisites != null)
                 {
-                    result.ScanningTargetErrors.AddRange(test.Errors);
+                    result.ScanningTargetErrors.AddRange(prerequisites.Errors);
                 }
                 else
                 {
