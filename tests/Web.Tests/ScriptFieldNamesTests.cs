@@ -7,7 +7,7 @@ using Xunit;
 namespace Web.Tests
 {
     /// <summary>
-    /// Requests made as the first commit's scripts make them, with the CSRF token under the name their ajax prefilter
+    /// Requests made as the pages' scripts make them, with the CSRF token under the name their ajax prefilter
     /// adds it (__RequestVerificationToken, taken from the page) and the fields under the names the scripts post them,
     /// read back on the pages that list what they store.
     /// </summary>

@@ -2,7 +2,7 @@
 -- Every table and column here is one the code reads or writes. The tables of PrineMex.DL's EF maps
 -- (join tables of many-to-many links included) are the ones EF6 builds from those maps: names,
 -- columns, types, keys and identity columns. The others come from the SQL text of the service and
--- the web console (first-commit parts and the web library LS), the [Table] records of
+-- the web console (its pages and the web library LS), the [Table] records of
 -- PrineMex.Status, the WMI tables that WmiScanningManager.GetWMI fills and the history tables that
 -- CleanupService trims; their types follow how the code reads and writes them.
 -- Names the code hides behind its string decoder are the decoder's markers ("_" + id: a name that starting with "#" would make a temporary table).
