@@ -15,10 +15,10 @@ namespace LS
         public static void UpdateConfig(SqlConnection connection, string server, string option, string value)
         {
             object stored = string.IsNullOrEmpty(value) ? (object)DBNull.Value : value;
-            bool flag;
-            if (bool.TryParse(value, out flag))
+            bool yesNo;
+            if (bool.TryParse(value, out yesNo))
             {
-                stored = flag;
+                stored = yesNo;
             }
             using (var command = new SqlCommand(ServerConfigColumns.Update(option), connection))
             {

@@ -68,7 +68,7 @@ internal class DiscoveryRunner : IAssetUpdater
     /// Stores the monitors as the asset's rows of tblMonitor; with replace false the stored rows are only
     /// added to.
     /// </summary>
-    public void AssignMonitorsToAsset(List<Monitor> monitors, Asset asset, IDbConnection connection, bool flag)
+    public void AssignMonitorsToAsset(List<Monitor> monitors, Asset asset, IDbConnection connection, bool replace)
     {
         var rows = monitors.Select(m => (IDictionary<string, object>)new Dictionary<string, object>
         {
@@ -81,7 +81,7 @@ internal class DiscoveryRunner : IAssetUpdater
             { "DeviceId", m.DeviceId },
             { "PNPDeviceID", m.PNPDEviceID }
         });
-        if (!flag)
+        if (!replace)
         {
             rows = rows.ToList();
             using (var adapter = db.NewDbDataAdapter())
