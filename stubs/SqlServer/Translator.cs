@@ -492,8 +492,7 @@ namespace SqlServer
                 {
                     _substitutions[value.Item1] = value.Item2;
                 }
-                string result = Select(select, out columns);
-                return result;
+                return Select(select, out columns);
             }
             finally
             {
@@ -623,7 +622,7 @@ namespace SqlServer
                 }
                 case SimpleCaseExpression simple:
                 {
-                    var sql = new StringBuilder("CASE ").Append(Expression(simple.InputExpression, scope, out SqlType inputType));
+                    var sql = new StringBuilder("CASE ").Append(Expression(simple.InputExpression, scope, out _));
                     foreach (SimpleWhenClause when in simple.WhenClauses)
                     {
                         sql.Append(" WHEN ").Append(Expression(when.WhenExpression, scope, out _)).Append(" THEN ").Append(Expression(when.ThenExpression, scope, out SqlType thenType));
@@ -945,14 +944,13 @@ namespace SqlServer
                 case "datalength": type = SqlType.Int; return "ss_datalength(" + Arg(0) + ")";
                 case "charindex": type = SqlType.Int; return "ss_charindex(" + All() + ")";
                 case "patindex": type = SqlType.Int; return "ss_patindex(" + All() + ")";
-                case "substring": sql = "ss_substring(" + ArgT(0, out type) + ", " + Arg(1) + ", " + Arg(2) + ")"; return sql;
+                case "substring": return "ss_substring(" + ArgT(0, out type) + ", " + Arg(1) + ", " + Arg(2) + ")";
                 case "upper": case "lower": case "ltrim": case "rtrim": case "trim": case "reverse":
-                    sql = (name == "reverse" ? "ss_reverse" : name) + "(" + ArgT(0, out type) + ")";
-                    return sql;
+                    return (name == "reverse" ? "ss_reverse" : name) + "(" + ArgT(0, out type) + ")";
                 case "replace": sql = "ss_replace(" + ArgT(0, out type) + ", " + Arg(1) + ", " + Arg(2) + ")"; type = type ?? SqlType.NVarCharMax; return sql;
                 case "replicate": ArgT(0, out type); type = new SqlType(type != null && !type.IsUnicode ? "varchar" : "nvarchar", -1); return "ss_replicate(" + All() + ")";
                 case "space": type = new SqlType("varchar", 8000); return "ss_space(" + All() + ")";
-                case "stuff": sql = "ss_stuff(" + ArgT(0, out type) + ", " + Arg(1) + ", " + Arg(2) + ", " + Arg(3) + ")"; return sql;
+                case "stuff": return "ss_stuff(" + ArgT(0, out type) + ", " + Arg(1) + ", " + Arg(2) + ", " + Arg(3) + ")";
                 case "concat": type = SqlType.NVarCharMax; return "ss_concat(" + All() + ")";
                 case "quotename": type = new SqlType("nvarchar", 258); return "ss_quotename(" + All() + ")";
                 case "str": type = new SqlType("varchar", 10); return "ss_str(" + All() + ")";
@@ -961,7 +959,7 @@ namespace SqlServer
                 case "abs": return "abs(" + ArgT(0, out type) + ")";
                 case "ceiling": return "ss_ceiling(" + ArgT(0, out type) + ")";
                 case "floor": return "ss_floor(" + ArgT(0, out type) + ")";
-                case "round": sql = "ss_round(" + ArgT(0, out type) + (args.Count > 1 ? ", " + Arg(1) : ", 0") + (args.Count > 2 ? ", " + Arg(2) : "") + ")"; return sql;
+                case "round": return "ss_round(" + ArgT(0, out type) + (args.Count > 1 ? ", " + Arg(1) : ", 0") + (args.Count > 2 ? ", " + Arg(2) : "") + ")";
                 case "power": type = SqlType.Float; return "ss_power(" + All() + ")";
                 case "sqrt": type = SqlType.Float; return "ss_sqrt(" + All() + ")";
                 case "sign": type = SqlType.Int; return "ss_sign(" + All() + ")";
@@ -1163,7 +1161,7 @@ namespace SqlServer
                 {
                     ProcedureParameter parameter = definition.Parameters[i];
                     SqlType parameterType = SqlType.From(parameter.DataType);
-                    string sql = i < call.Parameters.Count && !(call.Parameters[i] is DefaultLiteral) ? Expression(call.Parameters[i], scope, out SqlType argumentType)
+                    string sql = i < call.Parameters.Count && !(call.Parameters[i] is DefaultLiteral) ? Expression(call.Parameters[i], scope, out _)
                         : parameter.Value != null ? Expression(parameter.Value, scope, out _) : "NULL";
                     values.Add((parameter.VariableName.Value, (Coerce(sql, null, parameterType), parameterType)));
                 }

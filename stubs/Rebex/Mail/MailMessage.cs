@@ -60,8 +60,7 @@ namespace Rebex.Mail
             {
                 ToMimeMessage().WriteTo(buffer);
                 buffer.Position = 0;
-                var copy = FromMimeMessage(MimeMessage.Load(buffer));
-                return copy;
+                return FromMimeMessage(MimeMessage.Load(buffer));
             }
         }
 
