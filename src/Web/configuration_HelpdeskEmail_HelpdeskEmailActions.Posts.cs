@@ -306,7 +306,6 @@ UPDATE htblspecialrules SET name = @name, description = @description, stopdispat
 INSERT INTO htblspecialrules (name, description, stopdispatching, ruleid) VALUES (@name, @description, @stop, @id); SELECT @id",
                 LS.DB.NewDBParameter("@name", form("name")), LS.DB.NewDBParameter("@description", form("description")), LS.DB.NewDBParameter("@stop", form("stopdispatching") == "on")));
         }
-        var rule = LS.DB.NewDBParameter("@rule", id);
         for (int i = 1; i <= number("nrofconditions"); i++)
         {
             if (Request.Form["conditiontype" + i] != null)

@@ -25,7 +25,6 @@ namespace LS.WS
         /// </summary>
         public static void Load(object sender, EventArgs e, ref bool adminlogin, ref DataRow customlayout, ref string[] previouslogin, ref string thisdomain, ref bool indomain, ref string hostname, ref bool oldwebbrowser)
         {
-            HttpContext context = HttpContext.Current;
             // The page shows the logo (weblogin.logo, which the login settings page sets) as loginlogo.
             DataTable layout = DB.ExecuteDataset("SELECT TOP 1 *, logo AS loginlogo FROM weblogin ORDER BY id");
             if (layout.Rows.Count == 0)
