@@ -570,7 +570,7 @@ public partial class helpdesk_HelpdeskActions
                     // A follow-up in days (Type); without a date (-1, or a flag alone) its flag is blue.
                     icon = h["Type"] == DBNull.Value || Convert.ToInt32(h["Type"]) < 0 ? "blue" : FlagColor(Convert.ToInt32(h["Type"]));
                     break;
-                case (HistoryType)7:
+                case HistoryType.AssetAdded:
                 case HistoryType.AssetRemoved:
                     name = h["AssetName"].ToString();
                     icon = h["AssetTypeIcon10"].ToString();
@@ -599,9 +599,9 @@ public partial class helpdesk_HelpdeskActions
                     name = h["OldValue"].ToString();
                     icon = h["NewValue"].ToString();
                     break;
-                case (HistoryType)32:
-                case (HistoryType)33:
-                case (HistoryType)34:
+                case HistoryType.SubscriberAdded:
+                case HistoryType.Subscribertypealtered:
+                case HistoryType.Subscriberremoved:
                     name = UserName(DB.ExecuteScalar("SELECT userid FROM htblagents WHERE agentid = @aid", DB.NewDBParameter("@aid", IntOf(h["OldValue"].ToString()))));
                     break;
             }
