@@ -22,21 +22,21 @@ namespace Ralvorix.Remote.Core
         /// </summary>
         public static string GetAllSoftware(IConfig Config)
         {
-            var ret = "<SOFTWARE>" + MyStrings.VbCrLf();
+            var xml = "<SOFTWARE>" + MyStrings.VbCrLf();
             var i = 1;
-            i = AddSoftware(ref ret, i, "HKEY_LOCAL_MACHINE", UninstallKey, "0");
+            i = AddSoftware(ref xml, i, "HKEY_LOCAL_MACHINE", UninstallKey, "0");
             if (Config.IsWOW64)
             {
-                i = AddSoftware(ref ret, i, "HKEY_LOCAL_MACHINE", @"SOFTWARE\Wow6432Node\Microsoft\Windows\CurrentVersion\Uninstall", "0");
+                i = AddSoftware(ref xml, i, "HKEY_LOCAL_MACHINE", @"SOFTWARE\Wow6432Node\Microsoft\Windows\CurrentVersion\Uninstall", "0");
             }
             if (!string.IsNullOrEmpty(Config.LoggedOnUserSID))
             {
-                AddSoftware(ref ret, i, "HKEY_USERS", Config.LoggedOnUserSID + @"\" + UninstallKey, "1");
+                AddSoftware(ref xml, i, "HKEY_USERS", Config.LoggedOnUserSID + @"\" + UninstallKey, "1");
             }
-            return Finish(Config, ret + "</SOFTWARE>" + MyStrings.VbCrLf(), "SOFTWARE");
+            return Finish(Config, xml + "</SOFTWARE>" + MyStrings.VbCrLf(), "SOFTWARE");
         }
 
-        private static int AddSoftware(ref string ret, int i, string rootkey, string keyName, string currentUser)
+        private static int AddSoftware(ref string xml, int i, string rootkey, string keyName, string currentUser)
         {
             try
             {
@@ -51,15 +51,15 @@ namespace Ralvorix.Remote.Core
                             {
                                 var displayName = app == null ? null : ReadValue(app, "DisplayName");
                                 if (string.IsNullOrWhiteSpace(displayName)) continue;
-                                ret = ret + "<l" + i + ">" + MyStrings.VbCrLf();
-                                ret = ret + Element("SoftwareName", displayName);
-                                ret = ret + Element("SoftwareVersion", ReadValue(app, "DisplayVersion"));
-                                ret = ret + Element("SoftwarePublisher", ReadValue(app, "Publisher"));
-                                ret = ret + Element("Installdate", ReadValue(app, "InstallDate"));
-                                ret = ret + Element("CurrentUser", currentUser);
+                                xml = xml + "<l" + i + ">" + MyStrings.VbCrLf();
+                                xml = xml + Element("SoftwareName", displayName);
+                                xml = xml + Element("SoftwareVersion", ReadValue(app, "DisplayVersion"));
+                                xml = xml + Element("SoftwarePublisher", ReadValue(app, "Publisher"));
+                                xml = xml + Element("Installdate", ReadValue(app, "InstallDate"));
+                                xml = xml + Element("CurrentUser", currentUser);
                                 // WindowsInstaller is a DWORD that is 1 for MSI installations.
-                                ret = ret + Element("MSI", ReadValue(app, "WindowsInstaller") == "1" ? "1" : "0");
-                                ret = ret + "</l" + i + ">" + MyStrings.VbCrLf();
+                                xml = xml + Element("MSI", ReadValue(app, "WindowsInstaller") == "1" ? "1" : "0");
+                                xml = xml + "</l" + i + ">" + MyStrings.VbCrLf();
                                 i++;
                             }
                         }
@@ -86,7 +86,7 @@ namespace Ralvorix.Remote.Core
         {
             if (Config.RegistryList.Count == 0) return "";
 
-            var ret = "<REGISTRY>" + MyStrings.VbCrLf();
+            var xml = "<REGISTRY>" + MyStrings.VbCrLf();
             var i = 0;
             foreach (ScanRegistry r in Config.RegistryList)
             {
@@ -105,11 +105,11 @@ namespace Ralvorix.Remote.Core
                     {
                         var value = key == null ? null : ReadValue(key, r.ValueName);
                         if (value == null) continue;
-                        ret = ret + "<l" + i + ">" + MyStrings.VbCrLf();
-                        ret = ret + Element("Regkey", r.Rootkey + @"\" + r.KeyName);
-                        ret = ret + Element("Valuename", r.ValueName);
-                        ret = ret + Element("Value", MyStrings.Left(value, 4000));
-                        ret = ret + "</l" + i + ">" + MyStrings.VbCrLf();
+                        xml = xml + "<l" + i + ">" + MyStrings.VbCrLf();
+                        xml = xml + Element("Regkey", r.Rootkey + @"\" + r.KeyName);
+                        xml = xml + Element("Valuename", r.ValueName);
+                        xml = xml + Element("Value", MyStrings.Left(value, 4000));
+                        xml = xml + "</l" + i + ">" + MyStrings.VbCrLf();
                     }
                 }
                 catch (Exception ex)
@@ -117,7 +117,7 @@ namespace Ralvorix.Remote.Core
                     Logging.Log(ex);
                 }
             }
-            return Finish(Config, ret + "</REGISTRY>" + MyStrings.VbCrLf(), "REGISTRY");
+            return Finish(Config, xml + "</REGISTRY>" + MyStrings.VbCrLf(), "REGISTRY");
         }
 
         /// <summary>
@@ -129,7 +129,7 @@ namespace Ralvorix.Remote.Core
         {
             if (Config.SerialsList.Count == 0) return "";
 
-            var ret = "<SERIALNUMBER>" + MyStrings.VbCrLf();
+            var xml = "<SERIALNUMBER>" + MyStrings.VbCrLf();
             var i = 0;
             foreach (ScanSerials s in Config.SerialsList)
             {
@@ -143,11 +143,11 @@ namespace Ralvorix.Remote.Core
                         var productKey = data as byte[];
                         var serial = productKey != null ? DecodeProductKey(productKey) : data.ToString();
                         if (string.IsNullOrWhiteSpace(serial)) continue;
-                        ret = ret + "<l" + i + ">" + MyStrings.VbCrLf();
-                        ret = ret + Element("Product", s.Product);
-                        ret = ret + Element("SerialID", s.SerialID);
-                        ret = ret + Element(productKey != null ? "Productkey" : "ProductID", serial);
-                        ret = ret + "</l" + i + ">" + MyStrings.VbCrLf();
+                        xml = xml + "<l" + i + ">" + MyStrings.VbCrLf();
+                        xml = xml + Element("Product", s.Product);
+                        xml = xml + Element("SerialID", s.SerialID);
+                        xml = xml + Element(productKey != null ? "Productkey" : "ProductID", serial);
+                        xml = xml + "</l" + i + ">" + MyStrings.VbCrLf();
                     }
                 }
                 catch (Exception ex)
@@ -155,7 +155,7 @@ namespace Ralvorix.Remote.Core
                     Logging.Log(ex);
                 }
             }
-            return Finish(Config, ret + "</SERIALNUMBER>" + MyStrings.VbCrLf(), "SERIALNUMBER");
+            return Finish(Config, xml + "</SERIALNUMBER>" + MyStrings.VbCrLf(), "SERIALNUMBER");
         }
 
         /// <summary>
@@ -201,7 +201,7 @@ namespace Ralvorix.Remote.Core
         /// </summary>
         public static string GetMonitorSerial(IConfig Config)
         {
-            var ret = "<MONITOR>" + MyStrings.VbCrLf();
+            var xml = "<MONITOR>" + MyStrings.VbCrLf();
             var desktopMonitors = new List<DesktopMonitor>();
             try
             {
@@ -233,17 +233,17 @@ namespace Ralvorix.Remote.Core
                     }
                     if (edid == null || edid.Length < 128) continue;
                     var monitor = ReadEdid(edid, desktopMonitor.PNPDEviceID);
-                    ret = ret + "<l" + i + ">" + MyStrings.VbCrLf();
-                    ret = ret + Element("MonitorModel", monitor.Model);
-                    ret = ret + Element("MonitorManufacturer", desktopMonitor.MonitorManufacturer);
-                    ret = ret + Element("SerialNumber", monitor.SerialNumber);
-                    ret = ret + Element("SerialHex", monitor.SerialHex);
-                    ret = ret + Element("VesaManufacturer", monitor.VesaManufacturer);
-                    ret = ret + Element("KeyManufacturer", monitor.KeyManufacturer);
-                    ret = ret + Element("ManufactureDate", monitor.ManufactureDate.ToString("yyyyMMddHHmmss"));
-                    ret = ret + Element("DeviceId", monitor.DeviceId);
-                    ret = ret + Element("PNPDeviceID", monitor.PNPDEviceID);
-                    ret = ret + "</l" + i + ">" + MyStrings.VbCrLf();
+                    xml = xml + "<l" + i + ">" + MyStrings.VbCrLf();
+                    xml = xml + Element("MonitorModel", monitor.Model);
+                    xml = xml + Element("MonitorManufacturer", desktopMonitor.MonitorManufacturer);
+                    xml = xml + Element("SerialNumber", monitor.SerialNumber);
+                    xml = xml + Element("SerialHex", monitor.SerialHex);
+                    xml = xml + Element("VesaManufacturer", monitor.VesaManufacturer);
+                    xml = xml + Element("KeyManufacturer", monitor.KeyManufacturer);
+                    xml = xml + Element("ManufactureDate", monitor.ManufactureDate.ToString("yyyyMMddHHmmss"));
+                    xml = xml + Element("DeviceId", monitor.DeviceId);
+                    xml = xml + Element("PNPDeviceID", monitor.PNPDEviceID);
+                    xml = xml + "</l" + i + ">" + MyStrings.VbCrLf();
                     i++;
                 }
                 catch (Exception ex)
@@ -251,7 +251,7 @@ namespace Ralvorix.Remote.Core
                     Logging.Log(ex);
                 }
             }
-            return Finish(Config, ret + "</MONITOR>" + MyStrings.VbCrLf(), "MONITOR");
+            return Finish(Config, xml + "</MONITOR>" + MyStrings.VbCrLf(), "MONITOR");
         }
 
         /// <summary>
@@ -294,7 +294,7 @@ namespace Ralvorix.Remote.Core
         /// </summary>
         public static string Getmappeddrives(IConfig Config)
         {
-            var ret = "<MAPPEDDRIVES>" + MyStrings.VbCrLf();
+            var xml = "<MAPPEDDRIVES>" + MyStrings.VbCrLf();
             try
             {
                 if (!string.IsNullOrEmpty(Config.LoggedOnUserSID))
@@ -308,11 +308,11 @@ namespace Ralvorix.Remote.Core
                             {
                                 using (var drive = network.OpenSubKey(driveLetter))
                                 {
-                                    ret = ret + "<l" + i + ">" + MyStrings.VbCrLf();
-                                    ret = ret + Element("Driveletter", driveLetter + ":");
-                                    ret = ret + Element("RemotePath", drive == null ? "" : ReadValue(drive, "RemotePath"));
-                                    ret = ret + Element("Username", Config.Userdomain + "\\" + Config.Username);
-                                    ret = ret + "</l" + i + ">" + MyStrings.VbCrLf();
+                                    xml = xml + "<l" + i + ">" + MyStrings.VbCrLf();
+                                    xml = xml + Element("Driveletter", driveLetter + ":");
+                                    xml = xml + Element("RemotePath", drive == null ? "" : ReadValue(drive, "RemotePath"));
+                                    xml = xml + Element("Username", Config.Userdomain + "\\" + Config.Username);
+                                    xml = xml + "</l" + i + ">" + MyStrings.VbCrLf();
                                     i++;
                                 }
                             }
@@ -324,7 +324,7 @@ namespace Ralvorix.Remote.Core
             {
                 Logging.Log(ex);
             }
-            return Finish(Config, ret + "</MAPPEDDRIVES>" + MyStrings.VbCrLf(), "MAPPEDDRIVES");
+            return Finish(Config, xml + "</MAPPEDDRIVES>" + MyStrings.VbCrLf(), "MAPPEDDRIVES");
         }
 
         /// <summary>
@@ -361,7 +361,7 @@ namespace Ralvorix.Remote.Core
         /// </summary>
         private static string GetAddons(IConfig Config, string section, string keyName, string valueKey, params string[] valueNames)
         {
-            var ret = "<" + section + ">" + MyStrings.VbCrLf();
+            var xml = "<" + section + ">" + MyStrings.VbCrLf();
             try
             {
                 using (var key = OpenKey("HKEY_LOCAL_MACHINE", keyName))
@@ -371,16 +371,16 @@ namespace Ralvorix.Remote.Core
                         var i = 1;
                         foreach (var control in key.GetSubKeyNames())
                         {
-                            ret = ret + "<l" + i + ">" + MyStrings.VbCrLf();
-                            ret = ret + Element("Control", control);
+                            xml = xml + "<l" + i + ">" + MyStrings.VbCrLf();
+                            xml = xml + Element("Control", control);
                             using (var values = valueNames.Length > 0 ? key.OpenSubKey(control + valueKey) : null)
                             {
                                 foreach (var valueName in valueNames)
                                 {
-                                    ret = ret + Element(valueName, values == null ? "" : ReadValue(values, valueName));
+                                    xml = xml + Element(valueName, values == null ? "" : ReadValue(values, valueName));
                                 }
                             }
-                            ret = ret + "</l" + i + ">" + MyStrings.VbCrLf();
+                            xml = xml + "</l" + i + ">" + MyStrings.VbCrLf();
                             i++;
                         }
                     }
@@ -390,7 +390,7 @@ namespace Ralvorix.Remote.Core
             {
                 Logging.Log(ex);
             }
-            return Finish(Config, ret + "</" + section + ">" + MyStrings.VbCrLf(), section);
+            return Finish(Config, xml + "</" + section + ">" + MyStrings.VbCrLf(), section);
         }
 
         /// <summary>
@@ -449,9 +449,9 @@ namespace Ralvorix.Remote.Core
             return "<" + name + " value=\"" + MyStrings.XMLEncode(MyStrings.Trim(value)) + "\"/>" + MyStrings.VbCrLf();
         }
 
-        private static string Finish(IConfig Config, string ret, string section)
+        private static string Finish(IConfig Config, string xml, string section)
         {
-            return (Config.NeedsFullRescan || InventoryComputer.SectionNeedsUpdate(ret, section)) ? ret : "";
+            return (Config.NeedsFullRescan || InventoryComputer.SectionNeedsUpdate(xml, section)) ? xml : "";
         }
     }
 }
