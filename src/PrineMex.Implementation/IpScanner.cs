@@ -116,23 +116,23 @@ internal sealed class IpScanner : IIpScan
 			if (flag && string.IsNullOrWhiteSpace(a.Mac))
 			{
 				IPortScanner portScanner = a.PortScanner;
-				int[] array = new int[15];
-				array[0] = 135;
-				array[1] = 139;
-				array[2] = 445;
-				array[3] = 21;
-				array[4] = ((a.SshPort <= 0) ? 22 : a.SshPort);
-				array[5] = 23;
-				array[6] = 25;
-				array[7] = 80;
-				array[8] = 443;
-				array[9] = 8080;
-				array[10] = 8443;
-				array[11] = 8008;
-				array[12] = 62078;
-				array[13] = a.SipPort;
-				array[14] = 9100;
-				portScanner.ScanOpenPortTCP(array);
+				int[] ports = new int[15];
+				ports[0] = 135;
+				ports[1] = 139;
+				ports[2] = 445;
+				ports[3] = 21;
+				ports[4] = ((a.SshPort <= 0) ? 22 : a.SshPort);
+				ports[5] = 23;
+				ports[6] = 25;
+				ports[7] = 80;
+				ports[8] = 443;
+				ports[9] = 8080;
+				ports[10] = 8443;
+				ports[11] = 8008;
+				ports[12] = 62078;
+				ports[13] = a.SipPort;
+				ports[14] = 9100;
+				portScanner.ScanOpenPortTCP(ports);
 				a.MacAddresses.AddFirst(DeviceHelpers.GetMacAddress(IPAddress.Parse(a.IpAddress), out flag, 3, true));
 			}
 			// A MAC resolves only on the local segment, so its presence marks the device as on the
@@ -235,20 +235,20 @@ internal sealed class IpScanner : IIpScan
 						_recognitionManager.UpdateDeviceData(a, CaptureProtocol.DnsSd, JsonConvert.SerializeObject(a.DnsSdServices), dbContext);
 					}
 				}
-				bool flag2 = false;
+				bool upnpFound = false;
 				if (!isWindows)
 				{
 					Logging.LogSection(LogSection.ipScan, LogLevel.INFO, a, "Starting UPNP scan");
-					// flag2 is set when UPnP returns usable data; only then is the separate SSDP
+					// upnpFound is set when UPnP returns usable data; only then is the separate SSDP
 					// discovery below skipped.
-					UpnpScanner.Scan(a, e, _ssdpDiscovery, ref flag2);
+					UpnpScanner.Scan(a, e, _ssdpDiscovery, ref upnpFound);
 					Logging.LogSection(LogSection.ipScan, LogLevel.INFO, a, "Asset type is now " + a.AssetType.ToString());
-					if (flag2 && a.UpnpInfo != null)
+					if (upnpFound && a.UpnpInfo != null)
 					{
 						_recognitionManager.UpdateDeviceData(a, CaptureProtocol.Upnp, JsonConvert.SerializeObject(a.UpnpInfo), dbContext);
 					}
 				}
-				if (!isWindows && !flag2)
+				if (!isWindows && !upnpFound)
 				{
 					Logging.LogSection(LogSection.ipScan, LogLevel.INFO, a, "Starting SSDP scan");
 					_ssdpDiscovery.CheckSsdp(a);
@@ -495,9 +495,9 @@ internal sealed class IpScanner : IIpScan
 			if (result && a.IPIgnoreKnownWindows)
 			{
 				DB.Instance.OpenConn(ADOconn);
-				object obj = DB.Instance.ExecuteScalar(ADOconn, "SELECT 1 FROM tblAssets WHERE AssetUnique=@AssetUnique", DB.Instance.NewDBParameter("@AssetUnique", a.AssetUnique));
+				object known = DB.Instance.ExecuteScalar(ADOconn, "SELECT 1 FROM tblAssets WHERE AssetUnique=@AssetUnique", DB.Instance.NewDBParameter("@AssetUnique", a.AssetUnique));
 				DB.Instance.CloseConn(ADOconn);
-				if ((obj as int?).GetValueOrDefault() > 0)
+				if ((known as int?).GetValueOrDefault() > 0)
 				{
 					Logging.LogSection(LogSection.MULTITHREADING, LogLevel.INFO, a, "Ignoring known Windows asset during update windows");
 					result = false;
@@ -634,18 +634,18 @@ internal sealed class IpScanner : IIpScan
 			Logging.LogSection(LogSection.ssh, LogLevel.INFO, "Skipping SSH scan for " + a.IpAddress + ": " + reason);
 			return;
 		}
-		int num = ((a.SshPort <= 0) ? 22 : a.SshPort);
+		int sshPort = ((a.SshPort <= 0) ? 22 : a.SshPort);
 		if (a.NoSsh)
 		{
 			Logging.LogSection(LogSection.ssh, LogLevel.INFO, "Skipping SSH scan for " + a.IpAddress + ": SSH scan disabled");
 			return;
 		}
-		if (!a.PortScanner.CheckOpenPortTcp(num))
+		if (!a.PortScanner.CheckOpenPortTcp(sshPort))
 		{
-			Logging.LogSection(LogSection.ssh, LogLevel.INFO, "Skipping SSH scan for " + a.IpAddress + ": port " + num.ToString() + " closed");
+			Logging.LogSection(LogSection.ssh, LogLevel.INFO, "Skipping SSH scan for " + a.IpAddress + ": port " + sshPort.ToString() + " closed");
 			return;
 		}
-		DeviceHelpers.CheckSsh(a, num);
+		DeviceHelpers.CheckSsh(a, sshPort);
 		// A Cisco banner stops here and marks the device, so no SSH login is tried.
 		if (!string.IsNullOrWhiteSpace(a.SSHServer) && a.SSHServer.ToLowerInvariant().Contains("cisco"))
 		{
@@ -910,20 +910,20 @@ internal sealed class IpScanner : IIpScan
 		if (!isWindows)
 		{
 			IPortScanner portScanner = a.PortScanner;
-			int[] array = new int[12];
-			array[0] = 21;
-			array[1] = ((a.SshPort <= 0) ? 22 : a.SshPort);
-			array[2] = 23;
-			array[3] = 25;
-			array[4] = 80;
-			array[5] = 443;
-			array[6] = 8080;
-			array[7] = 8443;
-			array[8] = 8008;
-			array[9] = 62078;
-			array[10] = a.SipPort;
-			array[11] = 9100;
-			portScanner.ScanOpenPortTCP(array);
+			int[] ports = new int[12];
+			ports[0] = 21;
+			ports[1] = ((a.SshPort <= 0) ? 22 : a.SshPort);
+			ports[2] = 23;
+			ports[3] = 25;
+			ports[4] = 80;
+			ports[5] = 443;
+			ports[6] = 8080;
+			ports[7] = 8443;
+			ports[8] = 8008;
+			ports[9] = 62078;
+			ports[10] = a.SipPort;
+			ports[11] = 9100;
+			portScanner.ScanOpenPortTCP(ports);
 		}
 		if (isWindows)
 		{
@@ -1049,15 +1049,15 @@ internal sealed class IpScanner : IIpScan
 	{
 		bool result = false;
 		Logging.LogSection(LogSection.ipScan, LogLevel.INFO, a, "Starting port scan");
-		bool flag = a.PortScanner.CheckOpenPortTcp(135);
-		bool flag2 = false;
-		if (flag)
+		bool port135Open = a.PortScanner.CheckOpenPortTcp(135);
+		bool rpcAnswered = false;
+		if (port135Open)
 		{
-			flag2 = DeviceHelpers.CheckRpc(a.IpAddress);
+			rpcAnswered = DeviceHelpers.CheckRpc(a.IpAddress);
 		}
 		// An open port alone is not enough; the RPC probe must answer too.
-		a.Port135Open = (flag && flag2);
-		Logging.LogSection(LogSection.MULTITHREADING, LogLevel.INFO, a, "Port 135 " + (flag ? ("open, RPC probe " + (flag2 ? "successful" : "failed")) : "closed"));
+		a.Port135Open = (port135Open && rpcAnswered);
+		Logging.LogSection(LogSection.MULTITHREADING, LogLevel.INFO, a, "Port 135 " + (port135Open ? ("open, RPC probe " + (rpcAnswered ? "successful" : "failed")) : "closed"));
 		if (a.Port135Open)
 		{
 			int sshPort = (a.SshPort <= 0) ? 22 : a.SshPort;
@@ -1245,50 +1245,50 @@ internal sealed class IpScanner : IIpScan
 	/// </summary>
 	public static string GetAssetName(IAssetDeviceData a)
 	{
-		string text = a.AssetName;
-		if (!string.IsNullOrWhiteSpace(text))
+		string name = a.AssetName;
+		if (!string.IsNullOrWhiteSpace(name))
 		{
-			return text;
+			return name;
 		}
-		text = a.Hostname;
-		if (!string.IsNullOrWhiteSpace(text))
+		name = a.Hostname;
+		if (!string.IsNullOrWhiteSpace(name))
 		{
-			return text;
+			return name;
 		}
 		a.DNSName = DnsHelpers.GetDnsName(a);
-		text = a.DNSName;
-		if (!string.IsNullOrWhiteSpace(text))
+		name = a.DNSName;
+		if (!string.IsNullOrWhiteSpace(name))
 		{
-			return text;
+			return name;
 		}
 		if (a.AssetType == AssetTypes.Ios)
 		{
-			text = "Ipad/Iphone " + a.IpAddress;
+			name = "Ipad/Iphone " + a.IpAddress;
 		}
 		else if (a.AssetType != AssetTypes.VMware && a.AssetType != AssetTypes.VmwareCenter)
 		{
 			if (!string.IsNullOrWhiteSpace(a.HttpTitle))
 			{
-				text = MyStrings.Left(a.HttpTitle, 50);
+				name = MyStrings.Left(a.HttpTitle, 50);
 			}
 			else
 			{
-				text = a.Manufacturer + " " + a.IpAddress.Trim();
+				name = a.Manufacturer + " " + a.IpAddress.Trim();
 			}
 		}
 		else
 		{
-			text = "VMware " + a.IpAddress.Trim();
+			name = "VMware " + a.IpAddress.Trim();
 		}
-		return text;
+		return name;
 	}
 
 	private static bool CheckForWindowsSNMP(Asset a, IDbConnection conn, IDbContext dbContext, bool isWindows, bool isFromDeviceRecognition)
 	{
 		Logging.LogSection(LogSection.ipScan, LogLevel.INFO, a, "Starting SNMP scan");
-		List<ICredential> list = new List<ICredential>();
-		list.AddRange(a.Credentials.Get(CredentialFamily.SNMP));
-		_credentialUpdater.UpdateCredentials(a, list, conn, dbContext, isFromDeviceRecognition);
+		List<ICredential> snmpCredentials = new List<ICredential>();
+		snmpCredentials.AddRange(a.Credentials.Get(CredentialFamily.SNMP));
+		_credentialUpdater.UpdateCredentials(a, snmpCredentials, conn, dbContext, isFromDeviceRecognition);
 		isWindows |= a.IsWindowsSnmp;
 		Logging.LogSection(LogSection.MULTITHREADING, LogLevel.INFO, a, "SNMP Windows check done, result: " + (isWindows ? "Windows" : "not Windows"));
 		return isWindows;
@@ -1751,24 +1751,24 @@ internal sealed class IpScanner : IIpScan
 		// by a Windows record is not saved again as a separate device.
 		if (asset.AssetType == AssetTypes.unknown)
 		{
-			List<IDbDataParameter> list = new List<IDbDataParameter>();
+			List<IDbDataParameter> parameters = new List<IDbDataParameter>();
 			string cmdText;
 			if (string.IsNullOrWhiteSpace(macParameters))
 			{
 				cmdText = "SELECT COUNT(1) FROM tblAssets WHERE IPAddress = @ip AND Assettype = @windows";
-				list.Add(DB.Instance.NewDBParameter("@ip", asset.IpAddress));
-				list.Add(DB.Instance.NewDBParameter("@windows", -1));
+				parameters.Add(DB.Instance.NewDBParameter("@ip", asset.IpAddress));
+				parameters.Add(DB.Instance.NewDBParameter("@windows", -1));
 			}
 			else
 			{
 				cmdText = "SELECT COUNT(1) FROM (\n  SELECT DISTINCT(a.AssetID) \n  FROM tblAssets a LEFT JOIN tblAssetMacAddress m on a.AssetID = m.AssetID \n  WHERE Assettype = @windows AND \n  (     m.Mac IN (" + macParameters + ") \n    OR \n    a.Mac IN (" + macParameters + ") \n  )\n) tmp";
-				list.AddRange(asset.MacAddresses.Select((string macAddress, int index) => DB.Instance.NewDBParameter("@mac_" + index, macAddress)));
-				list.Add(DB.Instance.NewDBParameter("@windows", -1));
+				parameters.AddRange(asset.MacAddresses.Select((string macAddress, int index) => DB.Instance.NewDBParameter("@mac_" + index, macAddress)));
+				parameters.Add(DB.Instance.NewDBParameter("@windows", -1));
 			}
 			DB.Instance.OpenConn(dbConnection);
-			object obj = DB.Instance.ExecuteScalar(dbConnection, cmdText, list.ToArray());
+			object windowsCount = DB.Instance.ExecuteScalar(dbConnection, cmdText, parameters.ToArray());
 			int result;
-			if (obj != null && int.TryParse(obj.ToString(), out result) && result > 0)
+			if (windowsCount != null && int.TryParse(windowsCount.ToString(), out result) && result > 0)
 			{
 				return DuplicateResult.SimilarWindowsAsset;
 			}
@@ -1780,22 +1780,22 @@ internal sealed class IpScanner : IIpScan
 				// Each banner condition passes when either side is empty, so a partial scan still
 				// matches a record with fuller data; only two different non-empty values rule a
 				// row out.
-				string text2 = "SELECT DISTINCT a.AssetID, a.AssetUnique, a.ManualMAC, a.HostTypeId, a.Mac,\r\n                                CASE WHEN b.macCount IS NULL THEN 0 ELSE b.macCount END AS macCount, \r\n                                CASE WHEN c.SnmpOID IS NULL OR c.SnmpOid = '' THEN 0 ELSE 1 END AS OidFound\r\n                                FROM tblAssets a \r\n                                LEFT JOIN (SELECT AssetID, COUNT(1) macCount  FROM tblAssetMacAddress m GROUP BY AssetID) b on a.AssetID = b.AssetID \r\n                                INNER JOIN tblAssetCustom c on a.AssetID = c.AssetID \r\n                                LEFT JOIN tblAssetMacAddress m ON a.AssetID = m.AssetID \r\n                                WHERE a.Assettype <> @windows AND a.IPAddress <> '' AND a.IPAddress IS NOT NULL AND \r\n                                (\r\n                                    (\r\n                                        a.IPAddress=@ip AND \r\n                                        (c.HttpServer   IS NULL OR c.HttpServer   = '' OR @httpServer   = CAST('' AS nvarchar(500 )) OR c.HttpServer   = @httpServer  ) AND \r\n                                        (c.HttpsServer  IS NULL OR c.HttpsServer  = '' OR @httpsServer  = CAST('' AS nvarchar(500 )) OR c.HttpsServer  = @httpsServer ) AND \r\n                                        (c.HTTPTitle    IS NULL OR c.HTTPTitle    = '' OR @httpTitle    = CAST('' AS nvarchar(1000)) OR c.HTTPTitle    = @httpTitle   ) AND \r\n                                        (c.FTPheader    IS NULL OR c.FTPheader    = '' OR @ftpHeader    = CAST('' AS nvarchar(500 )) OR c.FTPheader    = @ftpHeader   ) AND \r\n                                        (c.SMTPheader   IS NULL OR c.SMTPheader   = '' OR @smtpHeader   = CAST('' AS nvarchar(500 )) OR c.SMTPheader   = @smtpHeader  ) AND \r\n                                        (c.SSHServer    IS NULL OR c.SSHServer    = '' OR @sshServer    = CAST('' AS nvarchar(255 )) OR c.SSHServer    = @sshServer   ) AND \r\n                                        (c.Serialnumber IS NULL OR c.Serialnumber = '' OR @serialnumber = CAST('' AS nvarchar(100 )) OR c.Serialnumber = @serialnumber)";
+				string query = "SELECT DISTINCT a.AssetID, a.AssetUnique, a.ManualMAC, a.HostTypeId, a.Mac,\r\n                                CASE WHEN b.macCount IS NULL THEN 0 ELSE b.macCount END AS macCount, \r\n                                CASE WHEN c.SnmpOID IS NULL OR c.SnmpOid = '' THEN 0 ELSE 1 END AS OidFound\r\n                                FROM tblAssets a \r\n                                LEFT JOIN (SELECT AssetID, COUNT(1) macCount  FROM tblAssetMacAddress m GROUP BY AssetID) b on a.AssetID = b.AssetID \r\n                                INNER JOIN tblAssetCustom c on a.AssetID = c.AssetID \r\n                                LEFT JOIN tblAssetMacAddress m ON a.AssetID = m.AssetID \r\n                                WHERE a.Assettype <> @windows AND a.IPAddress <> '' AND a.IPAddress IS NOT NULL AND \r\n                                (\r\n                                    (\r\n                                        a.IPAddress=@ip AND \r\n                                        (c.HttpServer   IS NULL OR c.HttpServer   = '' OR @httpServer   = CAST('' AS nvarchar(500 )) OR c.HttpServer   = @httpServer  ) AND \r\n                                        (c.HttpsServer  IS NULL OR c.HttpsServer  = '' OR @httpsServer  = CAST('' AS nvarchar(500 )) OR c.HttpsServer  = @httpsServer ) AND \r\n                                        (c.HTTPTitle    IS NULL OR c.HTTPTitle    = '' OR @httpTitle    = CAST('' AS nvarchar(1000)) OR c.HTTPTitle    = @httpTitle   ) AND \r\n                                        (c.FTPheader    IS NULL OR c.FTPheader    = '' OR @ftpHeader    = CAST('' AS nvarchar(500 )) OR c.FTPheader    = @ftpHeader   ) AND \r\n                                        (c.SMTPheader   IS NULL OR c.SMTPheader   = '' OR @smtpHeader   = CAST('' AS nvarchar(500 )) OR c.SMTPheader   = @smtpHeader  ) AND \r\n                                        (c.SSHServer    IS NULL OR c.SSHServer    = '' OR @sshServer    = CAST('' AS nvarchar(255 )) OR c.SSHServer    = @sshServer   ) AND \r\n                                        (c.Serialnumber IS NULL OR c.Serialnumber = '' OR @serialnumber = CAST('' AS nvarchar(100 )) OR c.Serialnumber = @serialnumber)";
 				// With no MACs the IP clause is closed as is; with MACs, an IP match counts only
 				// for rows with no MACs stored, and any shared MAC matches on its own.
 				if (string.IsNullOrWhiteSpace(macParameters))
 				{
-					text2 += ")\r\n                                )";
+					query += ")\r\n                                )";
 				}
 				else if (ServiceStarter.ScanConfig.IsSqlServer && ServiceStarter.ScanConfig.SqlServerVersion >= 10)
 				{
-					text2 += " AND (CASE WHEN b.macCount IS NULL THEN 0 ELSE b.macCount END <= 0 AND (a.Mac = '' OR a.Mac IS NULL))\r\n                                 )\r\n                                 OR m.Mac IN (SELECT Mac FROM @maclist) \r\n                                 OR a.Mac IN (SELECT Mac FROM @maclist)\r\n                             )";
+					query += " AND (CASE WHEN b.macCount IS NULL THEN 0 ELSE b.macCount END <= 0 AND (a.Mac = '' OR a.Mac IS NULL))\r\n                                 )\r\n                                 OR m.Mac IN (SELECT Mac FROM @maclist) \r\n                                 OR a.Mac IN (SELECT Mac FROM @maclist)\r\n                             )";
 				}
 				else
 				{
-					text2 = text2 + " AND (CASE WHEN b.macCount IS NULL THEN 0 ELSE b.macCount END <= 0 AND (a.Mac = '' OR a.Mac IS NULL)) \r\n                                ) \r\n                                OR m.Mac IN (" + macParameters + ") \r\n                                OR a.Mac IN (" + macParameters + ")\r\n                            ) ";
+					query = query + " AND (CASE WHEN b.macCount IS NULL THEN 0 ELSE b.macCount END <= 0 AND (a.Mac = '' OR a.Mac IS NULL)) \r\n                                ) \r\n                                OR m.Mac IN (" + macParameters + ") \r\n                                OR a.Mac IN (" + macParameters + ")\r\n                            ) ";
 				}
-				using (DbCommand dbCommand = DB.Instance.NewDbCommand(text2, dbConnection))
+				using (DbCommand dbCommand = DB.Instance.NewDbCommand(query, dbConnection))
 				{
 					DB.Instance.AddParameterWithValue(dbCommand, "@ip", asset.IpAddress);
 					DB.Instance.AddParameterWithValue(dbCommand, "@windows", -1);
@@ -1850,37 +1850,37 @@ internal sealed class IpScanner : IIpScan
 		// stored MACs wins; on a tie a row with an OID wins over one without.
 		DuplicateCandidate bestMatch = new DuplicateCandidate();
 		bestMatch.SetMacCount(-1);
-		foreach (DuplicateCandidate item2 in candidates)
+		foreach (DuplicateCandidate candidate in candidates)
 		{
-			if (item2.GetMacCount() > bestMatch.GetMacCount() || (item2.GetMacCount() == bestMatch.GetMacCount() && item2.HasOid() && !bestMatch.HasOid()))
+			if (candidate.GetMacCount() > bestMatch.GetMacCount() || (candidate.GetMacCount() == bestMatch.GetMacCount() && candidate.HasOid() && !bestMatch.HasOid()))
 			{
-				bestMatch = item2;
+				bestMatch = candidate;
 			}
-			Logging.LogSection(LogSection.assetUpdate, LogLevel.INFO, asset, "Found possible duplicate with assetID: " + item2.GetAssetId().ToString() + ", unique: " + item2.GetAssetUnique() + ", " + item2.GetMacCount().ToString() + " MAC addresses and " + (item2.HasOid() ? "OID" : "no OID"));
+			Logging.LogSection(LogSection.assetUpdate, LogLevel.INFO, asset, "Found possible duplicate with assetID: " + candidate.GetAssetId().ToString() + ", unique: " + candidate.GetAssetUnique() + ", " + candidate.GetMacCount().ToString() + " MAC addresses and " + (candidate.HasOid() ? "OID" : "no OID"));
 		}
 		DbContextFactory dbContextFactory = new DbContextFactory();
 		VcenterRepository vcenterRepository = new VcenterRepository(dbContextFactory);
 		// Every candidate except the best match is logged, merged into it, has its vCenter rows
 		// removed and is deleted from tblAssets. The merge must run before the delete.
-		foreach (DuplicateCandidate item3 in candidates)
+		foreach (DuplicateCandidate candidate in candidates)
 		{
-			if (item3.GetAssetId() != bestMatch.GetAssetId())
+			if (candidate.GetAssetId() != bestMatch.GetAssetId())
 			{
-				Asset asset2 = new Asset
+				Asset duplicate = new Asset
 				{
-					AssetID = item3.GetAssetId().ToString(),
-					AssetUnique = item3.GetAssetUnique()
+					AssetID = candidate.GetAssetId().ToString(),
+					AssetUnique = candidate.GetAssetUnique()
 				};
-				asset2.MacAddresses.AddFirst(item3.GetMac());
+				duplicate.MacAddresses.AddFirst(candidate.GetMac());
 				Asset otherAsset = new Asset
 				{
 					AssetID = asset.AssetID,
 					AssetUnique = asset.AssetUnique
 				};
 				otherAsset.MacAddresses.AddFirst(asset.Mac);
-				_computerScanning.AddMergeLoggingAndComment(otherAsset, asset2, dbConnection, "[MERGE] Removing duplicate asset with id " + item3.GetAssetId().ToString() + " and unique " + item3.GetAssetUnique() + " while scanning " + asset.IpAddress + ", writing to asset with id " + bestMatch.GetAssetId().ToString() + " and unique " + bestMatch.GetAssetUnique() + " instead.", string.Empty);
-				_computerScanning.MergeAssets(item3.GetAssetId(), bestMatch.GetAssetId(), dbConnection);
-				using (DataTable dataTable3 = DB.Instance.ExecuteDataset(dbConnection, "SELECT VcenterID FROM tblVmwareVcenters WHERE AssetID=@AssetID", DB.Instance.NewDBParameter("@AssetID", item3.GetAssetId())))
+				_computerScanning.AddMergeLoggingAndComment(otherAsset, duplicate, dbConnection, "[MERGE] Removing duplicate asset with id " + candidate.GetAssetId().ToString() + " and unique " + candidate.GetAssetUnique() + " while scanning " + asset.IpAddress + ", writing to asset with id " + bestMatch.GetAssetId().ToString() + " and unique " + bestMatch.GetAssetUnique() + " instead.", string.Empty);
+				_computerScanning.MergeAssets(candidate.GetAssetId(), bestMatch.GetAssetId(), dbConnection);
+				using (DataTable dataTable3 = DB.Instance.ExecuteDataset(dbConnection, "SELECT VcenterID FROM tblVmwareVcenters WHERE AssetID=@AssetID", DB.Instance.NewDBParameter("@AssetID", candidate.GetAssetId())))
 				{
 					using (IDbContext dbContext = dbContextFactory.Create())
 					{
@@ -1890,14 +1890,14 @@ internal sealed class IpScanner : IIpScan
 						}
 					}
 				}
-				DB.Instance.ExecuteNonQuery(dbConnection, "delete from tblAssets where AssetId=@assetId", DB.Instance.NewDBParameter("@assetId", item3.GetAssetId()));
+				DB.Instance.ExecuteNonQuery(dbConnection, "delete from tblAssets where AssetId=@assetId", DB.Instance.NewDBParameter("@assetId", candidate.GetAssetId()));
 			}
 			else
 			{
-				Logging.LogSection(LogSection.assetUpdate, LogLevel.INFO, asset, "Best match for " + asset.IpAddress + ": id " + item3.GetAssetId().ToString() + " and unique " + item3.GetAssetUnique());
+				Logging.LogSection(LogSection.assetUpdate, LogLevel.INFO, asset, "Best match for " + asset.IpAddress + ": id " + candidate.GetAssetId().ToString() + " and unique " + candidate.GetAssetUnique());
 			}
 		}
-		bool flag2 = false;
+		bool skipSave = false;
 		// Applies only when this scan found at most one MAC. If the stored record is richer (more
 		// MACs, or an OID this scan lacks) and the device looked SNMP-capable, the save is skipped
 		// and only Lasttried is touched, so a weaker scan does not overwrite better data.
@@ -1905,7 +1905,7 @@ internal sealed class IpScanner : IIpScan
 		{
 			if (!manualMac && (bestMatch.GetMacCount() > asset.MacAddresses.Count() || (bestMatch.HasOid() && string.IsNullOrWhiteSpace(asset.ObjectID))) && (asset.SNMP || asset.AssetErrors.Any((AssetError err) => err.Errortype == AssetErrorType.ADD_OID_TO_CISCO_NETWORK_DEVICE)))
 			{
-				flag2 = true;
+				skipSave = true;
 				asset.AssetID = bestMatch.GetAssetId().ToString();
 				if (bestMatch.HasOid() && string.IsNullOrWhiteSpace(asset.ObjectID))
 				{
@@ -1929,16 +1929,16 @@ internal sealed class IpScanner : IIpScan
 		// Rewrites the surviving record's unique to the current one, e.g. from IP\site to the MAC,
 		// so the select by AssetUnique in SaveAsset finds it. With no candidates this updates
 		// AssetId 0.
-		bool flag3 = bestMatch.GetAssetUnique() != asset.AssetUnique;
-		if (flag3)
+		bool uniqueChanged = bestMatch.GetAssetUnique() != asset.AssetUnique;
+		if (uniqueChanged)
 		{
 			DB.Instance.ExecuteNonQuery(dbConnection, "update tblAssets set AssetUnique=@unique where AssetId=@AssetId", DB.Instance.NewDBParameter("@unique", asset.AssetUnique), DB.Instance.NewDBParameter("@AssetId", bestMatch.GetAssetId()));
 		}
-		if (flag2)
+		if (skipSave)
 		{
 			return DuplicateResult.Skip;
 		}
-		if (flag3)
+		if (uniqueChanged)
 		{
 			return DuplicateResult.UniqueUpdated;
 		}
@@ -2050,9 +2050,9 @@ internal sealed class IpScanner : IIpScan
 							{
 								foreach (DataRow row3 in dataTable.Rows)
 								{
-									int? num = row2["IfIndex"] as int?;
-									int? num2 = row3["IfIndex"] as int?;
-									if (num.GetValueOrDefault() == num2.GetValueOrDefault() && num.HasValue == num2.HasValue && !string.IsNullOrWhiteSpace(row3["PortName"] as string))
+									int? newIfIndex = row2["IfIndex"] as int?;
+									int? storedIfIndex = row3["IfIndex"] as int?;
+									if (newIfIndex.GetValueOrDefault() == storedIfIndex.GetValueOrDefault() && newIfIndex.HasValue == storedIfIndex.HasValue && !string.IsNullOrWhiteSpace(row3["PortName"] as string))
 									{
 										row2["PortName"] = row3["PortName"];
 										break;
@@ -2202,10 +2202,10 @@ internal sealed class IpScanner : IIpScan
 				foreach (string macAddress in a.MacAddresses)
 				{
 					DataRow dataRow = dataTable2.NewRow();
-					string text = ServiceStarter.ScanConfig.MacAddressBlackListFilter.Filter(macAddress);
+					string filteredMac = ServiceStarter.ScanConfig.MacAddressBlackListFilter.Filter(macAddress);
 					dataRow["AssetID"] = a.AssetID;
-					dataRow["mac"] = text;
-					if (!string.IsNullOrEmpty(text))
+					dataRow["mac"] = filteredMac;
+					if (!string.IsNullOrEmpty(filteredMac))
 					{
 						dataTable2.Rows.Add(dataRow);
 					}
@@ -2328,23 +2328,23 @@ internal sealed class IpScanner : IIpScan
 			// with the other asset as parent. An unknown direction stops the whole loop.
 			foreach (Relation relation in a.Relations)
 			{
-				string text;
+				string query;
 				switch (relation.Direction)
 				{
 				case Relation.RelationDirection.BIDIRECTIONAL:
-					text = "SELECT RelationID FROM tblAssetRelations WHERE ((ParentAssetID = @thisId AND ChildAssetID = @otherId) OR (ParentAssetID = @otherId AND ChildAssetID = @thisId)) AND Type = @type";
+					query = "SELECT RelationID FROM tblAssetRelations WHERE ((ParentAssetID = @thisId AND ChildAssetID = @otherId) OR (ParentAssetID = @otherId AND ChildAssetID = @thisId)) AND Type = @type";
 					break;
 				case Relation.RelationDirection.FROM_OTHER:
-					text = "SELECT RelationID FROM tblAssetRelations WHERE ParentAssetID = @otherId AND ChildAssetID = @thisId AND Type = @type";
+					query = "SELECT RelationID FROM tblAssetRelations WHERE ParentAssetID = @otherId AND ChildAssetID = @thisId AND Type = @type";
 					break;
 				case Relation.RelationDirection.TO_OTHER:
-					text = "SELECT RelationID FROM tblAssetRelations WHERE ParentAssetID = @thisId AND ChildAssetID = @otherId AND Type = @type";
+					query = "SELECT RelationID FROM tblAssetRelations WHERE ParentAssetID = @thisId AND ChildAssetID = @otherId AND Type = @type";
 					break;
 				default:
 					return;
 				}
-				object obj = DB.Instance.ExecuteScalar(conn, text, DB.Instance.NewDBParameter("@thisId", a.AssetIdNumeric), DB.Instance.NewDBParameter("@otherId", relation.RelatedAssetId), DB.Instance.NewDBParameter("@type", relation.Type));
-				if (obj != null && !(obj is DBNull))
+				object relationId = DB.Instance.ExecuteScalar(conn, query, DB.Instance.NewDBParameter("@thisId", a.AssetIdNumeric), DB.Instance.NewDBParameter("@otherId", relation.RelatedAssetId), DB.Instance.NewDBParameter("@type", relation.Type));
+				if (relationId != null && !(relationId is DBNull))
 				{
 					continue;
 				}
@@ -2352,15 +2352,15 @@ internal sealed class IpScanner : IIpScan
 				{
 				case Relation.RelationDirection.FROM_OTHER:
 				case Relation.RelationDirection.BIDIRECTIONAL:
-					text = "INSERT INTO tblAssetRelations (ParentAssetID, ChildAssetID, Type, Comments) VALUES (@otherId, @thisId, @type, @comment)";
+					query = "INSERT INTO tblAssetRelations (ParentAssetID, ChildAssetID, Type, Comments) VALUES (@otherId, @thisId, @type, @comment)";
 					break;
 				case Relation.RelationDirection.TO_OTHER:
-					text = "INSERT INTO tblAssetRelations (ParentAssetID, ChildAssetID, Type, Comments) VALUES (@thisId, @otherId, @type, @comment)";
+					query = "INSERT INTO tblAssetRelations (ParentAssetID, ChildAssetID, Type, Comments) VALUES (@thisId, @otherId, @type, @comment)";
 					break;
 				default:
 					return;
 				}
-				DB.Instance.ExecuteNonQuery(conn, text, DB.Instance.NewDBParameter("@thisId", a.AssetIdNumeric), DB.Instance.NewDBParameter("@otherId", relation.RelatedAssetId), DB.Instance.NewDBParameter("@type", relation.Type), DB.Instance.NewDBParameter("@comment", relation.Comment));
+				DB.Instance.ExecuteNonQuery(conn, query, DB.Instance.NewDBParameter("@thisId", a.AssetIdNumeric), DB.Instance.NewDBParameter("@otherId", relation.RelatedAssetId), DB.Instance.NewDBParameter("@type", relation.Type), DB.Instance.NewDBParameter("@comment", relation.Comment));
 			}
 		}
 		catch (Exception exception)
@@ -2388,23 +2388,23 @@ internal sealed class IpScanner : IIpScan
 		/// </summary>
 		public void AddCandidate(DuplicateCandidate item)
 		{
-			bool flag = true;
-			for (int num = _values.Count - 1; num >= 0; num--)
+			bool isNew = true;
+			for (int i = _values.Count - 1; i >= 0; i--)
 			{
-				DuplicateCandidate existing = _values[num];
+				DuplicateCandidate existing = _values[i];
 				if (existing.GetAssetId() == item.GetAssetId())
 				{
 					if (existing.GetMacCount() >= item.GetMacCount())
 					{
-						flag = false;
+						isNew = false;
 					}
 					else
 					{
-						_values.RemoveAt(num);
+						_values.RemoveAt(i);
 					}
 				}
 			}
-			if (flag)
+			if (isNew)
 			{
 				_values.Add(item);
 			}
