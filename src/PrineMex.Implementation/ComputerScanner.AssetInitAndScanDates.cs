@@ -38,14 +38,14 @@ internal sealed partial class ComputerScanner : IComputerScanning
 		}
 		try
 		{
-			string[] array = null;
+			string[] subKeyNames = null;
 			try
 			{
 				a.MboParamsEnumKey["hDefKey"] = RegHive.HKEY_USERS;
 				a.MboParamsEnumKey["sSubKeyName"] = string.Empty;
 				using (ManagementBaseObject managementBaseObject = a.Objregistry.InvokeMethod("EnumKey", a.MboParamsEnumKey, new InvokeMethodOptions(null, new TimeSpan(0, 10, 0))))
 				{
-					array = ((managementBaseObject != null) ? ((string[])managementBaseObject.Properties["sNames"].Value) : null);
+					subKeyNames = ((managementBaseObject != null) ? ((string[])managementBaseObject.Properties["sNames"].Value) : null);
 				}
 			}
 			catch (Exception ex)
@@ -53,24 +53,23 @@ internal sealed partial class ComputerScanner : IComputerScanning
 				Utilities.Logging.Logging.DBG((IHasLoggingDescription)a, ex, "Error invoking enumkeu during get user sid for computer scanning");
 			}
 			// If EnumKey failed or returned nothing, LoggedOnUserSID is left as it was.
-			if (array == null)
+			if (subKeyNames == null)
 			{
 				return;
 			}
 			string currentSid;
-			string[] array2 = array;
-			foreach (string text in array2)
+			foreach (string subKeyName in subKeyNames)
 			{
 				// Skip short key names and the per-user "_classes" hives, so that only full SID
 				// keys under HKEY_USERS are looked up in Win32_SID.
-				if (text.Length <= 10 || !(text.Substring(text.Length - 8, 8).ToLower() != "_classes"))
+				if (subKeyName.Length <= 10 || !(subKeyName.Substring(subKeyName.Length - 8, 8).ToLower() != "_classes"))
 				{
 					continue;
 				}
 				try
 				{
-					using ManagementObject managementObject = new ManagementObject(a.OmsWMI, new ManagementPath("Win32_SID.SID='" + text + "'"), null);
-					currentSid = text;
+					using ManagementObject managementObject = new ManagementObject(a.OmsWMI, new ManagementPath("Win32_SID.SID='" + subKeyName + "'"), null);
+					currentSid = subKeyName;
 					// Account name and domain are compared case-insensitively. The first SID that
 					// matches both wins and ends the loop.
 					if (managementObject["Accountname"] != null && managementObject["Accountname"].ToString().ToLowerInvariant() == a.UserName.ToLower() && managementObject["ReferencedDomainName"].ToString().ToLowerInvariant() == a.UserDomain.ToLower())
@@ -117,13 +116,13 @@ internal sealed partial class ComputerScanner : IComputerScanning
 		{
 			// Snapshot of the addresses already known, so WMI results already in the list are not
 			// added twice.
-			List<string> list = a.MacAddresses.ToList();
+			List<string> knownMacs = a.MacAddresses.ToList();
 			foreach (ManagementObject item in managementObjectSearcher.Get())
 			{
-				string text = item["MACaddress"].ToString();
-				if (!string.IsNullOrWhiteSpace(text) && !list.Contains(text))
+				string mac = item["MACaddress"].ToString();
+				if (!string.IsNullOrWhiteSpace(mac) && !knownMacs.Contains(mac))
 				{
-					a.MacAddresses.AddLast(text);
+					a.MacAddresses.AddLast(mac);
 				}
 				item.Dispose();
 			}
@@ -132,33 +131,33 @@ internal sealed partial class ComputerScanner : IComputerScanning
 			{
 				return;
 			}
-			string text2 = string.Empty;
+			string currentMac = string.Empty;
 			try
 			{
-				string text3 = IPInfo.GetARPResult().ToLowerInvariant();
+				string arpTable = IPInfo.GetARPResult().ToLowerInvariant();
 				foreach (string macAddress in a.MacAddresses)
 				{
-					text2 = macAddress;
-					string text4 = text2.ToLowerInvariant();
+					currentMac = macAddress;
+					string lowerMac = currentMac.ToLowerInvariant();
 					// The ARP table may print addresses with dashes or with colons, so both forms
 					// are checked against the lowercased output.
-					if (text3.Contains(text4.Replace(':', '-')) || text3.Contains(text4))
+					if (arpTable.Contains(lowerMac.Replace(':', '-')) || arpTable.Contains(lowerMac))
 					{
 						// The first address found in the ARP table is moved to the front, unless
 						// it is already there. Either way only one address is moved.
-						if (!(a.MacAddresses.GetFirst() != text2))
+						if (!(a.MacAddresses.GetFirst() != currentMac))
 						{
 							break;
 						}
-						a.MacAddresses.Remove(text2);
-						a.MacAddresses.AddFirst(text2);
+						a.MacAddresses.Remove(currentMac);
+						a.MacAddresses.AddFirst(currentMac);
 						break;
 					}
 				}
 			}
 			catch (Exception ex)
 			{
-				Utilities.Logging.Logging.DBG(ex, $"Error setting mac address {text2} as the first in: {a.MacAddresses} for asset {a.AssetName}");
+				Utilities.Logging.Logging.DBG(ex, $"Error setting mac address {currentMac} as the first in: {a.MacAddresses} for asset {a.AssetName}");
 			}
 		}
 		catch (Exception ex2)
@@ -171,10 +170,10 @@ internal sealed partial class ComputerScanner : IComputerScanning
 	{
 		DataTable dataTable = new DataTable();
 		DbDataAdapter dbDataAdapter = database.NewDbDataAdapter();
-		bool flag;
+		bool isNew;
 		// True for the pushed and fallback scan methods. For these, a locked asset name on an
 		// existing row is kept.
-		bool flag2 = a.ScanMethod == ScanMethod.LsFallBack || a.ScanMethod == ScanMethod.LsPush || a.ScanMethod == ScanMethod.LsAgentPush;
+		bool isPushOrFallback = a.ScanMethod == ScanMethod.LsFallBack || a.ScanMethod == ScanMethod.LsPush || a.ScanMethod == ScanMethod.LsAgentPush;
 		DataRow dataRow;
 		try
 		{
@@ -186,11 +185,11 @@ internal sealed partial class ComputerScanner : IComputerScanning
 				dataRow = dataTable.Rows[0];
 				dataRow.BeginEdit();
 				a.AssetID = dataRow["AssetID"].ToString();
-				flag = false;
-				string text = dataRow["Ipaddress"].FixDbNull<string>();
-				if (string.IsNullOrWhiteSpace(a.IpAddress) && !string.IsNullOrWhiteSpace(text))
+				isNew = false;
+				string existingIp = dataRow["Ipaddress"].FixDbNull<string>();
+				if (string.IsNullOrWhiteSpace(a.IpAddress) && !string.IsNullOrWhiteSpace(existingIp))
 				{
-					a.IpAddress = text;
+					a.IpAddress = existingIp;
 				}
 			}
 			else
@@ -210,7 +209,7 @@ internal sealed partial class ComputerScanner : IComputerScanning
 					dataRow.BeginEdit();
 					a.AssetID = dataRow["AssetID"].ToString();
 					dataRow["assettype"] = -1;
-					flag = false;
+					isNew = false;
 					// The adopted row is re-keyed in the database straight away, with the new
 					// AssetUnique and assettype -1. The in-memory row gets the same assettype so
 					// the later update agrees.
@@ -230,13 +229,13 @@ internal sealed partial class ComputerScanner : IComputerScanning
 					dataRow["AssetType"] = -1;
 					dataRow["Firstseen"] = a.LoggedOn;
 					dataRow["ManualMAC"] = false;
-					flag = true;
+					isNew = true;
 				}
 			}
 			dataRow["AssetUnique"] = a.AssetUnique;
 			// The name is always written for new rows and for non-push scans. For push and
 			// fallback scans on existing rows it is written only when AssetNameLock is not set.
-			if (flag || !flag2 || !Utils.Locked(dataRow["AssetNameLock"]))
+			if (isNew || !isPushOrFallback || !Utils.Locked(dataRow["AssetNameLock"]))
 			{
 				dataRow["AssetName"] = a.AssetName;
 			}
@@ -247,10 +246,10 @@ internal sealed partial class ComputerScanner : IComputerScanning
 			}
 			dataRow["siteid"] = scanConfig.SiteId;
 			dataRow["lasttried"] = a.LoggedOn;
-			string text2 = dataRow["Ipaddress"].FixDbNull<string>();
+			string storedIp = dataRow["Ipaddress"].FixDbNull<string>();
 			// A stored private address is kept when the scan reports a public one. LocationID then
 			// only gets -1 as a default when it is empty.
-			if (!string.IsNullOrWhiteSpace(text2) && IpTools.IsPrivateIp(text2) && !string.IsNullOrWhiteSpace(a.IpAddress) && IpTools.IsPublicIp(a.IpAddress))
+			if (!string.IsNullOrWhiteSpace(storedIp) && IpTools.IsPrivateIp(storedIp) && !string.IsNullOrWhiteSpace(a.IpAddress) && IpTools.IsPublicIp(a.IpAddress))
 			{
 				if (dataRow["LocationID"] == null || dataRow["LocationID"] is DBNull)
 				{
@@ -273,7 +272,7 @@ internal sealed partial class ComputerScanner : IComputerScanning
 			}
 			// Push and fallback scans keep the existing scan server and service version, except on
 			// a row created by this call.
-			if (a.ScanMethod != ScanMethod.LsPush && a.ScanMethod != ScanMethod.LsFallBack || flag)
+			if (a.ScanMethod != ScanMethod.LsPush && a.ScanMethod != ScanMethod.LsFallBack || isNew)
 			{
 				dataRow["scanserver"] = scanConfig.ThisServer;
 				dataRow["ServiceVersion"] = scanConfig.ServiceVersion;
@@ -294,14 +293,14 @@ internal sealed partial class ComputerScanner : IComputerScanning
 			{
 				// The stored flags are always kept. For example, stored 4 with an asset value of 2
 				// gives 5 (bit 1 forced), and with 3 it gives 7.
-				int num = dataRow["ScannedBy"].FixDbNullInt();
+				int storedScannedBy = dataRow["ScannedBy"].FixDbNullInt();
 				if (((int)a.ScannedBy & 1) != 1)
 				{
-					dataRow["ScannedBy"] = (ScannedBy)(num | 1);
+					dataRow["ScannedBy"] = (ScannedBy)(storedScannedBy | 1);
 				}
 				else
 				{
-					dataRow["ScannedBy"] = ((ScannedBy)num | a.ScannedBy);
+					dataRow["ScannedBy"] = ((ScannedBy)storedScannedBy | a.ScannedBy);
 				}
 				switch (a.ScanMethod)
 				{
@@ -387,7 +386,7 @@ internal sealed partial class ComputerScanner : IComputerScanning
 			// The row is written before the ID lookup. A newly inserted row only gets its AssetID
 			// from the database after this update.
 			TableUpdater.UpdateTable(dbDataAdapter, "InitAsset", dataTable, c);
-			a.FirstScan = flag;
+			a.FirstScan = isNew;
 			if (a.FirstScan)
 			{
 				// New rows have no AssetID yet, so it is read back by AssetUnique.

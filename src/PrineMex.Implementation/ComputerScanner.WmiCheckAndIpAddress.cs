@@ -39,60 +39,60 @@ internal sealed partial class ComputerScanner : IComputerScanning
 				DbLogging.LogAssetError(AssetErrorType._3_IP_Unresolvable, asset.AssetIdNumeric, asset.AssetName, connection);
 				return false;
 			}
-			List<string> list = new List<string>();
+			List<string> targets = new List<string>();
 			// Target order matters: the IP comes first, then the FQDN or the short name is added
 			// only if it resolves back to that same IP, so a stale DNS entry is never tried.
 			if (asset.ScanOnIP)
 			{
 				Logging.LogSection(LogSection._43_ComputerScanningCheckWMISection, LogLevel._7_TraceAll, asset, "Scanning on IP");
-				list.Add(asset.IpAddress);
+				targets.Add(asset.IpAddress);
 				if (NameResolvesToCorrectIP(asset.FQDN, asset.IpAddress))
 				{
-					list.Add(asset.FQDN);
+					targets.Add(asset.FQDN);
 				}
 				else if (NameResolvesToCorrectIP(asset.AssetName, asset.IpAddress))
 				{
-					list.Add(asset.AssetName);
+					targets.Add(asset.AssetName);
 				}
 			}
 			else if (asset.FQDN != string.Empty)
 			{
 				Logging.LogSection(LogSection._43_ComputerScanningCheckWMISection, LogLevel._7_TraceAll, asset, "Regular scan");
-				list.Add(asset.FQDN);
+				targets.Add(asset.FQDN);
 				// The short name is added only when it does not resolve to the same address as the
 				// FQDN; if both resolve alike, trying it again would repeat the same host.
 				if (!CompareIpAddressFromFQDNAndName(asset.FQDN, asset.AssetName))
 				{
-					list.Add(asset.AssetName);
+					targets.Add(asset.AssetName);
 				}
 				// The previous address is a last resort, used only when no current IPv4 address is
 				// known.
 				if (string.IsNullOrWhiteSpace(asset.IpAddress) && !string.IsNullOrWhiteSpace(asset.OldIpAddress))
 				{
-					list.Add(asset.OldIpAddress);
+					targets.Add(asset.OldIpAddress);
 				}
 			}
 			else
 			{
 				Logging.LogSection(LogSection._43_ComputerScanningCheckWMISection, LogLevel._7_TraceAll, asset, "Regular scan, no FQDN");
-				list.Add(asset.AssetName);
+				targets.Add(asset.AssetName);
 				if (string.IsNullOrWhiteSpace(asset.IpAddress) && !string.IsNullOrWhiteSpace(asset.OldIpAddress))
 				{
-					list.Add(asset.OldIpAddress);
+					targets.Add(asset.OldIpAddress);
 				}
 			}
-			Logging.LogSection(LogSection._43_ComputerScanningCheckWMISection, LogLevel._7_TraceAll, asset, "Targets: " + string.Join(", ", list));
-			List<ICredential> list2 = asset.Credentials.Get(CredentialFamily._1_Wmi);
+			Logging.LogSection(LogSection._43_ComputerScanningCheckWMISection, LogLevel._7_TraceAll, asset, "Targets: " + string.Join(", ", targets));
+			List<ICredential> credentials = asset.Credentials.Get(CredentialFamily._1_Wmi);
 			// An empty credential list is logged as a WMI error and nothing is tried.
-			if (list2.Count == 0)
+			if (credentials.Count == 0)
 			{
 				DbLogging.LogAssetError(AssetErrorType._21_WMIError, asset.AssetIdNumeric, "No valid credentials found. Check encryption file", connection);
 				return false;
 			}
-			Logging.LogSection(LogSection._43_ComputerScanningCheckWMISection, LogLevel._7_TraceAll, asset, "Credentials: " + string.Join(", ", list2));
+			Logging.LogSection(LogSection._43_ComputerScanningCheckWMISection, LogLevel._7_TraceAll, asset, "Credentials: " + string.Join(", ", credentials));
 			database.OpenConn(connection);
-			bool flag2 = false;
-			foreach (ICredential credential in list2)
+			bool passedRpc = false;
+			foreach (ICredential credential in credentials)
 			{
 				Logging.LogSection(LogSection._43_ComputerScanningCheckWMISection, LogLevel._7_TraceAll, asset, "Trying credential: " + credential);
 				// The credential is copied onto the asset's connection options and login fields,
@@ -102,15 +102,15 @@ internal sealed partial class ComputerScanner : IComputerScanning
 				asset.Options.SecurePassword = credential.Password;
 				asset.Login = credential.Username;
 				asset.Password = credential.Password;
-				foreach (string item in list)
+				foreach (string target in targets)
 				{
-					Logging.LogSection(LogSection._43_ComputerScanningCheckWMISection, LogLevel._7_TraceAll, asset, "Trying target: " + item);
+					Logging.LogSection(LogSection._43_ComputerScanningCheckWMISection, LogLevel._7_TraceAll, asset, "Trying target: " + target);
 					bool refused;
-					bool flag = cqx(asset, item, scanServer, out refused, out var rpcError, connection, credential.Password);
+					bool connected = cqx(asset, target, scanServer, out refused, out var rpcError, connection, credential.Password);
 					Logging.LogSection(LogSection._43_ComputerScanningCheckWMISection, LogLevel._7_TraceAll, asset, "Test done");
-					// flag2 records that at least one attempt got past RPC. It decides later
+					// passedRpc records that at least one attempt got past RPC. It decides later
 					// whether failure is reported as bad credentials or as an RPC failure.
-					flag2 |= !rpcError;
+					passedRpc |= !rpcError;
 					// A refused attempt ends the whole check, including the remaining credentials
 					// and targets.
 					if (refused)
@@ -118,7 +118,7 @@ internal sealed partial class ComputerScanner : IComputerScanning
 						Logging.LogSection(LogSection._43_ComputerScanningCheckWMISection, LogLevel._7_TraceAll, asset, "General error");
 						return false;
 					}
-					if (!flag)
+					if (!connected)
 					{
 						Logging.LogSection(LogSection._43_ComputerScanningCheckWMISection, LogLevel._7_TraceAll, asset, "Wrong credentials");
 						continue;
@@ -130,17 +130,17 @@ internal sealed partial class ComputerScanner : IComputerScanning
 					}
 					try
 					{
-						flag = checkAccess(asset);
-						Logging.LogSection(LogSection._43_ComputerScanningCheckWMISection, LogLevel._7_TraceAll, asset, (flag ? string.Empty : "not ") + "working");
+						connected = checkAccess(asset);
+						Logging.LogSection(LogSection._43_ComputerScanningCheckWMISection, LogLevel._7_TraceAll, asset, (connected ? string.Empty : "not ") + "working");
 					}
 					catch (Exception ex)
 					{
-						string text = ex.Message + " " + asset.AssetName + " (" + asset.ScanDestination + ") \\root\\cimv2";
-						Logging.LogSection(LogSection._43_ComputerScanningCheckWMISection, LogLevel._7_TraceAll, asset, "Not working: " + text);
-						DbLogging.LogAssetError(AssetErrorType._0_Unknown, asset.AssetIdNumeric, Logging.UnQuote(text), connection, "WMIERROR");
-						flag = false;
+						string error = ex.Message + " " + asset.AssetName + " (" + asset.ScanDestination + ") \\root\\cimv2";
+						Logging.LogSection(LogSection._43_ComputerScanningCheckWMISection, LogLevel._7_TraceAll, asset, "Not working: " + error);
+						DbLogging.LogAssetError(AssetErrorType._0_Unknown, asset.AssetIdNumeric, Logging.UnQuote(error), connection, "WMIERROR");
+						connected = false;
 					}
-					if (!flag)
+					if (!connected)
 					{
 						continue;
 					}
@@ -151,25 +151,25 @@ internal sealed partial class ComputerScanner : IComputerScanning
 			}
 			// An ID of -1 on a sole credential is reported as an invalid service credential
 			// instead of a generic connect failure.
-			if (list2.Count == 1 && list2[0].ID == -1)
+			if (credentials.Count == 1 && credentials[0].ID == -1)
 			{
 				DbLogging.LogAssetError(AssetErrorType._21_WMIError, asset.AssetIdNumeric, "No valid credentials found, service credential invalid. Check encryption file", connection);
 				return false;
 			}
-			if (list.Count <= 0 || list2.Count <= 0)
+			if (targets.Count <= 0 || credentials.Count <= 0)
 			{
 				return false;
 			}
 			// Some target answered over RPC but no credential worked, so the failure is recorded
 			// as a WMI connect failure listing the credentials tried.
-			if (flag2)
+			if (passedRpc)
 			{
 				try
 				{
 					// The connection is opened again here, and a failure is only logged, so the
 					// method still returns false.
 					database.OpenConn(connection);
-					DbLogging.LogAssetError(AssetErrorType._1_FailedToConnectWithWMI, asset.AssetIdNumeric, string.Join(", ", from cred in list2
+					DbLogging.LogAssetError(AssetErrorType._1_FailedToConnectWithWMI, asset.AssetIdNumeric, string.Join(", ", from cred in credentials
 						select cred.ToString()), connection);
 				}
 				catch (Exception ex2)
@@ -180,12 +180,12 @@ internal sealed partial class ComputerScanner : IComputerScanning
 			}
 			// No attempt ever got past RPC. A second probe of each target then decides whether the
 			// missing-port-135 error is logged too.
-			DbLogging.LogAssetError(AssetErrorType._2_RPC_Connection_Failed, asset.AssetIdNumeric, string.Join(", ", list), connection);
+			DbLogging.LogAssetError(AssetErrorType._2_RPC_Connection_Failed, asset.AssetIdNumeric, string.Join(", ", targets), connection);
 			bool ipOpen = false;
-			foreach (string item2 in list)
+			foreach (string target in targets)
 			{
 				// The loop stops at the first target that answers the probe.
-				ipOpen |= DeviceHelpers.dhx(item2, 10, out var _);
+				ipOpen |= DeviceHelpers.dhx(target, 10, out var _);
 				if (ipOpen)
 				{
 					break;
@@ -193,12 +193,12 @@ internal sealed partial class ComputerScanner : IComputerScanning
 			}
 			if (!ipOpen)
 			{
-				DbLogging.LogAssetError(AssetErrorType._4_NoPort135, asset.AssetIdNumeric, string.Join(", ", list), connection);
+				DbLogging.LogAssetError(AssetErrorType._4_NoPort135, asset.AssetIdNumeric, string.Join(", ", targets), connection);
 			}
 			// The asset keeps the target list so a fallback scan can try the same names and
 			// addresses.
 			asset.IsRPCUnavailable = true;
-			asset.FallBackTargets = list;
+			asset.FallBackTargets = targets;
 			return false;
 		}
 		catch (Exception ex3)
@@ -224,8 +224,8 @@ internal sealed partial class ComputerScanner : IComputerScanning
 			}
 			// An existing domain on the asset takes precedence; the WMI domain fills it in only
 			// when the asset has none.
-			string text2 = ((asset.Domain == string.Empty) ? item["domain"].ToString().Trim() : asset.Domain);
-			asset.AssetUnique = text2 + "\\" + asset.AssetName + "\\" + scanConfig.SiteId;
+			string domain = ((asset.Domain == string.Empty) ? item["domain"].ToString().Trim() : asset.Domain);
+			asset.AssetUnique = domain + "\\" + asset.AssetName + "\\" + scanConfig.SiteId;
 			// Domain roles 0 and 2 are treated as not part of a domain.
 			if (item["domainrole"].ToString() == "0" || item["domainrole"].ToString() == "2")
 			{
@@ -335,32 +335,32 @@ internal sealed partial class ComputerScanner : IComputerScanning
 		{
 			foreach (ManagementBaseObject item in managementObjectCollection)
 			{
-				string text = MyStrings.Trim(item["name"]);
-				string text2 = MyStrings.Trim(item["domain"]);
-				string text3 = MyStrings.Trim(item["workgroup"]);
-				string text4 = MyStrings.Trim(item["domainrole"]);
+				string wmiName = MyStrings.Trim(item["name"]);
+				string wmiDomain = MyStrings.Trim(item["domain"]);
+				string workgroup = MyStrings.Trim(item["workgroup"]);
+				string domainRole = MyStrings.Trim(item["domainrole"]);
 				// A machine counts as domain joined only when its role is not 0 or 2 and it
 				// reports no workgroup.
-				bool flag = text4 != "0" && text4 != "2" && string.IsNullOrEmpty(text3);
-				string text5 = MyStrings.Trim(item["systemtype"]);
-				Logging.LogSection(LogSection._43_ComputerScanningCheckWMISection, LogLevel._7_TraceAll, asset, "Asset details after WMI check: WMIName: " + text + ", WMIDomain: " + text2 + ", domainRole: " + text4 + ", systemType: " + text5 + ", workgroup: " + text3);
+				bool isDomainJoined = domainRole != "0" && domainRole != "2" && string.IsNullOrEmpty(workgroup);
+				string systemType = MyStrings.Trim(item["systemtype"]);
+				Logging.LogSection(LogSection._43_ComputerScanningCheckWMISection, LogLevel._7_TraceAll, asset, "Asset details after WMI check: WMIName: " + wmiName + ", WMIDomain: " + wmiDomain + ", domainRole: " + domainRole + ", systemType: " + systemType + ", workgroup: " + workgroup);
 				// Identity is applied before the name check, so an empty AssetName is filled from
 				// WMI and then matches itself.
-				ApplyWmiIdentity(asset, text, text2, flag);
+				ApplyWmiIdentity(asset, wmiName, wmiDomain, isDomainJoined);
 				// Only the first 15 characters are compared, case-insensitively. For example,
 				// "ACCOUNTINGSERVER01" and "accountingserver" match, because both start with
 				// "ACCOUNTINGSERVE".
-				if (!string.Equals(MyStrings.Left(asset.AssetName, 15), MyStrings.Left(text, 15), StringComparison.InvariantCultureIgnoreCase))
+				if (!string.Equals(MyStrings.Left(asset.AssetName, 15), MyStrings.Left(wmiName, 15), StringComparison.InvariantCultureIgnoreCase))
 				{
 					throw new Exception(string.Format("CheckWMIInitAccessOK - DNS redirected to {0} but expected computer {1}", item["name"], asset.AssetName));
 				}
-				if (!flag)
+				if (!isDomainJoined)
 				{
 					asset.PartOfDomain = false;
 				}
 				// A system type starting with "x64" marks the asset as 64-bit. Any other value
 				// leaves the flag unchanged rather than clearing it.
-				if (string.Equals(MyStrings.Left(text5, 3), "x64", StringComparison.InvariantCultureIgnoreCase))
+				if (string.Equals(MyStrings.Left(systemType, 3), "x64", StringComparison.InvariantCultureIgnoreCase))
 				{
 					asset.Is64Bit = true;
 				}
@@ -372,10 +372,9 @@ internal sealed partial class ComputerScanner : IComputerScanning
 
 	private static void ApplyWmiIdentity(Ralvorix.Scanning.IAsset asset, string wmiName, string wmiDomain, bool isDomainJoined)
 	{
-		bool num = false;
 		// Non-short-circuit | makes both helpers run even when the first one changes something.
 		// Hostname and AssetUnique are rebuilt only if the name or the domain changed.
-		if (num | ApplyWmiAssetName(asset, wmiName) | ApplyWmiDomain(asset, wmiDomain, isDomainJoined))
+		if (ApplyWmiAssetName(asset, wmiName) | ApplyWmiDomain(asset, wmiDomain, isDomainJoined))
 		{
 			asset.Hostname = asset.Domain + "\\" + asset.AssetName;
 			asset.AssetUnique = asset.Domain + "\\" + asset.AssetName + "\\" + ServiceStarter.ScanConfig.SiteId;
@@ -443,15 +442,15 @@ internal sealed partial class ComputerScanner : IComputerScanning
 			foreach (ManagementBaseObject item in managementObjectCollection)
 			{
 				Logging.LogSection(LogSection._43_ComputerScanningCheckWMISection, LogLevel._7_TraceAll, asset, "Domain joined asset: Getting WMI data record...");
-				string text = MyStrings.Trim(item["domainname"]);
-				string text2 = MyStrings.Trim(item["dnsforestname"]);
-				string text3 = MyStrings.Trim(item["domaincontrollername"]);
-				Logging.LogSection(LogSection._43_ComputerScanningCheckWMISection, LogLevel._7_TraceAll, asset, "Domain joined asset: WMIDomain: " + text);
-				Logging.LogSection(LogSection._43_ComputerScanningCheckWMISection, LogLevel._7_TraceAll, asset, "Domain joined asset: DNSForestName: " + text2);
-				Logging.LogSection(LogSection._43_ComputerScanningCheckWMISection, LogLevel._7_TraceAll, asset, "Domain joined asset: DomainControllerName: " + text3);
-				if (!string.IsNullOrEmpty(text) && string.Compare(wmiDomain, text2, StringComparison.InvariantCultureIgnoreCase) == 0)
+				string domainName = MyStrings.Trim(item["domainname"]);
+				string dnsForestName = MyStrings.Trim(item["dnsforestname"]);
+				string domainControllerName = MyStrings.Trim(item["domaincontrollername"]);
+				Logging.LogSection(LogSection._43_ComputerScanningCheckWMISection, LogLevel._7_TraceAll, asset, "Domain joined asset: WMIDomain: " + domainName);
+				Logging.LogSection(LogSection._43_ComputerScanningCheckWMISection, LogLevel._7_TraceAll, asset, "Domain joined asset: DNSForestName: " + dnsForestName);
+				Logging.LogSection(LogSection._43_ComputerScanningCheckWMISection, LogLevel._7_TraceAll, asset, "Domain joined asset: DomainControllerName: " + domainControllerName);
+				if (!string.IsNullOrEmpty(domainName) && string.Compare(wmiDomain, dnsForestName, StringComparison.InvariantCultureIgnoreCase) == 0)
 				{
-					result = text;
+					result = domainName;
 					break;
 				}
 			}
@@ -479,33 +478,31 @@ internal sealed partial class ComputerScanner : IComputerScanning
 	/// </summary>
 	public bool CompareIpAddressFromFQDNAndName(string fqdn, string name)
 	{
-		string text = string.Empty;
-		string text2 = string.Empty;
-		string text3 = string.Empty;
-		string text4 = string.Empty;
+		string fqdnIpv4 = string.Empty;
+		string nameIpv4 = string.Empty;
+		string fqdnIpv6 = string.Empty;
+		string nameIpv6 = string.Empty;
 		IPAddress[] hostAddresses;
 		try
 		{
 			hostAddresses = Dns.GetHostAddresses(fqdn);
 			if (hostAddresses.Length != 0)
 			{
-				IPAddress[] array = hostAddresses;
-				foreach (IPAddress iPAddress in array)
+				foreach (IPAddress address in hostAddresses)
 				{
 					// The link-local test is redundant next to the family check. The net effect is
 					// that this loop takes the first IPv4 address.
-					if (!iPAddress.IsIPv6LinkLocal && iPAddress.AddressFamily != AddressFamily.InterNetworkV6)
+					if (!address.IsIPv6LinkLocal && address.AddressFamily != AddressFamily.InterNetworkV6)
 					{
-						text = iPAddress.ToString();
+						fqdnIpv4 = address.ToString();
 						break;
 					}
 				}
-				array = hostAddresses;
-				foreach (IPAddress iPAddress2 in array)
+				foreach (IPAddress address in hostAddresses)
 				{
-					if (iPAddress2.AddressFamily == AddressFamily.InterNetworkV6)
+					if (address.AddressFamily == AddressFamily.InterNetworkV6)
 					{
-						text3 = iPAddress2.ToString();
+						fqdnIpv6 = address.ToString();
 						break;
 					}
 				}
@@ -520,21 +517,19 @@ internal sealed partial class ComputerScanner : IComputerScanning
 			hostAddresses = Dns.GetHostAddresses(name);
 			if (hostAddresses.Length != 0)
 			{
-				IPAddress[] array = hostAddresses;
-				foreach (IPAddress iPAddress3 in array)
+				foreach (IPAddress address in hostAddresses)
 				{
-					if (!iPAddress3.IsIPv6LinkLocal && iPAddress3.AddressFamily != AddressFamily.InterNetworkV6)
+					if (!address.IsIPv6LinkLocal && address.AddressFamily != AddressFamily.InterNetworkV6)
 					{
-						text2 = iPAddress3.ToString();
+						nameIpv4 = address.ToString();
 						break;
 					}
 				}
-				array = hostAddresses;
-				foreach (IPAddress iPAddress4 in array)
+				foreach (IPAddress address in hostAddresses)
 				{
-					if (iPAddress4.AddressFamily == AddressFamily.InterNetworkV6)
+					if (address.AddressFamily == AddressFamily.InterNetworkV6)
 					{
-						text4 = iPAddress4.ToString();
+						nameIpv6 = address.ToString();
 						break;
 					}
 				}
@@ -544,11 +539,11 @@ internal sealed partial class ComputerScanner : IComputerScanning
 		{
 			return false;
 		}
-		if (text2.Equals(text) && text2 != string.Empty)
+		if (nameIpv4.Equals(fqdnIpv4) && nameIpv4 != string.Empty)
 		{
 			return true;
 		}
-		return text4.Equals(text3) && text4 != string.Empty;
+		return nameIpv6.Equals(fqdnIpv6) && nameIpv6 != string.Empty;
 	}
 
 	public void GetIpAddress(Asset asset)
@@ -562,21 +557,19 @@ internal sealed partial class ComputerScanner : IComputerScanning
 				IPAddress[] hostAddresses = Dns.GetHostAddresses(asset.FQDN);
 				if (hostAddresses.Length != 0)
 				{
-					IPAddress[] array = hostAddresses;
-					foreach (IPAddress iPAddress in array)
+					foreach (IPAddress address in hostAddresses)
 					{
-						if (!iPAddress.IsIPv6LinkLocal && iPAddress.AddressFamily != AddressFamily.InterNetworkV6)
+						if (!address.IsIPv6LinkLocal && address.AddressFamily != AddressFamily.InterNetworkV6)
 						{
-							asset.IpAddress = iPAddress.ToString();
+							asset.IpAddress = address.ToString();
 							break;
 						}
 					}
-					array = hostAddresses;
-					foreach (IPAddress iPAddress2 in array)
+					foreach (IPAddress address in hostAddresses)
 					{
-						if (iPAddress2.AddressFamily == AddressFamily.InterNetworkV6)
+						if (address.AddressFamily == AddressFamily.InterNetworkV6)
 						{
-							asset.IpAddressV6 = iPAddress2.ToString();
+							asset.IpAddressV6 = address.ToString();
 							break;
 						}
 					}
@@ -604,21 +597,19 @@ internal sealed partial class ComputerScanner : IComputerScanning
 			IPAddress[] hostAddresses2 = Dns.GetHostAddresses(asset.AssetName);
 			if (hostAddresses2.Length != 0)
 			{
-				IPAddress[] array = hostAddresses2;
-				foreach (IPAddress iPAddress3 in array)
+				foreach (IPAddress address in hostAddresses2)
 				{
-					if (!iPAddress3.IsIPv6LinkLocal && iPAddress3.AddressFamily != AddressFamily.InterNetworkV6)
+					if (!address.IsIPv6LinkLocal && address.AddressFamily != AddressFamily.InterNetworkV6)
 					{
-						asset.IpAddress = iPAddress3.ToString();
+						asset.IpAddress = address.ToString();
 						break;
 					}
 				}
-				array = hostAddresses2;
-				foreach (IPAddress iPAddress4 in array)
+				foreach (IPAddress address in hostAddresses2)
 				{
-					if (iPAddress4.AddressFamily == AddressFamily.InterNetworkV6)
+					if (address.AddressFamily == AddressFamily.InterNetworkV6)
 					{
-						asset.IpAddressV6 = iPAddress4.ToString();
+						asset.IpAddressV6 = address.ToString();
 						break;
 					}
 				}
@@ -642,7 +633,7 @@ internal sealed partial class ComputerScanner : IComputerScanning
 	/// </summary>
 	public string RefreshIpAddress(Asset asset)
 	{
-		string text = string.Empty;
+		string result = string.Empty;
 		if (asset.FQDN != string.Empty)
 		{
 			try
@@ -650,28 +641,25 @@ internal sealed partial class ComputerScanner : IComputerScanning
 				IPAddress[] hostAddresses = Dns.GetHostAddresses(asset.FQDN);
 				if (hostAddresses.Length != 0)
 				{
-					IPAddress[] array = hostAddresses;
-					foreach (IPAddress iPAddress in array)
+					foreach (IPAddress address in hostAddresses)
 					{
-						IPAddress iPAddress2 = iPAddress;
-						if (!iPAddress2.IsIPv6LinkLocal && iPAddress2.AddressFamily != AddressFamily.InterNetworkV6)
+						if (!address.IsIPv6LinkLocal && address.AddressFamily != AddressFamily.InterNetworkV6)
 						{
-							text = iPAddress2.ToString();
-							return text;
+							return address.ToString();
 						}
 					}
 				}
 				else
 				{
-					text = string.Empty;
+					result = string.Empty;
 				}
 			}
 			catch
 			{
-				text = string.Empty;
+				result = string.Empty;
 			}
 		}
-		if (text == string.Empty)
+		if (result == string.Empty)
 		{
 			IPAddress[] hostAddresses2;
 			try
@@ -679,28 +667,25 @@ internal sealed partial class ComputerScanner : IComputerScanning
 				hostAddresses2 = Dns.GetHostAddresses(asset.AssetName);
 				if (hostAddresses2.Length != 0)
 				{
-					IPAddress[] array = hostAddresses2;
-					foreach (IPAddress iPAddress3 in array)
+					foreach (IPAddress address in hostAddresses2)
 					{
-						IPAddress iPAddress4 = iPAddress3;
-						if (!iPAddress4.IsIPv6LinkLocal && iPAddress4.AddressFamily != AddressFamily.InterNetworkV6)
+						if (!address.IsIPv6LinkLocal && address.AddressFamily != AddressFamily.InterNetworkV6)
 						{
-							text = iPAddress4.ToString();
-							return text;
+							return address.ToString();
 						}
 					}
 				}
 				else
 				{
-					return text;
+					return result;
 				}
 			}
 			catch
 			{
-				return text;
+				return result;
 			}
 		}
-		return text;
+		return result;
 	}
 
 	public void WritePremiumOnly(Ralvorix.Scanning.IAsset asset, IDbConnection connection)
