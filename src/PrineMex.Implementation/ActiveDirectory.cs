@@ -310,7 +310,7 @@ namespace PrineMex
                 return;
             }
 
-            var str = (assetDomain + "\\" + assetName).LCase();
+            var lookupKey = (assetDomain + "\\" + assetName).LCase();
             var lookup = false;
 
             lock (_computerLookupLock)
@@ -318,9 +318,9 @@ namespace PrineMex
                 // A missing key, or a last attempt at least 20 hours before the current database
                 // time, allows a new lookup. The timestamp is written under the lock so that
                 // concurrent callers do not both proceed.
-                if (!_computerLookupTimes.ContainsKey(str) || Convert.ToDateTime(_computerLookupTimes[str]) <= _dateTimeService.GetDatabaseDateTime().AddHours(-20.00))
+                if (!_computerLookupTimes.ContainsKey(lookupKey) || Convert.ToDateTime(_computerLookupTimes[lookupKey]) <= _dateTimeService.GetDatabaseDateTime().AddHours(-20.00))
                 {
-                    _computerLookupTimes[str] = _dateTimeService.GetDatabaseDateTime();
+                    _computerLookupTimes[lookupKey] = _dateTimeService.GetDatabaseDateTime();
                     lookup = true;
                 }
             }
@@ -335,12 +335,12 @@ namespace PrineMex
         /// </summary>
         private void CleanupUnavailableDomains()
         {
-            var array = new string[_unavailableDomains.Keys.Count];
-            _unavailableDomains.Keys.CopyTo(array, 0);
-            foreach (var str in array)
+            var domainKeys = new string[_unavailableDomains.Keys.Count];
+            _unavailableDomains.Keys.CopyTo(domainKeys, 0);
+            foreach (var domainKey in domainKeys)
             {
-                if (_unavailableDomains[str] < _dateTimeService.GetDatabaseDateTime())
-                    _unavailableDomains.Remove(str);
+                if (_unavailableDomains[domainKey] < _dateTimeService.GetDatabaseDateTime())
+                    _unavailableDomains.Remove(domainKey);
             }
         }
 
@@ -401,15 +401,15 @@ namespace PrineMex
 
                         if (!extraParameters.ContainsKey(EnumHelper.GetDescription(ExtraAdUserParameter.LastLogonTimestamp)) && extraParameters.ContainsKey(EnumHelper.GetDescription(ExtraAdUserParameter.DomainControllers)))
                         {
-                            var list = (List<Tuple<string, bool>>)extraParameters[EnumHelper.GetDescription(ExtraAdUserParameter.DomainControllers)];
-                            if (list.Count > 0)
+                            var domainControllers = (List<Tuple<string, bool>>)extraParameters[EnumHelper.GetDescription(ExtraAdUserParameter.DomainControllers)];
+                            if (domainControllers.Count > 0)
                             {
                                 // For a batch of users the whole domain naming context is
                                 // searched. For a single user only that user's own object is
                                 // searched.
                                 if (multipleUsers)
                                 {
-                                    var parameterByController = GetLastLogons(currentOu.Replace("DC=", "dc="), list, myDomain.NetbiosName, String.Empty);
+                                    var parameterByController = GetLastLogons(currentOu.Replace("DC=", "dc="), domainControllers, myDomain.NetbiosName, String.Empty);
                                     extraParameters.Add(EnumHelper.GetDescription(ExtraAdUserParameter.LastLogonTimestamp), parameterByController);
                                 }
                                 else
@@ -418,7 +418,7 @@ namespace PrineMex
                                     if (controllerPathStartIndex > 0)
                                     {
                                         var orgUnit = controllerPathStartIndex > 0 ? ldapPath.Substring(controllerPathStartIndex) : "";
-                                        var parameterByController = GetLastLogons(orgUnit, list, myDomain.NetbiosName, string.Empty);
+                                        var parameterByController = GetLastLogons(orgUnit, domainControllers, myDomain.NetbiosName, string.Empty);
                                         extraParameters.Add(EnumHelper.GetDescription(ExtraAdUserParameter.LastLogonTimestamp), parameterByController);
                                     }
                                 }
@@ -1156,24 +1156,23 @@ namespace PrineMex
 
         public void GetCurrentDomainInformation()
         {
-            // str2 is the NetBIOS domain and str is the DNS domain. Each falls back to the next
-            // source only while it is still empty.
-            string str2;
-            var str = string.Empty;
+            // Each domain name falls back to the next source only while it is still empty.
+            string netbiosDomain;
+            var dnsDomain = string.Empty;
             try
             {
-                str = System.DirectoryServices.ActiveDirectory.Domain.GetComputerDomain().ToString();
-                str2 = GetNetbiosDomainName(str);
+                dnsDomain = System.DirectoryServices.ActiveDirectory.Domain.GetComputerDomain().ToString();
+                netbiosDomain = GetNetbiosDomainName(dnsDomain);
             }
             catch
             {
-                str2 = string.Empty;
+                netbiosDomain = string.Empty;
             }
             // The order is: directory lookup, then Windows API, then the Winlogon registry value.
-            if (str2 == string.Empty)
-                str2 = Winapi.GetCurrentNetBiosDomainAPI();
+            if (netbiosDomain == string.Empty)
+                netbiosDomain = Winapi.GetCurrentNetBiosDomainAPI();
 
-            if (str2 == string.Empty)
+            if (netbiosDomain == string.Empty)
             {
                 try
                 {
@@ -1183,11 +1182,11 @@ namespace PrineMex
                     {
                         try
                         {
-                            str2 = subKey.GetValue("DefaultDomainName").ToString();
+                            netbiosDomain = subKey.GetValue("DefaultDomainName").ToString();
                         }
                         catch
                         {
-                            str2 = string.Empty;
+                            netbiosDomain = string.Empty;
                         }
                         subKey.Close();
                     }
@@ -1196,14 +1195,14 @@ namespace PrineMex
                 catch (Exception exception)
                 {
                     Logging.Info(exception, "Error during get current domain information");
-                    str2 = string.Empty;
+                    netbiosDomain = string.Empty;
                 }
             }
-            if (str == string.Empty)
+            if (dnsDomain == string.Empty)
             {
                 try
                 {
-                    str = IPGlobalProperties.GetIPGlobalProperties().DomainName;
+                    dnsDomain = IPGlobalProperties.GetIPGlobalProperties().DomainName;
                 }
                 catch
                 {
@@ -1212,15 +1211,15 @@ namespace PrineMex
             var isInDomain = Winapi.IsInDomain();
             // The current user is collected only on machines that are not domain members.
             var currentUser = isInDomain ? string.Empty : GetCurrentUser();
-            _scanConfig.CurrentDomain = str2.ToLower();
-            _scanConfig.CurrentDnsDomain = str;
+            _scanConfig.CurrentDomain = netbiosDomain.ToLower();
+            _scanConfig.CurrentDnsDomain = dnsDomain;
             _scanConfig.IsDomain = isInDomain;
             _scanConfig.CurrentUser = currentUser;
         }
 
         private static string GetCurrentUser()
         {
-            string str = string.Empty;
+            string userName = string.Empty;
             try
             {
                 using (var searcher = new ManagementObjectSearcher(new ObjectQuery("Select UserName from Win32_ComputerSystem")))
@@ -1230,16 +1229,16 @@ namespace PrineMex
                         // moves on to the next fallbacks.
                         if (managementBaseObject?["Username"] == null || managementBaseObject["Username"].ToString().ToLowerInvariant().Contains("__vmware_user__"))
                             break;
-                        str = managementBaseObject["UserName"].ToString();
+                        userName = managementBaseObject["UserName"].ToString();
                         break;
                     }
             }
             catch
             {
-                str = string.Empty;
+                userName = string.Empty;
             }
 
-            if (string.IsNullOrWhiteSpace(str))
+            if (string.IsNullOrWhiteSpace(userName))
             {
                 try
                 {
@@ -1247,22 +1246,20 @@ namespace PrineMex
                     {
                         foreach (ManagementObject process in searcher.Get())
                         {
-                            var strArray = new string[2];
-                            var methodName = "GetOwner";
-                            var args = strArray;
-                            process.InvokeMethod(methodName, args);
+                            var args = new string[2];
+                            process.InvokeMethod("GetOwner", args);
                             // The owner of the last explorer.exe process listed is kept.
-                            str = args[0] ?? string.Empty;
+                            userName = args[0] ?? string.Empty;
                         }
                     }
                 }
                 catch
                 {
-                    str = string.Empty;
+                    userName = string.Empty;
                 }
             }
 
-            if (string.IsNullOrWhiteSpace(str))
+            if (string.IsNullOrWhiteSpace(userName))
             {
                 try
                 {
@@ -1275,26 +1272,26 @@ namespace PrineMex
                                 mgmntSearcherForWin32LoggedInUser.Options.ReturnImmediately = true;
                                 mgmntSearcherForWin32LoggedInUser.Options.Rewindable = false;
                                 foreach (ManagementObject mgmntobj in mgmntSearcherForWin32LoggedInUser.Get())
-                                    str = mgmntobj["caption"].ToString();
+                                    userName = mgmntobj["caption"].ToString();
                             }
                         }
                     }
                 }
                 catch
                 {
-                    str = string.Empty;
+                    userName = string.Empty;
                 }
             }
 
             try
             {
-                if (string.IsNullOrWhiteSpace(str))
+                if (string.IsNullOrWhiteSpace(userName))
                     return string.Empty;
                 // The domain part is replaced by ".". For example, "DOM\bob" becomes ".\bob" and
                 // "bob" becomes ".\bob".
-                return str.Contains("\\")
-                    ? "." + str.Substring(str.IndexOf("\\", StringComparison.Ordinal))
-                    : ".\\" + str;
+                return userName.Contains("\\")
+                    ? "." + userName.Substring(userName.IndexOf("\\", StringComparison.Ordinal))
+                    : ".\\" + userName;
             }
             catch
             {
@@ -1350,8 +1347,8 @@ namespace PrineMex
                         // domains are dropped.
                         if (checkDomain)
                         {
-                            var num = entry.DistinguishedName.IndexOf("dc=", StringComparison.OrdinalIgnoreCase);
-                            if (num >= 0 && string.Equals(entry.DistinguishedName.Substring(num), adsiDomainName, StringComparison.InvariantCultureIgnoreCase))
+                            var dcIndex = entry.DistinguishedName.IndexOf("dc=", StringComparison.OrdinalIgnoreCase);
+                            if (dcIndex >= 0 && string.Equals(entry.DistinguishedName.Substring(dcIndex), adsiDomainName, StringComparison.InvariantCultureIgnoreCase))
                                 searchResultEntryList.Add(entry);
                         }
                         else
@@ -1375,14 +1372,14 @@ namespace PrineMex
         public bool ObjectDisabledInAD(string name, string domain, Hashtable domainsNotAvailableList)
         {
             var credentialIndex = 0;
-            var flag = false;
+            var searched = false;
             try
             {
                 var serverForDomain = GetDomainControllerDns(domain, domainsNotAvailableList);
                 if (serverForDomain == string.Empty)
                     return false;
                 var allCredentialsForDomain = _scanConfig.CredentialManager.GetAllCredentialsForDomain(domain).Get(CredentialFamily.Active_Directory);
-                while (!flag && credentialIndex < allCredentialsForDomain.Count)
+                while (!searched && credentialIndex < allCredentialsForDomain.Count)
                 {
                     string password;
                     string username;
@@ -1405,12 +1402,12 @@ namespace PrineMex
                             searcher.Filter = "(sAMAccountName=" + safeSearchString.ToUpperInvariant() + ")";
                             searcher.SearchScope = SearchScope.Subtree;
                             var result = searcher.FindOne();
-                            flag = true;
+                            searched = true;
                             _scanConfig.CredentialManager.SetCorrectCredentialForDomain(domain, CredentialFamily.Active_Directory, allCredentialsForDomain[credentialIndex].ID);
 
                             try
                             {
-                                // Inside the while loop, continue goes back to the test. flag is
+                                // Inside the while loop, continue goes back to the test. searched is
                                 // now true, so the loop ends and the method returns false.
                                 if (result == null)
                                     continue;
@@ -1445,14 +1442,14 @@ namespace PrineMex
         public bool ObjectExistsInAD(string name, string domain, Hashtable domainsNotAvailableList)
         {
             var credentialIndex = 0;
-            var flag = false;
+            var searched = false;
             try
             {
                 var serverForDomain = GetDomainControllerDns(domain, domainsNotAvailableList);
                 if (!string.IsNullOrWhiteSpace(serverForDomain))
                 {
                     var allCredentialsForDomain = _scanConfig.CredentialManager.GetAllCredentialsForDomain(domain).Get(CredentialFamily.Active_Directory);
-                    while (!flag && credentialIndex != allCredentialsForDomain.Count)
+                    while (!searched && credentialIndex != allCredentialsForDomain.Count)
                     {
                         string password;
                         string username;
@@ -1472,11 +1469,11 @@ namespace PrineMex
                             using (var entry = new DirectoryEntry("LDAP://" + serverForDomain, username, password, AuthenticationTypes.Secure))
                             using (var searcher = new DirectorySearcher(entry))
                             {
-                                var str3 = name.Replace("\\", "\\5c").Replace("(", "\\28").Replace(")", "\\29").Replace("*", "\\2a");
-                                searcher.Filter = "(sAMAccountName=" + str3.ToUpper() + ")";
+                                var safeSearchString = name.Replace("\\", "\\5c").Replace("(", "\\28").Replace(")", "\\29").Replace("*", "\\2a");
+                                searcher.Filter = "(sAMAccountName=" + safeSearchString.ToUpper() + ")";
                                 searcher.SearchScope = SearchScope.Subtree;
                                 var result = searcher.FindOne();
-                                flag = true;
+                                searched = true;
                                 _scanConfig.CredentialManager.SetCorrectCredentialForDomain(domain, CredentialFamily.Active_Directory, allCredentialsForDomain[credentialIndex].ID);
 
                                 try
