@@ -2765,7 +2765,7 @@ namespace PrineMex
         {
             DataRow dataRow;
             ManagementObject managementObject = null;
-            string str;
+            string propertyName;
             ManagementObjectSearcher managementObjectSearcher = null;
             string servicesName = null;
             string servicesCaption;
@@ -2840,8 +2840,8 @@ namespace PrineMex
                         {
                             if (managementObject[propertyData.Name] is string)
                             {
-                                str = MyStrings.LCase(propertyData.Name);
-                                switch (str)
+                                propertyName = MyStrings.LCase(propertyData.Name);
+                                switch (propertyName)
                                 {
                                     case "caption":
                                     {
@@ -2995,8 +2995,8 @@ namespace PrineMex
                             }
                             else
                             {
-                                str = MyStrings.LCase(propertyData.Name);
-                                switch (str)
+                                propertyName = MyStrings.LCase(propertyData.Name);
+                                switch (propertyName)
                                 {
                                     case "caption":
                                     {
@@ -3470,18 +3470,18 @@ namespace PrineMex
 
         public static string DateToWmiDateEventlog(DateTime localTime, string offset)
         {
-            string text = localTime.ToString("yyyyMMddHHmmss") + ".000000";
-            int num;
-            if (string.IsNullOrWhiteSpace(offset) || !int.TryParse(offset, out num))
+            string wmiDate = localTime.ToString("yyyyMMddHHmmss") + ".000000";
+            int offsetMinutes;
+            if (string.IsNullOrWhiteSpace(offset) || !int.TryParse(offset, out offsetMinutes))
             {
-                num = 0;
+                offsetMinutes = 0;
             }
-            if (num >= 0)
+            if (offsetMinutes >= 0)
             {
-                text += "+";
+                wmiDate += "+";
             }
-            text += num.ToString("D3");
-            return text;
+            wmiDate += offsetMinutes.ToString("D3");
+            return wmiDate;
         }
 
         public void LSSQLServer(global::PrineMex.BaseClasses.Asset myAsset, string section, IDbConnection sqlConnection)
@@ -3861,7 +3861,7 @@ namespace PrineMex
 
         public string FixHexadecimalSerial(string serial)
         {
-            int num;
+            int i;
             try
             {
                 if (serial.Length == 40 && serial.All(x => (x >= '0' && x <= '9') || (x >= 'a' && x <= 'f') || (x >= 'A' && x <= 'F')))
@@ -3870,13 +3870,13 @@ namespace PrineMex
                     {
                         serial = SwapCharacterPairs(serial).Trim();
                     }
-                    var stringBuilder = "";
-                    for (num = 0; num < serial.Length - 1; num += 2)
+                    var decoded = "";
+                    for (i = 0; i < serial.Length - 1; i += 2)
                     {
-                        string text = serial.Substring(num, 2);
-                        stringBuilder += ((char)Convert.ToInt32(text, 16)).ToString();
+                        string hexPair = serial.Substring(i, 2);
+                        decoded += ((char)Convert.ToInt32(hexPair, 16)).ToString();
                     }
-                    serial = SwapCharacterPairs(stringBuilder).Trim();
+                    serial = SwapCharacterPairs(decoded).Trim();
                 }
 
                 if (serial.StartsWith("W -D") || Regex.IsMatch(serial, @"^DW.-"))
@@ -3900,17 +3900,17 @@ namespace PrineMex
         private static string SwapCharacterPairs(string s)
         {
             int i;
-            string str = "";
+            string swapped = "";
             for (i = 0; i < s.Length - 1; i += 2)
             {
-                str = str + s[i + 1].ToString();
-                str = str + s[i].ToString();
+                swapped = swapped + s[i + 1].ToString();
+                swapped = swapped + s[i].ToString();
             }
             if ((s.Length % 2) == 1)
             {
-                str = str + s[s.Length - 1].ToString();
+                swapped = swapped + s[s.Length - 1].ToString();
             }
-            return str.Trim();
+            return swapped.Trim();
         }
 
         public void GetWmiMsSystemInformation(global::PrineMex.BaseClasses.Asset asset, IDbConnection sqlConnection)
@@ -3967,7 +3967,7 @@ namespace PrineMex
                 return;
             }
 
-            int num;
+            int featureUniId;
             DbDataAdapter adapter;
             DataTable tableOfOriginalData;
             DataTable currentScanData;
@@ -3992,26 +3992,26 @@ namespace PrineMex
                 {
                     foreach (ManagementBaseObject featureObject in managementObjectCollection)
                     {
-                        num = -1;
+                        featureUniId = -1;
                         dataRow = tableOfOriginalData.NewRow();
                         dataRow["AssetID"] = myAsset.AssetID;
                         name = Strings.Trim(Strings.Replace(featureObject["name"].ToString(), "\t", ""));
                         caption = Strings.Trim(Strings.Replace(featureObject["caption"].ToString(), "\t", ""));
                         lock (this.scanConfig.LockFeatureUniTable)
                         {
-                            num = Convert.ToInt32(this.scanConfig.FeatureUniTable[(name + "\t" + caption).LCase()]);
-                            if (num == 0)
+                            featureUniId = Convert.ToInt32(this.scanConfig.FeatureUniTable[(name + "\t" + caption).LCase()]);
+                            if (featureUniId == 0)
                             {
-                                num = this.db.GetUniqueKey(sqlConnection, "SELECT featuniid FROM tblfeatureUni WHERE featureName = @name AND featureCaption = @caption", "INSERT INTO [tblFeatureUni]([featureName], [featureCaption]) VALUES (@name, @caption)", this.db.NewDBParameter("@name", name), this.db.NewDBParameter("@caption", caption));
-                                if (num > 0)
+                                featureUniId = this.db.GetUniqueKey(sqlConnection, "SELECT featuniid FROM tblfeatureUni WHERE featureName = @name AND featureCaption = @caption", "INSERT INTO [tblFeatureUni]([featureName], [featureCaption]) VALUES (@name, @caption)", this.db.NewDBParameter("@name", name), this.db.NewDBParameter("@caption", caption));
+                                if (featureUniId > 0)
                                 {
-                                    this.scanConfig.FeatureUniTable.Add((name + "\t" + caption).LCase(), num);
+                                    this.scanConfig.FeatureUniTable.Add((name + "\t" + caption).LCase(), featureUniId);
                                 }
                             }
                         }
-                        if (num > 0)
+                        if (featureUniId > 0)
                         {
-                            dataRow["featuniid"] = num;
+                            dataRow["featuniid"] = featureUniId;
                             tableOfOriginalData.Rows.Add(dataRow);
                         }
                     }
@@ -4049,7 +4049,7 @@ namespace PrineMex
                 return;
             }
 
-            string[] array;
+            string[] deviceIdParts;
             DataTable tableOfOriginalData;
             DataTable currentScanData;
 
@@ -4087,10 +4087,10 @@ namespace PrineMex
                                     dataRow["AssetID"] = myAsset.AssetID;
                                     dataRow["Name"] = (string)managementDeviceObject["Name"];
                                     dataRow["Manufacturer"] = (string)managementDeviceObject["Manufacturer"];
-                                    array = managementDeviceObject["DeviceID"].ToString().Split(new[] { '\\' });
-                                    if (array.Count() > 2)
+                                    deviceIdParts = managementDeviceObject["DeviceID"].ToString().Split(new[] { '\\' });
+                                    if (deviceIdParts.Count() > 2)
                                     {
-                                        dataRow["DeviceID"] = array[2];
+                                        dataRow["DeviceID"] = deviceIdParts[2];
                                     }
                                     else
                                     {
