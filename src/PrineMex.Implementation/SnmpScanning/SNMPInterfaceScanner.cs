@@ -16,33 +16,33 @@ public class SnmpInterfaceScanner
   {
     // Each walk returns at most 20 rows, so a device with more VLANs, routes or addresses than
     // that is only partly read.
-    Dictionary<string, string> dictionary1 = SnmpInterfaceScanner.TestSNMPwalk(provider, "1.3.6.1.4.1.9.9.46.1.3.1.1.4", "", 20);
-    Dictionary<ulong, string> selfList = new Dictionary<ulong, string>();
-    Dictionary<string, Dictionary<ulong, string>> dictionary2 = new Dictionary<string, Dictionary<ulong, string>>();
-    Dictionary<string, Dictionary<string, string>> dictionary3 = new Dictionary<string, Dictionary<string, string>>();
+    Dictionary<string, string> vlanNames = SnmpInterfaceScanner.TestSNMPwalk(provider, "1.3.6.1.4.1.9.9.46.1.3.1.1.4", "", 20);
+    Dictionary<ulong, string> arpTable = new Dictionary<ulong, string>();
+    Dictionary<string, Dictionary<ulong, string>> arpTableByVlan = new Dictionary<string, Dictionary<ulong, string>>();
+    Dictionary<string, Dictionary<string, string>> portsByVlan = new Dictionary<string, Dictionary<string, string>>();
     // Fills the three empty tables in place; an empty VLAN list makes GetSnmpVlans add key "1"
     // with a null name, which is what the check after the interface loop looks for.
-    SnmpInterfaceScanner.GetSnmpVlans(provider, dictionary1, dictionary2, selfList, dictionary3);
+    SnmpInterfaceScanner.GetSnmpVlans(provider, vlanNames, arpTableByVlan, arpTable, portsByVlan);
     List<InterfaceInfo> snmpInterfaces = SnmpInterfaceScanner.ReadInterfaceTable(provider);
     List<SnmpInterfaceScanner.IpAddressEntry> addressesFromProvider = SnmpInterfaceScanner.GetAddressesFromProvider(provider);
     foreach (InterfaceInfo interfaceInfo in snmpInterfaces)
     {
       interfaceInfo.connectedDevices = new List<string>();
       interfaceInfo.vlans = new List<string>();
-      foreach (KeyValuePair<string, string> keyValuePair in dictionary1)
+      foreach (KeyValuePair<string, string> keyValuePair in vlanNames)
       {
-        if (dictionary2.ContainsKey(keyValuePair.Key))
+        if (arpTableByVlan.ContainsKey(keyValuePair.Key))
         {
-          foreach (KeyValuePair<ulong, string> self in dictionary2[keyValuePair.Key])
+          foreach (KeyValuePair<ulong, string> self in arpTableByVlan[keyValuePair.Key])
           {
             // A device counts for this interface only when its bridge port, looked up in the same
             // VLAN's port table, maps to this interface index.
-            if (dictionary3.ContainsKey(keyValuePair.Key) && dictionary3[keyValuePair.Key].ContainsKey(self.Value) && selfList.ContainsKey(self.Key) && dictionary3[keyValuePair.Key][self.Value] == interfaceInfo.Index)
+            if (portsByVlan.ContainsKey(keyValuePair.Key) && portsByVlan[keyValuePair.Key].ContainsKey(self.Value) && arpTable.ContainsKey(self.Key) && portsByVlan[keyValuePair.Key][self.Value] == interfaceInfo.Index)
             {
               // Addresses that belong to the scanned device's own interfaces are not listed as
               // connected devices.
-              if (!snmpInterfaces.Any<InterfaceInfo>(i => i.PhysAddress == selfList[self.Key]) && !interfaceInfo.connectedDevices.Contains(selfList[self.Key]))
-                interfaceInfo.connectedDevices.Add(selfList[self.Key]);
+              if (!snmpInterfaces.Any<InterfaceInfo>(i => i.PhysAddress == arpTable[self.Key]) && !interfaceInfo.connectedDevices.Contains(arpTable[self.Key]))
+                interfaceInfo.connectedDevices.Add(arpTable[self.Key]);
               if (keyValuePair.Value != null && !interfaceInfo.vlans.Contains(keyValuePair.Value))
                 interfaceInfo.vlans.Add(keyValuePair.Value);
             }
@@ -110,21 +110,21 @@ public class SnmpInterfaceScanner
     }
     // Runs only in the fallback case where no VLAN names were found and the single placeholder
     // entry was added.
-    if (dictionary1.Count == 1 && ((IEnumerable<string>) dictionary1.Values).First<string>() == null)
+    if (vlanNames.Count == 1 && ((IEnumerable<string>) vlanNames.Values).First<string>() == null)
     {
       try
       {
-        dictionary1 = SnmpInterfaceScanner.TestSNMPwalk(provider, "1.3.6.1.2.1.17.7.1.4.3.1.1", "", 20);
+        vlanNames = SnmpInterfaceScanner.TestSNMPwalk(provider, "1.3.6.1.2.1.17.7.1.4.3.1.1", "", 20);
         foreach (KeyValuePair<string, string> keyValuePair in SnmpInterfaceScanner.TestSNMPwalk(provider, "1.3.6.1.2.1.17.7.1.4.2.1.4.0", "", 20))
         {
-          string str;
-          if (dictionary1.ContainsKey(keyValuePair.Key))
+          string vlanName;
+          if (vlanNames.ContainsKey(keyValuePair.Key))
           {
-            str = dictionary1[keyValuePair.Key];
+            vlanName = vlanNames[keyValuePair.Key];
           }
           else
           {
-            str = "Vlan " + keyValuePair.Key;
+            vlanName = "Vlan " + keyValuePair.Key;
           }
           int index = 0;
           // The value is a space-separated hex bitmap where the top bit of the first byte is port
@@ -132,19 +132,19 @@ public class SnmpInterfaceScanner
           foreach (string s in keyValuePair.Value.Trim().Split(' '))
           {
             // A token that is not hex throws and ends this whole section through the catch below.
-            byte num1 = byte.Parse(s, NumberStyles.HexNumber);
+            byte portBits = byte.Parse(s, NumberStyles.HexNumber);
             for (int index1 = 0; index1 < 8; ++index1)
             {
-              if (((int) num1 & 1 << 7 - index1) != 0)
+              if (((int) portBits & 1 << 7 - index1) != 0)
               {
-                int num2 = 8 * index;
+                int portOffset = 8 * index;
                 // The port number is compared with the interface index as a string, so the two
                 // numbering schemes are assumed to match.
-                string str2 = (num2 + index1 + 1).ToString() ?? "";
+                string port = (portOffset + index1 + 1).ToString() ?? "";
                 foreach (InterfaceInfo interfaceInfo in snmpInterfaces)
                 {
-                  if (interfaceInfo.Index == str2 && !interfaceInfo.vlans.Contains(str))
-                    interfaceInfo.vlans.Add(str);
+                  if (interfaceInfo.Index == port && !interfaceInfo.vlans.Contains(vlanName))
+                    interfaceInfo.vlans.Add(vlanName);
                 }
               }
             }
@@ -160,20 +160,20 @@ public class SnmpInterfaceScanner
       {
         foreach (KeyValuePair<string, string> keyValuePair in SnmpInterfaceScanner.TestSNMPwalk(provider, "1.3.6.1.2.1.17.7.1.4.5.1.1", "", 20))
         {
-          string str;
-          if (dictionary1.ContainsKey(keyValuePair.Value))
+          string vlanName;
+          if (vlanNames.ContainsKey(keyValuePair.Value))
           {
-            str = dictionary1[keyValuePair.Value];
+            vlanName = vlanNames[keyValuePair.Value];
           }
           else
           {
-            str = "Vlan " + keyValuePair.Value;
+            vlanName = "Vlan " + keyValuePair.Value;
           }
           string key = keyValuePair.Key;
           foreach (InterfaceInfo interfaceInfo in snmpInterfaces)
           {
-            if (interfaceInfo.Index == key && !interfaceInfo.vlans.Contains(str))
-              interfaceInfo.vlans.Add(str);
+            if (interfaceInfo.Index == key && !interfaceInfo.vlans.Contains(vlanName))
+              interfaceInfo.vlans.Add(vlanName);
           }
         }
       }
@@ -188,20 +188,20 @@ public class SnmpInterfaceScanner
       // duplicates are skipped by name.
       foreach (KeyValuePair<string, string> keyValuePair in SnmpInterfaceScanner.TestSNMPwalk(provider, "1.3.6.1.4.1.9.9.68.1.2.2.1.2", "", 20))
       {
-        string str;
-        if (dictionary1.ContainsKey(keyValuePair.Value))
+        string vlanName;
+        if (vlanNames.ContainsKey(keyValuePair.Value))
         {
-          str = dictionary1[keyValuePair.Value];
+          vlanName = vlanNames[keyValuePair.Value];
         }
         else
         {
-          str = "Vlan " + keyValuePair.Value;
+          vlanName = "Vlan " + keyValuePair.Value;
         }
         string key = keyValuePair.Key;
         foreach (InterfaceInfo interfaceInfo in snmpInterfaces)
         {
-          if (interfaceInfo.Index == key && !interfaceInfo.vlans.Contains(str))
-            interfaceInfo.vlans.Add(str);
+          if (interfaceInfo.Index == key && !interfaceInfo.vlans.Contains(vlanName))
+            interfaceInfo.vlans.Add(vlanName);
         }
       }
     }
@@ -248,34 +248,34 @@ public class SnmpInterfaceScanner
     // Each VLAN name is used as the community string so the bridge tables are read per VLAN.
     for (int index = 0; index < vlanChecklist.Count; ++index)
     {
-      string str1 = ((IEnumerable<KeyValuePair<string, string>>) vlanChecklist).ElementAt<KeyValuePair<string, string>>(index).Key;
+      string vlan = ((IEnumerable<KeyValuePair<string, string>>) vlanChecklist).ElementAt<KeyValuePair<string, string>>(index).Key;
       // VLANs that do not answer a short probe are skipped so a dead community does not cost a
       // full walk timeout each time.
-      if (!(str1 == "Null") && SnmpInterfaceScanner.SnmpSetCheck(provider, str1))
+      if (!(vlan == "Null") && SnmpInterfaceScanner.SnmpSetCheck(provider, vlan))
       {
-        Dictionary<ulong, string> dictionary = SnmpInterfaceScanner.SnmpWalk(provider, "1.3.6.1.2.1.17.4.3.1.2", str1, 20);
-        foreach (KeyValuePair<ulong, string> keyValuePair in SnmpInterfaceScanner.SnmpWalk(provider, "1.3.6.1.2.1.17.7.1.2.2.1.2", str1, 20))
+        Dictionary<ulong, string> vlanTable = SnmpInterfaceScanner.SnmpWalk(provider, "1.3.6.1.2.1.17.4.3.1.2", vlan, 20);
+        foreach (KeyValuePair<ulong, string> keyValuePair in SnmpInterfaceScanner.SnmpWalk(provider, "1.3.6.1.2.1.17.7.1.2.2.1.2", vlan, 20))
         {
-          if (!dictionary.ContainsKey(keyValuePair.Key))
-            dictionary.Add(keyValuePair.Key, keyValuePair.Value);
+          if (!vlanTable.ContainsKey(keyValuePair.Key))
+            vlanTable.Add(keyValuePair.Key, keyValuePair.Value);
         }
         // Add throws if the same key was already stored, so VLAN keys must be unique; a dictionary
         // guarantees that.
-        arpTableByVlan.Add(str1, dictionary);
-        foreach (KeyValuePair<ulong, string> keyValuePair in SnmpInterfaceScanner.SnmpWalk(provider, "1.3.6.1.2.1.17.4.3.1.1", str1, 20))
+        arpTableByVlan.Add(vlan, vlanTable);
+        foreach (KeyValuePair<ulong, string> keyValuePair in SnmpInterfaceScanner.SnmpWalk(provider, "1.3.6.1.2.1.17.4.3.1.1", vlan, 20))
         {
           if (!arpTable.ContainsKey(keyValuePair.Key))
             arpTable.Add(keyValuePair.Key, DeviceHelpers.dho(keyValuePair.Value));
         }
-        foreach (KeyValuePair<ulong, string> keyValuePair in dictionary)
+        foreach (KeyValuePair<ulong, string> keyValuePair in vlanTable)
         {
           // Entries known only by their table key get an address rebuilt from the last six key
           // bytes.
           if (!arpTable.ContainsKey(keyValuePair.Key))
             arpTable.Add(keyValuePair.Key, DeviceHelpers.dho(SnmpInterfaceScanner.ConvertToMacAddress(keyValuePair.Key)));
         }
-        Dictionary<string, string> dictionary1 = SnmpInterfaceScanner.TestSNMPwalk(provider, "1.3.6.1.2.1.17.1.4.1.2", str1, 20);
-        iPathtoIfIndex.Add(str1, dictionary1);
+        Dictionary<string, string> vlanPorts = SnmpInterfaceScanner.TestSNMPwalk(provider, "1.3.6.1.2.1.17.1.4.1.2", vlan, 20);
+        iPathtoIfIndex.Add(vlan, vlanPorts);
       }
     }
   }
@@ -296,11 +296,11 @@ public class SnmpInterfaceScanner
       AsnType asnType = provider.Get("1.3.6.1.2.1.2.2.1.6", string.Empty);
       if (asnType != null)
       {
-        string str = ((object) asnType).ToString();
-        if (!string.IsNullOrWhiteSpace(str) && !(str.Trim().ToLowerInvariant() == "null"))
+        string physAddress = ((object) asnType).ToString();
+        if (!string.IsNullOrWhiteSpace(physAddress) && !(physAddress.Trim().ToLowerInvariant() == "null"))
           interfaces.Add(new InterfaceInfo()
           {
-            PhysAddress = str
+            PhysAddress = physAddress
           });
       }
       return interfaces;
@@ -404,10 +404,10 @@ public class SnmpInterfaceScanner
     {
       // Only the last OID component is kept as the key, so rows whose suffixes end alike overwrite
       // each other and the last one wins.
-      uint[] array = keyValuePair.Key.ToArray();
-      string str = ((object) keyValuePair.Value).ToString();
-      string invariant = array[((IEnumerable<uint>) array).Count<uint>() - 1].ToString((IFormatProvider) CultureInfo.InvariantCulture);
-      keysRemovedSnmp[invariant] = str;
+      uint[] oidParts = keyValuePair.Key.ToArray();
+      string value = ((object) keyValuePair.Value).ToString();
+      string lastOidPart = oidParts[((IEnumerable<uint>) oidParts).Count<uint>() - 1].ToString((IFormatProvider) CultureInfo.InvariantCulture);
+      keysRemovedSnmp[lastOidPart] = value;
     }
     return keysRemovedSnmp;
   }
@@ -422,11 +422,11 @@ public class SnmpInterfaceScanner
     Dictionary<ulong, string> dictionary = new Dictionary<ulong, string>();
     foreach (KeyValuePair<Oid, AsnType> keyValuePair in provider.Walk(baseOidSize, community, maxResult))
     {
-      uint[] array = keyValuePair.Key.ToArray();
+      uint[] oidParts = keyValuePair.Key.ToArray();
       // Rows with four or fewer OID parts are dropped.
-      if (array.Length > 4)
+      if (oidParts.Length > 4)
       {
-        ulong key = SnmpInterfaceScanner.SnmpOidStringToUlongKey(array, baseOidSize.Length);
+        ulong key = SnmpInterfaceScanner.SnmpOidStringToUlongKey(oidParts, baseOidSize.Length);
         if (!dictionary.ContainsKey(key))
           dictionary.Add(key, ((object) keyValuePair.Value).ToString());
       }
@@ -436,13 +436,13 @@ public class SnmpInterfaceScanner
 
   private static ulong SnmpOidStringToUlongKey(uint[] keyFull, int baseSize)
   {
-    ulong num = 0;
+    ulong key = 0;
     for (int index = baseSize; index < keyFull.Length; ++index)
     {
-      num <<= 8;
-      num += (ulong) keyFull[index];
+      key <<= 8;
+      key += (ulong) keyFull[index];
     }
-    return num;
+    return key;
   }
 
   /// <summary>
@@ -453,10 +453,10 @@ public class SnmpInterfaceScanner
     string macAddress = "";
     for (int index = 0; index < 6; ++index)
     {
-      int num = (int) (key & (ulong) byte.MaxValue);
-      macAddress = num.ToString("X") + ":" + macAddress;
+      int lowByte = (int) (key & (ulong) byte.MaxValue);
+      macAddress = lowByte.ToString("X") + ":" + macAddress;
       // Single hex digits get a leading zero so each part is always two characters.
-      if (num <= 15)
+      if (lowByte <= 15)
         macAddress = "0" + macAddress;
       key >>= 8;
     }
