@@ -241,8 +241,8 @@ internal sealed class EchoListener : IScanParser
                         if (echoAssetStatus == EchoAssetStatus.AUTHORIZED)
                         {
                             Logging.LogSection(LogSection.SCAN_MAIN, LogLevel.DEBUG, string.Format("Saving scanfile from asset {0}.", requestVariable.AssetKey));
-                            byte[] array = ZippingUtils.UnZip(((MemoryStream)requestVariable.ScanFile).ToArray());
-                            if (echoManager.SaveEchoFile(array, requestVariable.AssetKey) != null)
+                            byte[] scanFile = ZippingUtils.UnZip(((MemoryStream)requestVariable.ScanFile).ToArray());
+                            if (echoManager.SaveEchoFile(scanFile, requestVariable.AssetKey) != null)
                             {
                                 response.StatusCode = 200;
                             }
@@ -322,21 +322,21 @@ internal sealed class EchoListener : IScanParser
         lock (computerWaitQueue.LockObject)
         {
             stringBuilder.AppendLine("<td valign=top>");
-            foreach (Asset item in computerWaitQueue.GetEnumerator(ActiveQueueType.Prio))
+            foreach (Asset queuedAsset in computerWaitQueue.GetEnumerator(ActiveQueueType.Prio))
             {
-                stringBuilder.AppendLine(item.LoggedOn + " " + item.Domain + "\\" + item.AssetName + "<br>");
+                stringBuilder.AppendLine(queuedAsset.LoggedOn + " " + queuedAsset.Domain + "\\" + queuedAsset.AssetName + "<br>");
             }
             stringBuilder.AppendLine("</td>");
             stringBuilder.AppendLine("<td valign=top>");
-            foreach (Asset item2 in computerWaitQueue.GetEnumerator(ActiveQueueType.Normal))
+            foreach (Asset queuedAsset in computerWaitQueue.GetEnumerator(ActiveQueueType.Normal))
             {
-                if (item2.ScanOnIP)
+                if (queuedAsset.ScanOnIP)
                 {
-                    stringBuilder.AppendLine(item2.LoggedOn + " " + item2.IpAddress + "<br>");
+                    stringBuilder.AppendLine(queuedAsset.LoggedOn + " " + queuedAsset.IpAddress + "<br>");
                 }
                 else
                 {
-                    stringBuilder.AppendLine(item2.LoggedOn + " " + item2.Domain + "\\" + item2.AssetName + "<br>");
+                    stringBuilder.AppendLine(queuedAsset.LoggedOn + " " + queuedAsset.Domain + "\\" + queuedAsset.AssetName + "<br>");
                 }
             }
             stringBuilder.AppendLine("</td>");
@@ -510,11 +510,11 @@ tr:nth-child(even) {
     {
         try
         {
-            List<T> list = cachedItems.ToList();
-            int count = list.Count();
-            string value = JsonConvert.SerializeObject(list);
-            int count2 = Encoding.UTF8.GetBytes(value).Length;
-            return string.Format("<tr><td>{0}</td><td>{1}</td><td>{2}</td></tr>", cacheName, count2, count);
+            List<T> items = cachedItems.ToList();
+            int count = items.Count();
+            string json = JsonConvert.SerializeObject(items);
+            int sizeInBytes = Encoding.UTF8.GetBytes(json).Length;
+            return string.Format("<tr><td>{0}</td><td>{1}</td><td>{2}</td></tr>", cacheName, sizeInBytes, count);
         }
         catch (Exception ex)
         {
@@ -526,39 +526,38 @@ tr:nth-child(even) {
     private static string DecryptData(MemoryStream inp, string ip)
     {
         string data = string.Empty;
-        byte[] array = new byte[5];
+        byte[] lengthBytes = new byte[5];
         try
         {
             if (inp != null && inp.Length > 0)
             {
                 byte[] buffer = new byte[inp.Length + 1];
                 inp.Read(buffer, 0, (int)inp.Length);
-                int num = (int)(inp.Length - 4);
-                inp.Position = num;
-                inp.Read(array, 0, 4);
-                int count = BitConverter.ToInt32(array, 0);
+                int lengthPosition = (int)(inp.Length - 4);
+                inp.Position = lengthPosition;
+                inp.Read(lengthBytes, 0, 4);
+                int count = BitConverter.ToInt32(lengthBytes, 0);
                 if (count <= 0 || count >= 104857600)
                 {
                     throw new Exception("Illegal file length: " + count);
                 }
-                byte[] array2 = new byte[count + 100 + 1];
+                byte[] decompressed = new byte[count + 100 + 1];
                 inp.Position = 0L;
                 using (var gZipStream = new GZipStream(inp, System.IO.Compression.CompressionMode.Decompress))
                 {
-                    ReadFullStream(gZipStream, array2, 100);
+                    ReadFullStream(gZipStream, decompressed, 100);
                     gZipStream.Close();
                 }
-                Encoding[] array3 = new Encoding[4]
+                Encoding[] encodings = new Encoding[4]
                 {
                 new UnicodeEncoding(),
                 new UTF8Encoding(),
                 new UTF32Encoding(),
                 new ASCIIEncoding()
                 };
-                Encoding[] array4 = array3;
-                foreach (Encoding encoding in array4)
+                foreach (Encoding encoding in encodings)
                 {
-                    data = encoding.GetString(array2);
+                    data = encoding.GetString(decompressed);
                     if (data.ToLowerInvariant().Contains("ralvorix"))
                     {
                         break;
@@ -627,34 +626,34 @@ tr:nth-child(even) {
         {
             return;
         }
-        byte[] array = new byte[1024];
-        int count = array.Length;
+        byte[] buffer = new byte[1024];
+        int count = buffer.Length;
         while (true)
         {
-            count = input.Read(array, 0, count);
+            count = input.Read(buffer, 0, count);
             if (count == 0)
             {
                 break;
             }
-            output.Write(array, 0, count);
+            output.Write(buffer, 0, count);
         }
     }
 
     private static int ReadFullStream(Stream stream, byte[] buffer, int numBytes)
     {
-        int num = 0;
-        int num2 = 0;
+        int offset = 0;
+        int total = 0;
         while (true)
         {
-            int num3 = stream.Read(buffer, num, numBytes);
-            if (num3 == 0)
+            int read = stream.Read(buffer, offset, numBytes);
+            if (read == 0)
             {
                 break;
             }
-            num += num3;
-            num2 += num3;
+            offset += read;
+            total += read;
         }
-        return num2;
+        return total;
     }
 
     public static bool ContainsIpAddress(IEnumerable<IpAddressToScan> list, IpAddressToScan ip)
