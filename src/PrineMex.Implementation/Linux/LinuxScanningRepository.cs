@@ -152,35 +152,35 @@ public class LinuxScanningRepository
 			TableUpdater.UpdateTable(dbDataAdapter, "LINUXSYSTEM", dataTable, sqlcon);
 			// TotalMemory is text such as "8 GB" or "16384000 kB", with the unit after the first
 			// space. It is normalised to megabytes; blank text gives 0.
-			string text = asset.LinuxScanResult.SystemInfo.TotalMemory;
-			long num;
-			if (string.IsNullOrWhiteSpace(text))
+			string totalMemory = asset.LinuxScanResult.SystemInfo.TotalMemory;
+			long memoryMb;
+			if (string.IsNullOrWhiteSpace(totalMemory))
 			{
-				num = 0L;
+				memoryMb = 0L;
 			}
 			else
 			{
-				text = text.Trim();
-				int num2 = text.IndexOf(' ');
-				string text2 = "";
+				totalMemory = totalMemory.Trim();
+				int spaceIndex = totalMemory.IndexOf(' ');
+				string unit = "";
 				// With the space at index 0 there cannot be one after Trim, so only a positive
 				// index marks a unit.
-				if (num2 > 0)
+				if (spaceIndex > 0)
 				{
-					text2 = text.Substring(num2).ToLowerInvariant().Trim();
+					unit = totalMemory.Substring(spaceIndex).ToLowerInvariant().Trim();
 				}
 
-				text = text.Remove(num2);
-				num = Convert.ToInt64(text);
+				totalMemory = totalMemory.Remove(spaceIndex);
+				memoryMb = Convert.ToInt64(totalMemory);
 				// "mb" and "megabytes" are kept as they are. "gb" is multiplied, and any other
 				// unit is read as kilobytes and divided. For example, "8 GB" gives 8192 and
 				// "16384000 kB" gives 16000 (integer division).
-				if (text2 != "mb" && text2 != "megabytes")
+				if (unit != "mb" && unit != "megabytes")
 				{
-					if (text2 == "gb")
-						num *= 1024;
+					if (unit == "gb")
+						memoryMb *= 1024;
 					else
-						num /= 1024;
+						memoryMb /= 1024;
 				}
 			}
 
@@ -188,24 +188,24 @@ public class LinuxScanningRepository
 			// manufacturer. The scanner's CpuCount is used only when there is no SMBIOS processor
 			// list.
 			List<SMBiosItem> processorInfo = asset.LinuxScanResult.SmBiosInfo?.ProcessorInfo;
-			int num3;
+			int processorCount;
 			if (processorInfo != null && ListHelper.HasItems(processorInfo))
 			{
-				num3 = processorInfo.Where((SMBiosItem id) => id["Status"].Value != "Unpopulated" &&
+				processorCount = processorInfo.Where((SMBiosItem id) => id["Status"].Value != "Unpopulated" &&
 				                                              !string.IsNullOrEmpty(id["ID"].Value) &&
 				                                              !string.IsNullOrEmpty(id["Manufacturer"].Value)).Count();
 			}
 			else
 			{
-				num3 = asset.LinuxScanResult.SystemInfo.CpuCount;
+				processorCount = asset.LinuxScanResult.SystemInfo.CpuCount;
 			}
 
 			// A processor count of 0 is stored as NULL, as is a blank CPU name. The CPU name is
 			// cut to 255 characters.
 			DB.Instance.ExecuteNonQuery(sqlcon,
 				"update tblassets set memory = @memory, NrProcessors = @NrProcessors, Processor = @Processor where assetid = @assetid",
-				DB.Instance.NewDBParameter("@memory", (double)num),
-				DB.Instance.NewDBParameter("@NrProcessors", num3 != 0 ? (int?)num3 : null),
+				DB.Instance.NewDBParameter("@memory", (double)memoryMb),
+				DB.Instance.NewDBParameter("@NrProcessors", processorCount != 0 ? (int?)processorCount : null),
 				DB.Instance.NewDBParameter("@Processor",
 					string.IsNullOrWhiteSpace(asset.LinuxScanResult.SystemInfo.CpuName)
 						? null
@@ -231,11 +231,11 @@ public class LinuxScanningRepository
 	/// </summary>
 	private static void SaveDataRow(DataRow row, Dictionary<string, SMBiosField> fields)
 	{
-		foreach (string text in fields.Keys)
+		foreach (string column in fields.Keys)
 		{
-			SMBiosField smbiosField = fields[text];
+			SMBiosField smbiosField = fields[column];
 			if (!string.IsNullOrWhiteSpace(smbiosField.Value))
-				row[text] = MyStrings.Left(smbiosField.Value, smbiosField.MaxLength);
+				row[column] = MyStrings.Left(smbiosField.Value, smbiosField.MaxLength);
 		}
 	}
 
@@ -418,7 +418,7 @@ public class LinuxScanningRepository
 				dataRow["Release"] = linuxSoftware.Release;
 				dataRow["Architecture"] = linuxSoftware.Architecture;
 				dataRow["InstallDate"] = linuxSoftware.InstallDate;
-				int num;
+				int softwareUniId;
 				// The software name cache is shared across threads. The lookup, the database
 				// insert and Add all sit under one lock, so two scans cannot add the same name
 				// twice.
@@ -426,22 +426,22 @@ public class LinuxScanningRepository
 				{
 					// The key is lowercased, so names that differ only in case share one cache
 					// entry. A result of 0 is treated as not cached.
-					num = Convert.ToInt32(ServiceStarter.ScanConfig.SoftwareUniTable[MyStrings.LCase(linuxSoftware.Name)]);
-					if (num == 0)
+					softwareUniId = Convert.ToInt32(ServiceStarter.ScanConfig.SoftwareUniTable[MyStrings.LCase(linuxSoftware.Name)]);
+					if (softwareUniId == 0)
 					{
 						Logging.LogSection(LogSection.Linux, LogLevel.LogRebex, asset,
 							"Adding new softwareuni for " + linuxSoftware.Name);
 						// Looks up a row with this name and no publisher, and inserts one if none
 						// exists. The database match uses the original casing.
-						num = DB.Instance.GetUniqueKey(sqlcon,
+						softwareUniId = DB.Instance.GetUniqueKey(sqlcon,
 							"select softid from tblsoftwareuni where softwarename = @softwareName and softwarepublisher is null",
 							"insert into tblsoftwareuni (softwarename,approved,ostype) values (@softwareName, 0, 3)",
 							DB.Instance.NewDBParameter("@softwareName", linuxSoftware.Name));
-						ServiceStarter.ScanConfig.SoftwareUniTable.Add(MyStrings.LCase(linuxSoftware.Name), num);
+						ServiceStarter.ScanConfig.SoftwareUniTable.Add(MyStrings.LCase(linuxSoftware.Name), softwareUniId);
 					}
 				}
 
-				dataRow["SoftwareUniID"] = num;
+				dataRow["SoftwareUniID"] = softwareUniId;
 				dataTable2.Rows.Add(dataRow);
 			}
 
