@@ -355,7 +355,7 @@ internal sealed class DeploymentScheduler
         DeploymentGetId ret = new DeploymentGetId();
         ret.Ids = new DataTable();
         ret.OtherIds = new DataTable();
-        DataTable obj = null;
+        DataTable reportResult = null;
         int link = deploymentPackage.LinkType;
 
         try
@@ -422,44 +422,44 @@ internal sealed class DeploymentScheduler
                         {
                             // The AssetID is an int and is appended to the SQL as a number. The
                             // report itself runs as a derived table.
-                            obj = db.ExecuteDataset("select tblassets.Assetid from (" + report + ") as tblassets where tblassets.assetid = " + deploymentPackage.AssetID, reportArgs.ToArray());
+                            reportResult = db.ExecuteDataset("select tblassets.Assetid from (" + report + ") as tblassets where tblassets.assetid = " + deploymentPackage.AssetID, reportArgs.ToArray());
                         }
                         else
                         {
-                            obj = db.ExecuteDataset(report, reportArgs.ToArray());
+                            reportResult = db.ExecuteDataset(report, reportArgs.ToArray());
                         }
 
                         //if assetid not in report
-                        if (deployOnAssetId && obj.Rows.Count == 0)
+                        if (deployOnAssetId && reportResult.Rows.Count == 0)
                         {
                             return ret;
                         }
 
                         string reportFilterText = string.Empty;
                         List<int> filteredAssetResult = null;
-                        if (obj.Rows.Count > 0)
+                        if (reportResult.Rows.Count > 0)
                         {
                             // Reports that return computername but no AssetID get that column
                             // renamed, so the AssetID lookups below still work.
-                            if (obj.Columns["computername"] != null &&
-                                !obj.Columns.Contains("AssetID"))
+                            if (reportResult.Columns["computername"] != null &&
+                                !reportResult.Columns.Contains("AssetID"))
                             {
                                 try
                                 {
-                                    obj.Columns["computername"].ColumnName = "AssetID";
+                                    reportResult.Columns["computername"].ColumnName = "AssetID";
                                 }
                                 catch
                                 {
                                 }
                             }
-                            if (obj.Columns["assetunique"] != null &&
-                                obj.Columns.Contains("assetunique")
-                                && !obj.Columns.Contains("assetname")
+                            if (reportResult.Columns["assetunique"] != null &&
+                                reportResult.Columns.Contains("assetunique")
+                                && !reportResult.Columns.Contains("assetname")
                                    )
                             {
                                 try
                                 {
-                                    obj.Columns["assetunique"].ColumnName = "assetname";
+                                    reportResult.Columns["assetunique"].ColumnName = "assetname";
                                 }
                                 catch
                                 {
@@ -479,7 +479,7 @@ internal sealed class DeploymentScheduler
                                     Dictionary<string, string> filterObject = ((JObject) filterDictionary["filters"]).ToObject<Dictionary<string, string>>();
                                     string DateFormat = filterDictionary["dateFomat"].ToString();
 
-                                    foreach (DataColumn column in obj.Columns)
+                                    foreach (DataColumn column in reportResult.Columns)
                                     {
                                         if (column.DataType == typeof(DateTime))
                                         {
@@ -498,7 +498,7 @@ internal sealed class DeploymentScheduler
                                             // expression.
                                             if (listColumns.Contains(filter.Key))
                                             {
-                                                filteredAssetResult = obj.AsEnumerable().Where((DataRow r) => (r[filter.Key] != DBNull.Value) && (((DateTime)r[filter.Key]).ToString(DateFormat).Contains(filter.Value))).Select(r => (int)r["assetid"]).ToList();
+                                                filteredAssetResult = reportResult.AsEnumerable().Where((DataRow r) => (r[filter.Key] != DBNull.Value) && (((DateTime)r[filter.Key]).ToString(DateFormat).Contains(filter.Value))).Select(r => (int)r["assetid"]).ToList();
                                             }
                                             else
                                             {
@@ -519,7 +519,7 @@ internal sealed class DeploymentScheduler
                             // An empty filter string selects every row. The result is then
                             // intersected with the date filter matches, but only when a date
                             // filter was given.
-                            specificit = obj.Select(reportFilterText).Select(r => (int)r["assetid"]).ToList();
+                            specificit = reportResult.Select(reportFilterText).Select(r => (int)r["assetid"]).ToList();
                             endit = filteredAssetResult != null ? specificit.Intersect(filteredAssetResult).ToList() : specificit;
                         }
 
@@ -538,10 +538,10 @@ internal sealed class DeploymentScheduler
                             endit.Sort();
 
 
-                            List<int> obj2 = serverAssetIds.Intersect(endit).ToList();
+                            List<int> serverIds = serverAssetIds.Intersect(endit).ToList();
                             ret.Ids.Columns.Add("AssetID");
 
-                            foreach (int id in obj2)
+                            foreach (int id in serverIds)
                             {
                                 ret.Ids.Rows.Add(id);
                             }
@@ -569,12 +569,12 @@ internal sealed class DeploymentScheduler
                         {
                             // An empty result is reported as either a missing AssetID column or no
                             // matching assets, so the callers can log the right reason.
-                            if (!obj.Columns.Contains("AssetID"))
+                            if (!reportResult.Columns.Contains("AssetID"))
                             {
                                 ret.HasAssetIdColumn = false;
                                 return ret;
                             }
-                            else if (obj.Columns.Contains("AssetID"))
+                            else if (reportResult.Columns.Contains("AssetID"))
                             {
                                 ret.HasAssetIdColumn = true;
                             }
