@@ -136,110 +136,109 @@ namespace PrineMex.Jobs
                 // Due targets are chosen against database time, not local time, so that all scan
                 // servers judge the schedule by the same clock.
                 DateTime dateTime = dateTimeService.GetDatabaseDateTime();
-                List<PerformanceCounterTarget> list = performanceCounterTargetsCache.Where((PerformanceCounterTarget a) => a.IsScanNow(scanConfiguration.ThisServer, dateTime)).ToList();
-                if (list.IsNullOrEmpty())
+                List<PerformanceCounterTarget> dueTargets = performanceCounterTargetsCache.Where((PerformanceCounterTarget a) => a.IsScanNow(scanConfiguration.ThisServer, dateTime)).ToList();
+                if (dueTargets.IsNullOrEmpty())
                 {
                     return;
                 }
                 Logging.LogSection(LogSection.SCANNING_PERFORMANCE_COUNTERS, LogLevel.DEBUG, "PerformanceCounterScanningJob: Trigger PerformanceCounter scanning");
-                foreach (PerformanceCounterTarget item in list)
+                foreach (PerformanceCounterTarget target in dueTargets)
                 {
                     // Reuses this server's existing scan row for the target, matched
                     // case-insensitively, so each target keeps one row per server instead of a new
                     // row per run.
-                    PerformanceCounterTargetScan performanceCounterTargetScan = item.PerformanceCounterTargetScans.FirstOrDefault(ValidScanservers);
+                    PerformanceCounterTargetScan performanceCounterTargetScan = target.PerformanceCounterTargetScans.FirstOrDefault(ValidScanservers);
                     if (performanceCounterTargetScan == null)
                     {
                         performanceCounterTargetScan = new PerformanceCounterTargetScan();
-                        performanceCounterTargetScan.PerformanceCounterTargetId = item.Id;
+                        performanceCounterTargetScan.PerformanceCounterTargetId = target.Id;
                         performanceCounterTargetScan.ScanServer = scanConfiguration.ThisServer;
                     }
-                    PerformanceCounterTargetScan performanceCounterTargetScan2 = performanceCounterTargetScan;
                     try
                     {
                         // The error text is cleared at the start of each run, so a stored error
                         // only shows the latest attempt.
-                        performanceCounterTargetScan2.ErrorText = string.Empty;
-                        IList<int> list2 = null;
-                        switch (item.TargetGroupType)
+                        performanceCounterTargetScan.ErrorText = string.Empty;
+                        IList<int> assetIds = null;
+                        switch (target.TargetGroupType)
                         {
                             case TargetGroupType.Unknown:
-                                performanceCounterTargetScan2.ErrorText = "Invalid target group type";
+                                performanceCounterTargetScan.ErrorText = "Invalid target group type";
                                 break;
                             case TargetGroupType.Report:
-                                list2 = (from a in assetRepository.GetAssetByIdsAndScanServer(GetAssetIds(item.ReportQuery, con).ToList(), scanConfiguration.ThisServer, dbContext)
+                                assetIds = (from a in assetRepository.GetAssetByIdsAndScanServer(GetAssetIds(target.ReportQuery, con).ToList(), scanConfiguration.ThisServer, dbContext)
                                          where a.Assettype == AssetTypes.AT_Windows || a.Assettype == AssetTypes.AT_Linux
                                          select a.Id).ToList();
                                 break;
                             case TargetGroupType.DynamicAssetGroup:
-                                if (item.AssetGroup.Dynamic == true)
+                                if (target.AssetGroup.Dynamic == true)
                                 {
                                     // The dynamic group query runs in a DataTable filter, using
                                     // the numeric asset type codes rather than the enum values.
-                                    list2 = (from a in dynamicGroupRepository.Querybuilder(item.AssetGroup.AssetGroupId, scanConfiguration.ThisServer, con).Select($"Assettype={-1} OR Assettype={11}")
+                                    assetIds = (from a in dynamicGroupRepository.Querybuilder(target.AssetGroup.AssetGroupId, scanConfiguration.ThisServer, con).Select($"Assettype={-1} OR Assettype={11}")
                                              select a.Field<int>("AssetID")).ToList();
                                 }
                                 else
                                 {
-                                    list2 = (from a in assetRepository.GetAssetsFromGroup(item.AssetGroup.AssetGroupId, dbContext)
+                                    assetIds = (from a in assetRepository.GetAssetsFromGroup(target.AssetGroup.AssetGroupId, dbContext)
                                              where string.Equals(a.Scanserver, scanConfiguration.ThisServer, StringComparison.InvariantCultureIgnoreCase) && (a.Assettype == AssetTypes.AT_Windows || a.Assettype == AssetTypes.AT_Linux)
                                              select a.Id).ToList();
                                 }
                                 break;
                             case TargetGroupType.Targets:
-                                list2 = (from a in item.PerformanceCounterTargetAssets.Select((PerformanceCounterTargetAsset a) => a.Asset).Where(ValidOSAssetType)
+                                assetIds = (from a in target.PerformanceCounterTargetAssets.Select((PerformanceCounterTargetAsset a) => a.Asset).Where(ValidOSAssetType)
                                          select a.Id).ToList();
                                 break;
                             default:
-                                performanceCounterTargetScan2.ErrorText = "Invalid target group type";
+                                performanceCounterTargetScan.ErrorText = "Invalid target group type";
                                 break;
                         }
-                        if (list2.IsNullOrEmpty())
+                        if (assetIds.IsNullOrEmpty())
                         {
-                            Logging.LogSection(LogSection.SCANNING_PERFORMANCE_COUNTERS, LogLevel.DEBUG, "PerformanceCounterScanningJob: Performance target '" + item.Name + "' doesn't target any Windows or Linux assets with '" + scanConfiguration.ThisServer + "' as scan server.");
+                            Logging.LogSection(LogSection.SCANNING_PERFORMANCE_COUNTERS, LogLevel.DEBUG, "PerformanceCounterScanningJob: Performance target '" + target.Name + "' doesn't target any Windows or Linux assets with '" + scanConfiguration.ThisServer + "' as scan server.");
                         }
                         else
                         {
-                            int count = list2.Count;
-                            int num = 0;
+                            int count = assetIds.Count;
+                            int queued = 0;
                             // Assets with no recorded scan count as last scanned at
                             // DateTime.MinValue and are therefore always queued.
-                            Dictionary<int, DateTime> lastScanDateTimes = performanceCountersScanRepository.GetLastScanDateTimes(list2, db, con);
+                            Dictionary<int, DateTime> lastScanDateTimes = performanceCountersScanRepository.GetLastScanDateTimes(assetIds, db, con);
                             DateTime databaseDateTime = dateTimeService.GetDatabaseDateTime();
                             // 290 seconds rather than 300 leaves some slack for timer drift, so an
                             // asset scanned about five minutes ago, e.g. 295 s, is still queued.
                             TimeSpan t = TimeSpan.FromSeconds(290.0);
                             for (int i = 0; i < count; i++)
                             {
-                                int num2 = list2[i];
-                                if (!lastScanDateTimes.TryGetValue(num2, out DateTime value2))
+                                int assetId = assetIds[i];
+                                if (!lastScanDateTimes.TryGetValue(assetId, out DateTime lastScan))
                                 {
-                                    value2 = DateTime.MinValue;
+                                    lastScan = DateTime.MinValue;
                                 }
-                                if (databaseDateTime - value2 > t)
+                                if (databaseDateTime - lastScan > t)
                                 {
                                     // A target without metrics requests all metrics.
-                                    PerformanceMetrics performanceMetrics = ((item == null || !item.Metrics.HasValue) ? PerformanceMetrics.All : (PerformanceMetrics)item.Metrics.Value);
-                                    AssetRescanner.RescanAsset(num2, ScanMethod.PERFORMANCECOUNTER, false, con, 0, 15, performanceMetrics);
-                                    num++;
+                                    PerformanceMetrics performanceMetrics = ((target == null || !target.Metrics.HasValue) ? PerformanceMetrics.All : (PerformanceMetrics)target.Metrics.Value);
+                                    AssetRescanner.RescanAsset(assetId, ScanMethod.PERFORMANCECOUNTER, false, con, 0, 15, performanceMetrics);
+                                    queued++;
                                 }
                                 else
                                 {
-                                    Logging.LogSection(LogSection.SCANNING_PERFORMANCE_COUNTERS, LogLevel.DEBUG, $"PerformanceCounterScanningJob: Asset {num2} not added to the queue because the previous scan was less than 5 minutes (minimum scanning interval) ago.");
+                                    Logging.LogSection(LogSection.SCANNING_PERFORMANCE_COUNTERS, LogLevel.DEBUG, $"PerformanceCounterScanningJob: Asset {assetId} not added to the queue because the previous scan was less than 5 minutes (minimum scanning interval) ago.");
                                 }
                             }
-                            Logging.LogSection(LogSection.SCANNING_PERFORMANCE_COUNTERS, LogLevel.DEBUG, $"PerformanceCounterScanningJob: Added {num} target(s) to queue");
+                            Logging.LogSection(LogSection.SCANNING_PERFORMANCE_COUNTERS, LogLevel.DEBUG, $"PerformanceCounterScanningJob: Added {queued} target(s) to queue");
                         }
                     }
                     catch (Exception ex2)
                     {
-                        performanceCounterTargetScan2.ErrorText = ex2.Message;
+                        performanceCounterTargetScan.ErrorText = ex2.Message;
                         Logging.LogSection(LogSection.SCANNING_PERFORMANCE_COUNTERS, LogLevel.ERROR, ex2, "PerformanceCounterScanningJob: Error scanning performance counters");
                     }
                     // The scan row is saved even when the run failed or found no assets, so the
                     // last-scanned time always moves forward.
-                    performanceCounterTargetScan2.Lastscanned = dateTimeService.GetDatabaseDateTime();
-                    performanceCounterTargetScanRepository.AddOrUpdateAndSave(performanceCounterTargetScan2, dbContext);
+                    performanceCounterTargetScan.Lastscanned = dateTimeService.GetDatabaseDateTime();
+                    performanceCounterTargetScanRepository.AddOrUpdateAndSave(performanceCounterTargetScan, dbContext);
                 }
             }
             finally
@@ -281,10 +280,10 @@ namespace PrineMex.Jobs
             foreach (DataRow row in dataTable.Rows)
             {
                 // NULL or non-positive IDs are skipped.
-                int num = Utils.FixDbNullInt(row[0]);
-                if (num > 0)
+                int assetId = Utils.FixDbNullInt(row[0]);
+                if (assetId > 0)
                 {
-                    yield return num;
+                    yield return assetId;
                 }
             }
             dataTable.Dispose();
