@@ -77,9 +77,9 @@ namespace PrineMex.SA
                     {
                         responded = true;
                         // ReSharper disable once LoopCanBeConvertedToQuery
-                        foreach (var o in log.Items)
+                        foreach (var serverEntry in log.Items)
                         {
-                            var serverFqdn = o.Members?.FirstOrDefault(p => p.Name.Equals("Name"))?.Value;
+                            var serverFqdn = serverEntry.Members?.FirstOrDefault(p => p.Name.Equals("Name"))?.Value;
                             if (serverFqdn != null && !fqdns.Contains(serverFqdn.ToString(), StringComparer.InvariantCultureIgnoreCase))
                             {
                                 fqdns.Add(serverFqdn.ToString());

@@ -136,7 +136,7 @@ namespace PrineMex.SA.Citrix
 					MasterHostUuid = Host.get_record(session, pool.master).uuid
 				};
 				this.Log("Pool '" + result.Name + "' found", null, LogLevel.DEBUG);
-				List<CitrixPoolOtherConfiguration> list = new List<CitrixPoolOtherConfiguration>();
+				List<CitrixPoolOtherConfiguration> otherConfigurations = new List<CitrixPoolOtherConfiguration>();
 				this.Log("GetPoolOtherConfigurations", null, LogLevel.DEBUG);
 				try
 				{
@@ -146,12 +146,12 @@ namespace PrineMex.SA.Citrix
 						// and the stored key keeps only the text from character 23 onward. A key
 						// shorter than that throws, and the catch below then drops the remaining
 						// entries.
-						int num = keyValuePair.Key.IndexOf("xscontainer-", StringComparison.InvariantCulture);
-						list.Add(new CitrixPoolOtherConfiguration
+						int containerIndex = keyValuePair.Key.IndexOf("xscontainer-", StringComparison.InvariantCulture);
+						otherConfigurations.Add(new CitrixPoolOtherConfiguration
 						{
-							Key = ((num > -1) ? keyValuePair.Key.Substring(23) : keyValuePair.Key),
+							Key = ((containerIndex > -1) ? keyValuePair.Key.Substring(23) : keyValuePair.Key),
 							Value = keyValuePair.Value,
-							IsCustomField = (num > -1)
+							IsCustomField = (containerIndex > -1)
 						});
 					}
 				}
@@ -159,7 +159,7 @@ namespace PrineMex.SA.Citrix
 				{
 					this.Log("Unable to parse other configurations: " + ex.Message, null, LogLevel.DEBUG);
 				}
-				result.OtherConfigurations = list;
+				result.OtherConfigurations = otherConfigurations;
 				this.Log(string.Format("{0} other configurations found", result.OtherConfigurations.Count), null, LogLevel.DEBUG);
 				this.Log("GetPoolRestrictions", null, LogLevel.DEBUG);
 				try
@@ -217,7 +217,7 @@ namespace PrineMex.SA.Citrix
 		private List<CitrixHost> GetHosts(Session session, List<CitrixPhysicalInterface> physicalInterfaces)
 		{
 			this.Log("GetHosts", null, LogLevel.DEBUG);
-			List<CitrixHost> list = new List<CitrixHost>();
+			List<CitrixHost> hosts = new List<CitrixHost>();
 			foreach (Host host in Host.get_all_records(session).Values)
 			{
 				CitrixHost citrixHost = new CitrixHost
@@ -546,15 +546,15 @@ namespace PrineMex.SA.Citrix
 				{
 					this.Log("Unable to parse virtual hardware platform versions: " + ex12.Message, null, LogLevel.DEBUG);
 				}
-				list.Add(citrixHost);
+				hosts.Add(citrixHost);
 			}
-			return list;
+			return hosts;
 		}
 
 		private List<CitrixStorage> GetStorages(Session session)
 		{
 			this.Log("GetStorages", null, LogLevel.DEBUG);
-			List<CitrixStorage> list = new List<CitrixStorage>();
+			List<CitrixStorage> storages = new List<CitrixStorage>();
 			foreach (SR sr in SR.get_all_records(session).Values)
 			{
 				CitrixStorage citrixStorage = new CitrixStorage
@@ -575,14 +575,14 @@ namespace PrineMex.SA.Citrix
 				};
 				this.Log("GetStorage '" + citrixStorage.Name + "' found", null, LogLevel.DEBUG);
 				this.Log("GetStoragePhysicalBlockDevices", null, LogLevel.DEBUG);
-				List<string> list2 = new List<string>();
+				List<string> seenPbdRefs = new List<string>();
 				foreach (XenRef<PBD> xenRef in sr.PBDs)
 				{
 					// PBD references are de-duplicated so that each block device record is fetched
 					// only once per storage.
-					if (!list2.Contains(xenRef.opaque_ref))
+					if (!seenPbdRefs.Contains(xenRef.opaque_ref))
 					{
-						list2.Add(xenRef.opaque_ref);
+						seenPbdRefs.Add(xenRef.opaque_ref);
 						PBD record = PBD.get_record(session, xenRef.opaque_ref);
 						if (record != null)
 						{
@@ -656,21 +656,21 @@ namespace PrineMex.SA.Citrix
 					}
 				}
 				this.Log(string.Format("{0} disk images found", citrixStorage.VirtualDiskImages.Count), null, LogLevel.DEBUG);
-				list.Add(citrixStorage);
+				storages.Add(citrixStorage);
 			}
-			return list;
+			return storages;
 		}
 
 		private List<CitrixPhysicalInterface> GetPhysicalInterfaces(Session session, IFilter<string> macAddressBlackListFilter)
 		{
 			this.Log("GetPhysicalInterfaces", null, LogLevel.DEBUG);
-			List<CitrixPhysicalInterface> list = new List<CitrixPhysicalInterface>();
+			List<CitrixPhysicalInterface> physicalInterfaces = new List<CitrixPhysicalInterface>();
 			foreach (PIF pif in PIF.get_all_records(session).Values)
 			{
 				// MACs are upper-cased before the blacklist check and before storing, so the
 				// filter sees one casing. Blacklisted physical interfaces are dropped entirely.
-				string text = pif.MAC.ToUpperInvariant();
-				if (!macAddressBlackListFilter.IsMatch(text))
+				string mac = pif.MAC.ToUpperInvariant();
+				if (!macAddressBlackListFilter.IsMatch(mac))
 				{
 					// Metrics are fetched without a try block. A failure here aborts the whole
 					// scan.
@@ -678,7 +678,7 @@ namespace PrineMex.SA.Citrix
 					CitrixPhysicalInterface citrixPhysicalInterface = new CitrixPhysicalInterface
 					{
 						DeviceName = pif_metrics.device_name,
-						Mac = text,
+						Mac = mac,
 						Mtu = pif.MTU,
 						Dns = pif.DNS,
 						Ip = pif.IP,
@@ -707,33 +707,33 @@ namespace PrineMex.SA.Citrix
 						VendorId = pif_metrics.vendor_id,
 						VendorName = pif_metrics.vendor_name
 					};
-					list.Add(citrixPhysicalInterface);
+					physicalInterfaces.Add(citrixPhysicalInterface);
 					this.Log(string.Concat(new string[]
 					{
 						"GetPhysicalInterface '",
 						pif_metrics.device_name,
 						"' found with mac '",
-						text,
+						mac,
 						"' and ip '",
 						pif.IP
 					}), null, LogLevel.DEBUG);
 				}
 			}
-			this.Log(string.Format("{0} physical interfaces found", list.Count), null, LogLevel.DEBUG);
-			return list;
+			this.Log(string.Format("{0} physical interfaces found", physicalInterfaces.Count), null, LogLevel.DEBUG);
+			return physicalInterfaces;
 		}
 
 		private List<CitrixVirtualInterface> GetVirtualInterfaces(Session session, IFilter<string> macAddressBlackListFilter)
 		{
 			this.Log("GetVirtualInterfaces", null, LogLevel.DEBUG);
-			List<CitrixVirtualInterface> list = new List<CitrixVirtualInterface>();
+			List<CitrixVirtualInterface> virtualInterfaces = new List<CitrixVirtualInterface>();
 			foreach (VIF vif in VIF.get_all_records(session).Values)
 			{
-				string text = vif.MAC.ToUpperInvariant();
+				string mac = vif.MAC.ToUpperInvariant();
 				CitrixVirtualInterface citrixVirtualInterface = new CitrixVirtualInterface
 				{
 					Device = vif.device,
-					Mac = ((!string.IsNullOrEmpty(text) && macAddressBlackListFilter.IsMatch(text)) ? null : text),
+					Mac = ((!string.IsNullOrEmpty(mac) && macAddressBlackListFilter.IsMatch(mac)) ? null : mac),
 					MacAutoGenerated = vif.MAC_autogenerated,
 					Mtu = vif.MTU,
 					StatusCode = vif.status_code,
@@ -749,10 +749,10 @@ namespace PrineMex.SA.Citrix
 				// aborts, because nothing here catches it.
 				VM record = VM.get_record(session, vif.VM);
 				citrixVirtualInterface.HostUuid = this.GetHostUuid(session, record);
-				List<CitrixVirtualInterfaceAddress> list2 = new List<CitrixVirtualInterfaceAddress>();
+				List<CitrixVirtualInterfaceAddress> addresses = new List<CitrixVirtualInterfaceAddress>();
 				foreach (string ip in vif.ipv4_allowed)
 				{
-					list2.Add(new CitrixVirtualInterfaceAddress
+					addresses.Add(new CitrixVirtualInterfaceAddress
 					{
 						Ip = ip,
 						IpVersion = 4
@@ -760,54 +760,54 @@ namespace PrineMex.SA.Citrix
 				}
 				foreach (string ip2 in vif.ipv6_allowed)
 				{
-					list2.Add(new CitrixVirtualInterfaceAddress
+					addresses.Add(new CitrixVirtualInterfaceAddress
 					{
 						Ip = ip2,
 						IpVersion = 6
 					});
 				}
-				citrixVirtualInterface.Addresses = list2;
-				list.Add(citrixVirtualInterface);
+				citrixVirtualInterface.Addresses = addresses;
+				virtualInterfaces.Add(citrixVirtualInterface);
 				this.Log(string.Concat(new string[]
 				{
 					"GetVirtualInterface '",
 					vif.device,
 					"' found with mac '",
-					(!string.IsNullOrEmpty(text) && macAddressBlackListFilter.IsMatch(text)) ? string.Empty : text,
+					(!string.IsNullOrEmpty(mac) && macAddressBlackListFilter.IsMatch(mac)) ? string.Empty : mac,
 					"' and ips '",
-					string.Join<CitrixVirtualInterfaceAddress>(", ", from address in list2
+					string.Join<CitrixVirtualInterfaceAddress>(", ", from address in addresses
 					where string.Equals(address.Ip, "0.0.0.0", StringComparison.InvariantCultureIgnoreCase) || string.Equals(address.Ip, "::", StringComparison.InvariantCultureIgnoreCase) || string.Equals(address.Ip, "NoAddress", StringComparison.InvariantCultureIgnoreCase)
 					select address)
 				}), null, LogLevel.DEBUG);
 			}
-			this.Log(string.Format("{0} virtual interfaces found", list.Count), null, LogLevel.DEBUG);
-			return list;
+			this.Log(string.Format("{0} virtual interfaces found", virtualInterfaces.Count), null, LogLevel.DEBUG);
+			return virtualInterfaces;
 		}
 
 		private List<CitrixTemplate> GetTemplates(Session session)
 		{
 			this.Log("GetTemplates", null, LogLevel.DEBUG);
-			List<CitrixTemplate> list = new List<CitrixTemplate>();
+			List<CitrixTemplate> templates = new List<CitrixTemplate>();
 			foreach (VM vm in VM.get_all_records(session).Values)
 			{
 				// Templates are VM records with is_a_template set. GetGuests takes the same
 				// records and skips these, so each VM lands in exactly one of the two lists.
 				if (vm.is_a_template)
 				{
-					list.Add(new CitrixTemplate
+					templates.Add(new CitrixTemplate
 					{
 						Name = vm.name_label
 					});
 				}
 			}
-			this.Log(string.Format("{0} templates found", list.Count), null, LogLevel.DEBUG);
-			return list;
+			this.Log(string.Format("{0} templates found", templates.Count), null, LogLevel.DEBUG);
+			return templates;
 		}
 
 		private List<CitrixGuest> GetGuests(Session session, List<CitrixVirtualInterface> virtualInterfaces)
 		{
 			this.Log("GetGuests", null, LogLevel.DEBUG);
-			List<CitrixGuest> list = new List<CitrixGuest>();
+			List<CitrixGuest> guests = new List<CitrixGuest>();
 			foreach (VM vm in VM.get_all_records(session).Values)
 			{
 				if (!vm.is_a_template)
@@ -881,16 +881,16 @@ namespace PrineMex.SA.Citrix
 					}
 					this.Log("GetVm '" + citrixGuest.Name + "' found", null, LogLevel.DEBUG);
 					citrixGuest.HostUuid = this.GetHostUuid(session, vm);
-					List<CitrixVirtualInterface> list3 = new List<CitrixVirtualInterface>();
+					List<CitrixVirtualInterface> guestInterfaces = new List<CitrixVirtualInterface>();
 					foreach (XenRef<VIF> current in vm.VIFs)
 					{
 						CitrixVirtualInterface citrixVirtualInterface = virtualInterfaces.FirstOrDefault((CitrixVirtualInterface vif) => string.Equals(vif.InterfaceUuid, VIF.get_record(session, current).uuid, StringComparison.InvariantCultureIgnoreCase));
 						if (citrixVirtualInterface != null)
 						{
-							list3.Add(citrixVirtualInterface);
+							guestInterfaces.Add(citrixVirtualInterface);
 						}
 					}
-					citrixGuest.VirtualInterfaces = list3;
+					citrixGuest.VirtualInterfaces = guestInterfaces;
 					this.Log(string.Format("{0} virtual interfaces found", citrixGuest.VirtualInterfaces.Count), null, LogLevel.DEBUG);
 					citrixGuest.ExtraInfos = new List<CitrixGuestExtraInfo>();
 					try
@@ -1007,10 +1007,10 @@ namespace PrineMex.SA.Citrix
 						}
 					}
 					this.Log(string.Format("{0} block devices found", citrixGuest.VirtualBlockDevices.Count), null, LogLevel.DEBUG);
-					list.Add(citrixGuest);
+					guests.Add(citrixGuest);
 				}
 			}
-			return list;
+			return guests;
 		}
 
 		/// <summary>
@@ -1070,7 +1070,7 @@ namespace PrineMex.SA.Citrix
 		private List<CitrixNetwork> GetNetworks(Session session, List<CitrixPhysicalInterface> physicalInterfaces, List<CitrixVirtualInterface> virtualInterfaces)
 		{
 			this.Log("GetNetworks", null, LogLevel.DEBUG);
-			List<CitrixNetwork> list = new List<CitrixNetwork>();
+			List<CitrixNetwork> networks = new List<CitrixNetwork>();
 			foreach (Network network in Network.get_all_records(session).Values)
 			{
 				CitrixNetwork citrixNetwork = new CitrixNetwork
@@ -1082,7 +1082,7 @@ namespace PrineMex.SA.Citrix
 					Tags = string.Join(", ", network.tags)
 				};
 				this.Log("GetNetwork '" + citrixNetwork.Name + "' found", null, LogLevel.DEBUG);
-				List<CitrixPhysicalInterface> list2 = new List<CitrixPhysicalInterface>();
+				List<CitrixPhysicalInterface> networkPhysicalInterfaces = new List<CitrixPhysicalInterface>();
 				foreach (XenRef<PIF> current in network.PIFs)
 				{
 					// As with hosts, each network's interface references are resolved with one
@@ -1091,31 +1091,31 @@ namespace PrineMex.SA.Citrix
 					CitrixPhysicalInterface citrixPhysicalInterface = physicalInterfaces.FirstOrDefault((CitrixPhysicalInterface pif) => string.Equals(pif.InterfaceUuid, PIF.get_record(session, current).uuid, StringComparison.InvariantCultureIgnoreCase));
 					if (citrixPhysicalInterface != null)
 					{
-						list2.Add(citrixPhysicalInterface);
+						networkPhysicalInterfaces.Add(citrixPhysicalInterface);
 					}
 				}
-				citrixNetwork.PhysicalInterfaces = list2;
+				citrixNetwork.PhysicalInterfaces = networkPhysicalInterfaces;
 				this.Log(string.Format("{0} physical interfaces found", citrixNetwork.PhysicalInterfaces.Count), null, LogLevel.DEBUG);
-				List<CitrixVirtualInterface> list3 = new List<CitrixVirtualInterface>();
+				List<CitrixVirtualInterface> networkVirtualInterfaces = new List<CitrixVirtualInterface>();
 				foreach (XenRef<VIF> current2 in network.VIFs)
 				{
 					CitrixVirtualInterface citrixVirtualInterface = virtualInterfaces.FirstOrDefault((CitrixVirtualInterface vif) => string.Equals(vif.InterfaceUuid, VIF.get_record(session, current2).uuid, StringComparison.InvariantCultureIgnoreCase));
 					if (citrixVirtualInterface != null)
 					{
-						list3.Add(citrixVirtualInterface);
+						networkVirtualInterfaces.Add(citrixVirtualInterface);
 					}
 				}
-				citrixNetwork.VirtualInterfaces = list3;
+				citrixNetwork.VirtualInterfaces = networkVirtualInterfaces;
 				this.Log(string.Format("{0} virtual interfaces found", citrixNetwork.VirtualInterfaces.Count), null, LogLevel.DEBUG);
-				list.Add(citrixNetwork);
+				networks.Add(citrixNetwork);
 			}
-			return list;
+			return networks;
 		}
 
 		private List<CitrixAppliance> GetAppliances(Session session, List<CitrixGuest> guests)
 		{
 			this.Log("GetAppliances", null, LogLevel.DEBUG);
-			List<CitrixAppliance> list = new List<CitrixAppliance>();
+			List<CitrixAppliance> appliances = new List<CitrixAppliance>();
 			foreach (VM_appliance vm_appliance in VM_appliance.get_all_records(session).Values)
 			{
 				CitrixAppliance citrixAppliance = new CitrixAppliance
@@ -1124,10 +1124,10 @@ namespace PrineMex.SA.Citrix
 					Description = vm_appliance.name_description,
 					Guests = guests.Where((CitrixGuest e) => vm_appliance.VMs.Any((XenRef<VM> vm) => string.Equals(VM.get_record(session, vm.opaque_ref).uuid, e.GuestUuid, StringComparison.InvariantCultureIgnoreCase))).ToList<CitrixGuest>()
 				};
-				list.Add(citrixAppliance);
+				appliances.Add(citrixAppliance);
 			}
-			this.Log(string.Format("{0} appliances found", list.Count), null, LogLevel.DEBUG);
-			return list;
+			this.Log(string.Format("{0} appliances found", appliances.Count), null, LogLevel.DEBUG);
+			return appliances;
 		}
 
 		/// <summary>
