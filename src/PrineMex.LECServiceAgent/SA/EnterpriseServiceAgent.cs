@@ -382,9 +382,9 @@ namespace PrineMex.LECServiceAgent.SA
             return result;
         }
 
-        private static string GetConfigurationValue(string a)
+        private static string GetConfigurationValue(string credentials)
         {
-            return GetCloudConfigurationJson(a);
+            return GetCloudConfigurationJson(credentials);
         }
 
         public LecLastChanged NewDynamicCredentialsAvailable(IGraphQLClient client, CloudConfiguration cloudConfig, DateTime? lastChanged)
@@ -488,9 +488,9 @@ namespace PrineMex.LECServiceAgent.SA
             return result;
         }
 
-        private static string ConvertCredentials(string a)
+        private static string ConvertCredentials(string credentials)
         {
-            return GetConfigurationValue(a);
+            return GetConfigurationValue(credentials);
         }
     }
 }

@@ -50,14 +50,14 @@ namespace PrineMex.LECServiceAgent.BL.MessageHandling.Exclusions
         {
             // Mapping runs before the try, so an exception here escapes the handler and no failure
             // result is recorded.
-            var obj = MapToDomainObject(workgroupOrDomainExclusionDto);
+            var exclusion = MapToDomainObject(workgroupOrDomainExclusionDto);
             var lecMessageResults = new List<LecMessageResult>();
 
             try
             {
                 using (var context = DbContextFactory.Create(dbConnection))
                 {
-                    workgroupOrDomainExclusionRepository.AddAndSave(obj, context);
+                    workgroupOrDomainExclusionRepository.AddAndSave(exclusion, context);
                     // Runs only after the save has succeeded, on the same context. If the refresh
                     // throws, the catch reports failure even though the row is already saved.
                     InvalidateCache(context);
@@ -65,7 +65,7 @@ namespace PrineMex.LECServiceAgent.BL.MessageHandling.Exclusions
                     // The success result is recorded only after both the save and the cache
                     // refresh have completed.
                     SaveRoundTripData(OnPremToLecMessageAction.Exclusion_WorkgroupOrDomainExclusion_Add,
-                                                workgroupOrDomainExclusionDto.CloudId, obj.Id.ToString(),
+                                                workgroupOrDomainExclusionDto.CloudId, exclusion.Id.ToString(),
                                                 lecMessageResults, TypeName, true);
                 }
             }
@@ -73,7 +73,7 @@ namespace PrineMex.LECServiceAgent.BL.MessageHandling.Exclusions
             {
                 // Uses the values mapped before the try, so CloudId and Id are available here even
                 // when the context could not be created.
-                SaveRoundTripData(OnPremToLecMessageAction.Exclusion_WorkgroupOrDomainExclusion_Add, obj.CloudId, obj.Id.ToString(),
+                SaveRoundTripData(OnPremToLecMessageAction.Exclusion_WorkgroupOrDomainExclusion_Add, exclusion.CloudId, exclusion.Id.ToString(),
                                                     lecMessageResults, TypeName, false, ex);
             }
 
@@ -82,7 +82,7 @@ namespace PrineMex.LECServiceAgent.BL.MessageHandling.Exclusions
 
         protected override List<LecMessageResult> HandleUpdate(WorkgroupOrDomainExclusionDto workgroupOrDomainExclusionDto, IDbConnection dbConnection)
         {
-            var obj = MapToDomainObject(workgroupOrDomainExclusionDto);
+            var exclusion = MapToDomainObject(workgroupOrDomainExclusionDto);
             var lecMessageResults = new List<LecMessageResult>();
 
             try
@@ -91,18 +91,18 @@ namespace PrineMex.LECServiceAgent.BL.MessageHandling.Exclusions
                 {
                     // Update follows the same save, refresh and report order as add, so a failed
                     // refresh is reported in the same way.
-                    workgroupOrDomainExclusionRepository.UpdateAndSave(obj, context);
+                    workgroupOrDomainExclusionRepository.UpdateAndSave(exclusion, context);
                     InvalidateCache(context);
 
                     SaveRoundTripData(OnPremToLecMessageAction.Exclusion_WorkgroupOrDomainExclusion_Update,
-                                            workgroupOrDomainExclusionDto.CloudId, obj.Id.ToString(),
+                                            workgroupOrDomainExclusionDto.CloudId, exclusion.Id.ToString(),
                                             lecMessageResults, TypeName, true);
                 }
             }
             catch (Exception ex)
             {
-                SaveRoundTripData(OnPremToLecMessageAction.Exclusion_WorkgroupOrDomainExclusion_Update, obj.CloudId,
-                                                     obj.Id.ToString(), lecMessageResults, TypeName, false, ex);
+                SaveRoundTripData(OnPremToLecMessageAction.Exclusion_WorkgroupOrDomainExclusion_Update, exclusion.CloudId,
+                                                     exclusion.Id.ToString(), lecMessageResults, TypeName, false, ex);
             }
 
             return lecMessageResults;
@@ -110,7 +110,7 @@ namespace PrineMex.LECServiceAgent.BL.MessageHandling.Exclusions
 
         protected override List<LecMessageResult> HandleDelete(WorkgroupOrDomainExclusionDto workgroupOrDomainExclusionDto, IDbConnection dbConnection)
         {
-            var obj = MapToDomainObject(workgroupOrDomainExclusionDto);
+            var exclusion = MapToDomainObject(workgroupOrDomainExclusionDto);
             var lecMessageResults = new List<LecMessageResult>();
 
             try
@@ -119,18 +119,18 @@ namespace PrineMex.LECServiceAgent.BL.MessageHandling.Exclusions
                 {
                     // Removal is driven by the mapped object, so the message has to carry the
                     // identifying fields of the existing exclusion.
-                    workgroupOrDomainExclusionRepository.RemoveAndSave(obj, context);
+                    workgroupOrDomainExclusionRepository.RemoveAndSave(exclusion, context);
                     InvalidateCache(context);
 
                     SaveRoundTripData(OnPremToLecMessageAction.Exclusion_WorkgroupOrDomainExclusion_Delete,
-                                                    workgroupOrDomainExclusionDto.CloudId, obj.Id.ToString(),
+                                                    workgroupOrDomainExclusionDto.CloudId, exclusion.Id.ToString(),
                                                     lecMessageResults, TypeName, true);
                 }
             }
             catch (Exception ex)
             {
-                SaveRoundTripData(OnPremToLecMessageAction.Exclusion_WorkgroupOrDomainExclusion_Delete, obj.CloudId,
-                                                     obj.Id.ToString(), lecMessageResults, TypeName, false, ex);
+                SaveRoundTripData(OnPremToLecMessageAction.Exclusion_WorkgroupOrDomainExclusion_Delete, exclusion.CloudId,
+                                                     exclusion.Id.ToString(), lecMessageResults, TypeName, false, ex);
             }
             return lecMessageResults;
         }

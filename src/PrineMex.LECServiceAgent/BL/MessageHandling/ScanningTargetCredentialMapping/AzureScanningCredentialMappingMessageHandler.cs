@@ -53,10 +53,10 @@ namespace PrineMex.LECServiceAgent.BL.MessageHandling.ScanningTargetCredentialMa
                 {
                     // Passing true makes this a full replace: mappings for the target absent from
                     // the message are deleted.
-                    var list = MapToDomainObject(param, context, true);
+                    var mappings = MapToDomainObject(param, context, true);
                     // Each item is saved, linked to its target and the cache refreshed one by one;
                     // a failure midway leaves earlier items saved.
-                    foreach(var item in list)
+                    foreach(var item in mappings)
                     {
                         Repository.AddOrUpdateAndSave(item, context);
 

@@ -39,8 +39,7 @@ namespace PrineMex.LECServiceAgent.BL.MessageHandling.ScanningTargetCredentialMa
             Office365ScanningTarget office365ScanningTarget = ((IRepositoryBase<Office365ScanningTarget>)targetRepository).FindById(((ScanningTargetCredential<Office365ScanningTarget>)param).ScanningTargetId, context);
             if (office365ScanningTarget != null)
             {
-                bool flag = string.IsNullOrWhiteSpace(((ScanningTarget)office365ScanningTarget).CloudId);
-                if (flag)
+                if (string.IsNullOrWhiteSpace(((ScanningTarget)office365ScanningTarget).CloudId))
                 {
                     ((ScanningTarget)office365ScanningTarget).CloudId = ((ScanningTargetCredential<Office365ScanningTarget>)param).CloudId;
                     ((IRepositoryBase<Office365ScanningTarget>)targetRepository).UpdateAndSave(office365ScanningTarget, context);

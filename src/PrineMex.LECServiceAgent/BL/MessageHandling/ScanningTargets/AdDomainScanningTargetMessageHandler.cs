@@ -147,9 +147,9 @@ namespace PrineMex.LECServiceAgent.BL.MessageHandling.ScanningTargets
                 // AdDomainId.
                 if (param.Ous?.Any() == true)
                 {
-                    foreach (var o in param.Ous)
+                    foreach (var ou in param.Ous)
                     {
-                        o.AdDomainId = param.ScanningTargetId;
+                        ou.AdDomainId = param.ScanningTargetId;
                     }
                 }
 
