@@ -67,12 +67,12 @@ internal sealed class CbcModeCipher : ICipherStream
         // the parameters go to the inner cipher unchanged.
         if (param is ParametersWithIV ivParam)
         {
-            var array = ivParam.GetIV();
+            var newIv = ivParam.GetIV();
 
-            if (array.Length != blockSize)
+            if (newIv.Length != blockSize)
                 throw new ArgumentException("initialisation vector must be the same length as block size");
 
-            Array.Copy(array, 0, iv, 0, array.Length);
+            Array.Copy(newIv, 0, iv, 0, newIv.Length);
             param = ivParam.GetParameters();
         }
 
@@ -182,9 +182,9 @@ internal sealed class CbcModeCipher : ICipherStream
 
         // Swapping buffers avoids a copy: the saved ciphertext becomes the next chaining value,
         // and the old buffer is reused next time.
-        var array = cbcV;
+        var previousV = cbcV;
         cbcV = cbcNextV;
-        cbcNextV = array;
+        cbcNextV = previousV;
 
         return result;
     }

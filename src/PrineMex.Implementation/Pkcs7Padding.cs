@@ -28,19 +28,19 @@ internal sealed class Pkcs7Padding : IStreamReader
 
 	public int ReadAllBytes(byte[] data)
 	{
-		int num = data[data.Length - 1];
-		if (num < 1 || num > data.Length)
+		int padCount = data[data.Length - 1];
+		if (padCount < 1 || padCount > data.Length)
 		{
 			throw new PaddingException("pad block corrupted");
 		}
 		// All counted trailing bytes must equal the count.
-		for (int num2 = 1; num2 <= num; num2++)
+		for (int i = 1; i <= padCount; i++)
 		{
-			if (data[data.Length - num2] != num)
+			if (data[data.Length - i] != padCount)
 			{
 				throw new PaddingException("pad block corrupted");
 			}
 		}
-		return num;
+		return padCount;
 	}
 }
