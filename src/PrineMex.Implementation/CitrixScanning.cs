@@ -52,8 +52,8 @@ namespace PrineMex
                 // A device already known as a non-master pool member is skipped entirely; the pool
                 // is scanned only through its master or an unknown host.
                 CitrixHost citrixHostCandidate = ((oldPool != null) ? oldPool.GetHostsByMac(myDevice.Mac).FirstOrDefault() : null);
-                string text = "";
-                List<string> list = new List<string>();
+                string poolIp = "";
+                List<string> failedCredentials = new List<string>();
                 if (citrixHostCandidate == null || citrixHostCandidate.IsMaster)
                 {
                     Tuple<CitrixConnectionResult, CitrixPool> tuple = new Tuple<CitrixConnectionResult, CitrixPool>(CitrixConnectionResult.Unknown, null);
@@ -66,12 +66,12 @@ namespace PrineMex
                         if (tuple.Item1 == CitrixConnectionResult.Success)
                         {
                             Logging.LogSection(LogSection.ThirdPartyScanning, LogLevel.Important, myDevice, "Xen Management API scan successful.");
-                            text = myDevice.IpAddress;
+                            poolIp = myDevice.IpAddress;
                         }
                         if (tuple.Item1 == CitrixConnectionResult.FailedAuthentication)
                         {
                             Logging.LogSection(LogSection.ThirdPartyScanning, LogLevel.Important, myDevice, "Xen Management API scan: unable to connect with credential: '" + credential.DisplayName + "'.");
-                            list.Add(credential.DisplayName);
+                            failedCredentials.Add(credential.DisplayName);
                         }
                         if (tuple.Item1 == CitrixConnectionResult.FailedNoBody || tuple.Item1 == CitrixConnectionResult.Success)
                         {
@@ -83,7 +83,7 @@ namespace PrineMex
                     bool networkDevice = _scanConfig.TsysAssetTypeExclude.GetData(72) != null;
                     if (tuple.Item1 == CitrixConnectionResult.Success)
                     {
-                        _citrixManager.SavePool(oldPool, tuple.Item2, text, _scanConfig.ThisServer, _scanConfig.ServiceVersion, _scanConfig.TsysIPLocations, networkDevice, dbContext);
+                        _citrixManager.SavePool(oldPool, tuple.Item2, poolIp, _scanConfig.ThisServer, _scanConfig.ServiceVersion, _scanConfig.TsysIPLocations, networkDevice, dbContext);
                     }
                     else if (citrixHostCandidate != null && citrixHostCandidate.IsMaster && tuple.Item1 == CitrixConnectionResult.FailedNoBody)
                     {
@@ -91,13 +91,13 @@ namespace PrineMex
                     }
                     else if (oldPool != null)
                     {
-                        _citrixManager.SetPoolLastTried(oldPool, dbContext, list);
+                        _citrixManager.SetPoolLastTried(oldPool, dbContext, failedCredentials);
                     }
                     else
                     {
                         // Throws FormatException if AssetID is not numeric; the outer catch then
                         // logs it.
-                        _citrixManager.CannotCreatePool(int.Parse(myDevice.AssetID), dbContext, list);
+                        _citrixManager.CannotCreatePool(int.Parse(myDevice.AssetID), dbContext, failedCredentials);
                     }
                 }
             }
@@ -148,7 +148,7 @@ namespace PrineMex
             Logging.LogSection(LogSection.ThirdPartyScanning, LogLevel.Important, myDevice, "Xen Management API: looking for the pool master.");
             Tuple<CitrixConnectionResult, CitrixPool> tuple = new Tuple<CitrixConnectionResult, CitrixPool>(CitrixConnectionResult.Unknown, null);
             string ip = string.Empty;
-            List<string> list = new List<string>();
+            List<string> failedCredentials = new List<string>();
             foreach (CitrixHost host in citrixPool.Hosts)
             {
                 if (host.IsMaster)
@@ -171,7 +171,7 @@ namespace PrineMex
                             }
                             if (tuple.Item1 == CitrixConnectionResult.FailedAuthentication)
                             {
-                                list.Add(credential.DisplayName);
+                                failedCredentials.Add(credential.DisplayName);
                             }
                             // No body on an interface ends the search on that host, and the loop
                             // moves on to the next host.
@@ -207,7 +207,7 @@ namespace PrineMex
             }
             else
             {
-                citrixManager.SetPoolLastTried(citrixPool, dbContext, list);
+                citrixManager.SetPoolLastTried(citrixPool, dbContext, failedCredentials);
             }
         }
 

@@ -263,17 +263,17 @@ namespace PrineMex
             }
             catch (Exception ex)
             {
-                string text = string.Empty;
-                text += domain.DnsName;
+                string adsiPath = string.Empty;
+                adsiPath += domain.DnsName;
                 // For "server is not operational" errors, only the message is logged, without the
                 // stack trace.
                 if (unchecked((ex.Message?.ToLower()).IndexOf("is not operational", StringComparison.OrdinalIgnoreCase)) + 1 == 0)
                 {
-                    Logging.Info("Error during enqueue event log adsi path " + text + " " + ex.Message + "\r\n" + ex.StackTrace);
+                    Logging.Info("Error during enqueue event log adsi path " + adsiPath + " " + ex.Message + "\r\n" + ex.StackTrace);
                 }
                 else
                 {
-                    Logging.Info("Error during enqueue event log adsi path " + text + " " + ex.Message);
+                    Logging.Info("Error during enqueue event log adsi path " + adsiPath + " " + ex.Message);
                 }
             }
         }

@@ -38,7 +38,7 @@ sealed class TableUpdater
         // cached command set.
         tableName = tableName.ToLower();
         var firstScan = HasChanges(dt);
-        object obj;
+        object lockObject;
         bool lockTaken;
 
         if (!firstScan)
@@ -48,11 +48,11 @@ sealed class TableUpdater
 
         // The cache is guarded by its own lock so concurrent saves of different tables can reuse
         // cached commands while another table is still building its statements.
-        obj = CommandCacheLock;
+        lockObject = CommandCacheLock;
         lockTaken = false;
         try
         {
-            Monitor.Enter(obj, ref lockTaken);
+            Monitor.Enter(lockObject, ref lockTaken);
             if (CommandCache.ContainsKey(tableName))
             {
                 // A cached entry means the statements already exist. Only commands the adapter
@@ -66,7 +66,7 @@ sealed class TableUpdater
         {
             if (lockTaken)
             {
-                Monitor.Exit(obj);
+                Monitor.Exit(lockObject);
             }
         }
 
@@ -78,11 +78,11 @@ sealed class TableUpdater
                 // The schema is read into a clone so FillSchema cannot add keys, constraints or
                 // columns to the caller's table before it is saved.
                 dttemp = dt.Clone();
-                obj = SchemaLock;
+                lockObject = SchemaLock;
                 lockTaken = false;
                 try
                 {
-                    Monitor.Enter(obj, ref lockTaken);
+                    Monitor.Enter(lockObject, ref lockTaken);
                     // SchemaLock serialises every FillSchema call made through this class,
                     // whatever the table.
                     adapter.FillSchema(dttemp, SchemaType.Source);
@@ -91,7 +91,7 @@ sealed class TableUpdater
                 {
                     if (lockTaken)
                     {
-                        Monitor.Exit(obj);
+                        Monitor.Exit(lockObject);
                     }
                 }
 
@@ -108,11 +108,11 @@ sealed class TableUpdater
                 // The cached copy is taken only after a successful Update. It gets new parameter
                 // objects, so the cache does not share command objects with this adapter.
                 var dbT = SetSQLs(adapter);
-                obj = CommandCacheLock;
+                lockObject = CommandCacheLock;
                 lockTaken = false;
                 try
                 {
-                    Monitor.Enter(obj, ref lockTaken);
+                    Monitor.Enter(lockObject, ref lockTaken);
                     try
                     {
                         // Another thread may have cached this table since the first check. The
@@ -131,7 +131,7 @@ sealed class TableUpdater
                 {
                     if (lockTaken)
                     {
-                        Monitor.Exit(obj);
+                        Monitor.Exit(lockObject);
                     }
                 }
             }

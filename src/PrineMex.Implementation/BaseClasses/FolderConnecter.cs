@@ -176,7 +176,7 @@ namespace PrineMex.BaseClasses
 		{
 			// Stays 0 if an exception occurs before the native call, so the logged message then
 			// describes code 0.
-			int num = 0;
+			int result = 0;
 			try
 			{
                 NetResource nr = new NetResource
@@ -186,19 +186,19 @@ namespace PrineMex.BaseClasses
                     DisplayType = ResourceDisplaytype.Share,
                     RemoteName = "\\\\" + myAsset.ScanDestination + "\\" + myAsset.SystemDrive + "$"
                 };
-                num = WNetAddConnection2(nr, myAsset.Password.SecureStringToString(), myAsset.Login, 0);
-				if (num == 0)
+                result = WNetAddConnection2(nr, myAsset.Password.SecureStringToString(), myAsset.Login, 0);
+				if (result == 0)
 				{
-					return num;
+					return result;
 				}
 			}
-			catch (Exception value)
+			catch (Exception ex)
 			{
-				Logging.Info(myAsset, value, "Failure while connecting to Asset. Result: " + FailErrorMsg(num) + "Credential: " + myAsset.Login + "). ");
+				Logging.Info(myAsset, ex, "Failure while connecting to Asset. Result: " + FailErrorMsg(result) + "Credential: " + myAsset.Login + "). ");
 			}
 			// Reached both on a nonzero result and after an exception; either way the caller
 			// always gets -1, never the actual error code.
-			Logging.DBG(myAsset, "No valid credentials found for this asset. Result: " + FailErrorMsg(num) + " Credential: " + myAsset.Login);
+			Logging.DBG(myAsset, "No valid credentials found for this asset. Result: " + FailErrorMsg(result) + " Credential: " + myAsset.Login);
 			return -1;
 		}
 

@@ -361,32 +361,31 @@ namespace PrineMex.Echo
             // is present but unparsable throws. Any type not listed throws InvalidCastException.
             if (parser != null && parser.Parameters.ContainsKey(parameter.ToString()))
             {
-                string str = null;
-                str = parser.Parameters[parameter.ToString()].Data;
+                string data = parser.Parameters[parameter.ToString()].Data;
                 object returnValue = null;
                 if (typeof(T) == typeof(string))
                 {
-                    returnValue = str;
+                    returnValue = data;
                 }
                 else if (typeof(T) == typeof(Int32))
                 {
-                    returnValue = Int32.Parse(str);
+                    returnValue = Int32.Parse(data);
                 }
                 else if (typeof(T) == typeof(float))
                 {
-                    returnValue = float.Parse(str);
+                    returnValue = float.Parse(data);
                 }
                 else if (typeof(T) == typeof(double))
                 {
-                    returnValue = double.Parse(str);
+                    returnValue = double.Parse(data);
                 }
                 else if (typeof(T) == typeof(bool))
                 {
-                    returnValue = bool.Parse(str);
+                    returnValue = bool.Parse(data);
                 }
                 else if (typeof(T) == typeof(Guid))
                 {
-                    returnValue = Guid.Parse(str);
+                    returnValue = Guid.Parse(data);
                 }
                 else
                 {

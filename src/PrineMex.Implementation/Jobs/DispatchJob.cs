@@ -109,10 +109,10 @@ namespace PrineMex.Jobs
 					// The list is shared across runs and is only read under the process table lock
 					// below, after this lock is released.
 					this.finishedThreadNames.Clear();
-					int num = this.threadListManager.MyThreadList.Count - 1;
+					int lastIndex = this.threadListManager.MyThreadList.Count - 1;
 					// Walking backwards keeps the remaining indexes valid while RemoveAt shifts
 					// the later items down.
-					for (int i = num; i >= 0; i +=-1)
+					for (int i = lastIndex; i >= 0; i +=-1)
 					{
 						if (!this.threadListManager.MyThreadList[i].TheThread.IsAlive)
 						{
@@ -137,13 +137,13 @@ namespace PrineMex.Jobs
 			{
 				if (this.finishedThreadNames.Count > 0)
 				{
-					foreach (string text in this.finishedThreadNames)
+					foreach (string threadName in this.finishedThreadNames)
 					{
 						try
 						{
-							if (this.processTableManager.ProcessTable.ContainsKey(text))
+							if (this.processTableManager.ProcessTable.ContainsKey(threadName))
 							{
-								this.processTableManager.ProcessTable.Remove(text);
+								this.processTableManager.ProcessTable.Remove(threadName);
 							}
 						}
 						catch (Exception ex)
@@ -243,8 +243,8 @@ namespace PrineMex.Jobs
 			{
 				try
 				{
-					int num = this.threadListManager.IpThreadList.Count - 1;
-					for (int i = num; i >= 0; i +=-1)
+					int lastIndex = this.threadListManager.IpThreadList.Count - 1;
+					for (int i = lastIndex; i >= 0; i +=-1)
 					{
 						if (!this.threadListManager.IpThreadList[i].TheThread.IsAlive)
 						{

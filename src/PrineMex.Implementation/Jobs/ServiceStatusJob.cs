@@ -67,13 +67,13 @@ namespace PrineMex.Jobs
             {
                 try
                 {
-                    for (int num = threadListManager.MyThreadList.Count - 1; num >= 0; num--)
+                    for (int i = threadListManager.MyThreadList.Count - 1; i >= 0; i--)
                     {
                         // A thread started more than 120 minutes before the current database time
                         // is logged to the database on every check until it ends.
-                        if (threadListManager.MyThreadList[num].Starttime < dateTimeService.GetDatabaseDateTime().AddMinutes(-120.0))
+                        if (threadListManager.MyThreadList[i].Starttime < dateTimeService.GetDatabaseDateTime().AddMinutes(-120.0))
                         {
-                            DbLogging.LogToDB(ScanningErrorType.ERROR, MyStrings.LCase(threadListManager.MyThreadList[num].TheThread.Name + " scanning takes longer than 2 hours, repair wmi on this machine!"), ServiceStarter.ScanConfig.ThisServer);
+                            DbLogging.LogToDB(ScanningErrorType.ERROR, MyStrings.LCase(threadListManager.MyThreadList[i].TheThread.Name + " scanning takes longer than 2 hours, repair wmi on this machine!"), ServiceStarter.ScanConfig.ThisServer);
                         }
                     }
                 }

@@ -1108,17 +1108,17 @@ namespace PrineMex.Nbtstat
             // Reserved:        FOr future use
 
 
-            byte flag = bytes[i];
+            byte flags = bytes[i];
             i++;
 
             // Flag bits in the first flag byte: 0x80 is group, bits 5-6 are the owner node type,
             // 0x10 is deregistered, 0x08 is conflict, 0x04 is active, and 0x02 is permanent.
-            _Groupname = ((flag & 0x80) != 0);
-            _Deregister = ((flag & 0x10) != 0);
-            _Conflict = ((flag & 0x08) != 0);
-            _Active = ((flag & 0x04) != 0);
-            _Permanent = ((flag & 0x02) != 0);
-            _ONT = (NbtstatResourceRecord.OwnerNodeType)(byte)((flag >> 5) & 0x03);
+            _Groupname = ((flags & 0x80) != 0);
+            _Deregister = ((flags & 0x10) != 0);
+            _Conflict = ((flags & 0x08) != 0);
+            _Active = ((flags & 0x04) != 0);
+            _Permanent = ((flags & 0x02) != 0);
+            _ONT = (NbtstatResourceRecord.OwnerNodeType)(byte)((flags >> 5) & 0x03);
 
             // The second flag byte is reserved and is skipped without being read.
             i++;

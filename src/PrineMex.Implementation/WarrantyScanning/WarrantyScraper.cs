@@ -785,7 +785,7 @@ namespace PrineMex.WarrantyScanning
 
     private static List<Helper.Warranty> GetWarrantiesFromHPWarrantyResult(IAsset asset, Helper.HPWarrantyObject warranty)
     {
-      var list = new List<Helper.Warranty>();
+      var warranties = new List<Helper.Warranty>();
       if ((warranty.offers == null) || (warranty.offers.Count == 0))
       {
         // Assets with no offers are queued for a later single-asset lookup; an asset already
@@ -799,7 +799,7 @@ namespace PrineMex.WarrantyScanning
       {
         foreach (var offer in warranty.offers)
         {
-          list.Add(new Helper.Warranty
+          warranties.Add(new Helper.Warranty
           {
             WarrantyStartDate = offer.serviceObligationLineItemStartDate == null ? (DateTime?)null : DateTime.Parse(offer.serviceObligationLineItemStartDate),
             WarrantyEndDate = offer.serviceObligationLineItemEndDate == null ? (DateTime?)null : DateTime.Parse(offer.serviceObligationLineItemEndDate),
@@ -807,7 +807,7 @@ namespace PrineMex.WarrantyScanning
           });
         }
       }
-      return list;
+      return warranties;
     }
 
     private List<Helper.Warranty> GetWarrantyIbm(string serial, string model, IAsset asset)
