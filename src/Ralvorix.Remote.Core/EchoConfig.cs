@@ -988,18 +988,18 @@ namespace Ralvorix.Remote.Core
             try
             {
                 // For ".\jdoe", Split gives two parts, so the else branch runs. An empty result
-                // gives a single part, so s[1] throws and is swallowed, and Userdomain and
+                // gives a single part, so parts[1] throws and is swallowed, and Userdomain and
                 // Username keep whatever values they had before.
-                var s = userWithDomain.Split('\\');
-                if (s.Length == 3) //this is for domainname\server\user notation that sometimes show when using incoming remote connections
+                var parts = userWithDomain.Split('\\');
+                if (parts.Length == 3) //this is for domainname\server\user notation that sometimes show when using incoming remote connections
                 {
-                    Userdomain = s[1];
-                    Username = s[2];
+                    Userdomain = parts[1];
+                    Username = parts[2];
                 }
                 else
                 {
-                    Userdomain = s[0];
-                    Username = s[1];
+                    Userdomain = parts[0];
+                    Username = parts[1];
                 }
             }
             catch

@@ -34,11 +34,11 @@ namespace Ralvorix.PassiveScanning.Domain
                 {
                     int lineNumber = 0;
                     int vendorCode = 0;
-                    string[] array = ro.ToString().Split(new char[]
+                    string[] lines = ro.ToString().Split(new char[]
                     {
                         '\n'
                     });
-                    foreach (string l in array)
+                    foreach (string l in lines)
                     {
                         // The first 15 lines of the resource are always skipped.
                         if (lineNumber < 15)
