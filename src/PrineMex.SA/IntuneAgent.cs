@@ -383,8 +383,7 @@ public class IntuneAgent : IIntuneAgent
     private static async Task<List<IntuneDevice>> GetDevices(string intuneId, IReadOnlyCollection<IntuneDevice> intuneDevices, IHttpClient httpClient)
     {
         string response = await HttpClient(string.Format("https://graph.microsoft.com/beta/deviceManagement/detectedApps/{0}/managedDevices?$select=id", intuneId), httpClient);
-        List<IntuneDevice> x = JsonConvert.DeserializeObject<List<Microsoft.Graph.ManagedDevice>>(GetContentFromGraphConsoleResponse(response)).Select((Microsoft.Graph.ManagedDevice managedDevice) => intuneDevices.FirstOrDefault((IntuneDevice device) => device.IntuneId == managedDevice.Id)).ToList();
-        return x;
+        return JsonConvert.DeserializeObject<List<Microsoft.Graph.ManagedDevice>>(GetContentFromGraphConsoleResponse(response)).Select((Microsoft.Graph.ManagedDevice managedDevice) => intuneDevices.FirstOrDefault((IntuneDevice device) => device.IntuneId == managedDevice.Id)).ToList();
     }
 
     /// <summary>

@@ -423,8 +423,7 @@ namespace PrineMex.Echo
                     clientVersion = FileVersionInfo.GetVersionInfo(clientFilePath).ProductVersion;
                 }
 
-                var configData = _configManager.CreateConfig(relayConfig.AgentKey, echoGroupId, clientVersion);
-                return configData;
+                return _configManager.CreateConfig(relayConfig.AgentKey, echoGroupId, clientVersion);
             }
         }
 

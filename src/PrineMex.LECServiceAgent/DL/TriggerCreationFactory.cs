@@ -62,8 +62,7 @@ namespace PrineMex.LECServiceAgent.DL
             if (!TriggerCreation.TryGetValue(table.TableName, out trigger)) {
                 // The fallback is a new instance on each call, while creators found in the maps
                 // are shared by all callers.
-                var t = new IgnoreLastUpdatedFieldsTriggerCreator(table.TableName);
-                return t;
+                return new IgnoreLastUpdatedFieldsTriggerCreator(table.TableName);
             }
 
             return trigger;

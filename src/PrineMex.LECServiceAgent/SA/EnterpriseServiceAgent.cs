@@ -31,8 +31,7 @@ namespace PrineMex.LECServiceAgent.SA
             // entry, so callers can tell an expired token apart from an ordinary failure.
             if (errors.Select(x => x.AdditionalEntriesAsObject().Extensions).Any(x => x?.Code.Equals("UNAUTHENTICATED") ?? false))
             {
-                var errorResult = new T { RequestResult = false, ErrorCode = ErrorCode.Unauthenticated };
-                return errorResult;
+                return new T { RequestResult = false, ErrorCode = ErrorCode.Unauthenticated };
             }
 
             var errorLogMessages = new List<string>();
@@ -64,8 +63,7 @@ namespace PrineMex.LECServiceAgent.SA
             // names the unknown-error text, while the returned ErrorMessages list stays empty.
             var logMessages = errorLogMessages.Any() ? string.Join(" - ", errorLogMessages) : unknownErrorMessage;
             Log($"{method} - Failed to process request: {logMessages}", null, LogLevel.Warning);
-            var result = new T { RequestResult = false, ErrorMessages = errorUserMessages, ErrorCode = ErrorCode.GeneralError };
-            return result;
+            return new T { RequestResult = false, ErrorMessages = errorUserMessages, ErrorCode = ErrorCode.GeneralError };
         }
 
         private void Log(string message, Exception exception, LogLevel level)
