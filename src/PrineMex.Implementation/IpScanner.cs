@@ -670,12 +670,12 @@ internal sealed class IpScanner : IIpScan
 			{
 				a.Hostname = "VMware " + a.IpAddress;
 			}
-			bool flag = false;
+			bool loggedIn = false;
 			Exception exception = null;
-			List<ICredential> list = a.Credentials.Get(CredentialFamily.VMWARE);
-			for (int i = 0; i < list.Count; i++)
+			List<ICredential> vmwareCredentials = a.Credentials.Get(CredentialFamily.VMWARE);
+			for (int i = 0; i < vmwareCredentials.Count; i++)
 			{
-				ICredential credential = list[i];
+				ICredential credential = vmwareCredentials[i];
 				if (a.AssetType == AssetTypes.VMware || (a.AssetType == AssetTypes.VmwareCenter && !config.LicenseCache.License.HasAccessToFeatures()))
 				{
 					if (a.AssetType == AssetTypes.VmwareCenter && !config.LicenseCache.License.HasAccessToFeatures())
@@ -724,41 +724,41 @@ internal sealed class IpScanner : IIpScan
 				}
 				if (exception != null)
 				{
-					flag = false;
+					loggedIn = false;
 					System.Web.Services.Protocols.SoapException ex = exception as System.Web.Services.Protocols.SoapException;
 					if (ex != null)
 					{
-						string text = "Soap error when scanning VMware on asset " + a.AssetUnique + ". Actor: " + ex.Actor + ", Code: " + ex.Code.Name + ", Error: " + ex.Message;
+						string soapError = "Soap error when scanning VMware on asset " + a.AssetUnique + ". Actor: " + ex.Actor + ", Code: " + ex.Code.Name + ", Error: " + ex.Message;
 						if (ex.Detail != null)
 						{
-							text = text + " XML:\r\n\t" + ex.Detail.OuterXml;
+							soapError = soapError + " XML:\r\n\t" + ex.Detail.OuterXml;
 						}
 						a.AssetErrors.Add(new AssetError
 						{
 							Errortype = AssetErrorType.VMWARE_FAIL,
 							ErrorText = (string.IsNullOrWhiteSpace(ex.Message) ? ex.GetType().Name : ex.Message)
 						});
-						Logging.DBG(text);
+						Logging.DBG(soapError);
 					}
 				}
 				else
 				{
-					flag = true;
+					loggedIn = true;
 					a.LoginSucceeded = true;
 					// The working credential is remembered by MAC on the same subnet, or by IP
 					// otherwise.
 					config.CredentialManager.SetCorrectCredentialForIpMacAddress(a.SameSubnet ? a.Mac : a.IpAddress, CredentialFamily.VMWARE, credential.ID);
 				}
-				if (flag)
+				if (loggedIn)
 				{
 					break;
 				}
 			}
 			// A failure is recorded in priority order: no credentials, rejected login listing the
 			// tried credentials, other exception, unknown error.
-			if (!flag || (a.Esxi == null && a.VCenter == null))
+			if (!loggedIn || (a.Esxi == null && a.VCenter == null))
 			{
-				if (list.Count == 0)
+				if (vmwareCredentials.Count == 0)
 				{
 					string errorText = "No Vmware ESXi credentials defined.";
 					if (a.AssetType == AssetTypes.VmwareCenter)
@@ -773,25 +773,25 @@ internal sealed class IpScanner : IIpScan
 				}
 				else if (exception != null && (exception.Message.ToLowerInvariant().Contains("incorrect user name or password") || exception.Message.ToLowerInvariant().Contains("bad username or password")))
 				{
-					string text2 = "Could not scan VMware ESXi with credentials";
+					string credentialsError = "Could not scan VMware ESXi with credentials";
 					if (a.AssetType == AssetTypes.VmwareCenter)
 					{
-						text2 = "Could not scan VCenter with credentials";
+						credentialsError = "Could not scan VCenter with credentials";
 					}
-					foreach (ICredential item2 in list)
+					foreach (ICredential triedCredential in vmwareCredentials)
 					{
-						if ((a.AssetType != AssetTypes.VmwareCenter || item2.Type == CredentialType.VMWARE_CENTER) && (a.AssetType != AssetTypes.VMware || item2.Type == CredentialType.VMWARE))
+						if ((a.AssetType != AssetTypes.VmwareCenter || triedCredential.Type == CredentialType.VMWARE_CENTER) && (a.AssetType != AssetTypes.VMware || triedCredential.Type == CredentialType.VMWARE))
 						{
-							text2 = text2 + " " + item2.DisplayName + " - " + item2.Username + ",";
+							credentialsError = credentialsError + " " + triedCredential.DisplayName + " - " + triedCredential.Username + ",";
 						}
 					}
 					List<AssetError> assetErrors = a.AssetErrors;
-					AssetError item3 = new AssetError
+					AssetError credentialsFailure = new AssetError
 					{
 						Errortype = AssetErrorType.CREDENTIALS_FAILURE,
-						ErrorText = text2.Trim(',')
+						ErrorText = credentialsError.Trim(',')
 					};
-					assetErrors.Add(item3);
+					assetErrors.Add(credentialsFailure);
 				}
 				else if (exception != null)
 				{
@@ -1160,19 +1160,19 @@ internal sealed class IpScanner : IIpScan
 				Dictionary<string, string> netBiosInfoViaSMB = SmbInfoReader.ReadSmbSystemInfo(IPAddress.Parse(a.IpAddress));
 				if (!netBiosInfoViaSMB.IsNullOrEmpty())
 				{
-					string value;
-					if (netBiosInfoViaSMB.TryGetValue("ComputerName", out value))
+					string computerName;
+					if (netBiosInfoViaSMB.TryGetValue("ComputerName", out computerName))
 					{
-						a.AssetName = value;
-						a.NetbiosName = value;
+						a.AssetName = computerName;
+						a.NetbiosName = computerName;
 					}
-					string value2;
-					if (netBiosInfoViaSMB.TryGetValue("Domain", out value2))
+					string domain;
+					if (netBiosInfoViaSMB.TryGetValue("Domain", out domain))
 					{
-						a.Domain = value2;
-						a.NetbiosDomain = value2;
+						a.Domain = domain;
+						a.NetbiosDomain = domain;
 					}
-					Logging.LogSection(LogSection.MULTITHREADING, LogLevel.INFO, a, "Domain and name from netbios via SMB: '" + value2 + "\\" + value + "'");
+					Logging.LogSection(LogSection.MULTITHREADING, LogLevel.INFO, a, "Domain and name from netbios via SMB: '" + domain + "\\" + computerName + "'");
 				}
 			}
 			if (string.IsNullOrWhiteSpace(a.AssetName) || a.AssetName.Any(char.IsControl))
