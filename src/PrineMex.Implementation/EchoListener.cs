@@ -142,8 +142,8 @@ internal sealed class EchoListener : IScanParser
             }
             else if (object.Equals(objA, "/cache"))
             {
-                string value2 = InfoPageCacheString();
-                streamWriter.Write(value2);
+                string cacheInfo = InfoPageCacheString();
+                streamWriter.Write(cacheInfo);
             }
             else
             {

@@ -59,17 +59,17 @@ namespace PrineMex.Helper
 
                                 // Unparsable, link-local, multicast, site-local and Teredo
                                 // addresses get no direct unicast packet.
-                                if (!IPAddress.TryParse(ipa, out IPAddress i2) || i2.IsIPv6LinkLocal ||
-                                    i2.IsIPv6Multicast || i2.IsIPv6SiteLocal || i2.IsIPv6Teredo) {
+                                if (!IPAddress.TryParse(ipa, out IPAddress address) || address.IsIPv6LinkLocal ||
+                                    address.IsIPv6Multicast || address.IsIPv6SiteLocal || address.IsIPv6Teredo) {
                                     continue;
                                 }
 
                                 // IPv4 loopback (127.x) is skipped.
-                                if (i2.AddressFamily == AddressFamily.InterNetwork &&
-                                    i2.GetAddressBytes()[0] == 127) {
+                                if (address.AddressFamily == AddressFamily.InterNetwork &&
+                                    address.GetAddressBytes()[0] == 127) {
                                     continue;
                                 }
-                                SendMagicPacket(magicPacket, port, i2);
+                                SendMagicPacket(magicPacket, port, address);
                             }
                         }
                     }

@@ -1181,14 +1181,14 @@ namespace PrineMex.Nbtstat
             l.AddRange(BigEndianBitConverter.BytesFromString(name));
             l.Add(NetbiosSuffix);
 
-            byte b1 = 0;
-            if (Groupname) b1 |= 0x80;
-            if (Deregister) b1 |= 0x10;
-            if (Conflict) b1 |= 0x08;
-            if (Active) b1 |= 0x04;
-            if (Permanent) b1 |= 0x02;
-            b1 |= (byte)((((byte)ONT) & 0x03) << 5);
-            l.Add(b1);
+            byte flags = 0;
+            if (Groupname) flags |= 0x80;
+            if (Deregister) flags |= 0x10;
+            if (Conflict) flags |= 0x08;
+            if (Active) flags |= 0x04;
+            if (Permanent) flags |= 0x02;
+            flags |= (byte)((((byte)ONT) & 0x03) << 5);
+            l.Add(flags);
             // A zero reserved byte completes the 18-byte entry.
             l.Add(0x00);
             return l.ToArray();

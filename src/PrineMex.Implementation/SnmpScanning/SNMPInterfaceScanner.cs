@@ -69,34 +69,34 @@ public class SnmpInterfaceScanner
       // returned.
       try
       {
-        Dictionary<string, string> dictionary4 = SnmpInterfaceScanner.TestSNMPwalk(provider, "1.3.6.1.2.1.4.24.4.1.5.0.0.0.0", "", 20);
-        Dictionary<string, string> dictionary5 = SnmpInterfaceScanner.TestSNMPwalk(provider, "1.3.6.1.2.1.4.21.1.2.0.0.0.0", "", 20);
+        Dictionary<string, string> cidrRouteIfIndexes = SnmpInterfaceScanner.TestSNMPwalk(provider, "1.3.6.1.2.1.4.24.4.1.5.0.0.0.0", "", 20);
+        Dictionary<string, string> routeIfIndexes = SnmpInterfaceScanner.TestSNMPwalk(provider, "1.3.6.1.2.1.4.21.1.2.0.0.0.0", "", 20);
         // The first route table is preferred; the second is only consulted when the first returns
         // nothing.
-        if (dictionary5.Count >= 1)
+        if (routeIfIndexes.Count >= 1)
         {
-          foreach (KeyValuePair<string, string> current1 in dictionary5)
+          foreach (KeyValuePair<string, string> route in routeIfIndexes)
           {
-            if (current1.Value == interfaceInfo.Index)
+            if (route.Value == interfaceInfo.Index)
             {
-              foreach (KeyValuePair<Oid, AsnType> current2 in provider.Walk("1.3.6.1.2.1.4.21.1.7.0.0.0.0", "", 20))
+              foreach (KeyValuePair<Oid, AsnType> nextHop in provider.Walk("1.3.6.1.2.1.4.21.1.7.0.0.0.0", "", 20))
               {
                 // Only the first next hop is taken, whichever row it came from.
-                interfaceInfo.DefaultGateway = ((object) current2.Value).ToString();
+                interfaceInfo.DefaultGateway = ((object) nextHop.Value).ToString();
                 break;
               }
             }
           }
         }
-        else if (dictionary4.Count >= 1)
+        else if (cidrRouteIfIndexes.Count >= 1)
         {
-          foreach (KeyValuePair<string, string> current in dictionary4)
+          foreach (KeyValuePair<string, string> cidrRoute in cidrRouteIfIndexes)
           {
-            if (current.Value == interfaceInfo.Index)
+            if (cidrRoute.Value == interfaceInfo.Index)
             {
-              foreach (KeyValuePair<Oid, AsnType> current3 in provider.Walk("1.3.6.1.2.1.4.24.4.1.4.0.0.0.0", "", 20))
+              foreach (KeyValuePair<Oid, AsnType> nextHop in provider.Walk("1.3.6.1.2.1.4.24.4.1.4.0.0.0.0", "", 20))
               {
-                interfaceInfo.DefaultGateway = ((object) current3.Value).ToString();
+                interfaceInfo.DefaultGateway = ((object) nextHop.Value).ToString();
                 break;
               }
             }

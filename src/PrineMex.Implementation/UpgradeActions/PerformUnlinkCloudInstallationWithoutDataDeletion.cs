@@ -38,8 +38,8 @@ public class PerformUnlinkCloudInstallationWithoutDataDeletion : IPerformUnlinkC
     {
       Logging.AlwaysLogSection(LogSection.CloudManagement, LogLevel.Info, "Upgraded from version " + version + " to " + this.scanConfig.ServiceVersion + " with existing cloud installation - going to unlink the installation", (IHasLoggingDescription) null, (Exception) null);
       // A failed unlink does not throw here; it is only reported in the log below.
-      bool flag = this.cloudUnlinkingManager.Unlink(this.scanConfig.ThisServer);
-      Logging.AlwaysLogSection(LogSection.CloudManagement, LogLevel.Info, flag ? "Unlinking after upgrade from version " + version + " to " + this.scanConfig.ServiceVersion + " successful." : "Unlinking after upgrade from version " + version + " to " + this.scanConfig.ServiceVersion + " failed.", (IHasLoggingDescription) null, (Exception) null);
+      bool unlinked = this.cloudUnlinkingManager.Unlink(this.scanConfig.ThisServer);
+      Logging.AlwaysLogSection(LogSection.CloudManagement, LogLevel.Info, unlinked ? "Unlinking after upgrade from version " + version + " to " + this.scanConfig.ServiceVersion + " successful." : "Unlinking after upgrade from version " + version + " to " + this.scanConfig.ServiceVersion + " failed.", (IHasLoggingDescription) null, (Exception) null);
     }
   }
 }
