@@ -411,9 +411,9 @@ namespace PrineMex
         /// </summary>
         private void TryLoadADObjectId(IDbConnection sqlConnection)
         {
-            var x = ServiceStarter.ScanConfig.SqlRepository.GetAdObjectId(DB.Instance, sqlConnection, mDict["sAMAccountName"].ToString(), Domain);
-            if (x > 0)
-                set_ObjectId(x);
+            var objectId = ServiceStarter.ScanConfig.SqlRepository.GetAdObjectId(DB.Instance, sqlConnection, mDict["sAMAccountName"].ToString(), Domain);
+            if (objectId > 0)
+                set_ObjectId(objectId);
         }
 
         /// <summary>
@@ -535,14 +535,14 @@ namespace PrineMex
 
                         foreach (var si in SubtypeDict)
                         {
-                            var s = si.SQLName;
+                            var column = si.SQLName;
                             try
                             {
-                                if (dt.Columns.Contains(s))
+                                if (dt.Columns.Contains(column))
                                     if (mDict.ContainsKey(si.ADName))
-                                        dr[s] = si.Trim(mDict[si.ADName]);
+                                        dr[column] = si.Trim(mDict[si.ADName]);
                                     else
-                                        dr[s] = null;
+                                        dr[column] = null;
                             }
                             catch (Exception)
                             {

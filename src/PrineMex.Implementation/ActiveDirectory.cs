@@ -739,12 +739,12 @@ namespace PrineMex
             }
             try
             {
-                string s;
+                string configurationNamingContext;
                 using (var directoryEntry = new DirectoryEntry("LDAP://" + dnsDomain + "/RootDse"))
                 {
-                    s = directoryEntry.Properties["configurationNamingContext"][0].ToString();
+                    configurationNamingContext = directoryEntry.Properties["configurationNamingContext"][0].ToString();
                 }
-                using (var entry = new DirectoryEntry("LDAP://" + dnsDomain + "/cn=Partitions," + s))
+                using (var entry = new DirectoryEntry("LDAP://" + dnsDomain + "/cn=Partitions," + configurationNamingContext))
                 using (var searcher = new DirectorySearcher(entry) { Filter = "(&(objectclass=crossRef)(dnsRoot=" + dnsDomain + ")(netBIOSName=*))", SearchScope = SearchScope.OneLevel })
                 {
                     searcher.PropertiesToLoad.Add("netbiosname");

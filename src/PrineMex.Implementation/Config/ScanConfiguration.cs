@@ -1004,19 +1004,19 @@ namespace PrineMex.Config {
                 {
                     // A DBNull column becomes a null timestamp, and that null is still passed to
                     // the action.
-                    var t = Utils.FixDbNullNullableDateTime(dr[item.Key]);
+                    var timestamp = Utils.FixDbNullNullableDateTime(dr[item.Key]);
                     // The age check applies only when a minimum is given and a timestamp exists. A
                     // null timestamp is always passed through.
-                    if (minimumAgeSeconds.HasValue && t != null)
+                    if (minimumAgeSeconds.HasValue && timestamp != null)
                     {
                         // This compares against the database clock, not the local clock, so skew
                         // between this server and SQL Server does not affect the wait.
-                        if (dateTimeService.GetDatabaseDateTime() < t.Value.AddSeconds(minimumAgeSeconds.Value))
+                        if (dateTimeService.GetDatabaseDateTime() < timestamp.Value.AddSeconds(minimumAgeSeconds.Value))
                         {
                             continue;
                         }
                     }
-                    item.Value(t);
+                    item.Value(timestamp);
                 }
                 catch (Exception ex)
                 {
@@ -1198,15 +1198,15 @@ namespace PrineMex.Config {
             // encoded directly, without a static-key decode, and tagged with the current hash.
             using (var dt = db.ExecuteDataset(conn, "SELECT * FROM tsysCredentials WHERE Credtype = 6 AND SSHKey LIKE '-----%-----'")) {
                 foreach (DataRow dr in dt.Rows) {
-                    string s = Utils.FixDbNull<string>(dr["SSHKey"]);
-                    if (!string.IsNullOrWhiteSpace(s)) {
+                    string sshKey = Utils.FixDbNull<string>(dr["SSHKey"]);
+                    if (!string.IsNullOrWhiteSpace(sshKey)) {
                         // This loop has no per-row try block, so an exception here leaves the
                         // method and skips the later conversions.
-                        s = CredentialEncryption.EncodePassword(s);
+                        sshKey = CredentialEncryption.EncodePassword(sshKey);
                     }
                     Int32 credId = Utils.FixDbNullInt(dr["CredID"]);
                     db.ExecuteNonQuery(conn, "UPDATE tsyscredentials SET SSHKey=@SSHKey, KeyHash=@KeyHash WHERE CredID=@CredID", 
-                        db.NewDBParameter("@SSHKey", s), 
+                        db.NewDBParameter("@SSHKey", sshKey), 
                         db.NewDBParameter("@KeyHash", CredentialEncryptionHash),
                         db.NewDBParameter("@CredID", credId));
                 }
@@ -1216,14 +1216,14 @@ namespace PrineMex.Config {
             using (var dt = db.ExecuteDataset(conn, "SELECT * FROM tsysIPLocations WHERE ShareKeyHash IS NULL AND SharePassword IS NOT NULL")) {
                 foreach (DataRow dr in dt.Rows) {
                     try {
-                        string s = Utils.FixDbNull<string>(dr["SharePassword"]);
-                        if (!string.IsNullOrEmpty(s)) {
-                            s = StaticKeyEncryption.DecodePassword(s);
-                            s = CredentialEncryption.EncodePassword(s);
+                        string password = Utils.FixDbNull<string>(dr["SharePassword"]);
+                        if (!string.IsNullOrEmpty(password)) {
+                            password = StaticKeyEncryption.DecodePassword(password);
+                            password = CredentialEncryption.EncodePassword(password);
                             Decimal startIp = Utils.FixDbNull<Decimal>(dr["StartIP"]);
                             Decimal endIp = Utils.FixDbNull<Decimal>(dr["EndIP"]);
                             db.ExecuteNonQuery(conn, "UPDATE tsysIPLocations SET SharePassword=@SharePassword, ShareKeyHash=@ShareKeyHash WHERE StartIP=@StartIP AND EndIP=@EndIP", 
-                                db.NewDBParameter("@SharePassword", s), 
+                                db.NewDBParameter("@SharePassword", password), 
                                 db.NewDBParameter("@ShareKeyHash", CredentialEncryptionHash), 
                                 db.NewDBParameter("@StartIP", startIp),
                                 db.NewDBParameter("@EndIP", endIp));
@@ -1239,13 +1239,13 @@ namespace PrineMex.Config {
             using (var dt = db.ExecuteDataset(conn, "SELECT Config, DefaultSharePassword FROM tsysConfig WHERE DefaultShareKeyHash IS NULL AND DefaultSharePassword IS NOT NULL")) {
                 foreach (DataRow dr in dt.Rows) {
                     try {
-                        string s = Utils.FixDbNull<string>(dr["DefaultSharePassword"]);
-                        if (!string.IsNullOrEmpty(s)) {
-                            s = StaticKeyEncryption.DecodePassword(s);
-                            s = CredentialEncryption.EncodePassword(s);
+                        string password = Utils.FixDbNull<string>(dr["DefaultSharePassword"]);
+                        if (!string.IsNullOrEmpty(password)) {
+                            password = StaticKeyEncryption.DecodePassword(password);
+                            password = CredentialEncryption.EncodePassword(password);
                             string conf = Utils.FixDbNull<string>(dr["Config"]);
                             db.ExecuteNonQuery(conn, "UPDATE tsysConfig SET DefaultSharePassword=@DefaultSharePassword, DefaultShareKeyHash=@DefaultShareKeyHash WHERE Config=@Config", 
-                                db.NewDBParameter("@DefaultSharePassword", s),
+                                db.NewDBParameter("@DefaultSharePassword", password),
                                 db.NewDBParameter("@DefaultShareKeyHash", CredentialEncryptionHash),
                                 db.NewDBParameter("@Config", conf));
                         }
@@ -1260,21 +1260,21 @@ namespace PrineMex.Config {
             using (var dt = db.ExecuteDataset(conn, "SELECT accountid, passwordoutgoing, passwordincoming FROM htblemailaccounts WHERE PasswordKeyHash IS NULL AND passwordoutgoing IS NOT NULL")) {
                 foreach (DataRow dr in dt.Rows) {
                     try {
-                        string s = Utils.FixDbNull<string>(dr["passwordoutgoing"]);
-                        if (!string.IsNullOrEmpty(s)) {
-                            s = StaticKeyEncryption.DecodePassword(s);
-                            s = CredentialEncryption.EncodePassword(s);
+                        string password = Utils.FixDbNull<string>(dr["passwordoutgoing"]);
+                        if (!string.IsNullOrEmpty(password)) {
+                            password = StaticKeyEncryption.DecodePassword(password);
+                            password = CredentialEncryption.EncodePassword(password);
                             int accId = Utils.FixDbNullInt(dr["accountid"]);
-                            string inc = Utils.FixDbNull<string>(dr["passwordincoming"]);
-                            if (!string.IsNullOrEmpty(inc)) {
-                                inc = StaticKeyEncryption.DecodePassword(inc);
-                                inc = CredentialEncryption.EncodePassword(inc);
+                            string incomingPassword = Utils.FixDbNull<string>(dr["passwordincoming"]);
+                            if (!string.IsNullOrEmpty(incomingPassword)) {
+                                incomingPassword = StaticKeyEncryption.DecodePassword(incomingPassword);
+                                incomingPassword = CredentialEncryption.EncodePassword(incomingPassword);
                                 db.ExecuteNonQuery(conn, "UPDATE htblemailaccounts SET passwordincoming=@passwordincoming WHERE accountid=@accountid",
-                                    db.NewDBParameter("@passwordincoming", inc),
+                                    db.NewDBParameter("@passwordincoming", incomingPassword),
                                     db.NewDBParameter("@accountid", accId));
                             }
                             db.ExecuteNonQuery(conn, "UPDATE htblemailaccounts SET passwordoutgoing=@passwordoutgoing, PasswordKeyHash=@PasswordKeyHash WHERE accountid=@accountid", 
-                                db.NewDBParameter("@passwordoutgoing", s), 
+                                db.NewDBParameter("@passwordoutgoing", password), 
                                 db.NewDBParameter("@PasswordKeyHash", CredentialEncryptionHash), 
                                 db.NewDBParameter("@accountid", accId));
                         }
@@ -1289,13 +1289,13 @@ namespace PrineMex.Config {
             using (var dt = db.ExecuteDataset(conn, "SELECT accountid, passwordincoming FROM htblemailaccounts WHERE PasswordKeyHash IS NULL AND passwordincoming IS NOT NULL")) {
                 foreach (DataRow dr in dt.Rows) {
                     try {
-                        string s = Utils.FixDbNull<string>(dr["passwordincoming"]);
-                        if (!string.IsNullOrEmpty(s)) {
-                            s = StaticKeyEncryption.DecodePassword(s);
-                            s = CredentialEncryption.EncodePassword(s);
+                        string password = Utils.FixDbNull<string>(dr["passwordincoming"]);
+                        if (!string.IsNullOrEmpty(password)) {
+                            password = StaticKeyEncryption.DecodePassword(password);
+                            password = CredentialEncryption.EncodePassword(password);
                             int accId = Utils.FixDbNullInt(dr["accountid"]);
                             db.ExecuteNonQuery(conn, "UPDATE htblemailaccounts SET passwordincoming=@passwordincoming, PasswordKeyHash=@PasswordKeyHash WHERE accountid=@accountid", 
-                                db.NewDBParameter("@passwordincoming", s),
+                                db.NewDBParameter("@passwordincoming", password),
                                 db.NewDBParameter("@PasswordKeyHash", CredentialEncryptionHash),  
                                 db.NewDBParameter("@accountid", accId));
                         }
@@ -1309,13 +1309,13 @@ namespace PrineMex.Config {
             // propagates out of the method.
             using (var dt = db.ExecuteDataset(conn, "SELECT ConfigID, SMTPPassword FROM tsysMailConfig WHERE SMTPPasswordKeyHash IS NULL AND SMTPPassword IS NOT NULL")) {
                 foreach (DataRow dr in dt.Rows) {
-                    string s = Utils.FixDbNull<string>(dr["SMTPPassword"]);
-                    if (!string.IsNullOrEmpty(s)) {
-                        s = StaticKeyEncryption.DecodePassword(s);
-                        s = CredentialEncryption.EncodePassword(s);
+                    string password = Utils.FixDbNull<string>(dr["SMTPPassword"]);
+                    if (!string.IsNullOrEmpty(password)) {
+                        password = StaticKeyEncryption.DecodePassword(password);
+                        password = CredentialEncryption.EncodePassword(password);
                         int configID = Utils.FixDbNullInt(dr["ConfigID"]);
                         db.ExecuteNonQuery(conn, "UPDATE tsysMailConfig SET SMTPPassword=@SMTPPassword, SMTPPasswordKeyHash=@SMTPPasswordKeyHash WHERE ConfigID=@ConfigID", 
-                            db.NewDBParameter("@SMTPPassword", s), 
+                            db.NewDBParameter("@SMTPPassword", password), 
                             db.NewDBParameter("@SMTPPasswordKeyHash", CredentialEncryptionHash), 
                             db.NewDBParameter("@ConfigID", configID));
                     }
@@ -1325,13 +1325,13 @@ namespace PrineMex.Config {
             // not only for this server.
             using (var dt = db.ExecuteDataset(conn, "SELECT ServerName, ProxyPassword FROM tsysASServers WHERE ProxyPasswordKeyHash IS NULL AND ProxyPassword IS NOT NULL")) {
                 foreach (DataRow dr in dt.Rows) {
-                    string s = Utils.FixDbNull<string>(dr["ProxyPassword"]);
-                    if (!string.IsNullOrEmpty(s)) {
-                        s = StaticKeyEncryption.DecodePassword(s);
-                        s = CredentialEncryption.EncodePassword(s);
+                    string password = Utils.FixDbNull<string>(dr["ProxyPassword"]);
+                    if (!string.IsNullOrEmpty(password)) {
+                        password = StaticKeyEncryption.DecodePassword(password);
+                        password = CredentialEncryption.EncodePassword(password);
                         string serverName = Utils.FixDbNull<string>(dr["ServerName"]);
                         db.ExecuteNonQuery(conn, "UPDATE tsysASServers SET ProxyPassword=@ProxyPassword, ProxyPasswordKeyHash=@ProxyPasswordKeyHash WHERE ServerName=@ServerName", 
-                            db.NewDBParameter("@ProxyPassword", s), 
+                            db.NewDBParameter("@ProxyPassword", password), 
                             db.NewDBParameter("@ProxyPasswordKeyHash", CredentialEncryptionHash),
                             db.NewDBParameter("@ServerName", serverName));
                     }

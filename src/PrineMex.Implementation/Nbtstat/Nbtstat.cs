@@ -854,35 +854,35 @@ namespace PrineMex.Nbtstat
             string macAddress = "";
             try
             {
-                byte[] r = new byte[1024];
-                using (Socket s = new Socket(AddressFamily.InterNetwork, SocketType.Dgram, ProtocolType.Udp))
+                byte[] receiveBuffer = new byte[1024];
+                using (Socket socket = new Socket(AddressFamily.InterNetwork, SocketType.Dgram, ProtocolType.Udp))
                 {
-                    s.SetSocketOption(SocketOptionLevel.Socket, SocketOptionName.ReceiveTimeout, 10000);
-                    s.SetSocketOption(SocketOptionLevel.Socket, SocketOptionName.SendTimeout, 10000);
+                    socket.SetSocketOption(SocketOptionLevel.Socket, SocketOptionName.ReceiveTimeout, 10000);
+                    socket.SetSocketOption(SocketOptionLevel.Socket, SocketOptionName.SendTimeout, 10000);
                     // UDP port 137 is the NetBIOS name service.
                     EndPoint ep = new IPEndPoint(ipAddress, 137);
 
                     IPEndPoint myEp = new IPEndPoint(IPAddress.Any, 0);
                     // Binding to any local address on an ephemeral port lets the reply come back
                     // to this socket.
-                    s.Bind(myEp);
+                    socket.Bind(myEp);
 
                     // "*" is the wildcard name. It is padded with NULs to 16 bytes, which asks the
                     // target for its whole name table.
                     NbtstatMessage msgq = NbtstatMessage.CreateNodeStatusRequest("*");
 
-                    s.SendTo(msgq.Serialize(), ep);
+                    socket.SendTo(msgq.Serialize(), ep);
                     // These smaller timeouts take effect for the receive. The wait for a reply is
                     // up to 3 seconds instead of the 10 set before the send.
-                    s.ReceiveTimeout = 3000;
-                    s.SendTimeout = 3000;
+                    socket.ReceiveTimeout = 3000;
+                    socket.SendTimeout = 3000;
 
                     // ReceiveFrom overwrites ep with the sender's endpoint. Replies longer than
                     // 1024 bytes make ReceiveFrom throw, which ends in the catch below.
-                    int rlen = s.ReceiveFrom(r, ref ep);
+                    int rlen = socket.ReceiveFrom(receiveBuffer, ref ep);
                     byte[] rdata = new byte[rlen];
 
-                    Array.Copy(r, rdata, rlen);
+                    Array.Copy(receiveBuffer, rdata, rlen);
 
                     // Only the received byte count is copied, so the parser sees exactly the
                     // datagram and nothing past it.

@@ -1189,14 +1189,14 @@ namespace PrineMex.WarrantyScanning
     }
     public static bool SupportedMonitorManufacturer(IAsset asset)
     {
-      var m = GetManufacturer(asset);
+      var manufacturer = GetManufacturer(asset);
       // HpMonitor is never returned by GetManufacturer, so in practice only Hp passes.
-      return m == Manufacturer.HpMonitor || m == Manufacturer.Hp;
+      return manufacturer == Manufacturer.HpMonitor || manufacturer == Manufacturer.Hp;
     }
     public static bool BatchSupportedManufacturer(IAsset asset)
     {
-      var m = GetManufacturer(asset);
-      return m == Manufacturer.Hp;
+      var manufacturer = GetManufacturer(asset);
+      return manufacturer == Manufacturer.Hp;
     }
     #endregion Public Static Methods
 
