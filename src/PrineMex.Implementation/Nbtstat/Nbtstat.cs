@@ -450,7 +450,7 @@ namespace PrineMex.Nbtstat
         {
             // Splitting on '.' makes the part before the first dot the NetBIOS name. Any remaining
             // parts are sent as plain labels after it.
-            labels = name.Split((char)'.');
+            labels = name.Split('.');
         }
 
         public NbtstatName(string[] labels)
@@ -932,7 +932,7 @@ namespace PrineMex.Nbtstat
                             // The computer name is the first active unique name with suffix 0x00.
                             // Names starting with "is~" are skipped. Names starting with "rnp" are
                             // only kept as a fallback.
-                            if (String.IsNullOrWhiteSpace(ipName) && !name.Groupname && (byte)name.NetbiosSuffix == 0x00)
+                            if (String.IsNullOrWhiteSpace(ipName) && !name.Groupname && name.NetbiosSuffix == 0x00)
                             {
                                 if (!tmpName.ToLowerInvariant().StartsWith("is~"))
                                 {
@@ -943,7 +943,7 @@ namespace PrineMex.Nbtstat
                                 }
 
                             }
-                            else if (String.IsNullOrWhiteSpace(domain) && name.Groupname && (byte)name.NetbiosSuffix == 0x00)
+                            else if (String.IsNullOrWhiteSpace(domain) && name.Groupname && name.NetbiosSuffix == 0x00)
                             {
                                 if (!tmpName.ToLowerInvariant().StartsWith("inet~"))
                                     domain = tmpName;

@@ -14,7 +14,7 @@ namespace PrineMex.LECServiceAgent.Domain.Dto.ScanningTargetCredentials
         /// Derived from Id, so it has no setter and cannot be set independently; an Id of 0 yields
         /// 0, not null.
         /// </summary>
-        public long? OnPremId { get => (int)Id; }
+        public long? OnPremId { get => Id; }
         public string CloudId { get; set; }
         public bool IsWorkGroup { get; set; }
 

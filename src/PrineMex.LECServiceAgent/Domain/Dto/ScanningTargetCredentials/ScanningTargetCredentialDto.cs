@@ -13,7 +13,7 @@ namespace PrineMex.LECServiceAgent.Domain.Dto.ScanningTargetCredentials
         /// <summary>
         /// Read-only and derived from Id, so the on-premises identity always follows Id.
         /// </summary>
-        public long? OnPremId { get => (int)Id; }
+        public long? OnPremId { get => Id; }
         public string CloudId { get; set; }
         /// <summary>
         /// Holds the cloud identity of the target these credentials belong to, kept alongside

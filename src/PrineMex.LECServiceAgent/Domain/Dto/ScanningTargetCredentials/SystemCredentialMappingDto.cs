@@ -17,7 +17,7 @@ namespace PrineMex.LECServiceAgent.Domain.Dto.ScanningTargetCredentials
         /// Derived from CredId, so the mapping's on-premises identity is the credential's own
         /// identity.
         /// </summary>
-        public long? OnPremId { get => (int)CredId; }
+        public long? OnPremId { get => CredId; }
 
         /// <summary>
         /// Serialised as "credCloudId" rather than "CloudId"; the JSON name must match what the

@@ -12,7 +12,7 @@ namespace PrineMex.LECServiceAgent.Domain.Dto.ScanningTargetCredentials
         /// <summary>
         /// Read-only and derived from Id; zero becomes 0, never null.
         /// </summary>
-        public long? OnPremId { get => (int)Id; }
+        public long? OnPremId { get => Id; }
         public string CloudId { get; set; }
         /// <summary>
         /// Initialised empty so an IP address with no mappings still carries a list.

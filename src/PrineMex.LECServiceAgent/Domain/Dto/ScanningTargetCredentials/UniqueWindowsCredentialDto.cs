@@ -13,7 +13,7 @@ namespace PrineMex.LECServiceAgent.Domain.Dto.ScanningTargetCredentials
         /// <summary>
         /// Derived from Id with no setter; Id 0 gives 0, not null.
         /// </summary>
-        public long? OnPremId { get => (int)Id; }
+        public long? OnPremId { get => Id; }
         public string CloudId { get; set; }
         /// <summary>
         /// Initialised empty so a Windows asset with no mappings still carries a list.
