@@ -66,13 +66,13 @@ namespace Ralvorix.Remote.Core
             {
                 if (webEx.Response != null)
                 {
-                    using (var sr = webEx.Response.GetResponseStream())
+                    using (var responseStream = webEx.Response.GetResponseStream())
                     {
-                        if (sr != null)
+                        if (responseStream != null)
                         {
-                            var reader = new StreamReader(sr);
-                            string text = reader.ReadToEnd();
-                            Logging.Log(webEx + "Content:" + text);
+                            var reader = new StreamReader(responseStream);
+                            string content = reader.ReadToEnd();
+                            Logging.Log(webEx + "Content:" + content);
                         }
                     }
                 }
@@ -108,13 +108,13 @@ namespace Ralvorix.Remote.Core
             {
                 if (webEx.Response != null)
                 {
-                    using (var sr = webEx.Response.GetResponseStream())
+                    using (var responseStream = webEx.Response.GetResponseStream())
                     {
-                        if (sr != null)
+                        if (responseStream != null)
                         {
-                            var reader = new StreamReader(sr);
-                            string text = reader.ReadToEnd();
-                            Logging.Log(webEx + "Content:" + text);
+                            var reader = new StreamReader(responseStream);
+                            string content = reader.ReadToEnd();
+                            Logging.Log(webEx + "Content:" + content);
                         }
                     }
                 }
