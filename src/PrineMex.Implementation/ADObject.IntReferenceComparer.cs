@@ -5,7 +5,7 @@ namespace PrineMex
         /// <summary>
         /// Lets a list of ids be compared with a list of references by database id.
         /// </summary>
-        private sealed class IntReferenceComparer : AssetDataWriter.cg<int, ObjectReference>
+        private sealed class IntReferenceComparer : AssetDataWriter.ICrossTypeComparer<int, ObjectReference>
         {
             public int Compare(int id, ObjectReference reference)
             {

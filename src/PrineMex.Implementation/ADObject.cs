@@ -646,7 +646,7 @@ namespace PrineMex
                     // After this call oldAdObjects should hold only stale links to delete, and
                     // newAdObjects the links to write. Each new link is deleted before it is
                     // inserted so a pair that already exists is not duplicated.
-                    AssetDataWriter.adi(oldAdObjects, newAdObjects);
+                    AssetDataWriter.RemoveCommonItems(oldAdObjects, newAdObjects);
 
                     foreach (var t in oldAdObjects)
                     {
@@ -707,7 +707,7 @@ namespace PrineMex
                             serverSettings, conn)
                         .Where(a => a.GetObjectId() > 0));
 
-                    AssetDataWriter.adi(directReports, members, new IntReferenceComparer());
+                    AssetDataWriter.RemoveCommonItems(directReports, members, new IntReferenceComparer());
 
                     foreach (var t in directReports)
                     {

@@ -16,9 +16,9 @@ using PrineMex.Utilities.Logging;
 internal static class AssetDataWriter
 {
     /// <summary>
-    /// Compares a left item with a right item of another type, for <see cref="adi{TLeft,TRight}"/>.
+    /// Compares a left item with a right item of another type, for <see cref="RemoveCommonItems{TLeft,TRight}"/>.
     /// </summary>
-    public interface cg<TLeft, TRight>
+    public interface ICrossTypeComparer<TLeft, TRight>
     {
         int Compare(TLeft left, TRight right);
 
@@ -64,17 +64,17 @@ internal static class AssetDataWriter
     /// Removes the items both lists hold (each match once) from both, leaving in left the items
     /// only left has and in right those only right has.
     /// </summary>
-    public static void adi<T>(List<T> left, List<T> right) where T : IComparable
+    public static void RemoveCommonItems<T>(List<T> left, List<T> right) where T : IComparable
     {
-        adi(left, right, (l, r) => l.CompareTo(r));
+        RemoveCommonItems(left, right, (l, r) => l.CompareTo(r));
     }
 
-    public static void adi<TLeft, TRight>(List<TLeft> left, List<TRight> right, cg<TLeft, TRight> comparer)
+    public static void RemoveCommonItems<TLeft, TRight>(List<TLeft> left, List<TRight> right, ICrossTypeComparer<TLeft, TRight> comparer)
     {
-        adi(left, right, (l, r) => comparer.Compare(l, r));
+        RemoveCommonItems(left, right, (l, r) => comparer.Compare(l, r));
     }
 
-    private static void adi<TLeft, TRight>(List<TLeft> left, List<TRight> right, Func<TLeft, TRight, int> compare)
+    private static void RemoveCommonItems<TLeft, TRight>(List<TLeft> left, List<TRight> right, Func<TLeft, TRight, int> compare)
     {
         for (int i = left.Count - 1; i >= 0; i--)
         {

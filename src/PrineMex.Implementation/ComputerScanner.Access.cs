@@ -28,7 +28,7 @@ internal sealed partial class ComputerScanner
     /// others locally. Returns false when the credential is refused; rpcError tells that RPC
     /// (port 135) did not answer; refused that the attempt failed otherwise, which ends the check.
     /// </summary>
-    private bool cqx(Asset asset, string target, string scanServer, out bool refused, out bool rpcError, IDbConnection connection, SecureString password)
+    private bool ConnectWmi(Asset asset, string target, string scanServer, out bool refused, out bool rpcError, IDbConnection connection, SecureString password)
     {
         refused = false;
         rpcError = false;
@@ -102,7 +102,7 @@ internal sealed partial class ComputerScanner
             foreach (ICredential credential in asset.Credentials.Get(CredentialFamily._1_Wmi))
             {
                 UseCredential(asset, credential);
-                if (!cqx(asset, asset.IpAddress, scanConfig.ThisServer, out bool refused, out bool rpcError, null, credential.Password))
+                if (!ConnectWmi(asset, asset.IpAddress, scanConfig.ThisServer, out bool refused, out bool rpcError, null, credential.Password))
                 {
                     if (refused)
                     {
@@ -160,7 +160,7 @@ internal sealed partial class ComputerScanner
             UseCredential(asset, credential);
             foreach (string target in targets)
             {
-                if (!cqx(asset, target, scanConfig.ThisServer, out bool refused, out bool rpcError, connection, credential.Password))
+                if (!ConnectWmi(asset, target, scanConfig.ThisServer, out bool refused, out bool rpcError, connection, credential.Password))
                 {
                     if (refused)
                     {

@@ -394,7 +394,7 @@ internal sealed partial class ComputerScanner : IComputerScanning
 			}
 			if (a.ScanMethod == ScanMethod.Local)
 			{
-				UserNameLookup.cnv(a, a.UserDomain, a.UserName, c, database);
+				UserNameLookup.RecordUserLogon(a, a.UserDomain, a.UserName, c, database);
 			}
 			// Scan history is logged only after the row exists. An exception anywhere above skips
 			// it and returns the asset as it was.

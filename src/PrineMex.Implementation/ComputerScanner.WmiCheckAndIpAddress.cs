@@ -96,7 +96,7 @@ internal sealed partial class ComputerScanner : IComputerScanning
 			{
 				Logging.LogSection(LogSection._43_ComputerScanningCheckWMISection, LogLevel._7_TraceAll, asset, "Trying credential: " + credential);
 				// The credential is copied onto the asset's connection options and login fields,
-				// because cqx and checkAccess read it from the asset rather than taking it as an
+				// because ConnectWmi and checkAccess read it from the asset rather than taking it as an
 				// argument.
 				asset.Options.Username = credential.Username;
 				asset.Options.SecurePassword = credential.Password;
@@ -106,7 +106,7 @@ internal sealed partial class ComputerScanner : IComputerScanning
 				{
 					Logging.LogSection(LogSection._43_ComputerScanningCheckWMISection, LogLevel._7_TraceAll, asset, "Trying target: " + target);
 					bool refused;
-					bool connected = cqx(asset, target, scanServer, out refused, out var rpcError, connection, credential.Password);
+					bool connected = ConnectWmi(asset, target, scanServer, out refused, out var rpcError, connection, credential.Password);
 					Logging.LogSection(LogSection._43_ComputerScanningCheckWMISection, LogLevel._7_TraceAll, asset, "Test done");
 					// passedRpc records that at least one attempt got past RPC. It decides later
 					// whether failure is reported as bad credentials or as an RPC failure.
@@ -185,7 +185,7 @@ internal sealed partial class ComputerScanner : IComputerScanning
 			foreach (string target in targets)
 			{
 				// The loop stops at the first target that answers the probe.
-				ipOpen |= DeviceHelpers.dhx(target, 10, out var _);
+				ipOpen |= DeviceHelpers.IsRpcOpen(target, 10, out var _);
 				if (ipOpen)
 				{
 					break;

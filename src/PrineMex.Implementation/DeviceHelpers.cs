@@ -43,7 +43,7 @@ internal static class DeviceHelpers
     /// A MAC address from SNMP (hex text in any separator, or six raw characters) as upper-case hex
     /// pairs separated by spaces ("00 1A 2B 3C 4D 5E"); other text is returned as it is.
     /// </summary>
-    public static string dho(string value)
+    public static string FormatMacAddress(string value)
     {
         if (string.IsNullOrEmpty(value))
         {
@@ -189,7 +189,7 @@ internal static class DeviceHelpers
     }
 
     /// <summary>Whether RPC (TCP port 135) answers on the host within timeoutSeconds.</summary>
-    public static bool dhx(string host, int timeoutSeconds, out long elapsedMilliseconds)
+    public static bool IsRpcOpen(string host, int timeoutSeconds, out long elapsedMilliseconds)
     {
         var watch = Stopwatch.StartNew();
         bool open = Connects(host, 135, timeoutSeconds);

@@ -44,7 +44,7 @@ internal static class UserNameLookup
     /// <summary>
     /// Records that the user logged on to the asset at the asset's logon time.
     /// </summary>
-    public static void cnv(Asset asset, string domain, string userName, IDbConnection connection, IDB db)
+    public static void RecordUserLogon(Asset asset, string domain, string userName, IDbConnection connection, IDB db)
     {
         if (string.IsNullOrWhiteSpace(userName))
         {

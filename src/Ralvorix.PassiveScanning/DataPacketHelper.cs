@@ -299,7 +299,7 @@ internal static partial class PacketParser
         {
             DUID = info.GetDuid(),
             EnterpriseNumber = enterpriseNumber.HasValue ? enterpriseNumber.Value.ToString() : null,
-            OptionRequestList = info.GetOptionRequestList() != null && CollectionHelpers.be(info.GetOptionRequestList())
+            OptionRequestList = info.GetOptionRequestList() != null && CollectionHelpers.HasItems(info.GetOptionRequestList())
                 ? string.Join(StringDecryptor.Decrypt(-264973919), info.GetOptionRequestList())
                 : null,
             MessageType = info.GetMessageType(),

@@ -16,10 +16,5 @@ namespace PrineMex.BaseClasses
         {
             return HasItems(list);
         }
-
-        public static bool ada<T>(List<T> list)
-        {
-            return HasItems(list);
-        }
     }
 }

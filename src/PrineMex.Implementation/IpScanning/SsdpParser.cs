@@ -43,7 +43,7 @@ namespace PrineMex.IpScanning
 
       // An empty list means no reply carried a "devicetype" key, so the debug field is left
       // untouched and the type stays unknown.
-      if (!ListHelper.ada(deviceTypesFromSsdp))
+      if (!ListHelper.HasItems(deviceTypesFromSsdp))
       {
         return AssetTypes.Unknown;
       }

@@ -234,12 +234,12 @@ public class SnmpInterfaceScanner
       foreach (KeyValuePair<ulong, string> keyValuePair in SnmpInterfaceScanner.SnmpWalk(provider, "1.3.6.1.2.1.17.4.3.1.1", "", 20))
       {
         if (!arpTable.ContainsKey(keyValuePair.Key))
-          arpTable.Add(keyValuePair.Key, DeviceHelpers.dho(keyValuePair.Value));
+          arpTable.Add(keyValuePair.Key, DeviceHelpers.FormatMacAddress(keyValuePair.Value));
       }
       foreach (KeyValuePair<ulong, string> keyValuePair in defaultTable)
       {
         if (!arpTable.ContainsKey(keyValuePair.Key))
-          arpTable.Add(keyValuePair.Key, DeviceHelpers.dho(SnmpInterfaceScanner.ConvertToMacAddress(keyValuePair.Key)));
+          arpTable.Add(keyValuePair.Key, DeviceHelpers.FormatMacAddress(SnmpInterfaceScanner.ConvertToMacAddress(keyValuePair.Key)));
       }
       Dictionary<string, string> defaultPorts = SnmpInterfaceScanner.TestSNMPwalk(provider, "1.3.6.1.2.1.17.1.4.1.2", "", 20);
       iPathtoIfIndex.Add("1", defaultPorts);
@@ -265,14 +265,14 @@ public class SnmpInterfaceScanner
         foreach (KeyValuePair<ulong, string> keyValuePair in SnmpInterfaceScanner.SnmpWalk(provider, "1.3.6.1.2.1.17.4.3.1.1", vlan, 20))
         {
           if (!arpTable.ContainsKey(keyValuePair.Key))
-            arpTable.Add(keyValuePair.Key, DeviceHelpers.dho(keyValuePair.Value));
+            arpTable.Add(keyValuePair.Key, DeviceHelpers.FormatMacAddress(keyValuePair.Value));
         }
         foreach (KeyValuePair<ulong, string> keyValuePair in vlanTable)
         {
           // Entries known only by their table key get an address rebuilt from the last six key
           // bytes.
           if (!arpTable.ContainsKey(keyValuePair.Key))
-            arpTable.Add(keyValuePair.Key, DeviceHelpers.dho(SnmpInterfaceScanner.ConvertToMacAddress(keyValuePair.Key)));
+            arpTable.Add(keyValuePair.Key, DeviceHelpers.FormatMacAddress(SnmpInterfaceScanner.ConvertToMacAddress(keyValuePair.Key)));
         }
         Dictionary<string, string> vlanPorts = SnmpInterfaceScanner.TestSNMPwalk(provider, "1.3.6.1.2.1.17.1.4.1.2", vlan, 20);
         iPathtoIfIndex.Add(vlan, vlanPorts);
@@ -330,7 +330,7 @@ public class SnmpInterfaceScanner
     foreach (KeyValuePair<string, string> keyValuePair in SnmpInterfaceScanner.TestSNMPwalk(provider, "1.3.6.1.2.1.2.2.1.6", "", count))
     {
       if (dictionary.ContainsKey(keyValuePair.Key))
-        dictionary[keyValuePair.Key].PhysAddress = DeviceHelpers.dho(keyValuePair.Value);
+        dictionary[keyValuePair.Key].PhysAddress = DeviceHelpers.FormatMacAddress(keyValuePair.Value);
     }
     foreach (KeyValuePair<string, string> keyValuePair in SnmpInterfaceScanner.TestSNMPwalk(provider, "1.3.6.1.2.1.2.2.1.7", "", count))
     {

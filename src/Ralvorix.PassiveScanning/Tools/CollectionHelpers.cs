@@ -8,7 +8,7 @@ namespace Ralvorix.PassiveScanning.Tools
         /// <summary>
         /// True when the collection holds at least one item.
         /// </summary>
-        public static bool be<T>(IEnumerable<T> source)
+        public static bool HasItems<T>(IEnumerable<T> source)
         {
             return source.Any();
         }
