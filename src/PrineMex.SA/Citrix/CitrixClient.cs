@@ -173,9 +173,9 @@ namespace PrineMex.SA.Citrix
 					}).ToList<CitrixPoolRestriction>();
 					this.Log(string.Format("{0} restrictions found", result.Restrictions.Count), null, LogLevel.DEBUG);
 				}
-				catch (Exception ex2)
+				catch (Exception ex)
 				{
-					this.Log("Unable to parse restrictions: " + ex2.Message, null, LogLevel.DEBUG);
+					this.Log("Unable to parse restrictions: " + ex.Message, null, LogLevel.DEBUG);
 					result.Restrictions = new List<CitrixPoolRestriction>(0);
 				}
 				this.Log("GetPoolPatches", null, LogLevel.DEBUG);
@@ -192,9 +192,9 @@ namespace PrineMex.SA.Citrix
 					}).ToList<CitrixPoolPatch>();
 					this.Log(string.Format("{0} pool patches found", result.Patches.Count), null, LogLevel.DEBUG);
 				}
-				catch (Exception ex3)
+				catch (Exception ex)
 				{
-					this.Log("Unable to parse patches: " + ex3.Message, null, LogLevel.DEBUG);
+					this.Log("Unable to parse patches: " + ex.Message, null, LogLevel.DEBUG);
 					result.Patches = new List<CitrixPoolPatch>(0);
 				}
 				// Users is always empty here; nothing in this class fills it.
@@ -280,118 +280,118 @@ namespace PrineMex.SA.Citrix
 				// partway through keeps the items added so far and still leaves a non-null list.
 				try
 				{
-					foreach (XenRef<Host_cpu> current in host.host_CPUs)
+					foreach (XenRef<Host_cpu> cpuRef in host.host_CPUs)
 					{
-						Host_cpu record = Host_cpu.get_record(session, current);
-						if (record != null)
+						Host_cpu cpu = Host_cpu.get_record(session, cpuRef);
+						if (cpu != null)
 						{
 							citrixHost.PhysicalCpus.Add(new CitrixHostPhysicalCpu
 							{
-								Family = record.family,
-								Features = record.features,
-								Flags = record.flags,
-								Model = record.model,
-								ModelName = record.modelname,
-								NumberOfCpus = record.number,
-								Speed = record.speed,
-								Stepping = record.stepping,
-								Vendor = record.vendor
+								Family = cpu.family,
+								Features = cpu.features,
+								Flags = cpu.flags,
+								Model = cpu.model,
+								ModelName = cpu.modelname,
+								NumberOfCpus = cpu.number,
+								Speed = cpu.speed,
+								Stepping = cpu.stepping,
+								Vendor = cpu.vendor
 							});
 						}
 					}
 					this.Log(string.Format("{0} CPUs found", citrixHost.PhysicalCpus.Count), null, LogLevel.DEBUG);
 				}
-				catch (Exception ex13)
+				catch (Exception ex)
 				{
-					this.Log("Unable to parse physical CPUs: " + ex13.Message, null, LogLevel.DEBUG);
+					this.Log("Unable to parse physical CPUs: " + ex.Message, null, LogLevel.DEBUG);
 				}
 				this.Log("GetHostCrashDumps", null, LogLevel.DEBUG);
 				citrixHost.CrashDumps = new List<CitrixHostCrashDump>();
 				try
 				{
-					foreach (XenRef<Host_crashdump> current8 in host.crashdumps)
+					foreach (XenRef<Host_crashdump> crashDumpRef in host.crashdumps)
 					{
-						Host_crashdump record2 = Host_crashdump.get_record(session, current8);
-						if (record2 != null)
+						Host_crashdump crashDump = Host_crashdump.get_record(session, crashDumpRef);
+						if (crashDump != null)
 						{
 							citrixHost.CrashDumps.Add(new CitrixHostCrashDump
 							{
-								Size = record2.size,
-								Timestamp = record2.timestamp
+								Size = crashDump.size,
+								Timestamp = crashDump.timestamp
 							});
 						}
 					}
 					this.Log(string.Format("{0} crash dumps found", citrixHost.CrashDumps.Count), null, LogLevel.DEBUG);
 				}
-				catch (Exception ex14)
+				catch (Exception ex)
 				{
-					this.Log("Unable to parse crash dumps: " + ex14.Message, null, LogLevel.DEBUG);
+					this.Log("Unable to parse crash dumps: " + ex.Message, null, LogLevel.DEBUG);
 				}
 				this.Log("GetHostPcis", null, LogLevel.DEBUG);
 				citrixHost.Pcis = new List<CitrixPci>();
 				try
 				{
-					foreach (XenRef<PCI> xenRef in host.PCIs)
+					foreach (XenRef<PCI> pciRef in host.PCIs)
 					{
-						PCI record3 = PCI.get_record(session, xenRef.opaque_ref);
-						if (record3 != null)
+						PCI pci = PCI.get_record(session, pciRef.opaque_ref);
+						if (pci != null)
 						{
 							citrixHost.Pcis.Add(new CitrixPci
 							{
-								ClassName = record3.class_name,
-								DeviceName = record3.device_name,
-								SubsystemDeviceName = record3.subsystem_device_name,
-								SubsystemVendorName = record3.subsystem_vendor_name,
-								VendorName = record3.vendor_name
+								ClassName = pci.class_name,
+								DeviceName = pci.device_name,
+								SubsystemDeviceName = pci.subsystem_device_name,
+								SubsystemVendorName = pci.subsystem_vendor_name,
+								VendorName = pci.vendor_name
 							});
 						}
 					}
 					this.Log(string.Format("{0} PCIs found", citrixHost.Pcis.Count), null, LogLevel.DEBUG);
 				}
-				catch (Exception ex15)
+				catch (Exception ex)
 				{
-					this.Log("Unable to parse PCIs: " + ex15.Message, null, LogLevel.DEBUG);
+					this.Log("Unable to parse PCIs: " + ex.Message, null, LogLevel.DEBUG);
 				}
 				this.Log("GetHostPatches", null, LogLevel.DEBUG);
 				citrixHost.Patches = new List<CitrixHostPatch>();
 				try
 				{
-					foreach (XenRef<Host_patch> current5 in host.patches)
+					foreach (XenRef<Host_patch> patchRef in host.patches)
 					{
-						Host_patch record4 = Host_patch.get_record(session, current5);
-						if (record4 != null)
+						Host_patch hostPatch = Host_patch.get_record(session, patchRef);
+						if (hostPatch != null)
 						{
 							CitrixHostPatch citrixHostPatch = new CitrixHostPatch
 							{
-								Applied = new DateTime?(record4.timestamp_applied),
-								Description = record4.name_description,
-								Name = record4.name_label,
-								Size = record4.size,
-								Version = record4.version
+								Applied = new DateTime?(hostPatch.timestamp_applied),
+								Description = hostPatch.name_description,
+								Name = hostPatch.name_label,
+								Size = hostPatch.size,
+								Version = hostPatch.version
 							};
 							// A host patch record can have blank fields. Each blank field is
 							// filled from its pool patch; a field that already has a value is
 							// kept, and a size of 0 counts as blank.
 							if (string.IsNullOrEmpty(citrixHostPatch.Name) || string.IsNullOrEmpty(citrixHostPatch.Description) || string.IsNullOrEmpty(citrixHostPatch.Version) || citrixHostPatch.Size == 0L)
 							{
-								Pool_patch record5 = Pool_patch.get_record(session, record4.pool_patch);
-								if (record5 != null)
+								Pool_patch poolPatch = Pool_patch.get_record(session, hostPatch.pool_patch);
+								if (poolPatch != null)
 								{
 									if (string.IsNullOrEmpty(citrixHostPatch.Name))
 									{
-										citrixHostPatch.Name = record5.name_label;
+										citrixHostPatch.Name = poolPatch.name_label;
 									}
 									if (string.IsNullOrEmpty(citrixHostPatch.Description))
 									{
-										citrixHostPatch.Description = record5.name_description;
+										citrixHostPatch.Description = poolPatch.name_description;
 									}
 									if (string.IsNullOrEmpty(citrixHostPatch.Version))
 									{
-										citrixHostPatch.Version = record5.version;
+										citrixHostPatch.Version = poolPatch.version;
 									}
 									if (citrixHostPatch.Size == 0L)
 									{
-										citrixHostPatch.Size = record5.size;
+										citrixHostPatch.Size = poolPatch.size;
 									}
 								}
 							}
@@ -400,9 +400,9 @@ namespace PrineMex.SA.Citrix
 					}
 					this.Log(string.Format("{0} patches found", citrixHost.Patches.Count), null, LogLevel.DEBUG);
 				}
-				catch (Exception ex16)
+				catch (Exception ex)
 				{
-					this.Log("Unable to parse patches: " + ex16.Message, null, LogLevel.DEBUG);
+					this.Log("Unable to parse patches: " + ex.Message, null, LogLevel.DEBUG);
 				}
 				// ExtraInfos merges several maps into one list, and the source of each entry is
 				// not recorded. Capabilities, bootloaders and platform versions have no key, only
@@ -418,9 +418,9 @@ namespace PrineMex.SA.Citrix
 						IsCustomField = false
 					});
 				}
-				catch (Exception ex3)
+				catch (Exception ex)
 				{
-					this.Log("Unable to parse BIOS strings: " + ex3.Message, null, LogLevel.DEBUG);
+					this.Log("Unable to parse BIOS strings: " + ex.Message, null, LogLevel.DEBUG);
 				}
 				try
 				{
@@ -431,9 +431,9 @@ namespace PrineMex.SA.Citrix
 						IsCustomField = false
 					});
 				}
-				catch (Exception ex4)
+				catch (Exception ex)
 				{
-					this.Log("Unable to parse capabilities: " + ex4.Message, null, LogLevel.DEBUG);
+					this.Log("Unable to parse capabilities: " + ex.Message, null, LogLevel.DEBUG);
 				}
 				try
 				{
@@ -446,9 +446,9 @@ namespace PrineMex.SA.Citrix
 						IsCustomField = false
 					});
 				}
-				catch (Exception ex5)
+				catch (Exception ex)
 				{
-					this.Log("Unable to parse chipset information: " + ex5.Message, null, LogLevel.DEBUG);
+					this.Log("Unable to parse chipset information: " + ex.Message, null, LogLevel.DEBUG);
 				}
 				try
 				{
@@ -460,9 +460,9 @@ namespace PrineMex.SA.Citrix
 						IsCustomField = false
 					});
 				}
-				catch (Exception ex6)
+				catch (Exception ex)
 				{
-					this.Log("Unable to parse CPU information: " + ex6.Message, null, LogLevel.DEBUG);
+					this.Log("Unable to parse CPU information: " + ex.Message, null, LogLevel.DEBUG);
 				}
 				try
 				{
@@ -474,9 +474,9 @@ namespace PrineMex.SA.Citrix
 						IsCustomField = false
 					});
 				}
-				catch (Exception ex7)
+				catch (Exception ex)
 				{
-					this.Log("Unable to parse license configuration: " + ex7.Message, null, LogLevel.DEBUG);
+					this.Log("Unable to parse license configuration: " + ex.Message, null, LogLevel.DEBUG);
 				}
 				try
 				{
@@ -488,9 +488,9 @@ namespace PrineMex.SA.Citrix
 						IsCustomField = false
 					});
 				}
-				catch (Exception ex8)
+				catch (Exception ex)
 				{
-					this.Log("Unable to parse license server: " + ex8.Message, null, LogLevel.DEBUG);
+					this.Log("Unable to parse license server: " + ex.Message, null, LogLevel.DEBUG);
 				}
 				try
 				{
@@ -502,9 +502,9 @@ namespace PrineMex.SA.Citrix
 						IsCustomField = false
 					});
 				}
-				catch (Exception ex9)
+				catch (Exception ex)
 				{
-					this.Log("Unable to parse other configuration: " + ex9.Message, null, LogLevel.DEBUG);
+					this.Log("Unable to parse other configuration: " + ex.Message, null, LogLevel.DEBUG);
 				}
 				try
 				{
@@ -516,9 +516,9 @@ namespace PrineMex.SA.Citrix
 						IsCustomField = false
 					});
 				}
-				catch (Exception ex10)
+				catch (Exception ex)
 				{
-					this.Log("Unable to parse software version: " + ex10.Message, null, LogLevel.DEBUG);
+					this.Log("Unable to parse software version: " + ex.Message, null, LogLevel.DEBUG);
 				}
 				try
 				{
@@ -529,9 +529,9 @@ namespace PrineMex.SA.Citrix
 						IsCustomField = false
 					});
 				}
-				catch (Exception ex11)
+				catch (Exception ex)
 				{
-					this.Log("Unable to parse supported bootloaders: " + ex11.Message, null, LogLevel.DEBUG);
+					this.Log("Unable to parse supported bootloaders: " + ex.Message, null, LogLevel.DEBUG);
 				}
 				try
 				{
@@ -542,9 +542,9 @@ namespace PrineMex.SA.Citrix
 						IsCustomField = false
 					});
 				}
-				catch (Exception ex12)
+				catch (Exception ex)
 				{
-					this.Log("Unable to parse virtual hardware platform versions: " + ex12.Message, null, LogLevel.DEBUG);
+					this.Log("Unable to parse virtual hardware platform versions: " + ex.Message, null, LogLevel.DEBUG);
 				}
 				hosts.Add(citrixHost);
 			}
@@ -576,42 +576,42 @@ namespace PrineMex.SA.Citrix
 				this.Log("GetStorage '" + citrixStorage.Name + "' found", null, LogLevel.DEBUG);
 				this.Log("GetStoragePhysicalBlockDevices", null, LogLevel.DEBUG);
 				List<string> seenPbdRefs = new List<string>();
-				foreach (XenRef<PBD> xenRef in sr.PBDs)
+				foreach (XenRef<PBD> pbdRef in sr.PBDs)
 				{
 					// PBD references are de-duplicated so that each block device record is fetched
 					// only once per storage.
-					if (!seenPbdRefs.Contains(xenRef.opaque_ref))
+					if (!seenPbdRefs.Contains(pbdRef.opaque_ref))
 					{
-						seenPbdRefs.Add(xenRef.opaque_ref);
-						PBD record = PBD.get_record(session, xenRef.opaque_ref);
-						if (record != null)
+						seenPbdRefs.Add(pbdRef.opaque_ref);
+						PBD pbd = PBD.get_record(session, pbdRef.opaque_ref);
+						if (pbd != null)
 						{
 							// HostUuids lists every host with a block device on this storage.
 							// AddStoragesToHosts relies on it to attach the storage to hosts.
-							string uuid = Host.get_record(session, record.host).uuid;
+							string uuid = Host.get_record(session, pbd.host).uuid;
 							if (!citrixStorage.HostUuids.Contains(uuid))
 							{
 								citrixStorage.HostUuids.Add(uuid);
 							}
 							CitrixPhysicalBlockDevice citrixPhysicalBlockDevice = new CitrixPhysicalBlockDevice
 							{
-								CurrentlyAttached = record.currently_attached
+								CurrentlyAttached = pbd.currently_attached
 							};
-							if (record.device_config.ContainsKey("location"))
+							if (pbd.device_config.ContainsKey("location"))
 							{
-								citrixPhysicalBlockDevice.Location = record.device_config["location"];
+								citrixPhysicalBlockDevice.Location = pbd.device_config["location"];
 							}
-							if (record.device_config.ContainsKey("username"))
+							if (pbd.device_config.ContainsKey("username"))
 							{
-								citrixPhysicalBlockDevice.Username = record.device_config["username"];
+								citrixPhysicalBlockDevice.Username = pbd.device_config["username"];
 							}
-							if (record.device_config.ContainsKey("type"))
+							if (pbd.device_config.ContainsKey("type"))
 							{
-								citrixPhysicalBlockDevice.Type = record.device_config["type"];
+								citrixPhysicalBlockDevice.Type = pbd.device_config["type"];
 							}
-							if (record.device_config.ContainsKey("iscsi_version"))
+							if (pbd.device_config.ContainsKey("iscsi_version"))
 							{
-								citrixPhysicalBlockDevice.Version = record.device_config["iscsi_version"];
+								citrixPhysicalBlockDevice.Version = pbd.device_config["iscsi_version"];
 							}
 							// A device is only added when every field differs from every device
 							// already listed. A device that shares any single field with an
@@ -626,30 +626,30 @@ namespace PrineMex.SA.Citrix
 				this.Log(string.Format("{0} physical block devices found", citrixStorage.PhysicalBlockDevices.Count), null, LogLevel.DEBUG);
 				this.Log("GetStorageVirtualDiskImages", null, LogLevel.DEBUG);
 				citrixStorage.VirtualDiskImages = new List<CitrixVirtualDiskImage>();
-				foreach (XenRef<VDI> xenRef2 in sr.VDIs)
+				foreach (XenRef<VDI> vdiRef in sr.VDIs)
 				{
-					VDI record2 = VDI.get_record(session, xenRef2);
-					if (record2 != null)
+					VDI vdi = VDI.get_record(session, vdiRef);
+					if (vdi != null)
 					{
 						CitrixVirtualDiskImage citrixVirtualDiskImage = new CitrixVirtualDiskImage
 						{
-							Name = record2.name_label,
-							Description = record2.name_description,
-							AllowCaching = record2.allow_caching,
-							IsASnapshot = record2.is_a_snapshot,
-							Location = record2.location,
-							Managed = record2.managed,
-							Tags = string.Join(", ", record2.tags),
-							Type = record2.type.ToString(),
-							VirtualSize = record2.virtual_size,
+							Name = vdi.name_label,
+							Description = vdi.name_description,
+							AllowCaching = vdi.allow_caching,
+							IsASnapshot = vdi.is_a_snapshot,
+							Location = vdi.location,
+							Managed = vdi.managed,
+							Tags = string.Join(", ", vdi.tags),
+							Type = vdi.type.ToString(),
+							VirtualSize = vdi.virtual_size,
 							VirtualBlockDeviceUuids = new List<string>()
 						};
-						foreach (XenRef<VBD> xenRef3 in record2.VBDs)
+						foreach (XenRef<VBD> vbdRef in vdi.VBDs)
 						{
-							VBD record3 = VBD.get_record(session, xenRef3);
-							if (record3 != null)
+							VBD vbd = VBD.get_record(session, vbdRef);
+							if (vbd != null)
 							{
-								citrixVirtualDiskImage.VirtualBlockDeviceUuids.Add(record3.uuid);
+								citrixVirtualDiskImage.VirtualBlockDeviceUuids.Add(vbd.uuid);
 							}
 						}
 						citrixStorage.VirtualDiskImages.Add(citrixVirtualDiskImage);
@@ -747,8 +747,8 @@ namespace PrineMex.SA.Citrix
 				};
 				// For an unset VM reference this call can throw. In that case the whole scan
 				// aborts, because nothing here catches it.
-				VM record = VM.get_record(session, vif.VM);
-				citrixVirtualInterface.HostUuid = this.GetHostUuid(session, record);
+				VM vm = VM.get_record(session, vif.VM);
+				citrixVirtualInterface.HostUuid = this.GetHostUuid(session, vm);
 				List<CitrixVirtualInterfaceAddress> addresses = new List<CitrixVirtualInterfaceAddress>();
 				foreach (string ip in vif.ipv4_allowed)
 				{
@@ -758,11 +758,11 @@ namespace PrineMex.SA.Citrix
 						IpVersion = 4
 					});
 				}
-				foreach (string ip2 in vif.ipv6_allowed)
+				foreach (string ip in vif.ipv6_allowed)
 				{
 					addresses.Add(new CitrixVirtualInterfaceAddress
 					{
-						Ip = ip2,
+						Ip = ip,
 						IpVersion = 6
 					});
 				}
@@ -812,19 +812,19 @@ namespace PrineMex.SA.Citrix
 			{
 				if (!vm.is_a_template)
 				{
-					VM_guest_metrics record;
+					VM_guest_metrics guestMetrics;
 					// A guest whose guest metrics cannot be read is still listed, without the
 					// values that come from its guest metrics.
 					try
 					{
-						record = VM_guest_metrics.get_record(session, vm.guest_metrics);
+						guestMetrics = VM_guest_metrics.get_record(session, vm.guest_metrics);
 					}
 					catch (Exception ex)
 					{
 						this.Log("Unable to connect to guest '" + vm.name_label + "', because " + ex.Message, null, LogLevel.DEBUG);
-						record = null;
+						guestMetrics = null;
 					}
-					VM_metrics record2 = VM_metrics.get_record(session, vm.metrics);
+					VM_metrics metrics = VM_metrics.get_record(session, vm.metrics);
 					CitrixGuest citrixGuest = new CitrixGuest
 					{
 						Name = vm.name_label,
@@ -832,14 +832,14 @@ namespace PrineMex.SA.Citrix
 					};
 					// When actual metrics are missing or zero, for example on a halted VM, memory
 					// falls back to the static maximum and CPU count to VCPUs_max.
-					citrixGuest.Memory = ((record2 == null || record2.memory_actual == 0L) ? vm.memory_static_max : record2.memory_actual);
-					citrixGuest.CpuCount = ((record2 == null || record2.VCPUs_number == 0L) ? vm.VCPUs_max : record2.VCPUs_number);
+					citrixGuest.Memory = ((metrics == null || metrics.memory_actual == 0L) ? vm.memory_static_max : metrics.memory_actual);
+					citrixGuest.CpuCount = ((metrics == null || metrics.VCPUs_number == 0L) ? vm.VCPUs_max : metrics.VCPUs_number);
 					citrixGuest.State = vm.power_state.ToString();
 					// Without guest metrics, Live and LastUpdated keep their defaults.
-					if (record != null)
+					if (guestMetrics != null)
 					{
-						citrixGuest.Live = record.live;
-						citrixGuest.LastUpdated = new DateTime?(record.last_updated);
+						citrixGuest.Live = guestMetrics.live;
+						citrixGuest.LastUpdated = new DateTime?(guestMetrics.last_updated);
 					}
 					citrixGuest.HvmBootPolicy = vm.HVM_boot_policy;
 					citrixGuest.HvmShadowMultiplier = vm.HVM_shadow_multiplier;
@@ -874,17 +874,17 @@ namespace PrineMex.SA.Citrix
 					citrixGuest.UserVersion = vm.user_version;
 					citrixGuest.Version = vm.version;
 					citrixGuest.GuestUuid = vm.uuid;
-					if (record2 != null)
+					if (metrics != null)
 					{
-						citrixGuest.InstallTime = new DateTime?(record2.install_time);
-						citrixGuest.StartTime = new DateTime?(record2.start_time);
+						citrixGuest.InstallTime = new DateTime?(metrics.install_time);
+						citrixGuest.StartTime = new DateTime?(metrics.start_time);
 					}
 					this.Log("GetVm '" + citrixGuest.Name + "' found", null, LogLevel.DEBUG);
 					citrixGuest.HostUuid = this.GetHostUuid(session, vm);
 					List<CitrixVirtualInterface> guestInterfaces = new List<CitrixVirtualInterface>();
-					foreach (XenRef<VIF> current in vm.VIFs)
+					foreach (XenRef<VIF> vifRef in vm.VIFs)
 					{
-						CitrixVirtualInterface citrixVirtualInterface = virtualInterfaces.FirstOrDefault((CitrixVirtualInterface vif) => string.Equals(vif.InterfaceUuid, VIF.get_record(session, current).uuid, StringComparison.InvariantCultureIgnoreCase));
+						CitrixVirtualInterface citrixVirtualInterface = virtualInterfaces.FirstOrDefault((CitrixVirtualInterface vif) => string.Equals(vif.InterfaceUuid, VIF.get_record(session, vifRef).uuid, StringComparison.InvariantCultureIgnoreCase));
 						if (citrixVirtualInterface != null)
 						{
 							guestInterfaces.Add(citrixVirtualInterface);
@@ -904,9 +904,9 @@ namespace PrineMex.SA.Citrix
 							IsCustomField = false
 						});
 					}
-					catch (Exception ex2)
+					catch (Exception ex)
 					{
-						this.Log("Unable to parse BIOS strings: " + ex2.Message, null, LogLevel.DEBUG);
+						this.Log("Unable to parse BIOS strings: " + ex.Message, null, LogLevel.DEBUG);
 					}
 					try
 					{
@@ -918,9 +918,9 @@ namespace PrineMex.SA.Citrix
 							IsCustomField = false
 						});
 					}
-					catch (Exception ex3)
+					catch (Exception ex)
 					{
-						this.Log("Unable to parse HVM boot params: " + ex3.Message, null, LogLevel.DEBUG);
+						this.Log("Unable to parse HVM boot params: " + ex.Message, null, LogLevel.DEBUG);
 					}
 					try
 					{
@@ -932,9 +932,9 @@ namespace PrineMex.SA.Citrix
 							IsCustomField = false
 						});
 					}
-					catch (Exception ex4)
+					catch (Exception ex)
 					{
-						this.Log("Unable to parse last booted CPU flag: " + ex4.Message, null, LogLevel.DEBUG);
+						this.Log("Unable to parse last booted CPU flag: " + ex.Message, null, LogLevel.DEBUG);
 					}
 					try
 					{
@@ -946,9 +946,9 @@ namespace PrineMex.SA.Citrix
 							IsCustomField = otherConfig.Key.StartsWith("xscontainer-", StringComparison.InvariantCultureIgnoreCase)
 						});
 					}
-					catch (Exception ex5)
+					catch (Exception ex)
 					{
-						this.Log("Unable to parse other config: " + ex5.Message, null, LogLevel.DEBUG);
+						this.Log("Unable to parse other config: " + ex.Message, null, LogLevel.DEBUG);
 					}
 					try
 					{
@@ -961,9 +961,9 @@ namespace PrineMex.SA.Citrix
 							IsCustomField = false
 						});
 					}
-					catch (Exception ex6)
+					catch (Exception ex)
 					{
-						this.Log("Unable to parse platform config: " + ex6.Message, null, LogLevel.DEBUG);
+						this.Log("Unable to parse platform config: " + ex.Message, null, LogLevel.DEBUG);
 					}
 					try
 					{
@@ -975,34 +975,34 @@ namespace PrineMex.SA.Citrix
 							IsCustomField = false
 						});
 					}
-					catch (Exception ex10)
+					catch (Exception ex)
 					{
-						this.Log("Unable to parse XenStore variables: " + ex10.Message, null, LogLevel.DEBUG);
+						this.Log("Unable to parse XenStore variables: " + ex.Message, null, LogLevel.DEBUG);
 					}
 					citrixGuest.VirtualBlockDevices = new List<CitrixVirtualBlockDevice>();
-					foreach (XenRef<VBD> current2 in vm.VBDs)
+					foreach (XenRef<VBD> vbdRef in vm.VBDs)
 					{
-						VBD record3 = VBD.get_record(session, current2);
-						if (record3 != null)
+						VBD vbd = VBD.get_record(session, vbdRef);
+						if (vbd != null)
 						{
 							citrixGuest.VirtualBlockDevices.Add(new CitrixVirtualBlockDevice
 							{
-								Bootable = record3.bootable,
-								CurrentlyAttached = record3.currently_attached,
-								Device = record3.device,
-								Empty = record3.empty,
-								Mode = record3.mode.ToString(),
-								QosAlgorithmParameters = string.Join(", ", record3.qos_algorithm_params.Select((KeyValuePair<string, string> algorithmParameter) => algorithmParameter.Key + " = " + algorithmParameter.Value).ToArray<string>()),
-								QosAlgorithmType = record3.qos_algorithm_type,
-								QosSupportedAlgorithms = string.Join(", ", record3.qos_supported_algorithms),
-								RuntimeProperties = string.Join(", ", record3.runtime_properties.Select((KeyValuePair<string, string> runtimeProperty) => runtimeProperty.Key + " = " + runtimeProperty.Value).ToArray<string>()),
-								StatusCode = record3.status_code,
-								StatusDetails = record3.status_detail,
-								StorageLock = record3.storage_lock,
-								Type = record3.type.ToString(),
-								Unpluggable = record3.unpluggable,
-								UserDevice = record3.userdevice,
-								VirtualBlockDeviceUuid = record3.uuid
+								Bootable = vbd.bootable,
+								CurrentlyAttached = vbd.currently_attached,
+								Device = vbd.device,
+								Empty = vbd.empty,
+								Mode = vbd.mode.ToString(),
+								QosAlgorithmParameters = string.Join(", ", vbd.qos_algorithm_params.Select((KeyValuePair<string, string> algorithmParameter) => algorithmParameter.Key + " = " + algorithmParameter.Value).ToArray<string>()),
+								QosAlgorithmType = vbd.qos_algorithm_type,
+								QosSupportedAlgorithms = string.Join(", ", vbd.qos_supported_algorithms),
+								RuntimeProperties = string.Join(", ", vbd.runtime_properties.Select((KeyValuePair<string, string> runtimeProperty) => runtimeProperty.Key + " = " + runtimeProperty.Value).ToArray<string>()),
+								StatusCode = vbd.status_code,
+								StatusDetails = vbd.status_detail,
+								StorageLock = vbd.storage_lock,
+								Type = vbd.type.ToString(),
+								Unpluggable = vbd.unpluggable,
+								UserDevice = vbd.userdevice,
+								VirtualBlockDeviceUuid = vbd.uuid
 							});
 						}
 					}
@@ -1020,18 +1020,18 @@ namespace PrineMex.SA.Citrix
 		/// </summary>
 		private string GetHostUuid(Session session, VM vm)
 		{
-			Host record;
+			Host host;
 			try
 			{
-				record = Host.get_record(session, vm.resident_on);
-				return record.uuid;
+				host = Host.get_record(session, vm.resident_on);
+				return host.uuid;
 			}
 			catch
 			{
 				try
 				{
-					record = Host.get_record(session, vm.affinity);
-					return record.uuid;
+					host = Host.get_record(session, vm.affinity);
+					return host.uuid;
 				}
 				catch
 				{
@@ -1083,12 +1083,12 @@ namespace PrineMex.SA.Citrix
 				};
 				this.Log("GetNetwork '" + citrixNetwork.Name + "' found", null, LogLevel.DEBUG);
 				List<CitrixPhysicalInterface> networkPhysicalInterfaces = new List<CitrixPhysicalInterface>();
-				foreach (XenRef<PIF> current in network.PIFs)
+				foreach (XenRef<PIF> pifRef in network.PIFs)
 				{
 					// As with hosts, each network's interface references are resolved with one
 					// server call per comparison, and blacklisted physical interfaces are left
 					// out.
-					CitrixPhysicalInterface citrixPhysicalInterface = physicalInterfaces.FirstOrDefault((CitrixPhysicalInterface pif) => string.Equals(pif.InterfaceUuid, PIF.get_record(session, current).uuid, StringComparison.InvariantCultureIgnoreCase));
+					CitrixPhysicalInterface citrixPhysicalInterface = physicalInterfaces.FirstOrDefault((CitrixPhysicalInterface pif) => string.Equals(pif.InterfaceUuid, PIF.get_record(session, pifRef).uuid, StringComparison.InvariantCultureIgnoreCase));
 					if (citrixPhysicalInterface != null)
 					{
 						networkPhysicalInterfaces.Add(citrixPhysicalInterface);
@@ -1097,9 +1097,9 @@ namespace PrineMex.SA.Citrix
 				citrixNetwork.PhysicalInterfaces = networkPhysicalInterfaces;
 				this.Log(string.Format("{0} physical interfaces found", citrixNetwork.PhysicalInterfaces.Count), null, LogLevel.DEBUG);
 				List<CitrixVirtualInterface> networkVirtualInterfaces = new List<CitrixVirtualInterface>();
-				foreach (XenRef<VIF> current2 in network.VIFs)
+				foreach (XenRef<VIF> vifRef in network.VIFs)
 				{
-					CitrixVirtualInterface citrixVirtualInterface = virtualInterfaces.FirstOrDefault((CitrixVirtualInterface vif) => string.Equals(vif.InterfaceUuid, VIF.get_record(session, current2).uuid, StringComparison.InvariantCultureIgnoreCase));
+					CitrixVirtualInterface citrixVirtualInterface = virtualInterfaces.FirstOrDefault((CitrixVirtualInterface vif) => string.Equals(vif.InterfaceUuid, VIF.get_record(session, vifRef).uuid, StringComparison.InvariantCultureIgnoreCase));
 					if (citrixVirtualInterface != null)
 					{
 						networkVirtualInterfaces.Add(citrixVirtualInterface);
