@@ -851,10 +851,8 @@ namespace PrineMex.SA.Citrix
 					citrixGuest.PvLegacyArguments = vm.PV_legacy_args;
 					citrixGuest.PvRamdisk = vm.PV_ramdisk;
 					citrixGuest.ActionsAfterCrash = vm.actions_after_crash.ToString();
-					on_normal_exit actions_after_reboot = vm.actions_after_reboot;
-					citrixGuest.ActionsAfterReboot = actions_after_reboot.ToString();
-					actions_after_reboot = vm.actions_after_shutdown;
-					citrixGuest.ActionsAfterShutdown = actions_after_reboot.ToString();
+					citrixGuest.ActionsAfterReboot = vm.actions_after_reboot.ToString();
+					citrixGuest.ActionsAfterShutdown = vm.actions_after_shutdown.ToString();
 					citrixGuest.HaAlwaysRun = vm.ha_always_run;
 					citrixGuest.HaRestartPriority = vm.ha_restart_priority;
 					citrixGuest.HardwarePlatformVersion = vm.hardware_platform_version;
@@ -866,8 +864,7 @@ namespace PrineMex.SA.Citrix
 					citrixGuest.MemoryStaticMin = vm.memory_static_min;
 					citrixGuest.MemoryTarget = vm.memory_target;
 					citrixGuest.Order = vm.order;
-					vm_power_state power_state = vm.power_state;
-					citrixGuest.PowerState = power_state.ToString();
+					citrixGuest.PowerState = vm.power_state.ToString();
 					citrixGuest.ShutdownDelay = vm.shutdown_delay;
 					citrixGuest.StartDelay = vm.start_delay;
 					citrixGuest.Tags = string.Join(", ", vm.tags);
