@@ -502,15 +502,15 @@ public class IntuneAgent : IIntuneAgent
                 result = CredentialCheckResult.TaskExecutionError;
             }
         }
-        catch (CredentialCheckException ex2)
+        catch (CredentialCheckException ex)
         {
             // Carries the specific result chosen where the exception was thrown.
-            Logging.LogSection(LogSection.INTUNE, LogLevel.ERROR, $"Credential : {credential.Id}({credential.Name}, {applicationId}) was not valid. Error: {ex2.Message}");
-            result = ex2.CredentialCheckResult;
+            Logging.LogSection(LogSection.INTUNE, LogLevel.ERROR, $"Credential : {credential.Id}({credential.Name}, {applicationId}) was not valid. Error: {ex.Message}");
+            result = ex.CredentialCheckResult;
         }
-        catch (Exception ex3)
+        catch (Exception ex)
         {
-            Logging.LogSection(LogSection.INTUNE, LogLevel.ERROR, $"Credential : {credential.Id}({credential.Name}, {applicationId}) was not valid. Error: {ex3.Message}");
+            Logging.LogSection(LogSection.INTUNE, LogLevel.ERROR, $"Credential : {credential.Id}({credential.Name}, {applicationId}) was not valid. Error: {ex.Message}");
             result = CredentialCheckResult.TaskExecutionError;
         }
         return result;
