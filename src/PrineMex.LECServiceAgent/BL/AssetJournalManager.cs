@@ -271,10 +271,10 @@ namespace PrineMex.LECServiceAgent.BL
                         e.GetInnermostExceptionMessage() +
                         ". ", e);
 
-                    using (var localDbContextDummy2 = _dbContextFactory.Create(221, "AssetJournalManager", "LecApiManagerProcess"))
+                    using (var localDbContext = _dbContextFactory.Create(221, "AssetJournalManager", "LecApiManagerProcess"))
                     {
                         _cloudConfigurationRepository.SetCloudConfigurationSyncingWithErrors(cloudConfiguration,
-                            Constants.UnableToSyncWithCloudPlatformMessage, localDbContextDummy2
+                            Constants.UnableToSyncWithCloudPlatformMessage, localDbContext
                         );
                     }
                 }
@@ -728,12 +728,12 @@ namespace PrineMex.LECServiceAgent.BL
                                               " Push to cloud enabled setting has been disabled. Please verify guest account credentials in agent configuration and try again.";
 
                     LogError(userFeedbackMessage);
-                    using (var localDbContext = PrineMex.DL.Infrastructure.DB.Instance.NewDbConnection(569, "RefreshLicenseTokenManager", "LecApiManagerProcess"))
+                    using (var dbConnection = PrineMex.DL.Infrastructure.DB.Instance.NewDbConnection(569, "RefreshLicenseTokenManager", "LecApiManagerProcess"))
                     {
                         // After a timeout the triggers and the journal are removed before the
                         // flags are cleared, so no new changes are recorded for a push that was
                         // dropped.
-                        DropTriggersAndClearAssetJournal(localDbContext);    
+                        DropTriggersAndClearAssetJournal(dbConnection);    
                     }
                     
                     var subLecObject = new Dictionary<string, dynamic>
@@ -770,7 +770,7 @@ namespace PrineMex.LECServiceAgent.BL
             // A new license token is requested before the successful state is saved.
             _licenseManager.RequestNewLicenseToken(cloudConfig, false);
 
-            var lecObjectv2 = new Dictionary<string, dynamic>
+            var lecObject = new Dictionary<string, dynamic>
             {
                 {nameof(cloudConfig.PushIdentifierInternal), null},
                 {nameof(cloudConfig.FirstGetInitialPushProgress), null},
@@ -778,7 +778,7 @@ namespace PrineMex.LECServiceAgent.BL
                 {nameof(cloudConfig.IsInitialPushSuccessful), cloudConfig.IsInitialPushSuccessful}
             };
 
-            _cloudConfigurationRepository.UpdateMultipleConfigProperties(cloudConfig, lecObjectv2, null);
+            _cloudConfigurationRepository.UpdateMultipleConfigProperties(cloudConfig, lecObject, null);
 
             // View definitions are sent only after the push is finalised, and a failure there does
             // not undo it.
@@ -1116,9 +1116,9 @@ namespace PrineMex.LECServiceAgent.BL
 
             // Only the hours, minutes and seconds parts are printed. A backup longer than a day
             // loses its day part.
-            var message2 = $"Successfully backed up current database in {stopwatch.Elapsed.Hours} hour(s) {stopwatch.Elapsed.Minutes} minute(s) {stopwatch.Elapsed.Seconds} second(s).";
+            var backupMessage = $"Successfully backed up current database in {stopwatch.Elapsed.Hours} hour(s) {stopwatch.Elapsed.Minutes} minute(s) {stopwatch.Elapsed.Seconds} second(s).";
             
-            LogError(message2);
+            LogError(backupMessage);
 
             // The connection string for the copy differs from the live one only in its database
             // name. It is built outside the try so that the finally block can drop that database.
@@ -1147,9 +1147,9 @@ namespace PrineMex.LECServiceAgent.BL
 
                     stopwatch.Stop();
 
-                    var message3 = "Total push test duration(hh:mm:ss): " + $"{stopwatch.Elapsed.Hours} hour(s) {stopwatch.Elapsed.Minutes} minute(s) {stopwatch.Elapsed.Seconds} second(s).";
+                    var durationMessage = "Total push test duration(hh:mm:ss): " + $"{stopwatch.Elapsed.Hours} hour(s) {stopwatch.Elapsed.Minutes} minute(s) {stopwatch.Elapsed.Seconds} second(s).";
 
-                    LogError(message3);
+                    LogError(durationMessage);
                 }
 
                 // Receives the count taken from the backup, so rows written to the live journal
@@ -1162,21 +1162,21 @@ namespace PrineMex.LECServiceAgent.BL
             {
                 LogError("Test data push process has stopped unexpectedly.", e);
 
-                var lecObject2 = new Dictionary<string, dynamic>
+                var lecObject = new Dictionary<string, dynamic>
                 {
                     {nameof(cloudConfig.Status), CloudConfigurationStatus.ConnectedWithError},
                     {nameof(cloudConfig.ServiceLastSuccessfulStep), _dateTimeService.GetDatabaseDateTime()},
                     {nameof(cloudConfig.FeedbackMessage), "Test data push process has stopped unexpectedly." }
                 };
 
-                _cloudConfigurationRepository.UpdateMultipleConfigProperties(cloudConfig, lecObject2, null);
+                _cloudConfigurationRepository.UpdateMultipleConfigProperties(cloudConfig, lecObject, null);
 
-                using var dbConnection3 = PrineMex.DL.Infrastructure.DB.Instance.NewDbConnection(connectionString, 922, "AssetJournalManager", "LecApiManagerProcess");
-                dbConnection3.Open();
+                using var dbConnection = PrineMex.DL.Infrastructure.DB.Instance.NewDbConnection(connectionString, 922, "AssetJournalManager", "LecApiManagerProcess");
+                dbConnection.Open();
 
                 // After a failed test the live journal is cleared and the triggers are disabled on
                 // SQL Server.
-                ClearAssetJournalAndTriggersIfSqlServerDbContext(dbConnection3);
+                ClearAssetJournalAndTriggersIfSqlServerDbContext(dbConnection);
 
                 return false;
             }
@@ -1245,14 +1245,14 @@ namespace PrineMex.LECServiceAgent.BL
                         return;
                     }
 
-                    foreach (var response in kinesisServiceAgent.SendToAwsRequestAsSizedList(cloudConfig, rowDataList, backedupAssetJournalTrackerRowsCount, processedRows, serviceVersion, schemaVersion, cloudConfig.PushIdentifier.Value, (s, l, arg3) =>
+                    foreach (var response in kinesisServiceAgent.SendToAwsRequestAsSizedList(cloudConfig, rowDataList, backedupAssetJournalTrackerRowsCount, processedRows, serviceVersion, schemaVersion, cloudConfig.PushIdentifier.Value, (outputFactor, rowsSent, isLast) =>
                     {
                         // The callback's second argument is the running total of rows sent.
                         // Example: 10,000 rows with 4,000 sent logs 6,000 remaining.
-                        isLastOperation = arg3;
-                        processedRows = l;
+                        isLastOperation = isLast;
+                        processedRows = rowsSent;
                         LogError(string.Format("Sending {0} asset journal tracker rows to {1}.", backedupAssetJournalTrackerRowsCount - processedRows, Constants.CloudPlatform));
-                        UpdateCloudConfigurationStatus(cloudConfig, $"Output factor: {s}", false);
+                        UpdateCloudConfigurationStatus(cloudConfig, $"Output factor: {outputFactor}", false);
                     }, LecSettings.LecKinesisChunks, isLastOperation, string.Empty, TestUntilLnewsVersion, false))
                     {
                         LogError($"Attempt {i++} | Succesfully sent {response.Records.Count} records out of {response.Records.Count + response.FailedRecordCount} | statusCode: {response.HttpStatusCode}");
@@ -1286,7 +1286,7 @@ namespace PrineMex.LECServiceAgent.BL
 
             // A final BackupFinished marker is sent as the only row, with total 1, processed 0 and
             // the closing flag set. ToList enumerates the result so the send takes place.
-            kinesisServiceAgent2.SendToAwsRequestAsSizedList(cloudConfig, new List<List<RowData>> { new List<RowData> { new RowData("BackupFinished", new Dictionary<string, dynamic> { { "BackupFinished", true } }) } }, 1, 0, serviceVersion, schemaVersion, cloudConfig.PushIdentifier.Value, (s, l, arg3) => { }, LecSettings.LecKinesisChunks, false, string.Empty, TestUntilLnewsVersion, true).ToList();
+            kinesisServiceAgent2.SendToAwsRequestAsSizedList(cloudConfig, new List<List<RowData>> { new List<RowData> { new RowData("BackupFinished", new Dictionary<string, dynamic> { { "BackupFinished", true } }) } }, 1, 0, serviceVersion, schemaVersion, cloudConfig.PushIdentifier.Value, (outputFactor, rowsSent, isLast) => { }, LecSettings.LecKinesisChunks, false, string.Empty, TestUntilLnewsVersion, true).ToList();
         }
 
         /// <summary>
@@ -1350,14 +1350,14 @@ namespace PrineMex.LECServiceAgent.BL
                     return true;
                 }
 
-                var message2 = string.Format("Installation '{0}' could not be prepared for the initial push on {1}.", cloudConfig.InstallKey.Value, Constants.CloudPlatform);
-                LogError(message2);
+                var errorMessage = string.Format("Installation '{0}' could not be prepared for the initial push on {1}.", cloudConfig.InstallKey.Value, Constants.CloudPlatform);
+                LogError(errorMessage);
 
                 var errorSettings = new Dictionary<string, dynamic>
                 {
                     {nameof(cloudConfig.Status), CloudConfigurationStatus.ConnectedWithError},
                     {nameof(cloudConfig.ServiceLastSuccessfulStep), _dateTimeService.GetDatabaseDateTime()},
-                    {nameof(cloudConfig.FeedbackMessage), message2}
+                    {nameof(cloudConfig.FeedbackMessage), errorMessage}
                 };
 
                 _cloudConfigurationRepository.UpdateMultipleConfigProperties(cloudConfig, errorSettings, null);
