@@ -632,7 +632,7 @@ namespace PrineMex.SA
                 {
                     if (l.Properties[@"FQDN"]?.Value != null)
                     {
-                        if (targetFqdn.ToLowerInvariant().Contains(((object)l.Properties[@"FQDN"].Value).ToString().ToLowerInvariant()))
+                        if (targetFqdn.ToLowerInvariant().Contains(l.Properties[@"FQDN"].Value.ToString().ToLowerInvariant()))
                         {
                             serverObject = l;
                         }

@@ -595,7 +595,7 @@ namespace PrineMex.SA
                             // Each assigned license is matched to a loaded license by comparing
                             // the SKU ids as text. A user with an unknown SKU is simply not linked
                             // to any license.
-                            foreach (var licenseSkuId in ((object)value as IEnumerable<object>))
+                            foreach (var licenseSkuId in (value as IEnumerable<object>))
                             {
                                 object skuId = licenseSkuId?.GetType().GetProperty("skuid").GetValue(licenseSkuId, null);
                                 if (skuId != null)
@@ -909,7 +909,7 @@ namespace PrineMex.SA
 
             // These properties are never copied from the plan objects and keep their defaults.
             string[] excludedProperties = ["Id", "ObjectID", "AssignedTimestamp"];
-            foreach (var plan in ((object)plans as IEnumerable<object>))
+            foreach (var plan in (plans as IEnumerable<object>))
             {
                 try
                 {
