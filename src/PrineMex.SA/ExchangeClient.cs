@@ -238,13 +238,13 @@ namespace PrineMex.SA
             }
 
             dict.Clear();
-            var dict3 = Connect(psRunner, targetFqdn, secureCredentials, Scripts.ExchangeMailboxStatisticsScript, result);
+            var dictStatistics = Connect(psRunner, targetFqdn, secureCredentials, Scripts.ExchangeMailboxStatisticsScript, result);
             // The second statistics script is used only when the first returns no
             // "MB7ExchangeMailboxStatisticsScript" section.
-            if (!dict3.ContainsKey("MB7ExchangeMailboxStatisticsScript") ||
-                dict3["MB7ExchangeMailboxStatisticsScript"].Count <= 0)
+            if (!dictStatistics.ContainsKey("MB7ExchangeMailboxStatisticsScript") ||
+                dictStatistics["MB7ExchangeMailboxStatisticsScript"].Count <= 0)
             {
-                dict3 = Connect(psRunner, targetFqdn, secureCredentials, Scripts.MailboxStatisticsScript,
+                dictStatistics = Connect(psRunner, targetFqdn, secureCredentials, Scripts.MailboxStatisticsScript,
                     result);
             }
 
@@ -253,17 +253,17 @@ namespace PrineMex.SA
                 result);
             // Journal recipients and OWA/ActiveSync flags are written only when both result sets
             // are non-empty. If either is empty, neither is applied.
-            if (dict3.ContainsKey("MB7ExchangeMailboxStatisticsScript") &&
-                dict3["MB7ExchangeMailboxStatisticsScript"].Count > 0 &&
+            if (dictStatistics.ContainsKey("MB7ExchangeMailboxStatisticsScript") &&
+                dictStatistics["MB7ExchangeMailboxStatisticsScript"].Count > 0 &&
                 dictMailboxSize.ContainsKey("AllMailboxStatisticsScript") &&
                 dictMailboxSize["AllMailboxStatisticsScript"].Count > 0)
             {
                 Logging.LogSection(LogSection.ScanExchange, LogLevel.WARNING,
                     "Scan Exchange: Exchange Mailboxes Statistics details fetched. Parsing details.");
                 ParseOWAActiveSyncDetailObjects(dictMailboxSize["AllMailboxStatisticsScript"],
-                    dict3["MB7ExchangeMailboxStatisticsScript"],
+                    dictStatistics["MB7ExchangeMailboxStatisticsScript"],
                     server.Mailboxes);
-                dict3.Clear();
+                dictStatistics.Clear();
                 dictMailboxSize.Clear();
                 Logging.LogSection(LogSection.ScanExchange, LogLevel.WARNING,
                     "Scan Exchange: Exchange Mailboxes Statistics details finished.");
@@ -573,32 +573,32 @@ namespace PrineMex.SA
 
                 List<PSObject> current = null;
                 // ReSharper disable once LoopCanBeConvertedToQuery
-                foreach (var l in log.Items)
+                foreach (var row in log.Items)
                 {
                     // A header row starts a new section. Rows that come before the first header
                     // are dropped because current is still null. A header whose Value is null gets
                     // a list that is never stored, so the rows under it are also dropped.
-                    if (l.Properties.Any(e => e.Name.Equals("IsObjectName")))
+                    if (row.Properties.Any(e => e.Name.Equals("IsObjectName")))
                     {
                         // this is the new header line
                         // Set a new List<PSObject> as current
                         // Get the name by casting e.Value cast to a string, then store it in doctionary as new current
-                        var value = l.Properties.First(e => e.Name.Equals("Value")).Value;
+                        var value = row.Properties.First(e => e.Name.Equals("Value")).Value;
                         current = new List<PSObject>();
                         if (value != null)
                         {
-                            var t = value.ToString();
+                            var header = value.ToString();
 
                             // Dictionary.Add throws ArgumentException if two headers share a name
                             // (compared case-insensitively). That exception is not caught here, so
                             // it reaches the caller's catch block.
-                            returnValue.Add(t, current);
+                            returnValue.Add(header, current);
                         }
                     }
                     else
                     {
                         // This is not the header, continue adding the row to the current list
-                        current?.Add(l);
+                        current?.Add(row);
                     }
                 }
             }
@@ -628,13 +628,13 @@ namespace PrineMex.SA
             // the last match wins.
             if (dicList.Count > 1)
             {
-                foreach (var l in dicList)
+                foreach (var candidate in dicList)
                 {
-                    if (l.Properties[@"FQDN"]?.Value != null)
+                    if (candidate.Properties[@"FQDN"]?.Value != null)
                     {
-                        if (targetFqdn.ToLowerInvariant().Contains(l.Properties[@"FQDN"].Value.ToString().ToLowerInvariant()))
+                        if (targetFqdn.ToLowerInvariant().Contains(candidate.Properties[@"FQDN"].Value.ToString().ToLowerInvariant()))
                         {
-                            serverObject = l;
+                            serverObject = candidate;
                         }
                     }
                 }
@@ -646,11 +646,11 @@ namespace PrineMex.SA
                 serverObject = dicList[0];
             }
 
-            var s = new ExchangeServer();
+            var server = new ExchangeServer();
             try
             {
                 // "Walk" and "GetType" are skipped when copying properties onto the server object.
-                SetPropertiesFromPsObject(s, serverObject, new[] { "Walk", "GetType" });
+                SetPropertiesFromPsObject(server, serverObject, new[] { "Walk", "GetType" });
             }
             catch (Exception e)
             {
@@ -659,27 +659,27 @@ namespace PrineMex.SA
 
             // A server without a Name counts as "not found". The caller stops scanning with that
             // credential and tries the next one.
-            return string.IsNullOrEmpty(s.Name) ? null : s;
+            return string.IsNullOrEmpty(server.Name) ? null : server;
         }
 
         private static List<ExchangeUser> ParseUserObjects(IEnumerable<PSObject> dicList, int serverId)
         {
             var returnValue = new List<ExchangeUser>();
             // ReSharper disable once LoopCanBeConvertedToQuery
-            foreach (var l in dicList)
+            foreach (var userObject in dicList)
             {
                 try
                 {
                     // GroupMembers is created here, because group parsing later adds to it for
                     // each user.
-                    var u = new ExchangeUser { GroupMembers = new List<ExchangeGroupMember>() };
-                    SetPropertiesFromPsObject(u, l, new[] { "Walk" }, ExchangeUserType);
+                    var user = new ExchangeUser { GroupMembers = new List<ExchangeGroupMember>() };
+                    SetPropertiesFromPsObject(user, userObject, new[] { "Walk" }, ExchangeUserType);
 
 
-                    if (!string.IsNullOrEmpty(u.Name))
+                    if (!string.IsNullOrEmpty(user.Name))
                     {
-                        u.ServerId = serverId;
-                        returnValue.Add(u);
+                        user.ServerId = serverId;
+                        returnValue.Add(user);
                     }
                 }
                 catch (Exception e)
@@ -699,20 +699,20 @@ namespace PrineMex.SA
         {
             var returnValue = new List<ExchangeGroup>();
             // ReSharper disable once LoopCanBeConvertedToQuery
-            foreach (var l in dicList)
+            foreach (var groupObject in dicList)
             {
                 try
                 {
                     // Both member lists are created here, because member parsing adds to them for
                     // each group.
-                    var g = new ExchangeGroup { GroupMembers = new List<ExchangeGroupMember>(), ChildGroupMembers = new List<ExchangeGroupMember>() };
-                    SetPropertiesFromPsObject(g, l, new[] { "Walk" }, ExchangeGroupType);
+                    var group = new ExchangeGroup { GroupMembers = new List<ExchangeGroupMember>(), ChildGroupMembers = new List<ExchangeGroupMember>() };
+                    SetPropertiesFromPsObject(group, groupObject, new[] { "Walk" }, ExchangeGroupType);
 
 
-                    if (!string.IsNullOrEmpty(g.Name))
+                    if (!string.IsNullOrEmpty(group.Name))
                     {
-                        g.ServerId = serverId;
-                        returnValue.Add(g);
+                        group.ServerId = serverId;
+                        returnValue.Add(group);
                     }
                 }
                 catch (Exception e)
@@ -722,19 +722,19 @@ namespace PrineMex.SA
 
             }
             // ReSharper disable once LoopCanBeConvertedToQuery
-            foreach (var l in dicList)
+            foreach (var groupObject in dicList)
             {
-                ParseGroupMemberObjects(l, returnValue, users);
+                ParseGroupMemberObjects(groupObject, returnValue, users);
             }
 
             return returnValue;
         }
 
-        private static void ParseGroupMemberObjects(PSObject l, IReadOnlyCollection<ExchangeGroup> groups, IReadOnlyCollection<ExchangeUser> users)
+        private static void ParseGroupMemberObjects(PSObject groupObject, IReadOnlyCollection<ExchangeGroup> groups, IReadOnlyCollection<ExchangeUser> users)
         {
             try
             {
-                var prop = l.Members.FirstOrDefault(e => string.Equals(e.Name, "Name", StringComparison.InvariantCultureIgnoreCase));
+                var prop = groupObject.Members.FirstOrDefault(e => string.Equals(e.Name, "Name", StringComparison.InvariantCultureIgnoreCase));
                 if (prop?.Value == null)
                     return;
 
@@ -744,7 +744,7 @@ namespace PrineMex.SA
                 if (group == null)
                     return;
 
-                var groupMembers = l.Members.FirstOrDefault(e => string.Equals(e.Name, "GroupMembers", StringComparison.InvariantCultureIgnoreCase));
+                var groupMembers = groupObject.Members.FirstOrDefault(e => string.Equals(e.Name, "GroupMembers", StringComparison.InvariantCultureIgnoreCase));
                 if (groupMembers?.Value == null)
                     return;
 
@@ -767,14 +767,14 @@ namespace PrineMex.SA
                     }
                     else
                     {
-                        var g = groups.FirstOrDefault(e => string.Equals(e.Name, gm?.ToString(), StringComparison.InvariantCultureIgnoreCase));
+                        var childGroup = groups.FirstOrDefault(e => string.Equals(e.Name, gm?.ToString(), StringComparison.InvariantCultureIgnoreCase));
 
-                        if (g != null)
+                        if (childGroup != null)
                         {
                             // The nested group records the membership in ChildGroupMembers. The
                             // parent group records it in GroupMembers, the same list it uses for
                             // users.
-                            g.ChildGroupMembers.Add(groupMember);
+                            childGroup.ChildGroupMembers.Add(groupMember);
                             group.GroupMembers.Add(groupMember);
                         }
                     }
@@ -790,7 +790,7 @@ namespace PrineMex.SA
         private static List<ExchangeMailbox> ParseMailboxObjects(IEnumerable<PSObject> dicList, int serverId)
         {
             var returnValue = new List<ExchangeMailbox>();
-            foreach (var l in dicList)
+            foreach (var mailboxObject in dicList)
             {
                 try
                 {
@@ -799,10 +799,10 @@ namespace PrineMex.SA
                         Statistics = new List<ExchangeMailboxStatistics>(),
                         Addresses = new List<ExchangeMailboxAddress>()
                     };
-                    SetPropertiesFromPsObject(mb, l, new[] { "Walk" }, ExchangeMailboxType);
+                    SetPropertiesFromPsObject(mb, mailboxObject, new[] { "Walk" }, ExchangeMailboxType);
 
 
-                    var prop = l.Members.FirstOrDefault(e => string.Equals(e.Name, "EmailAddresses", StringComparison.InvariantCultureIgnoreCase));
+                    var prop = mailboxObject.Members.FirstOrDefault(e => string.Equals(e.Name, "EmailAddresses", StringComparison.InvariantCultureIgnoreCase));
                     if (prop?.Value != null)
                     {
                         var smtpAddresses = prop.Value.ToString();
@@ -848,7 +848,7 @@ namespace PrineMex.SA
 
         private static void ParseMailboxDetailObjects(IEnumerable<PSObject> dicList, IReadOnlyCollection<ExchangeMailbox> mailboxes)
         {
-            foreach (var l in dicList)
+            foreach (var statisticsObject in dicList)
             {
                 try
                 {
@@ -856,10 +856,10 @@ namespace PrineMex.SA
 
                     // "MailboxStatistics" is excluded from the generic copy because it holds
                     // formatted size text. That text is parsed into TotalBytes by hand below.
-                    SetPropertiesFromPsObject(statistics, l, new[] { "Walk", "IMAP", "MailboxStatistics" }, ExchangeMailboxStatisticsType);
+                    SetPropertiesFromPsObject(statistics, statisticsObject, new[] { "Walk", "IMAP", "MailboxStatistics" }, ExchangeMailboxStatisticsType);
 
                     // get size of mailbox
-                    var sizeObject = l.Members.FirstOrDefault(e => string.Equals(e.Name, "MailboxStatistics", StringComparison.InvariantCultureIgnoreCase));
+                    var sizeObject = statisticsObject.Members.FirstOrDefault(e => string.Equals(e.Name, "MailboxStatistics", StringComparison.InvariantCultureIgnoreCase));
                     if (sizeObject?.Value != null)
                     {
                         // eg: "133.7 MB (140,202,059 bytes)"
@@ -902,12 +902,12 @@ namespace PrineMex.SA
         private static List<ExchangeLicense> ParseLicensesObjects(IEnumerable<PSObject> dictList, IReadOnlyCollection<PSObject> dictListDetails, IReadOnlyCollection<ExchangeUser> users, int serverId)
         {
             var returnValue = new List<ExchangeLicense>();
-            foreach (var l in dictList)
+            foreach (var licenseObject in dictList)
             {
                 try
                 {
                     var license = new ExchangeLicense { Users = new List<ExchangeUser>() };
-                    SetPropertiesFromPsObject(license, l, new[] { "Walk" }, ExchangeLicenseType);
+                    SetPropertiesFromPsObject(license, licenseObject, new[] { "Walk" }, ExchangeLicenseType);
 
 
                     // Only licenses counted per mailbox get a user list. All other licenses keep
@@ -940,21 +940,21 @@ namespace PrineMex.SA
             var dictUsers = dictList.Where(e => string.Equals(string.Format("{0}", e.Properties[@"Walk"]?.Value), "UserListDescription", StringComparison.InvariantCultureIgnoreCase)).ToList();
 
             var licensedUsers = new List<ExchangeUser>();
-            foreach (var l in dictUsers)
+            foreach (var userObject in dictUsers)
             {
                 try
                 {
-                    var userName = l.Members.FirstOrDefault(e => string.Equals(e.Name, "UserName", StringComparison.InvariantCultureIgnoreCase));
+                    var userName = userObject.Members.FirstOrDefault(e => string.Equals(e.Name, "UserName", StringComparison.InvariantCultureIgnoreCase));
                     if (userName?.Value == null)
                         continue;
 
-                    var userName2 = userName.Value.ToString();
-                    if (string.IsNullOrEmpty(userName2))
+                    var name = userName.Value.ToString();
+                    if (string.IsNullOrEmpty(name))
                         continue;
 
                     // User names are matched case-insensitively. Names with no parsed user are
                     // dropped silently.
-                    var user = users.FirstOrDefault(e => string.Equals(e.Name, userName2, StringComparison.InvariantCultureIgnoreCase));
+                    var user = users.FirstOrDefault(e => string.Equals(e.Name, name, StringComparison.InvariantCultureIgnoreCase));
                     if (user != null)
                     {
                         licensedUsers.Add(user);
@@ -972,20 +972,20 @@ namespace PrineMex.SA
         }
 
         /// <summary>
-        /// dictList maps databases to journal recipients. dictList2 carries the per-mailbox OWA and
+        /// dictDatabases maps databases to journal recipients. dictMailboxFlags carries the per-mailbox OWA and
         /// ActiveSync flags.
         /// </summary>
         private static void ParseOWAActiveSyncDetailObjects(
-            IEnumerable<PSObject> dictList,
-            IEnumerable<PSObject> dictList2,
+            IEnumerable<PSObject> dictDatabases,
+            IEnumerable<PSObject> dictMailboxFlags,
             IReadOnlyCollection<ExchangeMailbox> mailboxes)
         {
             // fill in all journal recipients:
-            foreach (var l in dictList)
+            foreach (var row in dictDatabases)
             {
                 try
                 {
-                    var name = l.Members.FirstOrDefault(e => string.Equals(e.Name, "PrimarySmtpAddress", StringComparison.InvariantCultureIgnoreCase));
+                    var name = row.Members.FirstOrDefault(e => string.Equals(e.Name, "PrimarySmtpAddress", StringComparison.InvariantCultureIgnoreCase));
                     if (name?.Value == null)
                         continue;
 
@@ -993,7 +993,7 @@ namespace PrineMex.SA
                     if (string.IsNullOrEmpty(nameValue))
                         continue;
 
-                    var identity = l.Members.FirstOrDefault(e => string.Equals(e.Name, "Identity", StringComparison.InvariantCultureIgnoreCase));
+                    var identity = row.Members.FirstOrDefault(e => string.Equals(e.Name, "Identity", StringComparison.InvariantCultureIgnoreCase));
                     if (identity?.Value == null)
                         continue;
 
@@ -1015,16 +1015,16 @@ namespace PrineMex.SA
             }
 
             // fill in all OWA and ActiveSync Enabled:
-            foreach (var l in dictList2)
+            foreach (var row in dictMailboxFlags)
             {
                 try
                 {
-                    var identity = l.Members.FirstOrDefault(e => string.Equals(e.Name, "Identity", StringComparison.InvariantCultureIgnoreCase));
+                    var identity = row.Members.FirstOrDefault(e => string.Equals(e.Name, "Identity", StringComparison.InvariantCultureIgnoreCase));
                     if (identity?.Value == null || string.IsNullOrEmpty(identity.Value.ToString()))
                         continue;
 
-                    var owaEnabled = l.Members.FirstOrDefault(e => string.Equals(e.Name, "OWAEnabled", StringComparison.InvariantCultureIgnoreCase));
-                    var activeSyncEnabled = l.Members.FirstOrDefault(e => string.Equals(e.Name, "ActiveSyncEnabled", StringComparison.InvariantCultureIgnoreCase));
+                    var owaEnabled = row.Members.FirstOrDefault(e => string.Equals(e.Name, "OWAEnabled", StringComparison.InvariantCultureIgnoreCase));
+                    var activeSyncEnabled = row.Members.FirstOrDefault(e => string.Equals(e.Name, "ActiveSyncEnabled", StringComparison.InvariantCultureIgnoreCase));
 
                     if (owaEnabled?.Value == null && activeSyncEnabled?.Value == null)
                         continue;
@@ -1034,22 +1034,22 @@ namespace PrineMex.SA
 
                     // Mailboxes here are matched on Identity with an exact, case-sensitive
                     // comparison.
-                    var mb = mailboxes.Where(m => m.Identity == identity.Value.ToString()).ToList();
+                    var matchingMailboxes = mailboxes.Where(m => m.Identity == identity.Value.ToString()).ToList();
                     if (!string.IsNullOrEmpty(owa))
                     {
-                        foreach (var l1 in mb)
+                        foreach (var mailbox in matchingMailboxes)
                         {
                             // bool.Parse accepts only "True" or "False" (any case, surrounding
                             // whitespace allowed). Any other text throws, and the catch skips the
                             // rest of this row.
-                            l1.OWAEnabled = bool.Parse(owa);
+                            mailbox.OWAEnabled = bool.Parse(owa);
                         }
                     }
                     if (!string.IsNullOrEmpty(activeSync))
                     {
-                        foreach (var l1 in mb)
+                        foreach (var mailbox in matchingMailboxes)
                         {
-                            l1.ActiveSyncEnabled = bool.Parse(activeSync);
+                            mailbox.ActiveSyncEnabled = bool.Parse(activeSync);
                         }
                     }
                 }
@@ -1063,12 +1063,12 @@ namespace PrineMex.SA
         private static List<ExchangeActiveSyncDevice> ParseActiveSyncDeviceObject(IEnumerable<PSObject> dictList, int serverId)
         {
             var returnValue = new List<ExchangeActiveSyncDevice>();
-            foreach (var l in dictList)
+            foreach (var deviceObject in dictList)
             {
                 try
                 {
                     var active = new ExchangeActiveSyncDevice();
-                    SetPropertiesFromPsObject(active, l, new[] { "Walk" }, ExchangeActiveSyncDeviceType);
+                    SetPropertiesFromPsObject(active, deviceObject, new[] { "Walk" }, ExchangeActiveSyncDeviceType);
 
                     if (!string.IsNullOrEmpty(active.Identity))
                     {
