@@ -142,10 +142,10 @@ namespace Ralvorix.Remote.Core
                     if (response.StatusCode == HttpStatusCode.OK && response.GetResponseStream() != null)
                     {
                         Stream stream = new MemoryStream();
-                        var response1 = response.GetResponseStream();
-                        if (response1 != null)
+                        var responseStream = response.GetResponseStream();
+                        if (responseStream != null)
                         {
-                            response1.CopyTo(stream);
+                            responseStream.CopyTo(stream);
                             stream.Position = 0;
                             response.Close();
                             return stream;
@@ -216,10 +216,10 @@ namespace Ralvorix.Remote.Core
                     if (response.StatusCode == HttpStatusCode.OK && response.GetResponseStream() != null)
                     {
                         MemoryStream stream = new MemoryStream();
-                        var response1 = response.GetResponseStream();
-                        if (response1 != null)
+                        var responseStream = response.GetResponseStream();
+                        if (responseStream != null)
                         {
-                            response1.CopyTo(stream);
+                            responseStream.CopyTo(stream);
                             stream.Position = 0;
                             response.Close();
                             return stream;

@@ -774,18 +774,18 @@ namespace Ralvorix.Remote.Core
                 // getCurrentUser returns "DOMAIN\name", ".\name" or "", so the split normally
                 // yields two parts, with "." as the domain for a name found without one. Three
                 // parts appear only for the domain\server\user notation.
-                var splittedUser2 = user.Split("\\".ToCharArray());
-                if (splittedUser2.Length == 3)
+                var parts = user.Split("\\".ToCharArray());
+                if (parts.Length == 3)
                 {
-                    Userdomain = splittedUser2[1];
-                    Username = splittedUser2[2];
+                    Userdomain = parts[1];
+                    Username = parts[2];
                 }
                 else
                 {
                     // An empty user gives one part, so index 1 throws and the catch leaves both
                     // properties as they were.
-                    Userdomain = splittedUser2[0];
-                    Username = splittedUser2[1];
+                    Userdomain = parts[0];
+                    Username = parts[1];
                 }
             }
             catch

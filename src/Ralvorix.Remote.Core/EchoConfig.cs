@@ -1244,14 +1244,14 @@ namespace Ralvorix.Remote.Core
                                         foreach (ManagementObject queryObj in searcher.Get())
                                         {
                                             using (
-                                                var searcher2 =
+                                                var userSearcher =
                                                     new ManagementObjectSearcher(
                                                         @"Associators of {Win32_LogonSession.LogonId=" + queryObj["LogonId"] +
                                                         "} Where AssocClass=Win32_LoggedOnUser Role=Dependent"))
                                             {
-                                                searcher2.Options.ReturnImmediately = true;
-                                                searcher2.Options.Rewindable = false;
-                                                foreach (var tblItems in searcher2.Get())
+                                                userSearcher.Options.ReturnImmediately = true;
+                                                userSearcher.Options.Rewindable = false;
+                                                foreach (var tblItems in userSearcher.Get())
                                                 {
                                                     // With several interactive or cached-interactive
                                                     // sessions, the caption of the last associated

@@ -538,17 +538,17 @@ namespace Ralvorix.Remote.Core
                         deps.Add(oneDevice);
                     }
                 }
-                using (var searcher2 = new ManagementObjectSearcher("Select Name, Manufacturer, DeviceID  From Win32_PnPEntity"))
+                using (var pnpSearcher = new ManagementObjectSearcher("Select Name, Manufacturer, DeviceID  From Win32_PnPEntity"))
                 {
                     ManagementScope Cimv2path = new ManagementScope("root\\cimv2");
-                    searcher2.Options.ReturnImmediately = true;
-                    searcher2.Options.Rewindable = false;
-                    searcher2.Options.Timeout = new TimeSpan(0, 15, 0);
-                    searcher2.Scope = Cimv2path;
-                    foreach (ManagementObject mo2 in searcher2.Get())
+                    pnpSearcher.Options.ReturnImmediately = true;
+                    pnpSearcher.Options.Rewindable = false;
+                    pnpSearcher.Options.Timeout = new TimeSpan(0, 15, 0);
+                    pnpSearcher.Scope = Cimv2path;
+                    foreach (ManagementObject mo in pnpSearcher.Get())
                     {
                         var oneDevice = new Dictionary<string, object>();
-                        foreach (PropertyData p in mo2.Properties)
+                        foreach (PropertyData p in mo.Properties)
                         {
                             oneDevice.Add(p.Name, p.Value);
                         }
@@ -572,12 +572,12 @@ namespace Ralvorix.Remote.Core
                             depend = depstr[1].Replace("\"", "").Replace("\\\\", "\\");
                         foreach(var dev in devs)
                         {
-                            object depvalue2;
-                            dev.TryGetValue("DeviceID", out depvalue2);
-                            if (depvalue2 != null ){
+                            object deviceId;
+                            dev.TryGetValue("DeviceID", out deviceId);
+                            if (deviceId != null ){
                                 // The match ignores case. Each matching controller-device pair
                                 // becomes one numbered element, l1, l2 and so on.
-                                if(depend.ToUpper()==depvalue2.ToString().ToUpper()) {
+                                if(depend.ToUpper()==deviceId.ToString().ToUpper()) {
                                 wmiinfo = wmiinfo + "<l"+id+">" + MyStrings.VbCrLf();
                                 foreach(var devAttr in dev)
                                 {
@@ -654,17 +654,17 @@ namespace Ralvorix.Remote.Core
                             }
                             //WMI SQL sure is odd, the querystring does not permit single quotes
                             using (
-                                ManagementObjectSearcher searcher2 =
+                                ManagementObjectSearcher memberSearcher =
                                     new ManagementObjectSearcher(
                                         "select * from win32_groupuser where groupcomponent=\"Win32_Group.Domain='" +
                                         Config.Computername + "',Name='" + mo["Name"] + "'\""))
                             {
-                                searcher2.Options.ReturnImmediately = true;
-                                searcher2.Options.Rewindable = false;
-                                searcher2.Options.Timeout = new TimeSpan(0, 15, 0);
-                                searcher2.Scope = Cimv2path;
+                                memberSearcher.Options.ReturnImmediately = true;
+                                memberSearcher.Options.Rewindable = false;
+                                memberSearcher.Options.Timeout = new TimeSpan(0, 15, 0);
+                                memberSearcher.Scope = Cimv2path;
 
-                                foreach (ManagementObject memmo in searcher2.Get())
+                                foreach (ManagementObject memmo in memberSearcher.Get())
                                 {
 
                                     wmiinfo = wmiinfo+"<l" + id + ">" + MyStrings.VbCrLf();
