@@ -71,9 +71,9 @@ namespace Ralvorix.Remote.Core
 
             public override long getNextSchedule(long lastExecute, long now)
             {
-                long val = getNextSchedule(lastExecute);
-                if (val >= now - margin)
-                    return val;
+                long nextRun = getNextSchedule(lastExecute);
+                if (nextRun >= now - margin)
+                    return nextRun;
                 return 0;
             }
         }
@@ -107,11 +107,11 @@ namespace Ralvorix.Remote.Core
             {
                 // Rounds lastExecute up to the next slot on the grid start + k*interval; a run
                 // less than margin before a slot skips that slot.
-                long val = start + interval * (long)Math.Ceiling((double)(lastExecute - start) / interval);
-                if (val < lastExecute + margin)
-                    val += interval;
-                if (val < start)
-                    val = start;
+                long nextRun = start + interval * (long)Math.Ceiling((double)(lastExecute - start) / interval);
+                if (nextRun < lastExecute + margin)
+                    nextRun += interval;
+                if (nextRun < start)
+                    nextRun = start;
                 if (now > 0)
                 {
                     // With now given, never return a slot older than the latest one that began at
@@ -119,10 +119,10 @@ namespace Ralvorix.Remote.Core
                     long upperLimit = start + interval * (long)Math.Ceiling((double)(now - start) / interval);
                     if (now < upperLimit + margin - interval)
                         upperLimit -= interval;
-                    if (val < upperLimit)
-                        val = upperLimit;
+                    if (nextRun < upperLimit)
+                        nextRun = upperLimit;
                 }
-                return val;
+                return nextRun;
             }
         }
         #endregion
@@ -169,28 +169,28 @@ namespace Ralvorix.Remote.Core
 
             public override long getNextSchedule(long lastExecute, long now)
             {
-                long val = start + interval * (long)Math.Ceiling((double)(lastExecute - start) / interval);
-                if (val < lastExecute + margin)
-                    val += interval;
-                if (val < start)
-                    val = start;
+                long nextRun = start + interval * (long)Math.Ceiling((double)(lastExecute - start) / interval);
+                if (nextRun < lastExecute + margin)
+                    nextRun += interval;
+                if (nextRun < start)
+                    nextRun = start;
                 if (now > 0)
                 {
                     long upperLimit = start + interval * (long)Math.Ceiling((double)(now - start) / interval);
                     if (now < upperLimit + margin - interval)
                         upperLimit -= interval;
-                    if (val < upperLimit)
-                        val = upperLimit;
+                    if (nextRun < upperLimit)
+                        nextRun = upperLimit;
                 }
                 for (int i = 0; i <= 366; i++)
                 {
-                    DateTime dt = new DateTime(val);
+                    DateTime dt = new DateTime(nextRun);
                     if (weekDays[(int)dt.DayOfWeek] &&
                         (monthDays[dt.Day - 1] || (lastDayOfMonth && DateTime.DaysInMonth(dt.Year, dt.Month) == dt.Day)))
-                        return val;
+                        return nextRun;
                     // Jumps to the first grid slot at or after the next midnight, then checks that
                     // day; 367 tries cover a full year.
-                    val += interval * (long)Math.Ceiling((double)(oneDay - dt.TimeOfDay.Ticks) / interval);
+                    nextRun += interval * (long)Math.Ceiling((double)(oneDay - dt.TimeOfDay.Ticks) / interval);
                 }
                 // error
                 return 0;
