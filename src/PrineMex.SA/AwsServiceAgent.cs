@@ -940,9 +940,7 @@ namespace PrineMex.SA
                 var response = _client.DescribeInstanceCreditSpecifications(request);
                 Log("Response CreditSpecifications status code: " + response.HttpStatusCode, null, LogLevel.Debug);
                 
-                var producedCreditSpecifications = response.InstanceCreditSpecifications;
-                
-                return producedCreditSpecifications;
+                return response.InstanceCreditSpecifications;
             }
             catch (Exception e)
             {

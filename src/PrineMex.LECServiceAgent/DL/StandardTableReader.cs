@@ -32,9 +32,7 @@ namespace PrineMex.LECServiceAgent.DL
             var selectList = SelectListGenerator.GetSelectList(table);
 
             // Unlike the fixed readers, the table name and columns come from the schema itself.
-            var query = @"SELECT " + selectList + @" FROM " + table.TableName + whereClause;
-
-            return query;
+            return @"SELECT " + selectList + @" FROM " + table.TableName + whereClause;
         }
 
         /// <summary>

@@ -51,9 +51,7 @@ namespace PrineMex.SA.Recognition
             try
             {
                 var receivedContent = await GetRecognitionResult(query, config, requestId);
-                var response = MapToDevRecogResult(JsonConvert.DeserializeObject<DevRecogResult>(receivedContent));
-
-                return response;
+                return MapToDevRecogResult(JsonConvert.DeserializeObject<DevRecogResult>(receivedContent));
             }
             catch (JsonException e)
             {
