@@ -863,13 +863,13 @@ namespace PrineMex.SA
                     Office365ServicePlan objServicePlan = new Office365ServicePlan();
                     foreach (PropertyInfo prop in properties)
                     {
-                        string lowerCaseHelper = prop.Name;
+                        string propertyName = prop.Name;
                         // Both excluded properties are left at their defaults. Every other
                         // property is copied by case-insensitive reflection without conversion, so
                         // a type mismatch is logged and that property stays unset.
-                        if (!string.Equals(lowerCaseHelper, "delayedprovisioningstatus", StringComparison.InvariantCultureIgnoreCase) && !string.Equals(lowerCaseHelper, "id", StringComparison.InvariantCultureIgnoreCase)) 
+                        if (!string.Equals(propertyName, "delayedprovisioningstatus", StringComparison.InvariantCultureIgnoreCase) && !string.Equals(propertyName, "id", StringComparison.InvariantCultureIgnoreCase)) 
                         { 
-                            object value = serviceplan?.GetType().GetProperty(lowerCaseHelper, BindingFlags.Public | BindingFlags.Instance | BindingFlags.IgnoreCase)?.GetValue(serviceplan, null);
+                            object value = serviceplan?.GetType().GetProperty(propertyName, BindingFlags.Public | BindingFlags.Instance | BindingFlags.IgnoreCase)?.GetValue(serviceplan, null);
 
                             if (value is not null)
                             {
@@ -1045,7 +1045,7 @@ namespace PrineMex.SA
             }
             else
             {
-                foreach (var error1 in powerShell.Streams.Error)
+                foreach (var errorRecord in powerShell.Streams.Error)
                 {
                     // Every pass through this loop logs and records the whole joined stream. With
                     // several errors, the same text is added once per error, while the returned
@@ -1053,8 +1053,8 @@ namespace PrineMex.SA
                     reply = "Office365Client.ScanOffice365(); " + string.Join(Environment.NewLine, powerShell.Streams.Error);
                     Logging.LogSection(LogSection.Scanner, LogLevel.Error, reply);
                     result.Errors.Add(new Error(ScanningErrorType.O365ScanScriptError, reply.Substring(0, Math.Min(reply.Length, 3500)), scanServer));
-                    string lowerCaseHelper1 = error1.ToString();
-                    errors.Add(lowerCaseHelper1.Substring(0, Math.Min(lowerCaseHelper1.Length, 3500)));
+                    string errorText = errorRecord.ToString();
+                    errors.Add(errorText.Substring(0, Math.Min(errorText.Length, 3500)));
                 }
             }
 
