@@ -26,7 +26,7 @@ namespace Ralvorix.PassiveScanning.Domain
 
         private static Dictionary<int, string> ConstructEnterpriseNumberVendorDictionary()
         {
-            Dictionary<int, string> m = new Dictionary<int, string>();
+            Dictionary<int, string> vendors = new Dictionary<int, string>();
             try
             {
                 object ro = Resources2.GetResourceManager().GetObject(StringDecryptor.Decrypt(-264973075));
@@ -52,7 +52,7 @@ namespace Ralvorix.PassiveScanning.Domain
                         // empty table.
                         if (lineNumber == 15 && !int.TryParse(l, out _))
                         {
-                            return m;
+                            return vendors;
                         }
 
                         if (!string.IsNullOrWhiteSpace(l))
@@ -63,9 +63,9 @@ namespace Ralvorix.PassiveScanning.Domain
                             {
                                 // A repeated code is not re-added and does not become the current
                                 // code, so following text lines still update the earlier vendor.
-                                if (!m.ContainsKey(testVendorCode))
+                                if (!vendors.ContainsKey(testVendorCode))
                                 {
-                                    m.Add(testVendorCode, string.Empty);
+                                    vendors.Add(testVendorCode, string.Empty);
                                     vendorCode = testVendorCode;
                                 }
                             }
@@ -75,7 +75,7 @@ namespace Ralvorix.PassiveScanning.Domain
                                 {
                                     // Each matching text line overwrites the previous one, so the
                                     // last match wins.
-                                    m[vendorCode] = l.Trim();
+                                    vendors[vendorCode] = l.Trim();
                                 }
                             }
                         }
@@ -92,21 +92,21 @@ namespace Ralvorix.PassiveScanning.Domain
             }
             catch { }
 
-            return m;
+            return vendors;
         }
 
         private static Dictionary<string, string> ConstructionMacManufacturerDictionary()
         {
-            Dictionary<string, string> m = new Dictionary<string, string>();
+            Dictionary<string, string> manufacturers = new Dictionary<string, string>();
             try
             {
                 object ro = Resources2.GetResourceManager().GetObject(StringDecryptor.Decrypt(-264973095));
                 if (ro != null)
                 {
-                    string mT = ro.ToString();
+                    string resourceText = ro.ToString();
                     // The first 323 characters of the resource are dropped before lines are split.
-                    mT = mT.Substring(323, mT.Length - 323);
-                    string[] metaSearchLines = mT.Split('\n');
+                    resourceText = resourceText.Substring(323, resourceText.Length - 323);
+                    string[] metaSearchLines = resourceText.Split('\n');
 
                     foreach (string t in metaSearchLines)
                     {
@@ -118,23 +118,23 @@ namespace Ralvorix.PassiveScanning.Domain
                         {
                             // Keys are the first six characters of the line, for example the first
                             // six hex digits of a hardware address.
-                            if (m.ContainsKey(t.Substring(0, 6)))
+                            if (manufacturers.ContainsKey(t.Substring(0, 6)))
                             {
-                                string ss = string.Empty;
+                                string storedName = string.Empty;
                                 // A duplicate prefix replaces the stored name only when the new
                                 // name is at least as long; an existing blank name is never
                                 // replaced.
-                                if (m.TryGetValue(t.Substring(0, 6), out ss)
-                                    && !string.IsNullOrWhiteSpace(ss)
-                                    && ss.Length <= t.Split('\t').Last().Trim().Length)
+                                if (manufacturers.TryGetValue(t.Substring(0, 6), out storedName)
+                                    && !string.IsNullOrWhiteSpace(storedName)
+                                    && storedName.Length <= t.Split('\t').Last().Trim().Length)
                                 {
-                                    m.Remove(t.Substring(0, 6));
-                                    m.Add(t.Substring(0, 6), t.Split('\t').Last().Trim());
+                                    manufacturers.Remove(t.Substring(0, 6));
+                                    manufacturers.Add(t.Substring(0, 6), t.Split('\t').Last().Trim());
                                 }
                             }
                             else
                             {
-                                m.Add(t.Substring(0, 6), t.Split('\t').Last().Trim());
+                                manufacturers.Add(t.Substring(0, 6), t.Split('\t').Last().Trim());
                             }
                         }
                     }
@@ -142,7 +142,7 @@ namespace Ralvorix.PassiveScanning.Domain
             }
             catch { }
 
-            return m;
+            return manufacturers;
         }
 
         /// <summary>
