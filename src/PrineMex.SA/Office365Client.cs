@@ -958,12 +958,12 @@ namespace PrineMex.SA
             {
                 try
                 {
-                    object dn = contact.Members.FirstOrDefault(p => p.Name.Equals("displayname", StringComparison.InvariantCultureIgnoreCase))?.Value;
+                    object displayName = contact.Members.FirstOrDefault(p => p.Name.Equals("displayname", StringComparison.InvariantCultureIgnoreCase))?.Value;
                     object mail = contact.Members.FirstOrDefault(p => p.Name.Equals("mail", StringComparison.InvariantCultureIgnoreCase))?.Value;
 
                     Office365Contact office365Contact = new Office365Contact
                     {
-                        DisplayName = dn != null ? dn.ToString() : string.Empty,
+                        DisplayName = displayName != null ? displayName.ToString() : string.Empty,
                         Mail = mail != null ? mail.ToString() : string.Empty
                     };
 

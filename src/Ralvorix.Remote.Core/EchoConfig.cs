@@ -707,7 +707,7 @@ namespace Ralvorix.Remote.Core
                 Timeout = new TimeSpan(0, 1, 0)
             };
             var manWmi = new ManagementScope("root\\cimv2", scoWmi);
-            var mo = "";
+            var model = "";
             using (var searcher = new ManagementObjectSearcher("select version, CurrentTimeZone, OtherTypeDescription, description from Win32_OperatingSystem"))
             {
                 try
@@ -769,7 +769,7 @@ namespace Ralvorix.Remote.Core
                     searcher.Scope = manWmi;
                     foreach (var tblItems in searcher.Get())
                     {
-                        mo = tblItems["Version"].ToString().Trim().Replace("\t", "");
+                        model = tblItems["Version"].ToString().Trim().Replace("\t", "");
                         SerialNumber = tblItems["IdentifyingNumber"].ToString().Trim();
                     }
                     // This must run after the Win32_ComputerSystem query. For this manufacturer
@@ -778,7 +778,7 @@ namespace Ralvorix.Remote.Core
                     // logged.
                     if (Manufacturer.ToLowerInvariant().Contains("lenovo"))
                     {
-                        Model = mo;
+                        Model = model;
                     }
                 }
                 catch (Exception exc)

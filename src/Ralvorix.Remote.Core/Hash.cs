@@ -24,10 +24,10 @@ namespace Ralvorix.Remote.Core
                     // only there give the same hash.
                     var asc = Encoding.ASCII.GetBytes(text);
 
-                    var sb = cryptoProvider.ComputeHash(asc);
+                    var hash = cryptoProvider.ComputeHash(asc);
 
                     // ReSharper disable once LoopCanBeConvertedToQuery
-                    foreach (var b in sb)
+                    foreach (var b in hash)
                     {
                         // Two uppercase hex digits per byte give a 40-character result. If hashing
                         // throws, the empty string is returned.
