@@ -108,9 +108,9 @@ namespace PrineMex.SA.Citrix
 		private CitrixPool GetPool(Session session, string hostname)
 		{
 			this.Log("GetPool", null, LogLevel.DEBUG);
-			Dictionary<XenRef<Pool>, Pool> all_records = Pool.get_all_records(session);
+			Dictionary<XenRef<Pool>, Pool> poolRecords = Pool.get_all_records(session);
 			CitrixPool result = null;
-			if (all_records.Count > 0)
+			if (poolRecords.Count > 0)
 			{
 				// Only the first pool record is used. A connected host belongs to at most one
 				// pool, so the first record is taken to be the one.
@@ -140,17 +140,17 @@ namespace PrineMex.SA.Citrix
 				this.Log("GetPoolOtherConfigurations", null, LogLevel.DEBUG);
 				try
 				{
-					foreach (KeyValuePair<string, string> keyValuePair in pool.other_config)
+					foreach (KeyValuePair<string, string> configEntry in pool.other_config)
 					{
 						// Keys that contain "xscontainer-" anywhere are flagged as custom fields,
 						// and the stored key keeps only the text from character 23 onward. A key
 						// shorter than that throws, and the catch below then drops the remaining
 						// entries.
-						int containerIndex = keyValuePair.Key.IndexOf("xscontainer-", StringComparison.InvariantCulture);
+						int containerIndex = configEntry.Key.IndexOf("xscontainer-", StringComparison.InvariantCulture);
 						otherConfigurations.Add(new CitrixPoolOtherConfiguration
 						{
-							Key = ((containerIndex > -1) ? keyValuePair.Key.Substring(23) : keyValuePair.Key),
-							Value = keyValuePair.Value,
+							Key = ((containerIndex > -1) ? configEntry.Key.Substring(23) : configEntry.Key),
+							Value = configEntry.Value,
 							IsCustomField = (containerIndex > -1)
 						});
 					}
