@@ -172,9 +172,9 @@ namespace PrineMex.LECServiceAgent.BL
 				using (IDataReader reader = command.ExecuteReader())
 				{
 					IEnumerable<RowData> rows = RowData.ConvertDataReaderToListOfRowData(new Connection(_db), reader, AssetJournalTable, null, true);
-					foreach (List<RowData> list in RowData.SplitRowDataListIntoSizedRowDataList(rows, LecSettings.LecPacketSizeInBytes, LecSettings.LecKinesisMetaDataSize))
+					foreach (List<RowData> sizedList in RowData.SplitRowDataListIntoSizedRowDataList(rows, LecSettings.LecPacketSizeInBytes, LecSettings.LecKinesisMetaDataSize))
 					{
-						yield return list;
+						yield return sizedList;
 					}
 				}
 			}
