@@ -7,10 +7,10 @@ namespace Ralvorix.Remote.Core
         internal static byte[] RSAEncryptBytes(byte[] salt, string communicationKey)
         {
             byte[] output;
-            using (var sha256 = new RSACryptoServiceProvider(2048))
+            using (var rsa = new RSACryptoServiceProvider(2048))
             {
-                sha256.FromXmlString(communicationKey);
-                output = sha256.Encrypt(salt, true);
+                rsa.FromXmlString(communicationKey);
+                output = rsa.Encrypt(salt, true);
             }
             return output;
         }
