@@ -775,23 +775,23 @@ namespace PrineMex.SA
         private static SccmSoftware ReadSoftware(ManagementBaseObject softwareResult, bool is64Bit)
         {
             var version = GetProperty<string>(softwareResult, "Version")?.Trim();
-            string displayName1 = GetProperty<string>(softwareResult, "DisplayName0")?.Trim();
-            var displayName2 = GetProperty<string>(softwareResult, "DisplayName")?.Trim();
+            string displayName = GetProperty<string>(softwareResult, "DisplayName0")?.Trim();
+            var fallbackDisplayName = GetProperty<string>(softwareResult, "DisplayName")?.Trim();
             // DisplayName0 is preferred over DisplayName; whitespace-only names were already
             // trimmed to empty, so both checks below agree.
-            string unCorrectedDisplayName = !string.IsNullOrEmpty(displayName1) ? displayName1 : !string.IsNullOrEmpty(displayName2) ? displayName2 : string.Empty;
+            string unCorrectedDisplayName = !string.IsNullOrEmpty(displayName) ? displayName : !string.IsNullOrEmpty(fallbackDisplayName) ? fallbackDisplayName : string.Empty;
             if (string.IsNullOrWhiteSpace(unCorrectedDisplayName))
             {
                 Logging.DBG($@"Software name is empty.");
             }
             if (!string.IsNullOrEmpty(unCorrectedDisplayName))
             {
-                displayName1 = unCorrectedDisplayName.CleanSoftwareName(version);
+                displayName = unCorrectedDisplayName.CleanSoftwareName(version);
 
                 var software = new SccmSoftware
                 {
                     Is64Bit = is64Bit,
-                    DisplayName = displayName1,
+                    DisplayName = displayName,
                     Publisher = GetProperty<string>(softwareResult, "Publisher0")?.Trim(),
                     Version = version
                 };
