@@ -1273,8 +1273,8 @@ namespace PrineMex.LECServiceAgent.BL
                 }
             }
 
-            using var kinesisServiceAgent2 = _awsKinesisManager.CreateKinesisServiceAgent(cloudConfig);
-            if (kinesisServiceAgent2 == null)
+            using var backupFinishedAgent = _awsKinesisManager.CreateKinesisServiceAgent(cloudConfig);
+            if (backupFinishedAgent == null)
             {
                 return;
             }
@@ -1286,7 +1286,7 @@ namespace PrineMex.LECServiceAgent.BL
 
             // A final BackupFinished marker is sent as the only row, with total 1, processed 0 and
             // the closing flag set. ToList enumerates the result so the send takes place.
-            kinesisServiceAgent2.SendToAwsRequestAsSizedList(cloudConfig, new List<List<RowData>> { new List<RowData> { new RowData("BackupFinished", new Dictionary<string, dynamic> { { "BackupFinished", true } }) } }, 1, 0, serviceVersion, schemaVersion, cloudConfig.PushIdentifier.Value, (outputFactor, rowsSent, isLast) => { }, LecSettings.LecKinesisChunks, false, string.Empty, TestUntilLnewsVersion, true).ToList();
+            backupFinishedAgent.SendToAwsRequestAsSizedList(cloudConfig, new List<List<RowData>> { new List<RowData> { new RowData("BackupFinished", new Dictionary<string, dynamic> { { "BackupFinished", true } }) } }, 1, 0, serviceVersion, schemaVersion, cloudConfig.PushIdentifier.Value, (outputFactor, rowsSent, isLast) => { }, LecSettings.LecKinesisChunks, false, string.Empty, TestUntilLnewsVersion, true).ToList();
         }
 
         /// <summary>
