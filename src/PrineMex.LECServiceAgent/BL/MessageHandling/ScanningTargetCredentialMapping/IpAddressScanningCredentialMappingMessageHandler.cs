@@ -74,13 +74,13 @@ namespace PrineMex.LECServiceAgent.BL.MessageHandling.ScanningTargetCredentialMa
             {
                 // An existing row for this credential and IP keeps its local Id, so the result
                 // updates it; otherwise the row takes the message's Id.
-                int? cloudId = Repository.FindByAsNoTracking(a => a.CredId == item.CredId && a.IpAddress == dtoObject.IpAddress, context).FirstOrDefault()?.Id;
+                int? existingId = Repository.FindByAsNoTracking(a => a.CredId == item.CredId && a.IpAddress == dtoObject.IpAddress, context).FirstOrDefault()?.Id;
                 collectionToInsert.Add(new UniqueIPCredential
                 {
                     CredId = item.CredId,
                     IpAddress = dtoObject.IpAddress,
                     Priority = item.Priority,
-                    Id = (int)(cloudId != null ? cloudId : dtoObject.Id),
+                    Id = (int)(existingId != null ? existingId : dtoObject.Id),
                     CloudId = dtoObject.CloudId
                 });
             }
