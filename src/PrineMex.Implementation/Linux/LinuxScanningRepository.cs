@@ -108,7 +108,7 @@ public class LinuxScanningRepository
 	{
 		DataRow dataRow;
 		DataTable dataTable = new DataTable();
-		DataTable dataTable2 = new DataTable();
+		DataTable newData = new DataTable();
 		var dbDataAdapter = DB.Instance.NewDbDataAdapter();
 		try
 		{
@@ -119,8 +119,8 @@ public class LinuxScanningRepository
 			// lastchanged is never filled on new rows. It has to accept nulls before Clone copies
 			// the schema, or Rows.Add would reject the row.
 			dataTable.Columns["lastchanged"].AllowDBNull = true;
-			dataTable2 = dataTable.Clone();
-			dataRow = dataTable2.NewRow();
+			newData = dataTable.Clone();
+			dataRow = newData.NewRow();
 			dataRow["AssetID"] = assetId;
 			// Scanner strings are cut to 150 characters so that they fit the columns.
 			dataRow["NetworkNodeHostname"] = MyStrings.Left(asset.LinuxScanResult.SystemInfo.NetworkNodeHostname, 150);
@@ -144,10 +144,10 @@ public class LinuxScanningRepository
 					SaveDataRow(dataRow, asset.LinuxScanResult.SmBiosInfo.BootStatus);
 			}
 
-			dataTable2.Rows.Add(dataRow);
+			newData.Rows.Add(dataRow);
 			// AssetChanged receives both the stored rows and the new rows before UpdateTable
 			// writes to the database.
-			AssetDataWriter.AssetChanged("LINUX", dataTable, dataTable2, "tblLinuxSystem", asset,
+			AssetDataWriter.AssetChanged("LINUX", dataTable, newData, "tblLinuxSystem", asset,
 				sqlcon);
 			TableUpdater.UpdateTable(dbDataAdapter, "LINUXSYSTEM", dataTable, sqlcon);
 			// TotalMemory is text such as "8 GB" or "16384000 kB", with the unit after the first
@@ -191,9 +191,9 @@ public class LinuxScanningRepository
 			int processorCount;
 			if (processorInfo != null && ListHelper.HasItems(processorInfo))
 			{
-				processorCount = processorInfo.Where((SMBiosItem id) => id["Status"].Value != "Unpopulated" &&
-				                                              !string.IsNullOrEmpty(id["ID"].Value) &&
-				                                              !string.IsNullOrEmpty(id["Manufacturer"].Value)).Count();
+				processorCount = processorInfo.Where((SMBiosItem processor) => processor["Status"].Value != "Unpopulated" &&
+				                                              !string.IsNullOrEmpty(processor["ID"].Value) &&
+				                                              !string.IsNullOrEmpty(processor["Manufacturer"].Value)).Count();
 			}
 			else
 			{
@@ -220,7 +220,7 @@ public class LinuxScanningRepository
 		// These run after the catch, so they also run when saving failed and the exception was
 		// logged.
 		dataTable.Dispose();
-		dataTable2.Dispose();
+		newData.Dispose();
 		dbDataAdapter.Dispose();
 	}
 
@@ -260,7 +260,7 @@ public class LinuxScanningRepository
 					dbDataAdapter.SelectCommand.Parameters.Add(DB.Instance.NewDBParameter("@id", asset.AssetID));
 					dbDataAdapter.Fill(dataTable);
 					dataTable.Columns["lastchanged"].AllowDBNull = true;
-					using (var dataTable2 = dataTable.Clone())
+					using (var newData = dataTable.Clone())
 					{
 						if (items != null)
 						{
@@ -268,17 +268,17 @@ public class LinuxScanningRepository
 							{
 								// Entries with every field blank are dropped, so empty SMBIOS
 								// slots do not become rows.
-								if (smbiosItem.Values.Any(id => !string.IsNullOrWhiteSpace(id.Value)))
+								if (smbiosItem.Values.Any(field => !string.IsNullOrWhiteSpace(field.Value)))
 								{
-									var dataRow = dataTable2.NewRow();
+									var dataRow = newData.NewRow();
 									dataRow["AssetID"] = asset.AssetID;
 									SaveDataRow(dataRow, smbiosItem);
-									dataTable2.Rows.Add(dataRow);
+									newData.Rows.Add(dataRow);
 								}
 							}
 						}
 
-						AssetDataWriter.AssetChanged("LINUX", dataTable, dataTable2, table, asset,
+						AssetDataWriter.AssetChanged("LINUX", dataTable, newData, table, asset,
 							sqlcon);
 						TableUpdater.UpdateTable(dbDataAdapter, "LINUX-" + table,
 							dataTable, sqlcon);
@@ -286,7 +286,7 @@ public class LinuxScanningRepository
 				}
 				finally
 				{
-					((IDisposable)dataTable).Dispose();
+					dataTable.Dispose();
 				}
 			}
 		}
@@ -314,20 +314,20 @@ public class LinuxScanningRepository
 					dbDataAdapter.SelectCommand.Parameters.Add(DB.Instance.NewDBParameter("@id", asset.AssetID));
 					dbDataAdapter.Fill(dataTable);
 					dataTable.Columns["lastchanged"].AllowDBNull = true;
-					using (var dataTable2 = dataTable.Clone())
+					using (var newData = dataTable.Clone())
 					{
 						if (item != null)
 						{
-							if (item.Values.Any(id => !string.IsNullOrWhiteSpace(id.Value)))
+							if (item.Values.Any(field => !string.IsNullOrWhiteSpace(field.Value)))
 							{
-								var dataRow = dataTable2.NewRow();
+								var dataRow = newData.NewRow();
 								dataRow["AssetID"] = asset.AssetID;
 								SaveDataRow(dataRow, item);
-								dataTable2.Rows.Add(dataRow);
+								newData.Rows.Add(dataRow);
 							}
 						}
 
-						AssetDataWriter.AssetChanged("LINUX", dataTable, dataTable2, table, asset,
+						AssetDataWriter.AssetChanged("LINUX", dataTable, newData, table, asset,
 							sqlcon);
 						TableUpdater.UpdateTable(dbDataAdapter, "LINUX-" + table,
 							dataTable, sqlcon);
@@ -335,7 +335,7 @@ public class LinuxScanningRepository
 				}
 				finally
 				{
-					((IDisposable)dataTable).Dispose();
+					dataTable.Dispose();
 				}
 			}
 		}
@@ -353,7 +353,7 @@ public class LinuxScanningRepository
 	{
 		DataRow dataRow;
 		DataTable dataTable = new DataTable();
-		DataTable dataTable2 = new DataTable();
+		DataTable newData = new DataTable();
 		var dbDataAdapter = DB.Instance.NewDbDataAdapter();
 		try
 		{
@@ -362,10 +362,10 @@ public class LinuxScanningRepository
 			dbDataAdapter.SelectCommand.Parameters.Add(DB.Instance.NewDBParameter("@id", assetId));
 			dbDataAdapter.Fill(dataTable);
 			dataTable.Columns["lastchanged"].AllowDBNull = true;
-			dataTable2 = dataTable.Clone();
+			newData = dataTable.Clone();
 			foreach (LinuxHardDisk linuxHardDisk in asset.LinuxScanResult.HardDisks)
 			{
-				dataRow = dataTable2.NewRow();
+				dataRow = newData.NewRow();
 				dataRow["AssetID"] = assetId;
 				dataRow["Filesystem"] = linuxHardDisk.Filesystem;
 				dataRow["Size"] = linuxHardDisk.Size;
@@ -373,10 +373,10 @@ public class LinuxScanningRepository
 				dataRow["Available"] = linuxHardDisk.Available;
 				dataRow["Percentage"] = linuxHardDisk.Percentage;
 				dataRow["MountedOn"] = linuxHardDisk.MountedOn;
-				dataTable2.Rows.Add(dataRow);
+				newData.Rows.Add(dataRow);
 			}
 
-			AssetDataWriter.AssetChanged("LINUX", dataTable, dataTable2, "tblLinuxHardDisks", asset,
+			AssetDataWriter.AssetChanged("LINUX", dataTable, newData, "tblLinuxHardDisks", asset,
 				sqlcon);
 			TableUpdater.UpdateTable(dbDataAdapter, "LINUXHARDDISKS", dataTable,
 				sqlcon);
@@ -387,7 +387,7 @@ public class LinuxScanningRepository
 		}
 
 		dataTable.Dispose();
-		dataTable2.Dispose();
+		newData.Dispose();
 		dbDataAdapter.Dispose();
 	}
 
@@ -395,7 +395,7 @@ public class LinuxScanningRepository
 	{
 		DataRow dataRow;
 		DataTable dataTable = new DataTable();
-		DataTable dataTable2 = new DataTable();
+		DataTable newData = new DataTable();
 		var dbDataAdapter = DB.Instance.NewDbDataAdapter();
 		// The connection is opened outside the try, so a failure here goes up to SaveLinuxInfo's
 		// catch and is not logged as a software error.
@@ -409,10 +409,10 @@ public class LinuxScanningRepository
 			dbDataAdapter.SelectCommand.Parameters.Add(DB.Instance.NewDBParameter("@id", assetId));
 			dbDataAdapter.Fill(dataTable);
 			dataTable.Columns["lastchanged"].AllowDBNull = true;
-			dataTable2 = dataTable.Clone();
+			newData = dataTable.Clone();
 			foreach (LinuxSoftware linuxSoftware in asset.LinuxScanResult.Software)
 			{
-				dataRow = dataTable2.NewRow();
+				dataRow = newData.NewRow();
 				dataRow["AssetID"] = assetId;
 				dataRow["Version"] = linuxSoftware.Version;
 				dataRow["Release"] = linuxSoftware.Release;
@@ -442,10 +442,10 @@ public class LinuxScanningRepository
 				}
 
 				dataRow["SoftwareUniID"] = softwareUniId;
-				dataTable2.Rows.Add(dataRow);
+				newData.Rows.Add(dataRow);
 			}
 
-			AssetDataWriter.AssetChanged("LINUX", dataTable, dataTable2, "tblLinuxSoftware", asset,
+			AssetDataWriter.AssetChanged("LINUX", dataTable, newData, "tblLinuxSoftware", asset,
 				sqlcon);
 			TableUpdater.UpdateTable(dbDataAdapter, "LINUXSOFTWARE", dataTable, sqlcon);
 		}
@@ -455,7 +455,7 @@ public class LinuxScanningRepository
 		}
 
 		dataTable.Dispose();
-		dataTable2.Dispose();
+		newData.Dispose();
 		dbDataAdapter.Dispose();
 	}
 
@@ -463,7 +463,7 @@ public class LinuxScanningRepository
 	{
 		DataRow dataRow;
 		DataTable dataTable = new DataTable();
-		DataTable dataTable2 = new DataTable();
+		DataTable newData = new DataTable();
 		var dbDataAdapter = DB.Instance.NewDbDataAdapter();
 		try
 		{
@@ -472,10 +472,10 @@ public class LinuxScanningRepository
 			dbDataAdapter.SelectCommand.Parameters.Add(DB.Instance.NewDBParameter("@id", assetId));
 			dbDataAdapter.Fill(dataTable);
 			dataTable.Columns["lastchanged"].AllowDBNull = true;
-			dataTable2 = dataTable.Clone();
+			newData = dataTable.Clone();
 			foreach (LinuxVolume linuxVolume in asset.LinuxScanResult.Volumes)
 			{
-				dataRow = dataTable2.NewRow();
+				dataRow = newData.NewRow();
 				dataRow["AssetID"] = assetId;
 				dataRow["Type"] = linuxVolume.Type;
 				dataRow["Size"] = linuxVolume.Size;
@@ -483,10 +483,10 @@ public class LinuxScanningRepository
 				dataRow["Path"] = linuxVolume.Path;
 				dataRow["MountPoint"] = linuxVolume.MountPoint;
 				dataRow["Label"] = linuxVolume.label;
-				dataTable2.Rows.Add(dataRow);
+				newData.Rows.Add(dataRow);
 			}
 
-			AssetDataWriter.AssetChanged("LINUX", dataTable, dataTable2, "tblLinuxVolumes", asset,
+			AssetDataWriter.AssetChanged("LINUX", dataTable, newData, "tblLinuxVolumes", asset,
 				sqlcon);
 			TableUpdater.UpdateTable(dbDataAdapter, "LINUXVOLUMES", dataTable, sqlcon);
 		}
@@ -496,7 +496,7 @@ public class LinuxScanningRepository
 		}
 
 		dataTable.Dispose();
-		dataTable2.Dispose();
+		newData.Dispose();
 		dbDataAdapter.Dispose();
 	}
 
@@ -504,7 +504,7 @@ public class LinuxScanningRepository
 	{
 		DataRow dataRow;
 		DataTable dataTable = new DataTable();
-		DataTable dataTable2 = new DataTable();
+		DataTable newData = new DataTable();
 		var dbDataAdapter = DB.Instance.NewDbDataAdapter();
 		try
 		{
@@ -513,18 +513,18 @@ public class LinuxScanningRepository
 			dbDataAdapter.SelectCommand.Parameters.Add(DB.Instance.NewDBParameter("@id", assetId));
 			dbDataAdapter.Fill(dataTable);
 			dataTable.Columns["lastchanged"].AllowDBNull = true;
-			dataTable2 = dataTable.Clone();
+			newData = dataTable.Clone();
 			foreach (LinuxSoundCard linuxSoundCard in asset.LinuxScanResult.SoundCards)
 			{
-				dataRow = dataTable2.NewRow();
+				dataRow = newData.NewRow();
 				dataRow["AssetID"] = assetId;
 				dataRow["Card"] = linuxSoundCard.Card;
 				dataRow["Vendor"] = linuxSoundCard.Vendor;
 				dataRow["Parent"] = linuxSoundCard.Parent;
-				dataTable2.Rows.Add(dataRow);
+				newData.Rows.Add(dataRow);
 			}
 
-			AssetDataWriter.AssetChanged("LINUX", dataTable, dataTable2, "tblLinuxSoundCards",
+			AssetDataWriter.AssetChanged("LINUX", dataTable, newData, "tblLinuxSoundCards",
 				asset, sqlcon);
 			TableUpdater.UpdateTable(dbDataAdapter, "LINUXSOUNDCARDS", dataTable, sqlcon);
 		}
@@ -534,7 +534,7 @@ public class LinuxScanningRepository
 		}
 
 		dataTable.Dispose();
-		dataTable2.Dispose();
+		newData.Dispose();
 		dbDataAdapter.Dispose();
 	}
 
@@ -542,7 +542,7 @@ public class LinuxScanningRepository
 	{
 		DataRow dataRow;
 		DataTable dataTable = new DataTable();
-		DataTable dataTable2 = new DataTable();
+		DataTable newData = new DataTable();
 		var dbDataAdapter = DB.Instance.NewDbDataAdapter();
 		try
 		{
@@ -551,20 +551,20 @@ public class LinuxScanningRepository
 			dbDataAdapter.SelectCommand.Parameters.Add(DB.Instance.NewDBParameter("@id", assetId));
 			dbDataAdapter.Fill(dataTable);
 			dataTable.Columns["lastchanged"].AllowDBNull = true;
-			dataTable2 = dataTable.Clone();
+			newData = dataTable.Clone();
 			foreach (LinuxOpticalDrive linuxOpticalDrive in asset.LinuxScanResult.OpticalDrives)
 			{
-				dataRow = dataTable2.NewRow();
+				dataRow = newData.NewRow();
 				dataRow["AssetID"] = assetId;
 				dataRow["Vendor"] = linuxOpticalDrive.Vendor;
 				dataRow["Path"] = linuxOpticalDrive.Path;
 				dataRow["Product"] = linuxOpticalDrive.Product;
 				dataRow["Bus"] = linuxOpticalDrive.Bus;
 				dataRow["Mount"] = linuxOpticalDrive.Mount;
-				dataTable2.Rows.Add(dataRow);
+				newData.Rows.Add(dataRow);
 			}
 
-			AssetDataWriter.AssetChanged("LINUX", dataTable, dataTable2,
+			AssetDataWriter.AssetChanged("LINUX", dataTable, newData,
 				"tblLinuxOpticalDrives", asset, sqlcon);
 			TableUpdater.UpdateTable(dbDataAdapter, "LINUXOPTICALDRIVES", dataTable,
 				sqlcon);
@@ -576,7 +576,7 @@ public class LinuxScanningRepository
 		}
 
 		dataTable.Dispose();
-		dataTable2.Dispose();
+		newData.Dispose();
 		dbDataAdapter.Dispose();
 	}
 
@@ -584,7 +584,7 @@ public class LinuxScanningRepository
 	{
 		DataRow dataRow;
 		DataTable dataTable = new DataTable();
-		DataTable dataTable2 = new DataTable();
+		DataTable newData = new DataTable();
 		var dbDataAdapter = DB.Instance.NewDbDataAdapter();
 		try
 		{
@@ -593,10 +593,10 @@ public class LinuxScanningRepository
 			dbDataAdapter.SelectCommand.Parameters.Add(DB.Instance.NewDBParameter("@id", assetId));
 			dbDataAdapter.Fill(dataTable);
 			dataTable.Columns["lastchanged"].AllowDBNull = true;
-			dataTable2 = dataTable.Clone();
+			newData = dataTable.Clone();
 			foreach (LinuxNetworkDetection linuxNetworkDetection in asset.LinuxScanResult.NetworkDetection)
 			{
-				dataRow = dataTable2.NewRow();
+				dataRow = newData.NewRow();
 				dataRow["AssetID"] = assetId;
 				dataRow["Name"] = linuxNetworkDetection.Name;
 				dataRow["LinkEncap"] = linuxNetworkDetection.LinkEncap;
@@ -607,10 +607,10 @@ public class LinuxScanningRepository
 				dataRow["Subnetmask"] = linuxNetworkDetection.Mask;
 				dataRow["Scope"] = linuxNetworkDetection.Scope;
 				dataRow["Gateway"] = linuxNetworkDetection.Gateway;
-				dataTable2.Rows.Add(dataRow);
+				newData.Rows.Add(dataRow);
 			}
 
-			AssetDataWriter.AssetChanged("LINUX", dataTable, dataTable2,
+			AssetDataWriter.AssetChanged("LINUX", dataTable, newData,
 				"tblLinuxNetworkDetection", asset, sqlcon);
 			TableUpdater.UpdateTable(dbDataAdapter, "LINUXNETWORKDETECTION", dataTable,
 				sqlcon);
@@ -621,7 +621,7 @@ public class LinuxScanningRepository
 		}
 
 		dataTable.Dispose();
-		dataTable2.Dispose();
+		newData.Dispose();
 		dbDataAdapter.Dispose();
 	}
 
@@ -629,7 +629,7 @@ public class LinuxScanningRepository
 	{
 		DataRow dataRow;
 		DataTable dataTable = new DataTable();
-		DataTable dataTable2 = new DataTable();
+		DataTable newData = new DataTable();
 		var dbDataAdapter = DB.Instance.NewDbDataAdapter();
 		try
 		{
@@ -638,10 +638,10 @@ public class LinuxScanningRepository
 			dbDataAdapter.SelectCommand.Parameters.Add(DB.Instance.NewDBParameter("@id", assetId));
 			dbDataAdapter.Fill(dataTable);
 			dataTable.Columns["lastchanged"].AllowDBNull = true;
-			dataTable2 = dataTable.Clone();
+			newData = dataTable.Clone();
 			foreach (LinuxPciCard linuxPciCard in asset.LinuxScanResult.GraphicsCards)
 			{
-				dataRow = dataTable2.NewRow();
+				dataRow = newData.NewRow();
 				dataRow["AssetID"] = assetId;
 				dataRow["Name"] = linuxPciCard.Name;
 				dataRow["Manufacturer"] = linuxPciCard.Manufacturer;
@@ -649,10 +649,10 @@ public class LinuxScanningRepository
 				dataRow["SubsystemManufacturer"] = linuxPciCard.SubsystemManufacturer;
 				dataRow["Type"] = linuxPciCard.Type;
 				dataRow["DeviceID"] = linuxPciCard.DeviceId;
-				dataTable2.Rows.Add(dataRow);
+				newData.Rows.Add(dataRow);
 			}
 
-			AssetDataWriter.AssetChanged("LINUX", dataTable, dataTable2, "tblLinuxGraphicsCards",
+			AssetDataWriter.AssetChanged("LINUX", dataTable, newData, "tblLinuxGraphicsCards",
 				asset, sqlcon);
 			TableUpdater.UpdateTable(dbDataAdapter, "LINUXGRAPHICSCARDS", dataTable,
 				sqlcon);
@@ -663,7 +663,7 @@ public class LinuxScanningRepository
 		}
 
 		dataTable.Dispose();
-		dataTable2.Dispose();
+		newData.Dispose();
 		dbDataAdapter.Dispose();
 	}
 
@@ -671,7 +671,7 @@ public class LinuxScanningRepository
 	{
 		DataRow dataRow;
 		DataTable dataTable = new DataTable();
-		DataTable dataTable2 = new DataTable();
+		DataTable newData = new DataTable();
 		var dbDataAdapter = DB.Instance.NewDbDataAdapter();
 		try
 		{
@@ -681,10 +681,10 @@ public class LinuxScanningRepository
 			dbDataAdapter.SelectCommand.Parameters.Add(DB.Instance.NewDBParameter("@id", assetId));
 			dbDataAdapter.Fill(dataTable);
 			dataTable.Columns["lastchanged"].AllowDBNull = true;
-			dataTable2 = dataTable.Clone();
+			newData = dataTable.Clone();
 			foreach (LinuxPciCard linuxPciCard in asset.LinuxScanResult.PciCards)
 			{
-				dataRow = dataTable2.NewRow();
+				dataRow = newData.NewRow();
 				dataRow["AssetID"] = assetId;
 				dataRow["Name"] = linuxPciCard.Name;
 				dataRow["Manufacturer"] = linuxPciCard.Manufacturer;
@@ -692,10 +692,10 @@ public class LinuxScanningRepository
 				dataRow["SubsystemManufacturer"] = linuxPciCard.SubsystemManufacturer;
 				dataRow["Type"] = linuxPciCard.Type;
 				dataRow["DeviceID"] = linuxPciCard.DeviceId;
-				dataTable2.Rows.Add(dataRow);
+				newData.Rows.Add(dataRow);
 			}
 
-			AssetDataWriter.AssetChanged("LINUX", dataTable, dataTable2, "tblLinuxPciCards", asset,
+			AssetDataWriter.AssetChanged("LINUX", dataTable, newData, "tblLinuxPciCards", asset,
 				sqlcon);
 			TableUpdater.UpdateTable(dbDataAdapter, "LINUXPCICARDS", dataTable, sqlcon);
 		}
@@ -705,7 +705,7 @@ public class LinuxScanningRepository
 		}
 
 		dataTable.Dispose();
-		dataTable2.Dispose();
+		newData.Dispose();
 		dbDataAdapter.Dispose();
 	}
 
