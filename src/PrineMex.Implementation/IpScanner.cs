@@ -1808,13 +1808,13 @@ internal sealed class IpScanner : IIpScan
 					DB.Instance.AddParameterWithValue(dbCommand, "@serialnumber", MyStrings.Left((asset.SerialNumber == null) ? string.Empty : asset.SerialNumber.Replace("\0", string.Empty).Trim(), 100));
 					if (ServiceStarter.ScanConfig.IsSqlServer && ServiceStarter.ScanConfig.SqlServerVersion >= 10)
 					{
-						DataTable dataTable2 = new DataTable();
-						dataTable2.Columns.Add("Mac");
+						DataTable macList = new DataTable();
+						macList.Columns.Add("Mac");
 						foreach (string macAddress in asset.MacAddresses)
 						{
-							dataTable2.Rows.Add(macAddress);
+							macList.Rows.Add(macAddress);
 						}
-						System.Data.SqlClient.SqlParameter sqlParameter = new System.Data.SqlClient.SqlParameter("@maclist", dataTable2)
+						System.Data.SqlClient.SqlParameter sqlParameter = new System.Data.SqlClient.SqlParameter("@maclist", macList)
 						{
 							SqlDbType = SqlDbType.Structured,
 							TypeName = "MacList"
@@ -1880,13 +1880,13 @@ internal sealed class IpScanner : IIpScan
 				otherAsset.MacAddresses.AddFirst(asset.Mac);
 				_computerScanning.AddMergeLoggingAndComment(otherAsset, duplicate, dbConnection, "[MERGE] Removing duplicate asset with id " + candidate.GetAssetId().ToString() + " and unique " + candidate.GetAssetUnique() + " while scanning " + asset.IpAddress + ", writing to asset with id " + bestMatch.GetAssetId().ToString() + " and unique " + bestMatch.GetAssetUnique() + " instead.", string.Empty);
 				_computerScanning.MergeAssets(candidate.GetAssetId(), bestMatch.GetAssetId(), dbConnection);
-				using (DataTable dataTable3 = DB.Instance.ExecuteDataset(dbConnection, "SELECT VcenterID FROM tblVmwareVcenters WHERE AssetID=@AssetID", DB.Instance.NewDBParameter("@AssetID", candidate.GetAssetId())))
+				using (DataTable vcenters = DB.Instance.ExecuteDataset(dbConnection, "SELECT VcenterID FROM tblVmwareVcenters WHERE AssetID=@AssetID", DB.Instance.NewDBParameter("@AssetID", candidate.GetAssetId())))
 				{
 					using (IDbContext dbContext = dbContextFactory.Create())
 					{
-						foreach (DataRow row2 in dataTable3.Rows)
+						foreach (DataRow vcenterRow in vcenters.Rows)
 						{
-							vcenterRepository.RemoveVCenter(Utils.FixDbNullInt(row2["VcenterID"]), dbContext);
+							vcenterRepository.RemoveVCenter(Utils.FixDbNullInt(vcenterRow["VcenterID"]), dbContext);
 						}
 					}
 				}
@@ -1977,43 +1977,43 @@ internal sealed class IpScanner : IIpScan
 						{
 							dbDataAdapter.SelectCommand = selectCommand;
 							DB.Instance.AddParameterWithValue(dbDataAdapter.SelectCommand, "@Assetid", asset.AssetIdNumeric);
-							DataTable dataTable = new DataTable();
-							dbDataAdapter.Fill(dataTable);
-							DataTable dataTable2 = dataTable.Clone();
-							dataTable2.Clear();
+							DataTable storedInterfaces = new DataTable();
+							dbDataAdapter.Fill(storedInterfaces);
+							DataTable newInterfaces = storedInterfaces.Clone();
+							newInterfaces.Clear();
 							dbDataAdapter2.SelectCommand = selectCommand2;
 							DB.Instance.AddParameterWithValue(dbDataAdapter2.SelectCommand, "@Assetid", asset.AssetIdNumeric);
-							DataTable dataTable3 = new DataTable();
-							dbDataAdapter2.Fill(dataTable3);
-							DataTable dataTable4 = dataTable3.Clone();
-							DataRow dataRow;
+							DataTable storedMacs = new DataTable();
+							dbDataAdapter2.Fill(storedMacs);
+							DataTable newMacs = storedMacs.Clone();
+							DataRow interfaceRow;
 							foreach (InterfaceInfo item in asset.SnmpInterfaceInfo)
 							{
-								dataRow = dataTable2.NewRow();
-								dataRow["Assetid"] = asset.AssetID;
-								dataRow["IfIndex"] = ConvertToDbValue(item.Index);
-								dataRow["Uplink"] = item.IsUplink;
-								dataRow["IfDescription"] = MyStrings.Left(item.Descr, 255);
-								dataRow["IfType"] = ConvertToDbValue(item.Type);
-								dataRow["IfMTU"] = ConvertToDbValue(item.MTU);
-								string result = item.Speed;
+								interfaceRow = newInterfaces.NewRow();
+								interfaceRow["Assetid"] = asset.AssetID;
+								interfaceRow["IfIndex"] = ConvertToDbValue(item.Index);
+								interfaceRow["Uplink"] = item.IsUplink;
+								interfaceRow["IfDescription"] = MyStrings.Left(item.Descr, 255);
+								interfaceRow["IfType"] = ConvertToDbValue(item.Type);
+								interfaceRow["IfMTU"] = ConvertToDbValue(item.MTU);
+								string speed = item.Speed;
 								if (!string.IsNullOrWhiteSpace(item.HighSpeed) && item.HighSpeed != "0")
 								{
 									// HighSpeed is in Mbit/s; appending six zeros gives bit/s,
 									// e.g. "10000" becomes 10000000000.
-									result = item.HighSpeed + "000000";
+									speed = item.HighSpeed + "000000";
 								}
-								dataRow["IfSpeed"] = ConvertToDbValue(result);
-								dataRow["IfIPAddress"] = MyStrings.Left(item.IpAddress, 50);
-								dataRow["IfMask"] = MyStrings.Left(item.Mask, 50);
-								dataRow["IfName"] = MyStrings.Left(item.Name, 255);
-								dataRow["IfAlias"] = MyStrings.Left(item.Alias, 255);
-								dataRow["Vlan"] = MyStrings.Left(string.Join(";", item.vlans), 2048);
-								dataRow["DefaultGateway"] = MyStrings.Left(item.DefaultGateway, 50);
-								dataRow["IfMacaddress"] = MyStrings.Left(item.PhysAddress, 50).Replace(' ', ':');
-								dataRow["IfAdminstatus"] = ConvertToDbValue(item.AdminStatus);
-								dataRow["IfOperstatus"] = ConvertToDbValue(item.OperStatus);
-								dataTable2.Rows.Add(dataRow);
+								interfaceRow["IfSpeed"] = ConvertToDbValue(speed);
+								interfaceRow["IfIPAddress"] = MyStrings.Left(item.IpAddress, 50);
+								interfaceRow["IfMask"] = MyStrings.Left(item.Mask, 50);
+								interfaceRow["IfName"] = MyStrings.Left(item.Name, 255);
+								interfaceRow["IfAlias"] = MyStrings.Left(item.Alias, 255);
+								interfaceRow["Vlan"] = MyStrings.Left(string.Join(";", item.vlans), 2048);
+								interfaceRow["DefaultGateway"] = MyStrings.Left(item.DefaultGateway, 50);
+								interfaceRow["IfMacaddress"] = MyStrings.Left(item.PhysAddress, 50).Replace(' ', ':');
+								interfaceRow["IfAdminstatus"] = ConvertToDbValue(item.AdminStatus);
+								interfaceRow["IfOperstatus"] = ConvertToDbValue(item.OperStatus);
+								newInterfaces.Rows.Add(interfaceRow);
 								if (item.IsUplink)
 								{
 									continue;
@@ -2024,47 +2024,47 @@ internal sealed class IpScanner : IIpScan
 									{
 										if (!string.IsNullOrWhiteSpace(connectedDevice))
 										{
-											DataRow dataRow2 = dataTable4.NewRow();
-											dataRow2["Assetid"] = asset.AssetID;
-											dataRow2["IfIndex"] = ConvertToDbValue(item.Index);
-											dataRow2["AssetMacaddress"] = connectedDevice.Replace(' ', ':');
-											dataRow2["Online"] = 1;
-											dataRow2["LastSeen"] = dateTimeProvider.GetDatabaseDateTime();
-											dataTable4.Rows.Add(dataRow2);
+											DataRow connectedMacRow = newMacs.NewRow();
+											connectedMacRow["Assetid"] = asset.AssetID;
+											connectedMacRow["IfIndex"] = ConvertToDbValue(item.Index);
+											connectedMacRow["AssetMacaddress"] = connectedDevice.Replace(' ', ':');
+											connectedMacRow["Online"] = 1;
+											connectedMacRow["LastSeen"] = dateTimeProvider.GetDatabaseDateTime();
+											newMacs.Rows.Add(connectedMacRow);
 										}
 									}
 									continue;
 								}
-								foreach (DataRow row in dataTable3.Rows)
+								foreach (DataRow row in storedMacs.Rows)
 								{
 									if (row["IfIndex"].ToString() == item.Index)
 									{
-										DataRow dataRow3 = dataTable4.NewRow();
-										dataRow3.ItemArray = row.ItemArray;
-										dataRow3["Online"] = 0;
-										dataTable4.Rows.Add(dataRow3);
+										DataRow offlineMacRow = newMacs.NewRow();
+										offlineMacRow.ItemArray = row.ItemArray;
+										offlineMacRow["Online"] = 0;
+										newMacs.Rows.Add(offlineMacRow);
 									}
 								}
 							}
-							foreach (DataRow row2 in dataTable2.Rows)
+							foreach (DataRow newRow in newInterfaces.Rows)
 							{
-								foreach (DataRow row3 in dataTable.Rows)
+								foreach (DataRow storedRow in storedInterfaces.Rows)
 								{
-									int? newIfIndex = row2["IfIndex"] as int?;
-									int? storedIfIndex = row3["IfIndex"] as int?;
-									if (newIfIndex.GetValueOrDefault() == storedIfIndex.GetValueOrDefault() && newIfIndex.HasValue == storedIfIndex.HasValue && !string.IsNullOrWhiteSpace(row3["PortName"] as string))
+									int? newIfIndex = newRow["IfIndex"] as int?;
+									int? storedIfIndex = storedRow["IfIndex"] as int?;
+									if (newIfIndex.GetValueOrDefault() == storedIfIndex.GetValueOrDefault() && newIfIndex.HasValue == storedIfIndex.HasValue && !string.IsNullOrWhiteSpace(storedRow["PortName"] as string))
 									{
-										row2["PortName"] = row3["PortName"];
+										newRow["PortName"] = storedRow["PortName"];
 										break;
 									}
 								}
 							}
-							AssetDataWriter.CompareForDb(dataTable, dataTable2, "tblSNMPInfo", new string[] { "PortName" });
-							TableUpdater.UpdateTable(dbDataAdapter, "SaveSNMPInfo", dataTable, conn);
-							AssetDataWriter.CompareForDb(dataTable3, dataTable4, "tblSNMPAssetMac", null);
-							TableUpdater.UpdateTable(dbDataAdapter2, "SavetblSNMPAssetMac", dataTable3, conn);
-							dataTable4.Dispose();
-							dataTable.Dispose();
+							AssetDataWriter.CompareForDb(storedInterfaces, newInterfaces, "tblSNMPInfo", new string[] { "PortName" });
+							TableUpdater.UpdateTable(dbDataAdapter, "SaveSNMPInfo", storedInterfaces, conn);
+							AssetDataWriter.CompareForDb(storedMacs, newMacs, "tblSNMPAssetMac", null);
+							TableUpdater.UpdateTable(dbDataAdapter2, "SavetblSNMPAssetMac", storedMacs, conn);
+							newMacs.Dispose();
+							storedInterfaces.Dispose();
 						}
 					}
 				}
@@ -2104,7 +2104,7 @@ internal sealed class IpScanner : IIpScan
 	private static void SaveHarddisks(IAssetDeviceData a, IDbConnection conn)
 	{
 		DataTable dataTable = new DataTable();
-		DataTable dataTable2 = null;
+		DataTable newData = null;
 		using (DbDataAdapter dbDataAdapter = DB.Instance.NewDbDataAdapter())
 		{
 			try
@@ -2112,11 +2112,11 @@ internal sealed class IpScanner : IIpScan
 				dbDataAdapter.SelectCommand = DB.Instance.NewDbCommand("SELECT * FROM tblcustdevHD where Assetid=@Assetid", conn);
 				DB.Instance.AddParameterWithValue(dbDataAdapter.SelectCommand, "@Assetid", a.AssetIdNumeric);
 				dbDataAdapter.Fill(dataTable);
-				dataTable2 = dataTable.Clone();
-				dataTable2.Clear();
+				newData = dataTable.Clone();
+				newData.Clear();
 				foreach (SSHHarddisk hardDisk in a.HardDisks)
 				{
-					DataRow dataRow = dataTable2.NewRow();
+					DataRow dataRow = newData.NewRow();
 					dataRow["Assetid"] = a.AssetIdNumeric;
 					dataRow["Available"] = hardDisk.Available;
 					dataRow["Filesystem"] = hardDisk.Filesystem;
@@ -2124,16 +2124,16 @@ internal sealed class IpScanner : IIpScan
 					dataRow["Size"] = hardDisk.Size;
 					dataRow["Used"] = hardDisk.Used;
 					dataRow["UsePCT"] = hardDisk.UsePct;
-					dataTable2.Rows.Add(dataRow);
+					newData.Rows.Add(dataRow);
 				}
-				AssetDataWriter.CompareForDb(dataTable, dataTable2, "tblCustDevHD", null);
+				AssetDataWriter.CompareForDb(dataTable, newData, "tblCustDevHD", null);
 				TableUpdater.UpdateTable(dbDataAdapter, "SaveHarddisks", dataTable, conn);
 			}
 			catch (Exception ex)
 			{
 				Logging.Info(a, ex);
 			}
-			dataTable2?.Dispose();
+			newData?.Dispose();
 			dataTable.Dispose();
 		}
 	}
@@ -2141,7 +2141,7 @@ internal sealed class IpScanner : IIpScan
 	private static void SaveToners(IAssetDeviceData a, IDbConnection conn)
 	{
 		DataTable dataTable = new DataTable();
-		DataTable dataTable2 = null;
+		DataTable newData = null;
 		using (DbDataAdapter dbDataAdapter = DB.Instance.NewDbDataAdapter())
 		{
 			try
@@ -2149,11 +2149,11 @@ internal sealed class IpScanner : IIpScan
 				dbDataAdapter.SelectCommand = DB.Instance.NewDbCommand("SELECT * FROM tblcustdevPrinter where AssetID=@AssetId", conn);
 				DB.Instance.AddParameterWithValue(dbDataAdapter.SelectCommand, "@AssetId", a.AssetIdNumeric);
 				dbDataAdapter.Fill(dataTable);
-				dataTable2 = dataTable.Clone();
-				dataTable2.Clear();
+				newData = dataTable.Clone();
+				newData.Clear();
 				foreach (Printer.Toner toner in a.MyPrinterInfo.Toners)
 				{
-					DataRow dataRow = dataTable2.NewRow();
+					DataRow dataRow = newData.NewRow();
 					dataRow["AssetID"] = a.AssetIdNumeric;
 					dataRow["Tonernr"] = toner.Number;
 					dataRow["Tonername"] = toner.Name;
@@ -2169,16 +2169,16 @@ internal sealed class IpScanner : IIpScan
 					}
 					dataRow["TonerMaximum"] = toner.MaximumTonerLevel;
 					dataRow["TonerRemaining"] = toner.RemainingTonerLevel;
-					dataTable2.Rows.Add(dataRow);
+					newData.Rows.Add(dataRow);
 				}
-				AssetDataWriter.CompareForDb(dataTable, dataTable2, "tblcustdevPrinter", null);
+				AssetDataWriter.CompareForDb(dataTable, newData, "tblcustdevPrinter", null);
 				TableUpdater.UpdateTable(dbDataAdapter, "SaveToners", dataTable, conn);
 			}
 			catch (Exception ex)
 			{
 				Logging.Info(a, ex);
 			}
-			dataTable2?.Dispose();
+			newData?.Dispose();
 			dataTable.Dispose();
 		}
 	}
@@ -2189,7 +2189,7 @@ internal sealed class IpScanner : IIpScan
 	public static void SaveMacAddresses(IAssetDeviceData a, IDbConnection conn)
 	{
 		DataTable dataTable = new DataTable();
-		DataTable dataTable2 = null;
+		DataTable newData = null;
 		using (DbDataAdapter dbDataAdapter = DB.Instance.NewDbDataAdapter())
 		{
 			try
@@ -2197,20 +2197,20 @@ internal sealed class IpScanner : IIpScan
 				dbDataAdapter.SelectCommand = DB.Instance.NewDbCommand("SELECT * FROM tblassetMacAddress where AssetID=@AssetId", conn);
 				DB.Instance.AddParameterWithValue(dbDataAdapter.SelectCommand, "@AssetId", a.AssetIdNumeric);
 				dbDataAdapter.Fill(dataTable);
-				dataTable2 = dataTable.Clone();
-				dataTable2.Clear();
+				newData = dataTable.Clone();
+				newData.Clear();
 				foreach (string macAddress in a.MacAddresses)
 				{
-					DataRow dataRow = dataTable2.NewRow();
+					DataRow dataRow = newData.NewRow();
 					string filteredMac = ServiceStarter.ScanConfig.MacAddressBlackListFilter.Filter(macAddress);
 					dataRow["AssetID"] = a.AssetID;
 					dataRow["mac"] = filteredMac;
 					if (!string.IsNullOrEmpty(filteredMac))
 					{
-						dataTable2.Rows.Add(dataRow);
+						newData.Rows.Add(dataRow);
 					}
 				}
-				AssetDataWriter.CompareForDb(dataTable, dataTable2, "tblassetMacAddress", null);
+				AssetDataWriter.CompareForDb(dataTable, newData, "tblassetMacAddress", null);
 				TableUpdater.UpdateTable(dbDataAdapter, "SaveMacAddresses", dataTable, conn);
 				if (!string.IsNullOrWhiteSpace(a.Mac))
 				{
@@ -2221,7 +2221,7 @@ internal sealed class IpScanner : IIpScan
 			{
 				Logging.DBG(a, ex);
 			}
-			dataTable2?.Dispose();
+			newData?.Dispose();
 			dataTable.Dispose();
 			dbDataAdapter.SelectCommand?.Dispose();
 		}
@@ -2293,7 +2293,7 @@ internal sealed class IpScanner : IIpScan
 			return;
 		}
 		DataTable dataTable = new DataTable();
-		DataTable dataTable2 = null;
+		DataTable newData = null;
 		try
 		{
 			using (DbDataAdapter dbDataAdapter = DB.Instance.NewDbDataAdapter())
@@ -2301,13 +2301,13 @@ internal sealed class IpScanner : IIpScan
 				dbDataAdapter.SelectCommand = DB.Instance.NewDbCommand("SELECT * FROM tblUps where AssetID=@AssetId", conn);
 				DB.Instance.AddParameterWithValue(dbDataAdapter.SelectCommand, "@AssetId", a.AssetID);
 				dbDataAdapter.Fill(dataTable);
-				dataTable2 = dataTable.Clone();
-				dataTable2.Clear();
-				DataRow dataRow = dataTable2.NewRow();
+				newData = dataTable.Clone();
+				newData.Clear();
+				DataRow dataRow = newData.NewRow();
 				dataRow["AssetId"] = a.AssetID;
 				a.UpsSnmpInfo.FillDataRow(dataRow);
-				dataTable2.Rows.Add(dataRow);
-				AssetDataWriter.CompareForDb(dataTable, dataTable2, "tblUps", null);
+				newData.Rows.Add(dataRow);
+				AssetDataWriter.CompareForDb(dataTable, newData, "tblUps", null);
 				TableUpdater.UpdateTable(dbDataAdapter, "saveUpsSnmpInfo", dataTable, conn);
 			}
 		}
@@ -2315,7 +2315,7 @@ internal sealed class IpScanner : IIpScan
 		{
 			Logging.DBG(exception, "Error saving ups smnp info for " + a.AssetUnique);
 		}
-		dataTable2?.Dispose();
+		newData?.Dispose();
 		dataTable.Dispose();
 	}
 
