@@ -1184,8 +1184,8 @@ namespace PrineMex
         public void GetWMI(string querystr, string table, global::PrineMex.BaseClasses.Asset myAsset, string section, IDbConnection sqlConnection, bool onlyAddData = false, bool PacketPrivacy = false, string CustomScope = "")
         {
             DataRow dataRow;
-            DataTable dataTable1 = new DataTable();
-            DataTable dataTableOfOriginalData = null;
+            DataTable currentData = new DataTable();
+            DataTable scannedData = null;
             ManagementObjectSearcher managementObjectSearcher;
             DbDataAdapter adapter;
             DateTime dateTime;
@@ -1201,15 +1201,15 @@ namespace PrineMex
                 {
                     if (onlyAddData)
                     {
-                        DataTableLoader.LoadTable(table.ToLowerInvariant(), table.ToLowerInvariant(), ref adapter, ref dataTable1, sqlConnection, false);
+                        DataTableLoader.LoadTable(table.ToLowerInvariant(), table.ToLowerInvariant(), ref adapter, ref currentData, sqlConnection, false);
                     }
                     else
                     {
                         adapter.SelectCommand = this.db.NewDbCommand("select * from " + table + " where AssetID = @AssetID", sqlConnection);
                         this.db.AddParameterWithValue(adapter.SelectCommand, "@AssetID", myAsset.AssetID);
-                        adapter.Fill(dataTable1);
-                        (dataTable1.Columns["lastchanged"]).AllowDBNull = true;
-                        dataTableOfOriginalData = dataTable1.Clone();
+                        adapter.Fill(currentData);
+                        currentData.Columns["lastchanged"].AllowDBNull = true;
+                        scannedData = currentData.Clone();
                     }
 
                     managementObjectSearcher.Options.ReturnImmediately = true;
@@ -1235,11 +1235,11 @@ namespace PrineMex
                             {
                                 if (onlyAddData)
                                 {
-                                    dataRow = dataTable1.NewRow();
+                                    dataRow = currentData.NewRow();
                                 }
                                 else
                                 {
-                                    dataRow = dataTableOfOriginalData.NewRow();
+                                    dataRow = scannedData.NewRow();
                                 }
 
                                 dataRow["AssetID"] = myAsset.AssetID;
@@ -1265,7 +1265,7 @@ namespace PrineMex
                                 {
                                     foreach (PropertyData propertyData in managementObject.Properties)
                                     {
-                                        if (onlyAddData || dataTableOfOriginalData.Columns.Contains(propertyData.Name))
+                                        if (onlyAddData || scannedData.Columns.Contains(propertyData.Name))
                                         {
                                             try
                                             {
@@ -1382,11 +1382,11 @@ namespace PrineMex
 
                                 if (onlyAddData)
                                 {
-                                    dataTable1.Rows.Add(dataRow);
+                                    currentData.Rows.Add(dataRow);
                                 }
                                 else
                                 {
-                                    dataTableOfOriginalData.Rows.Add(dataRow);
+                                    scannedData.Rows.Add(dataRow);
                                 }
                             }
                             finally
@@ -1402,9 +1402,9 @@ namespace PrineMex
 
                     if (!onlyAddData)
                     {
-                        AssetDataWriter.MergeChanges(section, dataTable1, dataTableOfOriginalData, table, myAsset, sqlConnection);
+                        AssetDataWriter.MergeChanges(section, currentData, scannedData, table, myAsset, sqlConnection);
                     }
-                    TableUpdater.UpdateTable(adapter, "WMI" + section, dataTable1, sqlConnection);
+                    TableUpdater.UpdateTable(adapter, "WMI" + section, currentData, sqlConnection);
                     if (maxUptimeLastChanged.HasValue)
                     {
                         this.scanConfig.SetLastScannedUptime(Int32.Parse(myAsset.AssetID), maxUptimeLastChanged.Value);
@@ -1421,8 +1421,8 @@ namespace PrineMex
                 this.scanningBase.HandleConnectionError(ex, myAsset, section, sqlConnection);
             }
 
-            dataTable1.Dispose();
-            dataTableOfOriginalData?.Dispose();
+            currentData.Dispose();
+            scannedData?.Dispose();
             adapter.Dispose();
 
             myAsset.UpdateLastScan(section, currentTimeStamp, sqlConnection, this.db);
