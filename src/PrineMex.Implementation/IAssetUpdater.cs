@@ -10,5 +10,5 @@ internal interface IAssetUpdater
 {
     void UpdateAssetRecord(Asset asset, string section, IDbConnection connection);
 
-    void AssignMonitorsToAsset(List<Monitor> monitors, Asset asset, IDbConnection connection, bool flag);
+    void AssignMonitorsToAsset(List<Monitor> monitors, Asset asset, IDbConnection connection, bool replace);
 }

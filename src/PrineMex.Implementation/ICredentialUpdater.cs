@@ -9,5 +9,5 @@ using PrineMex.Utilities.Credentials;
 /// </summary>
 internal interface ICredentialUpdater
 {
-    void UpdateCredentials(Asset asset, IEnumerable<ICredential> credentials, IDbConnection connection, IDbContext context, bool flag);
+    void UpdateCredentials(Asset asset, IEnumerable<ICredential> credentials, IDbConnection connection, IDbContext context, bool useCustomOids);
 }

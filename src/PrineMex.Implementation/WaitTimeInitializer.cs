@@ -25,14 +25,14 @@ internal sealed class WaitTimeInitializer : ISchemaSetup
     /// </summary>
     public void EnsureSchema(IDbConnection conn)
     {
-        bool flag = false;
+        bool anyInserted = false;
         // The connection is opened once here and shared by every insert and the final update.
         db.OpenConn(conn);
 
         // The non-short-circuit | makes every InitTime call run even after one returns true. With
         // || the entries after the first insert would be skipped. The UPDATE below runs only when
         // at least one row was inserted.
-        if (flag |
+        if (anyInserted |
         InitTime(1, "AUTORUN", false, 30, conn) |
         InitTime(2, "BASEBOARD", false, 32, conn) |
         InitTime(3, "BATTERY", false, 27, conn) |
