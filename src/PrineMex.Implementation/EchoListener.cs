@@ -74,9 +74,9 @@ internal sealed class EchoListener : IScanParser
         {
             Logging.Info(ex, "Could not start listener, make sure the HTTP service is running.");
         }
-        catch (Exception ex2)
+        catch (Exception ex)
         {
-            Logging.Info(ex2, "Error during do listen");
+            Logging.Info(ex, "Error during do listen");
         }
     }
 
@@ -107,8 +107,7 @@ internal sealed class EchoListener : IScanParser
             {
                 if (scanConfig.ShowQueueStatus)
                 {
-                    string value = InfoPageString();
-                    streamWriter.Write(value);
+                    streamWriter.Write(InfoPageString());
                 }
                 else
                 {
@@ -142,8 +141,7 @@ internal sealed class EchoListener : IScanParser
             }
             else if (object.Equals(objA, "/cache"))
             {
-                string cacheInfo = InfoPageCacheString();
-                streamWriter.Write(cacheInfo);
+                streamWriter.Write(InfoPageCacheString());
             }
             else
             {
@@ -165,8 +163,8 @@ internal sealed class EchoListener : IScanParser
 
     private void HandleEchoRequest(Stream strm, HttpListenerResponse response, string clientIp)
     {
-        Dictionary<RequestParam, string> dictionary = new Dictionary<RequestParam, string>();
-        Dictionary<RequestFile, byte[]> dictionary2 = new Dictionary<RequestFile, byte[]>();
+        Dictionary<RequestParam, string> parameters = new Dictionary<RequestParam, string>();
+        Dictionary<RequestFile, byte[]> files = new Dictionary<RequestFile, byte[]>();
         EchoAssetStatus echoAssetStatus = EchoAssetStatus.AUTHORIZED;
         Logging.LogSection(LogSection.SCAN_MAIN, LogLevel.DEBUG, "Parsing variables from request.");
         RequestVariable requestVariable = echoManager.FillVariables(strm, clientIp);
@@ -185,11 +183,11 @@ internal sealed class EchoListener : IScanParser
                     {
                         using (IDbContext dbContext = new DbContextFactory().Create())
                         {
-                            EchoAssetStatus echoAssetStatus2 = echoManager.GetEchoAssetStatus(requestVariable.AssetKey, dbContext);
-                            Logging.LogSection(LogSection.SCAN_MAIN, LogLevel.DEBUG, string.Format("Assetstatus for asset {0}: {1}.", requestVariable.AssetKey, echoAssetStatus2.ToString()));
-                            dictionary.Add(RequestParam.ASSET_STATUS, echoAssetStatus2.ToString());
+                            EchoAssetStatus storedStatus = echoManager.GetEchoAssetStatus(requestVariable.AssetKey, dbContext);
+                            Logging.LogSection(LogSection.SCAN_MAIN, LogLevel.DEBUG, string.Format("Assetstatus for asset {0}: {1}.", requestVariable.AssetKey, storedStatus.ToString()));
+                            parameters.Add(RequestParam.ASSET_STATUS, storedStatus.ToString());
                         }
-                        Comm.SendResponse(response, HttpStatusCode.OK, dictionary, dictionary2);
+                        Comm.SendResponse(response, HttpStatusCode.OK, parameters, files);
                         break;
                     }
                 case RequestAction.CONFIG:
@@ -201,8 +199,8 @@ internal sealed class EchoListener : IScanParser
                             response.StatusCode = 204;
                         }
                         Logging.LogSection(LogSection.SCAN_MAIN, LogLevel.DEBUG, string.Format("Config for asset {0} found.", requestVariable.AssetKey));
-                        dictionary2.Add(RequestFile.CONFIG, echoConfig);
-                        Comm.SendResponse(response, HttpStatusCode.OK, dictionary, dictionary2);
+                        files.Add(RequestFile.CONFIG, echoConfig);
+                        Comm.SendResponse(response, HttpStatusCode.OK, parameters, files);
                     }
                     else
                     {
@@ -217,8 +215,8 @@ internal sealed class EchoListener : IScanParser
                         if (installerFile != null)
                         {
                             Logging.LogSection(LogSection.SCAN_MAIN, LogLevel.DEBUG, string.Format("Sending {0} installer.", requestVariable.OperatingSystem));
-                            dictionary2.Add(RequestFile.INSTALLER, installerFile);
-                            Comm.SendResponse(response, HttpStatusCode.OK, dictionary, dictionary2);
+                            files.Add(RequestFile.INSTALLER, installerFile);
+                            Comm.SendResponse(response, HttpStatusCode.OK, parameters, files);
                         }
                     }
                     else
