@@ -33,35 +33,35 @@ public class SnmpInterfaceScanner
       {
         if (arpTableByVlan.ContainsKey(keyValuePair.Key))
         {
-          foreach (KeyValuePair<ulong, string> self in arpTableByVlan[keyValuePair.Key])
+          foreach (KeyValuePair<ulong, string> bridgeEntry in arpTableByVlan[keyValuePair.Key])
           {
             // A device counts for this interface only when its bridge port, looked up in the same
             // VLAN's port table, maps to this interface index.
-            if (portsByVlan.ContainsKey(keyValuePair.Key) && portsByVlan[keyValuePair.Key].ContainsKey(self.Value) && arpTable.ContainsKey(self.Key) && portsByVlan[keyValuePair.Key][self.Value] == interfaceInfo.Index)
+            if (portsByVlan.ContainsKey(keyValuePair.Key) && portsByVlan[keyValuePair.Key].ContainsKey(bridgeEntry.Value) && arpTable.ContainsKey(bridgeEntry.Key) && portsByVlan[keyValuePair.Key][bridgeEntry.Value] == interfaceInfo.Index)
             {
               // Addresses that belong to the scanned device's own interfaces are not listed as
               // connected devices.
-              if (!snmpInterfaces.Any<InterfaceInfo>(i => i.PhysAddress == arpTable[self.Key]) && !interfaceInfo.connectedDevices.Contains(arpTable[self.Key]))
-                interfaceInfo.connectedDevices.Add(arpTable[self.Key]);
+              if (!snmpInterfaces.Any<InterfaceInfo>(i => i.PhysAddress == arpTable[bridgeEntry.Key]) && !interfaceInfo.connectedDevices.Contains(arpTable[bridgeEntry.Key]))
+                interfaceInfo.connectedDevices.Add(arpTable[bridgeEntry.Key]);
               if (keyValuePair.Value != null && !interfaceInfo.vlans.Contains(keyValuePair.Value))
                 interfaceInfo.vlans.Add(keyValuePair.Value);
             }
           }
         }
       }
-      foreach (SnmpInterfaceScanner.IpAddressEntry addressesFromProvider2 in addressesFromProvider)
+      foreach (SnmpInterfaceScanner.IpAddressEntry address in addressesFromProvider)
       {
-        if (addressesFromProvider2.GetIndex() == interfaceInfo.Index)
+        if (address.GetIndex() == interfaceInfo.Index)
         {
           if (string.IsNullOrWhiteSpace(interfaceInfo.IpAddress))
           {
-            interfaceInfo.IpAddress = addressesFromProvider2.GetIpAddress();
-            interfaceInfo.Mask = addressesFromProvider2.GetMask();
+            interfaceInfo.IpAddress = address.GetIpAddress();
+            interfaceInfo.Mask = address.GetMask();
           }
           else
           {
-            interfaceInfo.IpAddress = interfaceInfo.IpAddress + ";" + addressesFromProvider2.GetIpAddress();
-            interfaceInfo.Mask = interfaceInfo.Mask + ";" + addressesFromProvider2.GetMask();
+            interfaceInfo.IpAddress = interfaceInfo.IpAddress + ";" + address.GetIpAddress();
+            interfaceInfo.Mask = interfaceInfo.Mask + ";" + address.GetMask();
           }
         }
       }
@@ -82,7 +82,7 @@ public class SnmpInterfaceScanner
               foreach (KeyValuePair<Oid, AsnType> nextHop in provider.Walk("1.3.6.1.2.1.4.21.1.7.0.0.0.0", "", 20))
               {
                 // Only the first next hop is taken, whichever row it came from.
-                interfaceInfo.DefaultGateway = ((object) nextHop.Value).ToString();
+                interfaceInfo.DefaultGateway = nextHop.Value.ToString();
                 break;
               }
             }
@@ -96,7 +96,7 @@ public class SnmpInterfaceScanner
             {
               foreach (KeyValuePair<Oid, AsnType> nextHop in provider.Walk("1.3.6.1.2.1.4.24.4.1.4.0.0.0.0", "", 20))
               {
-                interfaceInfo.DefaultGateway = ((object) nextHop.Value).ToString();
+                interfaceInfo.DefaultGateway = nextHop.Value.ToString();
                 break;
               }
             }
@@ -110,7 +110,7 @@ public class SnmpInterfaceScanner
     }
     // Runs only in the fallback case where no VLAN names were found and the single placeholder
     // entry was added.
-    if (vlanNames.Count == 1 && ((IEnumerable<string>) vlanNames.Values).First<string>() == null)
+    if (vlanNames.Count == 1 && vlanNames.Values.First<string>() == null)
     {
       try
       {
@@ -133,14 +133,14 @@ public class SnmpInterfaceScanner
           {
             // A token that is not hex throws and ends this whole section through the catch below.
             byte portBits = byte.Parse(s, NumberStyles.HexNumber);
-            for (int index1 = 0; index1 < 8; ++index1)
+            for (int bit = 0; bit < 8; ++bit)
             {
-              if (((int) portBits & 1 << 7 - index1) != 0)
+              if ((portBits & 1 << 7 - bit) != 0)
               {
                 int portOffset = 8 * index;
                 // The port number is compared with the interface index as a string, so the two
                 // numbering schemes are assumed to match.
-                string port = (portOffset + index1 + 1).ToString() ?? "";
+                string port = (portOffset + bit + 1).ToString() ?? "";
                 foreach (InterfaceInfo interfaceInfo in snmpInterfaces)
                 {
                   if (interfaceInfo.Index == port && !interfaceInfo.vlans.Contains(vlanName))
@@ -223,7 +223,7 @@ public class SnmpInterfaceScanner
     // "1".
     if (vlanChecklist.Count == 0)
     {
-      vlanChecklist.Add("1", (string) null);
+      vlanChecklist.Add("1", null);
       Dictionary<ulong, string> defaultTable = SnmpInterfaceScanner.SnmpWalk(provider, "1.3.6.1.2.1.17.4.3.1.2", "", 20);
       foreach (KeyValuePair<ulong, string> keyValuePair in SnmpInterfaceScanner.SnmpWalk(provider, "1.3.6.1.2.1.17.7.1.2.2.1.2", "", 20))
       {
@@ -248,7 +248,7 @@ public class SnmpInterfaceScanner
     // Each VLAN name is used as the community string so the bridge tables are read per VLAN.
     for (int index = 0; index < vlanChecklist.Count; ++index)
     {
-      string vlan = ((IEnumerable<KeyValuePair<string, string>>) vlanChecklist).ElementAt<KeyValuePair<string, string>>(index).Key;
+      string vlan = vlanChecklist.ElementAt<KeyValuePair<string, string>>(index).Key;
       // VLANs that do not answer a short probe are skipped so a dead community does not cost a
       // full walk timeout each time.
       if (!(vlan == "Null") && SnmpInterfaceScanner.SnmpSetCheck(provider, vlan))
@@ -282,11 +282,11 @@ public class SnmpInterfaceScanner
 
   private static List<InterfaceInfo> ReadInterfaceTable(SnmpProvider provider)
   {
-    Dictionary<string, InterfaceInfo> dictionary = SnmpInterfaceScanner.TestSNMPwalk(provider, "1.3.6.1.2.1.2.2.1.1", "", 20).ToDictionary<KeyValuePair<string, string>, string, InterfaceInfo>((Func<KeyValuePair<string, string>, string>) (x => x.Key), (Func<KeyValuePair<string, string>, InterfaceInfo>) (x => new InterfaceInfo()
+    Dictionary<string, InterfaceInfo> interfacesByIndex = SnmpInterfaceScanner.TestSNMPwalk(provider, "1.3.6.1.2.1.2.2.1.1", "", 20).ToDictionary<KeyValuePair<string, string>, string, InterfaceInfo>(x => x.Key, x => new InterfaceInfo()
     {
       Index = x.Value
-    }));
-    int count = dictionary.Count;
+    });
+    int count = interfacesByIndex.Count;
     // When the interface table is empty, a single interface is made from one address read, or none
     // if the reply is empty or the text "null".
     if (count <= 0)
@@ -296,7 +296,7 @@ public class SnmpInterfaceScanner
       AsnType asnType = provider.Get("1.3.6.1.2.1.2.2.1.6", string.Empty);
       if (asnType != null)
       {
-        string physAddress = ((object) asnType).ToString();
+        string physAddress = asnType.ToString();
         if (!string.IsNullOrWhiteSpace(physAddress) && !(physAddress.Trim().ToLowerInvariant() == "null"))
           interfaces.Add(new InterfaceInfo()
           {
@@ -309,89 +309,89 @@ public class SnmpInterfaceScanner
     // row.
     foreach (KeyValuePair<string, string> keyValuePair in SnmpInterfaceScanner.TestSNMPwalk(provider, "1.3.6.1.2.1.2.2.1.2", "", count))
     {
-      if (dictionary.ContainsKey(keyValuePair.Key))
-        dictionary[keyValuePair.Key].Descr = keyValuePair.Value;
+      if (interfacesByIndex.ContainsKey(keyValuePair.Key))
+        interfacesByIndex[keyValuePair.Key].Descr = keyValuePair.Value;
     }
     foreach (KeyValuePair<string, string> keyValuePair in SnmpInterfaceScanner.TestSNMPwalk(provider, "1.3.6.1.2.1.2.2.1.3", "", count))
     {
-      if (dictionary.ContainsKey(keyValuePair.Key))
-        dictionary[keyValuePair.Key].Type = keyValuePair.Value;
+      if (interfacesByIndex.ContainsKey(keyValuePair.Key))
+        interfacesByIndex[keyValuePair.Key].Type = keyValuePair.Value;
     }
     foreach (KeyValuePair<string, string> keyValuePair in SnmpInterfaceScanner.TestSNMPwalk(provider, "1.3.6.1.2.1.2.2.1.4", "", count))
     {
-      if (dictionary.ContainsKey(keyValuePair.Key))
-        dictionary[keyValuePair.Key].MTU = keyValuePair.Value;
+      if (interfacesByIndex.ContainsKey(keyValuePair.Key))
+        interfacesByIndex[keyValuePair.Key].MTU = keyValuePair.Value;
     }
     foreach (KeyValuePair<string, string> keyValuePair in SnmpInterfaceScanner.TestSNMPwalk(provider, "1.3.6.1.2.1.2.2.1.5", "", count))
     {
-      if (dictionary.ContainsKey(keyValuePair.Key))
-        dictionary[keyValuePair.Key].Speed = keyValuePair.Value;
+      if (interfacesByIndex.ContainsKey(keyValuePair.Key))
+        interfacesByIndex[keyValuePair.Key].Speed = keyValuePair.Value;
     }
     foreach (KeyValuePair<string, string> keyValuePair in SnmpInterfaceScanner.TestSNMPwalk(provider, "1.3.6.1.2.1.2.2.1.6", "", count))
     {
-      if (dictionary.ContainsKey(keyValuePair.Key))
-        dictionary[keyValuePair.Key].PhysAddress = DeviceHelpers.FormatMacAddress(keyValuePair.Value);
+      if (interfacesByIndex.ContainsKey(keyValuePair.Key))
+        interfacesByIndex[keyValuePair.Key].PhysAddress = DeviceHelpers.FormatMacAddress(keyValuePair.Value);
     }
     foreach (KeyValuePair<string, string> keyValuePair in SnmpInterfaceScanner.TestSNMPwalk(provider, "1.3.6.1.2.1.2.2.1.7", "", count))
     {
-      if (dictionary.ContainsKey(keyValuePair.Key))
-        dictionary[keyValuePair.Key].AdminStatus = keyValuePair.Value;
+      if (interfacesByIndex.ContainsKey(keyValuePair.Key))
+        interfacesByIndex[keyValuePair.Key].AdminStatus = keyValuePair.Value;
     }
     foreach (KeyValuePair<string, string> keyValuePair in SnmpInterfaceScanner.TestSNMPwalk(provider, "1.3.6.1.2.1.2.2.1.8", "", count))
     {
-      if (dictionary.ContainsKey(keyValuePair.Key))
-        dictionary[keyValuePair.Key].OperStatus = keyValuePair.Value;
+      if (interfacesByIndex.ContainsKey(keyValuePair.Key))
+        interfacesByIndex[keyValuePair.Key].OperStatus = keyValuePair.Value;
     }
     foreach (KeyValuePair<string, string> keyValuePair in SnmpInterfaceScanner.TestSNMPwalk(provider, "1.3.6.1.2.1.31.1.1.1.18", "", count))
     {
-      if (dictionary.ContainsKey(keyValuePair.Key))
-        dictionary[keyValuePair.Key].Alias = keyValuePair.Value;
+      if (interfacesByIndex.ContainsKey(keyValuePair.Key))
+        interfacesByIndex[keyValuePair.Key].Alias = keyValuePair.Value;
     }
     foreach (KeyValuePair<string, string> keyValuePair in SnmpInterfaceScanner.TestSNMPwalk(provider, "1.3.6.1.2.1.31.1.1.1.1", "", count))
     {
-      if (dictionary.ContainsKey(keyValuePair.Key))
-        dictionary[keyValuePair.Key].Name = keyValuePair.Value;
+      if (interfacesByIndex.ContainsKey(keyValuePair.Key))
+        interfacesByIndex[keyValuePair.Key].Name = keyValuePair.Value;
     }
     foreach (KeyValuePair<string, string> keyValuePair in SnmpInterfaceScanner.TestSNMPwalk(provider, "1.3.6.1.2.1.31.1.1.1.15", "", count))
     {
-      if (dictionary.ContainsKey(keyValuePair.Key))
-        dictionary[keyValuePair.Key].HighSpeed = keyValuePair.Value;
+      if (interfacesByIndex.ContainsKey(keyValuePair.Key))
+        interfacesByIndex[keyValuePair.Key].HighSpeed = keyValuePair.Value;
     }
-    foreach (InterfaceInfo interfaceInfo in dictionary.Values)
+    foreach (InterfaceInfo interfaceInfo in interfacesByIndex.Values)
     {
       // This placeholder address is replaced by a direct read of that interface's address.
       if (interfaceInfo.PhysAddress == "00 01 00 00 00 00") {
         AsnType asnType = provider.Get($"1.3.6.1.2.1.2.2.1.6.{interfaceInfo.Index}", string.Empty);
         if (asnType != null)
-          interfaceInfo.PhysAddress = ((object) asnType).ToString();
+          interfaceInfo.PhysAddress = asnType.ToString();
       }
     }
-    return dictionary.Values.ToList<InterfaceInfo>();
+    return interfacesByIndex.Values.ToList<InterfaceInfo>();
   }
   private static List<IpAddressEntry> GetAddressesFromProvider(SnmpProvider provider)
   {
     // The key is built from the OID suffix, which is the dotted IP address, so the columns line up
     // by address.
-    Dictionary<ulong, IpAddressEntry> dictionary = SnmpInterfaceScanner.SnmpWalk(provider, "1.3.6.1.2.1.4.20.1.2", "", 20).ToDictionary<KeyValuePair<ulong, string>, ulong, IpAddressEntry>((Func<KeyValuePair<ulong, string>, ulong>) (x => x.Key), (Func<KeyValuePair<ulong, string>, IpAddressEntry>) (x =>
+    Dictionary<ulong, IpAddressEntry> entriesByAddress = SnmpInterfaceScanner.SnmpWalk(provider, "1.3.6.1.2.1.4.20.1.2", "", 20).ToDictionary<KeyValuePair<ulong, string>, ulong, IpAddressEntry>(x => x.Key, x =>
     {
       IpAddressEntry entry = new IpAddressEntry();
       entry.SetIndex(x.Value);
       return entry;
-    }));
-    foreach (KeyValuePair<ulong, string> keyValuePair in SnmpInterfaceScanner.SnmpWalk(provider, "1.3.6.1.2.1.4.20.1.1", "", dictionary.Count))
+    });
+    foreach (KeyValuePair<ulong, string> keyValuePair in SnmpInterfaceScanner.SnmpWalk(provider, "1.3.6.1.2.1.4.20.1.1", "", entriesByAddress.Count))
     {
-      if (dictionary.ContainsKey(keyValuePair.Key))
-        dictionary[keyValuePair.Key].SetIpAddress(keyValuePair.Value);
+      if (entriesByAddress.ContainsKey(keyValuePair.Key))
+        entriesByAddress[keyValuePair.Key].SetIpAddress(keyValuePair.Value);
     }
-    foreach (KeyValuePair<ulong, string> keyValuePair in SnmpInterfaceScanner.SnmpWalk(provider, "1.3.6.1.2.1.4.20.1.3", "", dictionary.Count))
+    foreach (KeyValuePair<ulong, string> keyValuePair in SnmpInterfaceScanner.SnmpWalk(provider, "1.3.6.1.2.1.4.20.1.3", "", entriesByAddress.Count))
     {
-      if (dictionary.ContainsKey(keyValuePair.Key))
-        dictionary[keyValuePair.Key].SetMask(keyValuePair.Value);
+      if (entriesByAddress.ContainsKey(keyValuePair.Key))
+        entriesByAddress[keyValuePair.Key].SetMask(keyValuePair.Value);
     }
-    return dictionary.Values.ToList<IpAddressEntry>();
+    return entriesByAddress.Values.ToList<IpAddressEntry>();
   }
 
-  private static List<string> GetOntFanQtySnmp(SnmpProvider provider, string baseOid, int maxresult) => provider.Walk(baseOid, string.Empty, maxresult).Values.Select<AsnType, string>((Func<AsnType, string>) (o => ((object) o).ToString())).ToList<string>();
+  private static List<string> GetOntFanQtySnmp(SnmpProvider provider, string baseOid, int maxresult) => provider.Walk(baseOid, string.Empty, maxresult).Values.Select<AsnType, string>(o => o.ToString()).ToList<string>();
 
   private static Dictionary<string, string> TestSNMPwalk(
     SnmpProvider provider,
@@ -405,8 +405,8 @@ public class SnmpInterfaceScanner
       // Only the last OID component is kept as the key, so rows whose suffixes end alike overwrite
       // each other and the last one wins.
       uint[] oidParts = keyValuePair.Key.ToArray();
-      string value = ((object) keyValuePair.Value).ToString();
-      string lastOidPart = oidParts[((IEnumerable<uint>) oidParts).Count<uint>() - 1].ToString((IFormatProvider) CultureInfo.InvariantCulture);
+      string value = keyValuePair.Value.ToString();
+      string lastOidPart = oidParts[oidParts.Count<uint>() - 1].ToString(CultureInfo.InvariantCulture);
       keysRemovedSnmp[lastOidPart] = value;
     }
     return keysRemovedSnmp;
@@ -419,7 +419,7 @@ public class SnmpInterfaceScanner
     int maxResult)
   {
     Oid baseOidSize = new Oid(baseOid);
-    Dictionary<ulong, string> dictionary = new Dictionary<ulong, string>();
+    Dictionary<ulong, string> valuesByKey = new Dictionary<ulong, string>();
     foreach (KeyValuePair<Oid, AsnType> keyValuePair in provider.Walk(baseOidSize, community, maxResult))
     {
       uint[] oidParts = keyValuePair.Key.ToArray();
@@ -427,11 +427,11 @@ public class SnmpInterfaceScanner
       if (oidParts.Length > 4)
       {
         ulong key = SnmpInterfaceScanner.SnmpOidStringToUlongKey(oidParts, baseOidSize.Length);
-        if (!dictionary.ContainsKey(key))
-          dictionary.Add(key, ((object) keyValuePair.Value).ToString());
+        if (!valuesByKey.ContainsKey(key))
+          valuesByKey.Add(key, keyValuePair.Value.ToString());
       }
     }
-    return dictionary;
+    return valuesByKey;
   }
 
   private static ulong SnmpOidStringToUlongKey(uint[] keyFull, int baseSize)
@@ -440,7 +440,7 @@ public class SnmpInterfaceScanner
     for (int index = baseSize; index < keyFull.Length; ++index)
     {
       key <<= 8;
-      key += (ulong) keyFull[index];
+      key += keyFull[index];
     }
     return key;
   }
@@ -453,7 +453,7 @@ public class SnmpInterfaceScanner
     string macAddress = "";
     for (int index = 0; index < 6; ++index)
     {
-      int lowByte = (int) (key & (ulong) byte.MaxValue);
+      int lowByte = (int) (key & byte.MaxValue);
       macAddress = lowByte.ToString("X") + ":" + macAddress;
       // Single hex digits get a leading zero so each part is always two characters.
       if (lowByte <= 15)
