@@ -646,7 +646,7 @@ internal sealed class AssetRescanner
         }
         catch (Exception exception)
         {
-            Logging.Info((IHasLoggingDescription)asset, exception, "Error during set asset details from asset");
+            Logging.Info(asset, exception, "Error during set asset details from asset");
         }
 
         return asset;

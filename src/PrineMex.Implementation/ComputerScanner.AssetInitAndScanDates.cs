@@ -50,7 +50,7 @@ internal sealed partial class ComputerScanner : IComputerScanning
 			}
 			catch (Exception ex)
 			{
-				Utilities.Logging.Logging.DBG((IHasLoggingDescription)a, ex, "Error invoking enumkeu during get user sid for computer scanning");
+				Utilities.Logging.Logging.DBG(a, ex, "Error invoking enumkeu during get user sid for computer scanning");
 			}
 			// If EnumKey failed or returned nothing, LoggedOnUserSID is left as it was.
 			if (subKeyNames == null)
@@ -80,13 +80,13 @@ internal sealed partial class ComputerScanner : IComputerScanning
 				}
 				catch (Exception ex)
 				{
-					Utilities.Logging.Logging.DBG((IHasLoggingDescription)a, ex, "Error scanning wmi during get user sid");
+					Utilities.Logging.Logging.DBG(a, ex, "Error scanning wmi during get user sid");
 				}
 			}
 		}
 		catch (Exception ex2)
 		{
-			Utilities.Logging.Logging.Info((IHasLoggingDescription)a, ex2, "Error during get user sid for computer scanning");
+			Utilities.Logging.Logging.Info(a, ex2, "Error during get user sid for computer scanning");
 		}
 	}
 
@@ -403,7 +403,7 @@ internal sealed partial class ComputerScanner : IComputerScanning
 		}
 		catch (Exception ex)
 		{
-			Utilities.Logging.Logging.Info((IHasLoggingDescription)a, ex, "Error during init asset of computer scanning");
+			Utilities.Logging.Logging.Info(a, ex, "Error during init asset of computer scanning");
 			return a;
 		}
 		finally
@@ -566,7 +566,7 @@ internal sealed partial class ComputerScanner : IComputerScanning
 		}
 		catch (Exception ex2)
 		{
-			Utilities.Logging.Logging.Info((IHasLoggingDescription)a, ex2, "Error updating last scan");
+			Utilities.Logging.Logging.Info(a, ex2, "Error updating last scan");
 		}
 	}
 }
