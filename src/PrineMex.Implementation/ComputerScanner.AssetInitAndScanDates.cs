@@ -84,9 +84,9 @@ internal sealed partial class ComputerScanner : IComputerScanning
 				}
 			}
 		}
-		catch (Exception ex2)
+		catch (Exception ex)
 		{
-			Utilities.Logging.Logging.Info(a, ex2, "Error during get user sid for computer scanning");
+			Utilities.Logging.Logging.Info(a, ex, "Error during get user sid for computer scanning");
 		}
 	}
 
@@ -160,9 +160,9 @@ internal sealed partial class ComputerScanner : IComputerScanning
 				Utilities.Logging.Logging.DBG(ex, $"Error setting mac address {currentMac} as the first in: {a.MacAddresses} for asset {a.AssetName}");
 			}
 		}
-		catch (Exception ex2)
+		catch (Exception ex)
 		{
-			Utilities.Logging.Logging.DBG(ex2, "Error getting computer mac address");
+			Utilities.Logging.Logging.DBG(ex, "Error getting computer mac address");
 		}
 	}
 
@@ -564,9 +564,9 @@ internal sealed partial class ComputerScanner : IComputerScanning
 				Utilities.Logging.Logging.DBG(ex, "Error updating or inserting last scan - updatelastscan");
 			}
 		}
-		catch (Exception ex2)
+		catch (Exception ex)
 		{
-			Utilities.Logging.Logging.Info(a, ex2, "Error updating last scan");
+			Utilities.Logging.Logging.Info(a, ex, "Error updating last scan");
 		}
 	}
 }

@@ -172,9 +172,9 @@ internal sealed partial class ComputerScanner : IComputerScanning
 					DbLogging.LogAssetError(AssetErrorType._1_FailedToConnectWithWMI, asset.AssetIdNumeric, string.Join(", ", from cred in credentials
 						select cred.ToString()), connection);
 				}
-				catch (Exception ex2)
+				catch (Exception ex)
 				{
-					Logging.DBG(ex2, "Error opening sql connection during check WMI");
+					Logging.DBG(ex, "Error opening sql connection during check WMI");
 				}
 				return false;
 			}
@@ -201,9 +201,9 @@ internal sealed partial class ComputerScanner : IComputerScanning
 			asset.FallBackTargets = targets;
 			return false;
 		}
-		catch (Exception ex3)
+		catch (Exception ex)
 		{
-			Logging.Info(ex3, "Error checking WMI");
+			Logging.Info(ex, "Error checking WMI");
 			return false;
 		}
 	}
@@ -698,9 +698,9 @@ internal sealed partial class ComputerScanner : IComputerScanning
 			dbCommand.Parameters.Add(database.NewDBParameter("@AssetId", asset.AssetID));
 			dbCommand.ExecuteNonQuery();
 		}
-		catch (Exception e2)
+		catch (Exception ex)
 		{
-			Logging.DBG(e2, "Error writing premium only");
+			Logging.DBG(ex, "Error writing premium only");
 		}
 	}
 }

@@ -811,9 +811,9 @@ internal sealed class IpScanner : IIpScan
 				}
 			}
 		}
-		catch (Exception exception2)
+		catch (Exception ex)
 		{
-			Logging.DBG(a, exception2, "VMware");
+			Logging.DBG(a, ex, "VMware");
 		}
 	}
 

@@ -230,10 +230,10 @@ namespace PrineMex.Jobs
                             Logging.LogSection(LogSection.SCANNING_PERFORMANCE_COUNTERS, LogLevel.DEBUG, $"PerformanceCounterScanningJob: Added {queued} target(s) to queue");
                         }
                     }
-                    catch (Exception ex2)
+                    catch (Exception ex)
                     {
-                        performanceCounterTargetScan.ErrorText = ex2.Message;
-                        Logging.LogSection(LogSection.SCANNING_PERFORMANCE_COUNTERS, LogLevel.ERROR, ex2, "PerformanceCounterScanningJob: Error scanning performance counters");
+                        performanceCounterTargetScan.ErrorText = ex.Message;
+                        Logging.LogSection(LogSection.SCANNING_PERFORMANCE_COUNTERS, LogLevel.ERROR, ex, "PerformanceCounterScanningJob: Error scanning performance counters");
                     }
                     // The scan row is saved even when the run failed or found no assets, so the
                     // last-scanned time always moves forward.
