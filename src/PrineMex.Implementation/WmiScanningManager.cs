@@ -3451,9 +3451,9 @@ namespace PrineMex
                 managementObjectSearcher.Options.Rewindable = false;
                 managementObjectSearcher.Options.Timeout = new TimeSpan(0, 15, 0);
                 managementObjectSearcher.Scope = scope;
-                using (ManagementObjectSearcher managementObjectSearcher2 = managementObjectSearcher)
+                using (managementObjectSearcher)
                 {
-                    using (ManagementObjectCollection managementObjectCollection = managementObjectSearcher2.Get())
+                    using (ManagementObjectCollection managementObjectCollection = managementObjectSearcher.Get())
                     {
                         _ = managementObjectCollection.Count;
                     }
