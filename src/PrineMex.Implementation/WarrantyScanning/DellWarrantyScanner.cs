@@ -106,11 +106,11 @@ namespace PrineMex.WarrantyScanning
                 {
                     Proxy = webProxy
                 };
-                var restClient1 = new RestSharp.RestRequest(RestSharp.Method.POST);
-                restClient1.AddHeader("cache-control", "no-cache");
-                restClient1.AddHeader("content-type", "application/x-www-form-urlencoded");
-                restClient1.AddParameter("application/x-www-form-urlencoded", "grant_type=client_credentials&client_id=YOUR_CLIENT_ID" + "&client_secret=YOUR_CLIENT_SECRET", RestSharp.ParameterType.RequestBody);
-                return restClient.Execute(restClient1);
+                var request = new RestSharp.RestRequest(RestSharp.Method.POST);
+                request.AddHeader("cache-control", "no-cache");
+                request.AddHeader("content-type", "application/x-www-form-urlencoded");
+                request.AddParameter("application/x-www-form-urlencoded", "grant_type=client_credentials&client_id=YOUR_CLIENT_ID" + "&client_secret=YOUR_CLIENT_SECRET", RestSharp.ParameterType.RequestBody);
+                return restClient.Execute(request);
             }
             catch (Exception)
             {
