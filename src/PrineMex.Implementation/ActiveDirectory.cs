@@ -680,17 +680,17 @@ namespace PrineMex
         /// example, three identical messages in a row give one warning with "3 occurrences".
         /// Identical messages that are not adjacent are logged separately.
         /// </summary>
-        private static void LogAdScheduleExceptions(string objectType, List<Tuple<string, Exception>> list, string parentPath, string domain)
+        private static void LogAdScheduleExceptions(string objectType, List<Tuple<string, Exception>> failures, string parentPath, string domain)
         {
-            for (var i = 0; i < list.Count; i++)
+            for (var i = 0; i < failures.Count; i++)
             {
-                var message = $"Could not scan {objectType} {list[i].Item1} in OU {parentPath} on domain {domain}.";
-                var currentException = list[i].Item2;
+                var message = $"Could not scan {objectType} {failures[i].Item1} in OU {parentPath} on domain {domain}.";
+                var currentException = failures[i].Item2;
 
                 // Count occurrences of the same exception in order to group them
                 var occurrencesCounter = 1;
                 // This advances the outer index past the grouped entries.
-                while (i < list.Count - 1 && list[i + 1].Item2.Message == currentException.Message)
+                while (i < failures.Count - 1 && failures[i + 1].Item2.Message == currentException.Message)
                 {
                     occurrencesCounter++;
                     i++;

@@ -307,30 +307,30 @@ internal sealed class ActiveScanner : IActiveScanning
 										{
 											Logging.LogSection(LogSection.ActiveScanning, LogLevel.Info, "Search found Windows computer " + serverkey);
 
-											ActiveScanWindowsInfo? aswi2 = null;
+											ActiveScanWindowsInfo? windowsInfo = null;
 
 											// An existing entry of the other kind (a device rather
 											// than a Windows computer) gives null from the cast
 											// and is replaced by a new entry.
 											if (_ascanresults.ContainsKey(serverkey))
 											{
-												aswi2 = _ascanresults[serverkey] as ActiveScanWindowsInfo;
+												windowsInfo = _ascanresults[serverkey] as ActiveScanWindowsInfo;
 											}
 
-											if (aswi2 == null)
+											if (windowsInfo == null)
 											{
-												aswi2 = new ActiveScanWindowsInfo();
-												_ascanresults[serverkey] = aswi2;
+												windowsInfo = new ActiveScanWindowsInfo();
+												_ascanresults[serverkey] = windowsInfo;
 											}
 
-											aswi2.LoggedIn = true;
-											aswi2.ForceRescan = rdr.ScanNow;
+											windowsInfo.LoggedIn = true;
+											windowsInfo.ForceRescan = rdr.ScanNow;
 											// Cut to 15 characters, the NetBIOS name length limit.
-											aswi2.Netbiosname = MyStrings.Left(sre.Attributes["cn"][0].ToString()!, 15);
-											aswi2.Domain = domain.NetbiosName;
+											windowsInfo.Netbiosname = MyStrings.Left(sre.Attributes["cn"][0].ToString()!, 15);
+											windowsInfo.Domain = domain.NetbiosName;
 
-											aswi2.FQDN = fqdn;
-											aswi2.OU = ouscope;
+											windowsInfo.FQDN = fqdn;
+											windowsInfo.OU = ouscope;
 										}
 										else
 										{

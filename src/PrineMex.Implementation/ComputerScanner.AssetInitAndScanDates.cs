@@ -347,12 +347,12 @@ internal sealed partial class ComputerScanner : IComputerScanning
 				}
 				case ScanMethod.LsAgentPush:
 				{
-					DateTime dateTime2 = ((!(a.LoggedOn == DateTime.MinValue)) ? a.LoggedOn : dateTimeService.GetDatabaseDateTime());
-					dataRow["LastLsAgent"] = dateTime2;
+					DateTime lastSeen = ((!(a.LoggedOn == DateTime.MinValue)) ? a.LoggedOn : dateTimeService.GetDatabaseDateTime());
+					dataRow["LastLsAgent"] = lastSeen;
 					dataRow["LsAgentVersion"] = a.LsAgentVersion;
 					dataRow["oscode"] = a.OScode;
 					dataRow["SP"] = a.WindowsServicePack;
-					dataRow["lastseen"] = dateTime2;
+					dataRow["lastseen"] = lastSeen;
 					if (dataRow["DescriptionLock"] is DBNull || !Convert.ToBoolean(dataRow["DescriptionLock"]))
 					{
 						dataRow["description"] = a.Description;

@@ -594,10 +594,10 @@ internal sealed partial class ComputerScanner : IComputerScanning
 		}
 		try
 		{
-			IPAddress[] hostAddresses2 = Dns.GetHostAddresses(asset.AssetName);
-			if (hostAddresses2.Length != 0)
+			IPAddress[] nameAddresses = Dns.GetHostAddresses(asset.AssetName);
+			if (nameAddresses.Length != 0)
 			{
-				foreach (IPAddress address in hostAddresses2)
+				foreach (IPAddress address in nameAddresses)
 				{
 					if (!address.IsIPv6LinkLocal && address.AddressFamily != AddressFamily.InterNetworkV6)
 					{
@@ -605,7 +605,7 @@ internal sealed partial class ComputerScanner : IComputerScanning
 						break;
 					}
 				}
-				foreach (IPAddress address in hostAddresses2)
+				foreach (IPAddress address in nameAddresses)
 				{
 					if (address.AddressFamily == AddressFamily.InterNetworkV6)
 					{
@@ -661,13 +661,13 @@ internal sealed partial class ComputerScanner : IComputerScanning
 		}
 		if (result == string.Empty)
 		{
-			IPAddress[] hostAddresses2;
+			IPAddress[] nameAddresses;
 			try
 			{
-				hostAddresses2 = Dns.GetHostAddresses(asset.AssetName);
-				if (hostAddresses2.Length != 0)
+				nameAddresses = Dns.GetHostAddresses(asset.AssetName);
+				if (nameAddresses.Length != 0)
 				{
-					foreach (IPAddress address in hostAddresses2)
+					foreach (IPAddress address in nameAddresses)
 					{
 						if (!address.IsIPv6LinkLocal && address.AddressFamily != AddressFamily.InterNetworkV6)
 						{

@@ -390,21 +390,21 @@ internal sealed class DeploymentScheduler
                                 foreach (string reportParam in deploymentPackage.ReportParams.Split(RepSplit, StringSplitOptions.RemoveEmptyEntries))
                                 {
                                     string reportParamKey = reportParam.Split('=')[0];
-                                    string reportParamCondition1 = string.Empty;
-                                    bool val1 = true;
+                                    string reportParamValue = string.Empty;
+                                    bool isFirstPart = true;
                                     for (int i = 1; i < reportParam.Split('=').Count(); i++)
                                     {
-                                        if (val1)
+                                        if (isFirstPart)
                                         {
-                                            reportParamCondition1 = reportParamCondition1 + reportParam.Split('=')[i];
-                                            val1 = false;
+                                            reportParamValue = reportParamValue + reportParam.Split('=')[i];
+                                            isFirstPart = false;
                                         }
                                         else
                                         {
-                                            reportParamCondition1 = reportParamCondition1 + "=" + reportParam.Split('=')[i];
+                                            reportParamValue = reportParamValue + "=" + reportParam.Split('=')[i];
                                         }
                                     }
-                                    reportArgs.Add(db.NewDBParameter(reportParamKey, reportParamCondition1));
+                                    reportArgs.Add(db.NewDBParameter(reportParamKey, reportParamValue));
                                 }
                                 //Add server paramater : This parameter must be defined
                                 reportArgs.Add(db.NewDBParameter("@server", powConfig.ThisServer));

@@ -151,11 +151,11 @@ internal sealed class IpScanner : IIpScan
 		// Credentials must be added before this, because SNMP, SSH and VMware probes read them
 		// from the asset.
 		bool isWindows = CheckForWindows(a);
-		using (IDbConnection dbConnection2 = DB.Instance.NewDbConnection())
+		using (IDbConnection dbConnection = DB.Instance.NewDbConnection())
 		{
-			using (IDbContext dbContext = _dbContextFactory.Create(dbConnection2))
+			using (IDbContext dbContext = _dbContextFactory.Create(dbConnection))
 			{
-				DB.Instance.OpenConn(dbConnection2);
+				DB.Instance.OpenConn(dbConnection);
 				if (!string.IsNullOrWhiteSpace(a.NetbiosName))
 				{
 					NetbiosData value = new NetbiosData
@@ -170,7 +170,7 @@ internal sealed class IpScanner : IIpScan
 				{
 					// SNMP runs only when the port probes did not already say Windows. Its result
 					// can also set a type or ObjectID that makes later steps skip work.
-					isWindows = CheckForWindowsSNMP(a, dbConnection2, dbContext, isWindows: false, isFromDeviceRecognition: false);
+					isWindows = CheckForWindowsSNMP(a, dbConnection, dbContext, isWindows: false, isFromDeviceRecognition: false);
 					if (a.SnmpInfo != null)
 					{
 						_recognitionManager.UpdateDeviceData(a, CaptureProtocol.Snmp, JsonConvert.SerializeObject(a.SnmpInfo), dbContext);
@@ -178,7 +178,7 @@ internal sealed class IpScanner : IIpScan
 				}
 				// FTP, SMTP and HTTP banners can flip the Windows decision either way, so the
 				// later steps use the value returned here.
-				isWindows = JunkScans(a, isWindows, dbConnection2, e, dbContext);
+				isWindows = JunkScans(a, isWindows, dbConnection, e, dbContext);
 				if (a.AssetType == AssetTypes.VMware || a.AssetType == AssetTypes.VmwareCenter)
 				{
 					ScanVmware(a, e);
@@ -195,7 +195,7 @@ internal sealed class IpScanner : IIpScan
 				}
 				// Runs after SNMP and the HTTP probes because it skips SSH for SNMP, Cisco, VMware
 				// and printer devices unless the type or OID forces SSH.
-				CheckSSH(a, isWindows, dbConnection2);
+				CheckSSH(a, isWindows, dbConnection);
 				if (FeatureTogglesProvider.IsDeviceRecognitionExtendedFingerPrintEnabled)
 				{
 					if (!string.IsNullOrWhiteSpace(a.SSHServer))
@@ -220,7 +220,7 @@ internal sealed class IpScanner : IIpScan
 				// untyped devices, get one more chance to be recognised as Windows.
 				if ((isWindows && string.IsNullOrWhiteSpace(a.Domain)) || (!isWindows && a.AssetType == AssetTypes.unknown))
 				{
-					if (DeviceHelpers.IsWindowsAsset(a, dbConnection2, e, DB.Instance))
+					if (DeviceHelpers.IsWindowsAsset(a, dbConnection, e, DB.Instance))
 					{
 						isWindows = true;
 					}
@@ -320,14 +320,14 @@ internal sealed class IpScanner : IIpScan
 							// device.
 							a.AssetType = AssetTypes.NetworkDevice;
 						}
-						SaveAsset(a, dbConnection2, i, false, false);
+						SaveAsset(a, dbConnection, i, false, false);
 						// When the save was skipped because the stored record has SNMP data, the
 						// second SNMP pass is not run.
 						if (!(from err in a.AssetErrors
 						where err.ErrorText == "SNMP was not scanned, but existing record has SNMP info."
 						select err).Any())
 						{
-							CheckForWindowsSNMP(a, dbConnection2, dbContext, isWindows, isFromDeviceRecognition: true);
+							CheckForWindowsSNMP(a, dbConnection, dbContext, isWindows, isFromDeviceRecognition: true);
 							if (a.SnmpInfo != null)
 							{
 								_recognitionManager.UpdateDeviceData(a, CaptureProtocol.Snmp, JsonConvert.SerializeObject(a.SnmpInfo), dbContext);
@@ -348,7 +348,7 @@ internal sealed class IpScanner : IIpScan
 				{
 					Logging.LogSection(LogSection.ipScan, LogLevel.INFO, a, "Handing off to Windows scanning");
 					ScanWithRecognition(a);
-					UpdateInfoIfDelayed(a, e, dbConnection2, i);
+					UpdateInfoIfDelayed(a, e, dbConnection, i);
 				}
 				if (a.AssetType == AssetTypes.CitrixXenServer)
 				{
@@ -362,7 +362,7 @@ internal sealed class IpScanner : IIpScan
 				{
 					_recognitionManager.UpdateDeviceData(a, CaptureProtocol.Ports, JsonConvert.SerializeObject(a.PortScanner.GetCheckedOpenPorts()), dbContext);
 				}
-				DB.Instance.CloseConn(dbConnection2);
+				DB.Instance.CloseConn(dbConnection);
 			}
 		}
 		Logging.LogSection(LogSection.ipScan, LogLevel.INFO, a, "Ending IP scan");
@@ -1691,10 +1691,10 @@ internal sealed class IpScanner : IIpScan
 					{
 						SaveRelations(a, conn);
 					}
-					foreach (AssetError error2 in a.AssetErrors)
+					foreach (AssetError error in a.AssetErrors)
 					{
-						Logging.LogSection(LogSection.OUTPUT, LogLevel.INFO, a, "Adding error: " + error2.Errortype.ToString() + " - " + error2.ErrorText);
-						DbLogging.LogAssetError(error2.Errortype, a.AssetIdNumeric, error2.ErrorText, conn);
+						Logging.LogSection(LogSection.OUTPUT, LogLevel.INFO, a, "Adding error: " + error.Errortype.ToString() + " - " + error.ErrorText);
+						DbLogging.LogAssetError(error.Errortype, a.AssetIdNumeric, error.ErrorText, conn);
 					}
 				}
 				catch (Exception ex)

@@ -20,16 +20,16 @@ internal sealed class SmbInfoReader
 			// Names are read after disconnecting; they stay set from the connect handshake.
 			smb1Client.Disconnect();
 			// Keys compare case-insensitively; a blank name is left out rather than added empty.
-			Dictionary<string, string> dictionary = new Dictionary<string, string>(StringComparer.InvariantCultureIgnoreCase);
+			Dictionary<string, string> systemInfo = new Dictionary<string, string>(StringComparer.InvariantCultureIgnoreCase);
 			if (!string.IsNullOrWhiteSpace(smb1Client.Hostname))
 			{
-				dictionary.Add("ComputerName", smb1Client.Hostname);
+				systemInfo.Add("ComputerName", smb1Client.Hostname);
 			}
 			if (!string.IsNullOrWhiteSpace(smb1Client.Domainname))
 			{
-				dictionary.Add("Domain", smb1Client.Domainname);
+				systemInfo.Add("Domain", smb1Client.Domainname);
 			}
-			result = dictionary;
+			result = systemInfo;
 		}
 		catch (Exception ex)
 		{

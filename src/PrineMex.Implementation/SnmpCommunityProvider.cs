@@ -26,8 +26,8 @@ internal class SnmpCommunityProvider : SnmpProvider
     {
         // A non-blank context is appended as "community@context", so "public" with context "vlan5"
         // becomes "public@vlan5"; a blank context uses the bare community.
-        var context2 = string.IsNullOrWhiteSpace(context) ? _snmpCommunityString : _snmpCommunityString + "@" + context;
-        var snmp = new SimpleSnmp(_ipAddress, context2) { Timeout = this.Timeout };
+        var community = string.IsNullOrWhiteSpace(context) ? _snmpCommunityString : _snmpCommunityString + "@" + context;
+        var snmp = new SimpleSnmp(_ipAddress, community) { Timeout = this.Timeout };
 
         Dictionary<Oid, AsnType> readResults = snmp.Get(this.Version, snmpGetPdu);
 

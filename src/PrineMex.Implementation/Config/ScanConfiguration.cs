@@ -1617,8 +1617,8 @@ namespace PrineMex.Config {
             }
         }
 
-        private static bool AnyRegistryKeyExists(List<string> list) {
-            foreach (string regLocation in list) {
+        private static bool AnyRegistryKeyExists(List<string> regLocations) {
+            foreach (string regLocation in regLocations) {
                 // The key is opened read-only and disposed straight away. Existence alone is the
                 // test.
                 using (var uninstallKey = Registry.LocalMachine.OpenSubKey(regLocation, false)) {
