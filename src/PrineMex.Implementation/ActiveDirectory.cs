@@ -374,7 +374,7 @@ namespace PrineMex
                     var currentOu = ldapPath.Substring(currentOrgUnitLdapPath);
                     // A cached domain controller row for the NetBIOS name takes precedence over
                     // the DNS name derived from the path.
-                    var tsysDomainControllersCachedRow = ((AbstractDataCache<string, TsysDomainControllersCachedRow>)_scanConfig.TsysDomainControllers).GetData(adUserDomain.Trim());
+                    var tsysDomainControllersCachedRow = _scanConfig.TsysDomainControllers.GetData(adUserDomain.Trim());
                     var dnsControllerDns = tsysDomainControllersCachedRow != null ? tsysDomainControllersCachedRow.DomainControllerDns : currentOu.GetDnsDomainFromAdsiPath().Trim();
                     myDomain = new global::PrineMex.BL.ActiveDirectory.Domain
                     {
@@ -530,7 +530,7 @@ namespace PrineMex
                 var userSite = _scanConfig.TsysAsServersCache.ThisServer;
 
                 // Get DC information
-                var tsysDomainControllersCachedRow = ((AbstractDataCache<string, TsysDomainControllersCachedRow>)_scanConfig.TsysDomainControllers).GetData(domainNetbiosName.Trim());
+                var tsysDomainControllersCachedRow = _scanConfig.TsysDomainControllers.GetData(domainNetbiosName.Trim());
                 var dnsControllerDns = tsysDomainControllersCachedRow != null ? tsysDomainControllersCachedRow.DomainControllerDns : adsiPath.GetDnsDomainFromAdsiPath().Trim();
                 myDomain.DnsName = dnsControllerDns;
                 myDomain.NetbiosName = domainNetbiosName.Trim();
@@ -786,7 +786,7 @@ namespace PrineMex
         private string GetDnsDomainName(string netbiosDomain, string username, string password)
         {
             {
-                var tsysDomainControllersCachedRow = ((AbstractDataCache<string, TsysDomainControllersCachedRow>)_scanConfig.TsysDomainControllers).GetData(netbiosDomain);
+                var tsysDomainControllersCachedRow = _scanConfig.TsysDomainControllers.GetData(netbiosDomain);
                 if (tsysDomainControllersCachedRow != null)
                     return tsysDomainControllersCachedRow.DomainControllerDns;
             }
@@ -829,7 +829,7 @@ namespace PrineMex
         {
             int credentialIndex;
             var allCredentialsForDomain = _scanConfig.CredentialManager.GetAllCredentialsForDomain(netbiosDomain).Get(CredentialFamily.Active_Directory);
-            var tsysDomainControllersCachedRow = ((AbstractDataCache<string, TsysDomainControllersCachedRow>)_scanConfig.TsysDomainControllers).GetData(netbiosDomain);
+            var tsysDomainControllersCachedRow = _scanConfig.TsysDomainControllers.GetData(netbiosDomain);
             if (tsysDomainControllersCachedRow != null)
                 return tsysDomainControllersCachedRow.DomainControllerDns;
             for (credentialIndex = 0; credentialIndex < allCredentialsForDomain.Count; credentialIndex++)
@@ -898,7 +898,7 @@ namespace PrineMex
             Exception connectionException = null;
             try
             {
-                var tsysDomainControllersCachedRow = ((AbstractDataCache<string, TsysDomainControllersCachedRow>)_scanConfig.TsysDomainControllers).GetData(myDomain.NetbiosName.Trim());
+                var tsysDomainControllersCachedRow = _scanConfig.TsysDomainControllers.GetData(myDomain.NetbiosName.Trim());
                 var dnsControllerDns = tsysDomainControllersCachedRow != null ? tsysDomainControllersCachedRow.DomainControllerDns : myDomain.DnsName.GetDnsDomainFromAdsiPath().Trim();
                 var credentials = myDomain.credentials.Get(CredentialFamily.Active_Directory);
                 var connected = false;

@@ -267,7 +267,7 @@ internal sealed class AdsiScheduleScanner : IAdsiScheduleScanning
             string dnsName = path.GetDnsDomainFromAdsiPath();
 
             var tsysDomainControllersCachedRow =
-                ((AbstractDataCache<string, TsysDomainControllersCachedRow>)_scanConfig.TsysDomainControllers).GetData(
+                _scanConfig.TsysDomainControllers.GetData(
                     domain.Trim());
             // Prefers the cached domain controller for the NetBIOS domain, otherwise uses the DNS
             // domain taken from the path.

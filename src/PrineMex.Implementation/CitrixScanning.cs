@@ -118,7 +118,7 @@ namespace PrineMex
             {
                 if (dbContext != null)
                 {
-                    ((IDisposable)dbContext).Dispose();
+                    dbContext.Dispose();
                 }
             }
             Logging.LogSection(LogSection.ThirdPartyScanning, LogLevel.Important, myDevice, "Ending Xen Management API scan.");
@@ -129,7 +129,7 @@ namespace PrineMex
             CitrixConnectionResult cr = default(CitrixConnectionResult);
             // Uses the static service configuration for the MAC blacklist, not the injected
             // _scanConfig.
-            CitrixPool citrixPool = _citrixClient.ScanCitrix(pool, username, password, (IFilter<string>)ServiceStarter.ScanConfig.MacAddressBlackListFilter, out cr);
+            CitrixPool citrixPool = _citrixClient.ScanCitrix(pool, username, password, ServiceStarter.ScanConfig.MacAddressBlackListFilter, out cr);
             // The pool is returned only on success, so callers may rely on Item2 being non-null
             // only then.
             if (cr != CitrixConnectionResult.Success)

@@ -829,7 +829,7 @@ internal sealed class CleanupService : ICleanup
 
                     for (; index < startindex + 100 && index < dt.Rows.Count; index++)
                     {
-                        prm.Add((IDbDataParameter)_db.NewDBParameter("@p" + (index - startindex), dt.Rows[index]["MessageID"]));
+                        prm.Add(_db.NewDBParameter("@p" + (index - startindex), dt.Rows[index]["MessageID"]));
                         delSql += ", @p" + (index - startindex);
                     }
 

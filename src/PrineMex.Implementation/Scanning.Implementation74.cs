@@ -70,7 +70,7 @@ internal static class ChromecastDetector
 		}
 		catch (Exception ex)
 		{
-			Logging.DBG(ex, "Error during check chromecast", null, (LogSection?)null, (string)null);
+			Logging.DBG(ex, "Error during check chromecast", null, null, null);
 		}
 		result = false;
 		return result;

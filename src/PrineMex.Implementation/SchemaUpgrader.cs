@@ -1017,9 +1017,9 @@ internal static class SchemaUpgrader
                     guest.Asset = asset;
                     vmManager.UpdateVmMacAddresses(guest, dbContext);
 
-                    ((IRepositoryBase<AssetGroup>)assetGroupRepository).UpdateAndSave(agrMain, dbContext);
+                    assetGroupRepository.UpdateAndSave(agrMain, dbContext);
 
-                    var newAssetId = ((IRepositoryBase<Asset>)assetRepository).AddOrUpdateAndSave(asset, dbContext).Id;
+                    var newAssetId = assetRepository.AddOrUpdateAndSave(asset, dbContext).Id;
 
                     DB.Instance.ExecuteNonQuery(conn, "UPDATE tblVmwareGuest SET AssetID=@AssetID, HostID=@HostID, MacAddress=@MacAddress, AssetType=@AssetType WHERE GuestID=@GuestID", DB.Instance.NewDBParameter("@AssetID", newAssetId), DB.Instance.NewDBParameter("@HostID", vmwareHostId), DB.Instance.NewDBParameter("@MacAddress", asset.Mac ?? string.Empty), DB.Instance.NewDBParameter("@AssetType", AssetTypes.VMWareGuest), DB.Instance.NewDBParameter("@GuestID", drGuest["GuestID"]));
                 }

@@ -252,7 +252,7 @@ namespace PrineMex.Mac
                     // "yes" and "no" are matched case-insensitively and stored as "true" and
                     // "false". Null or any other text is stored as DBNull. The same mapping is
                     // used for the other yes/no fields below.
-                    r["AutoMounted"] = (volume.AutoMounted != null) ? (volume.AutoMounted.ToLower() == "yes") ? "true" : (volume.AutoMounted.ToLower() == "no") ? "false" : (object)DBNull.Value : (object)DBNull.Value;
+                    r["AutoMounted"] = (volume.AutoMounted != null) ? (volume.AutoMounted.ToLower() == "yes") ? "true" : (volume.AutoMounted.ToLower() == "no") ? "false" : DBNull.Value : DBNull.Value;
                     r["MountedFrom"] = volume.mntfromname;
                     r["MountPoint"] = volume.Fsmtnonname;
                     r["Type"] = volume.Fstypename;
@@ -341,11 +341,11 @@ namespace PrineMex.Mac
                         r["Name"] = name;
                         r["DeviceType"] = display.DeviceType;
                         r["DisplayType"] = display.DisplayType;
-                        r["BuiltIn"] = (display.BuiltIn != null) ? (display.BuiltIn.ToLower() == "yes") ? "true" : (display.BuiltIn.ToLower() == "no") ? "false" : (object)DBNull.Value : (object)DBNull.Value;
+                        r["BuiltIn"] = (display.BuiltIn != null) ? (display.BuiltIn.ToLower() == "yes") ? "true" : (display.BuiltIn.ToLower() == "no") ? "false" : DBNull.Value : DBNull.Value;
                         r["Depth"] = display.Depth;
-                        r["Main"] = (display.Main != null) ? (display.Main.ToLower() == "yes") ? "true" : (display.Main.ToLower() == "no") ? "false" : (object)DBNull.Value : (object)DBNull.Value;
+                        r["Main"] = (display.Main != null) ? (display.Main.ToLower() == "yes") ? "true" : (display.Main.ToLower() == "no") ? "false" : DBNull.Value : DBNull.Value;
                         r["Mirror"] = display.Mirror;
-                        r["Online"] = (display.Online != null) ? (display.Online.ToLower() == "yes") ? "true" : (display.Online.ToLower() == "no") ? "false" : (object)DBNull.Value : (object)DBNull.Value;
+                        r["Online"] = (display.Online != null) ? (display.Online.ToLower() == "yes") ? "true" : (display.Online.ToLower() == "no") ? "false" : DBNull.Value : DBNull.Value;
                         r["Resolution"] = display.Resolution;
                         r["CoreImage"] = display.CoreImage;
                         r["QuartzExtreme"] = display.QuartzExtreme;
@@ -526,12 +526,12 @@ namespace PrineMex.Mac
                     r["Firmware"] = burner.Firmware;
                     r["Interconnect"] = burner.Interconnect;
                     r["BurnSupport"] = burner.BurnSupport;
-                    r["BurnUnderrunProtection"] = (burner.BurnUnderrunProt != null) ? (burner.BurnUnderrunProt.ToLower() == "yes") ? "true" : (burner.BurnUnderrunProt.ToLower() == "no") ? "false" : (object)DBNull.Value : (object)DBNull.Value;
+                    r["BurnUnderrunProtection"] = (burner.BurnUnderrunProt != null) ? (burner.BurnUnderrunProt.ToLower() == "yes") ? "true" : (burner.BurnUnderrunProt.ToLower() == "no") ? "false" : DBNull.Value : DBNull.Value;
                     r["Cache"] = burner.Cache; ;
                     r["CDWrite"] = burner.CDWrite;
                     r["DVDWrite"] = burner.DVDWrite;
-                    r["Media"] = (burner.Media != null) ? (burner.Media.ToLower() == "yes") ? "true" : (burner.Media.ToLower() == "no") ? "false" : (object)DBNull.Value : (object)DBNull.Value;
-                    r["ReadDVD"] = (burner.ReadDVD != null) ? (burner.ReadDVD.ToLower() == "yes") ? "true" : (burner.ReadDVD.ToLower() == "no") ? "false" : (object)DBNull.Value : (object)DBNull.Value;
+                    r["Media"] = (burner.Media != null) ? (burner.Media.ToLower() == "yes") ? "true" : (burner.Media.ToLower() == "no") ? "false" : DBNull.Value : DBNull.Value;
+                    r["ReadDVD"] = (burner.ReadDVD != null) ? (burner.ReadDVD.ToLower() == "yes") ? "true" : (burner.ReadDVD.ToLower() == "no") ? "false" : DBNull.Value : DBNull.Value;
                     r["WriteStrategies"] = burner.WriteStrategies;
 
                     newData.Rows.Add(r);
@@ -636,14 +636,14 @@ namespace PrineMex.Mac
                 r["CPUType"] = myMac.MacScanResult.MacHwOverview.CPUType;
                 // A missing CPU or package count is stored as DBNull. A non-numeric value makes
                 // Convert.ToInt32 throw, which the catch logs.
-                r["NrOfCPUs"] = myMac.MacScanResult.MacHwOverview.NrOfCPUs == null ? DBNull.Value : (object)Convert.ToInt32(myMac.MacScanResult.MacHwOverview.NrOfCPUs);
+                r["NrOfCPUs"] = myMac.MacScanResult.MacHwOverview.NrOfCPUs == null ? DBNull.Value : Convert.ToInt32(myMac.MacScanResult.MacHwOverview.NrOfCPUs);
                 r["CPUSpeed"] = myMac.MacScanResult.MacHwOverview.CPUSpeed;
                 r["L2CachePerCPU"] = myMac.MacScanResult.MacHwOverview.L2CachePerCPU;
                 r["Memory"] = myMac.MacScanResult.MacHwOverview.Memory;
                 r["BusSpeed"] = myMac.MacScanResult.MacHwOverview.BusSpeed;
                 r["BootROMVersion"] = myMac.MacScanResult.MacHwOverview.BootROMVersion;
                 r["SerialNumber"] = myMac.MacScanResult.MacHwOverview.SerialNumber;
-                r["Packages"] = myMac.MacScanResult.MacHwOverview.Packages == null ? DBNull.Value : (object)Convert.ToInt32(myMac.MacScanResult.MacHwOverview.Packages);
+                r["Packages"] = myMac.MacScanResult.MacHwOverview.Packages == null ? DBNull.Value : Convert.ToInt32(myMac.MacScanResult.MacHwOverview.Packages);
                 r["PlatformUUID"] = myMac.MacScanResult.MacHwOverview.PlatformUUID;
                 r["SMCVersionSystem"] = myMac.MacScanResult.MacHwOverview.SMCVersionSystem;
 

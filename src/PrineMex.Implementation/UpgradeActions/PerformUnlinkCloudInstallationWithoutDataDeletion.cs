@@ -30,16 +30,16 @@ public class PerformUnlinkCloudInstallationWithoutDataDeletion : IPerformUnlinkC
   {
     // A missing cloud configuration for this server means nothing to unlink, and only a log line
     // is written.
-    if ((object) this.cloudApiManager.GetCloudConfiguration(this.scanConfig.ThisServer) == null)
+    if (this.cloudApiManager.GetCloudConfiguration(this.scanConfig.ThisServer) == null)
     {
-      Logging.AlwaysLogSection(LogSection.CloudManagement, LogLevel.Info, "Upgraded from version " + version + " to " + this.scanConfig.ServiceVersion + " - current scan server has no active cloud configuration", (IHasLoggingDescription) null, (Exception) null);
+      Logging.AlwaysLogSection(LogSection.CloudManagement, LogLevel.Info, "Upgraded from version " + version + " to " + this.scanConfig.ServiceVersion + " - current scan server has no active cloud configuration", null, null);
     }
     else
     {
-      Logging.AlwaysLogSection(LogSection.CloudManagement, LogLevel.Info, "Upgraded from version " + version + " to " + this.scanConfig.ServiceVersion + " with existing cloud installation - going to unlink the installation", (IHasLoggingDescription) null, (Exception) null);
+      Logging.AlwaysLogSection(LogSection.CloudManagement, LogLevel.Info, "Upgraded from version " + version + " to " + this.scanConfig.ServiceVersion + " with existing cloud installation - going to unlink the installation", null, null);
       // A failed unlink does not throw here; it is only reported in the log below.
       bool unlinked = this.cloudUnlinkingManager.Unlink(this.scanConfig.ThisServer);
-      Logging.AlwaysLogSection(LogSection.CloudManagement, LogLevel.Info, unlinked ? "Unlinking after upgrade from version " + version + " to " + this.scanConfig.ServiceVersion + " successful." : "Unlinking after upgrade from version " + version + " to " + this.scanConfig.ServiceVersion + " failed.", (IHasLoggingDescription) null, (Exception) null);
+      Logging.AlwaysLogSection(LogSection.CloudManagement, LogLevel.Info, unlinked ? "Unlinking after upgrade from version " + version + " to " + this.scanConfig.ServiceVersion + " successful." : "Unlinking after upgrade from version " + version + " to " + this.scanConfig.ServiceVersion + " failed.", null, null);
     }
   }
 }

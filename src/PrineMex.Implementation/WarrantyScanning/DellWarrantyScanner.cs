@@ -99,7 +99,7 @@ namespace PrineMex.WarrantyScanning
         private RestSharp.IRestResponse GetNewAccessToken()
         {
             // A proxy is built for each request from the default settings and may be null.
-            System.Net.IWebProxy webProxy = this._httpClientFactory.CreateWebProxy((PrineMex.Utilities.HttpClient.ClientProxySettings) null, new PrineMex.Utilities.Logging.LogSection?(PrineMex.Utilities.Logging.LogSection.PassiveScanning));
+            System.Net.IWebProxy webProxy = this._httpClientFactory.CreateWebProxy(null, new PrineMex.Utilities.Logging.LogSection?(PrineMex.Utilities.Logging.LogSection.PassiveScanning));
             try
             {
                 var restClient = new RestSharp.RestClient("https://apigtwb2c.us.dell.com/auth/oauth/v2/token")
@@ -125,7 +125,7 @@ namespace PrineMex.WarrantyScanning
         /// </summary>
         private RestSharp.IRestResponse GetWarrantyInformation(string serial, string accessToken)
         {
-            System.Net.IWebProxy webProxy = this._httpClientFactory.CreateWebProxy((PrineMex.Utilities.HttpClient.ClientProxySettings) null, new PrineMex.Utilities.Logging.LogSection?(PrineMex.Utilities.Logging.LogSection.PassiveScanning));
+            System.Net.IWebProxy webProxy = this._httpClientFactory.CreateWebProxy(null, new PrineMex.Utilities.Logging.LogSection?(PrineMex.Utilities.Logging.LogSection.PassiveScanning));
             try
             {
                 var client = new RestSharp.RestClient("https://apigtwb2c.us.dell.com/PROD/sbil/eapi/v5/asset-entitlements")
