@@ -22,16 +22,16 @@ namespace PrineMex
             /// </summary>
             public IEnumerable<IdPair<T0>> GetRelated(T0 parent)
             {
-                var tmp = new List<IdPair<T0>>();
+                var related = new List<IdPair<T0>>();
                 if (_childParent.ContainsKey(parent))
                 {
-                    tmp.AddRange(_childParent[parent].Select(a => new IdPair<T0>(parent, a.Key)));
+                    related.AddRange(_childParent[parent].Select(a => new IdPair<T0>(parent, a.Key)));
                 }
                 if (_parentChild.ContainsKey(parent))
                 {
-                    tmp.AddRange(_parentChild[parent].Select(a => new IdPair<T0>(a.Key, parent)));
+                    related.AddRange(_parentChild[parent].Select(a => new IdPair<T0>(a.Key, parent)));
                 }
-                return tmp;
+                return related;
             }
             public void Add2(IdPair<T0> adObjects)
             {

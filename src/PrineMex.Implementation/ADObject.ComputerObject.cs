@@ -43,9 +43,9 @@ namespace PrineMex
 
                 if (objDe.Properties["userAccountControl"]?.Count > 0)
                 {
-                    int val = Convert.ToInt32(objDe.Properties["userAccountControl"][0]);
+                    int userAccountControl = Convert.ToInt32(objDe.Properties["userAccountControl"][0]);
                     // Bit 2 of userAccountControl is the account-disabled flag.
-                    mDict.Add("enabled", ((val & 2) == 0));
+                    mDict.Add("enabled", ((userAccountControl & 2) == 0));
                 }
             }
 

@@ -38,9 +38,9 @@ namespace PrineMex
             public int CompareTo(object obj)
             {
                 var other = (IdPair<T0>) obj;
-                var tmp = GetFirst().CompareTo(other.GetFirst());
-                if (tmp == 0) tmp = GetSecond().CompareTo(other.GetSecond());
-                return tmp;
+                var comparison = GetFirst().CompareTo(other.GetFirst());
+                if (comparison == 0) comparison = GetSecond().CompareTo(other.GetSecond());
+                return comparison;
             }
 
             public override string ToString()

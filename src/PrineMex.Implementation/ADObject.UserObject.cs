@@ -97,17 +97,17 @@ namespace PrineMex
 
                 if (objDe.Properties["userAccountControl"]?.Count > 0)
                 {
-                    int val = Convert.ToInt32(objDe.Properties["userAccountControl"][0]);
+                    int userAccountControl = Convert.ToInt32(objDe.Properties["userAccountControl"][0]);
 
-                    bool enabled = ((val & 2) == 0);
+                    bool enabled = ((userAccountControl & 2) == 0);
                     mDict.Add("enabled", enabled);
 
                     // In userAccountControl, 65536 is "password never expires" and 32 is "password
                     // not required".
-                    bool passwordNeverExpires = ((val & 65536) == 65536);
+                    bool passwordNeverExpires = ((userAccountControl & 65536) == 65536);
                     mDict.Add("passwordneverexpires", passwordNeverExpires);
 
-                    bool passwordNotRequired = ((val & 32) == 32);
+                    bool passwordNotRequired = ((userAccountControl & 32) == 32);
                     bool passwordRequired = !passwordNotRequired;
                     mDict.Add("passwordrequired", passwordRequired);
                 }

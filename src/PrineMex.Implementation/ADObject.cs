@@ -345,7 +345,7 @@ namespace PrineMex
         private IEnumerable<string> GetRelativeGroups(DirectoryEntry diEntry)
         {
             var originalPath = diEntry.Path;
-            var tmp = new List<string>();
+            var members = new List<string>();
             try
             {
                 var objectSid = diEntry.Properties.Contains("objectSid")
@@ -380,8 +380,8 @@ namespace PrineMex
                         deSearch.PropertiesToLoad.Add("distinguishedName");
 
                         foreach (SearchResult sr in deSearch.FindAll())
-                            tmp.Add((string) sr.Properties["distinguishedName"][0]);
-                        return tmp;
+                            members.Add((string) sr.Properties["distinguishedName"][0]);
+                        return members;
                     }
                     finally
                     {
@@ -398,7 +398,7 @@ namespace PrineMex
                 diEntry.Path = originalPath;
             }
 
-            return tmp;
+            return members;
         }
 
         #endregion

@@ -301,8 +301,8 @@ namespace PrineMex.Echo
                 if (parser.Parameters.ContainsKey(RequestParam.Action.ToString()))
                 {
                     RequestAction action = RequestAction.Unknown;
-                    var temp = parser.Parameters[RequestParam.Action.ToString()].Data;
-                    if (Enum.TryParse(temp, true, out action))
+                    var actionText = parser.Parameters[RequestParam.Action.ToString()].Data;
+                    if (Enum.TryParse(actionText, true, out action))
                     {
                         parameters.Action = action;
                     }
@@ -313,7 +313,7 @@ namespace PrineMex.Echo
                         // apart.
                         parameters.Action = RequestAction.NotAction;
                         Logging.DBG(userHostAddress);
-                        Logging.DBG("Not a valid action: " + @temp + " while filling variables...");
+                        Logging.DBG("Not a valid action: " + actionText + " while filling variables...");
                     }
 
                     // A malformed CompanyKey or AssetKey Guid also throws inside the try, leaving

@@ -148,8 +148,8 @@ namespace PrineMex.Helper
 
             for (int i = 0; i < 6; i++) {
                 // Each pair of hex digits becomes one byte, for example "1A" gives 0x1A.
-                string temp = new string(new char[] { validMac[i * 2], validMac[i * 2 + 1] });
-                macBytes[i] = byte.Parse(temp, System.Globalization.NumberStyles.HexNumber);
+                string hexPair = new string(new char[] { validMac[i * 2], validMac[i * 2 + 1] });
+                macBytes[i] = byte.Parse(hexPair, System.Globalization.NumberStyles.HexNumber);
             }
 
             return macBytes;
