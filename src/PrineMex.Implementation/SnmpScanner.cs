@@ -468,10 +468,10 @@ internal sealed class SnmpScanner : ICredentialUpdater
                 var wlanOid = "1.3.6.1.2.1.37459.2.1.8.0";
 
                 var wlan = snmp.Get( wlanOid, "" );
-                var m = SnmpMethods.GetSnmpString( wlan );
-                if ( !string.IsNullOrWhiteSpace( m ) )
+                var mac = SnmpMethods.GetSnmpString( wlan );
+                if ( !string.IsNullOrWhiteSpace( mac ) )
                 {
-                    asset.MacAddresses.AddFirst( m );
+                    asset.MacAddresses.AddFirst( mac );
                 }
             }
 

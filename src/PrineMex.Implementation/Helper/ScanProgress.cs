@@ -209,27 +209,27 @@ namespace PrineMex.Helper
                             if (!_ScanProgress.ContainsKey(targetKey)) {
                                 continue;
                             }
-                            var g = _ScanProgress[targetKey];
+                            var progress = _ScanProgress[targetKey];
                             _ScanProgress.Remove(targetKey);
-                            switch (g.state) {
+                            switch (progress.state) {
                                 case State.Delete:
                                     db.ExecuteNonQuery(scanQueueSqlCon, "delete from tsysCurrentScans where target=@target and scanserver=@scanserver", 
-                                        db.NewDBParameter("@target", g.key),
+                                        db.NewDBParameter("@target", progress.key),
                                         db.NewDBParameter("@scanserver", scanConfig.ThisServer));
                                     break;
                                 case State.Add:
                                     db.ExecuteNonQuery(scanQueueSqlCon, "insert into tsysCurrentScans (target,scanserver,priority,scantype,IPAddress) values (@target,@scanserver,@priority,@scantype,@ipaddress)",
-                                        db.NewDBParameter("@target", g.key),
+                                        db.NewDBParameter("@target", progress.key),
                                         db.NewDBParameter("@scanserver", scanConfig.ThisServer),
-                                        db.NewDBParameter("@priority", g.priority),
-                                          db.NewDBParameter("@scantype", (int)g.scanType),
-                                          db.NewDBParameter("@ipaddress", g.ipAddress ?? string.Empty));
+                                        db.NewDBParameter("@priority", progress.priority),
+                                          db.NewDBParameter("@scantype", (int)progress.scanType),
+                                          db.NewDBParameter("@ipaddress", progress.ipAddress ?? string.Empty));
                                     break;
                                 case State.Update:
                                     db.ExecuteNonQuery(scanQueueSqlCon, "update tsysCurrentScans set scantype=@scantype where target=@target and scanserver=@scanserver",
-                                      db.NewDBParameter("@target", g.key),
+                                      db.NewDBParameter("@target", progress.key),
                                       db.NewDBParameter("@scanserver", scanConfig.ThisServer),
-                                        db.NewDBParameter("@scantype", (int)g.scanType));
+                                        db.NewDBParameter("@scantype", (int)progress.scanType));
                                     break;
                             }
                         }

@@ -277,25 +277,25 @@ namespace PrineMex.Nbtstat
             a.AddRange(BigEndianBitConverter.GetBytes(TransactionID));
 
             // First half of flags
-            byte b = 0;
+            byte firstFlags = 0;
             // The opcode is shifted back into bits 3-6 and masked. A value above 15 loses its high
             // bits.
-            b |= (byte)(((byte)OperationCode << 3) & 0x78);
-            if (Response) b |= 0x80;
-            if (AuthoritativeAnswer) b |= 0x04;
-            if (Truncation) b |= 0x02;
-            if (RecursionDesired) b |= 0x01;
+            firstFlags |= (byte)(((byte)OperationCode << 3) & 0x78);
+            if (Response) firstFlags |= 0x80;
+            if (AuthoritativeAnswer) firstFlags |= 0x04;
+            if (Truncation) firstFlags |= 0x02;
+            if (RecursionDesired) firstFlags |= 0x01;
 
             // Second half of flags
-            byte c = 0;
+            byte secondFlags = 0;
             // Only the low 3 bits of ResultCodes are sent. Values above 7 are truncated.
-            c |= (byte)(ResultCodes & 0x07);
-            if (RecursionAvailable) c |= 0x80;
-            if (Broadcast) c |= 0x10;
+            secondFlags |= (byte)(ResultCodes & 0x07);
+            if (RecursionAvailable) secondFlags |= 0x80;
+            if (Broadcast) secondFlags |= 0x10;
 
             // DNS Header
-            a.Add(b);
-            a.Add(c);
+            a.Add(firstFlags);
+            a.Add(secondFlags);
 
             UInt16 s;
             // The section lengths are cast to UInt16. The arrays must be non-null, and their
@@ -477,16 +477,16 @@ namespace PrineMex.Nbtstat
                 else if ((s & 0xC0) == 0xC0)
                 {
                     // Extract the offset (to another place in the DNS packet)
-                    int o = (s & 0x3f) << 8;
-                    o += bytes[i];
+                    int pointerOffset = (s & 0x3f) << 8;
+                    pointerOffset += bytes[i];
                     i++;
 
                     // The name continues at the earlier offset; reading resumes after the pointer
                     if (end < 0)
                         end = i;
-                    if (o >= i - 2)
+                    if (pointerOffset >= i - 2)
                         break;
-                    i = o;
+                    i = pointerOffset;
                     continue;
                 }
                 else
@@ -827,10 +827,10 @@ namespace PrineMex.Nbtstat
         {
             List<byte> l = new List<byte>();
 
-            byte t = 0;
-            if (Group) t |= 0x80;
-            t |= (byte)((((byte)ONT) & 0x03) << 5);
-            l.Add(t);
+            byte flags = 0;
+            if (Group) flags |= 0x80;
+            flags |= (byte)((((byte)ONT) & 0x03) << 5);
+            l.Add(flags);
 
             // Reserved
             l.Add(0);
