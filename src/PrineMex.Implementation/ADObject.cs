@@ -174,17 +174,17 @@ namespace PrineMex
         }
 
         /// <summary>
-        /// Serializes WriteRelationsToDb across threads. locker2 holds the object ids whose
+        /// Serializes WriteRelationsToDb across threads. loadedObjectIds holds the object ids whose
         /// relations have already been loaded into the two caches below.
         /// </summary>
         private static readonly object locker = new object();
-        private static readonly List<int> locker2 = new List<int>();
+        private static readonly List<int> loadedObjectIds = new List<int>();
         /// <summary>
-        /// In-memory copy of the relation rows, as (child, parent) id pairs. _old_managers maps an
+        /// In-memory copy of the relation rows, as (child, parent) id pairs. _managerIds maps an
         /// object id to its manager id. Both are static and live for the whole process.
         /// </summary>
-        private static readonly BidirectionalMap<int> _managers = new BidirectionalMap<int>();
-        private static readonly Dictionary<int, int> _old_managers = new Dictionary<int, int>();
+        private static readonly BidirectionalMap<int> _relations = new BidirectionalMap<int>();
+        private static readonly Dictionary<int, int> _managerIds = new Dictionary<int, int>();
 
         private string get_mAdEntryManagerAdspath()
         {
@@ -597,17 +597,17 @@ namespace PrineMex
             {
                 foreach (var o in objects)
                 {
-                    if (!locker2.Contains(o.objectId))
+                    if (!loadedObjectIds.Contains(o.objectId))
                     {
                         var adObjectRelations = ServiceStarter.ScanConfig.SqlRepository.GetAdObjectRelations(DB.Instance, conn, o.objectId);
                         try
                         {
                             foreach (DataRow dr in adObjectRelations.Rows)
                             {
-                                var adObjects = new IdPair<int>((int) dr["ChildAdObjectID"],
+                                var relation = new IdPair<int>((int) dr["ChildAdObjectID"],
                                     (int) dr["ParentAdObjectID"]);
-                                if (!_managers.Contains(adObjects))
-                                    _managers.Add2(adObjects);
+                                if (!_relations.Contains(relation))
+                                    _relations.Add2(relation);
                             }
                         }
                         finally
@@ -619,28 +619,28 @@ namespace PrineMex
                         try
                         {
                             foreach (DataRow dr in adObject.Rows)
-                                _old_managers[(int) dr["ADObjectID"]] = (int) dr["ManagerADObjectId"];
+                                _managerIds[(int) dr["ADObjectID"]] = (int) dr["ManagerADObjectId"];
                         }
                         finally
                         {
                             adObject?.Dispose();
                         }
 
-                        locker2.Add(o.objectId);
+                        loadedObjectIds.Add(o.objectId);
                     }
 
                     // "member" entries are children of o, and "memberOf" entries are parents of o.
                     // Pairs are stored as (child, parent), and references without a database id
                     // are dropped.
                     var directMembers = o.GetAdObjects(o.mMemberList, username, pass, serverSettings, conn);
-                    var managedBy = o.GetAdObjects(o.mMemberOfList, username, pass, serverSettings, conn);
+                    var memberOf = o.GetAdObjects(o.mMemberOfList, username, pass, serverSettings, conn);
 
-                    var oldAdObjects = new List<IdPair<int>>(_managers.GetRelated(o.objectId));
+                    var oldAdObjects = new List<IdPair<int>>(_relations.GetRelated(o.objectId));
                     var newAdObjects = new List<IdPair<int>>(
 
                         directMembers.Where(a => a.GetObjectId() > 0)
                             .Select(a => new IdPair<int>(a.GetObjectId(), o.objectId)));
-                    newAdObjects.AddRange(managedBy.Where(a => a.GetObjectId() > 0)
+                    newAdObjects.AddRange(memberOf.Where(a => a.GetObjectId() > 0)
                         .Select(a => new IdPair<int>(o.objectId, a.GetObjectId())));
 
                     // After this call oldAdObjects should hold only stale links to delete, and
@@ -651,26 +651,26 @@ namespace PrineMex
                     foreach (var t in oldAdObjects)
                     {
                         ServiceStarter.ScanConfig.SqlRepository.DeleteAdObjectRelation(DB.Instance, conn, t.GetSecond(), t.GetFirst());
-                        _managers.Remove2(t);
+                        _relations.Remove2(t);
                     }
 
                     foreach (var t in newAdObjects)
                     {
                         ServiceStarter.ScanConfig.SqlRepository.DeleteAdObjectRelation(DB.Instance, conn, t.GetSecond(), t.GetFirst());
                         ServiceStarter.ScanConfig.SqlRepository.InsertAdObjectRelation(DB.Instance, conn, t.GetSecond(), t.GetFirst());
-                        _managers.Add2(t);
+                        _relations.Add2(t);
                     }
 
                     // No manager attribute means any remembered manager link is cleared. A link is
                     // written only when it differs from the cached one.
                     if (string.IsNullOrWhiteSpace(o.get_mAdEntryManagerAdspath()))
                     {
-                        if (_old_managers.ContainsKey(o.objectId))
+                        if (_managerIds.ContainsKey(o.objectId))
                         {
                             DB.Instance.ExecuteNonQuery(conn,
                                 "UPDATE " + o.SubtypeTableName + " SET ManagerADObjectId=null WHERE ADObjectId=@ADObjectId",
                                 DB.Instance.NewDBParameter("@ADObjectId", o.objectId));
-                            _old_managers.Remove(o.objectId);
+                            _managerIds.Remove(o.objectId);
                         }
                     }
                     else
@@ -682,15 +682,15 @@ namespace PrineMex
                                 .FirstOrDefault();
                         if (manager != null && manager.GetObjectId() > 0)
                         {
-                            if (!_old_managers.ContainsKey(o.objectId) ||
-                                _old_managers[o.objectId] != manager.GetObjectId())
+                            if (!_managerIds.ContainsKey(o.objectId) ||
+                                _managerIds[o.objectId] != manager.GetObjectId())
                             {
                                 DB.Instance.ExecuteNonQuery(conn,
                                     "UPDATE " + o.SubtypeTableName +
                                     " SET ManagerADObjectId=@ManagerADObjectId WHERE ADObjectId=@ADObjectId",
                                     DB.Instance.NewDBParameter("@ADObjectId", o.objectId),
                                     DB.Instance.NewDBParameter("@ManagerADObjectId", manager.GetObjectId()));
-                                _old_managers[o.objectId] = manager.GetObjectId();
+                                _managerIds[o.objectId] = manager.GetObjectId();
                             }
                         }
                     }
@@ -699,7 +699,7 @@ namespace PrineMex
                     // managed objects and reports. Ones no longer listed lose their manager in all
                     // three subtype tables, because their type isn't known here.
                     var directReports =
-                        new List<int>(_old_managers.Where(a => a.Value == o.objectId)
+                        new List<int>(_managerIds.Where(a => a.Value == o.objectId)
                             .Select(a => a.Key));
 
 
@@ -721,7 +721,7 @@ namespace PrineMex
                             "UPDATE tblADComputers SET ManagerADObjectId=NULL WHERE ADObjectId=@ADObjectId",
                             DB.Instance.NewDBParameter("@ADObjectId", t));
 
-                        _old_managers.Remove(t);
+                        _managerIds.Remove(t);
                     }
 
                     foreach (var member in members)
@@ -731,7 +731,7 @@ namespace PrineMex
                             " SET ManagerADObjectId=@ManagerADObjectId WHERE ADObjectId=@ADObjectId",
                             DB.Instance.NewDBParameter("@ADObjectId", member.GetObjectId()),
                             DB.Instance.NewDBParameter("@ManagerADObjectId", o.objectId));
-                        _old_managers[member.GetObjectId()] = o.objectId;
+                        _managerIds[member.GetObjectId()] = o.objectId;
                     }
                 }
             }
