@@ -33,11 +33,11 @@ namespace PrineMex
                 }
                 return related;
             }
-            public void Add2(IdPair<T0> adObjects)
+            public void Add(IdPair<T0> pair)
             {
-                Add3(adObjects.GetFirst(), adObjects.GetSecond());
+                Add(pair.GetFirst(), pair.GetSecond());
             }
-            public void Add3(T0 parent, T0 child)
+            public void Add(T0 parent, T0 child)
             {
                 if (!_childParent.ContainsKey(parent))
                 {
@@ -57,14 +57,14 @@ namespace PrineMex
                         _parentChild[child].Add(parent, parent);
                 }
             }
-            public void Remove2(IdPair<T0> adObjects)
+            public void Remove(IdPair<T0> pair)
             {
-                Remove3(adObjects.GetFirst(), adObjects.GetSecond());
+                Remove(pair.GetFirst(), pair.GetSecond());
             }
             /// <summary>
             /// Inner lists may end up empty; the outer keys stay.
             /// </summary>
-            public void Remove3(T0 parent, T0 child)
+            public void Remove(T0 parent, T0 child)
             {
                 if (_childParent.ContainsKey(parent) && _childParent[parent].ContainsKey(child))
                 {
@@ -76,9 +76,9 @@ namespace PrineMex
                 }
             }
 
-            public bool Contains(IdPair<T0> adObject)
+            public bool Contains(IdPair<T0> pair)
             {
-                return Contains(adObject.GetFirst(), adObject.GetSecond());
+                return Contains(pair.GetFirst(), pair.GetSecond());
             }
 
             public bool Contains(T0 parent, T0 child)

@@ -607,7 +607,7 @@ namespace PrineMex
                                 var relation = new IdPair<int>((int) dr["ChildAdObjectID"],
                                     (int) dr["ParentAdObjectID"]);
                                 if (!_relations.Contains(relation))
-                                    _relations.Add2(relation);
+                                    _relations.Add(relation);
                             }
                         }
                         finally
@@ -651,14 +651,14 @@ namespace PrineMex
                     foreach (var t in oldAdObjects)
                     {
                         ServiceStarter.ScanConfig.SqlRepository.DeleteAdObjectRelation(DB.Instance, conn, t.GetSecond(), t.GetFirst());
-                        _relations.Remove2(t);
+                        _relations.Remove(t);
                     }
 
                     foreach (var t in newAdObjects)
                     {
                         ServiceStarter.ScanConfig.SqlRepository.DeleteAdObjectRelation(DB.Instance, conn, t.GetSecond(), t.GetFirst());
                         ServiceStarter.ScanConfig.SqlRepository.InsertAdObjectRelation(DB.Instance, conn, t.GetSecond(), t.GetFirst());
-                        _relations.Add2(t);
+                        _relations.Add(t);
                     }
 
                     // No manager attribute means any remembered manager link is cleared. A link is
