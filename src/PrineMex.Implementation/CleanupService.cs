@@ -1970,11 +1970,11 @@ internal sealed class CleanupService : ICleanup
 
                         // Datastores attached directly to a datacenter, not through a cluster, are
                         // cleaned in this second pass.
-                        using (var dtDatastore2 = _db.ExecuteDataset(dbconn, "SELECT DatastoreID FROM tblVmwareDatastores WHERE " + dataCenterSql))
+                        using (var datacenterDatastores = _db.ExecuteDataset(dbconn, "SELECT DatastoreID FROM tblVmwareDatastores WHERE " + dataCenterSql))
                         {
-                            if (dtDatastore2.Rows.Count > 0)
+                            if (datacenterDatastores.Rows.Count > 0)
                             {
-                                _db.ExecuteDelete("tblVmwareDisk", "DiskID", "DatastoreID IN (" + string.Join(",", (dtDatastore2.AsEnumerable().Select(a => a.Field<int>("DatastoreID")))) + ")", dbconn);
+                                _db.ExecuteDelete("tblVmwareDisk", "DiskID", "DatastoreID IN (" + string.Join(",", (datacenterDatastores.AsEnumerable().Select(a => a.Field<int>("DatastoreID")))) + ")", dbconn);
                             }
                         }
 

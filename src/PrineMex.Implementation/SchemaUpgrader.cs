@@ -530,9 +530,9 @@ internal static class SchemaUpgrader
                 // then applies on every scan server.
                 DB.Instance.ExecuteNonQuery(conn, "DELETE FROM TsysDonotscan WHERE Assetname=@Assetname", DB.Instance.NewDBParameter("@Assetname", row["Assetname"]));
 
-                using (var dt2 = DB.Instance.ExecuteDataTableBreakingNetwork(conn, "SELECT Servername FROM tsysASServers"))
+                using (var servers = DB.Instance.ExecuteDataTableBreakingNetwork(conn, "SELECT Servername FROM tsysASServers"))
                 {
-                    foreach (DataRow server in dt2.Rows)
+                    foreach (DataRow server in servers.Rows)
                     {
                         DB.Instance.ExecuteNonQueryBreakingNetwork(conn, "INSERT INTO TsysDonotscan (ServerName, Assetname, Comment) values (@ServerName,@Assetname,@Comment)",
                             DB.Instance.NewDBParameter("@ServerName", server["ServerName"]),

@@ -618,15 +618,15 @@ internal sealed class WarrantyScanService : IWarrantyScanning
                 // Updating custom fields warranty and purchase date if not locked.
                 using (var dt = new DataTable())
                 {
-                    using (var da2 = this.db.NewDbDataAdapter())
+                    using (var dataAdapter = this.db.NewDbDataAdapter())
                     {
-                        da2.SelectCommand =
+                        dataAdapter.SelectCommand =
                             this.db.NewDbCommand("select * from tblAssetCustom where AssetID = @assetId", dbConnection);
-                        da2.SelectCommand.Parameters.Add(this.db.NewDBParameter("@assetId", asset.AssetID));
+                        dataAdapter.SelectCommand.Parameters.Add(this.db.NewDBParameter("@assetId", asset.AssetID));
 
                         // This needs a tblAssetCustom row. Without one, Rows[0] throws, the catch
                         // below runs, and "Database error" is recorded.
-                        da2.Fill(dt);
+                        dataAdapter.Fill(dt);
                         bool shouldUpdate = false;
 
                         // Update purchase date
@@ -669,7 +669,7 @@ internal sealed class WarrantyScanService : IWarrantyScanning
                         // round trip for locked or empty results.
                         if (shouldUpdate)
                         {
-                            TableUpdater.UpdateTable(da2, "warranty_tblAssetCustom", dt, dbConnection);
+                            TableUpdater.UpdateTable(dataAdapter, "warranty_tblAssetCustom", dt, dbConnection);
                         }
                     }
                 }
