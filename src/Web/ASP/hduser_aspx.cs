@@ -253,7 +253,7 @@ __w.Write(LS.General.PathPrefix());
 #line hidden
 __w.Write("helpdesk/NewTicket.aspx?tid=");
 #line 176 "hduser.aspx"
-__w.Write(((System.Collections.Generic.Dictionary<string, object>)LS.User.Current().SessionObjects)["newticket"]);
+__w.Write(LS.User.Current().SessionObjects["newticket"]);
 #line default
 #line hidden
 __w.Write("&uid=");

@@ -946,7 +946,7 @@ namespace ASP {
                         __w.Write("helpdesk/NewTicket.aspx?tid=");
 
                         #line 104 "C:\\Source\\RalvorixWeb\\helpdesk\\Client.master"
-                        __w.Write((int)((Dictionary<string, object>)LS.User.Current().SessionObjects)["newticket"]);
+                        __w.Write((int)LS.User.Current().SessionObjects["newticket"]);
                         
                         #line default
                         #line hidden

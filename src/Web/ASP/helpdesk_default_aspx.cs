@@ -767,7 +767,7 @@ namespace ASP {
                 // SessionObjects must be a Dictionary<string, object> with an int under
                 // "newticket". A missing key throws KeyNotFoundException, and a non-int value
                 // throws on the cast.
-                @__w.Write(System.Web.HttpUtility.HtmlEncode((int)((System.Collections.Generic.Dictionary<string, object>)LS.User.Current().SessionObjects)["newticket"]));
+                @__w.Write(System.Web.HttpUtility.HtmlEncode((int)LS.User.Current().SessionObjects["newticket"]));
                 @__w.Write("\">");
                 @__w.Write(LS.Tr.Do("New ticket", LS.Tr.TranslationEncoding.Html));
                 @__w.Write("</a></td>\r\n                        <td></td>\r\n                    </tr>\r\n                    <tr>\r\n" +

@@ -627,11 +627,11 @@ __w.Write(HttpUtility.UrlEncode(Request["excluded"]));
                     }
 
                 __w.Write("\r\n                                <li ");
-if(new int[] { 2, 3, 4, 5, 7, 8, 9, 10, 11, 12, 13, 15, 16, 17, 20, 30, 31, 32, 33, 34, 35, 36, 37, 38, 39, 40, 41, 42, 43, 44, 45, 46, 47, 48, 53, 55, 56 }.Contains((int)permid))
+if(new int[] { 2, 3, 4, 5, 7, 8, 9, 10, 11, 12, 13, 15, 16, 17, 20, 30, 31, 32, 33, 34, 35, 36, 37, 38, 39, 40, 41, 42, 43, 44, 45, 46, 47, 48, 53, 55, 56 }.Contains(permid))
                     { 
                 __w.Write("style=\"margin-left: 20px;\"");
  }
-else if(new int[] { 6, 14, 54 }.Contains((int)permid))
+else if(new int[] { 6, 14, 54 }.Contains(permid))
                             {
                 __w.Write("style=\"margin-left: 40px;\"");
 }

@@ -670,7 +670,7 @@ namespace ASP {
             @__w.Write("\r\n                        </table>\r\n                    </td>\r\n                </tr>\r\n            </tbody>\r\n        </table>\r\n        </div>\r\n        ");
             try{
                 @__w.Write("\r\n        <div id=\"savebtnreplace\" style=\"");
-                if (((int)InitialTicketType.Initialdescription)!=3) { 
+                if (InitialTicketType.Initialdescription!=3) { 
                     @__w.Write("display: none;");
                 } 
                 @__w.Write(" float: left; margin-left: 870px;\">\r\n            <a href=\"#\" id=\"savenewticket\" style=\"\" class=\"knop ui-button ui-widget ui-state-default ui-corner-all ui-button-text-only\"><span><img align=\"absbottom\" src=\"");
@@ -678,15 +678,15 @@ namespace ASP {
                 @__w.Write("images/mail.png\" style=\"margin-right: 2px;\" width=\"16\" height=\"16\"/>");
                 @__w.Write(LS.Tr.Do("Send", LS.Tr.TranslationEncoding.Default));
                 @__w.Write("</span></a>\r\n            <br class=\"clear\"/>\r\n        </div>\r\n        <br/>\r\n        <div id=\"descriptionline\" style=\" box-shadow: 1px 1px 1px rgb(233, 233, 233);margin: 15px 44px 0px 24px;border-bottom: #E1E1E1 1px solid;");
-                if (((int)InitialTicketType.Initialdescription)==3) { 
+                if (InitialTicketType.Initialdescription==3) { 
                     @__w.Write("display: none;");
                 } 
                 @__w.Write("\"></div>\r\n        <br class=\"clear\"/>\r\n        \r\n        <table id=\"descriptiontable\" cellpadding=\"0\" cellspacing=\"0\" class=\"newtickettable\" style=\"border-spacing: 0px; float: left; margin-bottom: 15px; ");
-                if (((int)InitialTicketType.Initialdescription)==3) { 
+                if (InitialTicketType.Initialdescription==3) { 
                     @__w.Write("display: none;");
                 } 
                 @__w.Write("\">\r\n            <tbody>\r\n                <tr>\r\n                    <td colspan=\"2\" id=\"descriptionError\"></td>\r\n                </tr>\r\n                <tr>\r\n                    <td><textarea id=\"tdescription\" name=\"tdescription\" style=\"width: 919px; height: 455px;\" ");
-                if (((int)InitialTicketType.Initialdescription)==1) { 
+                if (InitialTicketType.Initialdescription==1) { 
                     @__w.Write("class=\"required\"");
                 } 
                 @__w.Write("></textarea></td>\r\n                </tr>\r\n                <tr>\r\n                    <td style=\"background-color: #F2F2F2; border: 1px solid #999999; border-top: none; border-bottom-left-radius: 3px; border-bottom-right-radius: 3px;\">\r\n                        <div style=\"position: relative; width: 100%;padding: 5px 5px 10px;box-sizing: border-box;min-height: 37px;\" id=\"messageButtonContainer\">\r\n                            ");

@@ -492,7 +492,7 @@ namespace ASP
                                 // The session must hold a "newticket" entry that unboxes to int. A
                                 // missing key or a different type throws and the head fails to
                                 // render.
-                                __w.Write((int)((Dictionary<string, object>)LS.User.Current().SessionObjects)["newticket"]);
+                                __w.Write((int)LS.User.Current().SessionObjects["newticket"]);
                                 __w.Write("\';");
                                 break;
                             case 6:
