@@ -14,11 +14,11 @@ public partial class helpdesk_HelpdeskActions
     /// </summary>
     protected string frmchangetemplatetext()
     {
-        string s = " ";
+        string form = " ";
         // Requires the id to match a template; an empty result throws at Rows[0].
         DataTable dt = DB.ExecuteDataset("SELECT name, text, categoryid FROM htbltemplates WHERE templateid=@p1", DB.NewDBParameter("@p1", Request["id"]));
         DataTable dtc = DB.ExecuteDataset("SELECT * FROM htbltemplatecategories");
-        s += "<table cellpadding=\"2\" style=\"font-family:Arial, Helvetica, sans-serif;font-size:12px\">" +
+        form += "<table cellpadding=\"2\" style=\"font-family:Arial, Helvetica, sans-serif;font-size:12px\">" +
              "<tbody>" +
              "<tr>" +
              "<td>Name:</td>" +
@@ -47,7 +47,7 @@ public partial class helpdesk_HelpdeskActions
         // Appends the text after the last marker; with no marker the output equals the input.
         output += input.Substring(previousIndex, input.Length - previousIndex);
 
-        s += 
+        form += 
              "<tr>" +
              "<td valign=\"top\">Text:</td>" +
              "<td><textarea rows=\"10\" cols=\"170\" style=\"resize: none;\" class=\"\" id=\"templatetext\" name=\"templatetext\">" + HttpUtility.HtmlEncode(output) + "</textarea></td>" +
@@ -62,16 +62,16 @@ public partial class helpdesk_HelpdeskActions
             foreach (DataRow row in dtc.Rows)
             {
                 // Ids are compared as strings, so a null category selects nothing.
-                s += "<option value=\"" + HttpUtility.HtmlEncode(row["categoryid"]) + "\" " +
+                form += "<option value=\"" + HttpUtility.HtmlEncode(row["categoryid"]) + "\" " +
                      (row["categoryid"].ToString() == dt.Rows[0]["categoryid"].ToString() ? "selected=\"selected\"" : "")
                      + ">" + HttpUtility.HtmlEncode(row["name"]) + "</option> ";
 
             }
           
-            s +=    "</select>" +
+            form +=    "</select>" +
                     "</td>" +
              "</tr>";
-        s += "<tr>" +
+        form += "<tr>" +
                      "<td valign=\"top\"><label for=\"templatefiles\">" + "Files".Translate() + ":</label></td>" +
                      "<td>" +
                      "<div style=\"position: relative;\">" +
@@ -81,7 +81,7 @@ public partial class helpdesk_HelpdeskActions
                      "</td>" +
                      "<td>&nbsp;</td>" +
              "</tr>";
-        s += "</tbody></table>";
+        form += "</tbody></table>";
         // If the folder is missing, no current-files list is rendered.
         if (Directory.Exists(FolderMethods.GetPath(LSFolder.HelpDesk_TemplateFiles)))
         {
@@ -92,12 +92,12 @@ public partial class helpdesk_HelpdeskActions
             // Skips the "<id>_" prefix. For example, with id "12", "12_report.pdf" shows as
             // "report.pdf".
             int txtpos = Request["id"].Length + 1;
-            s += "<ul id=\"currentfiles\" style=\"display: none;\">";
+            form += "<ul id=\"currentfiles\" style=\"display: none;\">";
             foreach (FileInfo file in files)
             {
                 // data-name keeps the full stored name, while the label shows only the original
                 // name.
-                s += "<li><div class=\"MultiFile-label ExistingFile\" data-name=\"" + HttpUtility.HtmlAttributeEncode(file.Name) + "\">" +
+                form += "<li><div class=\"MultiFile-label ExistingFile\" data-name=\"" + HttpUtility.HtmlAttributeEncode(file.Name) + "\">" +
                      "<a href=\"#\">x</a>" +
                      " <span class=\"MultiFile-title\" title=\"File selected: " + HttpUtility.HtmlAttributeEncode(file.Name.Substring(txtpos, file.Name.Length - txtpos)) + "\">" +
                      "&nbsp;<img width=\"16\" height=\"16\" align=\"absbottom\" src=\"" + General.PathPrefix() + "images/" + General.GetIcon(file.Name.Substring(txtpos, file.Name.Length - txtpos)) + "\" alt=\"\"/><b>" +
@@ -105,10 +105,10 @@ public partial class helpdesk_HelpdeskActions
                      "</div> " +
                      "</li>  ";
             }
-            s += "</ul>";
+            form += "</ul>";
         }
-        s += "<input type=\"hidden\" id=\"inlineattachmentste\" name=\"inlineattachmentste\" value=\"0\"/>" +
+        form += "<input type=\"hidden\" id=\"inlineattachmentste\" name=\"inlineattachmentste\" value=\"0\"/>" +
                 "<input type=\"hidden\" id=\"filestodelete\" name=\"filestodelete\" value=\"\"/>";
-        return s;
+        return form;
     }
 }

@@ -89,8 +89,8 @@ public partial class configuration_helpdeskemail_helpdeskemailactions_aspx : glo
 			DataTable dt = DB.ExecuteDataset("SELECT htblemailtemplates.templateid, htblemailtemplates.name, htblemailtemplates.text, htblemailtemplates.replytype,\r\n                                                htbltickettypes.tickettypeid, htbltickettypes.typename, htblemailtemplates.addnotehistory, htblemailtemplates.addnotehistory,\r\n                                                htbltickettypes.icon, htblemailtemplates.enabled FROM htblemailtemplates LEFT OUTER JOIN\r\n                                                htblemailtemplatestickettypes ON htblemailtemplates.templateid = htblemailtemplatestickettypes.templateid LEFT OUTER JOIN\r\n                                                htbltickettypes ON htblemailtemplatestickettypes.tickettypeid = htbltickettypes.tickettypeid \r\n                                                WHERE htblemailtemplates.templateid=@p1", DB.NewDBParameter("@p1", Request["id"]));
 			// States and priorities come from their own tables. Joining them into the first query
 			// would multiply its rows.
-			DataTable dt2 = DB.ExecuteDataset("SELECT ticketstateid FROM htblemailtemplatesticketstates WHERE templateid = @p1", DB.NewDBParameter("@p1", Request["id"]));
-			DataTable dt3 = DB.ExecuteDataset("SELECT priority FROM htblemailtemplatespriorities WHERE templateid = @p1", DB.NewDBParameter("@p1", Request["id"]));
+			DataTable templateStates = DB.ExecuteDataset("SELECT ticketstateid FROM htblemailtemplatesticketstates WHERE templateid = @p1", DB.NewDBParameter("@p1", Request["id"]));
+			DataTable templatePriorities = DB.ExecuteDataset("SELECT priority FROM htblemailtemplatespriorities WHERE templateid = @p1", DB.NewDBParameter("@p1", Request["id"]));
 
 			// The id must name an existing template. With no row, Rows[0] throws before anything
 			// of the table is written.
@@ -215,7 +215,7 @@ public partial class configuration_helpdeskemail_helpdeskemailactions_aspx : glo
             {
 			string ticketstates = "";
 			// The same comma-separated list rule applies, here for state ids.
-			foreach (DataRow row in dt2.Rows) {
+			foreach (DataRow row in templateStates.Rows) {
 				if(row["ticketstateid"].ToString() != "") {
 					if(ticketstates != "") {
 						ticketstates += ",";
@@ -227,7 +227,7 @@ public partial class configuration_helpdeskemail_helpdeskemailactions_aspx : glo
             {
 			string priority = "";
 			// The same comma-separated list rule applies, here for priorities.
-			foreach (DataRow row in dt3.Rows) {
+			foreach (DataRow row in templatePriorities.Rows) {
 				if(row["priority"].ToString() != "") {
 					if(priority != "") {
 						priority += ",";

@@ -31,7 +31,7 @@ public partial class helpdesk_helpdeskactions_aspx : global::helpdesk_HelpdeskAc
         // Assets the user has logged on to, capped at 200 and ordered by name. Only agents get
         // this query; everyone else starts with an empty table, so their logged-on pane can only
         // come from the "uc" step below.
-        DataTable dt2 = LS.User.Current().IsAgent() ? LS.DB.ExecuteDataset(@"SELECT DISTINCT TOP 200 tblAssets.AssetID, tblAssets.Domain, tblAssets.AssetName, tsysAssetTypes.AssetTypeIcon10 AS icon FROM
+        DataTable loggedOnAssets = LS.User.Current().IsAgent() ? LS.DB.ExecuteDataset(@"SELECT DISTINCT TOP 200 tblAssets.AssetID, tblAssets.Domain, tblAssets.AssetName, tsysAssetTypes.AssetTypeIcon10 AS icon FROM
                                                                             (SELECT DISTINCT tblCPlogoninfo.AssetID FROM tblCPlogoninfo
                                                                             INNER JOIN htblusers ON htblusers.userdomain = tblCPlogoninfo.Domain AND htblusers.username = tblCPlogoninfo.Username
                                                                             WHERE htblusers.userid = @userId) aaa
@@ -46,44 +46,44 @@ public partial class helpdesk_helpdeskactions_aspx : global::helpdesk_HelpdeskAc
         {
             if (LS.User.Current().UserId.ToString() == Request["cid"])
             {
-                var ua = LS.DB.ExecuteDataset(@"SELECT tblAssets.AssetID, tblAssets.Domain, tblAssets.AssetName, tsysAssetTypes.AssetTypeIcon10 AS icon FROM tblAssets 
+                var currentComputer = LS.DB.ExecuteDataset(@"SELECT tblAssets.AssetID, tblAssets.Domain, tblAssets.AssetName, tsysAssetTypes.AssetTypeIcon10 AS icon FROM tblAssets 
                                                 INNER JOIN tsysAssetTypes ON tsysAssetTypes.AssetType = tblAssets.AssetType
                                                 WHERE tblAssets.Domain + '\' + tblAssets.AssetName = @p1", LS.DB.NewDBParameter("@p1", HttpUtility.UrlDecode(Request["uc"])));
-                // If no asset matches, dt2 is left as it was.
-                if (ua.Rows.Count > 0)
+                // If no asset matches, loggedOnAssets is left as it was.
+                if (currentComputer.Rows.Count > 0)
                 {
                     if (LS.User.Current().IsAgent())
                     {
-                        var x = dt2.NewRow();
+                        var currentRow = loggedOnAssets.NewRow();
                         // The cloned ItemArray is copied by position, so the columns of this
-                        // lookup must stay in the same order as dt2: AssetID, Domain, AssetName,
+                        // lookup must stay in the same order as loggedOnAssets: AssetID, Domain, AssetName,
                         // icon. Reordering either SELECT would put values in the wrong columns.
-                        x.ItemArray = ua.Rows[0].ItemArray.Clone() as object[];
+                        currentRow.ItemArray = currentComputer.Rows[0].ItemArray.Clone() as object[];
                         // Inserting at index 0 puts the user's current computer first in the list.
-                        dt2.Rows.InsertAt(x, 0);
+                        loggedOnAssets.Rows.InsertAt(currentRow, 0);
                         // GroupBy keeps groups in order of first appearance, and First() picks the
                         // earliest row. So if the query already returned this asset, the inserted
                         // row wins and the duplicate is dropped. For example, rows for assets 12,
                         // 40, 12 become 12, 40.
-                        var d = dt2.AsEnumerable()
+                        var uniqueRows = loggedOnAssets.AsEnumerable()
                                 .GroupBy(r => r.Field<int>("AssetID"))
                                 .Select(g => g.First());
                         // CopyToDataTable throws on an empty sequence, but the sequence here
                         // always holds at least the inserted row.
-                        dt2 = d.CopyToDataTable();
+                        loggedOnAssets = uniqueRows.CopyToDataTable();
                     }
                     else
                     {
                         // Non-agents see only the computer they are on, never their other logon
                         // history.
-                        dt2 = ua;
+                        loggedOnAssets = currentComputer;
                     }
                 }
             }
         }
         // The tab bar and the two user-specific panes are rendered only if either list has rows.
         // Otherwise only the all-assets pane below is shown.
-        if (dt.Rows.Count > 0 || dt2.Rows.Count > 0)
+        if (dt.Rows.Count > 0 || loggedOnAssets.Rows.Count > 0)
         {
             
         
@@ -174,7 +174,7 @@ public partial class helpdesk_helpdeskactions_aspx : global::helpdesk_HelpdeskAc
         #line hidden
         
         #line 2406 "HelpdeskActions.aspx"
- if (dt2.Rows.Count > 0)
+ if (loggedOnAssets.Rows.Count > 0)
                             {
                                 // The logged-on tab is selected only when there are no related
                                 // assets. Otherwise it is drawn unselected with the grey tab
@@ -402,7 +402,7 @@ __w.Write(LS.General.PathPrefix());
 // This hide rule must mirror the tab selection above. The logged-on pane is visible only when it
 // has rows and there are no related assets; changing one without the other leaves the visible pane
 // and the selected tab out of step.
-if (dt2.Rows.Count == 0 || dt.Rows.Count > 0) {
+if (loggedOnAssets.Rows.Count == 0 || dt.Rows.Count > 0) {
         
         #line default
         #line hidden
@@ -423,7 +423,7 @@ if (dt2.Rows.Count == 0 || dt.Rows.Count > 0) {
         #line 2448 "HelpdeskActions.aspx"
              // Each entry carries the asset id in data-aid. The filter box above works on this
              // list.
-             foreach (DataRow r in dt2.Rows)
+             foreach (DataRow r in loggedOnAssets.Rows)
             { 
         __w.Write("\r\n                <dd ");
         
@@ -695,7 +695,7 @@ if (dt.Rows.Count == 0) {
         #line 2474 "HelpdeskActions.aspx"
 // It is visible only when both user-specific lists are empty, so exactly one of the three panes
 // shows on first load.
-if (dt.Rows.Count > 0 || dt2.Rows.Count > 0) {
+if (dt.Rows.Count > 0 || loggedOnAssets.Rows.Count > 0) {
         
         #line default
         #line hidden
@@ -963,29 +963,29 @@ __w.Write(LS.General.PathPrefix());
          
         // Candidates are users who wrote notes on the ticket. The GROUP BY makes each userid
         // appear once.
-        DataTable dt1 = LS.DB.ExecuteDataset("SELECT userid, htblusers.name AS uname, htblusers.email uemail" + @"
+        DataTable noteAuthors = LS.DB.ExecuteDataset("SELECT userid, htblusers.name AS uname, htblusers.email uemail" + @"
                                                     FROM htblusers " + @"
                                                     WHERE htblusers.userid IN (SELECT userid FROM htblnotes WHERE ticketid = @p1)" + @"
                                                     GROUP BY htblusers.userid, htblusers.name, htblusers.email", LS.DB.NewDBParameter("@p1", Request["tid"]));
         // These ids are excluded from suggestions: users already linked to the ticket, the
         // ticket's requester (fromuserid) and all agents. The UNION takes its column name from the
         // first SELECT, which is why it can be read as "userid" below.
-        DataTable dt2 = LS.DB.ExecuteDataset("SELECT userid FROM htblticketuserrelation WHERE ticketid = @p1 UNION SELECT fromuserid FROM htblticket WHERE ticketid = @p1 UNION SELECT userid FROM htblagents", LS.DB.NewDBParameter("@p1", Request["tid"]));
+        DataTable excludedUsers = LS.DB.ExecuteDataset("SELECT userid FROM htblticketuserrelation WHERE ticketid = @p1 UNION SELECT fromuserid FROM htblticket WHERE ticketid = @p1 UNION SELECT userid FROM htblagents", LS.DB.NewDBParameter("@p1", Request["tid"]));
         // Maps userid to its row so each suggestion can show name and e-mail. Ids are unique after
         // the GROUP BY, so Add cannot hit a duplicate key.
-        Dictionary<int, DataRow> builder = new Dictionary<int, DataRow>();
-        foreach (DataRow row in dt1.Rows)
+        Dictionary<int, DataRow> authorsById = new Dictionary<int, DataRow>();
+        foreach (DataRow row in noteAuthors.Rows)
         {
-            builder.Add(int.Parse(row["userid"].ToString()), row);
+            authorsById.Add(int.Parse(row["userid"].ToString()), row);
         }
-        var nincs2 = from c in dt1.AsEnumerable()
+        var noteAuthorIds = from c in noteAuthors.AsEnumerable()
                      select c.Field<int>("userid");
-        var nincs = from c in dt2.AsEnumerable()
+        var excludedIds = from c in excludedUsers.AsEnumerable()
                     select c.Field<int>("userid");
-        // Except gives the distinct note authors not in the exclusion set, in dt1 order. For
+        // Except gives the distinct note authors not in the exclusion set, in noteAuthors order. For
         // example, if notes come from users 3, 5 and 7, the requester is 5 and 7 is an agent, only
         // 3 is suggested.
-        var result = nincs2.Except(nincs);
+        var result = noteAuthorIds.Except(excludedIds);
         // The LINQ query is lazy, so Count() and the foreach below each run the Except over the
         // in-memory tables. No database work is repeated.
         if (result.Count() > 0)
@@ -1021,7 +1021,7 @@ __w.Write(LS.General.PathPrefix());
         #line hidden
         
         #line 2569 "HelpdeskActions.aspx"
-             // Every id in result came from dt1, so the dictionary lookup always finds it.
+             // Every id in result came from noteAuthors, so the dictionary lookup always finds it.
              foreach (int item in result)
             { 
         __w.Write("\r\n                <li data-cid=\"");
@@ -1032,7 +1032,7 @@ __w.Write(LS.General.PathPrefix());
         #line 2571 "HelpdeskActions.aspx"
                      // rel uses the "hdu||" prefix plus userid, the same format as the CC removal
                      // list.
-                     __w.Write(builder[item]["userid"]);
+                     __w.Write(authorsById[item]["userid"]);
         
         #line default
         #line hidden
@@ -1042,7 +1042,7 @@ __w.Write(LS.General.PathPrefix());
         #line hidden
         
         #line 2571 "HelpdeskActions.aspx"
-                                                                    __w.Write(builder[item]["userid"]);
+                                                                    __w.Write(authorsById[item]["userid"]);
         
         #line default
         #line hidden
@@ -1054,7 +1054,7 @@ __w.Write(LS.General.PathPrefix());
         
         #line 2573 "HelpdeskActions.aspx"
                     // Name and e-mail are HTML-encoded because they are user-entered data.
-                    __w.Write(System.Web.HttpUtility.HtmlEncode(builder[item]["uname"]));
+                    __w.Write(System.Web.HttpUtility.HtmlEncode(authorsById[item]["uname"]));
         
         #line default
         #line hidden
@@ -1065,7 +1065,7 @@ __w.Write(LS.General.PathPrefix());
         #line hidden
         
         #line 2576 "HelpdeskActions.aspx"
-               __w.Write(System.Web.HttpUtility.HtmlEncode(builder[item]["uemail"]));
+               __w.Write(System.Web.HttpUtility.HtmlEncode(authorsById[item]["uemail"]));
         
         #line default
         #line hidden
@@ -1127,11 +1127,11 @@ __w.Write(System.Web.HttpUtility.HtmlEncode(Request["tid"]));
  
         // CC users are the htblticketuserrelation rows for ticket tid, joined to htblusers for
         // display. A ticket with none renders an empty list.
-        DataTable dt1 = LS.DB.ExecuteDataset("SELECT htblusers.userid, htblusers.email, htblusers.name, htblusers.userdomain FROM htblticketuserrelation INNER JOIN " + @"
+        DataTable ccUsers = LS.DB.ExecuteDataset("SELECT htblusers.userid, htblusers.email, htblusers.name, htblusers.userdomain FROM htblticketuserrelation INNER JOIN " + @"
                                                 htblusers ON htblticketuserrelation.userid = htblusers.userid WHERE htblticketuserrelation.ticketid = @p1", LS.DB.NewDBParameter("@p1", Request["tid"]));
         
         __w.Write("\r\n<ul>\r\n    ");
- foreach (DataRow row in dt1.Rows)
+ foreach (DataRow row in ccUsers.Rows)
         {
         // The "hdu||" + userid rel format matches the CC suggestions in the select-user form.
         __w.Write("\r\n    <li class=\"popup\" rel=\"hdu||");
