@@ -44,8 +44,8 @@ public class configuration_HelpdeskSetup_Default : LS.NoViewStatePage, IReadOnly
     {
         // bool.Parse accepts only "True" or "False" in any case, ignoring surrounding whitespace;
         // null throws ArgumentNullException and any other text throws FormatException.
-        bool b = bool.Parse(s);
-        if (b) { return "checked='checked'"; }
+        bool isChecked = bool.Parse(s);
+        if (isChecked) { return "checked='checked'"; }
         // An unchecked value yields an empty attribute, leaving the checkbox markup unchanged.
         return "";
     }

@@ -96,11 +96,11 @@ LS.User.Current().CheckRoleRedirect(LS.Enums.Permission.ReadAccess);
     // subdet is not checked for null, so a request without it throws at the Contains call below
     // and again at the ToLower comparisons further down.
     string subDet = Request["subdet"];
-    DataTable dataTable = new DataTable();
+    DataTable extraInfo = new DataTable();
     string icon = "";
 
     // subdet of the form "ExtraInfo_<id>" selects an extra info table, for example "ExtraInfo_1"
-    // passes "1" to GetExtraInfoType. Any other value leaves dataTable empty and icon blank.
+    // passes "1" to GetExtraInfoType. Any other value leaves extraInfo empty and icon blank.
     if(subDet.Contains("_"))
     {
         // Only the text before the first underscore is compared, and the comparison is
@@ -114,13 +114,13 @@ LS.User.Current().CheckRoleRedirect(LS.Enums.Permission.ReadAccess);
             {
                 // objCitrixGuest is only dereferenced when a guest was found, like the property
                 // view further down, which guards against a guest that was not found.
-                dataTable = LS.DB.ExecuteObject("Web50configcitrixguestExtraInfo",true,LS.DB.NewDBParameter("@guestId", objCitrixGuest.GuestId),LS.DB.NewDBParameter("@infoTypeId",EIType.InfoTypeId));
+                extraInfo = LS.DB.ExecuteObject("Web50configcitrixguestExtraInfo",true,LS.DB.NewDBParameter("@guestId", objCitrixGuest.GuestId),LS.DB.NewDBParameter("@infoTypeId",EIType.InfoTypeId));
 
                 icon = EIType.ExtraInfoTypeIcon16;
 
                 //if type isnt a dictionary remove the first column
                 if(EIType.IsDictionary == false)
-                    dataTable.Columns.RemoveAt(0);
+                    extraInfo.Columns.RemoveAt(0);
             }
         }
     }
@@ -150,7 +150,7 @@ LS.User.Current().CheckRoleRedirect(LS.Enums.Permission.ReadAccess);
             @__w.Write("\">Extra Info</a>\r\n                                    </td>\r\n                                </tr>\r\n                            </table>\r\n                        </td>\r\n                    </tr>\r\n                </table>\r\n            </td>\r\n        </tr>\r\n        ");
 // Every subdet other than "citrixguest", compared without regard to case, counts as an extra info
 // view and gets the type menu. This includes values with no underscore that never filled
-// dataTable.
+// extraInfo.
 if(subDet.ToLower() != "citrixguest") {
             @__w.Write("\r\n        <tr>\r\n            <td align=\"left\" valign=\"top\">\r\n                <table border=\"0\" cellpadding=\"1\" cellspacing=\"2\">\r\n                    <tr>\r\n                        ");
 foreach(LS.Models.Citrix.CitrixGuestExtraInfoType EIType in EIInfoTypes) {
@@ -196,10 +196,10 @@ int row = 1;
             if(subDet.ToLower() != "citrixguest") {
                 // An empty table, including one never loaded because the subdet was unrecognized
                 // or the type was unknown, shows "No information found." instead of a header row.
-                if(dataTable.Rows.Count > 0)
+                if(extraInfo.Rows.Count > 0)
                 {
                     @__w.Write("\r\n                            <table width=\"100%\" border=\"0\" cellpadding=\"2\" cellspacing=\"0\" style=\"border-top: 1px solid #CCCCCC;\">\r\n                                <tr>\r\n                                    <td width=\"10\" class=\"tblcell\">&nbsp;</td>\r\n                                    ");
-foreach (DataColumn column in dataTable.Columns)
+foreach (DataColumn column in extraInfo.Columns)
                                     {
                                             @__w.Write("\r\n                                    <td valign=\"middle\" class=\"tblcell\" style=\"white-space: nowrap\">");
                                             @__w.Write(HttpUtility.HtmlEncode( column.Caption));
@@ -208,7 +208,7 @@ foreach (DataColumn column in dataTable.Columns)
                                     @__w.Write("\r\n                                    <td class=\"tblcell\" width=\"100%\">&nbsp;</td>\r\n                                </tr>\r\n\r\n                                ");
 // Columns are written in DataTable order. For non-dictionary types the first column was already
 // removed, so it is absent here as well.
-foreach(DataRow row1 in dataTable.Rows) {
+foreach(DataRow infoRow in extraInfo.Rows) {
                                     @__w.Write("\r\n                                <tr ");
 if (row % 2 == 0) {
                                             @__w.Write("class=\"ne\"");
@@ -222,7 +222,7 @@ if (row % 2 == 0) {
  // rest get "lef".
  int col = 0; 
                                             @__w.Write("                  \r\n                                    </td>\r\n                                    ");
-foreach (DataColumn column in dataTable.Columns)
+foreach (DataColumn column in extraInfo.Columns)
                                     {
                                         col++;
 
@@ -233,7 +233,7 @@ foreach (DataColumn column in dataTable.Columns)
                                         // Cells are looked up by column caption. This matches the
                                         // column name only while the stored procedure leaves
                                         // captions at their default.
-                                        string value = row1[column.Caption].ToString();
+                                        string value = infoRow[column.Caption].ToString();
                                         @__w.Write(HttpUtility.HtmlEncode( value));
                                         @__w.Write("\r\n                                    </td>\r\n                                    ");
 

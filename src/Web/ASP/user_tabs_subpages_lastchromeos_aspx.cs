@@ -79,9 +79,7 @@ namespace ASP {
                     // counter is incremented before the modulo test. The first row (counter 1)
                     // therefore gets the "ne" class, then the third, the fifth and so on.
                     int counter = 0;
-                    global::System.Data.DataRow o;
-                    foreach (System.Data.DataRow tempLoopVar_o in LastChromeOs.Rows) {
-                        o = tempLoopVar_o;
+                    foreach (System.Data.DataRow device in LastChromeOs.Rows) {
                         @__w.Write("\r\n                    <tr ");
                         if (((((counter = counter + 1)) % 2) != 0)) {
                             @__w.Write("class=\"ne\"");
@@ -95,17 +93,17 @@ namespace ASP {
                         @__w.Write(global::LS.General.PathPrefix());
                         @__w.Write("asset.aspx?AssetID=");
                         // The same AssetID is written into both the link and the rel attribute.
-                        @__w.Write(global::System.Web.HttpUtility.HtmlEncode(o["AssetID"]));
+                        @__w.Write(global::System.Web.HttpUtility.HtmlEncode(device["AssetID"]));
                         @__w.Write("\" class=\"popup\" rel=\"");
-                        @__w.Write(global::System.Web.HttpUtility.HtmlEncode(o["AssetID"]));
+                        @__w.Write(global::System.Web.HttpUtility.HtmlEncode(device["AssetID"]));
                         @__w.Write("\"> ");
-                        @__w.Write(global::System.Web.HttpUtility.HtmlEncode(o["AssetName"]));
+                        @__w.Write(global::System.Web.HttpUtility.HtmlEncode(device["AssetName"]));
                         @__w.Write("</a>\r\n                        </td>\r\n                        <td class=\"lef\" sty" +
                                 "le=\"white-space: nowrap;\">\r\n                            ");
                         // DBNull.ToString() returns an empty string. A missing OS version
                         // therefore leaves the cell empty instead of linking to a report for a
                         // blank version.
-                        if (((string.IsNullOrEmpty(o["OsVersion"].ToString()) == false) 
+                        if (((string.IsNullOrEmpty(device["OsVersion"].ToString()) == false) 
                                     == true)) {
                             @__w.Write("\r\n                                <a href=\"");
                             @__w.Write(global::LS.General.PathPrefix());
@@ -114,33 +112,33 @@ namespace ASP {
                             // The version appears twice in the query string. One copy goes into
                             // the report title, and the other is the @version value the report
                             // filters on.
-                            @__w.Write(global::System.Web.HttpUtility.HtmlEncode(o["OsVersion"]));
+                            @__w.Write(global::System.Web.HttpUtility.HtmlEncode(device["OsVersion"]));
                             @__w.Write("&@version=");
-                            @__w.Write(global::System.Web.HttpUtility.HtmlEncode(o["OsVersion"]));
+                            @__w.Write(global::System.Web.HttpUtility.HtmlEncode(device["OsVersion"]));
                             @__w.Write("\">");
-                            @__w.Write(global::System.Web.HttpUtility.HtmlEncode(o["OsVersion"]));
+                            @__w.Write(global::System.Web.HttpUtility.HtmlEncode(device["OsVersion"]));
                             @__w.Write("</a>\r\n                            ");
                         }
                         @__w.Write("\r\n                        </td>\r\n                        <td class=\"lef\" style" +
                                 "=\"white-space: nowrap;\">\r\n                            ");
                         // Same rule as the OS version: a null or empty status leaves the cell
                         // blank.
-                        if (((string.IsNullOrEmpty(o["Status"].ToString()) == false) 
+                        if (((string.IsNullOrEmpty(device["Status"].ToString()) == false) 
                                     == true)) {
                             @__w.Write("\r\n                                <a href=\"");
                             @__w.Write(global::LS.General.PathPrefix());
                             @__w.Write("Report/report.aspx?det=web50getbychromeosstatus&title=All%20Chrome%20OS%20assets%20with" +
                                     "%20the%20status%20");
-                            @__w.Write(global::System.Web.HttpUtility.HtmlEncode(o["Status"]));
+                            @__w.Write(global::System.Web.HttpUtility.HtmlEncode(device["Status"]));
                             @__w.Write("&@status=");
-                            @__w.Write(global::System.Web.HttpUtility.HtmlEncode(o["Status"]));
+                            @__w.Write(global::System.Web.HttpUtility.HtmlEncode(device["Status"]));
                             @__w.Write("\">");
-                            @__w.Write(global::System.Web.HttpUtility.HtmlEncode(o["Status"]));
+                            @__w.Write(global::System.Web.HttpUtility.HtmlEncode(device["Status"]));
                             @__w.Write("</a>\r\n                            ");
                         }
                         @__w.Write("\r\n                        </td>\r\n                        <td class=\"lef\" style=" +
                                 "\"white-space: nowrap;\">\r\n                            ");
-                        @__w.Write(global::System.Web.HttpUtility.HtmlEncode(o["Description"]));
+                        @__w.Write(global::System.Web.HttpUtility.HtmlEncode(device["Description"]));
                         @__w.Write("\r\n                        </td>\r\n                        <td class=\"lef\" width" +
                                 "=\"100%\"> </td>\r\n                    </tr>\r\n                ");
                     }
