@@ -40,15 +40,15 @@ public partial class CredentialCheck : NoViewStatePage
                 {
                     currentDomain = ".";
                     loginResult = CheckNTUser.Check(userDomain[0], password, currentDomain, Request["thisdom"]);
-                    int loginrestult2;
-                    if (!int.TryParse(loginResult.Emsg, out loginrestult2))
+                    int loginCode;
+                    if (!int.TryParse(loginResult.Emsg, out loginCode))
                     {
-                        loginrestult2 = 3;
+                        loginCode = 3;
                     }
                     targetDomain = @".\" + userDomain[0];
                     whatToCheck = targetDomain;
                     targetUser = userDomain[0];
-                    if (loginrestult2 > 2) // DOMAIN
+                    if (loginCode > 2) // DOMAIN
                     {
                         var domain = IPGlobalProperties.GetIPGlobalProperties().DomainName;
                         if (domain == "")
@@ -63,7 +63,7 @@ public partial class CredentialCheck : NoViewStatePage
 
                         loginResult = CheckNTUser.Check(userDomain[0], password, currentDomain,
                             Request["thisdom"]);
-                        int.TryParse(loginResult.Emsg, out loginrestult2);
+                        int.TryParse(loginResult.Emsg, out loginCode);
                         targetDomain = currentDomain + @"\" + userDomain[0];
                         whatToCheck = targetDomain;
                         targetUser = userDomain[0];

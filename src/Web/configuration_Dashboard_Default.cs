@@ -18,25 +18,25 @@ public partial class configuration_Dashboard_Default : System.Web.UI.Page
 
         LS.Datafunctions.connopen();
             string query = "select * from ralvorix_dash.pages order by pageid";
-            DataSet Ds2 = LS.Datafunctions.GetSqlDS(query);
+            DataSet queryResult = LS.Datafunctions.GetSqlDS(query);
             // Clone copies only the schema. The rows are copied by ItemArray, so Pages keeps its
             // data after the table is removed from the DataSet.
-            Pages = Ds2.Tables[0].Clone();
+            Pages = queryResult.Tables[0].Clone();
 
-            foreach (DataRow r in Ds2.Tables[0].Rows)
+            foreach (DataRow r in queryResult.Tables[0].Rows)
                 Pages.Rows.Add(r.ItemArray);
 
-            Ds2.Tables.RemoveAt(0);
+            queryResult.Tables.RemoveAt(0);
             query = "select * from ralvorix_dash.pages_reports order by sortorder";
-            Ds2 = LS.Datafunctions.GetSqlDS(query);
+            queryResult = LS.Datafunctions.GetSqlDS(query);
 
             // Same schema-then-rows copy as Pages. The markup filters these rows by PageID and
             // Priority 1–3 and orders them by Sortorder.
-            Reportpages = Ds2.Tables[0].Clone();
-            foreach (DataRow r in Ds2.Tables[0].Rows)
+            Reportpages = queryResult.Tables[0].Clone();
+            foreach (DataRow r in queryResult.Tables[0].Rows)
                 Reportpages.Rows.Add(r.ItemArray);
 
-            Ds2.Tables.RemoveAt(0);
+            queryResult.Tables.RemoveAt(0);
             Advancedsettings = new DataTable();
             Advancedsettings.Columns.Add("Reportrefresh");
             Advancedsettings.Columns.Add("AlertReportRefresh");
