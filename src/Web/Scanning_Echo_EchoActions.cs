@@ -22,8 +22,7 @@ public partial class Scanning_Echo_EchoActions : System.Web.UI.Page
             LS.User.Current().CheckRoleRedirect(Permission.Echo_SCC_View);
 
             var action = new EchoActions(new LS.Controllers.LsAgentController(new LsAgentRepository()), new LS.Controllers.ScanServerController(new ScanServerRepository()));
-            var postResult = action.Load(HttpContext.Current, page.IsPostBack, ViewModel);
-            JSObject = postResult;
+            JSObject = action.Load(HttpContext.Current, page.IsPostBack, ViewModel);
         }
         catch (System.Exception ex)
         {

@@ -54,8 +54,7 @@ public partial class configuration_ITAssetDataPlatform_Default : Page
     protected void Page_Load(object sender, EventArgs e)
     {
         ScanServerController ssController = new ScanServerController(new ScanServerRepository());
-        var tmpSss = ssController.GetScanServers(0, 0);
-        ScanServers = tmpSss;
+        ScanServers = ssController.GetScanServers(0, 0);
 
         var cloudConfigurationController = new CloudConfigurationController(new CloudConfigurationRepository());
         InstallationMode = cloudConfigurationController.GetInstallationMode();

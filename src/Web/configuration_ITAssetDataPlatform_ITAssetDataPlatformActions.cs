@@ -20,8 +20,7 @@ public partial class configuration_ITAssetDataPlatform_ITAssetDataPlatformAction
     protected void Page_Load(object sender, EventArgs e)
     {
         ScanServerController ssController = new ScanServerController(new ScanServerRepository());
-        var tmpSss = ssController.GetScanServers(0, 0);
-        ScanServers = tmpSss;
+        ScanServers = ssController.GetScanServers(0, 0);
 
         // Passed by ref; LoadActions may replace all three fields.
         CloudOptions.LoadActions(ref ScanServers, ref IsSqlServer, ref PrerequisitesList);
