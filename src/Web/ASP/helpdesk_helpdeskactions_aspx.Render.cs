@@ -827,11 +827,11 @@ else if(new int[] { 6, 14, 54 }.Contains(permid))
             System.Data.DataTable dt = LS.DB.ExecuteDataset(@"SELECT htblagentteam.teamid, MAX(htblagentteam.webroleid) AS WRI, htblteams.color, htblteams.teamname
                                                         FROM htblagentteam INNER JOIN htblteams ON htblagentteam.teamid = htblteams.teamid
                                                         WHERE (htblagentteam.agentid = @agentId) GROUP BY htblagentteam.teamid, htblteams.teamname, htblteams.color, htblagentteam.agentid", LS.DB.NewDBParameter("@agentId", LS.User.Current().AgentId));
-                            foreach (System.Data.DataRow row2 in dt.Rows)
+                            foreach (System.Data.DataRow team in dt.Rows)
                             {
                 __w.Write("\r\n                            <tr>\r\n                                <td style=\"width: 20px;\">\r\n                                    ");
 
-                if (row2["WRI"].ToString() == "2")
+                if (team["WRI"].ToString() == "2")
                 {
                 __w.Write("<img style=\"float: left;\" src=\"");
                 __w.Write(LS.General.PathPrefix());
@@ -839,9 +839,9 @@ else if(new int[] { 6, 14, 54 }.Contains(permid))
                 }
 
                 __w.Write("\r\n                                </td>\r\n                                <td>\r\n                                    <span style=\"color: ");
-                __w.Write(row2["color"]);
+                __w.Write(team["color"]);
                 __w.Write(";\">\r\n                                        ");
-                __w.Write(row2["teamname"]);
+                __w.Write(team["teamname"]);
                 __w.Write("</span>\r\n                                </td>\r\n                            </tr>\r\n                            ");
             }
 
@@ -947,14 +947,14 @@ else if(new int[] { 6, 14, 54 }.Contains(permid))
                 __w.Write(LS.Tr.Do("Default agent for types", Tr.TranslationEncoding.Single));
                 __w.Write(":</dt>\r\n                        <dd>\r\n                            <table>\r\n                                ");
 
-                        foreach (System.Data.DataRow row2 in dtd.Rows)
+                        foreach (System.Data.DataRow ticketType in dtd.Rows)
                         {
                 __w.Write("\r\n                                <tr>\r\n                                    <td style=\"width: 20px;\">\r\n                                        <img style=\"float: left;\" src=\"");
                             __w.Write(LS.General.PathPrefix());
                             __w.Write("helpdesk/icons/");
-                            __w.Write(row2["icon"]);
+                            __w.Write(ticketType["icon"]);
                 __w.Write("\"\r\n                                            alt=\"\" align=\"absbottom\" width=\"16\" height=\"16\" />\r\n                                    </td>\r\n                                    <td>\r\n                                        ");
-                            __w.Write(row2["typename"]);
+                            __w.Write(ticketType["typename"]);
                 __w.Write("\r\n                                    </td>\r\n                                </tr>\r\n                                ");
                         }
 

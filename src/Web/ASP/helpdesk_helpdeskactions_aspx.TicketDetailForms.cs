@@ -207,11 +207,11 @@ namespace ASP {
                                             WHERE htbloldticketsubjects.ticketid = @p1 ORDER BY htbloldticketsubjects.changed ASC",
                                             LS.DB.NewDBParameter("@p1", this.Request["id"]));
 
-            System.Data.DataTable dt2 = LS.DB.ExecuteDataset(@"SELECT htblticket.subject, htblusers.name, htblusers.username, htblusers.userdomain,htblticket.ticketid FROM htblticket INNER JOIN
+            System.Data.DataTable ticket = LS.DB.ExecuteDataset(@"SELECT htblticket.subject, htblusers.name, htblusers.username, htblusers.userdomain,htblticket.ticketid FROM htblticket INNER JOIN
                                                     htblusers ON htblusers.userid = htblticket.fromuserid WHERE htblticket.ticketid = @p1",
                                             LS.DB.NewDBParameter("@p1", this.Request["id"]));
             
-            if (LS.Controllers.Helpdesk.TicketController.HasTicketAccess((int)dt2.Rows[0]["ticketid"])) {
+            if (LS.Controllers.Helpdesk.TicketController.HasTicketAccess((int)ticket.Rows[0]["ticketid"])) {
                 
                 if (dt.Rows.Count == 0) {
                     
@@ -331,7 +331,7 @@ namespace ASP {
                     
                     if (i == dt.Rows.Count - 1) {
                         
-                        __w.Write(System.Web.HttpUtility.HtmlEncode(dt2.Rows[0]["subject"]));
+                        __w.Write(System.Web.HttpUtility.HtmlEncode(ticket.Rows[0]["subject"]));
                         
                         __w.Write("\r\n                    ");
                         

@@ -83,7 +83,7 @@ namespace ASP {
             DataTable dtL = DB.ExecuteObject("web50comphistory", true, DB.NewDBParameter("@comp", Request["AssetID"]));
             // One table is reused for every row. It is either reset or replaced before each use,
             // so no rows carry over from the previous change.
-            DataTable dt2 = new DataTable();
+            DataTable detail = new DataTable();
             DateTime dateprev;
             // A seed fifty years back, so the very first row always differs from it and opens an
             // hour header. If a real "byhour" ever equalled this value, that header would be
@@ -120,8 +120,8 @@ namespace ASP {
                 __w.Write("\r\n  <tr>\r\n    <td>   \r\n      ");
                 // Reset drops the columns as well as the rows. Clear then empties the rows, which
                 // are already gone. Either way, nothing from the previous change's schema remains.
-                dt2.Reset();
-                dt2.Clear();
+                detail.Reset();
+                detail.Clear();
                 // The "item" value selects which history table holds the detail. It is compared in
                 // lower case, so stored case does not matter. Any value not listed here falls
                 // through to the generic branch, which shows "item" as is.
@@ -136,18 +136,18 @@ namespace ASP {
                         // Looks up the detail by the row's trackercode. Only row 0 is shown, even
                         // if the join returns more. With no match, nothing is written except the
                         // trailing " - date".
-                        dt2 = DB.ExecuteDataset("SELECT tblSoftwareHist.AssetID, tblSoftwareHist.softwareVersion, tblSoftwareHist.Installdate" +
+                        detail = DB.ExecuteDataset("SELECT tblSoftwareHist.AssetID, tblSoftwareHist.softwareVersion, tblSoftwareHist.Installdate" +
                                 ", tblSoftwareHist.Action,tblSoftwareuni.softwarename, tblSoftwareuni.SoftwarePublisher FROM tblSoftwareH" +
                                 "ist INNER JOIN         tblSoftwareuni ON tblSoftwareHist.softid = tblSoftwareuni.SoftID WHERE(tblSof" +
                                 "twareHist.Trackercode = @trackercode)", true, DB.NewDBParameter("@trackercode", dr["trackercode"]));
-                        if ((dt2.Rows.Count > 0)) {
+                        if ((detail.Rows.Count > 0)) {
                             __w.Write("\r\n                  <img src=\"");
                             __w.Write(LS.General.PathPrefix());
                             __w.Write("images/software.png\" hspace=\"2\"  align=\"absbottom\" title=\"software\"/>\r\n                  ");
                             // Action "1" means added. Any other value, including an empty one from
                             // DBNull, is shown as removed. Every branch below follows the same
                             // rule.
-                            if ((dt2.Rows[0]["action"].ToString() == "1")) {
+                            if ((detail.Rows[0]["action"].ToString() == "1")) {
                                 __w.Write("\r\n                    <img src=\"");
                                 __w.Write(LS.General.PathPrefix());
                                 __w.Write("images/add.png\" />\r\n                  ");
@@ -161,17 +161,17 @@ namespace ASP {
                             // Every database value is HTML-encoded before it is written, because
                             // these fields come from scanned machines. The only raw writes are the
                             // date strings and computed numbers.
-                            __w.Write(HttpUtility.HtmlEncode(dt2.Rows[0]["Softwarename"].ToString()));
+                            __w.Write(HttpUtility.HtmlEncode(detail.Rows[0]["Softwarename"].ToString()));
                             __w.Write("\r\n                  ");
-                            if ((dt2.Rows[0]["softwareversion"].ToString() != "")) {
+                            if ((detail.Rows[0]["softwareversion"].ToString() != "")) {
                                 __w.Write("\r\n                        - ");
-                                __w.Write(HttpUtility.HtmlEncode(dt2.Rows[0]["softwareversion"].ToString()));
+                                __w.Write(HttpUtility.HtmlEncode(detail.Rows[0]["softwareversion"].ToString()));
                                 __w.Write("\r\n                  ");
                             }
                             ;
-                            if ((dt2.Rows[0]["softwarepublisher"].ToString() != "")) {
+                            if ((detail.Rows[0]["softwarepublisher"].ToString() != "")) {
                                 __w.Write("\r\n                        - ");
-                                __w.Write(HttpUtility.HtmlEncode(dt2.Rows[0]["softwarepublisher"].ToString()));
+                                __w.Write(HttpUtility.HtmlEncode(detail.Rows[0]["softwarepublisher"].ToString()));
                                 __w.Write("\r\n                  ");
                             }
                             ;
@@ -179,10 +179,10 @@ namespace ASP {
                             // DBNull gives "", so the date is only cast when a value exists. A
                             // non-DateTime value throws, and the empty catch drops it silently
                             // after " - Installed on " has already been written.
-                            if ((dt2.Rows[0]["installdate"].ToString() != "")) {
+                            if ((detail.Rows[0]["installdate"].ToString() != "")) {
                                 try {
                                     __w.Write("\r\n                            - Installed on ");
-                                    __w.Write(((DateTime)(dt2.Rows[0]["installdate"])).ToString(global::LS.User.Current().DateFormat));
+                                    __w.Write(((DateTime)(detail.Rows[0]["installdate"])).ToString(global::LS.User.Current().DateFormat));
                                     __w.Write(" \r\n                        ");
                                 }
                                 catch {
@@ -195,12 +195,12 @@ namespace ASP {
                     }
                     else {
                         if (((historyItem == "usersingroup"))) {
-                            dt2 = DB.ExecuteDataset("select * from tblusersingrouphist where trackercode=@trackercode", true, DB.NewDBParameter("@trackercode", dr["trackercode"]));
-                            if ((dt2.Rows.Count > 0)) {
+                            detail = DB.ExecuteDataset("select * from tblusersingrouphist where trackercode=@trackercode", true, DB.NewDBParameter("@trackercode", dr["trackercode"]));
+                            if ((detail.Rows.Count > 0)) {
                                 __w.Write("\r\n                  <img src=\"");
                                 __w.Write(LS.General.PathPrefix());
                                 __w.Write("images/useringroups.png\" hspace=\"2\"  align=\"absbottom\" title=\"users in groups\"/>\r\n                  ");
-                                if ((dt2.Rows[0]["action"].ToString() == "1")) {
+                                if ((detail.Rows[0]["action"].ToString() == "1")) {
                                     __w.Write("\r\n                    <img src=\"");
                                     __w.Write(LS.General.PathPrefix());
                                     __w.Write("images/add.png\" />\r\n                  ");
@@ -211,27 +211,27 @@ namespace ASP {
                                     __w.Write("images/delete.png\" />\r\n                  ");
                                 }
                                 ;
-                                __w.Write(HttpUtility.HtmlEncode(dt2.Rows[0]["domainname"].ToString()));
+                                __w.Write(HttpUtility.HtmlEncode(detail.Rows[0]["domainname"].ToString()));
                                 __w.Write("\\");
-                                __w.Write(HttpUtility.HtmlEncode(dt2.Rows[0]["username"].ToString()));
+                                __w.Write(HttpUtility.HtmlEncode(detail.Rows[0]["username"].ToString()));
                                 __w.Write(" from group ");
-                                __w.Write(HttpUtility.HtmlEncode(dt2.Rows[0]["groupname"].ToString()));
+                                __w.Write(HttpUtility.HtmlEncode(detail.Rows[0]["groupname"].ToString()));
                                 __w.Write("\r\n              ");
                             }
                             
                         }
                         else {
                             if (((historyItem == "quickfixengineering"))) {
-                                dt2 = DB.ExecuteDataset("Select tblQuickFixEngineeringhist.AssetID,   tblQuickFixEngineeringuni.Description, t" +
+                                detail = DB.ExecuteDataset("Select tblQuickFixEngineeringhist.AssetID,   tblQuickFixEngineeringuni.Description, t" +
                                         "blQuickFixEngineeringuni.HotFixID,   tblQuickFixEngineeringhist.Action From tblQuickFixE" +
                                         "ngineeringhist Inner Join   tblQuickFixEngineeringuni On tblQuickFixEngineeringhist.QFEI" +
                                         "D =     tblQuickFixEngineeringuni.QFEID Where tblQuickFixEngineeringhist.Trackercod" +
                                         "e = @trackercode", true, DB.NewDBParameter("@trackercode", dr["trackercode"]));
-                                if ((dt2.Rows.Count > 0)) {
+                                if ((detail.Rows.Count > 0)) {
                                     __w.Write("\r\n                  <img src=\"");
                                     __w.Write(LS.General.PathPrefix());
                                     __w.Write("images/quickfix.png\" hspace=\"2\"  align=\"absbottom\" title=\"Updates\"/>\r\n                  ");
-                                    if ((dt2.Rows[0]["action"].ToString() == "1")) {
+                                    if ((detail.Rows[0]["action"].ToString() == "1")) {
                                         __w.Write("\r\n                    <img src=\"");
                                         __w.Write(LS.General.PathPrefix());
                                         __w.Write("images/add.png\" />\r\n                  ");
@@ -242,17 +242,17 @@ namespace ASP {
                                         __w.Write("images/delete.png\" />\r\n                  ");
                                     }
                                     ;
-                                    __w.Write(HttpUtility.HtmlEncode(dt2.Rows[0]["description"].ToString()));
+                                    __w.Write(HttpUtility.HtmlEncode(detail.Rows[0]["description"].ToString()));
                                     __w.Write("\r\n                  ");
                                     // The hotfix id is appended only when it does not already
                                     // appear in the description. This relies on Strings.InStr
                                     // returning -1 when there is no match. With an empty hotfix
                                     // id, whether it is skipped depends on that method's result
                                     // for an empty search string.
-                                    if ((Strings.InStr(dt2.Rows[0]["description"].ToString(), dt2.Rows[0]["hotfixid"].ToString()) == -1)) {
+                                    if ((Strings.InStr(detail.Rows[0]["description"].ToString(), detail.Rows[0]["hotfixid"].ToString()) == -1)) {
                                         // No space is written between the description and the id,
                                         // so they run together, for example "UpdateKB123456".
-                                        __w.Write(HttpUtility.HtmlEncode(dt2.Rows[0]["hotfixid"].ToString()));
+                                        __w.Write(HttpUtility.HtmlEncode(detail.Rows[0]["hotfixid"].ToString()));
                                         __w.Write("\r\n                  ");
                                     }
                                     
@@ -261,12 +261,12 @@ namespace ASP {
                             }
                             else {
                                 if (((historyItem == "ieactivex"))) {
-                                    dt2 = DB.ExecuteDataset("select * from tblieactivexhist where trackercode=@trackercode", true, DB.NewDBParameter("@trackercode", dr["trackercode"]));
-                                    if ((dt2.Rows.Count > 0)) {
+                                    detail = DB.ExecuteDataset("select * from tblieactivexhist where trackercode=@trackercode", true, DB.NewDBParameter("@trackercode", dr["trackercode"]));
+                                    if ((detail.Rows.Count > 0)) {
                                         __w.Write("\r\n                  <img src=\"");
                                         __w.Write(LS.General.PathPrefix());
                                         __w.Write("images/ieextensions.png\" hspace=\"2\"  align=\"absbottom\" title=\"Active-x controls\"/>\r\n                  ");
-                                        if ((dt2.Rows[0]["action"].ToString() == "1")) {
+                                        if ((detail.Rows[0]["action"].ToString() == "1")) {
                                             __w.Write("\r\n                    <img src=\"");
                                             __w.Write(LS.General.PathPrefix());
                                             __w.Write("images/add.png\" />\r\n                  ");
@@ -277,21 +277,21 @@ namespace ASP {
                                             __w.Write("images/delete.png\" />\r\n                  ");
                                         }
                                         ;
-                                        __w.Write(HttpUtility.HtmlEncode(dt2.Rows[0]["codebase"].ToString()));
+                                        __w.Write(HttpUtility.HtmlEncode(detail.Rows[0]["codebase"].ToString()));
                                         __w.Write("\r\n              ");
                                     }
                                     
                                 }
                                 else {
                                     if (((historyItem == "ieextensions"))) {
-                                        dt2 = DB.ExecuteDataset("select * from tblIEExtensionshist where trackercode=@trackercode", true, DB.NewDBParameter("@trackercode", dr["trackercode"]));
-                                        if ((dt2.Rows.Count > 0)) {
+                                        detail = DB.ExecuteDataset("select * from tblIEExtensionshist where trackercode=@trackercode", true, DB.NewDBParameter("@trackercode", dr["trackercode"]));
+                                        if ((detail.Rows.Count > 0)) {
                                             __w.Write("\r\n                <img src=\"");
                                             __w.Write(LS.General.PathPrefix());
                                             // This uses the same icon as the "ieactivex" branch.
                                             // Only the title text tells the two apart.
                                             __w.Write("images/ieextensions.png\" hspace=\"2\"  align=\"absbottom\" title=\"IE Extensions\"/>\r\n                ");
-                                            if ((dt2.Rows[0]["action"].ToString() == "1")) {
+                                            if ((detail.Rows[0]["action"].ToString() == "1")) {
                                                 __w.Write("\r\n                    <img src=\"");
                                                 __w.Write(LS.General.PathPrefix());
                                                 __w.Write("images/add.png\" />\r\n                ");
@@ -302,24 +302,24 @@ namespace ASP {
                                                 __w.Write("images/delete.png\" />\r\n                ");
                                             }
                                             ;
-                                            __w.Write(HttpUtility.HtmlEncode(dt2.Rows[0]["control"].ToString()));
+                                            __w.Write(HttpUtility.HtmlEncode(detail.Rows[0]["control"].ToString()));
                                             __w.Write(" ");
-                                            __w.Write(HttpUtility.HtmlEncode(dt2.Rows[0]["Buttontext"].ToString()));
+                                            __w.Write(HttpUtility.HtmlEncode(detail.Rows[0]["Buttontext"].ToString()));
                                             __w.Write("\r\n              ");
                                         }
                                         
                                     }
                                     else {
                                         if (((historyItem == "autorun"))) {
-                                            dt2 = DB.ExecuteDataset("SELECT tblAutorunhist.AssetID, tblAutorunhist.Lastchanged, tblAutorunhist.Acti" +
+                                            detail = DB.ExecuteDataset("SELECT tblAutorunhist.AssetID, tblAutorunhist.Lastchanged, tblAutorunhist.Acti" +
                                                     "on,tblAutorunUni.Caption,tblAutorunUni.Command FROM tblAutorunhist JOIN tblAut" +
                                                     "orunUni ON tblAutorunhist.AutorunUNI = tblAutorunUni.AutorunUNI WHERE  (tblAu" +
                                                     "torunhist.Trackercode = @trackercode)", true, DB.NewDBParameter("@trackercode", dr["trackercode"]));
-                                            if ((dt2.Rows.Count > 0)) {
+                                            if ((detail.Rows.Count > 0)) {
                                                 __w.Write("\r\n                <img src=\"");
                                                 __w.Write(LS.General.PathPrefix());
                                                 __w.Write("images/autorun.png\" hspace=\"2\"  align=\"absbottom\" title=\"Autorun\"/>\r\n                  ");
-                                                if ((dt2.Rows[0]["action"].ToString() == "1")) {
+                                                if ((detail.Rows[0]["action"].ToString() == "1")) {
                                                     __w.Write("\r\n                    <img src=\"");
                                                     __w.Write(LS.General.PathPrefix());
                                                     __w.Write("images/add.png\" />\r\n                  ");
@@ -330,25 +330,25 @@ namespace ASP {
                                                     __w.Write("images/delete.png\" />\r\n                  ");
                                                 }
                                                 ;
-                                                __w.Write(HttpUtility.HtmlEncode(dt2.Rows[0]["caption"].ToString()));
+                                                __w.Write(HttpUtility.HtmlEncode(detail.Rows[0]["caption"].ToString()));
                                                 __w.Write(" ");
-                                                __w.Write(HttpUtility.HtmlEncode(dt2.Rows[0]["Command"].ToString()));
+                                                __w.Write(HttpUtility.HtmlEncode(detail.Rows[0]["Command"].ToString()));
                                                 __w.Write("\r\n              ");
                                             }
                                             
                                         }
                                         else {
                                             if (((historyItem == "shares"))) {
-                                                dt2 = DB.ExecuteDataset("SELECT      tblSharesHist.AssetID, tblSharesHist.Lastchanged, tblShares" +
+                                                detail = DB.ExecuteDataset("SELECT      tblSharesHist.AssetID, tblSharesHist.Lastchanged, tblShares" +
                                                         "Hist.Action, tblSharesUni.Caption, tblSharesUni.Name,tblSharesUni.Path, tblS" +
                                                         "haresUni.Type FROM tblSharesHist INNER JOIN tblSharesUni ON tblSharesHist.S" +
                                                         "hareUniqueID = tblSharesUni.ShareUniqueID WHERE (tblSharesHist.Trackercode =" +
                                                         " @trackercode)", true, DB.NewDBParameter("@trackercode", dr["trackercode"]));
-                                                if ((dt2.Rows.Count > 0)) {
+                                                if ((detail.Rows.Count > 0)) {
                                                     __w.Write("\r\n                  <img src=\"");
                                                     __w.Write(LS.General.PathPrefix());
                                                     __w.Write("images/shares.png\" hspace=\"2\"  align=\"absbottom\" title=\"Shares\"/>\r\n                  ");
-                                                    if ((dt2.Rows[0]["action"].ToString() == "1")) {
+                                                    if ((detail.Rows[0]["action"].ToString() == "1")) {
                                                         __w.Write("\r\n                    <img src=\"");
                                                         __w.Write(LS.General.PathPrefix());
                                                         __w.Write("images/add.png\" />\r\n                  ");
@@ -359,9 +359,9 @@ namespace ASP {
                                                         __w.Write("images/delete.png\" />\r\n                  ");
                                                     }
                                                     ;
-                                                    __w.Write(HttpUtility.HtmlEncode(dt2.Rows[0]["name"].ToString()));
+                                                    __w.Write(HttpUtility.HtmlEncode(detail.Rows[0]["name"].ToString()));
                                                     __w.Write(" ");
-                                                    __w.Write(HttpUtility.HtmlEncode(dt2.Rows[0]["path"].ToString()));
+                                                    __w.Write(HttpUtility.HtmlEncode(detail.Rows[0]["path"].ToString()));
                                                     __w.Write("\r\n              ");
                                                 }
                                                 
@@ -371,14 +371,14 @@ namespace ASP {
                                                     // The group name is aliased to "Username", so the
                                                     // write below reads it by that alias. Renaming the
                                                     // alias would break that lookup.
-                                                    dt2 = DB.ExecuteDataset("SELECT tblGroupUni.Name AS Username, tblGroupsHist.Lastchanged, tblGro" +
+                                                    detail = DB.ExecuteDataset("SELECT tblGroupUni.Name AS Username, tblGroupsHist.Lastchanged, tblGro" +
                                                             "upsHist.Action FROM tblGroupsHist JOIN tblGroupUni ON tblGroupsHist.GroupI" +
                                                             "D = tblGroupUni.GroupID WHERE (tblGroupsHist.Trackercode = @trackercode)", true, DB.NewDBParameter("@trackercode", dr["trackercode"]));
-                                                    if ((dt2.Rows.Count > 0)) {
+                                                    if ((detail.Rows.Count > 0)) {
                                                         __w.Write("\r\n                  <img src=\"");
                                                         __w.Write(LS.General.PathPrefix());
                                                         __w.Write("images/groups.png\" hspace=\"2\"  align=\"absbottom\" title=\"Groups\"/>\r\n                  ");
-                                                        if ((dt2.Rows[0]["action"].ToString() == "1")) {
+                                                        if ((detail.Rows[0]["action"].ToString() == "1")) {
                                                             __w.Write("\r\n                    <img src=\"");
                                                             __w.Write(LS.General.PathPrefix());
                                                             __w.Write("images/add.png\" />\r\n                  ");
@@ -389,19 +389,19 @@ namespace ASP {
                                                             __w.Write("images/delete.png\" />\r\n                  ");
                                                         }
                                                         ;
-                                                        __w.Write(HttpUtility.HtmlEncode(dt2.Rows[0]["Username"].ToString()));
+                                                        __w.Write(HttpUtility.HtmlEncode(detail.Rows[0]["Username"].ToString()));
                                                         __w.Write("\r\n              ");
                                                     }
                                                     
                                                 }
                                                 else {
                                                     if (((historyItem == "monitor"))) {
-                                                        dt2 = DB.ExecuteDataset("select * from tblmonitorhist where trackercode=@trackercode", true, DB.NewDBParameter("@trackercode", dr["trackercode"]));
-                                                        if ((dt2.Rows.Count > 0)) {
+                                                        detail = DB.ExecuteDataset("select * from tblmonitorhist where trackercode=@trackercode", true, DB.NewDBParameter("@trackercode", dr["trackercode"]));
+                                                        if ((detail.Rows.Count > 0)) {
                                                             __w.Write("\r\n                  <img src=\"");
                                                             __w.Write(LS.General.PathPrefix());
                                                             __w.Write("images/monitor.png\" hspace=\"2\"  align=\"absbottom\" title=\"Monitor\"/>\r\n                  ");
-                                                            if ((dt2.Rows[0]["action"].ToString() == "1")) {
+                                                            if ((detail.Rows[0]["action"].ToString() == "1")) {
                                                                 __w.Write("\r\n                    <img src=\"");
                                                                 __w.Write(LS.General.PathPrefix());
                                                                 __w.Write("images/add.png\" />\r\n                  ");
@@ -412,21 +412,21 @@ namespace ASP {
                                                                 __w.Write("images/delete.png\" />\r\n                  ");
                                                             }
                                                             ;
-                                                            __w.Write(HttpUtility.HtmlEncode(dt2.Rows[0]["monitormodel"].ToString()));
+                                                            __w.Write(HttpUtility.HtmlEncode(detail.Rows[0]["monitormodel"].ToString()));
                                                             __w.Write(" ");
-                                                            __w.Write(HttpUtility.HtmlEncode(dt2.Rows[0]["monitormanufacturer"].ToString()));
+                                                            __w.Write(HttpUtility.HtmlEncode(detail.Rows[0]["monitormanufacturer"].ToString()));
                                                             __w.Write("\r\n              ");
                                                         }
                                                         
                                                     }
                                                     else {
                                                         if (((historyItem == "idecontroller"))) {
-                                                            dt2 = DB.ExecuteDataset("select * from tblidecontrollerhist where trackercode=@trackercode", true, DB.NewDBParameter("@trackercode", dr["trackercode"]));
-                                                            if ((dt2.Rows.Count > 0)) {
+                                                            detail = DB.ExecuteDataset("select * from tblidecontrollerhist where trackercode=@trackercode", true, DB.NewDBParameter("@trackercode", dr["trackercode"]));
+                                                            if ((detail.Rows.Count > 0)) {
                                                                 __w.Write("\r\n                  <img src=\"");
                                                                 __w.Write(LS.General.PathPrefix());
                                                                 __w.Write("images/ide.png\" hspace=\"2\"  align=\"absbottom\" title=\"IDE Controller\"/>\r\n                  ");
-                                                                if ((dt2.Rows[0]["action"].ToString() == "1")) {
+                                                                if ((detail.Rows[0]["action"].ToString() == "1")) {
                                                                     __w.Write("\r\n                    <img src=\"");
                                                                     __w.Write(LS.General.PathPrefix());
                                                                     __w.Write("images/add.png\" />\r\n                  ");
@@ -437,19 +437,19 @@ namespace ASP {
                                                                     __w.Write("images/delete.png\" />\r\n                  ");
                                                                 }
                                                                 ;
-                                                                __w.Write(HttpUtility.HtmlEncode(dt2.Rows[0]["caption"].ToString()));
+                                                                __w.Write(HttpUtility.HtmlEncode(detail.Rows[0]["caption"].ToString()));
                                                                 __w.Write("\r\n              ");
                                                             }
                                                             
                                                         }
                                                         else {
                                                             if (((historyItem == "physicalmemory"))) {
-                                                                dt2 = DB.ExecuteDataset("select * from tblphysicalmemoryhist where trackercode=@trackercode", true, DB.NewDBParameter("@trackercode", dr["trackercode"]));
-                                                                if ((dt2.Rows.Count > 0)) {
+                                                                detail = DB.ExecuteDataset("select * from tblphysicalmemoryhist where trackercode=@trackercode", true, DB.NewDBParameter("@trackercode", dr["trackercode"]));
+                                                                if ((detail.Rows.Count > 0)) {
                                                                     __w.Write("\r\n              <img src=\"");
                                                                     __w.Write(LS.General.PathPrefix());
                                                                     __w.Write("images/memory.png\" hspace=\"2\"  align=\"absbottom\" title=\"Memory\"/>\r\n                  ");
-                                                                    if ((dt2.Rows[0]["action"].ToString() == "1")) {
+                                                                    if ((detail.Rows[0]["action"].ToString() == "1")) {
                                                                         __w.Write("\r\n                    <img src=\"");
                                                                         __w.Write(LS.General.PathPrefix());
                                                                         __w.Write("images/add.png\" />\r\n                  ");
@@ -460,7 +460,7 @@ namespace ASP {
                                                                         __w.Write("images/delete.png\" />\r\n                  ");
                                                                     }
                                                                     ;
-                                                                    __w.Write(HttpUtility.HtmlEncode(dt2.Rows[0]["DeviceLocator"].ToString()));
+                                                                    __w.Write(HttpUtility.HtmlEncode(detail.Rows[0]["DeviceLocator"].ToString()));
                                                                     __w.Write(" ");
                                                                     try {
                                                                         // Capacity is in bytes and is shown as whole
@@ -469,7 +469,7 @@ namespace ASP {
                                                                         // cast throws if the column is not a double or is
                                                                         // DBNull. The catch then leaves only the device
                                                                         // locator shown.
-                                                                        __w.Write(Math.Truncate(((double)(dt2.Rows[0]["Capacity"])) / 1024d / 1024d));
+                                                                        __w.Write(Math.Truncate(((double)(detail.Rows[0]["Capacity"])) / 1024d / 1024d));
                                                                         __w.Write(" MB");
                                                                     }
                                                                     catch {
@@ -480,12 +480,12 @@ namespace ASP {
                                                             }
                                                             else {
                                                                 if (((historyItem == "physicalmemoryarray"))) {
-                                                                    dt2 = DB.ExecuteDataset("select * from tblphysicalmemoryarrayhist where trackercode=@trackercode", true, DB.NewDBParameter("@trackercode", dr["trackercode"]));
-                                                                    if ((dt2.Rows.Count > 0)) {
+                                                                    detail = DB.ExecuteDataset("select * from tblphysicalmemoryarrayhist where trackercode=@trackercode", true, DB.NewDBParameter("@trackercode", dr["trackercode"]));
+                                                                    if ((detail.Rows.Count > 0)) {
                                                                         __w.Write("\r\n                  <img src=\"");
                                                                         __w.Write(LS.General.PathPrefix());
                                                                         __w.Write("images/memory.png\" hspace=\"2\"  align=\"absbottom\" title=\"Memory array\"/>\r\n                  ");
-                                                                        if ((dt2.Rows[0]["action"].ToString() == "1")) {
+                                                                        if ((detail.Rows[0]["action"].ToString() == "1")) {
                                                                             __w.Write("\r\n                    <img src=\"");
                                                                             __w.Write(LS.General.PathPrefix());
                                                                             __w.Write("images/add.png\" />\r\n                  ");
@@ -497,21 +497,21 @@ namespace ASP {
                                                                         }
                                                                         ;
                                                                         __w.Write("\r\n                  Devices: ");
-                                                                        __w.Write(HttpUtility.HtmlEncode(dt2.Rows[0]["Memorydevices"].ToString()));
+                                                                        __w.Write(HttpUtility.HtmlEncode(detail.Rows[0]["Memorydevices"].ToString()));
                                                                         __w.Write(" ");
                                                                         try {
                                                                             // DBNull is checked first so that missing values do
                                                                             // not reach the decimal cast. If the column is some
                                                                             // type other than decimal, the cast throws and the
                                                                             // empty catch hides the capacity.
-                                                                            if ((dt2.Rows[0]["MaxCapacity"] != System.DBNull.Value)) {
+                                                                            if ((detail.Rows[0]["MaxCapacity"] != System.DBNull.Value)) {
                                                                                 __w.Write("- MaxCapacity: ");
                                                                                 // MaxCapacity is divided by 1024 twice and
                                                                                 // truncated, for example 8388608 / 1024 / 1024 = 8.
                                                                                 // The text says "MB", but the unit of the stored
                                                                                 // value is not shown here, so that label depends on
                                                                                 // how the column is filled.
-                                                                                __w.Write(Math.Truncate((decimal)dt2.Rows[0]["MaxCapacity"] / new decimal(1024) / new decimal(1024)));
+                                                                                __w.Write(Math.Truncate((decimal)detail.Rows[0]["MaxCapacity"] / new decimal(1024) / new decimal(1024)));
                                                                                 __w.Write(" MB");
                                                                             }
                                                                             
@@ -524,12 +524,12 @@ namespace ASP {
                                                                 }
                                                                 else {
                                                                     if (((historyItem == "iebho"))) {
-                                                                        dt2 = DB.ExecuteDataset("select * from tblIEbhohist where trackercode=@trackercode", true, DB.NewDBParameter("@trackercode", dr["trackercode"]));
-                                                                        if ((dt2.Rows.Count > 0)) {
+                                                                        detail = DB.ExecuteDataset("select * from tblIEbhohist where trackercode=@trackercode", true, DB.NewDBParameter("@trackercode", dr["trackercode"]));
+                                                                        if ((detail.Rows.Count > 0)) {
                                                                             __w.Write("\r\n              <img src=\"");
                                                                             __w.Write(LS.General.PathPrefix());
                                                                             __w.Write("images/activex.png\" hspace=\"2\"  align=\"absbottom\" title=\"BHO\"/>\r\n              ");
-                                                                            if ((dt2.Rows[0]["action"].ToString() == "1")) {
+                                                                            if ((detail.Rows[0]["action"].ToString() == "1")) {
                                                                                 __w.Write("\r\n                <img src=\"");
                                                                                 __w.Write(LS.General.PathPrefix());
                                                                                 __w.Write("images/add.png\" />\r\n              ");
@@ -540,19 +540,19 @@ namespace ASP {
                                                                                 __w.Write("images/delete.png\" />\r\n              ");
                                                                             }
                                                                             ;
-                                                                            __w.Write(HttpUtility.HtmlEncode(dt2.Rows[0]["control"].ToString()));
+                                                                            __w.Write(HttpUtility.HtmlEncode(detail.Rows[0]["control"].ToString()));
                                                                             __w.Write("\r\n              ");
                                                                         }
                                                                         
                                                                     }
                                                                     else {
                                                                         if (((historyItem == "iebars"))) {
-                                                                            dt2 = DB.ExecuteDataset("select * from tblIEbarshist where trackercode=@trackercode", true, DB.NewDBParameter("@trackercode", dr["trackercode"]));
-                                                                            if ((dt2.Rows.Count > 0)) {
+                                                                            detail = DB.ExecuteDataset("select * from tblIEbarshist where trackercode=@trackercode", true, DB.NewDBParameter("@trackercode", dr["trackercode"]));
+                                                                            if ((detail.Rows.Count > 0)) {
                                                                                 __w.Write("\r\n                  <img src=\"");
                                                                                 __w.Write(LS.General.PathPrefix());
                                                                                 __w.Write("images/activex.png\" hspace=\"2\"  align=\"absbottom\" title=\"IEBAR\"/>\r\n                  ");
-                                                                                if ((dt2.Rows[0]["action"].ToString() == "1")) {
+                                                                                if ((detail.Rows[0]["action"].ToString() == "1")) {
                                                                                     __w.Write("\r\n                    <img src=\"");
                                                                                     __w.Write(LS.General.PathPrefix());
                                                                                     __w.Write("images/add.png\" /> \r\n                  ");
@@ -563,7 +563,7 @@ namespace ASP {
                                                                                     __w.Write("images/delete.png\" />\r\n                  ");
                                                                                 }
                                                                                 ;
-                                                                                __w.Write(HttpUtility.HtmlEncode(dt2.Rows[0]["control"].ToString()));
+                                                                                __w.Write(HttpUtility.HtmlEncode(detail.Rows[0]["control"].ToString()));
                                                                                 __w.Write("\r\n                ");
                                                                             }
                                                                             
