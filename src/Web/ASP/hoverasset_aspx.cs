@@ -217,8 +217,7 @@ namespace ASP
                 __w.Write("\r\n                                <tr title=\"");
                 __w.Write(HttpUtility.HtmlEncode(relation.Comments));
                 __w.Write("\" ");
-                bool? nullable = relation.Greyed;
-                if (nullable.HasValue && relation.Greyed.Value)
+                if (relation.Greyed.HasValue && relation.Greyed.Value)
                 {
                     __w.Write("class=\"greyRelation\"");
                 }
