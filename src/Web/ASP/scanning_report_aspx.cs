@@ -327,7 +327,7 @@ namespace ASP {
                     "       arrayCounter++;\r\n                        }\r\n\r\n                    }\r\n                " +
                     "    \r\n                    ");
             if (((this.Request["det"] == "all") 
-                        && global::LS.User.Current().IsInRole(((global::LS.Enums.Permission)(15))))) {
+                        && global::LS.User.Current().IsInRole(global::LS.Enums.Permission.ReportExport))) {
                 @__w.Write("\r\n                    head += \"<th></th><th style=\'width: 100%;\'></th></tr><tr><th>" +
                         "</th>\";\r\n                    ");
             }
@@ -356,7 +356,7 @@ namespace ASP {
                     " id=\'\" + data.Columns[f] + \"\' ></th>\");\r\n                        }\r\n                    }\r" +
                     "\n\r\n                    ");
             if (((this.Request["det"] == "all") 
-                        && global::LS.User.Current().IsInRole(((global::LS.Enums.Permission)(15))))) {
+                        && global::LS.User.Current().IsInRole(global::LS.Enums.Permission.ReportExport))) {
                 @__w.Write("\r\n                    head += \"<th></th><th style=\'width: 100%;\'></th></tr>\";\r\n      " +
                         "              ");
             }
@@ -373,7 +373,7 @@ namespace ASP {
                     "                     if(\'");
             @__w.Write((((this.Request["det"] != "web50deploymentLogs") 
                             || global::LS.General.IsGroup(this.Request["det"])) 
-                            && global::LS.User.Current().IsInRole(((global::LS.Enums.Permission)(17)))));
+                            && global::LS.User.Current().IsInRole(global::LS.Enums.Permission.PerformActions)));
             @__w.Write("\' == \"True\") {\r\n                            $(\"tr.deploymentMenu\").show();    \r\n      " +
                     "                  }\r\n                    }\r\n                }\r\n\r\n                //reset p" +
                     "ing column\r\n                if ($(\"td.colping\").length != 0) $(\"th.colpingth\").remove();\r\n" +
@@ -413,7 +413,7 @@ namespace ASP {
                         "\r\n                    ");
             }
             if (((this.Request["det"] == "all") 
-                        && global::LS.User.Current().IsInRole(((global::LS.Enums.Permission)(15))))) {
+                        && global::LS.User.Current().IsInRole(global::LS.Enums.Permission.ReportExport))) {
                 @__w.Write("\r\n                    body += \"<td><a title=\'edit report\' href=\'");
                 @__w.Write(global::LS.General.PathPrefix());
                 @__w.Write("Report/editreport.aspx?det=\"+data.AddedRows[j][1]+\"\'><img src=\'");
@@ -446,7 +446,7 @@ namespace ASP {
                     "te-space: nowrap;\">\' + htmlEncode(String(data.AddedRows[j][k])) + \'</span></td>\');\r\n                          " +
                     "  }\r\n                        }\r\n                    }\r\n\r\n                    ");
             if (((this.Request["det"] == "all") 
-                        && global::LS.User.Current().IsInRole(((global::LS.Enums.Permission)(15))))) {
+                        && global::LS.User.Current().IsInRole(global::LS.Enums.Permission.ReportExport))) {
                 @__w.Write("\r\n                    body += \"<td><a href=\'#\' title=\'delete report\' class=\'delrepor" +
                         "t\' id=\'\"+data.AddedRows[j][1]+\"\'><img src=\'");
                 @__w.Write(global::LS.General.PathPrefix());
