@@ -10,7 +10,7 @@ namespace ASP {
         private void __RenderfrmChangeteams(System.Web.UI.HtmlTextWriter __w, System.Web.UI.Control parameterContainer) {
             __w.Write("\r\n<p style=\"margin-top: -10px; font-weight: bold; margin-bottom: 5px;\">");
             
-            __w.Write(LS.Tr.Do("Select new ticket team", ((LS.Tr.TranslationEncoding)(1))));
+            __w.Write(LS.Tr.Do("Select new ticket team", LS.Tr.TranslationEncoding.Html));
             
             __w.Write("</p>\r\n");
             
@@ -61,11 +61,11 @@ namespace ASP {
                 
                 __w.Write("\r\n<div style=\" margin-top: 7px; margin-bottom: 3px;\">\r\n    <p style=\"margin-bottom: 5px; margin-top: 0px; font-weight: bold; padding-right: 5px;\">\r\n       ");
                 
-                __w.Write(LS.Tr.Do("Set self as subscriber type", ((LS.Tr.TranslationEncoding)(1))));
+                __w.Write(LS.Tr.Do("Set self as subscriber type", LS.Tr.TranslationEncoding.Html));
                 
                 __w.Write("</p>\r\n    <table style=\"white-space: nowrap; margin-left: 10px;\">\r\n        <tr>\r\n            <td title=\"");
                 
-                __w.Write(LS.Tr.Do("Secondary agent", ((LS.Tr.TranslationEncoding)(1))));
+                __w.Write(LS.Tr.Do("Secondary agent", LS.Tr.TranslationEncoding.Html));
                 
                 __w.Write("\" data-type=\"1\"  class=\"subscriptionitempop\" style=\"color: #fff; background-color: #39F;\">\r\n               " +
                         " <img align=\"absbottom\" alt=\"\" src=\"");
@@ -74,11 +74,11 @@ namespace ASP {
                 
                 __w.Write("images/agent.png\" width=\"16\" height=\"16\" />&nbsp;");
                 
-                __w.Write(LS.Tr.Do("Secondary agent", ((LS.Tr.TranslationEncoding)(1))));
+                __w.Write(LS.Tr.Do("Secondary agent", LS.Tr.TranslationEncoding.Html));
                 
                 __w.Write("\r\n            </td>\r\n        </tr>\r\n        <tr>\r\n            <td title=\"");
                 
-                __w.Write(LS.Tr.Do("Limited to internal notes", ((LS.Tr.TranslationEncoding)(1))));
+                __w.Write(LS.Tr.Do("Limited to internal notes", LS.Tr.TranslationEncoding.Html));
                 
                 __w.Write("\" style=\"color: #000000;\" data-type=\"2\" class=\"subscriptionitempop\">\r\n               " +
                         " <img align=\"absbottom\" alt=\"\" src=\"");
@@ -87,11 +87,11 @@ namespace ASP {
                 
                 __w.Write("images/note.gif\" width=\"16\" height=\"16\" />&nbsp;");
                 
-                __w.Write(LS.Tr.Do("Limited to internal notes", ((LS.Tr.TranslationEncoding)(1))));
+                __w.Write(LS.Tr.Do("Limited to internal notes", LS.Tr.TranslationEncoding.Html));
                 
                 __w.Write("\r\n            </td>\r\n        </tr>\r\n        <tr>\r\n            <td title=\"");
                 
-                __w.Write(LS.Tr.Do("Can only view ticket", ((LS.Tr.TranslationEncoding)(1))));
+                __w.Write(LS.Tr.Do("Can only view ticket", LS.Tr.TranslationEncoding.Html));
                 
                 __w.Write("\" style=\"color: #000000;\" data-type=\"3\" class=\"subscriptionitempop\">\r\n               " +
                         " <img align=\"absbottom\" alt=\"\" src=\"");
@@ -100,11 +100,11 @@ namespace ASP {
                 
                 __w.Write("images/eye.png\" width=\"16\" height=\"16\" />&nbsp;");
                 
-                __w.Write(LS.Tr.Do("Can only view ticket", ((LS.Tr.TranslationEncoding)(1))));
+                __w.Write(LS.Tr.Do("Can only view ticket", LS.Tr.TranslationEncoding.Html));
                 
                 __w.Write("\r\n            </td>\r\n        </tr>\r\n        <tr>\r\n            <td title=\"");
                 
-                __w.Write(LS.Tr.Do("Don\'t subscribe", ((LS.Tr.TranslationEncoding)(1))));
+                __w.Write(LS.Tr.Do("Don\'t subscribe", LS.Tr.TranslationEncoding.Html));
                 
                 __w.Write("\" style=\"color: #000000;\" data-type=\"0\" class=\"subscriptionitempop\">\r\n               " +
                         " <img align=\"absbottom\" alt=\"\" src=\"");
@@ -113,7 +113,7 @@ namespace ASP {
                 
                 __w.Write("images/delete16.png\" width=\"16\" height=\"16\" />&nbsp;");
                 
-                __w.Write(LS.Tr.Do("Don\'t subscribe", ((LS.Tr.TranslationEncoding)(1))));
+                __w.Write(LS.Tr.Do("Don\'t subscribe", LS.Tr.TranslationEncoding.Html));
                 
                 __w.Write("\r\n            </td>\r\n        </tr>\r\n    </table>\r\n</div>\r\n\r\n");
                 
@@ -147,7 +147,7 @@ namespace ASP {
 
             __w.Write("\r\n<table>\r\n    <tr>\r\n        <td><label>");
 
-            __w.Write(LS.Tr.Do("Subject", ((LS.Tr.TranslationEncoding)(1))));
+            __w.Write(LS.Tr.Do("Subject", LS.Tr.TranslationEncoding.Html));
 
             __w.Write(":</label></td>\r\n        <td>\r\n            <input type=\"text\" value=\"");
 
@@ -163,7 +163,7 @@ namespace ASP {
                         "\n    </script>\r\n    <tr>\r\n        <td valign=\"top\">\r\n            <label for=\"te" +
                         "xt\">");
 
-                __w.Write(LS.Tr.Do("Description", ((LS.Tr.TranslationEncoding)(1))));
+                __w.Write(LS.Tr.Do("Description", LS.Tr.TranslationEncoding.Html));
 
                 __w.Write(":</label>\r\n        </td>\r\n        <td>\r\n            <textarea id=\"text\" name" +
                         "=\"text\" cols=\"110\" rows=\"10\">");
@@ -217,7 +217,7 @@ namespace ASP {
                     
                     __w.Write("<p style=\"float: left;\">\r\n    ");
                     
-                    __w.Write(LS.Tr.Do("This subject has not been altered", ((LS.Tr.TranslationEncoding)(1))));
+                    __w.Write(LS.Tr.Do("This subject has not been altered", LS.Tr.TranslationEncoding.Html));
                     
                     __w.Write(".</p>\r\n");
                     
@@ -235,7 +235,7 @@ namespace ASP {
                     __w.Write("images/user_edit.gif\u0022 align=\u0022absbottom\u0022 width=\u002216\u0022\r\n           " +
                             "         height=\u002216\u0022 />&nbsp;");
                     
-                    __w.Write(LS.Tr.Do("Change", ((LS.Tr.TranslationEncoding)(1))));
+                    __w.Write(LS.Tr.Do("Change", LS.Tr.TranslationEncoding.Html));
                     
                     __w.Write("\r\n                ");
                     
@@ -247,7 +247,7 @@ namespace ASP {
                     
                     __w.Write("\r\n                ");
                     
-                    __w.Write(LS.Tr.Do("by", ((LS.Tr.TranslationEncoding)(1))));
+                    __w.Write(LS.Tr.Do("by", LS.Tr.TranslationEncoding.Html));
                     
                     __w.Write("\r\n                ");
                     
@@ -311,7 +311,7 @@ namespace ASP {
                         
                     }
                     
-                    __w.Write(LS.Tr.Do("on", ((LS.Tr.TranslationEncoding)(1))));
+                    __w.Write(LS.Tr.Do("on", LS.Tr.TranslationEncoding.Html));
                     
                     __w.Write("\r\n                ");
                     
@@ -382,14 +382,14 @@ namespace ASP {
                         "alue=\u0022remove1\u0022 style=\u0022margin-top: 0px;\u0022/></td>\r\n                    <td><" +
                         "label for=\u0022remove1\u0022>");
                 
-                __w.Write(LS.Tr.Do("Remove time worked", ((LS.Tr.TranslationEncoding)(1))));
+                __w.Write(LS.Tr.Do("Remove time worked", LS.Tr.TranslationEncoding.Html));
                 
                 __w.Write("</label></td>\r\n                    <td>&nbsp;</td>\r\n                </tr>\r\n               " +
                         " <tr style=\u0022height: 35px;\u0022>\r\n                    <td><input type=\u0022radio\u0022 name=\u0022r" +
                         "emove\u0022 id=\u0022remove2\u0022 value=\u0022remove2\u0022 style=\u0022margin-top: 0px;\u0022 checked" +
                         "=\u0022checked\u0022/></td>\r\n                    <td><label for=\u0022remove2\u0022>");
                 
-                __w.Write(LS.Tr.Do("New time worked", ((LS.Tr.TranslationEncoding)(1))));
+                __w.Write(LS.Tr.Do("New time worked", LS.Tr.TranslationEncoding.Html));
                 
                 __w.Write(":</label></td>\r\n            ");
                 
@@ -398,7 +398,7 @@ namespace ASP {
                 
                 __w.Write("\r\n                <tr>\r\n                    <td><label>");
                 
-                __w.Write(LS.Tr.Do("Time worked", ((LS.Tr.TranslationEncoding)(1))));
+                __w.Write(LS.Tr.Do("Time worked", LS.Tr.TranslationEncoding.Html));
                 
                 __w.Write(":</label></td> \r\n            ");
                 
@@ -416,7 +416,7 @@ namespace ASP {
             
             __w.Write("\"/></td>\r\n                                <td>");
             
-            __w.Write(LS.Tr.Do("days", ((LS.Tr.TranslationEncoding)(1))));
+            __w.Write(LS.Tr.Do("days", LS.Tr.TranslationEncoding.Html));
             
             __w.Write("</td>\r\n                                <td><input type=\"text\" class=\"number required\" " +
                     "id=\"hours\" name=\"hours\" style=\"width: 50px; height: 24px;\" value=\"");
@@ -425,7 +425,7 @@ namespace ASP {
             
             __w.Write("\"/></td>\r\n                                <td>");
             
-            __w.Write(LS.Tr.Do("hours", ((LS.Tr.TranslationEncoding)(1))));
+            __w.Write(LS.Tr.Do("hours", LS.Tr.TranslationEncoding.Html));
             
             __w.Write("</td>\r\n                                <td><input type=\"text\" class=\"number required\" " +
                     "id=\"minutes\" name=\"minutes\" style=\"width: 50px; height: 24px;\" value=\"");
@@ -434,7 +434,7 @@ namespace ASP {
             
             __w.Write("\"/></td>\r\n                                <td>");
             
-            __w.Write(LS.Tr.Do("minutes", ((LS.Tr.TranslationEncoding)(1))));
+            __w.Write(LS.Tr.Do("minutes", LS.Tr.TranslationEncoding.Html));
             
             __w.Write("</td>\r\n                            </tr>\r\n                        </table>\r\n                " +
                     "    </td>\r\n                </tr>\r\n                \r\n        </table>\r\n    ");
@@ -474,14 +474,14 @@ namespace ASP {
             __w.Write("images/layout.png\u0022 width=\u002216\u0022 height=\u002216\u0022 hspace=\u00221\u0022 align=\u0022absbot" +
                     "tom\u0022 /> ");
 
-            __w.Write(LS.Strings.UCaseFirst(LS.Tr.Do("Available ticket fields", ((LS.Tr.TranslationEncoding)(1)))));
+            __w.Write(LS.Strings.UCaseFirst(LS.Tr.Do("Available ticket fields", LS.Tr.TranslationEncoding.Html)));
 
             __w.Write("</strong>\r\n                            </td>\r\n                        </tr>\r\n                   " +
                     "     <tr>\r\n                            <td>\r\n                                <select name=\u0022t" +
                     "icketfieldslist\u0022 id=\u0022ticketfieldslist\u0022 size=\u002211\u0022 multiple=\u0022multiple\u0022>\r\n       " +
                     "                             ");
 
-            IEnumerable<LS.Enums.FilterType> values = Enum.GetValues(typeof(LS.Enums.FilterType)).Cast<LS.Enums.FilterType>().OrderBy(x => LS.Tr.Do(LS.Extensions.EnumExtension.GetDescription(x), ((LS.Tr.TranslationEncoding)(1))));
+            IEnumerable<LS.Enums.FilterType> values = Enum.GetValues(typeof(LS.Enums.FilterType)).Cast<LS.Enums.FilterType>().OrderBy(x => LS.Tr.Do(LS.Extensions.EnumExtension.GetDescription(x), LS.Tr.TranslationEncoding.Html));
             foreach (LS.Enums.FilterType item in values.ToList()) {
                 if (item != LS.Enums.FilterType.CustomFields && item != LS.Enums.FilterType.Folders) {
                     if (!current.Contains("1" + ((int)item).ToString())) {
@@ -489,7 +489,7 @@ namespace ASP {
                         __w.Write("\r\n                                        <option rel=\u00221\u0022 value=\u0022");
                         __w.Write((int)item);
                         __w.Write("\u0022>");
-                        __w.Write(LS.Strings.UCaseFirst(LS.Tr.Do(LS.Extensions.EnumExtension.GetDescription(item), ((LS.Tr.TranslationEncoding)(1)))));
+                        __w.Write(LS.Strings.UCaseFirst(LS.Tr.Do(LS.Extensions.EnumExtension.GetDescription(item), LS.Tr.TranslationEncoding.Html)));
                         __w.Write("</option>\r\n                                    ");
 
                     }
@@ -505,7 +505,7 @@ namespace ASP {
             __w.Write("images/customfields.png\u0022 width=\u002216\u0022 height=\u002216\u0022 hspace=\u00221\u0022 align=\u0022absb" +
                     "ottom\u0022 /> ");
 
-            __w.Write(LS.Strings.UCaseFirst(LS.Tr.Do("Available custom fields", ((LS.Tr.TranslationEncoding)(1)))));
+            __w.Write(LS.Strings.UCaseFirst(LS.Tr.Do("Available custom fields", LS.Tr.TranslationEncoding.Html)));
 
             __w.Write("</strong>\r\n                            </td>\r\n                        </tr>\r\n                  " +
                     "      <tr>\r\n                            <td>\r\n                                <select name" +
@@ -547,7 +547,7 @@ namespace ASP {
             __w.Write("images/customfields.png\u0022 width=\u00228\u0022 height=\u002216\u0022 hspace=\u00221\u0022 align=\u0022absb" +
                     "ottom\u0022 /> ");
 
-            __w.Write(LS.Strings.UCaseFirst(LS.Tr.Do("Shown fields", ((LS.Tr.TranslationEncoding)(1)))));
+            __w.Write(LS.Strings.UCaseFirst(LS.Tr.Do("Shown fields", LS.Tr.TranslationEncoding.Html)));
 
             __w.Write("</strong>\r\n                            </td>\r\n                        </tr>\r\n              " +
                     "          <tr>\r\n                            <td>\r\n                                <select " +
@@ -581,7 +581,7 @@ namespace ASP {
                     
                     __w.Write("\u0022>");
                     
-                    __w.Write(LS.Strings.UCaseFirst(LS.Tr.Do(LS.Extensions.EnumExtension.GetDescription((LS.Enums.FilterType)(int.Parse(field.Substring(1)))), ((LS.Tr.TranslationEncoding)(1)))));
+                    __w.Write(LS.Strings.UCaseFirst(LS.Tr.Do(LS.Extensions.EnumExtension.GetDescription((LS.Enums.FilterType)(int.Parse(field.Substring(1)))), LS.Tr.TranslationEncoding.Html)));
                     
                     __w.Write("</option>\r\n                                        ");
                     

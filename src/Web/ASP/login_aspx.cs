@@ -240,7 +240,7 @@ namespace ASP {
             @__w.Write("\r\n                    <tr>\r\n                        <td colspan=\"2\">\r\n           " +
                     "                 <div style=\"margin-top: 15px; margin-bottom: 10px;\">\r\n            " +
                     "                    <span>");
-            @__w.Write(LS.Tr.Do("Domain", (LS.Tr.TranslationEncoding)(1)));
+            @__w.Write(LS.Tr.Do("Domain", LS.Tr.TranslationEncoding.Html));
             @__w.Write(":</span>\r\n                                <span id=\"userdomain\">");
             // The domain name is HTML-encoded before it is written into the page.
             @__w.Write(System.Web.HttpUtility.HtmlEncode(thisdomain));
@@ -590,7 +590,7 @@ namespace ASP {
                     "           <img alt=\"\" src=\"");
             @__w.Write(LS.General.PathPrefix());
             @__w.Write("img/spinner.gif\"/>\r\n            <br/>\r\n            <p>");
-            @__w.Write(LS.Tr.Do("Initiating, please stand by", (LS.Tr.TranslationEncoding)(2)));
+            @__w.Write(LS.Tr.Do("Initiating, please stand by", LS.Tr.TranslationEncoding.HtmlEncode));
             @__w.Write("...</p>\r\n        </center>\r\n    </div>\r\n</body>\r\n</html>\r\n");
         }
         
