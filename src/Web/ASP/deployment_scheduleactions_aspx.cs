@@ -69,8 +69,7 @@ namespace ASP {
         /// </remarks>
         private string MonthIntToString(int bits) {
             
-                int a = bits;
-                char[] convert = Convert.ToString(a, 2).ToCharArray();
+                char[] convert = Convert.ToString(bits, 2).ToCharArray();
                 ArrayList numbers = new ArrayList();
 
                 for (int i = convert.Length - 1; i >= 0; i--)
