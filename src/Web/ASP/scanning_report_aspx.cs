@@ -694,25 +694,25 @@ namespace ASP {
                         " want to deploy this package?\");\r\n                ");
             }
             else if ((this.Request["det"] != "web50deploymentLogs")) {
-                bool first = true;
-                System.Collections.Generic.List<string> badgerparams = global::System.Linq.Enumerable.ToList<string>(this.Request.Params.AllKeys);
-                System.Text.StringBuilder p = new System.Text.StringBuilder();
-                foreach (string badger in badgerparams) {
-                    if (((badger != null) 
-                                && (badger.IndexOf('@') == 0))) {
-                        string value = this.Request[badger];
-                        p.Append((first 
-                                        ? (badger + ("=" + value)) : (";-;" + (badger + ("=" + value)))));
-                        first = false;
+                bool isFirstParameter = true;
+                System.Collections.Generic.List<string> keys = global::System.Linq.Enumerable.ToList<string>(this.Request.Params.AllKeys);
+                System.Text.StringBuilder parameters = new System.Text.StringBuilder();
+                foreach (string key in keys) {
+                    if (((key != null) 
+                                && (key.IndexOf('@') == 0))) {
+                        string value = this.Request[key];
+                        parameters.Append((isFirstParameter 
+                                        ? (key + ("=" + value)) : (";-;" + (key + ("=" + value)))));
+                        isFirstParameter = false;
                     }
                 }
-                string endstr = global::System.Web.HttpUtility.UrlEncode(p.ToString());
+                string parametersEncoded = global::System.Web.HttpUtility.UrlEncode(parameters.ToString());
                 @__w.Write("\r\n                    StandardDialog(\"");
                 @__w.Write(global::LS.General.PathPrefix());
                 @__w.Write("deployment/ScheduleActions.aspx?action=addConfig&report=");
                 @__w.Write(global::System.Web.HttpUtility.UrlEncode(this.Request["det"]));
                 @__w.Write("&source=report&params=");
-                @__w.Write(endstr);
+                @__w.Write(parametersEncoded);
                 @__w.Write("&filters=\"+encodeURIComponent(filtersJSON), \"Deploy\", function (data) {\r\n           " +
                         "             var r = $.parseJSON(data);\r\n                        if (r.Error) {\r\n  " +
                         "                          $(\".ui-dialog-buttonpane .verror\").remove();\r\n               " +
