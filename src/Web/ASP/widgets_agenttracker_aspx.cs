@@ -2892,18 +2892,16 @@ namespace ASP {
                     
                     							// A value of -1 means no work time, and the row is
                     							// then left out. t is a number of minutes, and it is
-                    							// split into variables whose names do not match what
-                    							// they hold: "hours" holds whole days, "minutes"
-                    							// holds the remaining hours, and "days" holds the
+                    							// split into whole days, the remaining hours and the
                     							// leftover minutes. For example, 1565 gives 1565/60
                     							// = 26, 26/24 = 1 ("1d"), 26 - 24 = 2 ("2h"), and
                     							// 1565 - (1440 + 120) = 5 ("5m").
                     							if (avgwork[i] != -1) {
                     								int t = avgwork[i];
-                    								int days = int.Parse(t.ToString());
-                    								int hours = (days / 60) / 24;
-                    								int minutes = (days / 60) - (hours * 24);
-                    								days = days - ((hours * 24 * 60) + (minutes * 60));
+                    								int minutes = int.Parse(t.ToString());
+                    								int days = (minutes / 60) / 24;
+                    								int hours = (minutes / 60) - (days * 24);
+                    								minutes = minutes - ((days * 24 * 60) + (hours * 60));
                     							
                     
                     #line default
@@ -2922,14 +2920,14 @@ namespace ASP {
                     
                     #line 508 ""
                     
-                                     @__w.Write(hours > 0 ? hours + "d " : "");
+                                     @__w.Write(days > 0 ? days + "d " : "");
 
                     
                     #line default
                     #line hidden
                     
                     #line 508 ""
-                                                          @__w.Write(minutes > 0 ? minutes + "h " : "");
+                                                          @__w.Write(hours > 0 ? hours + "h " : "");
 
                     
                     #line default
@@ -2940,7 +2938,7 @@ namespace ASP {
                                                                                         // when both larger parts are zero. So t = 0 gives
                                                                                         // "0m", t = 45 gives "45m", and t = 120 gives just
                                                                                         // "2h ".
-                                                                                        @__w.Write(days > 0 || hours == 0 && minutes == 0 ? days + "m" : "");
+                                                                                        @__w.Write(minutes > 0 || days == 0 && hours == 0 ? minutes + "m" : "");
 
                     
                     #line default
@@ -2958,10 +2956,10 @@ namespace ASP {
                     								// row, even when a ticket is present.
                     								if(int.Parse(leastworkedon[i].Item1.Split(',')[0].ToString()) >= 0) { 
                     								int t = int.Parse(leastworkedon[i].Item1.Split(',')[0].ToString());
-                    								int days = t;
-                    								int hours = (days / 60) / 24;
-                    								int minutes = (days / 60) - (hours * 24);
-                    								days = days - ((hours * 24 * 60) + (minutes * 60));
+                    								int minutes = t;
+                    								int days = (minutes / 60) / 24;
+                    								int hours = (minutes / 60) - (days * 24);
+                    								minutes = minutes - ((days * 24 * 60) + (hours * 60));
                     								
                     
                     #line default
@@ -2980,21 +2978,21 @@ namespace ASP {
                     
                     #line 514 ""
                     
-                                                                  @__w.Write(hours > 0 ? hours + "d " : "");
+                                                                  @__w.Write(days > 0 ? days + "d " : "");
 
                     
                     #line default
                     #line hidden
                     
                     #line 514 ""
-                                                                                        @__w.Write(minutes > 0 ? minutes + "h " : "");
+                                                                                        @__w.Write(hours > 0 ? hours + "h " : "");
 
                     
                     #line default
                     #line hidden
                     
                     #line 514 ""
-                                                                                                              @__w.Write(days > 0 || hours == 0 && minutes == 0 ? days + "m" : "");
+                                                                                                              @__w.Write(minutes > 0 || days == 0 && hours == 0 ? minutes + "m" : "");
 
                     
                     #line default
@@ -3068,10 +3066,10 @@ namespace ASP {
                     							// "0, 0" is displayed, using the same minutes split.
                     							if (mostworkedon[i].Item1 != "0, 0") { 
                     								int t = int.Parse(mostworkedon[i].Item1.Split(',')[0].ToString());
-                    								int days = t;
-                    								int hours = (days / 60) / 24;
-                    								int minutes = (days / 60) - (hours * 24);
-                    								days = days - ((hours * 24 * 60) + (minutes * 60));
+                    								int minutes = t;
+                    								int days = (minutes / 60) / 24;
+                    								int hours = (minutes / 60) - (days * 24);
+                    								minutes = minutes - ((days * 24 * 60) + (hours * 60));
                     								
                     
                     #line default
@@ -3090,21 +3088,21 @@ namespace ASP {
                     
                     #line 524 ""
                     
-                                                                 @__w.Write(hours > 0 ? hours + "d " : "");
+                                                                 @__w.Write(days > 0 ? days + "d " : "");
 
                     
                     #line default
                     #line hidden
                     
                     #line 524 ""
-                                                                                       @__w.Write(minutes > 0 ? minutes + "h " : "");
+                                                                                       @__w.Write(hours > 0 ? hours + "h " : "");
 
                     
                     #line default
                     #line hidden
                     
                     #line 524 ""
-                                                                                                             @__w.Write(days > 0 || hours == 0 && minutes == 0 ? days + "m" : "");
+                                                                                                             @__w.Write(minutes > 0 || days == 0 && hours == 0 ? minutes + "m" : "");
 
                     
                     #line default
@@ -3178,10 +3176,10 @@ namespace ASP {
                     						// shown as "0m".
                     						if (avgresponse[i] != 0) {
                     							int t = avgresponse[i];
-                    							int days = int.Parse(t.ToString());
-                    							int hours = (days / 60) / 24;
-                    							int minutes = (days / 60) - (hours * 24);
-                    							days = days - ((hours * 24 * 60) + (minutes * 60));
+                    							int minutes = int.Parse(t.ToString());
+                    							int days = (minutes / 60) / 24;
+                    							int hours = (minutes / 60) - (days * 24);
+                    							minutes = minutes - ((days * 24 * 60) + (hours * 60));
                     							
                     
                     #line default
@@ -3200,21 +3198,21 @@ namespace ASP {
                     
                     #line 536 ""
                     
-                                     @__w.Write(hours > 0 ? hours + "d " : "");
+                                     @__w.Write(days > 0 ? days + "d " : "");
 
                     
                     #line default
                     #line hidden
                     
                     #line 536 ""
-                                                          @__w.Write(minutes > 0 ? minutes + "h " : "");
+                                                          @__w.Write(hours > 0 ? hours + "h " : "");
 
                     
                     #line default
                     #line hidden
                     
                     #line 536 ""
-                                                                                       @__w.Write(days > 0 || hours == 0 && minutes == 0 ? days + "m" : "");
+                                                                                       @__w.Write(minutes > 0 || days == 0 && hours == 0 ? minutes + "m" : "");
 
                     
                     #line default
@@ -3231,10 +3229,10 @@ namespace ASP {
                     						if (bestresponse[i].Item1 != "0, 0") { 
                     							if(int.Parse(bestresponse[i].Item1.Split(',')[0].ToString()) >= 0) {
                     								int t = int.Parse(bestresponse[i].Item1.Split(',')[0].ToString());
-                    								int days = t;
-                    								int hours = (days / 60) / 24;
-                    								int minutes = (days / 60) - (hours * 24);
-                    								days = days - ((hours * 24 * 60) + (minutes * 60));
+                    								int minutes = t;
+                    								int days = (minutes / 60) / 24;
+                    								int hours = (minutes / 60) - (days * 24);
+                    								minutes = minutes - ((days * 24 * 60) + (hours * 60));
                     							
                     
                     #line default
@@ -3253,22 +3251,22 @@ namespace ASP {
                     
                     #line 545 ""
                     
-                                                                      @__w.Write(hours > 0 ? hours + "d " : "");
+                                                                      @__w.Write(days > 0 ? days + "d " : "");
 
                     
                     #line default
                     #line hidden
                     
                     #line 545 ""
-                                                                                        @__w.Write(minutes > 0 ? minutes + "h " : "");
+                                                                                        @__w.Write(hours > 0 ? hours + "h " : "");
 
                     
                     #line default
                     #line hidden
                     
                     #line 545 ""
-                                                                                                              @__w.Write(days > 0 || hours == 0 && minutes == 0
-                                                                                                                            ? days + " m"
+                                                                                                              @__w.Write(minutes > 0 || days == 0 && hours == 0
+                                                                                                                            ? minutes + " m"
                                                                                                                             : "");
 
                     
@@ -3343,10 +3341,10 @@ namespace ASP {
                     					// split as above.
                     					if (worstresponse[i].Item1 != "0, 0") {
                     						int t = int.Parse(worstresponse[i].Item1.Split(',')[0].ToString());
-                    						int days = t;
-                    						int hours = (days / 60) / 24;
-                    						int minutes = (days / 60) - (hours * 24);
-                    						days = days - ((hours * 24 * 60) + (minutes * 60));
+                    						int minutes = t;
+                    						int days = (minutes / 60) / 24;
+                    						int hours = (minutes / 60) - (days * 24);
+                    						minutes = minutes - ((days * 24 * 60) + (hours * 60));
                     						
                     
                     #line default
@@ -3365,21 +3363,21 @@ namespace ASP {
                     
                     #line 557 ""
                     
-                                                                    @__w.Write(hours > 0 ? hours + "d " : "");
+                                                                    @__w.Write(days > 0 ? days + "d " : "");
 
                     
                     #line default
                     #line hidden
                     
                     #line 557 ""
-                                                                                      @__w.Write(minutes > 0 ? minutes + "h " : "");
+                                                                                      @__w.Write(hours > 0 ? hours + "h " : "");
 
                     
                     #line default
                     #line hidden
                     
                     #line 557 ""
-                                                                                                            @__w.Write(days > 0 || hours == 0 && minutes == 0 ? days + "m" : "");
+                                                                                                            @__w.Write(minutes > 0 || days == 0 && hours == 0 ? minutes + "m" : "");
 
                     
                     #line default
@@ -3454,10 +3452,10 @@ namespace ASP {
                     					if (avgresolution[i] != 0) {
                     							
                     							int t = int.Parse(avgresolution[i].ToString());
-                    							int days = t;
-                    							int hours = (days / 60) / 24;
-                    							int minutes = (days / 60) - (hours * 24);
-                    							days = days - ((hours * 24 * 60) + (minutes * 60));
+                    							int minutes = t;
+                    							int days = (minutes / 60) / 24;
+                    							int hours = (minutes / 60) - (days * 24);
+                    							minutes = minutes - ((days * 24 * 60) + (hours * 60));
                     					
                     
                     #line default
@@ -3476,21 +3474,21 @@ namespace ASP {
                     
                     #line 568 ""
                     
-                                     @__w.Write(hours > 0 ? hours + "d " : "");
+                                     @__w.Write(days > 0 ? days + "d " : "");
 
                     
                     #line default
                     #line hidden
                     
                     #line 568 ""
-                                                          @__w.Write(minutes > 0 ? minutes + "h " : "");
+                                                          @__w.Write(hours > 0 ? hours + "h " : "");
 
                     
                     #line default
                     #line hidden
                     
                     #line 568 ""
-                                                                                       @__w.Write(days > 0 || hours == 0 && minutes == 0 ? days + "m" : "");
+                                                                                       @__w.Write(minutes > 0 || days == 0 && hours == 0 ? minutes + "m" : "");
 
                     
                     #line default
