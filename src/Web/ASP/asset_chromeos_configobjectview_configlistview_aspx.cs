@@ -410,20 +410,20 @@ w.Write("\r\n                                                    ");
  }
                                 }
                                 else if (column.Key == "activetime" && p.PropertyType == typeof(Nullable<int>)) {
-                                    // Despite its name, ms holds whole seconds after dividing the
+                                    // totalSeconds holds whole seconds after dividing the
                                     // millisecond value by 1000. For example, 93,784,000 ms gives
                                     // 93,784 s, which is 1 day, 2 hours, 3 minutes and 4 seconds.
                                     // Parts that are zero are left out, so a value under one
                                     // second renders an empty cell.
-                                    int ms = (int)value / 1000;
+                                    int totalSeconds = (int)value / 1000;
 
                                     // Each smaller unit subtracts the larger units already
                                     // counted, so hours stays in 0–23, minutes in 0–59 and seconds
                                     // in 0–59.
-                                    var days = ms / 60 / 60 / 24;
-                                    var hours = (ms / 60 / 60) - days * 24;
-                                    var minutes = (ms / 60) - (hours * 60) - days * 24 * 60;
-                                    var seconds = ms - (minutes * 60) - (hours * 60 * 60) - days * 24 * 60 * 60;
+                                    var days = totalSeconds / 60 / 60 / 24;
+                                    var hours = (totalSeconds / 60 / 60) - days * 24;
+                                    var minutes = (totalSeconds / 60) - (hours * 60) - days * 24 * 60;
+                                    var seconds = totalSeconds - (minutes * 60) - (hours * 60 * 60) - days * 24 * 60 * 60;
 
 w.Write(System.Web.HttpUtility.HtmlEncode(days > 0 ? days + " days " : ""));
 w.Write(System.Web.HttpUtility.HtmlEncode(hours > 0 ? hours + " hours " : ""));

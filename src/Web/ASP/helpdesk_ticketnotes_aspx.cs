@@ -228,10 +228,10 @@ namespace ASP
                         @__w.Write("\">\r\n                                        ");
                         if (notedata["timeworked"].ToString() != "")
                         {
-                                                        double _val = int.Parse(notedata["timeworked"].ToString());
-                            int days = (int)(Math.Floor(_val / 24 / 60));
-                            int hours = (int)(Math.Floor(_val / 60) - (days * 24));
-                            _val = (int)((_val - (hours * 60)) - (days * 60 * 24));
+                                                        double minutes = int.Parse(notedata["timeworked"].ToString());
+                            int days = (int)(Math.Floor(minutes / 24 / 60));
+                            int hours = (int)(Math.Floor(minutes / 60) - (days * 24));
+                            minutes = (int)((minutes - (hours * 60)) - (days * 60 * 24));
                             @__w.Write("\r\n                                            <b>&nbsp;");
                             @__w.Write(LS.Tr.Do(@"Worked on", LS.Tr.TranslationEncoding.DoNotEncode));
                             @__w.Write(":&nbsp;</b>\r\n                                            <span>\r\n                                                ");
@@ -249,9 +249,9 @@ namespace ASP
                                 @__w.Write(LS.Tr.Do(@"hours", LS.Tr.TranslationEncoding.DoNotEncode));
                                 @__w.Write("&nbsp;");
                             }
-                            if (_val != 0)
+                            if (minutes != 0)
                             {
-                                @__w.Write(_val);
+                                @__w.Write(minutes);
                                 @__w.Write("&nbsp;");
                                 @__w.Write(LS.Tr.Do(@"minutes", LS.Tr.TranslationEncoding.DoNotEncode));
                                 @__w.Write("&nbsp;");
@@ -512,10 +512,10 @@ namespace ASP
                         @__w.Write("\">\r\n                                    ");
                         if (notedata["timeworked"].ToString() != "")
                         {
-                                                        double _val = int.Parse(notedata["timeworked"].ToString());
-                            int days = (int)(Math.Floor(_val / 24 / 60));
-                            int hours = (int)(Math.Floor(_val / 60) - (days * 24));
-                            _val = (int)((_val - (hours * 60)) - (days * 60 * 24));
+                                                        double minutes = int.Parse(notedata["timeworked"].ToString());
+                            int days = (int)(Math.Floor(minutes / 24 / 60));
+                            int hours = (int)(Math.Floor(minutes / 60) - (days * 24));
+                            minutes = (int)((minutes - (hours * 60)) - (days * 60 * 24));
                             @__w.Write("\r\n                                        <b>&nbsp;");
                             @__w.Write(LS.Tr.Do(@"Worked on", LS.Tr.TranslationEncoding.DoNotEncode));
                             @__w.Write(":&nbsp;</b>\r\n                                        <span>\r\n         " +
@@ -534,9 +534,9 @@ namespace ASP
                                 @__w.Write(LS.Tr.Do(@"hours", LS.Tr.TranslationEncoding.DoNotEncode));
                                 @__w.Write("&nbsp;");
                             }
-                            if (_val != 0)
+                            if (minutes != 0)
                             {
-                                @__w.Write(_val);
+                                @__w.Write(minutes);
                                 @__w.Write("&nbsp;");
                                 @__w.Write(LS.Tr.Do(@"minutes", LS.Tr.TranslationEncoding.DoNotEncode));
                                 @__w.Write("&nbsp;");
