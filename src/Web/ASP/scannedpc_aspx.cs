@@ -68,7 +68,7 @@ namespace ASP
             @__w.Write("\r\n<table border=\"0\" cellpadding=\"0\" cellspacing=\"0\" class=\"sml\">\r\n    ");
             
             #line 167 "e:\publish\SearchPC.aspx"
- DataTable dd = (DataTable)LS.DB.ExecuteObject("web50lastscancomp", true, LS.DB.NewDBParameter("@comp", Request["AssetID"]));
+ DataTable lastScans = LS.DB.ExecuteObject("web50lastscancomp", true, LS.DB.NewDBParameter("@comp", Request["AssetID"]));
     int i = 0;
 
 #line default
@@ -81,7 +81,7 @@ namespace ASP
                     "min.)</b>\r\n        </td>\r\n    </tr>\r\n    ");
             
             #line 182 "e:\publish\SearchPC.aspx"
- foreach (DataRow row in dd.Rows)
+ foreach (DataRow row in lastScans.Rows)
     {
 
 #line default
