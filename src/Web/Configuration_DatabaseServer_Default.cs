@@ -127,10 +127,10 @@ public partial class Configuration_DatabaseServer_Default : BasePage
             enableProxyAuth.Checked =
                 Convert.ToString(ConfigOption.GetConfig(Connection, server, "UseProxyAuthentication","0")) == "1";
             proxyLogin.Text = Convert.ToString(ConfigOption.GetConfig(Connection, server, "ProxyUsername"));
-            var x = ConfigOption.GetConfig(Connection, server, "ProxyPassword", "");
+            var storedProxyPassword = ConfigOption.GetConfig(Connection, server, "ProxyPassword", "");
             proxyPassword.Text = "*****";
             var cu = new CryptUtility();
-            proxyhash.Text = cu.Encrypt(x ?? "", Application[server + LastInitTime].ToString(), Session["Salt"].ToString());
+            proxyhash.Text = cu.Encrypt(storedProxyPassword ?? "", Application[server + LastInitTime].ToString(), Session["Salt"].ToString());
             proxyDomain.Text = Convert.ToString(ConfigOption.GetConfig(Connection, server, "ProxyDomain"));
 
             // LOGGING
