@@ -54,34 +54,34 @@ public partial class configuration_helpdeskemail_helpdeskemailactions_aspx : glo
         // Both queries read the account id from Request["id"], so the page renders only for a
         // request that carries an id. An id that matches no account leaves the result empty, and
         // Rows[0] then throws before any of the tab bodies are written.
-        System.Data.DataRow r = global::LS.DB.ExecuteDataset("SELECT * FROM htblemailaccounts WHERE accountid = @p1", new System.Data.IDbDataParameter[]{global::LS.DB.NewDBParameter("@p1", Request["id"])}).Rows[0];
+        System.Data.DataRow account = global::LS.DB.ExecuteDataset("SELECT * FROM htblemailaccounts WHERE accountid = @p1", new System.Data.IDbDataParameter[]{global::LS.DB.NewDBParameter("@p1", Request["id"])}).Rows[0];
         // Aliases are sorted by display name and then by address, so the same data always renders
         // in the same row order. Row i of this table becomes the inputs numbered i further down.
-        System.Data.DataTable e = global::LS.DB.ExecuteDataset("SELECT * FROM htblemailaccountaliases WHERE accountid = @p1 ORDER BY displayname, email", new System.Data.IDbDataParameter[]{global::LS.DB.NewDBParameter("@p1", Request["id"])});
+        System.Data.DataTable aliases = global::LS.DB.ExecuteDataset("SELECT * FROM htblemailaccountaliases WHERE accountid = @p1 ORDER BY displayname, email", new System.Data.IDbDataParameter[]{global::LS.DB.NewDBParameter("@p1", Request["id"])});
         // Every database value placed in an attribute goes through HtmlEncode. A display name
         // containing a quote or an angle bracket then cannot end the value attribute early.
         __w.Write("\r\n\r\n    <div class=\"emailacctabdiv\" id=\"emailacctab1div\" rel=\"emailacctab1\" style=\"margin-left: 10px;\">\r\n        <table cellpadding=\"1\" cellspacing=\"0\">\r\n            <tr>\r\n                <td><label>Displayname:&nbsp;</label></td>\r\n                <td><input type=\"text\" id=\"displayname2\" name=\"displayname2\" class=\"required\" style=\"width:240px\" value=\"");
-        __w.Write(HttpUtility.HtmlEncode(r["displayname"]));
+        __w.Write(HttpUtility.HtmlEncode(account["displayname"]));
         __w.Write("\"/></td>\r\n            </tr>\r\n            <tr>\r\n                <td><label>E-mail address:&nbsp;</label></td>\r\n                <td><input type=\"text\" id=\"address2\" name=\"address2\" class=\"required email\" style=\"width:240px\" value=\"");
-        __w.Write(HttpUtility.HtmlEncode(r["address"]));
+        __w.Write(HttpUtility.HtmlEncode(account["address"]));
         // The incoming and outgoing tabs are pushed off-screen rather than set to display:none.
         // The fields stay in the layout and keep their values for posting, while only the general
         // tab is visible at first.
         __w.Write("\"/></td>\r\n            </tr>\r\n        </table>\r\n    </div>\r\n        \r\n    <div class=\"emailacctabdiv\" id=\"emailacctab2div\" rel=\"emailacctab2\" style=\"position: absolute; left: -9999px; margin-left: 10px;\">    \r\n        <table>\r\n            <tr>\r\n                <td><input type=\"checkbox\" id=\"noincomingmail\" name=\"noincomingmail\" ");
         // The noincoming column is cast straight to Boolean, so it must hold a non-null bit. A
         // DBNull here throws an InvalidCastException.
-        if ((Boolean) r["noincoming"])
+        if ((Boolean) account["noincoming"])
             __w.Write("checked=\"checked\"");
         __w.Write("/></td>\r\n                <td><label for=\"noincomingmail\">No incoming mailserver</label></td>\r\n            </tr>\r\n        </table>\r\n        <table id=\"noincomingmailmsg\" style=\"");
         // The warning box is shown when no incoming server is set, and the incoming settings below
         // are hidden in that same case. The three tests on noincoming must stay in step so that
         // exactly one of the two is visible.
-        if (!(Boolean) r["noincoming"])
+        if (!(Boolean) account["noincoming"])
             __w.Write("display: none;");
         __w.Write(" padding: 7px;\" class=\"ui-state-highlight ui-corner-all\">\r\n            <tr>\r\n                <td><img alt=\"\" src=\"");
         __w.Write(global::LS.General.PathPrefix());
         __w.Write("images/warning.gif\" width=\"16\" height=\"16\"/></td>\r\n                <td>Mails to this E-mail account won\'t be processed.</td>\r\n            </tr>\r\n        </table>\r\n        <br/>\r\n        <div id=\"incomingmaildata\" ");
-        if ((Boolean) r["noincoming"])
+        if ((Boolean) account["noincoming"])
             __w.Write("style=\"display: none;\"");
         __w.Write(">\r\n            <a href=\"#\" id=\"standardconfigparent\" class=\"btn\"><img alt=\"\" src=\"");
         __w.Write(global::LS.General.PathPrefix());
@@ -107,89 +107,89 @@ public partial class configuration_helpdeskemail_helpdeskemailactions_aspx : glo
         __w.Write("images/yahoo.png\" align=\"absbottom\" width=\"16\" height=\"16\"/>&nbsp;Yahoo! Mail Plus</li>\r\n                    </ul>\r\n                </div>\r\n            </div>\r\n            <table cellpadding=\"1\" cellspacing=\"0\">\r\n                <tr>\r\n                    <td valign=\"top\"><label>Protocol:</label></td>\r\n                    <td valign=\"top\">\r\n                        <select id=\"protocol3\" name=\"protocol3\">\r\n                            <option value=\"1\" ");
         // The select value is matched as the text of the stored number. A protocol outside 1..3
         // leaves no option marked, and the browser then shows the first one, POP3.
-        if (r["protocol"].ToString() == "1")
+        if (account["protocol"].ToString() == "1")
             __w.Write("selected=\"selected\"");
         __w.Write(">POP3</option>\r\n                            <option value=\"2\" ");
-        if (r["protocol"].ToString() == "2")
+        if (account["protocol"].ToString() == "2")
             __w.Write("selected=\"selected\"");
         __w.Write(">IMAP</option>\r\n                            <option value=\"3\" ");
-        if (r["protocol"].ToString() == "3")
+        if (account["protocol"].ToString() == "3")
             __w.Write("selected=\"selected\"");
         __w.Write(">Exchange (EWS)</option>\r\n                        </select>\r\n                    </td>\r\n                </tr>\r\n                <tr>\r\n                    <td><label>Incoming mail server:</label></td>\r\n                    <td>\r\n                        <input type=\"text\" id=\"mailserver2\" name=\"mailserver2\" style=\"width:240px\" value=\"");
-        __w.Write(HttpUtility.HtmlEncode(r["incomingmailserver"]));
+        __w.Write(HttpUtility.HtmlEncode(account["incomingmailserver"]));
         __w.Write("\" class=\"required\"/>\r\n                        <input type=\"text\" id=\"serverport2\" name=\"serverport2\" class=\"digits required\" style=\"width: 60px; margin-left: 5px;\" value=\"");
-        __w.Write(HttpUtility.HtmlEncode(r["serverport"]));
+        __w.Write(HttpUtility.HtmlEncode(account["serverport"]));
         __w.Write("\"/>\r\n                        <img align=\"absmiddle\" class=\"infoImageBalloon2\" id=\"exchangeIMAPedit\" style=\"cursor: help; margin-top: 2px; margin-left: 5px; display: none\" src=\"");
         __w.Write(global::LS.General.PathPrefix());
         __w.Write("images/unknown16.png\" width=\"16\" height=\"16\" rel=\"1This field requires one of these values:<ul><li>Server name</li><li>Server IP</li></ul>\"/>\r\n                    </td>\r\n                </tr>\r\n                <tr id=\"securityRow3\">\r\n                    <td valign=\"top\"><label>Security:</label></td>\r\n                    <td valign=\"top\" style=\"height: 30px\">\r\n                        <select id=\"ssl3\" name=\"ssl3\">\r\n                            <option value=\"0\" ");
         // Security levels are 0 for none, 1 for explicit and 2 for implicit TLS/SSL. A value
         // outside that range selects nothing, so the browser falls back to "No security".
-        if (r["sslincoming"].ToString() == "0")
+        if (account["sslincoming"].ToString() == "0")
             __w.Write("selected=\"selected\"");
         __w.Write(">No security</option>\r\n                            <option value=\"1\" ");
-        if (r["sslincoming"].ToString() == "1")
+        if (account["sslincoming"].ToString() == "1")
             __w.Write("selected=\"selected\"");
         __w.Write(">Explicit TLS/SSL</option>\r\n                            <option value=\"2\" ");
-        if (r["sslincoming"].ToString() == "2")
+        if (account["sslincoming"].ToString() == "2")
             __w.Write("selected=\"selected\"");
         __w.Write(">Implicit TLS/SSL</option>\r\n                        </select>\r\n                    </td>\r\n                </tr>\r\n                <tr><td></td>\r\n                    <td>\r\n                        <label><input type=\"checkbox\" id=\"authentication3\" name=\"authentication3\" ");
         // The authentication flag is compared as text against both "1" and "True". This covers the
         // column coming back either as a number or as a boolean, whose ToString gives "True". Any
         // other value, including a null that prints as an empty string, counts as no
         // authentication.
-        if (r["authenticationincoming"].ToString() == "1" || r["authenticationincoming"].ToString() == "True")
+        if (account["authenticationincoming"].ToString() == "1" || account["authenticationincoming"].ToString() == "True")
             __w.Write("checked=\"checked\"");
         __w.Write("/>Server requires authentication</label>\r\n                    </td>\r\n                </tr>\r\n                <tr>\r\n                    <td></td>\r\n                    <td><table border=\"0\" cellspacing=\"2\" cellpadding=\"0\" id=\"tblauth3\">\r\n                        <tr>\r\n                            <td>User:</td>\r\n                            <td><input type=\"text\" id=\"username3\" name=\"username3\" class=\"required\" value=\"");
-        __w.Write(HttpUtility.HtmlEncode(r["usernameincoming"]));
+        __w.Write(HttpUtility.HtmlEncode(account["usernameincoming"]));
         __w.Write("\" ");
         // This is the exact negation of the checked test above. The user field is disabled exactly
         // when the checkbox renders unchecked, so the two always agree on first load.
-        if (r["authenticationincoming"].ToString() != "1" && r["authenticationincoming"].ToString() != "True")
+        if (account["authenticationincoming"].ToString() != "1" && account["authenticationincoming"].ToString() != "True")
             __w.Write("disabled=\"disabled\"");
         __w.Write("/></td>\r\n                            <td>&nbsp;</td>\r\n                        </tr>\r\n                        <tr>\r\n                            <td>Password:&nbsp;</td>\r\n                            <td><input type=\"password\" id=\"password3\" name=\"password3\" class=\"required\" value=\"");
         // The stored password never reaches the page. A non-empty password becomes five asterisks,
         // and an empty one stays empty, so the form can show whether a password is set without
         // revealing it. Whatever handles the posted form has to treat the asterisks as "unchanged"
         // rather than as a new password.
-        __w.Write(r["passwordincoming"].ToString() == "" ? "" : "*****");
+        __w.Write(account["passwordincoming"].ToString() == "" ? "" : "*****");
         __w.Write("\" ");
-        if (r["authenticationincoming"].ToString() != "1" && r["authenticationincoming"].ToString() != "True")
+        if (account["authenticationincoming"].ToString() != "1" && account["authenticationincoming"].ToString() != "True")
             __w.Write("disabled=\"disabled\"");
         __w.Write("/></td>\r\n                            <td class=\"frmerrorcontainer\" ");
         // The show-password cell is hidden under the same condition that disables the login
         // fields, so the toggle is never offered for a disabled password box.
-        if (r["authenticationincoming"].ToString() != "1" && r["authenticationincoming"].ToString() != "True")
+        if (account["authenticationincoming"].ToString() != "1" && account["authenticationincoming"].ToString() != "True")
             __w.Write("style=\"display: none;\"");
         __w.Write(">\r\n                                <input type=\"checkbox\" class=\"togglePasswordMode3\" id=\"togglepassword3\"/>\r\n                                <label for=\"togglepassword3\">Show password</label>\r\n                            </td>\r\n                        </tr>\r\n                    </table></td>\r\n                </tr>\r\n                <tr class=\"extraimapconfig\" ");
         // The extra folder rows (inbox, archive, ignored) are hidden only when protocol is "1",
         // which is the POP3 option. IMAP and Exchange show them. Each of the three rows repeats
         // this test.
-        if (r["protocol"].ToString() == "1")
+        if (account["protocol"].ToString() == "1")
             __w.Write("style=\"display: none;\"");
         // Field ids end in 2, 3 or 4 and must match the names the rest of the page and the form
         // handler use. Renaming any of them breaks the link between the rendered field and the
         // posted value.
         __w.Write(">\r\n                    <td><label>Inbox folders&nbsp;<br/>(separated with \';\')</label></td>\r\n                    <td>\r\n                        <input type=\"text\" ID=\"inboxfolders2\" name=\"inboxfolders2\" style=\"width:240px\" value=\"");
-        __w.Write(HttpUtility.HtmlEncode(r["inboxfolders"]));
+        __w.Write(HttpUtility.HtmlEncode(account["inboxfolders"]));
         __w.Write("\" class=\"required\"/>\r\n                        <img id=\"inboxFoldersInfo\" class=\"infoImageBalloon2\" style=\"cursor: help; margin-top: 2px; margin-left: 5px; ");
         // The subfolder hint is shown only when the incoming server is exactly "imap.gmail.com".
         // Any other spelling, including a different letter case, hides it.
-        if (r["incomingmailserver"].ToString() != "imap.gmail.com")
+        if (account["incomingmailserver"].ToString() != "imap.gmail.com")
             __w.Write("display: none;");
         // This balloon image uses a root-relative path instead of PathPrefix, unlike the other
         // images on the page.
         __w.Write("\" src=\"/images/unknown16.png\" rel=\"1Use a normal slash to declare subfolders (not a backslash), ex: <b>Inbox/Subfolder</b>.\" align=\"absmiddle\" width=\"16\" height=\"16\">\r\n                    </td>\r\n                </tr>\r\n                <tr class=\"extraimapconfig\" ");
-        if (r["protocol"].ToString() == "1")
+        if (account["protocol"].ToString() == "1")
             __w.Write("style=\"display: none;\"");
         __w.Write(">\r\n                    <td><label>Archive folder:&nbsp;</label></td>\r\n                    <td>\r\n                        <input type=\"text\" ID=\"archivefolder2\" name=\"archivefolder2\" style=\"width:240px\" value=\"");
-        __w.Write(HttpUtility.HtmlEncode(r["archivefolder"]));
+        __w.Write(HttpUtility.HtmlEncode(account["archivefolder"]));
         __w.Write("\" class=\"required\"/>\r\n                    </td>\r\n                </tr>\r\n                <tr class=\"extraimapconfig\" ");
-        if (r["protocol"].ToString() == "1")
+        if (account["protocol"].ToString() == "1")
             __w.Write("style=\"display: none;\"");
         __w.Write(">\r\n                    <td><label>Ignored folder:&nbsp;</label></td>\r\n                    <td>\r\n                        <input type=\"text\" ID=\"ignoredfolder2\" name=\"ignoredfolder2\" style=\"width:240px\" value=\"");
         // The ignored-folder field is filled from the trashfolder column, so the label and the
         // column name differ on purpose here.
-        __w.Write(HttpUtility.HtmlEncode(r["trashfolder"]));
+        __w.Write(HttpUtility.HtmlEncode(account["trashfolder"]));
         __w.Write("\" class=\"required\"/>\r\n                    </td>\r\n                </tr>\r\n                <tr>\r\n                    <td valign=\"top\">\r\n                        <label>Aliases:&nbsp;</label>\r\n                        <br />\r\n                        <a href=\"#\" class=\"btn\" id=\"addalias\" style=\"margin-left: -3px; margin-top: 7px;\"><img alt=\"\" src=\"");
         __w.Write(global::LS.General.PathPrefix());
         // The first alias row is always written, even with no aliases stored, and it gets index 0
@@ -198,26 +198,26 @@ public partial class configuration_helpdeskemail_helpdeskemailactions_aspx : glo
         __w.Write("images/plus.png\" align=\"absbottom\" width=\"10\" height=\"10\" style=\"padding-top: 2px;\"/>&nbsp;Add</a>\r\n                    </td>\r\n                    <td valign=\"top\">\r\n                        <table id=\"aliasestable\">\r\n\t                        <thead>\r\n\t\t                        <tr>\r\n\t\t\t                        <th>Displayname</th>\r\n\t\t\t                        <th>Email address</th>\r\n\t\t                        </tr>\r\n\t                        </thead>\r\n\t                        <tbody>\r\n\t\t                        <tr>\r\n\t\t\t                        <td>\r\n\t\t\t\t                        <input class=\"emaildisplayname\" type=\"text\" style=\"width: 160px; float: left;\" name=\"aliasemailname0\" id=\"aliasemailname0\" value=\"");
         // Encoding is applied to the string after the Rows.Count check, so an empty alias table
         // writes an empty value instead of failing.
-        __w.Write(HttpUtility.HtmlEncode(e.Rows.Count > 0 ? e.Rows[0]["displayname"].ToString() : ""));
+        __w.Write(HttpUtility.HtmlEncode(aliases.Rows.Count > 0 ? aliases.Rows[0]["displayname"].ToString() : ""));
         __w.Write("\"/>\r\n\t\t\t                        </td>\r\n\t\t\t                        <td>\r\n\t\t\t\t                        <input class=\"email\" type=\"text\" style=\"width: 160px; float: left;\" name=\"aliasemail0\" id=\"aliasemail0\" value=\"");
-        __w.Write(HttpUtility.HtmlEncode(e.Rows.Count > 0 ? e.Rows[0]["email"].ToString() : ""));
+        __w.Write(HttpUtility.HtmlEncode(aliases.Rows.Count > 0 ? aliases.Rows[0]["email"].ToString() : ""));
         __w.Write("\"/>\r\n\t\t\t                        </td>\r\n\t\t                        </tr>\r\n                                ");
         // The loop starts at 1 because row 0 was written above. Every later row gets a delete
         // link, and its input names carry the row index. For example, three aliases give
         // aliasemailname0..2 and aliasemail0..2.
-        for (int i = 1; i < e.Rows.Count; i++) {
+        for (int i = 1; i < aliases.Rows.Count; i++) {
             __w.Write("\r\n                                    <tr>\r\n\t\t\t                            <td>\r\n\t\t\t\t                            <input class=\"emaildisplayname\" type=\"text\" style=\"width: 160px; float: left;\" name=\"aliasemailname");
             __w.Write(i);
             __w.Write("\" id=\"aliasemailname");
             __w.Write(i);
             __w.Write("\" value=\"");
-            __w.Write(HttpUtility.HtmlEncode(e.Rows[i]["displayname"].ToString()));
+            __w.Write(HttpUtility.HtmlEncode(aliases.Rows[i]["displayname"].ToString()));
             __w.Write("\"/>\r\n\t\t\t                            </td>\r\n\t\t\t                            <td>\r\n\t\t\t\t                            <input class=\"email\" type=\"text\" style=\"width: 160px; float: left;\" name=\"aliasemail");
             __w.Write(i);
             __w.Write("\" id=\"aliasemail");
             __w.Write(i);
             __w.Write("\" value=\"");
-            __w.Write(HttpUtility.HtmlEncode(e.Rows[i]["email"].ToString()));
+            __w.Write(HttpUtility.HtmlEncode(aliases.Rows[i]["email"].ToString()));
             __w.Write("\"/>\r\n\t\t\t                            </td>\r\n                                        <td>\r\n                                            <a href=\"#\" class=\"delalias\"><img alt=\"\" src=\"");
             __w.Write(global::LS.General.PathPrefix());
             __w.Write("images/minus.png\" align=\"absbottom\" width=\"10\" height=\"10\"/></a>\r\n                                        </td>\r\n\t\t                            </tr>\r\n                                ");
@@ -227,19 +227,19 @@ public partial class configuration_helpdeskemail_helpdeskemailactions_aspx : glo
         // 1, but in both cases exactly one row is on the page. From 2 aliases up, it equals the
         // number of rendered rows. Script that adds or removes rows and code that reads the posted
         // fields both depend on this starting value.
-        __w.Write(e.Rows.Count);
+        __w.Write(aliases.Rows.Count);
         __w.Write("\"/>\r\n                    </td>\r\n                </tr>\r\n            </table>\r\n        </div>\r\n    </div>\r\n        \r\n    <div class=\"emailacctabdiv\" id=\"emailacctab3div\" rel=\"emailacctab3\" style=\"position: absolute; left: -9999px; margin-left: 10px;\">\r\n        <table>\r\n            <tr>\r\n                <td><input type=\"checkbox\" id=\"nooutgoingmail\" name=\"nooutgoingmail\" ");
         // nooutgoing follows the same rules as noincoming: a direct Boolean cast, with the
         // checkbox, the warning and the outgoing settings block all driven by the one flag.
-        if ((Boolean) r["nooutgoing"])
+        if ((Boolean) account["nooutgoing"])
             __w.Write("checked=\"checked\"");
         __w.Write("/></td>\r\n                <td><label for=\"nooutgoingmail\">No outgoing mailserver</label></td>\r\n            </tr>\r\n        </table>\r\n        <table id=\"nooutgoingmailmsg\" style=\"");
-        if (!(Boolean) r["nooutgoing"])
+        if (!(Boolean) account["nooutgoing"])
             __w.Write("display: none;");
         __w.Write(" padding: 7px;\" class=\"ui-state-highlight ui-corner-all\">\r\n            <tr>\r\n                <td><img alt=\"\" src=\"");
         __w.Write(global::LS.General.PathPrefix());
         __w.Write("images/warning.gif\" width=\"16\" height=\"16\"/></td>\r\n                <td>No mails will be sent from this E-mail account.</td>\r\n            </tr>\r\n        </table>\r\n        <br/>\r\n        <div id=\"outgoingmaildata\" ");
-        if ((Boolean) r["nooutgoing"])
+        if ((Boolean) account["nooutgoing"])
             __w.Write("style=\"display: none;\"");
         __w.Write(">\r\n            <a href=\"#\" id=\"standardconfigparent2\" class=\"btn\"><img alt=\"\" src=\"");
         __w.Write(global::LS.General.PathPrefix());
@@ -260,44 +260,44 @@ public partial class configuration_helpdeskemail_helpdeskemailactions_aspx : glo
         __w.Write("images/yahoo.png\" align=\"absbottom\" width=\"16\" height=\"16\"/>&nbsp;Yahoo! Mail Plus</li>\r\n                    </ul>\r\n                </div>\r\n            </div>\r\n            <table cellspacing=\"0\" cellpadding=\"1\">\r\n                <tr>\r\n                    <td valign=\"top\"><label>Protocol:</label></td>\r\n                    <td valign=\"top\">\r\n                         <select id=\"protocol4\" name=\"protocol4\">\r\n                            <option value=\"1\" ");
         // The outgoing protocol uses its own numbering, with 1 for SMTP and 2 for Exchange. It is
         // not the incoming 1..3 scale.
-        if (r["protocoloutgoing"].ToString() == "1")
+        if (account["protocoloutgoing"].ToString() == "1")
             __w.Write("selected=\"selected\"");
         __w.Write(">SMTP</option>\r\n                            <option value=\"2\" ");
-        if (r["protocoloutgoing"].ToString() == "2")
+        if (account["protocoloutgoing"].ToString() == "2")
             __w.Write("selected=\"selected\"");
         __w.Write(">Exchange (EWS)</option>\r\n                        </select>\r\n                    </td>\r\n                </tr>\r\n                <tr>\r\n                    <td><label>SMTP server:</label></td>\r\n                    <td>\r\n                        <input type=\"text\" id=\"SMTPserver2\" name=\"SMTPserver2\" style=\"width:240px\" value=\"");
-        __w.Write(HttpUtility.HtmlEncode(r["SMTPserver"]));
+        __w.Write(HttpUtility.HtmlEncode(account["SMTPserver"]));
         __w.Write("\" class=\"required\"/>\r\n                        <input type=\"text\" id=\"SMTPport2\" name=\"SMTPport2\" class=\"digits required\" style=\"width: 60px; margin-left: 5px;\" value=\"");
-        __w.Write(HttpUtility.HtmlEncode(r["SMTPport"]));
+        __w.Write(HttpUtility.HtmlEncode(account["SMTPport"]));
         __w.Write("\" />\r\n                        <img align=\"absmiddle\" class=\"infoImageBalloon2\" id=\"exchangeSMTPedit\" style=\"cursor: help; margin-top: 2px; margin-left: 5px; display: none\" src=\"");
         __w.Write(global::LS.General.PathPrefix());
         __w.Write("images/unknown16.png\" width=\"16\" height=\"16\" rel=\"1This field requires one of these values:<ul><li>Server name</li><li>Server IP</li></ul>\"/>\r\n                    </td>\r\n                </tr>\r\n                <tr><td></td>\r\n                <tr id=\"securityRow4\">\r\n                    <td valign=\"top\"><label>Security:</label></td>\r\n                    <td valign=\"top\" style=\"height: 30px\">\r\n                        <select id=\"ssl4\" name=\"ssl4\">\r\n                            <option value=\"0\" ");
         // The outgoing security select uses the same 0..2 scale as the incoming one.
-        if (r["ssloutgoing"].ToString() == "0")
+        if (account["ssloutgoing"].ToString() == "0")
             __w.Write("selected=\"selected\"");
         __w.Write(">No security</option>\r\n                            <option value=\"1\" ");
-        if (r["ssloutgoing"].ToString() == "1")
+        if (account["ssloutgoing"].ToString() == "1")
             __w.Write("selected=\"selected\"");
         __w.Write(">Explicit TLS/SSL</option>\r\n                            <option value=\"2\" ");
-        if (r["ssloutgoing"].ToString() == "2")
+        if (account["ssloutgoing"].ToString() == "2")
             __w.Write("selected=\"selected\"");
         __w.Write(">Implicit TLS/SSL</option>\r\n                        </select>\r\n                    </td>\r\n                </tr>\r\n                <tr><td></td>\r\n                    <td>\r\n                        <label><input type=\"checkbox\" id=\"authentication4\" name=\"authentication4\" ");
-        if (r["authenticationoutgoing"].ToString() == "1" || r["authenticationoutgoing"].ToString() == "True")
+        if (account["authenticationoutgoing"].ToString() == "1" || account["authenticationoutgoing"].ToString() == "True")
             __w.Write("checked=\"checked\"");
         __w.Write("/>Server requires authentication</label>\r\n                    </td>\r\n                </tr>\r\n                <tr>\r\n                    <td></td>\r\n                    <td><table border=\"0\" cellspacing=\"2\" cellpadding=\"0\" id=\"tblauth4\">\r\n                        <tr>\r\n                            <td>User:</td>\r\n                            <td><input type=\"text\" id=\"username4\" name=\"username4\" class=\"required\" value=\"");
-        __w.Write(HttpUtility.HtmlEncode(r["usernameoutgoing"]));
+        __w.Write(HttpUtility.HtmlEncode(account["usernameoutgoing"]));
         __w.Write("\" ");
-        if (r["authenticationoutgoing"].ToString() != "1" && r["authenticationoutgoing"].ToString() != "True")
+        if (account["authenticationoutgoing"].ToString() != "1" && account["authenticationoutgoing"].ToString() != "True")
             __w.Write("disabled=\"disabled\"");
         __w.Write("/></td>\r\n                            <td>&nbsp;</td>\r\n                        </tr>\r\n                        <tr>\r\n                            <td>Password:&nbsp;</td>\r\n                            <td><input type=\"password\" id=\"password4\" name=\"password4\" class=\"required\" value=\"");
         // The outgoing password is masked the same way as the incoming one: five asterisks when
         // set, an empty value when not.
-        __w.Write(r["passwordoutgoing"].ToString() == "" ? "" : "*****");
+        __w.Write(account["passwordoutgoing"].ToString() == "" ? "" : "*****");
         __w.Write("\" ");
-        if (r["authenticationoutgoing"].ToString() != "1" && r["authenticationoutgoing"].ToString() != "True")
+        if (account["authenticationoutgoing"].ToString() != "1" && account["authenticationoutgoing"].ToString() != "True")
             __w.Write("disabled=\"disabled\"");
         __w.Write("/></td>\r\n                            <td class=\"frmerrorcontainer\" ");
-        if (r["authenticationoutgoing"].ToString() != "1" && r["authenticationoutgoing"].ToString() != "True")
+        if (account["authenticationoutgoing"].ToString() != "1" && account["authenticationoutgoing"].ToString() != "True")
             __w.Write("style=\"display: none;\"");
         // The hidden teams field is written empty. It is left for client script to fill before the
         // form is posted.
