@@ -28,9 +28,9 @@ public class Maps : LS.NoViewStatePage, System.Web.SessionState.IReadOnlySession
 				// mode.
 				if (Request.UserAgent.Contains("Trident/4.0"))
 				{
-					HtmlHead s = ((HtmlHead)this.Master.FindControl("master_Head"));
-					HtmlMeta x = ((HtmlMeta)s.FindControl("master_xuaCompatibleMeta"));
-					x.Content = "IE=EmulateIE7,chrome=1";
+					HtmlHead head = ((HtmlHead)this.Master.FindControl("master_Head"));
+					HtmlMeta compatibilityMeta = ((HtmlMeta)head.FindControl("master_xuaCompatibleMeta"));
+					compatibilityMeta.Content = "IE=EmulateIE7,chrome=1";
 				}
 			}
 		}

@@ -52,7 +52,7 @@ namespace ASP {
             // The asset id comes straight from the request and is passed only as a parameter,
             // never concatenated into SQL; a missing id simply yields whatever the stored
             // procedure returns for null.
-            System.Data.DataTable e = LS.DB.ExecuteObject("web50errors", true, new System.Data.IDbDataParameter[]{LS.DB.NewDBParameter("@AssetID", Request["assetid"])});
+            System.Data.DataTable errors = LS.DB.ExecuteObject("web50errors", true, new System.Data.IDbDataParameter[]{LS.DB.NewDBParameter("@AssetID", Request["assetid"])});
             __w.Write("\r\n  <table width=\"100%\" border=\"0\" cellpadding=\"1\" cellspacing=\"0\" class=\"boxg\">\r\n    <tr>\r\n      <td><table width=\"100%\" border=\"0\" cellpadding=\"1\" " +
                     "cellspacing=\"0\" bgcolor=\"#FFFFFF\" >\r\n          ");
             // Row counter used only for striping: even rows (0, 2, 4...) get class "ne", so the
@@ -62,7 +62,7 @@ namespace ASP {
                     "       <td align=\"left\" class=\"tblcell\">Item</td>\r\n            <td align=\"left\" class=\"tblcell\">Message</td>\r\n       " +
                     "     <td align=\"left\" class=\"tblcell\">Time </td>\r\n            <td align=\"left\" class=\"tblcell\">&nbsp;</td>\r\n      " +
                     "    </tr>\r\n          ");
-            foreach (System.Data.DataRow u in e.Rows) {
+            foreach (System.Data.DataRow error in errors.Rows) {
                 __w.Write("\r\n          <tr ");
                 if (((t % 2)
                             == 0)) {
@@ -74,17 +74,17 @@ namespace ASP {
                         "red\" style=\"width: 200px;\">");
                 // Every database value is HTML-encoded before writing, since error text from scans
                 // can contain markup.
-                __w.Write(System.Web.HttpUtility.HtmlEncode(u["ErrorMsg"]));
+                __w.Write(System.Web.HttpUtility.HtmlEncode(error["ErrorMsg"]));
                 __w.Write("</td>\r\n            <td align=\"left\" class=\"lef\" style=\"width: 150px;\">");
-                __w.Write(System.Web.HttpUtility.HtmlEncode(u["CFGname"].ToString()));
+                __w.Write(System.Web.HttpUtility.HtmlEncode(error["CFGname"].ToString()));
                 __w.Write("</td>\r\n            <td class=\"lef rred\" style=\"word-break: break-word; width: 500px;\" >");
-                __w.Write(System.Web.HttpUtility.HtmlEncode(u["Errortext"]));
+                __w.Write(System.Web.HttpUtility.HtmlEncode(error["Errortext"]));
                 __w.Write("</td>\r\n            <td align=\"right\" class=\"left\" style=\"white-space: nowrap\">");
                 try {
                     // The date is formatted with the user's own pattern but invariant culture, so
                     // month and day names stay culture-neutral. A null or non-date value throws on
                     // the cast and the cell falls back to a non-breaking space.
-                    __w.Write(System.Web.HttpUtility.HtmlEncode(((System.DateTime)(u["Lastchanged"])).ToString(LS.User.Current().DateTimeFormat, ((System.IFormatProvider)(System.Globalization.CultureInfo.InvariantCulture)))));
+                    __w.Write(System.Web.HttpUtility.HtmlEncode(((System.DateTime)(error["Lastchanged"])).ToString(LS.User.Current().DateTimeFormat, ((System.IFormatProvider)(System.Globalization.CultureInfo.InvariantCulture)))));
                     __w.Write("\r\n              ");
                 }
                 catch {

@@ -98,7 +98,7 @@ namespace ASP
 
 			// The permission check happens at render time, because this page has no Page_Load.
 			LS.User.Current().CheckRoleRedirect(LS.Enums.Permission.None);
-			DataTable d;
+			DataTable results;
 			string searchstring, searchstringf;
 			// The empty table keeps the count and the loop valid when q is missing or empty; the
 			// page then reports 0 items found.
@@ -109,21 +109,21 @@ namespace ASP
 				searchstring = Request["q"] + "%";
 				searchstringf = "%" + Request["q"] + "%";
 
-				d = DB.ExecuteObject("web50fullsearch", true, DB.NewDBParameter("@q", searchstring), DB.NewDBParameter("@qf", searchstringf));
+				results = DB.ExecuteObject("web50fullsearch", true, DB.NewDBParameter("@q", searchstring), DB.NewDBParameter("@qf", searchstringf));
 			}
 			else
 			{
-				d = new DataTable();
+				results = new DataTable();
 			}
 
 			int i = 1;
 
 			// Exactly one hit skips the list. Response.Redirect with its default arguments ends
 			// the response, so no table is written.
-			if (d.Rows.Count == 1)
+			if (results.Rows.Count == 1)
 			{
 				//go to that one result
-				DataRow dr = d.Rows[0];
+				DataRow dr = results.Rows[0];
 				Response.Redirect("goto.aspx?s=" + HttpUtility.UrlEncode(dr["searchfield"].ToString()) + "&t=" + dr["type"] + "&l=" + HttpUtility.UrlEncode(dr["line1"].ToString()));
 			}
 
@@ -134,11 +134,11 @@ namespace ASP
 
 			@__w.Write("&quot; -\r\n                    ");
 
-			@__w.Write( d.Rows.Count);
+			@__w.Write( results.Rows.Count);
 
 			@__w.Write("\r\n                    items found</td>\r\n          </tr>\r\n          <tr>\r\n            <td><table width=\"100%\" border=\"0\" cellpadding=\"2\" cellspacing=\"0\">\r\n              ");
 
-			foreach (DataRow dr in d.Rows)
+			foreach (DataRow dr in results.Rows)
 			{
 
 				@__w.Write("\r\n              <tr ");
