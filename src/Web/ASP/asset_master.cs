@@ -786,9 +786,9 @@ namespace ASP
                         {
                             foreach (System.Data.DataRow row in dsIPExclude.Rows)
                             {
-                                LS.IPInterval a = LS.IPInterval.Parse(DsAsset.Rows[0]["IP Address"].ToString());
-                                LS.IPInterval b = LS.IPInterval.Parse(row["IPAddress"].ToString());
-                                if (b != null && a != null && b.In(a.EndIP)) notScannedCount++;
+                                LS.IPInterval assetAddress = LS.IPInterval.Parse(DsAsset.Rows[0]["IP Address"].ToString());
+                                LS.IPInterval excludedRange = LS.IPInterval.Parse(row["IPAddress"].ToString());
+                                if (excludedRange != null && assetAddress != null && excludedRange.In(assetAddress.EndIP)) notScannedCount++;
                             }
                             if (notScannedCount > 0)
                             {

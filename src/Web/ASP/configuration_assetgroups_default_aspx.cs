@@ -626,18 +626,18 @@ namespace ASP {
             }
             // Editable static groups follow the built-in ones. Each keeps its id in the groupID
             // cell, which is the cell every script lookup reads.
-            foreach (System.Data.DataRow x in Assetgroups.Rows) {
+            foreach (System.Data.DataRow assetGroup in Assetgroups.Rows) {
                 @__w.Write("\r\n                            <tr>\r\n                                <td>\r\n   " +
                         "                                 <img src=\"");
                 @__w.Write(LS.General.PathPrefix());
                 @__w.Write("images/tag_green.png\" width=\"16\" height=\"16\"\r\n                            " +
                         "            class=\"assetgrimg\" />\r\n                                </td>\r\n  " +
                         "                              <td class=\"assetgr\">");
-                @__w.Write(System.Web.HttpUtility.HtmlEncode(x["AssetGroup"]));
+                @__w.Write(System.Web.HttpUtility.HtmlEncode(assetGroup["AssetGroup"]));
                 @__w.Write("</td>\r\n                                <td class=\"dummy\">");
-                @__w.Write(System.Web.HttpUtility.HtmlEncode(x["NumberOfAssets"]));
+                @__w.Write(System.Web.HttpUtility.HtmlEncode(assetGroup["NumberOfAssets"]));
                 @__w.Write("</td>\r\n                                <td class=\"dummy\" axis=\"groupID\">");
-                @__w.Write(System.Web.HttpUtility.HtmlEncode(x["AssetGroupID"]));
+                @__w.Write(System.Web.HttpUtility.HtmlEncode(assetGroup["AssetGroupID"]));
                 @__w.Write("</td>\r\n                                <td width=\"16\">\r\n                 " +
                         "                   <a class=\"table-action-deletelink\" rel=\"delassetgroup\" href" +
                         "=\"#\">\r\n                                        <img src=\"");

@@ -464,15 +464,15 @@ namespace ASP {
                         "                                        <table class=\"oddEvenTable\" style=\"width: 100%\" id=\"selectedAssetsTbl\">\r\n" +
                         "                                            ");
                 if (edit && int.Parse(CurrentConfig["LinkType"].ToString()) == 2){
-                    foreach (DataRow a in SelectedAsset.Rows) {
+                    foreach (DataRow asset in SelectedAsset.Rows) {
                         __w.Write("\r\n                                                    <tr ");
-                        if (SelectedAsset != null && SelectedAsset.Select("AssetID = " + a["AssetID"]).Count() == 1) { Response.Write("class=\"selected\""); }
+                        if (SelectedAsset != null && SelectedAsset.Select("AssetID = " + asset["AssetID"]).Count() == 1) { Response.Write("class=\"selected\""); }
                         __w.Write(">\r\n                                                    <td style=\"display:none\">");
-                        __w.Write(HttpUtility.HtmlEncode(a["AssetID"]));
+                        __w.Write(HttpUtility.HtmlEncode(asset["AssetID"]));
                         __w.Write("</td><td style=\"width: 16px\"><img src=\"");
                         __w.Write(LS.General.PathPrefix());
                         __w.Write("images/windows16.png\" /></td><td>");
-                        __w.Write(HttpUtility.HtmlEncode(HttpUtility.HtmlEncode(a["assetName"])));
+                        __w.Write(HttpUtility.HtmlEncode(HttpUtility.HtmlEncode(asset["assetName"])));
                         __w.Write("</td>\r\n                                                    </tr>\r\n                                                ");
                     }
                 }

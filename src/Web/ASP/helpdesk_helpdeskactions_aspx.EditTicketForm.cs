@@ -253,21 +253,21 @@ namespace ASP {
                 // ticket (DBNull, which becomes ""). So the -10 set on the line above is always
                 // overwritten, and the lookup receives 0 in that case.
                 Int32.TryParse(dtTick["agentid"].ToString(), out agentId);
-                Agent a = AgentController.GetCachedAgent(agentId);
+                Agent assignedAgent = AgentController.GetCachedAgent(agentId);
                 @__w.Write("\r\n                                        <table>\r\n                           " +
                 "                 <tr>\r\n                                                <td>\r\n           " +
                 "                                         <div id=\"agentselecteddiv\">");
                 // With no agent found, the selected-agent div is empty and the Unassign button
                 // starts hidden. The client script shows it once an agent is picked.
-                if(a != null) { 
+                if(assignedAgent != null) { 
                     @__w.Write("<span>");
-                    @__w.Write(HttpUtility.HtmlEncode(a.Client.Name));
+                    @__w.Write(HttpUtility.HtmlEncode(assignedAgent.Client.Name));
                     @__w.Write("</span>");
                 } 
                 @__w.Write("</div>\r\n                                                    <div id=\"agentselec" +
                 "tdiv\">\r\n                                                        <a class=\"delassigned b" +
                 "tn\" href=\"#\" ");
-                if (a == null) { 
+                if (assignedAgent == null) { 
                     @__w.Write("style=\"display: none;\"");
                 }
                 @__w.Write("><img width=\"16\" height=\"16\" alt=\"\" src=\"");
@@ -674,14 +674,14 @@ namespace ASP {
                 @__w.Write("...</option>\r\n                                    ");
                 // The dropdown lists only active agents with a client id above zero. Agents who
                 // already subscribe are not filtered out here.
-                foreach (Agent a in AgentController.GetClonedCachedAgents().Values)
+                foreach (Agent agent in AgentController.GetClonedCachedAgents().Values)
                 {
-                    if (a.Active && a.Client.ClientID > 0)
+                    if (agent.Active && agent.Client.ClientID > 0)
                     {
                         @__w.Write("\r\n                                            <option value=\"");
-                        @__w.Write(a.AgentID);
+                        @__w.Write(agent.AgentID);
                         @__w.Write("\">");
-                        @__w.Write(HttpUtility.HtmlEncode(a.Client.Name));
+                        @__w.Write(HttpUtility.HtmlEncode(agent.Client.Name));
                         @__w.Write("</option>\r\n                                        ");
                     }
                 }
