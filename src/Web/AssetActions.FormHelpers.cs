@@ -32,7 +32,7 @@ public partial class AssetActions
     #region New Asset Group member
     protected DataTable GetAssetsNotInGroup()
     {
-        int p = !string.IsNullOrEmpty(Request["page"]) ? int.Parse(Request["page"]) : 1;
+        int page = !string.IsNullOrEmpty(Request["page"]) ? int.Parse(Request["page"]) : 1;
         int top = !string.IsNullOrEmpty(Request["top"]) ? int.Parse(Request["top"]) : 10;
         string orderby = string.IsNullOrEmpty(Request["orderby"]) ? "0" : (int.Parse(Request["orderby"]) + 1).ToString();
 
@@ -100,7 +100,7 @@ public partial class AssetActions
         return DB.ExecuteDataset("SELECT * FROM ("+
                                  "SELECT TOP " + top +
                                  " * FROM ( " +
-                                       "SELECT TOP " + ((top * p) + 50) +
+                                       "SELECT TOP " + ((top * page) + 50) +
                                             " row_number() over ( " +
                                                 " Order By " + (""+orderby != "" ? "CASE WHEN " + orderby + " = 1 THEN tA.Assetid END," : "") +
                                                     " CASE WHEN " + orderby + " = 2 THEN tA.Domain END," +
@@ -122,7 +122,7 @@ public partial class AssetActions
                                         "LEFT OUTER JOIN tblstate tS ON tA.[State] = tS.[State] " +
                                         "LEFT OUTER JOIN tblAssetSoftware tas ON tas.AssetID = tA.AssetID " +
                                         "WHERE (tAT.Assettype IS NOT NULL) AND (tAT.Assettype <> ISNULL(@typeExclusion, '-2')) "+ filterstring +
-                                      ") q WHERE rownum > " + ((p * top) - top) +
+                                      ") q WHERE rownum > " + ((page * top) - top) +
                                  ") qq INNER JOIN tblassets s on qq.Lassetid = s.Assetid", parameters.ToArray()
         );
     }

@@ -85,10 +85,10 @@ public partial class helpdesk_HelpdeskActions
         // If the folder is missing, no current-files list is rendered.
         if (Directory.Exists(FolderMethods.GetPath(LSFolder.HelpDesk_TemplateFiles)))
         {
-            DirectoryInfo f = new DirectoryInfo(FolderMethods.GetPath(LSFolder.HelpDesk_TemplateFiles));
+            DirectoryInfo folder = new DirectoryInfo(FolderMethods.GetPath(LSFolder.HelpDesk_TemplateFiles));
             // Stored files are named "<id>_<original name>", and Int32.Parse throws on a
             // non-numeric id.
-            FileInfo[] files = f.GetFiles("" + Int32.Parse(Request["id"]) + "_*");
+            FileInfo[] files = folder.GetFiles("" + Int32.Parse(Request["id"]) + "_*");
             // Skips the "<id>_" prefix. For example, with id "12", "12_report.pdf" shows as
             // "report.pdf".
             int txtpos = Request["id"].Length + 1;

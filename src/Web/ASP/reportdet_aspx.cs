@@ -93,10 +93,10 @@ namespace ASP
             LS.User.Current().CheckRoleRedirect(LS.Enums.Permission.AssetInventory);
 
             // Every query below is keyed on the raw AssetID request value, passed as a parameter
-            // rather than spliced into SQL text. The later sections read t.Rows[0],
+            // rather than spliced into SQL text. The later sections read assetdetail.Rows[0],
             // osdetail.Rows[0] and systemdetail.Rows[0] without checking the count, so these three
             // tables must each return at least one row for the page to render.
-            DataTable t = LS.DB.ExecuteObject("web50oneasset", true, LS.DB.NewDBParameter("@assetid", Request["AssetID"]));
+            DataTable assetdetail = LS.DB.ExecuteObject("web50oneasset", true, LS.DB.NewDBParameter("@assetid", Request["AssetID"]));
 
             DataTable osdetail = LS.DB.ExecuteObject("web50hwos", true, LS.DB.NewDBParameter("@AssetID", Request["AssetID"]));
 
@@ -170,16 +170,16 @@ namespace ASP
                         "d class=\"lijntje\"><span class=\"bigt\" >");
                 // Every value from the database is HTML-encoded before it is written, because
                 // inventory fields come from scanned machines and may contain markup characters.
-                @__w.Write(HttpUtility.HtmlEncode(t.Rows[0]["Assetname"]));
+                @__w.Write(HttpUtility.HtmlEncode(assetdetail.Rows[0]["Assetname"]));
                 @__w.Write("</span>              </td>\r\n            </tr>\r\n            <tr>\r\n            " +
                         "  <td >");
-                @__w.Write(HttpUtility.HtmlEncode(t.Rows[0]["Description"]));
+                @__w.Write(HttpUtility.HtmlEncode(assetdetail.Rows[0]["Description"]));
                 @__w.Write("</td>\r\n            </tr>\r\n        </table></td>\r\n        <td align=\"right" +
                         "\"><table border=\"0\" cellpadding=\"0\" cellspacing=\"0\">\r\n            <tr>\r\n     " +
                         "         <td ><img src=\"vendors/");
                 // The logo path is relative to the current URL, unlike the other images, which go
                 // through PathPrefix(). The file name comes from the asset row.
-                @__w.Write(HttpUtility.HtmlEncode(t.Rows[0]["vendorlogo"].ToString()));
+                @__w.Write(HttpUtility.HtmlEncode(assetdetail.Rows[0]["vendorlogo"].ToString()));
                 @__w.Write("\"  hspace=\"4\" border=\"0\" align=\"middle\" /></td>\r\n              </tr>\r\n   " +
                         "     </table></td>\r\n      </tr>\r\n    </table></td>\r\n  </tr>\r\n  ");
             }
@@ -224,7 +224,7 @@ namespace ASP
                 @__w.Write("Workgroup");
             }
             @__w.Write(":&nbsp;</strong></td>\r\n              <td>");
-            @__w.Write(HttpUtility.HtmlEncode(t.Rows[0]["Domain"]));
+            @__w.Write(HttpUtility.HtmlEncode(assetdetail.Rows[0]["Domain"]));
             @__w.Write("</td>\r\n            </tr>\r\n            <tr>\r\n              <td align=\"right\" v" +
                     "align=\"top\"><strong>Type:</strong>&nbsp;</td>\r\n              <td>");
             @__w.Write(HttpUtility.HtmlEncode(systemdetail.Rows[0]["SystemType"]));
@@ -249,16 +249,16 @@ namespace ASP
                     "0\" cellpadding=\"1\" cellspacing=\"0\" >\r\n              <tr>\r\n                <td wi" +
                     "dth=\"140\" align=\"right\" valign=\"top\"><strong>Manufacturer:</strong>&nbsp;</td>\r\n  " +
                     "              <td>");
-            @__w.Write(HttpUtility.HtmlEncode(t.Rows[0]["Manufacturer"]));
+            @__w.Write(HttpUtility.HtmlEncode(assetdetail.Rows[0]["Manufacturer"]));
             @__w.Write(
                     "</td>\r\n              </tr>\r\n             \r\n              <tr>\r\n                " +
                     "<td align=\"right\" valign=\"top\"><strong>Model:</strong>&nbsp;</td>\r\n               " +
                     " <td>");
-            @__w.Write(HttpUtility.HtmlEncode(t.Rows[0]["Model"]));
+            @__w.Write(HttpUtility.HtmlEncode(assetdetail.Rows[0]["Model"]));
             @__w.Write(
                     "</td>\r\n              </tr>\r\n              <tr>\r\n                <td align=\"rig" +
                     "ht\" valign=\"top\"><strong>Service tag:</strong>&nbsp;</td>\r\n                <td>");
-            @__w.Write(HttpUtility.HtmlEncode(t.Rows[0]["Serialnumber"]));
+            @__w.Write(HttpUtility.HtmlEncode(assetdetail.Rows[0]["Serialnumber"]));
             @__w.Write(
                     "</td>\r\n              </tr>\r\n                    ");
             // An asset may report several chassis entries. Each becomes its own "Chassis:" row in
@@ -426,7 +426,7 @@ namespace ASP
                     "ht\" valign=\"top\"><strong>Total memory:&nbsp;</strong></td>\r\n                <td>");
             // Total memory comes from the asset row, not from summing the module rows listed
             // below.
-            @__w.Write(HttpUtility.HtmlEncode(t.Rows[0]["Memory"]));
+            @__w.Write(HttpUtility.HtmlEncode(assetdetail.Rows[0]["Memory"]));
             @__w.Write("</td>\r\n              </tr>  ");
             // Maximum capacity and slot count are shown only when a memory array row exists. The
             // column name "MaxCapacity (MB)" includes the space and unit, and it must match the

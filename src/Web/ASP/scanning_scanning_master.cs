@@ -462,7 +462,7 @@ namespace ASP {
             @__w.Write("\r\n            <div id=\"scanningtargetstblleft\">\r\n                <div style=\"float: left; border-left: solid 1px #000000; margin-top: 15px; border-bottom-left-radius: 5px;\">&nbsp;</div>\r\n                <table style=\"background-color: #ffffff; float: left; margin-bottom: 5px;\">\r\n                    ");
 
                         int i = 0;
-                        foreach (System.Data.DataRow c in ((global::main)this.Master).ScanServers.Rows) 
+                        foreach (System.Data.DataRow scanServer in ((global::main)this.Master).ScanServers.Rows) 
                         { 
                             // Starts a new column every 7 servers: with 16 servers, rows 0-6 fill
                             // the first table, 7-13 the second and 14-15 the third. The index 0
@@ -480,9 +480,9 @@ namespace ASP {
             @__w.Write("Scanning/ScanningMethods/Default.aspx?server=");
             // Server names are HTML-encoded both in the link target and in the link text before
             // they are written into the markup.
-            @__w.Write(System.Web.HttpUtility.HtmlEncode(c["Servername"]));
+            @__w.Write(System.Web.HttpUtility.HtmlEncode(scanServer["Servername"]));
             @__w.Write("\">");
-            @__w.Write(System.Web.HttpUtility.HtmlEncode(c["Servername"]));
+            @__w.Write(System.Web.HttpUtility.HtmlEncode(scanServer["Servername"]));
             @__w.Write("</a></td>\r\n                        </tr> \r\n                    ");
  i += 1; } 
             @__w.Write("\r\n                </table> \r\n            </div> \r\n\r\n            <div id=\"assetradartblleft\">\r\n                <div style=\"float: left; border-left: solid 1px #000000; margin-top: 15px; border-bottom-left-radius: 5px;\">&nbsp;</div>\r\n                <table style=\"background-color: #ffffff; float: left; margin-bottom: 5px;\">\r\n                    <tr>\r\n                        <td>&nbsp;</td>\r\n                        <td width=\"16\"><img src=\"");
@@ -494,7 +494,7 @@ namespace ASP {
  // slot, so each column still holds 7 rows in total: with 16 servers the first table gets that row
  // plus servers 0-5.
  i = 1;
-                        foreach (System.Data.DataRow c in ((global::main)this.Master).ScanServers.Rows) 
+                        foreach (System.Data.DataRow scanServer in ((global::main)this.Master).ScanServers.Rows) 
                         { 
                             if (i != 0 && (i % 7) == 0) 
                             { 
@@ -507,9 +507,9 @@ namespace ASP {
             @__w.Write("images/magnifier.png\" width=\"16\" height=\"16\" align=\"absbottom\" /></td>\r\n                        <td class=\"stippel\"><a href=\"");
             @__w.Write(LS.General.PathPrefix());
             @__w.Write("Scanning/AssetRadar/Default.aspx?server=");
-            @__w.Write(System.Web.HttpUtility.HtmlEncode(c["Servername"]));
+            @__w.Write(System.Web.HttpUtility.HtmlEncode(scanServer["Servername"]));
             @__w.Write("\">");
-            @__w.Write(System.Web.HttpUtility.HtmlEncode(c["Servername"]));
+            @__w.Write(System.Web.HttpUtility.HtmlEncode(scanServer["Servername"]));
             @__w.Write("</a></td>\r\n                    </tr> \r\n                    ");
  i += 1; } 
             @__w.Write("\r\n                </table> \r\n            </div>\r\n    \r\n            <div id=\"assetradarlogtblleft\">\r\n                <div style=\"float: left; border-left: solid 1px #000000; margin-top: 15px; border-bottom-left-radius: 5px;\">&nbsp;</div>\r\n                <table style=\"background-color: #ffffff; float: left; margin-bottom: 5px;\">\r\n                    <tr>\r\n                        <td>&nbsp;</td>\r\n                        <td width=\"16\"><img src=\"");
@@ -520,7 +520,7 @@ namespace ASP {
  // Restarts at 1 for the same reason as the asset radar pop-out: the "All Scanservers" row takes
  // the first of the 7 slots in the first column.
  i = 1;
-                        foreach (System.Data.DataRow c in ((global::main)this.Master).ScanServers.Rows) 
+                        foreach (System.Data.DataRow scanServer in ((global::main)this.Master).ScanServers.Rows) 
                         { 
                             if (i != 0 && (i % 7) == 0) 
                             { 
@@ -533,11 +533,11 @@ namespace ASP {
             @__w.Write("images/report.png\" width=\"16\" height=\"16\" align=\"absbottom\" /></td>\r\n                        <td class=\"stippel\"><a href=\"");
             @__w.Write(LS.General.PathPrefix());
             @__w.Write("Scanning/report.aspx?det=web50AssetRadarLogForServer&title=Asset+Radar%3a+Log+For+Server+");
-            @__w.Write(System.Web.HttpUtility.HtmlEncode(c["Servername"]));
+            @__w.Write(System.Web.HttpUtility.HtmlEncode(scanServer["Servername"]));
             @__w.Write("+&@server=");
-            @__w.Write(System.Web.HttpUtility.HtmlEncode(c["Servername"]));
+            @__w.Write(System.Web.HttpUtility.HtmlEncode(scanServer["Servername"]));
             @__w.Write("\" style=\"float:left\">");
-            @__w.Write(System.Web.HttpUtility.HtmlEncode(c["Servername"]));
+            @__w.Write(System.Web.HttpUtility.HtmlEncode(scanServer["Servername"]));
             @__w.Write("</a></td>\r\n                    </tr> \r\n                    ");
  i += 1; } 
             @__w.Write("\r\n                </table> \r\n            </div>\r\n        ");
