@@ -726,17 +726,17 @@ namespace PrineMex.BL.Mailing
         /// <returns></returns>
         static String GenerateConditionStatement(IEnumerable<int> ids, object[] parameters)
         {
-            int tempCounter = 0;
+            int parameterIndex = 0;
             string filter = string.Empty;
             foreach (int item in ids)
             {
                 // The parameters array must be at least as long as ids. The caller sizes it to the
                 // combined list count.
-                parameters[tempCounter] = DB.Instance.NewDBParameter("@filter" + tempCounter.ToString(), item);
+                parameters[parameterIndex] = DB.Instance.NewDBParameter("@filter" + parameterIndex.ToString(), item);
                 if (!string.IsNullOrEmpty(filter))
                     filter += ", ";
-                filter += "@filter" + tempCounter.ToString();
-                tempCounter++;
+                filter += "@filter" + parameterIndex.ToString();
+                parameterIndex++;
             }
 
             return filter;
@@ -827,7 +827,7 @@ namespace PrineMex.BL.Mailing
 
             int staffAliasID = 0;//this will end up being the ID of the last user who changed the ticket
 
-            string tempMail;
+            string htmlDivider;
             string messageID = string.Empty, messageBody = string.Empty;
             bool conversationAlreadyStarted = false;
             bool historyAdded = false;
@@ -1015,8 +1015,7 @@ namespace PrineMex.BL.Mailing
                 email.Email.Subject = Mailing.Replace(email.Email.Subject, rc);
 
                 subject = ToPlainText(subject);
-                tempMail = string.Empty;
-                tempMail = "TOP LINK" + MailConfig.Divider + "BOTTOM LINK";
+                htmlDivider = "TOP LINK" + MailConfig.Divider + "BOTTOM LINK";
 
                 string lowerDivider = MailConfig.Divider;
                 if (email.Id == UserType.Agent || email.Id == UserType.ClientIsAgent)
@@ -1030,7 +1029,7 @@ namespace PrineMex.BL.Mailing
                             {
                                 // An asterisk before the updater's alias marks internal notes for
                                 // agent recipients.
-                                tempMail = tempMail + "<br>" + (emailInfo.Type == HistoryType.AddedInternalNote || emailInfo.Type == HistoryType.InternalNoteAddedAndStateChanged ? "*" : string.Empty) + " " + aliasName;
+                                htmlDivider = htmlDivider + "<br>" + (emailInfo.Type == HistoryType.AddedInternalNote || emailInfo.Type == HistoryType.InternalNoteAddedAndStateChanged ? "*" : string.Empty) + " " + aliasName;
                                 lowerDivider = lowerDivider + "<p>" + (emailInfo.Type == HistoryType.AddedInternalNote || emailInfo.Type == HistoryType.InternalNoteAddedAndStateChanged ? "*" : string.Empty) + " " + aliasName;
                             }
                         }
@@ -1043,7 +1042,7 @@ namespace PrineMex.BL.Mailing
                             string clientName = Utils.FixDbNull<string>(client.Rows[0]["Displayname"]);
                             if (!string.IsNullOrWhiteSpace(clientName))
                             {
-                                tempMail = tempMail + "<br>" + clientName + "<br><br>";
+                                htmlDivider = htmlDivider + "<br>" + clientName + "<br><br>";
                                 lowerDivider = lowerDivider + "<p><br>" + clientName + "<br><br>";
                             }
                         }
@@ -1052,16 +1051,16 @@ namespace PrineMex.BL.Mailing
 
                 if (MailConfig.ShowInterfaceLinks && !string.IsNullOrEmpty(MailConfig.InterfaceLinkHostName))
                 {
-                    tempMail = tempMail + "<p><a href='" + MailConfig.InterfaceLinkHostName + "/Ticket/ChangeClientAnswer?id=" + emailInfo.TicketId + "' style='color: #0d8856;'>(Reply)</a></p>";
+                    htmlDivider = htmlDivider + "<p><a href='" + MailConfig.InterfaceLinkHostName + "/Ticket/ChangeClientAnswer?id=" + emailInfo.TicketId + "' style='color: #0d8856;'>(Reply)</a></p>";
                     lowerDivider = lowerDivider + "<br>" + MailConfig.InterfaceLinkHostName + "/Ticket/ChangeClientAnswer?id=" + emailInfo.TicketId + "<br><br>";
                 }
                 else
                 {
-                    tempMail = tempMail + "<br>";
+                    htmlDivider = htmlDivider + "<br>";
                     lowerDivider = lowerDivider + "<p><br>";
                 }
 
-                message = tempMail + message + "";
+                message = htmlDivider + message + "";
                 subject = lowerDivider + subject + "";
 
                 email.Email.BodyHtml = "<html><head><meta name=\"sender\" content=\"EMBED\"><link href=\"modern.css\" rel=\"stylesheet\" type=\"text/css\"></head><style type=\"text/css\">font-family:Arial, Helvetica, sans-serif; font-size:13px; color:#333;</style><body>" + message + "</body></html>";
@@ -1460,14 +1459,14 @@ namespace PrineMex.BL.Mailing
                             }
                             else
                             {
-                                int across = 0;
+                                int mailsInBatch = 0;
                                 // GetNextMail only peeks at the queue; DeleteNextMail below
                                 // removes the same entry. Both look up the first mail matching
                                 // this account id and outgoing user name, so each pass sends the
                                 // oldest queued mail for the connected account.
                                 while (GetNextMail(accid, sNextEmail) != null)
                                 {
-                                    across++;
+                                    mailsInBatch++;
                                     // The mail taken off the queue is a clone. SetRetries may push
                                     // that clone back onto the queue or into the retry list, and
                                     // that does not touch the entry just removed.
@@ -1489,10 +1488,10 @@ namespace PrineMex.BL.Mailing
                                             // to SetRetries through the rethrow.
                                             if (!string.IsNullOrEmpty(sAlternativeEmail) && !string.Equals(sNextEmail, sAlternativeEmail, StringComparison.InvariantCultureIgnoreCase))
                                             {
-                                                var m = agent.MailMessage.Clone();
-                                                m.From = new MailAddressCollection(sAlternativeEmail);
+                                                var alternativeMessage = agent.MailMessage.Clone();
+                                                alternativeMessage.From = new MailAddressCollection(sAlternativeEmail);
                                                 Logging.LogSection(LogSection.MailReceiver | LogSection.LogicLayer, LogLevel.FlowCtrl | LogLevel.Debug, "Sending mail, using alternative username. Hid = " + agent.HistId.ToString());
-                                                smtp.Send(m);
+                                                smtp.Send(alternativeMessage);
                                             }
                                             else
                                             {
@@ -1518,7 +1517,7 @@ namespace PrineMex.BL.Mailing
                                         SetRetries(conn, ex, agent, smtp, null);
                                     }
 
-                                    if (across == 10)
+                                    if (mailsInBatch == 10)
                                     {
                                         loopThru = true;
                                         smtp.Disconnect();
@@ -1657,10 +1656,10 @@ namespace PrineMex.BL.Mailing
                             }
                             else
                             {
-                                int across = 0;
+                                int mailsInBatch = 0;
                                 while (GetNextMail(accountId, sAlternativeEmail) != null)
                                 {
-                                    across++;
+                                    mailsInBatch++;
                                     agent = DeleteNextMail(accountId, sAlternativeEmail);
                                     try
                                     {
@@ -1701,7 +1700,7 @@ namespace PrineMex.BL.Mailing
                                         SetRetries(conn, ex, agent, null, ews);
                                     }
                                     //max 10 emails per connection, close connection and open a new one
-                                    if (across == 10)
+                                    if (mailsInBatch == 10)
                                     {
                                         sendsSuccessful = true;
                                         ews.Disconnect();
@@ -1924,15 +1923,15 @@ namespace PrineMex.BL.Mailing
                 // The -1 sentinel means take the head of the queue. Otherwise the user name match
                 // is case-insensitive, and FindIndex returns -1 when nothing matches, which yields
                 // null.
-                int findRight = accid == -1 ? 0 : MailList.FindIndex((_) => _.Email.AccountId == accid && _.Email.UsernameOutgoing.ToLower() == email.ToLower());
-                if (findRight > -1)
+                int mailIndex = accid == -1 ? 0 : MailList.FindIndex((_) => _.Email.AccountId == accid && _.Email.UsernameOutgoing.ToLower() == email.ToLower());
+                if (mailIndex > -1)
                 {
-                    MailSenderClass m = MailList[findRight].Clone();
+                    MailSenderClass mail = MailList[mailIndex].Clone();
                     if (delete)
                     {
-                        MailList.RemoveAt(findRight);
+                        MailList.RemoveAt(mailIndex);
                     }
-                    return m;
+                    return mail;
                 }
                 else
                 {
