@@ -51,7 +51,7 @@ namespace PrineMex.BL.ActiveDirectory
                         if (!string.IsNullOrEmpty(dictionaryValue.ToString()))
                         {
                             //ensure that all property values cannot be longer than the available column size
-                            var adPropValue = dictionaryValue.ToString().Length > type.GetMaxSize() ? (object)dictionaryValue.ToString().Substring(0, type.GetMaxSize()) : dictionaryValue;
+                            var adPropValue = dictionaryValue.ToString().Length > type.GetMaxSize() ? dictionaryValue.ToString().Substring(0, type.GetMaxSize()) : dictionaryValue;
                             // Example: with a maximum size of 10, a 15-character value is stored
                             // as its first 10 characters.
                             properties.Add(new AdProperty() { TypeId = (int)type, Value = adPropValue.ToString() });

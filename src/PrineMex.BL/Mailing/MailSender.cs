@@ -938,7 +938,7 @@ namespace PrineMex.BL.Mailing
                                 var user = scanConfig.HtblAgentOptions.GetData(emailInfo.AllUpdaterUserId.ElementAt(i));
                                 if (user != null && !string.IsNullOrWhiteSpace(user.Footer))
                                 {
-                                    parameters.Add((IDbDataParameter)DB.Instance.NewDBParameter("@param" + i, emailInfo.AllUpdaterUserId.ElementAt(i)));
+                                    parameters.Add(DB.Instance.NewDBParameter("@param" + i, emailInfo.AllUpdaterUserId.ElementAt(i)));
 
                                     parameterStatement += "fs_Agents=@param" + i + " OR ";
                                 }
@@ -948,7 +948,7 @@ namespace PrineMex.BL.Mailing
                             // footer filter has at least one term even when no updater has a
                             // footer.
                             parameterStatement += "fs_Agents=@param" + i;
-                            parameters.Add((IDbDataParameter)DB.Instance.NewDBParameter("@param" + i, emailInfo.AgentUserId));
+                            parameters.Add(DB.Instance.NewDBParameter("@param" + i, emailInfo.AgentUserId));
 
                             dt = DB.Instance.ExecuteDataset(conn, "SELECT Footer FROM htblTeams_Data WHERE dataitemId=" + MailConfig.TeamFooterDataItemId.ToString() + " AND (" + parameterStatement + ")", parameters.ToArray());
                         }
@@ -962,14 +962,14 @@ namespace PrineMex.BL.Mailing
                                 var user = scanConfig.HtblAgentOptions.GetData(emailInfo.AllUpdaterUserId.ElementAt(i));
                                 if (user != null && !string.IsNullOrWhiteSpace(user.Footer))
                                 {
-                                    parameters.Add((IDbDataParameter)DB.Instance.NewDBParameter("@param" + i, emailInfo.AllUpdaterUserId.ElementAt(i)));
+                                    parameters.Add(DB.Instance.NewDBParameter("@param" + i, emailInfo.AllUpdaterUserId.ElementAt(i)));
 
                                     parameterStatement += "fs_Agents=@param" + i + " OR ";
                                 }
                             }
 
                             parameterStatement += "fs_Agents=@param" + i;
-                            parameters.Add((IDbDataParameter)DB.Instance.NewDBParameter("@param" + i, emailInfo.AgentUserId));
+                            parameters.Add(DB.Instance.NewDBParameter("@param" + i, emailInfo.AgentUserId));
 
                             dt = DB.Instance.ExecuteDataset(conn, "SELECT Footer FROM htblTeams_Data WHERE dataitemId=" + MailConfig.TeamFooterDataItemId.ToString() + " AND (" + parameterStatement + ")", parameters.ToArray());
 
