@@ -543,13 +543,13 @@ namespace PrineMex.DL.Repositories
         /// </summary>
         public static Tuple<string, string> GetCompare(DataRow assetIdTableRow, int teller)
         {
-            var e = (Operator)assetIdTableRow["Operator"];
-            var notequalvar = GetOperator(e, assetIdTableRow, teller);
-            var c = (Compare)assetIdTableRow["Column"];
-            var columnName = Querybuilder(c);
+            var ruleOperator = (Operator)assetIdTableRow["Operator"];
+            var operatorParts = GetOperator(ruleOperator, assetIdTableRow, teller);
+            var column = (Compare)assetIdTableRow["Column"];
+            var columnName = Querybuilder(column);
 
             string nullOrPrefix;
-            switch (e)
+            switch (ruleOperator)
             {
                 case Operator.NotEqual:
                 case Operator.NotLike:
@@ -566,32 +566,32 @@ namespace PrineMex.DL.Repositories
             // + 1. A "%" follows it when ContainsTextInVersion is empty.
             var end = "\nwhere AssetID is not null and " + "@p" + (teller + 1).ToString() + (string.IsNullOrEmpty(assetIdTableRow["ContainsTextInVersion"].ToString()) ? "%" : string.Empty) + "\nwhere AssetID is not null)";
 
-            switch (c)
+            switch (column)
             {
                 case Compare.Software:
-                    if (notequalvar.Item1.Contains("=<"))
+                    if (operatorParts.Item1.Contains("=<"))
                     {
-                        if (notequalvar.Item2.Contains("(Compare"))
+                        if (operatorParts.Item2.Contains("(Compare"))
                         {
                             return Tuple.Create(
-                                " JOIN (SELECT AssetId FROM Software WHERE Assets.AssetId = Software.AssetId AND " + columnName + notequalvar.Item1 + " " + notequalvar.Item3 + end + ")",
-                                notequalvar.Item4);
+                                " JOIN (SELECT AssetId FROM Software WHERE Assets.AssetId = Software.AssetId AND " + columnName + operatorParts.Item1 + " " + operatorParts.Item3 + end + ")",
+                                operatorParts.Item4);
                         }
                         return Tuple.Create(
-                            " JOIN (SELECT AssetId FROM Software WHERE Assets.AssetId = Software.AssetId AND " + columnName + notequalvar.Item1 + @") " + notequalvar.Item3 + end + ")",
-                            notequalvar.Item4);
+                            " JOIN (SELECT AssetId FROM Software WHERE Assets.AssetId = Software.AssetId AND " + columnName + operatorParts.Item1 + @") " + operatorParts.Item3 + end + ")",
+                            operatorParts.Item4);
                     }
                     return Tuple.Create(
-                        " JOIN (SELECT AssetId FROM Software WHERE Assets.AssetId = Software.AssetId AND " + columnName + notequalvar.Item1 + " " + notequalvar.Item2 + notequalvar.Item3 + end + ")",
-                        notequalvar.Item4);
+                        " JOIN (SELECT AssetId FROM Software WHERE Assets.AssetId = Software.AssetId AND " + columnName + operatorParts.Item1 + " " + operatorParts.Item2 + operatorParts.Item3 + end + ")",
+                        operatorParts.Item4);
                 case Compare.WindowsOs:
                     return Tuple.Create(
-                        " JOIN " + columnName + notequalvar.Item2 + notequalvar.Item3 + nullOrPrefix + "\nwhere AssetID is not null)",
-                        notequalvar.Item4);
+                        " JOIN " + columnName + operatorParts.Item2 + operatorParts.Item3 + nullOrPrefix + "\nwhere AssetID is not null)",
+                        operatorParts.Item4);
                 default:
                     return Tuple.Create(
-                        " JOIN " + columnName + notequalvar.Item2 + notequalvar.Item3 + nullOrPrefix + "\nwhere AssetID is not null)",
-                        notequalvar.Item4);
+                        " JOIN " + columnName + operatorParts.Item2 + operatorParts.Item3 + nullOrPrefix + "\nwhere AssetID is not null)",
+                        operatorParts.Item4);
             }
         }
 
@@ -608,8 +608,8 @@ namespace PrineMex.DL.Repositories
             DataRow row,
             int teller)
         {
-            var tup = GetOperator((Operator)row["Operator"], row, teller);
-            return ")" + " JOIN Software." + tup.Item2 + tup.Item3 + "\nwhere AssetID is not null and " + "@p" + (teller + 1).ToString() + (string.IsNullOrEmpty(row["ContainsTextInVersion"].ToString()) ? "%" : string.Empty) + ")";
+            var operatorParts = GetOperator((Operator)row["Operator"], row, teller);
+            return ")" + " JOIN Software." + operatorParts.Item2 + operatorParts.Item3 + "\nwhere AssetID is not null and " + "@p" + (teller + 1).ToString() + (string.IsNullOrEmpty(row["ContainsTextInVersion"].ToString()) ? "%" : string.Empty) + ")";
         }
 
         #endregion Private
