@@ -119,18 +119,18 @@ namespace PrineMex.BL.Helper
                     return;
                 }
 
-                DateTime dbd = _db.GetDBDate();
-                DateTime dtu = GetUtcDateTime();
+                DateTime databaseTime = _db.GetDBDate();
+                DateTime utcTime = GetUtcDateTime();
 
                 // Days are dropped, so offsets of a day or more wrap; hours and minutes together
                 // are kept within ±23:59.
-                TimeSpan y = dbd.Subtract(dtu);
+                TimeSpan offset = databaseTime.Subtract(utcTime);
 
-                _minutes = y.Hours * 60 + y.Minutes;
+                _minutes = offset.Hours * 60 + offset.Minutes;
 
                 // Rounds a positive offset up by one, since Minutes truncates: 2h 5m 30s gives
                 // 126, not 125.
-                if (dtu < dbd)
+                if (utcTime < databaseTime)
                     _minutes++;
             }
             catch

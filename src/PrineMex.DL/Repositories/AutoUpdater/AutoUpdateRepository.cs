@@ -102,10 +102,10 @@ namespace PrineMex.DL.Repositories.AutoUpdater
             {
                 // Saving the package bytes can outlast the default timeout, so the same 300-second
                 // window is applied around the save.
-                var orignalTimeout = GetCommandTimeout(contextManager);
+                var originalTimeout = GetCommandTimeout(contextManager);
                 SetCommandTimeout(contextManager, 300);
                 var ret = AddAndSave(autoUpdate, contextManager.Context);
-                SetCommandTimeout(contextManager, orignalTimeout);
+                SetCommandTimeout(contextManager, originalTimeout);
                 return ret;
             }
         }
@@ -114,10 +114,10 @@ namespace PrineMex.DL.Repositories.AutoUpdater
         {
             using (var contextManager = new ContextManager(DbContextFactory, context))
             {
-                var orignalTimeout = GetCommandTimeout(contextManager);
+                var originalTimeout = GetCommandTimeout(contextManager);
                 SetCommandTimeout(contextManager, 300);
                 var ret = UpdateAndSave(autoUpdate, contextManager.Context);
-                SetCommandTimeout(contextManager, orignalTimeout);
+                SetCommandTimeout(contextManager, originalTimeout);
                 return ret;
             }
         }
