@@ -73,7 +73,7 @@ namespace PrineMex.BL.Jobs
                 {
                     Logging.LogSection(LogSection.Cloud_Prerequisite_Job, LogLevel.Information,
                         $@"Cloud Prerequisites Job Started");
-                    cloudPrerequisitesCheckTable.HasServiceTls1Dot2 = (int)CheckServiceTlsTwoDot0();
+                    cloudPrerequisitesCheckTable.HasServiceTls1Dot2 = (int)CheckServiceTls1Dot2();
                     LogResult(@"HasServiceTls1Dot2", cloudPrerequisitesCheckTable.HasServiceTls1Dot2);
 
                     Logging.LogSection(LogSection.Cloud_Prerequisite_Job, LogLevel.Information,
@@ -109,13 +109,13 @@ namespace PrineMex.BL.Jobs
         /// The result depends only on the registry value read; the TLS version of a live connection
         /// is not tested.
         /// </summary>
-        PrerequisiteResultStatus CheckServiceTlsTwoDot0()
+        PrerequisiteResultStatus CheckServiceTls1Dot2()
         {
-            var tlsCareful = _registry.GetTlsResult(
+            var isTls12Enabled = _registry.GetTlsResult(
                 TlsRegistryKeyDetail.SubKeypath64BitTlsTwoDot0
             );
 
-            if (tlsCareful)
+            if (isTls12Enabled)
                 return PrerequisiteResultStatus.Ok;
 
             return PrerequisiteResultStatus.NotOk;

@@ -124,48 +124,47 @@ namespace PrineMex.BL.Registry
         {
             try
             {
-                RegistryKey rk;
+                RegistryKey protocolKey;
                 var result = false;
-                rk = null;
-                rk = Microsoft.Win32.Registry.LocalMachine.OpenSubKey(@"SYSTEM\CurrentControlSet\Control\SecurityProviders\SCHANNEL\Protocols\" + path);
+                protocolKey = Microsoft.Win32.Registry.LocalMachine.OpenSubKey(@"SYSTEM\CurrentControlSet\Control\SecurityProviders\SCHANNEL\Protocols\" + path);
 
-                if (rk != null)
+                if (protocolKey != null)
                 {
-                    var identifierExpressionValid = IsIdentifierExpressionValid();
-                    var disabledByDefault = false;
-                    var enabled = false;
-                    var enabledValue = rk.GetValue("Enabled");
-                    var disabledByDefaultValue = rk.GetValue("DisabledByDefault");
+                    var isWindows8To10 = IsWindows8To10();
+                    var isEnabled = false;
+                    var isDisabledByDefault = false;
+                    var enabledValue = protocolKey.GetValue("Enabled");
+                    var disabledByDefaultValue = protocolKey.GetValue("DisabledByDefault");
 
                     // A missing Enabled value falls back to the OS default: true on Windows 8, 8.1
                     // and 10, false on all others.
                     if (enabledValue == null)
-                        disabledByDefault = identifierExpressionValid;
+                        isEnabled = isWindows8To10;
                     else
-                        disabledByDefault = enabledValue.ToString() != "0";
+                        isEnabled = enabledValue.ToString() != "0";
 
                     if (disabledByDefaultValue == null)
-                        enabled = !identifierExpressionValid;
+                        isDisabledByDefault = !isWindows8To10;
                     else
-                        enabled = disabledByDefaultValue.ToString() != "0";
+                        isDisabledByDefault = disabledByDefaultValue.ToString() != "0";
 
                     // True only when Enabled is nonzero (or defaulted to true) and
                     // DisabledByDefault is zero (or defaulted to zero). Example: Enabled=1 and
                     // DisabledByDefault=0 gives true.
-                    result = disabledByDefault && !enabled;
+                    result = isEnabled && !isDisabledByDefault;
                 }
                 else
                 {
                     // With no protocol key, and also on any exception below, the result is the OS
                     // default alone.
-                    result = IsIdentifierExpressionValid();
+                    result = IsWindows8To10();
                 }
 
                 return result;
             }
             catch
             {
-                return IsIdentifierExpressionValid();
+                return IsWindows8To10();
             }
         }
 
@@ -173,7 +172,7 @@ namespace PrineMex.BL.Registry
         /// Maps the OS major.minor version to Windows 8, 8.1 or 10 and returns true only for those.
         /// Any version that is not mapped returns false.
         /// </summary>
-        private static bool IsIdentifierExpressionValid()
+        private static bool IsWindows8To10()
         {
             var windowsVersion = Utils.GetWindowsVersion($"{Environment.OSVersion.Version.Major}.{Environment.OSVersion.Version.Minor}");
             switch (windowsVersion)
