@@ -522,8 +522,8 @@ namespace PrineMex.BL.Vmware
             // ToDictionary throws on a duplicate key, so each Esxi object must occur only once
             // across all host clusters. Only cluster hosts are collected, not datacenter-level
             // hosts.
-            Dictionary<Esxi, object> oldEsxis = oldVCenter.Datacenters.SelectMany(a => a.HostClusters.SelectMany(b => b.Hosts)).ToDictionary(b => b, c => (object)c.Asset);
-            Dictionary<Esxi, List<VmwareNetwork>> oldNetworkDevices = oldVCenter.Datacenters.SelectMany(a => a.HostClusters.SelectMany(b => b.Hosts)).ToDictionary(b => b, c => c.NetworkDevices);
+            Dictionary<Esxi, object> oldEsxis = oldVCenter.Datacenters.SelectMany(datacenter => datacenter.HostClusters.SelectMany(cluster => cluster.Hosts)).ToDictionary(host => host, host => (object)host.Asset);
+            Dictionary<Esxi, List<VmwareNetwork>> oldNetworkDevices = oldVCenter.Datacenters.SelectMany(datacenter => datacenter.HostClusters.SelectMany(cluster => cluster.Hosts)).ToDictionary(host => host, host => host.NetworkDevices);
 
             Dictionary<Esxi, List<object>> groupedOldEsxisAssets = [];
             foreach (var esxi in oldEsxis)
