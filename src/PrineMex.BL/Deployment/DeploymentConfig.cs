@@ -700,8 +700,7 @@ namespace PrineMex.BL.Deployment
         /// </summary>
         public static string FailErrorMsg(int errorValue)
         {
-            var e = new Win32Exception(errorValue);
-            return e.Message;
+            return new Win32Exception(errorValue).Message;
         }
 
         /// <summary>
