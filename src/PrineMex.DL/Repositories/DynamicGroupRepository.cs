@@ -60,14 +60,14 @@ namespace PrineMex.DL.Repositories
                 StringBuilder stringBuilderFrom;
                 string ruleOperator;
                 string adsiPath;
-                string IsNotNull;
-                string IsDynamic;
+                string softwareSuffix;
+                string softwarePrefix;
                 string previousColumn;
                 bool hasDynamicSoftware;
                 int dynamicCount;
                 int softwareCount;
-                string name;
-                int softwareCount2;
+                string operatingSystemPrefix;
+                int column3RuleCount;
                 DataTable assetIds = new DataTable();
                 int assetIdParams;
 
@@ -76,14 +76,14 @@ namespace PrineMex.DL.Repositories
                     stringBuilderFrom = new StringBuilder();
                     conditions = new StringBuilder();
                     sql = new StringBuilder();
-                    IsDynamic = string.Empty;
-                    IsNotNull = string.Empty;
+                    softwarePrefix = string.Empty;
+                    softwareSuffix = string.Empty;
                     ruleOperator = string.Empty;
                     previousColumn = string.Empty;
-                    name = string.Empty;
+                    operatingSystemPrefix = string.Empty;
                     dynamicCount = 0;
                     softwareCount = 0;
-                    softwareCount2 = 0;
+                    column3RuleCount = 0;
                     hasDynamicSoftware = false;
 
                     foreach (DataRow row in assetIdTable.Rows)
@@ -93,14 +93,14 @@ namespace PrineMex.DL.Repositories
                         // These counts size the array and pick the FROM prefixes.
                         if (row["Column"].ToString() == "1") { dynamicCount++; }
                         if (row["Column"].ToString() == "1" && row["Operator"].ToString() != "3" && row["Operator"].ToString() != "4") { softwareCount++; }
-                        if (row["Column"].ToString() == "3") { softwareCount2++; }
+                        if (row["Column"].ToString() == "3") { column3RuleCount++; }
                     }
 
                     // The prefixes are written in front of "Assets", so their order in the FROM
                     // text is OperatingSystem, then Software, then Assets.
-                    if (softwareCount2 > 0) { name = "OperatingSystem."; }
-                    if (softwareCount > 0) { IsDynamic = "Software."; IsNotNull = "Software."; }
-                    stringBuilderFrom.Append("SELECT Distinct Assets.AssetID FROM " + name + IsDynamic + "Assets" + IsNotNull);
+                    if (column3RuleCount > 0) { operatingSystemPrefix = "OperatingSystem."; }
+                    if (softwareCount > 0) { softwarePrefix = "Software."; softwareSuffix = "Software."; }
+                    stringBuilderFrom.Append("SELECT Distinct Assets.AssetID FROM " + operatingSystemPrefix + softwarePrefix + "Assets" + softwareSuffix);
                     // One slot is always reserved for @scanServer, and one more only when an asset
                     // filter is given.
                     int queryParameterCount = 1;
@@ -119,7 +119,7 @@ namespace PrineMex.DL.Repositories
                     foreach (DataRow row in assetIdTable.Rows)
                     {
                         stringBuilderFrom.Append(From(row, stringBuilderFrom.ToString())); 
-                        var @from = GetCompare(row, assetIdParams);
+                        var ruleCompare = GetCompare(row, assetIdParams);
 
                         ruleOperator = row["Operator"].ToString();
                         // previousColumn stays empty until the first row sets it, so it marks the first rule.
@@ -127,7 +127,7 @@ namespace PrineMex.DL.Repositories
                         if (previousColumn == string.Empty) //First Row
                         {
                             previousColumn = row["Column"].ToString();
-                            conditions.Append("(Assets." + @from.Item1); //add first compare to conditions
+                            conditions.Append("(Assets." + ruleCompare.Item1); //add first compare to conditions
                             if (row["Column"].ToString() == "1" && (row["Operator"].ToString() == "3" || row["Operator"].ToString() == "1"))
                             {
                                 //dynamic software
@@ -178,7 +178,7 @@ namespace PrineMex.DL.Repositories
                             // Remember this row's column so the next row can tell whether it
                             // continues the same column.
                             previousColumn = row["Column"].ToString();
-                            conditions.Append(@from.Item1);
+                            conditions.Append(ruleCompare.Item1);
                         }
 
                         if (row["Column"].ToString() == "14")
@@ -188,7 +188,7 @@ namespace PrineMex.DL.Repositories
                             adsiPath = StringHelpers.FixAdsiPath(row["CompareValue"].ToString());
                             // Item4 is non-empty only for Like and NotLike, so only those
                             // operators get their value wrapped in % wildcards.
-                            if(!string.IsNullOrWhiteSpace(@from.Item2))
+                            if(!string.IsNullOrWhiteSpace(ruleCompare.Item2))
                             {
                                 parameters[assetIdParams] = DB.Instance.NewDBParameter("@p" + assetIdParams, "%" + adsiPath + "%");
                             }
@@ -200,7 +200,7 @@ namespace PrineMex.DL.Repositories
                         }
                         else
                         {
-                            if(!string.IsNullOrWhiteSpace(@from.Item2))
+                            if(!string.IsNullOrWhiteSpace(ruleCompare.Item2))
                             {
                                 parameters[assetIdParams] = DB.Instance.NewDBParameter("@p" + assetIdParams, string.Format("%{0}%", row["CompareValue"]));
                             }
