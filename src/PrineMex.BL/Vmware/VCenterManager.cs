@@ -167,7 +167,7 @@ namespace PrineMex.BL.Vmware
             }
             finally
             {
-                ((IDisposable)contextManager).Dispose();
+                contextManager.Dispose();
             }
         }
 
@@ -420,7 +420,7 @@ namespace PrineMex.BL.Vmware
             }
             finally
             {
-                ((IDisposable)esxiContextManager).Dispose();
+                esxiContextManager.Dispose();
             }
         }
 
@@ -669,7 +669,7 @@ namespace PrineMex.BL.Vmware
             }
             finally
             {
-                ((IDisposable)connectionsContextManager).Dispose();
+                connectionsContextManager.Dispose();
             }
         }
 

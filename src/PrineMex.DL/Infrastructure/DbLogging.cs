@@ -31,9 +31,9 @@ public static class DbLogging
                     cmd.CommandType = CommandType.Text;
                     cmd.Connection = (DbConnection)conn;
 
-                    DB.Instance.AddParameterWithValue((DbCommand)cmd, "errorType", errorType);
-                    DB.Instance.AddParameterWithValue((DbCommand)cmd, "message", message);
-                    DB.Instance.AddParameterWithValue((DbCommand)cmd, "scanServer", scanServer);
+                    DB.Instance.AddParameterWithValue(cmd, "errorType", errorType);
+                    DB.Instance.AddParameterWithValue(cmd, "message", message);
+                    DB.Instance.AddParameterWithValue(cmd, "scanServer", scanServer);
                     cmd.ExecuteNonQuery();
                 }
                 catch (Exception ex)
