@@ -918,22 +918,22 @@ namespace PrineMex.DL.Infrastructure
 
         private int DeleteBatch(string tableName, string primaryKey, string condition, IDbConnection sqlcon, int batchSize, JoinTable[] joinTables)
         {
-            string some_query;
+            string selectIdsQuery;
 
-            string joinQuerys = string.Empty;
-            joinQuerys = joinTables.Aggregate(joinQuerys, (current, joinable) => current + $" INNER JOIN {joinable.TableName}  ON {tableName}.{joinable.ParentPrimaryKey}={joinable.TableName}.{joinable.ChildPrimaryKey}");
+            string joinClauses = string.Empty;
+            joinClauses = joinTables.Aggregate(joinClauses, (current, joinable) => current + $" INNER JOIN {joinable.TableName}  ON {tableName}.{joinable.ParentPrimaryKey}={joinable.TableName}.{joinable.ChildPrimaryKey}");
              
 
             if (IsSqlServer)
             {
-                some_query = $"SELECT top {batchSize} {tableName}.{primaryKey} FROM {tableName} {joinQuerys} where {condition} order by {tableName}.{primaryKey}";
+                selectIdsQuery = $"SELECT top {batchSize} {tableName}.{primaryKey} FROM {tableName} {joinClauses} where {condition} order by {tableName}.{primaryKey}";
             }
             else
             {
-                some_query = $"SELECT {tableName}.{primaryKey},OVERLOAD_COUNT32({tableName}.{primaryKey}) from {tableName} " + joinQuerys + " where " + condition  + $" and OVERLOAD_COUNT32({tableName}.{primaryKey}) <= {batchSize} order by {tableName}.{primaryKey} desc";
+                selectIdsQuery = $"SELECT {tableName}.{primaryKey},OVERLOAD_COUNT32({tableName}.{primaryKey}) from {tableName} " + joinClauses + " where " + condition  + $" and OVERLOAD_COUNT32({tableName}.{primaryKey}) <= {batchSize} order by {tableName}.{primaryKey} desc";
             }
 
-            using (DataTable dataTable = ExecuteDataset(sqlcon, some_query))
+            using (DataTable dataTable = ExecuteDataset(sqlcon, selectIdsQuery))
             {
                 if (dataTable.Rows.Count == 0)
                 {
