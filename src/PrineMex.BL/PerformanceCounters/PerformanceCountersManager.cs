@@ -28,7 +28,7 @@ namespace PrineMex.BL.PerformanceCounters
         private readonly IDbContextFactory _dbContextFactory;
 
         private readonly object _lock = new object();
-        private IDictionary<string, int> _identifierList = new Dictionary<string, int>(StringComparer.InvariantCultureIgnoreCase);
+        private IDictionary<string, int> _identifierIds = new Dictionary<string, int>(StringComparer.InvariantCultureIgnoreCase);
 
         public PerformanceCountersManager(IPerformanceCountersAgent performanceCountersAgent,
             IPerformanceCountersScanRepository performanceCountersScanRepository,
@@ -104,15 +104,15 @@ namespace PrineMex.BL.PerformanceCounters
             {
                 // The field starts as an empty dictionary, so this load from the repository only
                 // happens if the field has been set to null.
-                if (_identifierList == null)
+                if (_identifierIds == null)
                 {
-                    _identifierList = _performanceCountersScanMetricIdentifierRepository.GetAll().ToDictionary(p => p.Name, p => p.Id, StringComparer.InvariantCultureIgnoreCase);
-                    Logging.LogSection(LogSection.PerformanceCounters, LogLevel.Trace, $"Fetched {_identifierList.Count} identifiers from the database");
+                    _identifierIds = _performanceCountersScanMetricIdentifierRepository.GetAll().ToDictionary(p => p.Name, p => p.Id, StringComparer.InvariantCultureIgnoreCase);
+                    Logging.LogSection(LogSection.PerformanceCounters, LogLevel.Trace, $"Fetched {_identifierIds.Count} identifiers from the database");
                 }
 
                 // A cache hit avoids a database round trip. The cache only grows and is never
                 // refreshed, so identifiers removed from the database stay cached.
-                if (_identifierList.TryGetValue(identifier, out var id))
+                if (_identifierIds.TryGetValue(identifier, out var id))
                 {
                     Logging.LogSection(LogSection.PerformanceCounters, LogLevel.Trace, $"Identifier with Id {id} was found in the identifierList for identifier {identifier}");
                     return id;
@@ -142,7 +142,7 @@ namespace PrineMex.BL.PerformanceCounters
 
                     // Add throws on a duplicate key. This is reached only after TryGetValue missed
                     // under the same lock, so the name is new to the cache.
-                    _identifierList.Add(identifier, scanMetricIdentifier.Id);
+                    _identifierIds.Add(identifier, scanMetricIdentifier.Id);
                     scanMetricIdentifierContext.SaveChanges();
                     return scanMetricIdentifier.Id;
                 }
