@@ -130,7 +130,7 @@ namespace PrineMex.BL.Vmware
                 {
                     try
                     {
-                        var notExceptionButForlupdating = false;
+                        var hasNoConfigName = false;
                         // Log identifier falls back to the config name when the guest host name is
                         // empty.
                         var id = string.IsNullOrEmpty(virtualMachine.HostName) ? virtualMachine.ConfigName : virtualMachine.HostName;
@@ -140,7 +140,7 @@ namespace PrineMex.BL.Vmware
                         // but they still go into the removal list.
                         if (string.IsNullOrWhiteSpace(virtualMachine.ConfigName))
                         {
-                            notExceptionButForlupdating = true;
+                            hasNoConfigName = true;
                         }
                         else
                         {
@@ -151,7 +151,7 @@ namespace PrineMex.BL.Vmware
 
                         // Machines are collected here and removed after the loop, because removing
                         // from esxi.VirtualMachines while enumerating it would throw.
-                        if (virtualMachine.IsExcluded || notExceptionButForlupdating)
+                        if (virtualMachine.IsExcluded || hasNoConfigName)
                         {
                             toRemove.Add(virtualMachine);
                             continue;
