@@ -76,7 +76,7 @@ namespace PrineMex.BL.Vmware
 
                 // Null Datacenters or HostClusters give an empty list. Only hosts in host clusters
                 // are collected, not datacenter-level hosts.
-                List<Esxi> esxiListInMemory = vCenter.Datacenters?.SelectMany(a => a.HostClusters?.SelectMany(b => b.Hosts) ?? []).ToList() ?? [];
+                List<Esxi> esxiListInMemory = vCenter.Datacenters?.SelectMany(datacenter => datacenter.HostClusters?.SelectMany(cluster => cluster.Hosts) ?? []).ToList() ?? [];
 
                 if (vCenter.Asset == null)
                 {
@@ -102,7 +102,7 @@ namespace PrineMex.BL.Vmware
                 {
                     Log($"Removing vCenter {identifier} data from database..", null, LogLevel.DEBUG);
                     //For cleaning up the old Esxi objects, we need to save the Assets containing the Esxi information because they will be removed together with the old vCenter object.
-                    List<Esxi> esxiListInDatabase = vCenterWithEsxiAssetsFromDatabase.Datacenters.SelectMany(a => a.HostClusters?.SelectMany(b => b.Hosts) ?? []).Where(a => a.Asset != null).ToList();
+                    List<Esxi> esxiListInDatabase = vCenterWithEsxiAssetsFromDatabase.Datacenters.SelectMany(datacenter => datacenter.HostClusters?.SelectMany(cluster => cluster.Hosts) ?? []).Where(host => host.Asset != null).ToList();
                     if (esxiListInDatabase.Count > 0)
                     {
                         Cleanup(vCenterWithEsxiAssetsFromDatabase, esxiListInDatabase);
@@ -208,10 +208,10 @@ namespace PrineMex.BL.Vmware
                     // The copy is added next to the original, in the datacenter that holds it or
                     // else in the datastore cluster that holds it, so the copy is saved with the
                     // tree. If neither holds it, the copy only hangs off the host.
-                    DataCenter datacenter = vCenter.Datacenters?.FirstOrDefault(a => a.Datastores.Any(b => b == esxiDatastore.Item2));
+                    DataCenter datacenter = vCenter.Datacenters?.FirstOrDefault(candidate => candidate.Datastores.Any(datastore => datastore == esxiDatastore.Item2));
                     if (datacenter == null)
                     {
-                        DatastoreCluster datastoreCluster = vCenter.Datacenters?.SelectMany(a => a.DatastoreClusters).FirstOrDefault(a => a.Datastores.Any(b => b == esxiDatastore.Item2));
+                        DatastoreCluster datastoreCluster = vCenter.Datacenters?.SelectMany(candidate => candidate.DatastoreClusters).FirstOrDefault(cluster => cluster.Datastores.Any(datastore => datastore == esxiDatastore.Item2));
                         if (datastoreCluster != null)
                         {
                             datastoreCluster.Datastores.Add(cachedDatastore);
@@ -435,8 +435,8 @@ namespace PrineMex.BL.Vmware
             }
             // A datastore is looked up first among datacenter-level hosts, then among cluster
             // hosts. Only the first container found that holds it is changed.
-            List<Datastore> datastoresOfHostsInMemory = newVcenter.Datacenters.SelectMany(a => a.Hosts.SelectMany(b => b.Datastores)).ToList();
-            List<Datastore> datastoresOfClusterHostsInMemory = newVcenter.Datacenters.SelectMany(a => a.HostClusters.SelectMany(b => b.Hosts.SelectMany(c => c.Datastores))).ToList();
+            List<Datastore> datastoresOfHostsInMemory = newVcenter.Datacenters.SelectMany(datacenter => datacenter.Hosts.SelectMany(host => host.Datastores)).ToList();
+            List<Datastore> datastoresOfClusterHostsInMemory = newVcenter.Datacenters.SelectMany(datacenter => datacenter.HostClusters.SelectMany(cluster => cluster.Hosts.SelectMany(host => host.Datastores))).ToList();
             foreach (Datastore datastoreInList in esxiListNotMigrated.SelectMany(a => a.Datastores ?? []).ToList())
             {
                 if (datastoresOfHostsInMemory.Count > 0 && datastoresOfHostsInMemory.Contains(datastoreInList))
@@ -477,7 +477,7 @@ namespace PrineMex.BL.Vmware
             // The host lists are taken after the datastore pass. Each host given is removed from
             // at most one datacenter host list or one host cluster.
             List<Esxi> esxiInListInCommon = newVcenter.Datacenters.SelectMany(a => a.Hosts).ToList();
-            List<Esxi> esxiInListInCluster = newVcenter.Datacenters.SelectMany(a => a.HostClusters.SelectMany(b => b.Hosts)).ToList();
+            List<Esxi> esxiInListInCluster = newVcenter.Datacenters.SelectMany(datacenter => datacenter.HostClusters.SelectMany(cluster => cluster.Hosts)).ToList();
 
             foreach (Esxi esxiInList in esxiListNotMigrated)
             {
@@ -635,7 +635,7 @@ namespace PrineMex.BL.Vmware
             try
             {
                 //removing old Esxi connections
-                var assetMacAddressesToRemove = esxi.Asset.AssetMacAddresses.Where(a => !esxi.NetworkDevices.Any(b => b.Mac == a.Mac)).ToList();
+                var assetMacAddressesToRemove = esxi.Asset.AssetMacAddresses.Where(assetMac => !esxi.NetworkDevices.Any(device => device.Mac == assetMac.Mac)).ToList();
                 if (assetMacAddressesToRemove.Count > 0)
                 {
                     _assetMacAddressRepository.RemoveMultiple(assetMacAddressesToRemove, connectionsContextManager.Context);
