@@ -371,8 +371,8 @@ namespace PrineMex.BL.Recognition
                 Logging.Logging.LogSection(LogSection.Scanning, LogLevel.Debug, "[Update device] device dirty, devicename: " + device.DeviceName + ", device MAC: " + device.MacAddress + " ");
                 assetRadarDeviceRepository.Update(arDevice, cManager.Context);
             }
-            var arList = device.DetailsData.Where((x) => x.IsDirty);
-            foreach (var data in arList)
+            var dirtyDetails = device.DetailsData.Where((x) => x.IsDirty);
+            foreach (var data in dirtyDetails)
             {
                 recognitionManager.UpdateDeviceData(data, device.MacAddress, cManager.Context);
             }
@@ -522,8 +522,8 @@ namespace PrineMex.BL.Recognition
             device.DeviceId = newDevice.DeviceId;
             foreach (CaptureDetailsData captureDetailsData in device.DetailsData)
             {
-                DeviceFingerPrint dfp = recognitionManager.AddDeviceData(DeviceFingerPrint.MapFromCaptureDetails(dateTimeService, captureDetailsData, device.MacAddress), cManager.Context);
-                captureDetailsData.Id = dfp.Id;
+                DeviceFingerPrint fingerPrint = recognitionManager.AddDeviceData(DeviceFingerPrint.MapFromCaptureDetails(dateTimeService, captureDetailsData, device.MacAddress), cManager.Context);
+                captureDetailsData.Id = fingerPrint.Id;
             }
             LogNewAssetRadarDevice(newDevice);
         }
@@ -634,7 +634,7 @@ namespace PrineMex.BL.Recognition
             // skipped.
             if (unicastIpInfo.IPv4Mask != null && unicastIpInfo.Address.AddressFamily == AddressFamily.InterNetwork)
             {
-                var newIntfs = new SystemInitialNetworkInterface
+                var newInterface = new SystemInitialNetworkInterface
                 {
                     Name = network.Name,
                     Description = network.Description,
@@ -642,9 +642,9 @@ namespace PrineMex.BL.Recognition
                     ScanServer = scanserver,
                     LastChanged = dateTimeService.GetUtcDateTime()
                 };
-                MapMoreInformation(newIntfs, unicastIpInfo, network);
+                MapMoreInformation(newInterface, unicastIpInfo, network);
 
-                return newIntfs;
+                return newInterface;
             }
 
             return null;
@@ -694,19 +694,19 @@ namespace PrineMex.BL.Recognition
 
         private static SystemInitialNetworkInterface MatchingInterface(IEnumerable<SystemInitialNetworkInterface> currentInterfaces, SystemInitialNetworkInterface localInterface)
         {
-            SystemInitialNetworkInterface intface = null;
+            SystemInitialNetworkInterface matchingInterface = null;
             try
             {
                 // Rows are matched on the system interface id. SystemInitialNetworkInterface does not
                 // override Equals, so the caller updates every matched row with the current details.
-                intface = currentInterfaces.FirstOrDefault(x => x.SystemInterfaceId == localInterface.SystemInterfaceId);
+                matchingInterface = currentInterfaces.FirstOrDefault(x => x.SystemInterfaceId == localInterface.SystemInterfaceId);
             }
             catch (Exception ex)
             {
                 Logging.Logging.LogSection(LogSection.Scanning, LogLevel.Debug, ex, "Error getting initial network interface");
             }
 
-            return intface;
+            return matchingInterface;
         }
 
         private void InsertLocalMachineNetworkInterfaces(IEnumerable<SystemInitialNetworkInterface> currentLocalMachineNetworkInterfaceList, IDbConnection connection)
@@ -762,13 +762,13 @@ namespace PrineMex.BL.Recognition
             }
         }
 
-        private void SyncInterfacesBase(IDbConnection starterSqLcon, bool firstRunWizardPPass)
+        private void SyncInterfacesBase(IDbConnection starterSqLcon, bool firstRunWizardPassed)
         {
             try
             {
                 using (var context = dbContextFactory.Create(starterSqLcon))
                 {
-                    SyncInterfacesRefactored(starterSqLcon, firstRunWizardPPass, context);
+                    SyncInterfacesRefactored(starterSqLcon, firstRunWizardPassed, context);
                 }
             }
             catch (Exception ex)
@@ -777,7 +777,7 @@ namespace PrineMex.BL.Recognition
             }
         }
 
-        private void SyncInterfacesRefactored(IDbConnection starterSqLcon, bool firstRunWizardPPass, IDbContext context)
+        private void SyncInterfacesRefactored(IDbConnection starterSqLcon, bool firstRunWizardPassed, IDbContext context)
         {
             // When no server name is configured, the lowercased machine name is used, so rows stay
             // consistent with that naming.
@@ -798,12 +798,12 @@ namespace PrineMex.BL.Recognition
             }
             // currentInterfaces still holds the list from before the sync, so newly inserted
             // adapters are what counts as a network change.
-            RestartListeningIfNeeded(firstRunWizardPPass, currentInterfaces, currentLocalMachineNetworkInterfaceList);
+            RestartListeningIfNeeded(firstRunWizardPassed, currentInterfaces, currentLocalMachineNetworkInterfaceList);
         }
 
-        private void RestartListeningIfNeeded(bool firstRunWizardPPass, IList<SystemInitialNetworkInterface> currentInterfaces, IEnumerable<SystemInitialNetworkInterface> currentLocalMachineNetworkInterfaceList)
+        private void RestartListeningIfNeeded(bool firstRunWizardPassed, IList<SystemInitialNetworkInterface> currentInterfaces, IEnumerable<SystemInitialNetworkInterface> currentLocalMachineNetworkInterfaceList)
         {
-            if (firstRunWizardPPass)
+            if (firstRunWizardPassed)
             {
                 // Waits ten seconds before comparing, which blocks the calling thread for that
                 // time.
@@ -839,15 +839,15 @@ namespace PrineMex.BL.Recognition
         {
             // The cache is used first. The database is queried only when the cache is null or
             // empty.
-            IList<SystemInitialNetworkInterface> cInterfaces = scanSettings.InitialNetworkInterfacesCache.CachedItems();
-            if (cInterfaces.IsNullOrEmpty())
+            IList<SystemInitialNetworkInterface> interfaces = scanSettings.InitialNetworkInterfacesCache.CachedItems();
+            if (interfaces.IsNullOrEmpty())
             {
                 using (var dbContext = dbContextFactory.Create(context))
                 {
-                    cInterfaces = systemInitialNetworkInterfaceRepository.FindBy(x => x.ScanServer == scanSettings.ThisServer, dbContext);
+                    interfaces = systemInitialNetworkInterfaceRepository.FindBy(x => x.ScanServer == scanSettings.ThisServer, dbContext);
                 }
             }
-            return cInterfaces;
+            return interfaces;
         }
 
         private bool PerformNetworkRadarChecks(IDbContext context, IDbConnection conn)
