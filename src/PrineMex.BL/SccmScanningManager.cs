@@ -937,9 +937,9 @@ namespace PrineMex.BL
                 context.Set<AssetMacAddress>().Remove(macAddress);
             }
 
-            var dbMacAdresses = asset.AssetMacAddresses.Select(x => x.Mac).ToList();
+            var dbMacAddresses = asset.AssetMacAddresses.Select(x => x.Mac).ToList();
 
-            foreach (var mac in macs.Where(x => !dbMacAdresses.Contains(x, StringComparer.InvariantCultureIgnoreCase)))
+            foreach (var mac in macs.Where(x => !dbMacAddresses.Contains(x, StringComparer.InvariantCultureIgnoreCase)))
             {
                 var macAddress = new AssetMacAddress { Mac = mac, AssetID = asset.Id };
                 asset.AssetMacAddresses.Add(macAddress);

@@ -22,18 +22,18 @@ namespace PrineMex.BL.DatabaseCache
 
         protected override DataTable LoadData(IDbConnection conn)
         {
-            DataTable aNextRows = DB.Instance.ExecuteDataset(conn, "SELECT * FROM tsysASOU WHERE server = @server", DB.Instance.NewDBParameter("@server", scanConfig.ThisServer));
-            if (aNextRows != null && aNextRows.Rows.Count > 0)
+            DataTable ouRows = DB.Instance.ExecuteDataset(conn, "SELECT * FROM tsysASOU WHERE server = @server", DB.Instance.NewDBParameter("@server", scanConfig.ThisServer));
+            if (ouRows != null && ouRows.Rows.Count > 0)
             {
-                foreach (DataRow aNextRow in aNextRows.Rows)
+                foreach (DataRow ouRow in ouRows.Rows)
                 {
                     // The OU is normalised in the DataTable itself, before the base class builds
                     // relations, so lookups use the normalised path.
-                    aNextRow["OU"] = StringHelpers.FixAdsiPath(Utils.FixDbNull<string>(aNextRow["OU"]));
+                    ouRow["OU"] = StringHelpers.FixAdsiPath(Utils.FixDbNull<string>(ouRow["OU"]));
                 }
             }
 
-            return aNextRows;
+            return ouRows;
         }
     }
 }

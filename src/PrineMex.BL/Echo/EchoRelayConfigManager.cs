@@ -95,11 +95,11 @@ namespace PrineMex.BL.Echo
             Log($"Calling agent creation service. AssetKey: {assetKey}", null, LogLevel.Verbose);
             VerifyRelayDto verificationResult = _serviceAgent.RequestRelayValidation(assetKey, subscriptionKey);
 
-            var relayAccessibilty = verificationResult.RelayAccessibility;
+            var relayAccessibility = verificationResult.RelayAccessibility;
 
             var relayConfig = GetEchoRelayConfig(dbContext);
 
-            switch (relayAccessibilty)
+            switch (relayAccessibility)
             {
                 case RelayAccessibilty.Accessible:
                     relayConfig.Enabled = true;
@@ -125,7 +125,7 @@ namespace PrineMex.BL.Echo
             _echoRelayConfigRepository.AddOrUpdate(relayConfig, dbContext);
             dbContext.SaveChanges();
 
-            return relayAccessibilty == RelayAccessibilty.Accessible;
+            return relayAccessibility == RelayAccessibilty.Accessible;
         }
 
         /// <summary>

@@ -126,8 +126,8 @@ namespace PrineMex.BL.Vmware
         {
             // Scanned MACs are removed from the database and the collection; manually entered MACs
             // are kept.
-            var assetMacaddressesToRemove = guest.Asset.AssetMacAddresses.Where(t => !t.ManualMAC).ToList();
-            assetMacAddressRepository.RemoveAndSaveMultiple(assetMacaddressesToRemove, dbContext);
+            var assetMacAddressesToRemove = guest.Asset.AssetMacAddresses.Where(t => !t.ManualMAC).ToList();
+            assetMacAddressRepository.RemoveAndSaveMultiple(assetMacAddressesToRemove, dbContext);
 
             guest.Asset.AssetMacAddresses.RemoveAll(t => t.ManualMAC == false);
             // Incoming MACs already recorded on other assets are skipped, so one MAC never ends up
