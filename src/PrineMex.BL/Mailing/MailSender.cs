@@ -1093,7 +1093,7 @@ namespace PrineMex.BL.Mailing
                 int countProcessed = 0;
                 conversationAlreadyStarted = false;
 
-                MailConfig.EmailAccount ma = Config.MailConfig.Accounts.FirstOrDefault(a => a.AccountId == emailInfo.AccountID) ?? Config.MailConfig.DefaultAccount;
+                MailConfig.EmailAccount mailAccount = Config.MailConfig.Accounts.FirstOrDefault(a => a.AccountId == emailInfo.AccountID) ?? Config.MailConfig.DefaultAccount;
                 bool isInternalNote = emailInfo.Type == HistoryType.AddedInternalNote || emailInfo.Type == HistoryType.InternalNoteAddedAndStateChanged;
 
                 foreach (DataRow dr in notes.Rows)
@@ -1112,24 +1112,24 @@ namespace PrineMex.BL.Mailing
                     int isAdderAnAgent = Utils.FixDbNullInt(dr["fs_Emailtype"]);
                     string displayName = Utils.FixDbNull<string>(dr["Displayname"]);
 
-                    string userName = ma == null ? string.Empty : ma.DisplayName;
-                    string address = ma == null ? string.Empty : ma.Address;
+                    string userName = mailAccount == null ? string.Empty : mailAccount.DisplayName;
+                    string address = mailAccount == null ? string.Empty : mailAccount.Address;
 
                     if (emailInfo.IsPersonal || staffAliasIdLocal == 0)
                     {
                         userName = displayName;
                         // Without an alias, the note author's own address is used. On a personal
                         // ticket it is used only if that address is one of the account's aliases.
-                        if (staffAliasIdLocal == 0 || (!string.IsNullOrWhiteSpace(displayName) && !string.IsNullOrEmpty(mail) && ma.Aliases.Any(a => a.Email.ToLowerInvariant() == mail.ToLowerInvariant())))
+                        if (staffAliasIdLocal == 0 || (!string.IsNullOrWhiteSpace(displayName) && !string.IsNullOrEmpty(mail) && mailAccount.Aliases.Any(a => a.Email.ToLowerInvariant() == mail.ToLowerInvariant())))
                         {
                             address = mail;
                         }
                     }
                     else if (!string.IsNullOrEmpty(emailInfo.AliasEmail))
                     {
-                        if (ma.Aliases.Any(a => a.Email.ToLowerInvariant() == emailInfo.AliasEmail.ToLowerInvariant()))
+                        if (mailAccount.Aliases.Any(a => a.Email.ToLowerInvariant() == emailInfo.AliasEmail.ToLowerInvariant()))
                         {
-                            var aliasEntry = ma.Aliases.First(a => a.Email.ToLowerInvariant() == emailInfo.AliasEmail.ToLowerInvariant());
+                            var aliasEntry = mailAccount.Aliases.First(a => a.Email.ToLowerInvariant() == emailInfo.AliasEmail.ToLowerInvariant());
                             if (aliasEntry != null)
                             {
                                 userName = aliasEntry.Displayname;
@@ -1162,8 +1162,8 @@ namespace PrineMex.BL.Mailing
                     }
                     else
                     {
-                        senderTop = adderMark + (!emailInfo.AllAgentList.Contains(staffAliasIdLocal) ? ma.DisplayName : userName + " <" + address + ">");
-                        senderBottom = adderMark + (!emailInfo.AllAgentList.Contains(staffAliasIdLocal) ? ma.DisplayName : userName + " &lt;" + address + "&gt;");
+                        senderTop = adderMark + (!emailInfo.AllAgentList.Contains(staffAliasIdLocal) ? mailAccount.DisplayName : userName + " <" + address + ">");
+                        senderBottom = adderMark + (!emailInfo.AllAgentList.Contains(staffAliasIdLocal) ? mailAccount.DisplayName : userName + " &lt;" + address + "&gt;");
                     }
 
                     // History text is built only for styles other than Zen, Minimal and Grafic;
