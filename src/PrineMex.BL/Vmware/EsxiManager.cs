@@ -225,22 +225,22 @@ namespace PrineMex.BL.Vmware
                     // Datastores are matched by the name of their first disk, compared without
                     // regard to case.
                     var firstDisk = datastore.Disks.First();
-                    foreach (var ds in localEsxi.Datastores)
+                    foreach (var storedDatastore in localEsxi.Datastores)
                     {
-                        if (!ds.Disks.IsNullOrEmpty())
+                        if (!storedDatastore.Disks.IsNullOrEmpty())
                         {
-                            var firstDs = ds.Disks.First();
+                            var storedFirstDisk = storedDatastore.Disks.First();
                             // When several stored datastores match, the last match wins.
-                            if (firstDisk?.Name?.ToLowerInvariant() == firstDs?.Name?.ToLowerInvariant())
+                            if (firstDisk?.Name?.ToLowerInvariant() == storedFirstDisk?.Name?.ToLowerInvariant())
                             {
-                                datastore.DatastoreClusterId = ds.DatastoreClusterId;
-                                datastore.DatacenterId = ds.DatacenterId;
+                                datastore.DatastoreClusterId = storedDatastore.DatastoreClusterId;
+                                datastore.DatacenterId = storedDatastore.DatacenterId;
                             }
                         }
                         else
                         {
                             LogSection(
-                                $"{localEsxi.FullHostName}_{datastore.Id} CompareDatastoreTo:{ds.Id} disks where null!",
+                                $"{localEsxi.FullHostName}_{datastore.Id} CompareDatastoreTo:{storedDatastore.Id} disks where null!",
                                 null,
                                 LogLevel.Debug);
                         }
