@@ -374,8 +374,7 @@ namespace PrineMex.BL.Citrix
             else
             {
                 LogDebug("Asset found with key: " + assetUnique + ".");
-                var repository = assetErrorRepository;
-                repository.RemoveBy(entity => entity.AssetId == asset.Id && (entity.Errortype == AssetErrorType.CannotCreateCitrixPoolInfo || entity.Errortype == AssetErrorType.CitrixSystemNotSupported), dbContext);
+                assetErrorRepository.RemoveBy(entity => entity.AssetId == asset.Id && (entity.Errortype == AssetErrorType.CannotCreateCitrixPoolInfo || entity.Errortype == AssetErrorType.CitrixSystemNotSupported), dbContext);
             }
 
             if (asset.Descriptionlock != true)
@@ -466,8 +465,7 @@ namespace PrineMex.BL.Citrix
                 }
 
                 SetAssetAdditionalInfo(asset, host, time, dbContext);
-                var repository = assetErrorRepository;
-                repository.RemoveBy(entity => entity.AssetId == asset.Id && (entity.Errortype == AssetErrorType.CannotCreateCitrixPoolInfo || entity.Errortype == AssetErrorType.CitrixSystemNotSupported), dbContext);
+                assetErrorRepository.RemoveBy(entity => entity.AssetId == asset.Id && (entity.Errortype == AssetErrorType.CannotCreateCitrixPoolInfo || entity.Errortype == AssetErrorType.CitrixSystemNotSupported), dbContext);
             }
             else if (string.IsNullOrEmpty(asset.Description))
             {
@@ -549,8 +547,7 @@ namespace PrineMex.BL.Citrix
                     // Same bytes to MB conversion as for hosts; the cast to int overflows past
                     // 2^31 MB.
                     asset.Memory = (int)((guest.Memory / 1024) / 1024);
-                    var repository = assetErrorRepository;
-                    repository.RemoveBy(entity => entity.AssetId == asset.Id && (entity.Errortype == AssetErrorType.CannotCreateCitrixPoolInfo || entity.Errortype == AssetErrorType.CitrixSystemNotSupported), dbContext);
+                    assetErrorRepository.RemoveBy(entity => entity.AssetId == asset.Id && (entity.Errortype == AssetErrorType.CannotCreateCitrixPoolInfo || entity.Errortype == AssetErrorType.CitrixSystemNotSupported), dbContext);
 
                     SetAssetAdditionalInfo(asset, guest, dbContext);
 
@@ -710,8 +707,7 @@ namespace PrineMex.BL.Citrix
                 error.Errortype = AssetErrorType.CannotCreateCitrixPoolInfo;
                 error.ErrorText = "Pool could not be scanned.";
             }
-            var assetError = assetErrorRepository;
-            assetError.RemoveBy(entity => entity.AssetId == id && (entity.Errortype == AssetErrorType.CannotCreateCitrixPoolInfo || entity.Errortype == AssetErrorType.CitrixSystemNotSupported), dbContext);
+            assetErrorRepository.RemoveBy(entity => entity.AssetId == id && (entity.Errortype == AssetErrorType.CannotCreateCitrixPoolInfo || entity.Errortype == AssetErrorType.CitrixSystemNotSupported), dbContext);
             assetErrorRepository.Add(error, dbContext);
         }
 

@@ -77,12 +77,11 @@ namespace PrineMex.BL.WindowsCluster
             // changes made to tracked entities, such as the renamed stored cluster.
             using (var db = new ContextManager(dbContextFactory, context))
             {
-                var windowsClusterNodeFromDb = GetWindowsClusterNodeByAssetId(assetId, db.Context);
-                if (windowsClusterNodeFromDb == null)
+                var windowsClusterNode = GetWindowsClusterNodeByAssetId(assetId, db.Context);
+                if (windowsClusterNode == null)
                 {
-                    windowsClusterNodeFromDb = new WindowsClusterNode { AssetId = assetId };
+                    windowsClusterNode = new WindowsClusterNode { AssetId = assetId };
                 }
-                var windowsClusterNode = windowsClusterNodeFromDb;
 
                 var cluster = clusterParameter;
                 if (clusterParameter == null && scope != null && connectionOptions != null)
