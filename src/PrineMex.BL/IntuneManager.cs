@@ -484,6 +484,6 @@ namespace PrineMex.BL
         /// A device is excluded when the exclusion cache has an entry for its asset type. This
         /// assumes TsysAssetTypeExclude is non-null, which the caller checks.
         /// </summary>
-        private bool IsAssetTypeExcluded(IntuneDevice i) => scanConfig.TsysAssetTypeExclude.GetData((int)GetAssetType(i.OperatingSystem, i.Model)) != null;
+        private bool IsAssetTypeExcluded(IntuneDevice device) => scanConfig.TsysAssetTypeExclude.GetData((int)GetAssetType(device.OperatingSystem, device.Model)) != null;
     }
 }
