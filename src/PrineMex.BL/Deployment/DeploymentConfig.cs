@@ -403,21 +403,21 @@ namespace PrineMex.BL.Deployment
                 actionMessage = "stopping";
                 conn = new ManagementScope(@"\\" + package.ThisAsset.ScanDestination + @"\ROOT\Cimv2", package.ThisAsset.Options);
                 conn.Connect();
-                var sQuery = new ObjectQuery("SELECT * FROM Win32_Service WHERE Name = 'RalvoRix Deployer'");
-                using (var objSearcher = new ManagementObjectSearcher(conn, sQuery))
+                var wmiQuery = new ObjectQuery("SELECT * FROM Win32_Service WHERE Name = 'RalvoRix Deployer'");
+                using (var searcher = new ManagementObjectSearcher(conn, wmiQuery))
                 {
-                    foreach (ManagementObject prop in objSearcher.Get())
+                    foreach (ManagementObject deployerService in searcher.Get())
                     {
                         Logging.LogSection(LogSection.ServiceDeployment, LogLevel.Info, "Deployer service found");
-                        package.ScheduleStartMode = prop.Properties["StartMode"].Value.ToString().Trim();
+                        package.ScheduleStartMode = deployerService.Properties["StartMode"].Value.ToString().Trim();
 
-                        inputParameters = prop.GetMethodParameters("ChangeStartMode");
+                        inputParameters = deployerService.GetMethodParameters("ChangeStartMode");
                         inputParameters["StartMode"] = "Disabled";
                         // ChangeStartMode is called only when the recorded mode is not already
                         // "Disabled". A failure at that point aborts the whole check.
                         if (package.ScheduleStartMode != "Disabled")
                         {
-                            using (var outp = prop.InvokeMethod("ChangeStartMode", inputParameters, null))
+                            using (var outp = deployerService.InvokeMethod("ChangeStartMode", inputParameters, null))
                             {
                                 if ((uint) outp.GetPropertyValue("ReturnValue") != 0)
                                 {
@@ -428,11 +428,11 @@ namespace PrineMex.BL.Deployment
                             }
                         }
 
-                        package.ScheduleState = prop.Properties["State"].Value.ToString().Trim();
+                        package.ScheduleState = deployerService.Properties["State"].Value.ToString().Trim();
 
                         if (package.ScheduleState != "Stopped")
                         {
-                            prop.InvokeMethod("StopService", null);
+                            deployerService.InvokeMethod("StopService", null);
                             // StopService returns before the service has finished stopping. The
                             // fixed two-second pause gives it time to stop before the files are
                             // touched.
@@ -448,8 +448,8 @@ namespace PrineMex.BL.Deployment
                 {
                     actionMessage = "stopping";
 
-                    sQuery = new ObjectQuery("select * from RasPbk");
-                    using (var rasPbkSearcher = new ManagementObjectSearcher(conn, sQuery))
+                    wmiQuery = new ObjectQuery("select * from RasPbk");
+                    using (var rasPbkSearcher = new ManagementObjectSearcher(conn, wmiQuery))
                     {
                         foreach (ManagementObject mobject in rasPbkSearcher.Get())
                         {
@@ -518,16 +518,16 @@ namespace PrineMex.BL.Deployment
 
                     Logging.LogSection(LogSection.ServiceDeployment, LogLevel.Info, package.ThisAsset, "Setting service starting mode settings to original settings.");
 
-                    var sQuery = new ObjectQuery("SELECT * FROM Win32_Service WHERE Name = 'RalvoRix Deployer'");
-                    using (var objSearcher = new ManagementObjectSearcher(conn, sQuery))
+                    var wmiQuery = new ObjectQuery("SELECT * FROM Win32_Service WHERE Name = 'RalvoRix Deployer'");
+                    using (var searcher = new ManagementObjectSearcher(conn, wmiQuery))
                     {
                         Logging.LogSection(LogSection.ServiceDeployment, LogLevel.Info, package.ThisAsset, "Service reset queried");
-                        foreach (ManagementObject mobject in objSearcher.Get())
+                        foreach (ManagementObject deployerService in searcher.Get())
                         {
                             // The service is driven back toward its recorded state only when that
                             // state differs now. "Unknown" and other states have no matching
                             // action and are skipped.
-                            if (package.ScheduleState != mobject.Properties["State"].Value.ToString().Trim())
+                            if (package.ScheduleState != deployerService.Properties["State"].Value.ToString().Trim())
                             {
                                 // Options: Stopped | Start Pending | Stop Pending | Running | Continue Pending | Pause Pending | Paused | Unknown
                                 var state = package.ScheduleState;
@@ -535,31 +535,31 @@ namespace PrineMex.BL.Deployment
                                 {
                                     case "Stopped":
                                     case "Stop Pending":
-                                        mobject.InvokeMethod("StopService", null);
+                                        deployerService.InvokeMethod("StopService", null);
                                         break;
                                     case "Start Pending":
                                     case "Running":
-                                        mobject.InvokeMethod("StartService", null);
+                                        deployerService.InvokeMethod("StartService", null);
                                         break;
                                     case "Pause Pending":
                                     case "Paused":
-                                        mobject.InvokeMethod("PauseService", null);
+                                        deployerService.InvokeMethod("PauseService", null);
                                         break;
                                     case "Continue Pending":
-                                        mobject.InvokeMethod("ResumeService", null);
+                                        deployerService.InvokeMethod("ResumeService", null);
                                         break;
                                 }
                             }
 
                             Logging.LogSection(LogSection.ServiceDeployment, LogLevel.Info, package.ThisAsset, "Setting service starting");
-                            inputParameters = mobject.GetMethodParameters("ChangeStartMode");
+                            inputParameters = deployerService.GetMethodParameters("ChangeStartMode");
                             inputParameters["StartMode"] = package.ScheduleStartMode;
                             // The mode is compared as an object without trimming, unlike the
                             // RasPbk branch below, so padding in the WMI value makes this call run
                             // anyway.
-                            if (!mobject["StartMode"].Equals(package.ScheduleStartMode))
+                            if (!deployerService["StartMode"].Equals(package.ScheduleStartMode))
                             {
-                                mobject.InvokeMethod("ChangeStartMode", inputParameters, null);
+                                deployerService.InvokeMethod("ChangeStartMode", inputParameters, null);
                             }
 
                             Thread.Sleep(2000);
@@ -577,10 +577,10 @@ namespace PrineMex.BL.Deployment
                         // the second scope. Both scopes share the same Options object, though.
                         conn = new ManagementScope(@"\\" + package.ThisAsset.ScanDestination + @"\ROOT\Cimv2", package.ThisAsset.Options);
                         conn.Connect();
-                        var sQuery = new ObjectQuery("select * from RasPbk");
-                        using (var objSearcher = new ManagementObjectSearcher(conn, sQuery))
+                        var wmiQuery = new ObjectQuery("select * from RasPbk");
+                        using (var searcher = new ManagementObjectSearcher(conn, wmiQuery))
                         {
-                            foreach (ManagementObject mobject in objSearcher.Get())
+                            foreach (ManagementObject mobject in searcher.Get())
                             {
                                 if (mobject.Properties["State"].Value.ToString().Trim() != package.RegState)
                                 {
@@ -653,10 +653,10 @@ namespace PrineMex.BL.Deployment
             {
                 conn.Connect();
 
-                var sQuery = new ObjectQuery("SELECT * FROM Win32_Product WHERE Caption LIKE '%RalvoRix Deployer%'");
-                using (var objSearcher = new ManagementObjectSearcher(conn, sQuery))
+                var wmiQuery = new ObjectQuery("SELECT * FROM Win32_Product WHERE Caption LIKE '%RalvoRix Deployer%'");
+                using (var searcher = new ManagementObjectSearcher(conn, wmiQuery))
                 {
-                    foreach (ManagementObject objMgmt in objSearcher.Get())
+                    foreach (ManagementObject deployerProduct in searcher.Get())
                     {
                         DepLog.Success = false;
                         DepLog.Errormessage = "Deployer still present";
