@@ -125,37 +125,37 @@ ORDER BY t.Name, c.column_id
                             };
                             // GetString throws on a NULL type name before the null-conditional is
                             // reached.
-                            var typecolumn = reader.GetString(5)?.ToLowerInvariant();
+                            var columnType = reader.GetString(5)?.ToLowerInvariant();
                             // A column with no default constraint yields DBNull, read here as
                             // null.
                             var colDefaultValue = reader.IsDBNull(6) ? null : reader.GetString(6);
                             // Must run before the mapping below, since mapped names such as "guid"
                             // or "rowversion" are not in the allowed list and would throw.
-                            ValidatePredefinedType(typecolumn);
+                            ValidatePredefinedType(columnType);
 
                             // Collapses many SQL types into a few families; "ntext" maps to
                             // "text", which SelectListGenerator later treats as a large type.
-                            if (typecolumn == "varchar" || typecolumn == "char" || typecolumn == "text" || typecolumn == "image" || typecolumn == "sql_variant")
-                                typecolumn = "nvarchar";
-                            else if (typecolumn == "varbinary" || typecolumn == "binary" || typecolumn == "bit" || typecolumn == "tinyint" || typecolumn == "smallint")
-                                typecolumn = "varbinary";
-                            else if (typecolumn == "datetime2" || typecolumn == "smalldatetime" || typecolumn == "date")
-                                typecolumn = "datetime";
-                            else if (typecolumn == "timestamp")
-                                typecolumn = "rowversion";
-                            else if (typecolumn == "float")
-                                typecolumn = "decimal";
-                            else if (typecolumn == "int")
-                                typecolumn = "bigint";
-                            else if (typecolumn == "uniqueidentifier")
-                                typecolumn = "guid";
-                            else if (typecolumn == "money")
-                                typecolumn = "decimal";
-                            else if (typecolumn == "ntext")
-                                typecolumn = "text";
+                            if (columnType == "varchar" || columnType == "char" || columnType == "text" || columnType == "image" || columnType == "sql_variant")
+                                columnType = "nvarchar";
+                            else if (columnType == "varbinary" || columnType == "binary" || columnType == "bit" || columnType == "tinyint" || columnType == "smallint")
+                                columnType = "varbinary";
+                            else if (columnType == "datetime2" || columnType == "smalldatetime" || columnType == "date")
+                                columnType = "datetime";
+                            else if (columnType == "timestamp")
+                                columnType = "rowversion";
+                            else if (columnType == "float")
+                                columnType = "decimal";
+                            else if (columnType == "int")
+                                columnType = "bigint";
+                            else if (columnType == "uniqueidentifier")
+                                columnType = "guid";
+                            else if (columnType == "money")
+                                columnType = "decimal";
+                            else if (columnType == "ntext")
+                                columnType = "text";
 
                             // NVARCHAR DEFAULTVALUE
-                            if (typecolumn == "nvarchar" || typecolumn == "varbinary")
+                            if (columnType == "nvarchar" || columnType == "varbinary")
                             {
                                 // Default rewrites apply only after mapping, so they reach every
                                 // source type that became nvarchar or varbinary.
@@ -165,7 +165,7 @@ ORDER BY t.Name, c.column_id
                                     colDefaultValue = "(0)";
                             }
 
-                            column.ColumnType = typecolumn;
+                            column.ColumnType = columnType;
                             column.DefaultValue = colDefaultValue == null ? null : GetCleanDefaultValue(colDefaultValue);
                             table.Columns.Add(column);
                         }
