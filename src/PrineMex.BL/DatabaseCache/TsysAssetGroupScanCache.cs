@@ -64,8 +64,8 @@ namespace PrineMex.BL.DatabaseCache
             SetRecurring(Utils.FixDbNull<bool>(row["recurring"]));
             // The interval in seconds is recurrence times the multiplier. For example, a
             // recurrence of 5 gives 300 when recurrenceIsSeconds is set, and 18000 when it is not.
-            int aMultiplier = Utils.FixDbNull<bool>(row["recurrenceIsSeconds"]) ? 60 : 3600;
-            SetRecurringSeconds(aMultiplier * Utils.FixDbNullInt(row["recurrence"]));
+            int secondsPerUnit = Utils.FixDbNull<bool>(row["recurrenceIsSeconds"]) ? 60 : 3600;
+            SetRecurringSeconds(secondsPerUnit * Utils.FixDbNullInt(row["recurrence"]));
             SetUseDns(Utils.FixDbNull<bool>(row["usedns"]));
             SetCloudId(Utils.FixDbNull<string>(row["cloudID"]));
 
