@@ -15,24 +15,24 @@ namespace PrineMex.DL.Lec
         /// Returns "*" unless the table has text, image or ntext columns; in that case it lists
         /// every column by name.
         /// </summary>
-        public static string GetSelectList(TableSchema t)
+        public static string GetSelectList(TableSchema table)
         {
-            var hashSetLargeTypes = t.Columns.Where(col => col.ColumnType == "text" || col.ColumnType == "image" || col.ColumnType == "ntext")
+            var largeTypeColumns = table.Columns.Where(col => col.ColumnType == "text" || col.ColumnType == "image" || col.ColumnType == "ntext")
                 .Select(col => col.ColumnName).ToList();
             string selectList = "*";
-            if (hashSetLargeTypes.Count > 0)
+            if (largeTypeColumns.Count > 0)
             {
-                selectList = CreateNewSelectList(t, hashSetLargeTypes);
+                selectList = CreateNewSelectList(table, largeTypeColumns);
             }
 
             return selectList;
         }
 
-        private static string CreateNewSelectList(TableSchema t, List<string> lstLargeTypes)
+        private static string CreateNewSelectList(TableSchema table, List<string> largeTypeColumns)
         {
             // Nullable large columns become a typed NULL, so their data is not copied;
             // non-nullable ones are cast and need a source aliased [DummyTable].
-            var selectListColumns = t.Columns.Select(c => lstLargeTypes.Contains(c.ColumnName)
+            var selectListColumns = table.Columns.Select(c => largeTypeColumns.Contains(c.ColumnName)
             ? (c.IsNullable ? "CAST(NULL as " + c.ColumnType + ") as [" + c.ColumnName + "]" : "cast([DummyTable].[" + c.ColumnName + "] as " + c.ColumnType + ") as [" + c.ColumnName + "]")
                 : "[" + c.ColumnName + "]").ToList();
             return string.Join(", ", selectListColumns);
