@@ -21,7 +21,7 @@ namespace PrineMex.IBL
     /// <summary>
     /// Despite its name, dbContext is a raw IDbConnection here.
     /// </summary>
-    ExchangeScanResult ScanParseAndSaveExchange(string assetUnique, ManagementScope scope, List<SystemCredential> credentials, IDbConnection dbContext);
+    ExchangeScanResult ScanParseAndSaveExchange(string assetUnique, ManagementScope scope, List<SystemCredential> credentials, IDbConnection connection);
     void Save(ExchangeScanResult scanResult, IDbContext dbContext);
     /// <summary>
     /// Decides whether Exchange is due a scan; waitTime sets the minimum gap.

@@ -36,7 +36,7 @@ namespace PrineMex.IDL
         /// Gets all permissions.
         /// </summary>
         /// <param name="context">The db context.</param>
-        /// <param name="types"> Allows us to filter out permissions by type</param>
-        List<Permission> GetAll(IDbContext context, [CanBeNull] int[] types);
+        /// <param name="permissionIds"> Allows us to filter out permissions by id</param>
+        List<Permission> GetAll(IDbContext context, [CanBeNull] int[] permissionIds);
     }
 }

@@ -55,11 +55,11 @@ namespace PrineMex.DL.Repositories
         }
 
         /// <summary>
-        /// Filters by permission id despite the parameter name; an empty array gives an empty list.
+        /// Filters by permission id; an empty array gives an empty list.
         /// </summary>
-        public List<Permission> GetAll(IDbContext context, int[] types)
+        public List<Permission> GetAll(IDbContext context, int[] permissionIds)
         {
-            return GetDbSet(context).Where(p=> types.Contains(p.Id)).ToList();
+            return GetDbSet(context).Where(p=> permissionIds.Contains(p.Id)).ToList();
         }
 
         /// <summary>
