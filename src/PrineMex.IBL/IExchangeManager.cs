@@ -18,9 +18,6 @@ namespace PrineMex.IBL
     /// Scans and parses only; Save or ScanParseAndSaveExchange stores the result.
     /// </summary>
     ExchangeScanResult ScanAndParseExchange(string assetUnique, ManagementScope scope, List<SystemCredential> credentials, IDbContext dbContext);
-    /// <summary>
-    /// Despite its name, dbContext is a raw IDbConnection here.
-    /// </summary>
     ExchangeScanResult ScanParseAndSaveExchange(string assetUnique, ManagementScope scope, List<SystemCredential> credentials, IDbConnection connection);
     void Save(ExchangeScanResult scanResult, IDbContext dbContext);
     /// <summary>
