@@ -778,9 +778,8 @@ internal sealed class PageMigrator
     try
     {
       ReportStatus(StringResolver.qm(968269352) + tableName + StringResolver.qm(968269375), 1, StringResolver.qm(968262864));
-      int max;
-      maxIds.TryGetValue(tableKey, out max);
-      // A table with no recorded maximum gets 0 from TryGetValue, and 0 is passed as the bound.
+      // A table with no recorded maximum throws here, so the catch reports it as failed and nothing is deleted.
+      int max = maxIds[tableKey];
       executor.__n81f913a9583bb5a535c259d9(localConnection, StringResolver.qm(968269365) + tableKey + StringResolver.qm(968269530) + keyColumn + StringResolver.qm(968269524) + max.ToString());
       ReportStatus(tableName + StringResolver.qm(968269538), 1, StringResolver.qm(968262798));
     }
