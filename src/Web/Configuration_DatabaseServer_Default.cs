@@ -191,6 +191,7 @@ public partial class Configuration_DatabaseServer_Default : BasePage
 
     private void UpdateFunction(string server)
     {
+        General.ValidateCsrf();
         try
         {
             if (!string.IsNullOrEmpty(Request["chkr"]) && Request["chksm"] == Checksum(Request["chkr"])) //Cross Website Request Forgery - CWE-352

@@ -1,6 +1,7 @@
 <%@ Page Title="" Language="C#" MasterPageFile="~/configuration/Config.master" AutoEventWireup="true" Inherits="Configuration_DatabaseServer_Default" ResponseEncoding="utf-8" EnableViewState="false" EnableEventValidation="false" %>
 <%-- The server options of a scan server (?server=): the form of the code-behind's controls, saved
-     with save=1 and the chkr/chksm pair that Configuration_DatabaseServer_Default checks. --%>
+     with save=1, the chkr/chksm pair and the session's form token (main.master writes it into the form)
+     that Configuration_DatabaseServer_Default checks. --%>
 <asp:Content ID="HeadContentBlock" ContentPlaceHolderID="HeadContent" runat="server">
     <title>Server Options</title>
     <script type="text/javascript">
