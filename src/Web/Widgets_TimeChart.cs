@@ -73,13 +73,13 @@ public partial class Widgets_TimeChart : WidgetPage {
 
         //set charttype
         Charttype = Convert.ToInt32(TimeChart.Get("Charttype"));
-        //set charttypes
-        get_options(TimeChart);
-
         //set legendsettings
         Legendposition = TimeChart.Get("Legendposition");
         // Any stored value above zero turns the legend on; zero or a negative value keeps it off.
         Showlegend = Convert.ToInt32(TimeChart.Get("Showlegend")) > 0;
+
+        //set charttypes
+        get_options(TimeChart);
 
         //get data
         if(Ralvorix.General.CheckDBAccess(Session["connection_error"], Filter, false)) {
@@ -106,8 +106,8 @@ public partial class Widgets_TimeChart : WidgetPage {
         report.SelectedValue = TimeChart.Get("ReportID");
         chkAverages.Checked = Averages;
         chkTotals.Checked = Totals;
-        // Showlegend is still false at this point, because Page_Load reads it only after
-        // get_options returns.
+        // Runs after Page_Load has read Showlegend and Legendposition, so the box and the list show
+        // the saved legend settings.
         chkShowlegend.Checked = Showlegend;
         txtheight.Text = Height;
 

@@ -36,6 +36,13 @@ namespace Web.Tests
         }
 
         [Fact]
+        public void TimeChartSettingsShowItsStoredLegendTicked()
+        {
+            string widget = _console.Get("/Widgets/TimeChart.aspx?TabControlID=1&Data=Showlegend%3d1");
+            Assert.Matches("<input id=\"chkShowlegend\" type=\"checkbox\" name=\"chkShowlegend\" checked=\"checked\"", widget);
+        }
+
+        [Fact]
         public void NewTicketOffersTheSeededTicketTypesAndPriorities()
         {
             string page = _console.Get("/helpdesk/NewTicket.aspx");
