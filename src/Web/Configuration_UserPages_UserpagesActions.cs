@@ -116,11 +116,11 @@ public partial class Configuration_UserPages_UserpagesActions : System.Web.UI.Pa
                  SELECT * FROM (
 	                SELECT 
                         ROW_NUMBER() OVER (ORDER BY " + sortColumnText + @" " + sortDirectionText + @") AS 'Row', 
-                        IdDom AS '.0', [Domain] AS '.1',SamAccountName AS '.2', [Name] AS '.3', lastname AS '.4', ISNULL(Company, '') AS '.5', ISNULL(Title, '') AS '.6', ISNULL(Department, '') AS '.7'
+                        IdDom AS '.0', TsysAllowedAdmin.[Domain] AS '.1',SamAccountName AS '.2', [Name] AS '.3', lastname AS '.4', ISNULL(Company, '') AS '.5', ISNULL(Title, '') AS '.6', ISNULL(Department, '') AS '.7'
 
                         FROM dbo.TsysAllowedAdmin 
                         LEFT OUTER JOIN TsysDomain ON TsysDomain.IdDomain = TsysAllowedAdmin.Domain
-                        WHERE ISNULL(Domain, '') LIKE '%' + @DomainFilter + '%' AND ISNULL(SamAccountName, '') LIKE '%' + @NameFilter + '%'
+                        WHERE ISNULL(TsysAllowedAdmin.[Domain], '') LIKE '%' + @DomainFilter + '%' AND ISNULL(SamAccountName, '') LIKE '%' + @NameFilter + '%'
                 ) as Sub
                 WHERE Row BETWEEN @StartRow AND @EndRow
                 ORDER BY Row ", conn))
@@ -129,7 +129,7 @@ public partial class Configuration_UserPages_UserpagesActions : System.Web.UI.Pa
                         COUNT(*) AS '.0'
                         FROM dbo.TsysAllowedAdmin 
                         LEFT OUTER JOIN TsysDomain ON TsysDomain.IdDomain = TsysAllowedAdmin.Domain
-                        WHERE ISNULL(Domain, '') LIKE '%' + @DomainFilter + '%' AND ISNULL(SamAccountName, '') LIKE '%' + @NameFilter + '%'
+                        WHERE ISNULL(TsysAllowedAdmin.[Domain], '') LIKE '%' + @DomainFilter + '%' AND ISNULL(SamAccountName, '') LIKE '%' + @NameFilter + '%'
                         ", conn))
             {
                 tableCommand.CommandType = CommandType.Text;

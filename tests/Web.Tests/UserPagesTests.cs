@@ -4,8 +4,8 @@ using Xunit;
 namespace Web.Tests
 {
     /// <summary>
-    /// The user pages' allowed admins: the actions page lists them (sorted by name; its default sort by domain names
-    /// TsysDomain.domain beside an unqualified [Domain] of both tables, which no schema resolves) and deletes one.
+    /// The user pages' allowed admins: the actions page lists them (by default sorted by domain, or by name) and
+    /// deletes one.
     /// No page of the tree adds an allowed admin, so the test stores one as the database would hold it.
     /// </summary>
     [Collection("web console")]
@@ -36,6 +36,20 @@ namespace Web.Tests
             _console.Request(actions + "deladmin", "IDdom=7.00", out _, out _);
             Assert.Contains("value='0'", _console.Get(actions + "getallowedadmins&sort=1"));
             Assert.Contains("User actions", _console.Get("/Configuration/UserPages/Default.aspx"));
+        }
+
+        [Fact]
+        public void AllowedAdminsAreListedInTheDefaultOrderByDomain()
+        {
+            using (var connection = new SqlConnection($"Data Source=127.0.0.1,{_console.SqlPort};Initial Catalog=ralvorix;User ID=sa;Password=x"))
+            using (var insert = new SqlCommand("INSERT INTO TsysAllowedAdmin (IdDom, Domain, SamAccountName, Name, lastname) VALUES (8, 'SALES', 'asmith', 'Ann', 'Smith')", connection))
+            {
+                connection.Open();
+                insert.ExecuteNonQuery();
+            }
+            const string actions = "/Configuration/UserPages/UserpagesActions.aspx?action=";
+            Assert.Matches("<td>\\s*SALES\\s*</td>\\s*<td>\\s*Ann Smith\\s*</td>", _console.Get(actions + "getallowedadmins"));
+            _console.Request(actions + "deladmin", "IDdom=8.00", out _, out _);
         }
     }
 }

@@ -8061,6 +8061,7 @@ GO
 
 CREATE TABLE [dbo].[TsysDomain] (
     [IdDomain] nvarchar(max) NULL,
+    [Domain] nvarchar(max) NULL,
     [ldapAdmin] nvarchar(max) NULL
 )
 GO
