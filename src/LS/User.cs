@@ -272,8 +272,8 @@ namespace LS
             HttpContext context = HttpContext.Current;
             if (user.IsAgent() && context != null && context.Session != null)
             {
-                // The agents' helpdesk settings (e-mails, shortcuts), which the helpdesk pages read.
-                context.Session["agentconfig"] = DB.ExecuteDataset("SELECT * FROM agentconfiguration");
+                // The agent's helpdesk settings (e-mails, shortcuts), which the helpdesk pages read: its own row, else the defaults.
+                context.Session["agentconfig"] = DB.ExecuteDataset("SELECT * FROM agentconfiguration WHERE agentid = @agentid OR agentid IS NULL ORDER BY agentid DESC", DB.NewDBParameter("@agentid", user.AgentId));
             }
             user.ReadSettings();
             return user;

@@ -64,7 +64,7 @@ public partial class usersettings
         }
         language = user.Lang;
         webusername = user.Displayname;
-        agconf = DB.ExecuteDataset("SELECT TOP 1 emailoncreation, emailonassigned, emailonstatechange, emailonteamchange, emailonmyupdate, emailonagentupdate, emailonclientupdate, shortcuts FROM agentconfiguration");
+        agconf = DB.ExecuteDataset("SELECT TOP 1 emailoncreation, emailonassigned, emailonstatechange, emailonteamchange, emailonmyupdate, emailonagentupdate, emailonclientupdate, shortcuts FROM agentconfiguration WHERE agentid = @agentid OR agentid IS NULL ORDER BY agentid DESC", DB.NewDBParameter("@agentid", user.AgentId));
         hdSettings = Application["hdsetup"] as DataTable ?? DB.ExecuteDataset("SELECT * FROM htblSystemSettings");
         templatetypes = LS.Controllers.Helpdesk.TemplateController.GetCachedTemplates().Values.GroupBy(t => t.TemplateTypeID).ToDictionary(g => g.Key, g => g.Count());
     }

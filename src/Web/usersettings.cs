@@ -85,7 +85,7 @@ public partial class usersettings : System.Web.UI.Page
 
     private void UpdateAgentmails() {
 
-        WSMySql.ExecQuery(string.Format("UPDATE agentconfiguration SET emailoncreation={0}, emailonassigned={1}, emailonstatechange = {2}, emailonteamchange = {3}, emailonmyupdate = {4}, emailonagentupdate = {5}, emailonclientupdate = {6}, shortcuts= {7}",
+        DB.ExecuteNonQuery(string.Format("INSERT INTO agentconfiguration (agentid) SELECT @agentid WHERE NOT EXISTS (SELECT 1 FROM agentconfiguration WHERE agentid = @agentid); UPDATE agentconfiguration SET emailoncreation={0}, emailonassigned={1}, emailonstatechange = {2}, emailonteamchange = {3}, emailonmyupdate = {4}, emailonagentupdate = {5}, emailonclientupdate = {6}, shortcuts= {7} WHERE agentid = @agentid",
             bool.Parse(Request["emailoncreation"] == null ? "false" : Request["emailoncreation"]) ? 1 : 0,
             bool.Parse(Request["emailonassigned"] == null ? "false" : Request["emailonassigned"]) ? 1 : 0,
             bool.Parse(Request["emailonstatechange"] == null ? "false" : Request["emailonstatechange"]) ? 1 : 0,
@@ -93,7 +93,7 @@ public partial class usersettings : System.Web.UI.Page
             bool.Parse(Request["emailonmyupdate"] == null ? "false" : Request["emailonmyupdate"]) ? 1 : 0,
             bool.Parse(Request["emailonagentupdate"] == null ? "false" : Request["emailonagentupdate"]) ? 1 : 0,
             bool.Parse(Request["emailonclientupdate"] == null ? "false" : Request["emailonclientupdate"]) ? 1 : 0,
-            bool.Parse(Request["shortcuts"] == null ? "false" : Request["shortcuts"]) ? 1 : 0));
+            bool.Parse(Request["shortcuts"] == null ? "false" : Request["shortcuts"]) ? 1 : 0), DB.NewDBParameter("@agentid", LS.User.Current().AgentId));
 
     }
 

@@ -1,4 +1,5 @@
 using System;
+using System.Data.SqlClient;
 using System.Net;
 using System.Text.RegularExpressions;
 using Xunit;
@@ -103,6 +104,22 @@ namespace Web.Tests
             Assert.Contains("{\"id\":" + id + ",\"title\":\"Replace fuser\",\"description\":\"Floor 2\",\"start\":\"2026-12-15T10:00:00\"",
                 Post("/Calendar/CalendarActions.aspx?action=schedule&search=fuser", "start=1796000000000&end=1798000000000&mode=month"));
             Assert.Contains("\"Replace fuser\"", _console.Get("/Calendar/Default.aspx?eid=" + id));
+        }
+
+        [Fact]
+        public void AgentMailSettingsAreStoredForTheSignedInAgentAlone()
+        {
+            // Every box unticked, as the settings form posts it: the signed-in agent's settings (the built-in admin is
+            // agent 1) change, the defaults every other agent reads stay ticked.
+            _console.Request("/usersettings.aspx?action=agentmails", "", out _, out _);
+            using (var connection = new SqlConnection($"Data Source=127.0.0.1,{_console.SqlPort};Initial Catalog=ralvorix;User ID=sa;Password=x"))
+            using (var rows = new SqlCommand("SELECT COUNT(*) FROM agentconfiguration WHERE emailonassigned = 1", connection))
+            {
+                connection.Open();
+                Assert.Equal(1, Convert.ToInt32(rows.ExecuteScalar()));
+                rows.CommandText = "SELECT COUNT(*) FROM agentconfiguration WHERE agentid = 1 AND emailonassigned = 0";
+                Assert.Equal(1, Convert.ToInt32(rows.ExecuteScalar()));
+            }
         }
 
         private string Post(string path, string form)

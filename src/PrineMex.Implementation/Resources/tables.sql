@@ -1032,6 +1032,7 @@ CREATE TABLE [dbo].[AdObject] (
 GO
 
 CREATE TABLE [dbo].[agentconfiguration] (
+    [agentid] int NULL,
     [emailoncreation] bit NOT NULL DEFAULT 1,
     [emailonassigned] bit NOT NULL DEFAULT 1,
     [emailonstatechange] bit NOT NULL DEFAULT 1,
