@@ -221,6 +221,18 @@ INSERT INTO IpRangeScanningTargetCredential (CredId, ScanningTargetId, Priority)
             Assert.True(Assert.Single(cache.GetData()).IsMatch("pc1-lab"));
         }
 
+        [Fact]
+        public void AnOrdinaryMacIsNotBlacklistedAndTheStoredPatternsAreConsulted()
+        {
+            Insert("INSERT INTO tsysMacBlacklist (Regex) VALUES ('^00155D')");
+            var cache = new TsysMacBlacklistCache();
+            cache.Update(_database.Connection);
+            var filter = new MacAddressBlackListFilter(new PrineMex.Utilities.Logging.FileLogger(PrineMex.Utilities.Logging.LogSection.Rules), cache);
+
+            Assert.False(filter.IsMatch("001A2B3C4D5E"));
+            Assert.True(filter.IsMatch("00155D012345"));
+        }
+
         private void Insert(string sql)
         {
             DB.Instance.ExecuteNonQuery(_database.Connection, sql);

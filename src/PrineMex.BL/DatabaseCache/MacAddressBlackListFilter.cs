@@ -111,7 +111,7 @@ namespace PrineMex.BL.DatabaseCache
                 {
                     match = true;
                 }
-                else if ("4280EF3C567890ABCDEF123456789".Contains(mac[1]))
+                else if ("4280EF3C567890ABCDEF123456789".Contains(mac))
                 {
                     match = true;
                 }
