@@ -43,6 +43,7 @@ namespace PrineMex.BL.Tests
             Assert.Equal(userId, Int("SELECT fromUserId FROM nt_tickets WHERE subject = 'Printer jams'"));
             int ticketId = Int("SELECT ticketid FROM nt_tickets");
             Assert.Equal("It jams on page 2.", DB.Instance.ExecuteScalar(_conn, "SELECT note FROM nt_notes WHERE ticketid = " + ticketId + " AND type = 3"));
+            Assert.Equal("It jams on page 2.", DB.Instance.ExecuteScalar(_conn, "SELECT Body FROM nt_tickets WHERE ticketid = " + ticketId));
             Assert.Contains("Ticket " + ticketId + " created", output);
         }
 

@@ -822,7 +822,7 @@ namespace PrineMex.BL.Mailing
                 newTicket.Subject = MailConfig.UnquoteString(newTicket.Subject);
                 DB.Instance.ExecuteInsert(conn, sql, out ticketId,
                                           DB.Instance.NewDBParameter("subject", newTicket.Subject),
-                                          DB.Instance.NewDBParameter("body", newTicket.Subject),
+                                          DB.Instance.NewDBParameter("body", newTicket.Body),
                                           DB.Instance.NewDBParameter("priority",
                                                                      newTicket.Priority),
                                           DB.Instance.NewDBParameter("statusid", newTicket.TicketStateId),
