@@ -182,6 +182,24 @@ INSERT INTO tblAirWatchDevice (AssetID, AirWatchUserId, AirWatchOrganizationGrou
         }
 
         [Fact]
+        public void TheCleanupsAndSccmsAssetStateLandsOnTheCustomRowOfThatAssetNotOnTheRowWithThatId()
+        {
+            _sql.LoadSchema();
+            // The custom rows' own ids 1, 2, 3 belong to the assets 7, 1 and 2.
+            DB.Instance.ExecuteNonQuery(_sql.Connection, "INSERT INTO tAssetCustom (AssetID, State, DmidecodeError) VALUES (7, 1, 0), (1, 1, 0), (2, 1, 0)");
+            var repository = new global::PrineMex.DL.Repositories.AssetCustomRepository(new global::PrineMex.DL.Toolkit.DbContextFactory());
+
+            using (var context = new global::PrineMex.DL.Toolkit.DbContextFactory().Create())
+            {
+                repository.SetAssetCustomState(new List<int> { 1 }, global::PrineMex.Domain.Enums.AssetCustomStateEnum.NonActive, context);
+                repository.SetAssetCustomState(2, global::PrineMex.Domain.Enums.AssetCustomStateEnum.ChangeToWindows, context);
+            }
+
+            Assert.Equal(new[] { "1:2", "2:3", "7:1" }, DB.Instance.ExecuteDataset(_sql.Connection, "SELECT AssetID, State FROM tAssetCustom ORDER BY AssetID").Rows
+                .Cast<System.Data.DataRow>().Select(r => r[0] + ":" + r[1]));
+        }
+
+        [Fact]
         public void AScannedMachineSharingItsMacWithAnAwsAssetTakesOverItsInstanceAndStays()
         {
             _sql.LoadSchema();

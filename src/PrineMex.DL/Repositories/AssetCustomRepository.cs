@@ -42,9 +42,8 @@ namespace PrineMex.DL.Repositories
         public void SetAssetCustomState(int assetId, AssetCustomStateEnum assetCustomState, IDbContext context)
         {
             // Issues a single UPDATE on the server through Z.EntityFramework.Plus without loading
-            // the entity, so the context's tracked copy keeps its old State. Despite the parameter
-            // name, it matches on Id, not AssetID.
-            context.Set<AssetCustom>().Where(x => x.Id == assetId).Update(x => new AssetCustom
+            // the entity, so the context's tracked copy keeps its old State. It matches on AssetID.
+            context.Set<AssetCustom>().Where(x => x.AssetID == assetId).Update(x => new AssetCustom
             {
                 State = (int)assetCustomState
             });
@@ -52,9 +51,9 @@ namespace PrineMex.DL.Repositories
 
         public void SetAssetCustomState(List<int> assetsIds, AssetCustomStateEnum assetCustomState, IDbContext context)
         {
-            // Translates to an IN list over the given ids in one UPDATE; an empty list updates no
+            // Translates to an IN list over the given asset ids in one UPDATE; an empty list updates no
             // rows.
-            context.Set<AssetCustom>().Where(x => assetsIds.Contains(x.Id)).Update(x => new AssetCustom
+            context.Set<AssetCustom>().Where(x => assetsIds.Contains(x.AssetID)).Update(x => new AssetCustom
             {
                 State = (int)assetCustomState
             });
