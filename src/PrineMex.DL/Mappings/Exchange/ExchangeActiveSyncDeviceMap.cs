@@ -81,7 +81,7 @@ this.Property(x => x.DeviceFriendlyName)
                 .HasMaxLength(256);
 
 this.Property(x => x.Name)
-           .HasColumnName("sDeviceID")
+           .HasColumnName("sName")
                .HasColumnType(GetDbType("NVarChar"))
            .IsOptional()
                 .HasMaxLength(256);
