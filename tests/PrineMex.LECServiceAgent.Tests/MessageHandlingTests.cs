@@ -13,6 +13,7 @@ using PrineMex.BL;
 using PrineMex.BL.DatabaseCache;
 using PrineMex.DL.Infrastructure;
 using PrineMex.DL.Repositories;
+using PrineMex.DL.Repositories.Configuration;
 using PrineMex.DL.Repositories.ScanningTargetCredentials;
 using PrineMex.DL.Repositories.ScanningTargets;
 using PrineMex.DL.Toolkit;
@@ -297,6 +298,25 @@ namespace PrineMex.LECServiceAgent.Tests
 
             Assert.Equal(new[] { "rel-1", "rel-3" }, sent.Select(result => result.CloudId));
             Assert.Equal(2, Convert.ToInt32(DB.Instance.ExecuteScalar(sql.Connection, "SELECT COUNT(*) FROM AssetRelation")));
+        }
+
+        /// <summary>
+        /// Unlinking removes the agent's own cloud settings and leaves the public settings stored for another environment.
+        /// </summary>
+        [Fact]
+        public void RemovingTheRemoteConfigurationKeepsThePublicSettingsOfAnotherEnvironment()
+        {
+            using (var database = new SqlServerStandIn().LoadSchema())
+            {
+                DB.Instance.ExecuteNonQuery(database.Connection, "INSERT INTO RemoteConfiguration (Category, Environment, ConfigurationKey, ConfigurationValue) VALUES " +
+                    "(0, 0, '.crsettings', 'a'), (0, 0, '.crsettings.public', 'b'), (0, 6, '.crsettings.public', 'c')");
+                var contexts = new DbContextFactory();
+
+                new CloudApiManager(contexts, new Fake<ICloudConfigurationRepository>().Object, new Fake<IEnterpriseServiceAgent>().Object, new RemoteConfigurationRepository(contexts),
+                    new Fake<ISystemUpdateRepository>().Object, new Fake<ILecAuthenticationManager>().Object, new Fake<IScanConfig>().Object, new Fake<IDB>().Object).RemoveRemoteConfiguration();
+
+                Assert.Equal("c", DB.Instance.ExecuteScalar(database.Connection, "SELECT ConfigurationValue FROM RemoteConfiguration"));
+            }
         }
 
         [Fact]

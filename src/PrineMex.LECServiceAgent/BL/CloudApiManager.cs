@@ -119,14 +119,13 @@ namespace PrineMex.LECServiceAgent.BL
         public void RemoveRemoteConfiguration()
         {
             var environment = EnvironmentHelper.GetCurrentEnvironmentForComponent(RalvorixComponent.RalvorixAgent);
-            // Matches the cloud secrets entry only for the current agent environment, but the
-            // public settings entry in every category and environment, so all copies of the public
-            // settings are removed.
+            // Matches the cloud secrets entry and the public settings entry of the current agent
+            // environment only; other categories and environments keep theirs.
             var remoteConfigEntities = remoteConfigurationRepository.FindBy(rc =>
-                                                                       (rc.Category == ConfigurationCategory.Cloud &&
-                                                                        rc.Environment == environment &&
-                                                                        rc.ConfigurationKey == Constants.CloudConfigurationSettings) ||
-                                                                       (rc.ConfigurationKey == Constants.CloudConfigurationPublicSettings), null
+                                                                       rc.Category == ConfigurationCategory.Cloud &&
+                                                                       rc.Environment == environment &&
+                                                                       (rc.ConfigurationKey == Constants.CloudConfigurationSettings ||
+                                                                        rc.ConfigurationKey == Constants.CloudConfigurationPublicSettings), null
             );
             // Skips the remove-and-save round trip when nothing matches; an empty result leaves
             // the database untouched.
