@@ -37,10 +37,10 @@ namespace PrineMex.LECServiceAgent.BL.MessageHandling
                     // The new relation id is kept on the message, so the result, and the failure
                     // result if saving throws, report that id.
                     param.RelationId = _repository.AddAssetGroupLink(param.AssetGroupId, param.AssetId, context);
-                    // The success result is added before SaveChanges. If saving throws, this
-                    // result stays in the list and a failure result is added after it.
-                    AddMessageResult(OnPremToLecMessageAction.AddAssetGroupLink, param.CloudId, param.RelationId.ToString(), messageResults, TypeName, true);
+                    // The success result is added after SaveChanges. If saving throws, only the
+                    // failure result is in the list.
                     context.SaveChanges();
+                    AddMessageResult(OnPremToLecMessageAction.AddAssetGroupLink, param.CloudId, param.RelationId.ToString(), messageResults, TypeName, true);
                 }
             }
             catch (Exception ex)
@@ -71,8 +71,8 @@ namespace PrineMex.LECServiceAgent.BL.MessageHandling
                     // The link is found by its group and asset ids. The relation id in the message
                     // is used only in the result.
                     _repository.DeleteAssetGroupLink(param.AssetGroupId, param.AssetId, context);
-                    AddMessageResult(OnPremToLecMessageAction.DeleteAssetGroupLink, param.CloudId, param.RelationId.ToString(), messageResults, TypeName, true);
                     context.SaveChanges();
+                    AddMessageResult(OnPremToLecMessageAction.DeleteAssetGroupLink, param.CloudId, param.RelationId.ToString(), messageResults, TypeName, true);
                 }
             }
             catch (Exception ex)
