@@ -7,11 +7,13 @@ using PrineMex.Domain.Lec.Enums;
 using PrineMex.IDL.Lec;
 using PrineMex.IDL.Toolkit;
 using PrineMex.LECServiceAgent.BL;
+using PrineMex.LECServiceAgent.BL.Factories;
 using PrineMex.LECServiceAgent.BL.Jobs;
 using PrineMex.LECServiceAgent.Domain.Enums;
 using PrineMex.LECServiceAgent.Interfaces.IBL;
 using PrineMex.LECServiceAgent.Interfaces.IBL.Licenses;
 using PrineMex.Utilities;
+using PrineMex.Utilities.Sql;
 using Xunit;
 
 namespace PrineMex.LECServiceAgent.Tests
@@ -110,6 +112,17 @@ namespace PrineMex.LECServiceAgent.Tests
 
             Assert.Equal(1, journal.Count("UnlinkInstallationAndRemoveCloudConfiguration"));
             Assert.Equal(0, journal.Count("DoInitialPush"));
+        }
+
+        [Fact]
+        public void JobConfigurationOfAFullSqlServerIsNotSqlExpress()
+        {
+            var scanConfig = ScanConfig();
+            scanConfig.ConnectionString = "Server=db01;Database=ralvorix";
+            scanConfig.IsSqlServer = true;
+            scanConfig.SqlServerEngine = SqlServerEngines.Standard;
+
+            Assert.False(new ServiceIntegrationConfigurationFactory(scanConfig).Create(LinkedConfiguration()).IsSqlExpress);
         }
 
         [Fact]

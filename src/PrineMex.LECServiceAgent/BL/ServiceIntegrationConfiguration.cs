@@ -4,6 +4,7 @@ using PrineMex.Domain.Lec;
 using PrineMex.LECServiceAgent.Interfaces.IBL;
 using PrineMex.Status;
 using PrineMex.Roundtrip;
+using PrineMex.Utilities.Sql;
 
 namespace PrineMex.LECServiceAgent.BL;
 
@@ -38,8 +39,8 @@ public class ServiceIntegrationConfiguration : IServiceIntegrationConfiguration,
         // Taken from the static LecSettings, not from cloudConfig, so it is shared by every
         // instance.
         _grpcConnectionString = LecSettings.LecGrpcConnectionString;
-        // IsSqlExpress is filled from scanConfig.IsSqlServer as it stands.
-        _isSqlExpress = scanConfig.IsSqlServer;
+        // IsSqlExpress is true only for the Express engine edition.
+        _isSqlExpress = scanConfig.SqlServerEngine == SqlServerEngines.SqlExpress;
         _sqlServerVersionFull = scanConfig.SqlServerVersionFull;
         _sqlServerFriendlyName = scanConfig.ThisServer;
         // Sent as an HTTP Bearer authorization value; a null access token gives "Bearer " with
