@@ -44,14 +44,14 @@ namespace PrineMex.SA
         }
 
         /// <summary>
-        /// Disk metrics are queried with cpuQuery, and the row name is read through the
-        /// NetworkPerformanceProperties.Name key.
+        /// Disk metrics are queried with physicalDiskQuery (the _Total physical disk row), and the
+        /// row name is read through the NetworkPerformanceProperties.Name key.
         /// </summary>
         public IEnumerable<ScanMetric> ProcessDiskPerformanceStats(ManagementScope scope, PerformanceMetrics requestedMetrics)
         {
             // The searcher is owned and disposed by this method, unlike the network variant, which
             // uses one supplied by the caller.
-            using var performanceStats = new ManagementObjectSearcher(scope, cpuQuery);
+            using var performanceStats = new ManagementObjectSearcher(scope, physicalDiskQuery);
             var performanceStatsResult = performanceStats.Get().GetEnumerator();
             using var dispose = performanceStatsResult;
             string metricName;
