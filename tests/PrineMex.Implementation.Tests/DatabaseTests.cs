@@ -126,6 +126,19 @@ namespace PrineMex.Implementation.Tests
         }
 
         [Fact]
+        public void ALinuxAgentsTotalMemoryWithoutAUnitIsReadAsKilobytes()
+        {
+            _sql.LoadSchema();
+            DB.Instance.ExecuteNonQuery(_sql.Connection, "INSERT INTO tblAssets (AssetName, Assettype) VALUES ('lin1', 103)");
+            const string scan = @"{""ScanResultType"": 1, ""MacAddresses"": [], ""SystemInfo"": {""NetworkNodeHostname"": ""lin1"", ""KernelName"": ""Linux"", ""TotalMemory"": ""16384000"", ""CpuCount"": 2}}";
+            var asset = new Asset { AssetID = "1", LinuxScanResult = JsonConvert.DeserializeObject<LinuxScanResult>(scan, EchoManager.JsonDeserializationSettings) };
+
+            new LinuxScanningRepository().SaveLinuxInfo(asset, _sql.Connection);
+
+            Assert.Equal(16000.0, Convert.ToDouble(DB.Instance.ExecuteScalar(_sql.Connection, "SELECT memory FROM tblAssets WHERE AssetID = 1")));
+        }
+
+        [Fact]
         public void AReportsStoredQueryIsWhatTheMailerAndTheDeploymentsRun()
         {
             var tables = File.ReadAllText(Path.Combine(SqlServerStandIn.Root, "src/PrineMex.Implementation/Resources/tables.sql"));

@@ -151,7 +151,8 @@ public class LinuxScanningRepository
 				sqlcon);
 			TableUpdater.UpdateTable(dbDataAdapter, "LINUXSYSTEM", dataTable, sqlcon);
 			// TotalMemory is text such as "8 GB" or "16384000 kB", with the unit after the first
-			// space. It is normalised to megabytes; blank text gives 0.
+			// space, or a bare number such as "16384000". It is normalised to megabytes; blank
+			// text gives 0.
 			string totalMemory = asset.LinuxScanResult.SystemInfo.TotalMemory;
 			long memoryMb;
 			if (string.IsNullOrWhiteSpace(totalMemory))
@@ -164,17 +165,17 @@ public class LinuxScanningRepository
 				int spaceIndex = totalMemory.IndexOf(' ');
 				string unit = "";
 				// With the space at index 0 there cannot be one after Trim, so only a positive
-				// index marks a unit.
+				// index marks a unit, which is then cut off the number.
 				if (spaceIndex > 0)
 				{
 					unit = totalMemory.Substring(spaceIndex).ToLowerInvariant().Trim();
+					totalMemory = totalMemory.Remove(spaceIndex);
 				}
 
-				totalMemory = totalMemory.Remove(spaceIndex);
 				memoryMb = Convert.ToInt64(totalMemory);
 				// "mb" and "megabytes" are kept as they are. "gb" is multiplied, and any other
-				// unit is read as kilobytes and divided. For example, "8 GB" gives 8192 and
-				// "16384000 kB" gives 16000 (integer division).
+				// unit, or none, is read as kilobytes and divided. For example, "8 GB" gives 8192
+				// and "16384000 kB" or "16384000" gives 16000 (integer division).
 				if (unit != "mb" && unit != "megabytes")
 				{
 					if (unit == "gb")
