@@ -433,12 +433,11 @@ namespace PrineMex.BL.Powershell
 
         private void ProcessResult(int assetId, List<PSObject> currentResult, PowershellDefinition def, IDbContext dbContext)
         {
-            // Row indexes restart at 1 for every result object and increase per column, not per
-            // object.
-            var valueRowIndex = 1;
+            // Each result object is one row: all its values get that row's index, counting from 1.
+            var valueRowIndex = 0;
             foreach (var resultRow in currentResult)
             {
-                valueRowIndex = 1;
+                valueRowIndex++;
                 foreach (var powershellColumnDef in def.PowershellColumnDefinitions)
                 {
                     // With a single column the whole object's string form is stored; with several
@@ -470,10 +469,6 @@ namespace PrineMex.BL.Powershell
 
                             _powershellResultRepository.Add(powershellResult, dbContext);
                         }
-
-                        // The index advances even when a member is missing, so indexes stay
-                        // aligned with column position.
-                        valueRowIndex++;
                     }
                 }
             }
