@@ -143,13 +143,13 @@ namespace PrineMex.BL.Helper
             LogSection logSection, LogLevel logLevel)
         {
             // Only logs a warning. The returned value is taken from the registry manager again.
-            if (!registryManager.GetTlsResult("1.2"))
+            if (!registryManager.GetTlsResult(TlsRegistryKeyDetail.SubKeypath64BitTlsTwoDot0))
             {
                 Logging.LogSection(logSection, logLevel,
                     "Warning: can not detect whether TLS 1.2 is active (was not able to get a TLS 1.2 connection with 'https://ralvorix.com').");
             }
 
-            return registryManager.GetTlsResult("1.2");
+            return registryManager.GetTlsResult(TlsRegistryKeyDetail.SubKeypath64BitTlsTwoDot0);
         }
 
 
