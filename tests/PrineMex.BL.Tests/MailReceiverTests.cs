@@ -1,5 +1,7 @@
 using System;
+using System.Collections;
 using System.Data;
+using System.Linq;
 using System.Reflection;
 using System.Runtime.Remoting.Messaging;
 using System.Runtime.Remoting.Proxies;
@@ -30,6 +32,10 @@ namespace PrineMex.BL.Tests
 
         public void Dispose()
         {
+            Config("CanNotAddClient", false);
+            Config("AddNewClient", (int)MailConfig.EmailAccount.AddNewClientType.yes);
+            Config("DefaultAccount", null);
+            Queue().Clear();
             _database.Dispose();
         }
 
@@ -61,6 +67,20 @@ namespace PrineMex.BL.Tests
             Assert.Equal(1, Int("SELECT COUNT(*) FROM nt_tickets WHERE IsPiggyBacker = 1"));
         }
 
+        [Fact]
+        public void EachUnknownSenderOfAMailThatMayNotBecomeAClientGetsARefusalOfItsOwn()
+        {
+            Config("CanNotAddClient", true);
+            Config("AddNewClient", (int)MailConfig.EmailAccount.AddNewClientType.onlyForDomains);
+            Config("DefaultAccount", new MailConfig.EmailAccount { AccountId = 1, Address = "helpdesk@example.com", UsernameOutgoing = "helpdesk", ServerOutgoing = "127.0.0.1", ServerPortOutgoing = SqlServerStandIn.FreePort() });
+            MailMessage mail = Mail("jane@example.com", "Printer jams", "It jams on page 2.");
+            mail.From.Add(new MailAddress("bob@example.com"));
+
+            Assert.Equal(EmailAction.Ignore, Receive(mail, out _));
+            // No SMTP server answers on the account's port, so the replies stay queued.
+            Assert.Equal(new[] { "jane@example.com", "bob@example.com" }, Queue().Cast<MailSenderClass>().Select(n => string.Join(", ", n.MailMessage.To.Select(a => a.Address))));
+        }
+
         private EmailAction Receive(MailMessage mail, out string output)
         {
             var account = new MailConfig.EmailAccount { AccountId = 1, Address = "helpdesk@example.com" };
@@ -73,6 +93,18 @@ namespace PrineMex.BL.Tests
             mail.From.Add(new MailAddress(from));
             mail.To.Add(new MailAddress("helpdesk@example.com"));
             return mail;
+        }
+
+        /// <summary>Sets a mail setting as the mail polling thread reads it from the database.</summary>
+        private static void Config(string name, object value)
+        {
+            typeof(MailConfig).GetProperty(name).SetValue(null, value);
+        }
+
+        /// <summary>The mails queued for sending.</summary>
+        private static IList Queue()
+        {
+            return (IList)typeof(MailSender).GetField("MailList", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
         }
 
         private int Int(string sql)

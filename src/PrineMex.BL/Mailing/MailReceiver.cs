@@ -1533,8 +1533,8 @@ namespace PrineMex.BL.Mailing
                             break;
                     }
 
-                    // Sender and Subject are read by the same index, so entry i of each belongs to
-                    // the same message.
+                    // Each sender of the mail gets a copy of the reply of its own, under the mail's
+                    // one subject.
                     for (int i = 0; i < infoWrapper.Sender.Count(); i++)
                     {
                         // A reply is only queued when the sender is not blank and a default
@@ -1542,12 +1542,13 @@ namespace PrineMex.BL.Mailing
                         if (!string.IsNullOrWhiteSpace(infoWrapper.Sender[i]) &&
                             !string.IsNullOrWhiteSpace(MailConfig.DefaultAccount.Address))
                         {
-                            Mailing.AddAutoReplyMailHeaders(reply);
-                            reply.Subject = infoWrapper.Subject[i];                          
-                            reply.To.Add(new Rebex.Mime.Headers.MailAddress(infoWrapper.Sender[i]));
-                            reply.From.Add(new Rebex.Mime.Headers.MailAddress(MailConfig.DefaultAccount.Address, MailConfig.DefaultAccount.DisplayName));
+                            var senderReply = reply.Clone();
+                            Mailing.AddAutoReplyMailHeaders(senderReply);
+                            senderReply.Subject = infoWrapper.Subject[0];                          
+                            senderReply.To.Add(new Rebex.Mime.Headers.MailAddress(infoWrapper.Sender[i]));
+                            senderReply.From.Add(new Rebex.Mime.Headers.MailAddress(MailConfig.DefaultAccount.Address, MailConfig.DefaultAccount.DisplayName));
                             
-                            MailSender.PushMailItem(new MailSenderClass(MailConfig.DefaultAccount, reply, 0, 0, false, false, dateTimeService.GetDatabaseDateTime(), 0, null, MailConfig.DefaultAccount.ProtocolOutgoing));                            
+                            MailSender.PushMailItem(new MailSenderClass(MailConfig.DefaultAccount, senderReply, 0, 0, false, false, dateTimeService.GetDatabaseDateTime(), 0, null, MailConfig.DefaultAccount.ProtocolOutgoing));                            
                         }
                     }
                     // Mail goes out through EWS when the default account sends with EWS, and
