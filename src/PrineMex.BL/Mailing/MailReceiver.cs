@@ -850,7 +850,9 @@ namespace PrineMex.BL.Mailing
                     {
                         const string sqlFormat =
                             "INSERT INTO nt_tickets_events (Date, EndDate, Title, Description, TicketId, TypeId, AllDay, ShowToTeam) VALUES (@Date, @EndDate, @Title, @Description, @TicketId, @TypeId, @AllDay, @ShowToTeam)";
-                        DB.Instance.ExecuteNonQuery(conn, sqlFormat, DB.Instance.NewDBParameter("TicketId", ticketId),
+                        // The insert returns the event id, which links the agents and teams below to
+                        // that event.
+                        DB.Instance.ExecuteInsert(conn, sqlFormat, out int eventid, DB.Instance.NewDBParameter("TicketId", ticketId),
                                                     DB.Instance.NewDBParameter("Date",
                                                                                t.Date),
                                                     DB.Instance.NewDBParameter("EndDate", t.EndDate),
@@ -860,20 +862,6 @@ namespace PrineMex.BL.Mailing
                                                     DB.Instance.NewDBParameter("TypeId", t.TypeId),
                                                     DB.Instance.NewDBParameter("AllDay", t.AllDay),
                                                     DB.Instance.NewDBParameter("ShowToTeam", t.ShowToTeam));
-                        // SCOPE_IDENTITY() returns the event id just inserted on this connection.
-                        // It links the agents and teams below to that event.
-                        int eventid = Utils.FixDbNullInt(DB.Instance.ExecuteScalar(conn, "select SCOPE_IDENTITY()",
-                            DB.Instance.NewDBParameter("TicketId", ticketId),
-                                                    DB.Instance.NewDBParameter("Date",
-                                                                               t.Date),
-                                                    DB.Instance.NewDBParameter("EndDate", t.EndDate),
-                                                    DB.Instance.NewDBParameter("Title", t.Title + "[" + ticketId.ToString() + "]"),
-                                                    DB.Instance.NewDBParameter("Description", t.Description),
-                                                    DB.Instance.NewDBParameter("Status", 0),
-                                                    DB.Instance.NewDBParameter("TypeId", t.TypeId),
-                                                    DB.Instance.NewDBParameter("AllDay", t.AllDay),
-                                                    DB.Instance.NewDBParameter("ShowToTeam", t.ShowToTeam)
-                            ));
                         //Create helper tables after eventid creation
                         foreach (KeyValuePair<int, bool> agent in t.AgentDic)
                         {
