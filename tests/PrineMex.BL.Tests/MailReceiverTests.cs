@@ -54,6 +54,16 @@ namespace PrineMex.BL.Tests
         }
 
         [Fact]
+        public void ANewTicketPointsAtItsCreationHistory_ChangedLastByItsSender()
+        {
+            Receive(Mail("jane@example.com", "Printer jams", "It jams on page 2."), out _);
+
+            int ticketId = Int("SELECT ticketid FROM nt_tickets");
+            Assert.Equal(Int("SELECT MAX(HistoryID) FROM Histories WHERE TicketID = " + ticketId), Int("SELECT lastmodified FROM nt_tickets"));
+            Assert.Equal(Int("SELECT userid FROM nt_users WHERE email1 = 'jane@example.com'"), Int("SELECT userid_modified FROM nt_tickets"));
+        }
+
+        [Fact]
         public void AReplyNamingTheTicketIsANoteOnIt_FromAnotherSenderANewTicket()
         {
             Receive(Mail("jane@example.com", "Printer jams", "It jams on page 2."), out _);

@@ -647,7 +647,7 @@ namespace PrineMex.BL.Mailing
                 else
                 {
                     DB.Instance.ExecuteNonQuery(conn,
-                        "UPDATE nt_tickets SET IsPiggyBacker=@isPiggyBacker, lastmodified =' ' WHERE ticketid = @ticketid",
+                        "UPDATE nt_tickets SET IsPiggyBacker=@isPiggyBacker WHERE ticketid = @ticketid",
                         DB.Instance.NewDBParameter("noteid", noteId),
                         DB.Instance.NewDBParameter("isPiggyBacker", isPiggyBacker),
                         DB.Instance.NewDBParameter("hisType", HistoryType.TicketCreated),
