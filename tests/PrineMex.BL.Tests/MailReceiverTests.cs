@@ -64,6 +64,17 @@ namespace PrineMex.BL.Tests
         }
 
         [Fact]
+        public void ANewSenderFromAClientsMailDomainBecomesAContactOfThatClient()
+        {
+            DB.Instance.ExecuteNonQuery(_conn, "INSERT INTO nt_clients (clientid, clientuserid, ClientName, ticket2contact) VALUES (7, 42, 'Acme', 'Jim')");
+            DB.Instance.ExecuteNonQuery(_conn, "INSERT INTO nt_clientdomains (clientid, domainname) VALUES (7, 'acme.com')");
+
+            Receive(Mail("jane@acme.com", "Printer jams", "It jams on page 2."), out _);
+
+            Assert.Equal(42, DB.Instance.ExecuteScalar(_conn, "SELECT ClientUserId FROM nt_users WHERE email1 = 'jane@acme.com'"));
+        }
+
+        [Fact]
         public void AReplyNamingTheTicketIsANoteOnIt_FromAnotherSenderANewTicket()
         {
             Receive(Mail("jane@example.com", "Printer jams", "It jams on page 2."), out _);

@@ -1185,7 +1185,7 @@ namespace PrineMex.BL.Mailing
                             if (uId == 0)
                             { //newemail
 
-                                const string sql = "SELECT c.clientuserid as clientuserid, c.ClientName as ClientName, c.ticket2contact as ticket2contact FROM nt_clientdomains cd LEFT JOIN nt_clients c ON c.clientid = cd.clientid WHERE @domain LIKE '%' + cd.domainname LIMIT 1";
+                                const string sql = "SELECT TOP 1 c.clientuserid as clientuserid, c.ClientName as ClientName, c.ticket2contact as ticket2contact FROM nt_clientdomains cd LEFT JOIN nt_clients c ON c.clientid = cd.clientid WHERE @domain LIKE '%' + cd.domainname";
                                 using (DataTable dt = DB.Instance.ExecuteDataset(conn, sql, DB.Instance.NewDBParameter("domain", userEmail)))
                                 {
                                     if (dt.Rows.Count > 0)

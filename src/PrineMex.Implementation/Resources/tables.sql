@@ -3710,10 +3710,19 @@ CREATE TABLE [dbo].[nt_attachments] (
 )
 GO
 
+CREATE TABLE [dbo].[nt_clientdomains] (
+    [clientid] int NULL,
+    [domainname] nvarchar(max) NULL
+)
+GO
+
 CREATE TABLE [dbo].[nt_clients] (
     [clientuserid] int NULL,
     [email1] nvarchar(max) NULL,
-    [email2] nvarchar(max) NULL
+    [email2] nvarchar(max) NULL,
+    [clientid] int NULL,
+    [ClientName] nvarchar(max) NULL,
+    [ticket2contact] nvarchar(max) NULL
 )
 GO
 
