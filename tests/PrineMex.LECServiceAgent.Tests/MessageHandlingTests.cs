@@ -366,5 +366,26 @@ namespace PrineMex.LECServiceAgent.Tests
             var removed = ((Expression<Func<AssetJournalRecord, bool>>)Assert.Single(repository.Calls, c => c.Method == "RemoveBy").Args[0]).Compile();
             Assert.Equal(new long[] { 1, 2 }, records.Where(removed).Select(r => r.Id));
         }
+
+        /// <summary>
+        /// A table keyed to the asset table is read through that key: its rows of an asset are sent, a row of no asset is not.
+        /// </summary>
+        [Fact]
+        public void StandardReaderReadsTheRowsOfATableKeyedToTheAssets()
+        {
+            using (var database = new SqlServerStandIn().LoadSchema())
+            {
+                DB.Instance.ExecuteNonQuery(database.Connection, "INSERT INTO tblAssetCustom (AssetID, Model) VALUES (1, 'T14'); INSERT INTO tblAssetCustom (AssetID, Model) VALUES (NULL, 'none')");
+                var table = new TableSchema("tblAssetCustom", "dbo");
+                var key = new ForeignKeySchema { ForeignTableName = "tblAssets" };
+                key.Columns.Add(new RelationSchema { ColumnName = "AssetID" });
+                table.ForeignKeys.Add(key);
+
+                var rows = new PrineMex.LECServiceAgent.DL.StandardTableReader(new Fake<IDateTimeService>().Object, new AssetJournalTrackerBlackList())
+                    .Read(new Connection(DB.Instance), database.Connection, table).ToList();
+
+                Assert.Equal("T14", Assert.Single(rows).Values["Model"]);
+            }
+        }
     }
 }

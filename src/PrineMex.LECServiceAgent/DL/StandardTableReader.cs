@@ -25,8 +25,9 @@ namespace PrineMex.LECServiceAgent.DL
             // With no such key, whereClause stays empty and the whole table is selected.
             if (firstForeignKeySchema != null)
             {
-                // First() throws if the matched key has no columns.
-                whereClause = " WHERE " + firstForeignKeySchema.Columns.First().ColumnName;
+                // First() throws if the matched key has no columns. Only rows that belong to an
+                // asset, with the key column set, are read.
+                whereClause = " WHERE " + firstForeignKeySchema.Columns.First().ColumnName + " IS NOT NULL";
             }
 
             var selectList = SelectListGenerator.GetSelectList(table);
