@@ -929,6 +929,11 @@ namespace SqlServer
                     _prepared.Remove(Convert.ToInt32(arguments[0].Value));
                     return 0;
                 case "sp_spaceused":
+                    if (Text(arguments, 0) != null)
+                    {
+                        SpaceUsed(Text(arguments, 0));
+                        return 0;
+                    }
                     SpaceUsed();
                     return 0;
                 case "sp_rename":
@@ -1073,6 +1078,39 @@ namespace SqlServer
             long used = (pages - free) * pageSize / 1024;
             _writer.ColumnMetadata(second);
             _writer.Row(second, new object[] { used + " KB", used + " KB", "0 KB", free * pageSize / 1024 + " KB" });
+            Done(TdsWriter.CmdSelect, 1, true);
+        }
+
+        /// <summary>sp_spaceused for a table: its rows and the space its data takes, as the 8 KB pages its stored values fill.</summary>
+        void SpaceUsed(string objectName)
+        {
+            SchemaObjectName name = new TSql160Parser(true).ParseSchemaObjectName(new StringReader(objectName), out _);
+            Catalog.Table table = Catalog.Find(name.SchemaIdentifier?.Value, name.BaseIdentifier.Value)
+                ?? throw new SqlServerError(15009, $"The object '{objectName}' does not exist in database '{DatabaseName}' or is invalid for this operation.");
+            long rows, data;
+            using (var command = Connection.CreateCommand())
+            {
+                command.CommandText = "SELECT count(*), ifnull(sum(" + string.Join(" + ", table.Columns.Select(c => "ifnull(length(CAST(" + Catalog.Quote(c.Name) + " AS BLOB)), 0)")) +
+                    "), 0) FROM " + Catalog.Quote(table.SqliteName);
+                using (var reader = command.ExecuteReader())
+                {
+                    reader.Read();
+                    rows = reader.GetInt64(0);
+                    data = (reader.GetInt64(1) + 8191) / 8192 * 8;
+                }
+            }
+            var text = new SqlType("varchar", 18);
+            var columns = new List<ResultColumn>
+            {
+                new ResultColumn { Name = "name", Type = SqlType.SysName },
+                new ResultColumn { Name = "rows", Type = new SqlType("char", 20) },
+                new ResultColumn { Name = "reserved", Type = text },
+                new ResultColumn { Name = "data", Type = text },
+                new ResultColumn { Name = "index_size", Type = text },
+                new ResultColumn { Name = "unused", Type = text },
+            };
+            _writer.ColumnMetadata(columns);
+            _writer.Row(columns, new object[] { table.Name, rows.ToString(CultureInfo.InvariantCulture), data + " KB", data + " KB", "0 KB", "0 KB" });
             Done(TdsWriter.CmdSelect, 1, true);
         }
 

@@ -329,5 +329,14 @@ INSERT INTO tblNetwork (AssetID, IPAddress, IPSubnet, MACaddress) VALUES (1, '12
 
             Assert.Equal("1", DB.Instance.ExecuteScalar(_sql.Connection, "SELECT AssetId FROM TsysWarrantyQueue"));
         }
+
+        [Fact]
+        public void ATablesRowSizeIsTheSpaceItsDataTakes()
+        {
+            DB.Instance.ExecuteNonQuery(_sql.Connection, "CREATE TABLE Asset_Journal (Id int IDENTITY(1,1) NOT NULL PRIMARY KEY, TableName nvarchar(max) NULL)");
+            DB.Instance.ExecuteNonQuery(_sql.Connection, "INSERT INTO Asset_Journal (TableName) VALUES (REPLICATE(CAST('x' AS nvarchar(max)), 300000))");
+
+            Assert.InRange(DB.Instance.GetTableRowSizeInMb("Asset_Journal"), 0.25M, 1M);
+        }
     }
 }

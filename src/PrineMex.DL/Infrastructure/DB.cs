@@ -962,7 +962,11 @@ namespace PrineMex.DL.Infrastructure
 
             if (IsSqlServer)
             {
-                return ByteConversion.ConvertByteToSize(Convert.ToDecimal(ExecuteScalar("EXEC sp_spaceused @TableName", Instance.NewDBParameter("TableName", tableName))), ByteConversion.SizeUnits.MB);
+                // sp_spaceused reports the space the table's data takes in its "data" column, e.g. "1024 KB".
+                using (DataTable spaceUsed = ExecuteDataset("EXEC sp_spaceused @TableName", Instance.NewDBParameter("TableName", tableName)))
+                {
+                    return ByteConversion.ConvertByteToSize(Convert.ToDecimal(spaceUsed.Rows[0]["data"].ToString().Split(' ')[0]) * 1024, ByteConversion.SizeUnits.MB);
+                }
             }
 
             return 0.00M;
