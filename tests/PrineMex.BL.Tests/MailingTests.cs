@@ -1,19 +1,151 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Reflection;
+using System.Runtime.Remoting.Messaging;
+using System.Runtime.Remoting.Proxies;
+using PrineMex.BL.DatabaseCache;
 using PrineMex.BL.Mailing;
+using PrineMex.DL.Infrastructure;
+using PrineMex.Implementation.Tests;
+using PrineMex.Tests;
+using PrineMex.Utilities;
+using Ralvorix.Scanning;
 using Xunit;
 
 namespace PrineMex.BL.Tests
 {
     /// <summary>
-    /// The plain-text part the mail sender makes of an HTML mail body.
+    /// The mail sender: the plain-text part it makes of an HTML mail body, and the mails it sends for the ticket history,
+    /// on the service's schema in the SQL Server stand-in, to the SMTP server of scripts/start-mail.sh.
     /// </summary>
-    public sealed class MailingTests
+    public sealed class MailingTests : IDisposable
     {
+        private readonly string _run = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString());
+        private SqlServerStandIn _database;
+        private MailServers _servers;
+        private IScanConfig _scanConfig;
+
+        public void Dispose()
+        {
+            _servers?.Dispose();
+            _database?.Dispose();
+            if (Directory.Exists(_run))
+                Directory.Delete(_run, true);
+        }
+
         [Fact]
         public void ThePlainTextOfAnHtmlBodyLeavesOutHeadAndStyleBlocksOverSeveralLines()
         {
             const string html = "<html><head>\r\n<title>Notice</title>\r\n</head><body><style>\r\np { color: red; }\r\n</style><p>Your ticket is closed.</p></body></html>";
 
             Assert.Equal("Your ticket is closed.", Mailing.Mailing.RemoveHtmlTags(html));
+        }
+
+        [Fact]
+        public void AClientWhoIsAnAgentInTheTicketsTeamIsNotMailedAboutTheTicketTheyOpened_ItsCcUserIs()
+        {
+            Start();
+            int jane = User("jane@example.com"), bob = User("bob@example.com");
+            Execute("INSERT INTO htblagents (userid, active) VALUES (@user, 1)", ("@user", jane));
+            Execute("INSERT INTO htblTeams_Data (fk_team, fk_Teams, fk_agents, dataitemid) SELECT 1, 1, agentid, 1 FROM htblagents WHERE userid = @user", ("@user", jane));
+            int ticket = Ticket(jane, 1);
+            Execute("INSERT INTO htblticketuserrelation (ticketid, userid) VALUES (@ticket, @user)", ("@ticket", ticket), ("@user", bob));
+
+            MailSender.ProcessHistory(_database.Connection, _scanConfig, Stub<IFolderConnecter>(), Stub<IDateTimeService>());
+
+            Assert.Matches(@"(?m)^X-RcptTo: bob@example\.com\r?$", _servers.Received());
+        }
+
+        /// <summary>
+        /// The stand-in, the mail servers and the mail configuration of this server: the helpdesk account (1), the default,
+        /// sends over SMTP to the mail servers.
+        /// </summary>
+        private void Start()
+        {
+            _database = new SqlServerStandIn().LoadSchema();
+            int smtp = SqlServerStandIn.FreePort();
+            _servers = new MailServers(_run, smtp, SqlServerStandIn.FreePort(), SqlServerStandIn.FreePort());
+            Execute("INSERT INTO TsysasServer (server, enabled, serviceRunning, concurrentThreads, ipScanThreads) VALUES ('scan01', 1, 1, 6, 5)");
+            Execute("UPDATE AsServers SET Mailserver = 1 WHERE Servername = 'scan01'");
+            Execute(@"INSERT INTO htblemailaccounts (address, displayname, [Default], NoIncoming, ProtocolOutgoing, ServerOutgoing, ServerPortOutgoing, Enabled)
+VALUES ('helpdesk@example.com', 'Helpdesk', 1, 1, 1, '127.0.0.1', @smtp, 1)", ("@smtp", smtp));
+
+            var members = new Dictionary<string, object> { ["get_ThisServer"] = "scan01", ["get_SqlRepository"] = new SqlRepository() };
+            var scanConfig = (IScanConfig)new Members(members).GetTransparentProxy();
+            var servers = new TsysASServersCache(scanConfig);
+            var accounts = new HtblEmailAccountsCache(scanConfig, DB.Instance);
+            var filters = new HtblEmailFiltersCache();
+            var footers = new HtblFooterAttachmentsCache();
+            var templates = new HtblEmailTemplateCache();
+            servers.Update(_database.Connection);
+            accounts.Update(_database.Connection);
+            filters.Update(_database.Connection);
+            footers.Update(_database.Connection);
+            templates.Update(_database.Connection);
+            members["get_TsysAsServersCache"] = servers;
+            members["get_HtblEmailAccounts"] = accounts;
+            members["get_HtblEmailFilters"] = filters;
+            members["get_HtblFooterAttachements"] = footers;
+            members["get_HtblEmailTemplates"] = templates;
+            members["get_HtblAgentOptions"] = new HtblAgentOptionsCache();
+            _scanConfig = scanConfig;
+            MailConfig.UpdateConfig(_database.Connection, _scanConfig, Stub<IFolderConnecter>(), Stub<IDateTimeService>());
+        }
+
+        private int User(string email)
+        {
+            Execute("INSERT INTO htblusers (username, name, email) VALUES (@email, @email, @email)", ("@email", email));
+            return Convert.ToInt32(Scalar("SELECT userid FROM htblusers WHERE email = @email", ("@email", email)));
+        }
+
+        /// <summary>A ticket of the user in the helpdesk team that the user opened as an agent, with its history row.</summary>
+        private int Ticket(int user, int account)
+        {
+            Execute(@"INSERT INTO htblticket (date, fromuserid, subject, tickettypeid, priority, ticketstateid, sourceid, agentinitiated, teamid, AccountId)
+VALUES (GETDATE(), @user, 'Printer jams', 1, 2, 2, 1, 1, 1, @account)", ("@user", user), ("@account", account));
+            int ticket = Convert.ToInt32(Scalar("SELECT MAX(ticketid) FROM htblticket"));
+            Execute(@"INSERT INTO htblnotes (date, note, ticketid, notetype, userid) VALUES (GETDATE(), 'It jams on page 2.', @ticket, 3, @user);
+INSERT INTO Histories (TypeID, UserID, TicketID, NoteID, Date) VALUES (13, @user, @ticket, SCOPE_IDENTITY(), GETDATE())", ("@ticket", ticket), ("@user", user));
+            return ticket;
+        }
+
+        private void Execute(string sql, params (string Name, object Value)[] parameters)
+        {
+            DB.Instance.ExecuteNonQuery(_database.Connection, sql, Array.ConvertAll(parameters, p => DB.Instance.NewDBParameter(p.Name, p.Value)));
+        }
+
+        private object Scalar(string sql, params (string Name, object Value)[] parameters)
+        {
+            return DB.Instance.ExecuteScalar(_database.Connection, sql, Array.ConvertAll(parameters, p => DB.Instance.NewDBParameter(p.Name, p.Value)));
+        }
+
+        private static T Stub<T>() where T : class
+        {
+            return (T)new Members(new Dictionary<string, object>(), typeof(T)).GetTransparentProxy();
+        }
+
+        /// <summary>
+        /// An implementation of IScanConfig (or T) whose members answer the given values by their accessor's name, the
+        /// others the current time or their type's default.
+        /// </summary>
+        private sealed class Members : RealProxy
+        {
+            private readonly Dictionary<string, object> _members;
+
+            public Members(Dictionary<string, object> members, Type type = null) : base(type ?? typeof(IScanConfig))
+            {
+                _members = members;
+            }
+
+            public override IMessage Invoke(IMessage message)
+            {
+                var call = (IMethodCallMessage)message;
+                Type type = ((MethodInfo)call.MethodBase).ReturnType;
+                object result = _members.TryGetValue(call.MethodName, out var member) ? member
+                    : type == typeof(DateTime) ? DateTime.UtcNow : type.IsValueType && type != typeof(void) ? Activator.CreateInstance(type) : null;
+                return new ReturnMessage(result, null, 0, call.LogicalCallContext, call);
+            }
         }
     }
 }

@@ -662,15 +662,15 @@ namespace PrineMex.BL.Mailing
 
                                 mail = mail.ToLowerInvariant().Trim();
 
-                                using (DataTable teams = DB.Instance.ExecuteDataset(conn, "SELECT fk_Teams FROM htblTeams_Data WHERE fk_Agents = @Fk_Agents AND dataitemid != " + MailConfig.TeamFooterDataItemId.ToString(), DB.Instance.NewDBParameter("@Fk_Agents", user["PK_Users"])))
+                                var agentId = Utils.FixDbNullInt(DB.Instance.ExecuteScalar(conn, "SELECT PK_Agents FROM htblAgents WHERE fs_Users = @fs_Users", DB.Instance.NewDBParameter("@fs_Users", user["PK_Users"]), DB.Instance.NewDBParameter("@systemsUserId", MailConfig.BuildInAdminAgentId)));
+
+                                using (DataTable teams = DB.Instance.ExecuteDataset(conn, "SELECT fk_Teams FROM htblTeams_Data WHERE fk_Agents = @Fk_Agents AND dataitemid != " + MailConfig.TeamFooterDataItemId.ToString(), DB.Instance.NewDBParameter("@Fk_Agents", agentId)))
                                 {
                                     foreach (DataRow team in teams.Rows)
                                     {
                                         usersTeams.Add(Utils.FixDbNullInt(team["fk_Teams"]));
                                     }
                                 }
-
-                                var agentId = Utils.FixDbNullInt(DB.Instance.ExecuteScalar(conn, "SELECT PK_Agents FROM htblAgents WHERE fs_Users = @fs_Users", DB.Instance.NewDBParameter("@fs_Users", user["PK_Users"]), DB.Instance.NewDBParameter("@systemsUserId", MailConfig.BuildInAdminAgentId)));
 
                                 // A client who is an agent in the ticket's team gets the separate
                                 // ClientIsAgent message, unless that client made the update.
