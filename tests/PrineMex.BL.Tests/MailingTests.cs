@@ -52,9 +52,28 @@ namespace PrineMex.BL.Tests
             int ticket = Ticket(jane, 1);
             Execute("INSERT INTO htblticketuserrelation (ticketid, userid) VALUES (@ticket, @user)", ("@ticket", ticket), ("@user", bob));
 
-            MailSender.ProcessHistory(_database.Connection, _scanConfig, Stub<IFolderConnecter>(), Stub<IDateTimeService>());
+            Send();
 
             Assert.Matches(@"(?m)^X-RcptTo: bob@example\.com\r?$", _servers.Received());
+        }
+
+        [Fact]
+        public void AMailWhoseRecipientTheServerRejectsIsNotSentAgain_ItsHistoryRowEndsAsFailedWithOneNote()
+        {
+            // The SMTP server takes no address that is not plain ASCII.
+            Start();
+            int ticket = Ticket(User("jörg@example.com"), 1);
+
+            Send();
+            Send();
+
+            Assert.Equal(2, Convert.ToInt32(Scalar("SELECT ISNULL(emailstatus, 0) FROM htblHistory")));
+            Assert.Equal(1, Convert.ToInt32(Scalar("SELECT COUNT(*) FROM htblnotes WHERE ticketid = @ticket AND note LIKE 'Email send failed%'", ("@ticket", ticket))));
+        }
+
+        private void Send()
+        {
+            MailSender.ProcessHistory(_database.Connection, _scanConfig, Stub<IFolderConnecter>(), Stub<IDateTimeService>());
         }
 
         /// <summary>

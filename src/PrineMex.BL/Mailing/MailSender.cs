@@ -1885,7 +1885,7 @@ namespace PrineMex.BL.Mailing
                     MailReceiver.AddNoteToTicket(-1, agent.TicketId, string.Empty, agent.Error, string.Empty, NoteType.InternalNote, conn, false, false, true, null, null);
             }
 
-            if (agent != null && agent.UpdateHistory && agent.Retries >= 3)
+            if (agent != null && agent.UpdateHistory && (agent.Retries >= 3 || useOriginalOnTicket))
             {
                 SetProcessed(conn, agent.HistId, agent.TicketId, false);
             }
