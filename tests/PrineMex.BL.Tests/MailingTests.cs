@@ -71,24 +71,36 @@ namespace PrineMex.BL.Tests
             Assert.Equal(1, Convert.ToInt32(Scalar("SELECT COUNT(*) FROM htblnotes WHERE ticketid = @ticket AND note LIKE 'Email send failed%'", ("@ticket", ticket))));
         }
 
+        [Fact]
+        public void AnAccountsMailsGoOutOverItsOwnProtocol_SmtpWhileTheDefaultAccountSendsOverEws()
+        {
+            Start(@"INSERT INTO htblemailaccounts (address, displayname, [Default], NoIncoming, NoOutgoing, ProtocolOutgoing, Enabled) VALUES ('exchange@example.com', 'Exchange', 1, 1, 1, 2, 1);
+INSERT INTO htblemailaccounts (address, displayname, NoIncoming, ProtocolOutgoing, ServerOutgoing, ServerPortOutgoing, Enabled) VALUES ('helpdesk@example.com', 'Helpdesk', 1, 1, '127.0.0.1', @smtp, 1)");
+            Ticket(User("jane@example.com"), 2);
+
+            Send();
+
+            Assert.Matches(@"(?m)^X-RcptTo: jane@example\.com\r?$", _servers.Received());
+        }
+
         private void Send()
         {
             MailSender.ProcessHistory(_database.Connection, _scanConfig, Stub<IFolderConnecter>(), Stub<IDateTimeService>());
         }
 
         /// <summary>
-        /// The stand-in, the mail servers and the mail configuration of this server: the helpdesk account (1), the default,
-        /// sends over SMTP to the mail servers.
+        /// The stand-in, the mail servers and the mail configuration of this server with the given e-mail accounts (@smtp:
+        /// the SMTP server's port); by default the helpdesk account (1), the default, that sends over SMTP.
         /// </summary>
-        private void Start()
+        private void Start(string emailAccounts = @"INSERT INTO htblemailaccounts (address, displayname, [Default], NoIncoming, ProtocolOutgoing, ServerOutgoing, ServerPortOutgoing, Enabled)
+VALUES ('helpdesk@example.com', 'Helpdesk', 1, 1, 1, '127.0.0.1', @smtp, 1)")
         {
             _database = new SqlServerStandIn().LoadSchema();
             int smtp = SqlServerStandIn.FreePort();
             _servers = new MailServers(_run, smtp, SqlServerStandIn.FreePort(), SqlServerStandIn.FreePort());
             Execute("INSERT INTO TsysasServer (server, enabled, serviceRunning, concurrentThreads, ipScanThreads) VALUES ('scan01', 1, 1, 6, 5)");
             Execute("UPDATE AsServers SET Mailserver = 1 WHERE Servername = 'scan01'");
-            Execute(@"INSERT INTO htblemailaccounts (address, displayname, [Default], NoIncoming, ProtocolOutgoing, ServerOutgoing, ServerPortOutgoing, Enabled)
-VALUES ('helpdesk@example.com', 'Helpdesk', 1, 1, 1, '127.0.0.1', @smtp, 1)", ("@smtp", smtp));
+            Execute(emailAccounts, ("@smtp", smtp));
 
             var members = new Dictionary<string, object> { ["get_ThisServer"] = "scan01", ["get_SqlRepository"] = new SqlRepository() };
             var scanConfig = (IScanConfig)new Members(members).GetTransparentProxy();

@@ -403,7 +403,7 @@ namespace PrineMex.BL.Mailing
                 if (GetMailItemCount() > 0 || NextStepRetry.Count > 0)
                 {
                     //Commence to send all the mails on the list
-                    if (account.ProtocolOutgoing == MailConfig.EmailAccount.OutgoingMailProtocol.ews)
+                    if (GetNextMail(-1, string.Empty)?.Protocol == MailConfig.EmailAccount.OutgoingMailProtocol.ews)
                         SendEwsMail(conn, dateTimeService); // send a mail using ews
                     else
                         SendMail(conn, dateTimeService); // send a mail using smtp
@@ -1382,7 +1382,7 @@ namespace PrineMex.BL.Mailing
                     // _useExtensions is static and is never reset.
                     if(_useExtensions == true)
                         smtp.EnabledExtensions = LimitedSmtpExtensions;
-                    while (loopThru && GetMailItemCount() > 0)
+                    while (loopThru && GetMailItemCount() > 0 && GetNextMail(-1, string.Empty).Protocol != MailConfig.EmailAccount.OutgoingMailProtocol.ews)
                     {
                         if(Logging.ShouldBeLogged(LogSection.Logic | LogSection.Network | LogSection.MailInternals, LogLevel.FlowCtrl | LogLevel.Info | LogLevel.Debug ))
                             smtp.LogWriter = new Rebex.FileLogWriter(AppDomain.CurrentDomain.BaseDirectory + @"Smtp.log", Rebex.LogLevel.Debug);
@@ -1592,7 +1592,7 @@ namespace PrineMex.BL.Mailing
 
                 try
                 {
-                    while (sendsSuccessful && GetMailItemCount() > 0)
+                    while (sendsSuccessful && GetMailItemCount() > 0 && GetNextMail(-1, string.Empty).Protocol == MailConfig.EmailAccount.OutgoingMailProtocol.ews)
                     {
                         if (Logging.ShouldBeLogged(LogSection.Logic | LogSection.Network | LogSection.MailInternals, LogLevel.FlowCtrl | LogLevel.Info | LogLevel.Debug))
                             ews.LogWriter = new Rebex.FileLogWriter(AppDomain.CurrentDomain.BaseDirectory + @"Smtp.log", Rebex.LogLevel.Debug);
