@@ -1523,12 +1523,15 @@ namespace PrineMex.BL.Mailing
                                         smtp.Disconnect();
                                         smtp.Dispose();
 
-                                        // A fresh Smtp client replaces the disposed one so that
+                                        // A fresh Smtp client, with the limited extension set
+                                        // when that is on, replaces the disposed one so that
                                         // the finally block, which disconnects and disposes
                                         // whatever smtp holds, acts on a live object; the outer
                                         // while loop then reconnects for the next batch of up to
                                         // ten mails.
                                         smtp = new Smtp();
+                                        if (_useExtensions == true)
+                                            smtp.EnabledExtensions = LimitedSmtpExtensions;
                                         break;
                                     }
                                     // After any send other than the tenth, loopThru becomes false,
