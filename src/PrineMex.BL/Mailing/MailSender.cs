@@ -172,6 +172,7 @@ namespace PrineMex.BL.Mailing
                         foreach (DataRow row in mailData.Rows)
                         {
                             EmailInfo emailInfo;
+                            sendEmail = true;
                             Logging.LogSection(LogSection.MailReceiver | LogSection.LogicLayer, LogLevel.any, "For each row in the list of tickets.");
                             // Rows of type 3 are handled only on retry runs; on other runs they
                             // are left untouched for a later pass.
@@ -362,9 +363,9 @@ namespace PrineMex.BL.Mailing
                                                 else
                                                 {
                                                     Logging.LogSection(process, LogLevel.any, "No recipients for email at this stage, bypassing");
-                                                    // This flag is never reset within the run, so once
-                                                    // any class has no recipients, every later row is
-                                                    // also marked directly at the end of its processing.
+                                                    // The flag is reset for each row, so once any class
+                                                    // has no recipients, this row is marked directly at
+                                                    // the end of its processing.
                                                     sendEmail = false; //if all the recipients for All the mails are empty -> nothing to send at all
                                                 }
                                             }
