@@ -1307,9 +1307,9 @@ namespace PrineMex.BL.Mailing
 							}
 						}
 
-						// Whether the queue is sent by EWS or by SMTP depends only on the default
-						// account's outgoing protocol, not on the account each item was queued
-						// with.
+						// The default account's outgoing protocol picks EWS or SMTP here. Each
+						// sends only the queued items of its own protocol; the others wait for
+						// the mail sender's next run.
 						if (MailSender.GetMailItemCount() > 0)
 						{
 							if (DefaultAccount != null && DefaultAccount.ProtocolOutgoing == EmailAccount.OutgoingMailProtocol.ews)
