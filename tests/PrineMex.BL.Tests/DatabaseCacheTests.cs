@@ -1,9 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using System.Reflection;
-using System.Runtime.Remoting.Messaging;
-using System.Runtime.Remoting.Proxies;
 using PrineMex.BL.DatabaseCache;
 using PrineMex.DL.Infrastructure;
 using PrineMex.Utilities.Encryption;
@@ -241,25 +238,7 @@ INSERT INTO IpRangeScanningTargetCredential (CredId, ScanningTargetId, Priority)
         /// <summary>A scan configuration that knows only the name of this scanning server.</summary>
         private static IScanConfig ScanConfig(string thisServer)
         {
-            return (IScanConfig)new ThisServerOnly(thisServer).GetTransparentProxy();
-        }
-
-        private sealed class ThisServerOnly : RealProxy
-        {
-            private readonly string _thisServer;
-
-            public ThisServerOnly(string thisServer) : base(typeof(IScanConfig))
-            {
-                _thisServer = thisServer;
-            }
-
-            public override IMessage Invoke(IMessage message)
-            {
-                var call = (IMethodCallMessage)message;
-                Type type = ((MethodInfo)call.MethodBase).ReturnType;
-                object result = call.MethodName == "get_ThisServer" ? _thisServer : type.IsValueType && type != typeof(void) ? Activator.CreateInstance(type) : null;
-                return new ReturnMessage(result, null, 0, call.LogicalCallContext, call);
-            }
+            return (IScanConfig)new Members(new Dictionary<string, object> { ["get_ThisServer"] = thisServer }).GetTransparentProxy();
         }
     }
 }

@@ -3,8 +3,6 @@ using System.Collections;
 using System.Data;
 using System.Linq;
 using System.Reflection;
-using System.Runtime.Remoting.Messaging;
-using System.Runtime.Remoting.Proxies;
 using PrineMex.BL.Mailing;
 using PrineMex.DL.Infrastructure;
 using PrineMex.Utilities;
@@ -105,7 +103,7 @@ namespace PrineMex.BL.Tests
         private EmailAction Receive(MailMessage mail, out string output)
         {
             var account = new MailConfig.EmailAccount { AccountId = 1, Address = "helpdesk@example.com" };
-            return MailReceiver.ProcessMail(mail, account, _conn, Stub<IScanConfig>(), Stub<IFolderConnecter>(), Stub<IDateTimeService>(), out output);
+            return MailReceiver.ProcessMail(mail, account, _conn, Members.Stub<IScanConfig>(), Members.Stub<IFolderConnecter>(), Members.Stub<IDateTimeService>(), out output);
         }
 
         private static MailMessage Mail(string from, string subject, string body)
@@ -131,27 +129,6 @@ namespace PrineMex.BL.Tests
         private int Int(string sql)
         {
             return Convert.ToInt32(DB.Instance.ExecuteScalar(_conn, sql));
-        }
-
-        /// <summary>An implementation of T whose members do nothing: each answers the current time or its type's default.</summary>
-        private static T Stub<T>() where T : class
-        {
-            return (T)new Nothing(typeof(T)).GetTransparentProxy();
-        }
-
-        private sealed class Nothing : RealProxy
-        {
-            public Nothing(Type type) : base(type)
-            {
-            }
-
-            public override IMessage Invoke(IMessage message)
-            {
-                var call = (IMethodCallMessage)message;
-                Type type = ((MethodInfo)call.MethodBase).ReturnType;
-                object result = type == typeof(DateTime) ? DateTime.UtcNow : type.IsValueType && type != typeof(void) ? Activator.CreateInstance(type) : null;
-                return new ReturnMessage(result, null, 0, call.LogicalCallContext, call);
-            }
         }
     }
 }

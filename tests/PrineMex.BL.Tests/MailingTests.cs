@@ -1,9 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
-using System.Reflection;
-using System.Runtime.Remoting.Messaging;
-using System.Runtime.Remoting.Proxies;
 using PrineMex.BL.DatabaseCache;
 using PrineMex.BL.Mailing;
 using PrineMex.DL.Infrastructure;
@@ -85,7 +82,7 @@ INSERT INTO htblemailaccounts (address, displayname, NoIncoming, ProtocolOutgoin
 
         private void Send()
         {
-            MailSender.ProcessHistory(_database.Connection, _scanConfig, Stub<IFolderConnecter>(), Stub<IDateTimeService>());
+            MailSender.ProcessHistory(_database.Connection, _scanConfig, Members.Stub<IFolderConnecter>(), Members.Stub<IDateTimeService>());
         }
 
         /// <summary>
@@ -121,7 +118,7 @@ VALUES ('helpdesk@example.com', 'Helpdesk', 1, 1, 1, '127.0.0.1', @smtp, 1)")
             members["get_HtblEmailTemplates"] = templates;
             members["get_HtblAgentOptions"] = new HtblAgentOptionsCache();
             _scanConfig = scanConfig;
-            MailConfig.UpdateConfig(_database.Connection, _scanConfig, Stub<IFolderConnecter>(), Stub<IDateTimeService>());
+            MailConfig.UpdateConfig(_database.Connection, _scanConfig, Members.Stub<IFolderConnecter>(), Members.Stub<IDateTimeService>());
         }
 
         private int User(string email)
@@ -149,34 +146,6 @@ INSERT INTO Histories (TypeID, UserID, TicketID, NoteID, Date) VALUES (13, @user
         private object Scalar(string sql, params (string Name, object Value)[] parameters)
         {
             return DB.Instance.ExecuteScalar(_database.Connection, sql, Array.ConvertAll(parameters, p => DB.Instance.NewDBParameter(p.Name, p.Value)));
-        }
-
-        private static T Stub<T>() where T : class
-        {
-            return (T)new Members(new Dictionary<string, object>(), typeof(T)).GetTransparentProxy();
-        }
-
-        /// <summary>
-        /// An implementation of IScanConfig (or T) whose members answer the given values by their accessor's name, the
-        /// others the current time or their type's default.
-        /// </summary>
-        private sealed class Members : RealProxy
-        {
-            private readonly Dictionary<string, object> _members;
-
-            public Members(Dictionary<string, object> members, Type type = null) : base(type ?? typeof(IScanConfig))
-            {
-                _members = members;
-            }
-
-            public override IMessage Invoke(IMessage message)
-            {
-                var call = (IMethodCallMessage)message;
-                Type type = ((MethodInfo)call.MethodBase).ReturnType;
-                object result = _members.TryGetValue(call.MethodName, out var member) ? member
-                    : type == typeof(DateTime) ? DateTime.UtcNow : type.IsValueType && type != typeof(void) ? Activator.CreateInstance(type) : null;
-                return new ReturnMessage(result, null, 0, call.LogicalCallContext, call);
-            }
         }
     }
 }
