@@ -33,6 +33,7 @@ namespace PrineMex.BL.Tests
             Config("CanNotAddClient", false);
             Config("AddNewClient", (int)MailConfig.EmailAccount.AddNewClientType.yes);
             Config("DefaultAccount", null);
+            MailConfig.SpecialRules = null;
             Queue().Clear();
             _database.Dispose();
         }
@@ -98,6 +99,25 @@ namespace PrineMex.BL.Tests
             Assert.Equal(EmailAction.Ignore, Receive(mail, out _));
             // No SMTP server answers on the account's port, so the replies stay queued.
             Assert.Equal(new[] { "jane@example.com", "bob@example.com" }, Queue().Cast<MailSenderClass>().Select(n => string.Join(", ", n.MailMessage.To.Select(a => a.Address))));
+        }
+
+        [Fact]
+        public void ARuleThatAddsATaskGivesTheNewTicketOneEventOfTheTaskType_WithItsAgents()
+        {
+            DB.Instance.ExecuteNonQuery(_conn, "INSERT INTO config_email (config_email_userid, config_email_agentid) VALUES (2, 5), (2, 6)");
+            DB.Instance.ExecuteNonQuery(_conn, "INSERT INTO config_tasktype (config_tasktype_id, config_email_userid, title, startDateOffset, durationMinutes) VALUES (3, 2, 'Call back', 60, 30)");
+            DB.Instance.ExecuteNonQuery(_conn, "INSERT INTO config_tasktype_agents (config_tasktype_id, config_email_userid, config_email_agentid) VALUES (3, 2, 5), (3, 2, 6)");
+            var rule = new MailConfig.SpecialRule { RuleId = 1 };
+            rule.Add(new MailConfig.SpecialRuleCondition(MailConfig.SpecialRuleCondition.SpecialRuleConditionType.Subject, MailConfig.SpecialRuleCondition.SpecialRuleConditionComparator.Equal, "Printer jams"));
+            rule.Add(new MailConfig.SpecialRuleAction(MailConfig.SpecialRuleAction.SpecialRuleActionType.AddTask, 3));
+            MailConfig.SpecialRules = new[] { rule };
+
+            Receive(Mail("jane@example.com", "Printer jams", "It jams on page 2."), out _);
+
+            int ticketId = Int("SELECT ticketid FROM nt_tickets");
+            Assert.Equal("Call back[" + ticketId + "]", DB.Instance.ExecuteScalar(_conn, "SELECT Title FROM nt_tickets_events"));
+            Assert.Equal(1, Int("SELECT COUNT(*) FROM nt_tickets_events"));
+            Assert.Equal(new[] { 5, 6 }, DB.Instance.ExecuteDataset(_conn, "SELECT agentid FROM nt_agents_events ORDER BY agentid").Rows.Cast<DataRow>().Select(r => Convert.ToInt32(r[0])));
         }
 
         private EmailAction Receive(MailMessage mail, out string output)

@@ -2504,7 +2504,7 @@ namespace PrineMex.BL.Mailing
 								}
 							}
 
-							using (var rulesDataset = DB.Instance.ExecuteDataset("SELECT * FROM dbo.config_tasktype_agents WHERE config_tasktype_id = @TaskTypeId AND config_email_userid > @Userid",
+							using (var rulesDataset = DB.Instance.ExecuteDataset("SELECT * FROM dbo.config_tasktype WHERE config_tasktype_id = @TaskTypeId AND config_email_userid > @Userid",
 								DB.Instance.NewDBParameter("@TaskTypeId", TargetId()),
 								DB.Instance.NewDBParameter("@Userid", 1)))
 							using (var taskTypeAgentsDataset = DB.Instance.ExecuteDataset("SELECT * FROM dbo.config_tasktype_agents WHERE config_tasktype_id = @TaskTypeId AND config_email_userid > @Userid",

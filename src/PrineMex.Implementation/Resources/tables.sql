@@ -1861,15 +1861,31 @@ CREATE TABLE [dbo].[config_linked_fields] (
 )
 GO
 
+CREATE TABLE [dbo].[config_tasktype] (
+    [config_tasktype_id] int NULL,
+    [config_email_userid] int NULL,
+    [title] nvarchar(max) NULL,
+    [description] nvarchar(max) NULL,
+    [startDateOffset] int NULL,
+    [durationMinutes] int NULL,
+    [allDay] bit NULL DEFAULT 0,
+    [showToTeam] bit NULL DEFAULT 0
+)
+GO
+
 CREATE TABLE [dbo].[config_tasktype_agents] (
     [config_tasktype_id] int NULL,
-    [config_email_userid] int NULL
+    [config_email_userid] int NULL,
+    [config_email_agentid] int NULL,
+    [sendEmailReminder] bit NULL DEFAULT 0
 )
 GO
 
 CREATE TABLE [dbo].[config_tasktype_teams] (
     [config_tasktype_id] int NULL,
-    [config_email_userid] int NULL
+    [config_email_userid] int NULL,
+    [config_email_teamid] int NULL,
+    [sendEmailReminder] bit NULL DEFAULT 0
 )
 GO
 
